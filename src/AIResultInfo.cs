@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using msg;
 
 public class AIResultInfo
 {

@@ -1,5 +1,4 @@
 using System;
-using msg;
 
 public class AISkillInfo
 {

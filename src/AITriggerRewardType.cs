@@ -1,5 +1,4 @@
 using UnityEngine;
-using ccU3DEngine;
 
 /// <summary>
 /// Reward type codes returned by GetTriggerRewardTypeByRandom. 0 means no band was hit.

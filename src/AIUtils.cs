@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using ccU3DEngine;
 /// <summary>
 ///AI工具方法
 /// </summary>
@@ -723,7 +722,7 @@ public class AIUtils
         {
             // Indexing the map throws if a buff id is absent. The null check only covers ids
             // stored with a null entry.
-            ccU3DEngine.BuffConf buffConf = SingletonInstance<ccU3DEngine.ConfigManager>.Instance.buffConfMap[buffId];
+            BuffConf buffConf = SingletonInstance<ConfigManager>.Instance.buffConfMap[buffId];
             if (buffConf != null)
             {
                 if ((buffConf.chaofeng != 0 || buffConf.normalSkillDodge != 0 || buffConf.Dodge != 0))
@@ -738,7 +737,7 @@ public class AIUtils
         //自己给自己buff的 反控计数为1亿
         foreach (int buffId in skillInfo.SkillConf.selfBuffList)
         {
-            ccU3DEngine.BuffConf buffConf = SingletonInstance<ccU3DEngine.ConfigManager>.Instance.buffConfMap[buffId];
+            BuffConf buffConf = SingletonInstance<ConfigManager>.Instance.buffConfMap[buffId];
             if (buffConf != null)
             {
                 if ((buffConf.chaofeng != 0 || buffConf.normalSkillDodge != 0 || buffConf.Dodge != 0))
@@ -752,7 +751,7 @@ public class AIUtils
         //加ct控 前置条件为0的 计数为1000w
         foreach (int buffId in skillInfo.SkillConf.buffList)
         {
-            ccU3DEngine.BuffConf buffConf = SingletonInstance<ccU3DEngine.ConfigManager>.Instance.buffConfMap[buffId];
+            BuffConf buffConf = SingletonInstance<ConfigManager>.Instance.buffConfMap[buffId];
             if (buffConf != null)
             {
                 if ((buffConf.jinmo != 0 && (buffConf.precondition == 0))
@@ -775,7 +774,7 @@ public class AIUtils
         //加马蓓+ 前置条件为0的  计数为10w
         foreach (int buffId in skillInfo.SkillConf.buffList)
         {
-            ccU3DEngine.BuffConf buffConf = SingletonInstance<ccU3DEngine.ConfigManager>.Instance.buffConfMap[buffId];
+            BuffConf buffConf = SingletonInstance<ConfigManager>.Instance.buffConfMap[buffId];
             if (buffConf != null)
             {
                 if ((buffConf.mabi != 0 && (buffConf.precondition == 0)) || (buffConf.dingshen != 0 && buffConf.precondition == 0))
@@ -869,7 +868,7 @@ public class AIUtils
     {
         foreach (int buffId in buffList)
         {
-            ccU3DEngine.BuffConf buffConf = SingletonInstance<ccU3DEngine.ConfigManager>.Instance.buffConfMap[buffId];
+            BuffConf buffConf = SingletonInstance<ConfigManager>.Instance.buffConfMap[buffId];
             if (buffConf != null)
             {
                 if (buffConf.precondition == 0 && buffConf.avoidHurt != 0)
@@ -890,7 +889,7 @@ public class AIUtils
     {
         foreach (int buffId in buffList)
         {
-            ccU3DEngine.BuffConf buffConf = SingletonInstance<ccU3DEngine.ConfigManager>.Instance.buffConfMap[buffId];
+            BuffConf buffConf = SingletonInstance<ConfigManager>.Instance.buffConfMap[buffId];
             if (buffConf != null)
             {
                 if (buffConf.precondition == 0 && buffConf.avoidMagicAtk != 0)
@@ -911,7 +910,7 @@ public class AIUtils
     {
         foreach (int buffId in buffList)
         {
-            ccU3DEngine.BuffConf buffConf = SingletonInstance<ccU3DEngine.ConfigManager>.Instance.buffConfMap[buffId];
+            BuffConf buffConf = SingletonInstance<ConfigManager>.Instance.buffConfMap[buffId];
             if (buffConf != null)
             {
                 if (buffConf.precondition == 0 && buffConf.avoidAtk != 0)
@@ -1022,7 +1021,7 @@ public class AIUtils
                     // second group adds any non-zero id found in npcMap.
                     if (heroInfo.HeroID != 0 && heroInfo.IsCreateByConf && !npcIDList.Contains(heroInfo.HeroID))
                     {
-                        if (SingletonInstance<ccU3DEngine.ConfigManager>.Instance.npcMap.ContainsKey(heroInfo.HeroID))
+                        if (SingletonInstance<ConfigManager>.Instance.npcMap.ContainsKey(heroInfo.HeroID))
                         {
                             npcIDList.Add(heroInfo.HeroID);
                         }
@@ -1040,7 +1039,7 @@ public class AIUtils
                     npcIDList = GetNpcIDByHeroInfo(heroInfo, npcIDList);
                     if (heroInfo.HeroID != 0 && !npcIDList.Contains(heroInfo.HeroID))
                     {
-                        if (SingletonInstance<ccU3DEngine.ConfigManager>.Instance.npcMap.ContainsKey(heroInfo.HeroID))
+                        if (SingletonInstance<ConfigManager>.Instance.npcMap.ContainsKey(heroInfo.HeroID))
                         {
                             npcIDList.Add(heroInfo.HeroID);
                         }
@@ -1070,35 +1069,35 @@ public class AIUtils
                 {
                     if (skillInfo.SkillConf.skillExtraArgs[0] != 0 && !tempList.Contains(skillInfo.SkillConf.skillExtraArgs[0]))
                     {
-                        if (SingletonInstance<ccU3DEngine.ConfigManager>.Instance.npcMap.ContainsKey(skillInfo.SkillConf.skillExtraArgs[0]))
+                        if (SingletonInstance<ConfigManager>.Instance.npcMap.ContainsKey(skillInfo.SkillConf.skillExtraArgs[0]))
                         {
                             tempList.Add(skillInfo.SkillConf.skillExtraArgs[0]);
                         }
                     }
                     if (skillInfo.SkillConf.skillExtraArgs[2] != 0 && !tempList.Contains(skillInfo.SkillConf.skillExtraArgs[2]))
                     {
-                        if (SingletonInstance<ccU3DEngine.ConfigManager>.Instance.npcMap.ContainsKey(skillInfo.SkillConf.skillExtraArgs[2]))
+                        if (SingletonInstance<ConfigManager>.Instance.npcMap.ContainsKey(skillInfo.SkillConf.skillExtraArgs[2]))
                         {
                             tempList.Add(skillInfo.SkillConf.skillExtraArgs[2]);
                         }
                     }
                 }
 
-                if (skillInfo.SkillConf.postConditionSkillId != 0 && SingletonInstance<ccU3DEngine.ConfigManager>.Instance.skillMap.ContainsKey(skillInfo.SkillConf.postConditionSkillId))
+                if (skillInfo.SkillConf.postConditionSkillId != 0 && SingletonInstance<ConfigManager>.Instance.skillMap.ContainsKey(skillInfo.SkillConf.postConditionSkillId))
                 {
-                    SkillConf postContionSkillConf = SingletonInstance<ccU3DEngine.ConfigManager>.Instance.skillMap[skillInfo.SkillConf.postConditionSkillId];
+                    SkillConf postContionSkillConf = SingletonInstance<ConfigManager>.Instance.skillMap[skillInfo.SkillConf.postConditionSkillId];
                     if (postContionSkillConf.AttackType == 4)
                     {
                         if (postContionSkillConf.skillExtraArgs[0] != 0 && !tempList.Contains(postContionSkillConf.skillExtraArgs[0]))
                         {
-                            if (SingletonInstance<ccU3DEngine.ConfigManager>.Instance.npcMap.ContainsKey(postContionSkillConf.skillExtraArgs[0]))
+                            if (SingletonInstance<ConfigManager>.Instance.npcMap.ContainsKey(postContionSkillConf.skillExtraArgs[0]))
                             {
                                 tempList.Add(postContionSkillConf.skillExtraArgs[0]);
                             }
                         }
                         if (postContionSkillConf.skillExtraArgs[2] != 0 && !tempList.Contains(postContionSkillConf.skillExtraArgs[2]))
                         {
-                            if (SingletonInstance<ccU3DEngine.ConfigManager>.Instance.npcMap.ContainsKey(postContionSkillConf.skillExtraArgs[2]))
+                            if (SingletonInstance<ConfigManager>.Instance.npcMap.ContainsKey(postContionSkillConf.skillExtraArgs[2]))
                             {
                                 tempList.Add(postContionSkillConf.skillExtraArgs[2]);
                             }
@@ -1123,9 +1122,9 @@ public class AIUtils
         {
             foreach (AIHeroInfo heroInfo in teamInfo.HeroList)
             {
-                if (heroInfo.IsCreateByConf && SingletonInstance<ccU3DEngine.ConfigManager>.Instance.npcMap.ContainsKey(heroInfo.HeroID))
+                if (heroInfo.IsCreateByConf && SingletonInstance<ConfigManager>.Instance.npcMap.ContainsKey(heroInfo.HeroID))
                 {
-                    NpcConf npcConf = SingletonInstance<ccU3DEngine.ConfigManager>.Instance.npcMap[heroInfo.HeroID];
+                    NpcConf npcConf = SingletonInstance<ConfigManager>.Instance.npcMap[heroInfo.HeroID];
                     heroInfo.Atk = npcConf.Atk;
                     heroInfo.MagicAtk = npcConf.MagicAtk;
                     heroInfo.Def = npcConf.Def;

@@ -591,11 +591,11 @@ public class ActionAnimation : BaseAnimation
         } else {
             OutAction(0.5f);
         }
-        if (pursueType == FightActionModel.PursueType_Single) {
+        if (pursueType == SkillPursue.A_ER_FA) {
             PlayPursueEffect(300101);
-        } else if (pursueType == FightActionModel.PursueType_Horizon2D) {
+        } else if (pursueType == SkillPursue.BEI_TA) {
             PlayPursueEffect(300102);
-        } else if (pursueType == FightActionModel.PursueType_Vertical2D) {
+        } else if (pursueType == SkillPursue.GA_MA) {
             PlayPursueEffect(300103);
         }
         // Fixed duration reported to the caller regardless of which branch ran.
@@ -655,7 +655,7 @@ public class ActionAnimation : BaseAnimation
     {
         if (!IsDestroyAll)
         {
-            if (lookAtType == LookAtType.target) {
+            if (lookAtType == (int)LookAtType.lookAt) {
                 // The target turns toward the attacker only once per look cycle; isLooking is
                 // cleared again by In().
                 if (targetActionAnimation && !targetActionAnimation.isLooking) {
@@ -665,7 +665,7 @@ public class ActionAnimation : BaseAnimation
                 if (!targetActionAnimation.IsDestroyAll) {
                     SmoothLookAt(targetGameObject.transform.position, 200);
                 }
-            } else if (lookAtType == LookAtType.self) {
+            } else if (lookAtType == (int)LookAtType.zero) {
                 // Look type self resets this fighter's rotation to identity and only turns the
                 // target.
                 transform.rotation = new Quaternion();
@@ -702,12 +702,12 @@ public class ActionAnimation : BaseAnimation
 
         // Pursuit is dropped when no next action time exists or the target will be down by then.
         if (fightActionModel.IsNeedCheckPursueType()) {
-            fightActionModel.PursueType = FightActionModel.PursueType_Single;
+            fightActionModel.PursueType = SkillPursue.A_ER_FA;
             BeAttackFlyAnimation targetFlyAnimation = targetGameObject.GetComponent<BeAttackFlyAnimation>();
             float continueTime = fightActionModel.GetNextActionTime();
             // A negative continueTime means no following action, so pursuit is not played.
             if (continueTime < 0 || targetFlyAnimation.GetGameObjectIsDown(continueTime)) {
-                fightActionModel.PursueType = FightActionModel.PursueType_None;
+                fightActionModel.PursueType = 0;
             }
         }
 
@@ -1134,7 +1134,7 @@ public class ActionAnimation : BaseAnimation
         this.attackAnimation = attackAnimation;
         fightBeAttackModel.attackAnimation = attackAnimation;
         beAttackAnimation.BeAttack(fightBeAttackModel, hasNext, isTriggerNext);
-        if (attackAnimation.lookTargetType == LookAtType.target && !isLooking) {
+        if (attackAnimation.lookTargetType == (int)LookAtType.lookAt && !isLooking) {
             SmoothLookAt(attackAnimation.transform.position, 200);
             IsLooking = true;
         }

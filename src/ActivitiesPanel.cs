@@ -1,4 +1,3 @@
-using Game.UI.UIPage.StageFunctionsPage;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -122,16 +121,16 @@ public class ActivitiesPanel : AppModule
             }
             // Red-dot listeners are added only once the buttons exist, so early events cannot
             // reach an empty btnGoDic.
-            AppOpenManager.AddEventListener(AppOpenManager.ADD_RED_POINT, OnAddRedPoint);
-            AppOpenManager.AddEventListener(AppOpenManager.REMOVE_RED_POINT, OnRemoveRedPoint);
+            AppOpenManager.AddEventListener(AppOpenEvent.ADD_RED_POINT, OnAddRedPoint);
+            AppOpenManager.AddEventListener(AppOpenEvent.REMOVE_RED_POINT, OnRemoveRedPoint);
         }
             );
         base.OnShow();
     }
     protected override void OnHide()
     {
-        AppOpenManager.RemoveEventListener(AppOpenManager.ADD_RED_POINT, OnAddRedPoint);
-        AppOpenManager.RemoveEventListener(AppOpenManager.REMOVE_RED_POINT, OnRemoveRedPoint);
+        AppOpenManager.RemoveEventListener(AppOpenEvent.ADD_RED_POINT, OnAddRedPoint);
+        AppOpenManager.RemoveEventListener(AppOpenEvent.REMOVE_RED_POINT, OnRemoveRedPoint);
         if (pageDic != null)
         {
             foreach (var kvp in pageDic)

@@ -76,7 +76,7 @@ public class ActorInfoPanel : AppModule
     protected override void OnAwake()
     {
         isTryGC = true;
-        tagGroup = transform.GetComponent<NavigateGroup>("NavigateGroup");
+        tagGroup = CommonUtil.GetComponent<NavigateGroup>(transform, "NavigateGroup");
         tagGroup.OnSelect = SelectTag;
 
         CloseButton.AddCloseButton(this.transform, Hide);
@@ -667,7 +667,7 @@ public class ActorInfoPanel : AppModule
 
     void BackToCamp(GameObject go)
     {
-        if (SceneManager.Instance.MapConf.processType != (int)MapProcessType.NotMap)
+        if (SceneManager.Instance.MapConf.processType != MapProcessType.MAP_PROCESS_5)
         {
             int targetMapId = SingletonInstance<ConfigManager>.Instance.GetCampMap((int)Global.ActorInfo.campId);
 
@@ -693,7 +693,7 @@ public class ActorInfoPanel : AppModule
 
     void BackToCapital(GameObject go)
     {
-        if (SceneManager.Instance.MapConf.processType != (int)MapProcessType.NotMap)
+        if (SceneManager.Instance.MapConf.processType != MapProcessType.MAP_PROCESS_5)
         {
             if (SceneManager.Instance.MapID != Global.mainCity)
             {

@@ -106,7 +106,7 @@ public class AppModule:MonoBehaviour
 		data = obj;
 		// Without a set type, it comes from the object name before "(", so a clone "X(Clone)"
 		// parses as X; a name that is not an enum value throws.
-		if(type == ModuleEnum.None && string.IsNullOrEmpty(typeOfLuaModule))
+		if(type == ModuleEnum.UI_NONE && string.IsNullOrEmpty(typeOfLuaModule))
 		{
 			string[] s = gameObject.name.Split('(');// hard code
 			            type = (ModuleEnum)Enum.Parse(typeof(ModuleEnum),s[0]);
@@ -136,7 +136,7 @@ public class AppModule:MonoBehaviour
 		
         isHide = false;
 		
-        if( isStopTracking && type!=ModuleEnum.None)
+        if( isStopTracking && type!=ModuleEnum.UI_NONE)
         {
             PlayerManager.Instance.StopTracking();
         }

@@ -51,7 +51,7 @@ class AssetUtil
         // Short-circuits: when hot update is off this returns false without touching the disk. The
         // name is joined under the platform folder, e.g. "aa.assetBundle" becomes
         // CacheUrl/<platformString>/aa.assetBundle.
-        return Global.isOpenHotUpdate && File.Exists(Path.Combine(CacheUrl,platform.platformString + "/" + name));
+        return Global.isOpenHotUpdate && File.Exists(Path.Combine(CacheUrl,Global.platformString + "/" + name));
     }
 
     /// <summary>
@@ -60,7 +60,7 @@ class AssetUtil
     /// </summary>
     public static bool CheckLuaFileExists()
     {
-        string path = Path.Combine(CacheUrl, platform.platformString + "/Lua/Global.lua");
+        string path = Path.Combine(CacheUrl, Global.platformString + "/Lua/Global.lua");
         if (File.Exists(path))
         {
             return true;

@@ -852,7 +852,7 @@ public class BasePaopao : MonoBehaviour
             voiceStr = voice.id + "|" + ' ' + "|" + voice.time;
         else
             voiceStr = string.Empty;
-        PaopaoManager.Instance.HandlerPaopao(Info, accept, voiceStr);
+        PaopaoManager.Instance.HandlerPaopao(Info, accept, voiceStr, 0);
 
         if (accept && isVirtual)
         {

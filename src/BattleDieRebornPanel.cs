@@ -64,14 +64,14 @@ public class BattleDieRebornPanel : AppModule
 
         // The listener removes itself on the first update, so counts are read once per showing,
         // after UpdateList refreshes the bag.
-        ItemManager.AddEventListener(ItemEvent.ItemUpdate.ToString(), onItemUpdate);
+        ItemManager.AddEventListener(ItemEvent.ITEM_UPDATE, onItemUpdate);
 
         ItemManager.UpdateList(ItemEnum.BAG);
     }
 
     void onItemUpdate(BaseEvent e)
     {
-        ItemManager.RemoveEventListener(ItemEvent.ItemUpdate.ToString(), onItemUpdate);
+        ItemManager.RemoveEventListener(ItemEvent.ITEM_UPDATE, onItemUpdate);
         int count = ItemManager.GetItemCnt(102001);
         fuHuoYao_Num.text = LanguageXml.GetLanguage("[FFF799]剩余：") + count + "[-]";
         yuanBao_Num.text = LanguageXml.GetLanguage("[FFF799]剩余：") + CommonUtil.simplifyNum(Global.ActorInfo.Diamand, true) + "[-]";

@@ -1355,7 +1355,7 @@ public class BattlePVPManager
 		// The skill must exist in skillMap; a missing id makes the dictionary indexer throw before
 		// the null check is reached.
 		SkillConf skillConf = ConfigManager.Instance.skillMap [skillId];
-		if (skillConf!=null && skillConf.Type == BattleSkillType.UNIQUE) {
+		if (skillConf!=null && skillConf.Type == SkillType.UNIQUE) {
 			BattleUniqueSkillInfo uniqueSkillInfo;
 			if (camp == _selfCamp) {
 				uniqueSkillInfo = GetUniqueSkillByPos (_selfUniqueSkillList, pos);

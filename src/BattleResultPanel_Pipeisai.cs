@@ -87,7 +87,7 @@ public class BattleResultPanel_Pipeisai : AppModule {
         // callback.
         if (PlayerManager.Instance.HeroModel != null) {
             int actionResId = PlayerManager.Instance.HeroPlayer.Info.ActionResId;
-            TextureLoader.Load<UnityEngine.Texture2D>(AssetUtil.GetHeroBustIconUrl(actionResId), texture => {
+            TextureLoader.Load(AssetUtil.GetHeroBustIconUrl(actionResId), texture => {
                 heroTexture.mainTexture = texture;
             });
         }

@@ -539,15 +539,15 @@ public class Build : BaseMapObject
                 case 4:
                     isNeedCheckInteractiveByUpdate = true;
                     isCanInteractiveInByUpdate = true;
-                    // A chest that is not cooling down gets the State_Die action and one that is
-                    // gets State_Standby2. This is kept in sync with FubenManager's cooldown
+                    // A chest that is not cooling down gets the die action and one that is
+                    // gets idle2. This is kept in sync with FubenManager's cooldown
                     // record.
                     if (!FubenManager.CheckIsCDing(SceneManager.Instance.MapID, Id))
                     {
-                        ActionType = (int)NpcConf.State.State_Die;
+                        ActionType = ActionEnumType.die;
                     }else
                     {
-                        ActionType = (int)NpcConf.State.State_Standby2;
+                        ActionType = ActionEnumType.idle2;
                     }
                     break;
                 case 5: // 地宫金币
@@ -715,7 +715,7 @@ public class Build : BaseMapObject
                         Alert.Show(LanguageXml.GetLanguage("发现一个奇怪的宝箱，是否打开？"), OpenBaoXiang, null);
                     }else
                     {
-                        ActionType = (int)NpcConf.State.State_Standby2;
+                        ActionType = ActionEnumType.idle2;
                     }
                 }
                 break;
@@ -798,7 +798,7 @@ public class Build : BaseMapObject
         ProtoManager.AddMsgListener<stAckOpenTrapBox_SC>(onOpenBaoXiang);
         ProtoManager.Send(msg);
 
-        ActionType = (int)NpcConf.State.State_Attack;
+        ActionType = ActionEnumType.outAction;
     }
 
     void onOpenBaoXiang(BaseEvent baseEvt)
@@ -829,7 +829,7 @@ public class Build : BaseMapObject
                 FubenConf fuben = SingletonInstance<ConfigManager>.Instance.fubenMap[fubenId];
                 SetTimeout.Start(() =>
                 {
-                    BattleAIManager.BattleStart(fubenId, (int)Global.BATTLE_FLAG.BATTLE_FLAG_BAO_XIANG_FUBEN);
+                    BattleAIManager.BattleStart(fubenId, 10);
                     
                 },1.0f);
             }

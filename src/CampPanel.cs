@@ -253,7 +253,7 @@ public class CampPanel : AppModule
     /// </summary>
     private void timeConvert()
     {
-        uint minTime = model.leftChangeCampTime / 60;
+        uint minTime = (uint)model.leftChangeCampTime / 60;
         uint hourTime = minTime / 60;
         uint dayTime = hourTime / 24;
         if (dayTime > 0)

@@ -80,9 +80,9 @@ public class CampTui3DRole : MonoBehaviour
                 return;
             // Sets the fight idle state again whenever layer 0 leaves it, named by the enum's
             // number.
-            if (!animator.GetCurrentAnimatorStateInfo(0).IsName("Base Layer." +(int)AvatarActionType.Fight_Idle))
+            if (!animator.GetCurrentAnimatorStateInfo(0).IsName("Base Layer." +ActionEnumType.fight_idle))
             {
-                animator.SetInteger(Animator.StringToHash("actionType"), (int)AvatarActionType.Fight_Idle);
+                animator.SetInteger(Animator.StringToHash("actionType"), ActionEnumType.fight_idle);
                 animator.SetBool("isAtomic", true);
             }
         }

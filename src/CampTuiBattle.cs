@@ -1,8 +1,5 @@
-using Bitesnack;
 using LuaInterface;
-using Pathfinding.Serialization.JsonFx;
 using ProtoBuf;
-using Shared;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -197,7 +197,7 @@ public class CampTuiController
     {
         // Also removes the formation listener here, in case the formation screen was never shown
         // after it was added.
-        ModuleManager.RemoveEventListener(ModuleEventID.SHOW, onSetAppModuleRenderQueue);
+        ModuleManager.RemoveEventListener(ModuleEvent.SHOW, onSetAppModuleRenderQueue);
         CampTuiController.isCamp = false;
         IsBattle = false;
         CampTuiController.isGoldMax = false;
@@ -1114,7 +1114,7 @@ public class CampTuiController
     /// <param name="go"></param>
     public void CampFormationClick(GameObject go)
     {
-        ModuleManager.AddEventListener(ModuleEventID.SHOW, onSetAppModuleRenderQueue);
+        ModuleManager.AddEventListener(ModuleEvent.SHOW, onSetAppModuleRenderQueue);
         ModuleManager.Show(ModuleEnum.UI_FORMATION);
     }
 
@@ -1125,7 +1125,7 @@ public class CampTuiController
         {
             // The handler removes itself on the first formation show, so the 4500 render queue is
             // applied only once for each click.
-            ModuleManager.RemoveEventListener(ModuleEventID.SHOW, onSetAppModuleRenderQueue);
+            ModuleManager.RemoveEventListener(ModuleEvent.SHOW, onSetAppModuleRenderQueue);
             AppModule module = ModuleManager.GetModuleByType(ModuleEnum.UI_FORMATION);
             ModuleManager.GetModuleByType(ModuleEnum.UI_FORMATION);
             ModuleManager.SetAppModuleRenderQueue(module, 4500);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using ProtoBuf;
 using ProtoBuf.Meta;
-using ProtoBuf.IO;
 using ProtoMsg;
 
 /// <summary>

@@ -287,7 +287,7 @@ public class ChatInToolBar : MonoBehaviour
         {
             channel = (int)CHANNEL.FACTION;
         }
-        else if (channel == (int)CHANNEL.CLIENT_PARTY && !AppOpenManager.Contains((int)MODULE.MODULE_TEAM))
+        else if (channel == (int)CHANNEL.CLIENT_PARTY && !AppOpenManager.Contains((int)AppType.GANG))
         {
             PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("门派功能未开启！"), 1.5f);
             return;

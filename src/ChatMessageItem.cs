@@ -79,12 +79,12 @@ public class ChatMessageItem : MonoBehaviour
 				DestroyImmediate(voiceItem.gameObject);
 			}
 
-			// These messages have no sender (system, or faction and bubble messages with userID
+			// These messages have no sender (system, or guild and paopao messages with userID
 			// 0). They get no portrait, the content shifts left, and the text may be up to 490
 			// wide instead of 408.
 			if (info.channel == (int)ChatChannel.SYSTEM ||
-					(info.channel == (int)ChatChannel.FACTION && info.userID == 0) ||
-					(info.channel == (int)ChatChannel.BUBBLE && info.userID == 0))
+					(info.channel == (int)ChatChannel.GUILD && info.userID == 0) ||
+					(info.channel == (int)ChatChannel.PAOPAO && info.userID == 0))
 			{
 				contentTF.localPosition = new Vector3(-100, 0, 0);
 				iconGO.SetActive(false);
@@ -130,10 +130,10 @@ public class ChatMessageItem : MonoBehaviour
 				case (int)ChatChannel.WORLD:
 					channelLabel.text = LanguageXml.GetLanguage("世界");
 					break;
-				case (int)ChatChannel.COUNTRY:
+				case (int)ChatChannel.CAMP:
 					channelLabel.text = LanguageXml.GetLanguage("阵营");
 					break;
-				case (int)ChatChannel.FACTION:
+				case (int)ChatChannel.GUILD:
 					channelLabel.text = LanguageXml.GetLanguage("门派");
 					break;
 				case (int)ChatChannel.TEAM:
@@ -142,7 +142,7 @@ public class ChatMessageItem : MonoBehaviour
 				case (int)ChatChannel.PRIVATE:
 					channelLabel.text = LanguageXml.GetLanguage("私聊");
 					break;
-				case (int)ChatChannel.BUBBLE:
+				case (int)ChatChannel.PAOPAO:
 					channelLabel.text = LanguageXml.GetLanguage("泡泡");
 					break;
 			}

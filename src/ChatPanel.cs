@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ClientServerCommon;
 using UnityEngine;
 
 public class ChatPanel : AppModule
@@ -238,7 +237,7 @@ public class ChatPanel : AppModule
 
         // Here data is non-null only if it is a ChatMessageInfo, since a ChatChannel returned
         // above.
-        SwitchChannel(this.data != null ? chatMessageInfo.channel : ChatChannel.WORLD);
+        SwitchChannel(this.data != null ? (ChatChannel)chatMessageInfo.channel : ChatChannel.WORLD);
 	}
 
     private IChatUserListPanel UserListPanel;

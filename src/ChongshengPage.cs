@@ -33,11 +33,11 @@ public class ChongshengPage : MonoBehaviour
 		// The reply listener is added per click and removed when the reply arrives or on Hide, so
 		// a second click before the reply may register a second handler.
 		ProtoManager.AddMsgListener<stRetHeroRelifeRew_SC>(new Action<BaseEvent>(this.onGetHeroRelifeRew));
-		stReqHeroRelifeRew_CS stReqHeroRelifeRew_CS = new stReqHeroRelifeRew_CS();
+		stReqHeroRelifeRew_CS msg = new stReqHeroRelifeRew_CS();
 		// The request uses the shared LianhuaPanel.chongshengItem, not heroGrid.Info; both hold
 		// the same hero only while Show has run since it was last changed.
-		stReqHeroRelifeRew_CS.heroid = LianhuaPanel.chongshengItem.ID;
-		ProtoManager.Send<stReqHeroRelifeRew_CS>(stReqHeroRelifeRew_CS);
+		msg.heroid = LianhuaPanel.chongshengItem.ID;
+		ProtoManager.Send<stReqHeroRelifeRew_CS>(msg);
 	}
 
 	private void onGetHeroRelifeRew(BaseEvent obj)

@@ -1,7 +1,4 @@
 using UnityEngine;
-using USocket.Message;
-using USocket.Consts;
-using SPacket;
 
 /// <summary>
 /// Actor attribute update; ignored until ActorInfo exists.

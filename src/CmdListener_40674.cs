@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Proto;
 
 /// <summary>
 /// Keeps at most one pending team invite per sender and broadcasts the whole list after every
@@ -41,7 +40,7 @@ public class CmdListener_40674
         }
         // A new or replacing invite always goes to the end of the list.
         inviteList.Add( cmd);
-        NotifyManager.Instance.DispatchEvent( new NotifyEvent( NotifyType.UPDATE_PI_PEI_INVITE, inviteList ) );
+        NotifyManager.Instance.DispatchEvent( new NotifyEvent( NotifyEvent.UPDATE_PI_PEI_INVITE, inviteList ) );
     }
     /// <summary>
     /// 60679 is reused to withdraw an invite. The sender's entry is removed, and listeners are
@@ -59,7 +58,7 @@ public class CmdListener_40674
             if (c.userName == cmd.userName)
             {
                 inviteList.Remove(c);
-                NotifyManager.Instance.DispatchEvent(new NotifyEvent(NotifyType.UPDATE_PI_PEI_INVITE, inviteList));
+                NotifyManager.Instance.DispatchEvent(new NotifyEvent(NotifyEvent.UPDATE_PI_PEI_INVITE, inviteList));
                 break;
             }
         }
@@ -73,7 +72,7 @@ public class CmdListener_40674
                 c = inviteList[i];
                 if (c.userName == selectName) {
                     inviteList.Remove(c);
-                    NotifyManager.Instance.DispatchEvent( new NotifyEvent( NotifyType.UPDATE_PI_PEI_INVITE, inviteList ) );
+                    NotifyManager.Instance.DispatchEvent( new NotifyEvent( NotifyEvent.UPDATE_PI_PEI_INVITE, inviteList ) );
                     break;
                 }
             }

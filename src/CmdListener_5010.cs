@@ -1,5 +1,4 @@
 using System;
-using Proto;
 
 public class CmdListener_5010
 {
@@ -37,11 +36,11 @@ public class CmdListener_5010
                     // queued instead of shown at once.
                     if(SceneManager.Instance.SceneType == SceneEnum.BATTLE || ModuleManager.CheckModuleIsShow(ModuleEnum.UI_APP_OPEN))
                     {
-                        ModuleManager.AddDelayPanel(ModuleEnum.UI_LEVEL_UP_SHOW,new System.Collections.Generic.List<HeroInfo>{Global.ActorHeroInfo.Copy(), cmd.Info},true,true);
+                        ModuleManager.AddDelayPanel(ModuleEnum.UI_LEVEL_UP_PANEL,new System.Collections.Generic.List<HeroInfo>{Global.ActorHeroInfo.Copy(), cmd.Info},true,true);
                     }
                     else
                     {
-                        ModuleManager.Show(ModuleEnum.UI_LEVEL_UP_SHOW,new System.Collections.Generic.List<HeroInfo>{Global.ActorHeroInfo.Copy(), cmd.Info},true,false);
+                        ModuleManager.Show(ModuleEnum.UI_LEVEL_UP_PANEL,new System.Collections.Generic.List<HeroInfo>{Global.ActorHeroInfo.Copy(), cmd.Info},true,false);
                     }
                 }
             }

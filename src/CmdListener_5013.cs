@@ -1,4 +1,3 @@
-using Proto;
 
 public class CmdListener_5013
 {

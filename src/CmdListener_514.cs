@@ -1,5 +1,4 @@
 using System;
-using Proto;
 
 public class CmdListener_514
     {
@@ -54,7 +53,7 @@ public class CmdListener_514
                 SetInterval.Clear (new System.Action (CountDownContinueTimeInterval));
                 if (SocketManager.Instance.IsConnected) {
                     //心跳超时，断开
-                    SocketManager.Instance.Close (true);
+                    SocketManager.Close (true);
                 }
             }
         }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Proto;
 
 public class CmdListener_6154
 {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Proto;
 
 
 public class CmdListener_6205

@@ -1,5 +1,4 @@
 using System;
-using Proto;
 
 public class CmdListener_6207
 {

@@ -174,7 +174,7 @@ public class CmdListener_6781 : EventDispatcher {
                         {
                             appList[i].gameObject.AddComponent<RedPoint>();
                             // The VIP button uses the 70,70 offset.
-                            if (appList[i].id == (int)AppOpenEnum.VIP)
+                            if (appList[i].id == (int)AppType.VIP_PRIVILEGE)
                             {
                                 RedPoint rp = appList[i].gameObject.GetComponent<RedPoint>();
                                 rp.LocalPosition = new Vector3(70, 70, 0);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SPacket;
 
 /// <summary>
 /// Reward item ids follow a one-byte count, at most 255.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SPacket;
 
 /// <summary>
 /// Level is one byte and is read before the 4-byte score.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SPacket;
 
 /// <summary>
 /// Single byte count, 0 to 255.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SPacket;
 
 /// <summary>
 /// Layout: 8-byte user id, then the hero id and star as 4-byte ints.

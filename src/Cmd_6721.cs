@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SPacket;
 /// <summary>
 /// One matched-arena hero: a type id plus the hero's unique 8-byte id.
 /// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SPacket;
 
 /// <summary>
 /// Result, then score and refresh time; GetError maps only code 1.

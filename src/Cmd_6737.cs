@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SPacket;
 /// <summary>
 /// Both counts come first, enemy before self, then the enemy heroes precede our own in the same
 /// order.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SPacket;
 /// <summary>
 /// Same layout as Cmd_6721: byte count, then HeroID and 8-byte ID per hero.
 /// </summary>

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SPacket;
 
 /// <summary>
 /// One side of a match result, assigned by name in Cmd_6741.

@@ -1,4 +1,3 @@
-using Proto;
 
 /// <summary>
 /// 用于处理服务器通用的 提示消息

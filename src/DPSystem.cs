@@ -189,7 +189,7 @@ public class DPSystem : AppModule
     {
         // If the next level has no config entry, the player is at the top level and the max view
         // is shown instead.
-        int nextVipLevel = Global.ActorInfo.VipLevel+1;
+        int nextVipLevel = (int)Global.ActorInfo.VipLevel+1;
         if (SingletonInstance<ConfigManager>.Instance.vipConfDictionary.ContainsKey(nextVipLevel))
         {
             next.gameObject.SetActive(true);
@@ -225,7 +225,7 @@ public class DPSystem : AppModule
     void SetVipTexture()
     {
         int id = 0;
-        int vip = Global.ActorInfo.VipLevel;
+        int vip = (int)Global.ActorInfo.VipLevel;
         // Badge icon ids come in two ranges: levels below 13 map to 252 + level (VIP 5 gives 257),
         // later levels to 273 + level (VIP 13 gives 286).
         if (vip < 13)

@@ -1,7 +1,4 @@
 using System;
-using Logic;
-using Common;
-using UIManager;
 using System.Collections.Generic;
 using UnityEngine;
 using ProtoMsg;

@@ -1,4 +1,3 @@
-using Ghost.Utils;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -13,6 +13,22 @@ public class DpPrefabBouns
     public DPButton dp;
 
     /// <summary>
+    /// Fills the row prefab (children label, bouns, receive) and registers its claim button.
+    /// </summary>
+    public DpPrefabBouns(DpButtonValue dpValue, DPButtonManager dpManager, Transform prefab)
+    {
+        obj = prefab.gameObject;
+        label = CommonUtil.GetComponent<UILabel>(prefab, "label");
+        bouns = prefab.Find("bouns");
+        receive = prefab.Find("receive");
+        dp = new DPButton(dpValue, receive);
+        dpManager.AddState(dp);
+        UIEventListener.Get(receive.gameObject).onClick = dp.ClickBouns;
+        SetLabel(dpValue);
+        AddBouns(dpValue);
+    }
+
+    /// <summary>
     /// 设置文字
     /// </summary>
     /// <param name="dpValue"></param>

@@ -156,7 +156,7 @@ public class EnemyGridItem : MonoBehaviour
         // The enemy's charid is recorded so the battle system knows who is being avenged.
         BattleAIManager.revengeUserId = _stEnemyInfo.charid;
 
-        BattleAIManager.StartContinueBattle(selfGroup, enemyGroup, 999998, ModuleEnum.UI_ENEMY_MODULE);
+        BattleAIManager.StartContinueBattle(selfGroup, enemyGroup, 999998, 19);
     }
 
     /// <summary>

@@ -124,6 +124,14 @@ public enum NpcFuncType
     worldBossMonster,  // npc类型 世界BOSS 开始战斗按钮
     dongYingElite,  // 东陵
     dongYingBoss,	// 东陵
+    // Further kinds that Npc.cs handles (head icons, world boss challenge, closed features)
+    player,
+    suFuJa,
+    wanted,
+    mission,
+    exchange,
+    eliteMonster,
+    worldBoss,
 };
 
 ///小地图标记类型

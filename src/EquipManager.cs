@@ -261,7 +261,7 @@ public class EquipManager
     {
         // Flags stay as they were when the feature is closed, so stale canUpGrade values may
         // remain.
-        if (!AppOpenManager.Contains(AppOpen.DENG_LV))
+        if (!AppOpenManager.Contains((int)AppType.EQUIP_SHENG_JIE))
             return;
         if (EquipList.Count > 0)
         {
@@ -295,7 +295,7 @@ public class EquipManager
     public static void checkBaoShiInset()
     {
         // Returns before touching any canInset flag when the jewel feature is closed.
-        if (!AppOpenManager.Contains(AppOpen.JEWEL))
+        if (!AppOpenManager.Contains((int)AppType.JEWEL))
             return;
         for (int i = 0; i < EquipList.Count; i++)
         {

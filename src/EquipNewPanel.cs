@@ -1,8 +1,6 @@
 #region
 
 using System.Collections.Generic;
-using Logic;
-using Module.Log;
 using UnityEngine;
 
 #endregion

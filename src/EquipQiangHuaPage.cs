@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using CSProtocol;
 
 public class EquipQiangHuaPage
 {
@@ -736,7 +735,7 @@ public class EquipQiangHuaPage
     public bool NeedRedPoint()
     {
         bool showRed = true;
-        if (AppOpenManager.Contains((int)OpenType.Equip_Strengthen))
+        if (AppOpenManager.Contains((int)AppType.EQUIP_QIANG_HUA))
         {            
             // Shows the badge only when the feature is open, some piece is below the hero level
             // and coins or the item are enough. strengthenNotFull is read before IsCoinEnough

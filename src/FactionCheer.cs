@@ -1,6 +1,5 @@
 using UnityEngine;
 using ProtoMsg;
-using GCGame.Table;
 
 /// <summary>
 /// Cheer panel view over a prefab; the constructor expects all listed child paths to exist under

@@ -31,6 +31,11 @@ public enum FactionBounsEnum
     FACTION_TYPE_8,
     //派系钻石
     FACTION_TYPE_9,
+    // Default lists that FactionItemBouns registers on creation
+    ExchangeCoin,
+    DragonPoint,
+    ShowTime,
+    CampaignExcelVit,
 }
 public interface FactionMessageInterface
 {

@@ -184,7 +184,7 @@ public class FastHelpManager
     public void showUserItemHere(ItemInfo ii = null, int itemID = -1)
     {
         // Prompts appear only in the normal scene type, never in other scene types.
-        if ( SceneManager.Instance.SceneType != SceneType.Scene)
+        if ( SceneManager.Instance.SceneType != SceneEnum.CITY)
         {
             return;
         }

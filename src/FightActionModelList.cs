@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Global;
+using static Global;
 using UnityEngine;
 
 /// <summary>
 /// Ordered list of the action models for one attack step, with two cursors: index for the strike
-/// pass and outIndex for the entry pass. Models whose skill type is PURSUE_HETI are routed into the
+/// pass and outIndex for the entry pass. Models whose skill type is PURSUE are routed into the
 /// chained list in next instead of this one.
 /// </summary>
 public class FightActionModelList
@@ -123,21 +123,21 @@ public class FightActionModelList
 
     public bool IsNeedIdleCameraBack()
     {
-        return attackSkillType == SkillType.PURSUE_HETI ||
+        return attackSkillType == SkillType.PURSUE ||
                attackSkillType == SkillType.PURSUE_GANK ||
                attackSkillType == SkillType.NIGIHAYAKI;
     }
 
     public bool IsNeedHideOther()
     {
-        return attackSkillType == SkillType.PURSUE_HETI ||
+        return attackSkillType == SkillType.PURSUE ||
                 attackSkillType == SkillType.PURSUE_GANK ||
                 attackSkillType == SkillType.NIGIHAYAKI;
     }
 
     public bool IsPursue()
     {
-        return attackSkillType == SkillType.PURSUE_HETI;
+        return attackSkillType == SkillType.PURSUE;
     }
 
     public bool HasNext()
@@ -147,11 +147,11 @@ public class FightActionModelList
 
     /// <summary>
     /// Returns the model's position in whichever list received it, which is next's list for
-    /// PURSUE_HETI. Callers use it as outIndex to pick an out slot.
+    /// PURSUE. Callers use it as outIndex to pick an out slot.
     /// </summary>
     public int AddFightActionModel(FightActionModel fightActionModel)
     {
-        if (fightActionModel.SkillConf.Type == SkillType.PURSUE_HETI)
+        if (fightActionModel.SkillConf.Type == SkillType.PURSUE)
         {
             if (next == null)
             {
@@ -217,12 +217,12 @@ public class FightActionModelList
     }
 
     /// <summary>
-    /// True when the upcoming PURSUE_HETI model is played by the same hero component as the current
+    /// True when the upcoming PURSUE model is played by the same hero component as the current
     /// one. currentActionModel must not be null.
     /// </summary>
     public bool CheckNextPurseIsRepeat()
     {
-        if (currentActionModel.Type == SkillType.PURSUE_HETI && index < fightModelList.Count)
+        if (currentActionModel.Type == SkillType.PURSUE && index < fightModelList.Count)
         {
             FightActionModel actionModel = fightModelList[index];
             return (currentActionModel.OutHeroAction == actionModel.OutHeroAction);
@@ -302,7 +302,7 @@ public class FightActionModelList
     /// <summary>
     /// Children copy the parent's slot, so the parent must come earlier in the list to have its
     /// slot set already. Models with a nonzero actionTarget count up from 0 without limit. The
-    /// others cycle 0..3 (maxPursueIndex2 is 4), so a fifth model reuses slot 0. Only PURSUE_HETI
+    /// others cycle 0..3 (maxPursueIndex2 is 4), so a fifth model reuses slot 0. Only PURSUE
     /// models on the right-hand path get outForFightPosition3, taken from slot pursueIndex + 10;
     /// for example, pursueIndex 2 gives out slot 12.
     /// </summary>
@@ -322,7 +322,7 @@ public class FightActionModelList
                 else
                 {
                     var skillProcConf = fightActionModel.GetSkillProcConfBy();
-                    if (skillProcConf != null && (skillProcConf.actionPathType == ActionPathType.FROM_LEFT || skillProcConf.actionPathType == ActionPathType.FROM_RIGHT))
+                    if (skillProcConf != null && (skillProcConf.actionPathType == (int)ActionPathType.line || skillProcConf.actionPathType == (int)ActionPathType.parabola))
                     {
                         if (Vector3.Distance(skillProcConf.actionTarget, Vector3.zero) > 0)
                         {
@@ -333,7 +333,7 @@ public class FightActionModelList
                         {
                             fightActionModel.pursueIndex = indexRight;
                             indexRight = (indexRight + 1 < maxPursueIndex2) ? (indexRight + 1) : 0;
-                            if (fightActionModel.Type == SkillType.PURSUE_HETI)
+                            if (fightActionModel.Type == SkillType.PURSUE)
                             {
                                 if (fightActionModel.campType == HeroCampType.enemy)
                                     fightActionModel.outForFightPosition3 = SingletonInstance<FightManager>.Instance.GetOutLeft(fightActionModel.pursueIndex + outForFightPosition3StartIndex);
@@ -426,7 +426,7 @@ public class FightActionModelList
     {
         if (battleCastSkillInfo.AttackList.Count == 0)
         {
-            if (Global.Global.IsDebug)
+            if (Global.IsDebug)
             {
                 PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("当前攻击包没有攻击目标 SkillID ") + (battleCastSkillInfo.SkillID), 1.5f);
                 Debug.Log(LanguageXml.GetLanguage("当前攻击包没有攻击目标 SkillID ") + (battleCastSkillInfo.SkillID));
@@ -465,7 +465,7 @@ public class FightActionModelList
             GameObjectModel  gameObjectModel = fightActionModel.OutHeroAction.gameObjectModel;
             BattleHeroInfo heroInfo = gameObjectModel.battleHeroInfo.Clone;
             heroInfo.HeroID = fightActionModel.SkillProcConfs[0].hetiHeroId;
-            Global.Main.Instance.StartCoroutine(SingletonInstance<FightManager>.Instance.AddHero(heroInfo, (ActionAnimation hetiAction) => {
+            Main.Instance.StartCoroutine(SingletonInstance<FightManager>.Instance.AddHero(heroInfo, (ActionAnimation hetiAction) => {
                 hetiAction.isHeti = true;
                 fightActionModel.outHero = hetiAction.gameObject;
                 fightActionModel.OutHeroAction = hetiAction;
@@ -483,7 +483,7 @@ public class FightActionModelList
             var beAttackActionAnimation = SingletonInstance<FightManager>.Instance.BattleScene.GetAction(battleSkillAttackInfo.HeroInfo.Index - 1, battleSkillAttackInfo.HeroInfo.TeamID);
             if (beAttackActionAnimation == null)
             {
-                if (Global.Global.IsDebug)
+                if (Global.IsDebug)
                 {
                     PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("找不到被击者 Index ") + (battleCastSkillInfo.HeroInfo.Index) + " TeamID " + battleCastSkillInfo.HeroInfo.TeamID, 1.5f);
                     Debug.Log(LanguageXml.GetLanguage("找不到被击者 Index ") + (battleCastSkillInfo.HeroInfo.Index) + " TeamID " + battleCastSkillInfo.HeroInfo.TeamID);
@@ -502,7 +502,7 @@ public class FightActionModelList
                 fightBeAttackModel.enemyActionAnimation = beAttackActionAnimation;
                 fightBeAttackModel.battleSkillAttackInfo = battleSkillAttackInfo;
                 fightBeAttackModel.blood = battleSkillAttackInfo.BloodCurrent;
-                fightBeAttackModel.bloodTrueChange = Mathf.Min(battleSkillAttackInfo.BloodChange, beAttackActionAnimation.Hp + beAttackActionAnimation.ExtraHp);//这里要取较小值，否则分血量的时候会分出额外的血量出来，导致分血量的结果有出入
+                fightBeAttackModel.bloodTrueChange = (int)Mathf.Min(battleSkillAttackInfo.BloodChange, beAttackActionAnimation.Hp + beAttackActionAnimation.ExtraHp);//这里要取较小值，否则分血量的时候会分出额外的血量出来，导致分血量的结果有出入
                 fightActionModel.fightBeAttackModelList.Add(fightBeAttackModel);
             }
             if (BattlePVPManager.PvpType == 103)

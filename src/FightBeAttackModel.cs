@@ -1,5 +1,5 @@
 using UnityEngine;
-using Global;
+using static Global;
 using System.Collections.Generic;
 /// <summary>
 /// Per-target hit data. Damage and combo are split first across hit levels, then across the hits

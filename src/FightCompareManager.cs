@@ -73,7 +73,7 @@ public class FightCompareManager : SingletonInstance<FightCompareManager>
         stPinZhanEnd_SC = e.GetData<ProtoMsg.stPinZhanEnd_SC>();
         // The result window opens only in a normal city map with a loaded scene. Elsewhere the end
         // data is only stored.
-        if (SceneManager.Instance.SceneType == SceneType.City&&SceneManager.Instance.Scene!=null && SceneManager.Instance.MapConf != null&& SceneManager.Instance.MapConf.processType==MapProcessType.Normal)
+        if (SceneManager.Instance.SceneType == SceneEnum.CITY&&SceneManager.Instance.Scene!=null && SceneManager.Instance.MapConf != null&& SceneManager.Instance.MapConf.processType==MapProcessType.MAP_PROCESS_0)
         {
             ModuleManager.Show(ModuleEnum.UI_FIGHT_RESLUT, null, true, false,true);
 
@@ -82,7 +82,7 @@ public class FightCompareManager : SingletonInstance<FightCompareManager>
     private void OnPinZhanMsg(BaseEvent obj)
     {
 		// The start request is sent only in the city with no module open.
-		if(ModuleManager.AnyModuleOpen == false && SceneManager.Instance.SceneType == SceneType.City)
+		if(ModuleManager.AnyModuleOpen == false && SceneManager.Instance.SceneType == SceneEnum.CITY)
 		{
 			ProtoMsg.stPinZhanStart_CS req = new ProtoMsg.stPinZhanStart_CS();
 			ProtoManager.Send<ProtoMsg.stPinZhanStart_CS>(req);
@@ -97,7 +97,7 @@ public class FightCompareManager : SingletonInstance<FightCompareManager>
 		// Type 1 opens the challenge panel at the toolbar's popup position, drawn at depth 100.
 		if(StPinZhanInfo_SC.type == 1)
 		{
-            if (SceneManager.Instance.SceneType == SceneType.City && SceneManager.Instance.MapConf.processType == MapProcessType.Normal && SceneManager.Instance.Scene.UILayer != null)
+            if (SceneManager.Instance.SceneType == SceneEnum.CITY && SceneManager.Instance.MapConf.processType == MapProcessType.MAP_PROCESS_0 && SceneManager.Instance.Scene.UILayer != null)
             {
                 GameObject pop = Toolbar.Instance.getPopPos();
                 if (pop != null)
@@ -116,7 +116,7 @@ public class FightCompareManager : SingletonInstance<FightCompareManager>
 		}
 		// While lefttime is above zero a minimized challenge marker is loaded at a fixed spot in
 		// the city UI layer.
-		if(StPinZhanInfo_SC.lefttime > 0 && SceneManager.Instance.SceneType == SceneType.City && SceneManager.Instance.MapConf.processType == MapProcessType.Normal)
+		if(StPinZhanInfo_SC.lefttime > 0 && SceneManager.Instance.SceneType == SceneEnum.CITY && SceneManager.Instance.MapConf.processType == MapProcessType.MAP_PROCESS_0)
 		{
 
             Main.Instance.StartLoad("UI_COMPARE_MINIMIZE", delegate(GameObject panel, string name)

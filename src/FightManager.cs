@@ -1,14 +1,8 @@
-using COSXML.Log;
-using CraftBuilder;
-using Mewtwo;
-using Msg.CampaignMessage;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using ZyGames;
-using ZyGames.Tianjiexing.Component;
 
 
 /// <summary>
@@ -113,7 +107,7 @@ public class FightManager : SingletonInstance<FightManager>
     public void Clear()
     {
         isClear = true;
-        FightManager.Instance.SpeedType = FightSpeedType.NORMAL_SPEED;
+        FightManager.Instance.SpeedType = FightSpeedType.normal;
         if (fightPanel != null)
         {
             ChangeSpeedBy();
@@ -266,7 +260,7 @@ public class FightManager : SingletonInstance<FightManager>
 
     #region 变量声明
 
-    private int operationType = FightOperationType.HAND_OPERATION;
+    private int operationType = (int)FightOperationType.noneAuto;
 
     private FightActionModelList fightActionModelList;//战斗行动列表
     private FightPanel fightPanel;//战斗ui
@@ -315,7 +309,7 @@ public class FightManager : SingletonInstance<FightManager>
 
 
 
-    private int speedType = FightSpeedType.NORMAL_SPEED;//战斗倍数
+    private int speedType = FightSpeedType.normal;//战斗倍数
 
     public int SpeedType
     {
@@ -453,19 +447,19 @@ public class FightManager : SingletonInstance<FightManager>
     {
         if (BattleAIManager.fubenID == Global.defaultGuideMap)
         {
-            SpeedType = FightSpeedType.NORMAL_SPEED;
-            OperationType = FightOperationType.AI_OPERATION;
+            SpeedType = FightSpeedType.normal;
+            OperationType = (int)FightOperationType.auto;
             fightPanel.IsDisable = false;
         }
         else if (battleActionInfo.EnemyType == 4 || battleActionInfo.EnemyType == 12)
         {
-            SpeedType = FightSpeedType.TWO_SPEED;
-            OperationType = FightOperationType.AI_OPERATION;
+            SpeedType = FightSpeedType.speed;
+            OperationType = (int)FightOperationType.auto;
             fightPanel.IsDisable = true;
         }
         else if (IsPVP() && MassiveBufferManager.UserInfo != null)
         {
-            SpeedType = FightSpeedType.TWO_SPEED;
+            SpeedType = FightSpeedType.speed;
             OperationType = SettingManager.Instance.FightOperationType;
             fightPanel.IsDisableSpeed = true;
         }else if(MassiveBufferManager.UserInfo != null) {
@@ -940,7 +934,7 @@ public class FightManager : SingletonInstance<FightManager>
                 attackingAction.IsTriggered = false;
                 isNewRoundDataInit = true;
             }
-            else if (currentTriggerAction != null && currentTriggerAction.IsAttacking && fightActionModel.Type == FightActionModel.SKILL_HURT)
+            else if (currentTriggerAction != null && currentTriggerAction.IsAttacking && fightActionModel.Type == SkillType.SKILL_HURT)
             {
                 currentTriggerAction.IsTriggered = false;
                 isNewRoundDataInit = true;
@@ -1487,7 +1481,7 @@ public class FightManager : SingletonInstance<FightManager>
     private void OutStepOne()
     {
         Trace("OutStepOne");
-        if (fightActionModelList.Type == FightActionModel.HETI_OUT)
+        if (fightActionModelList.Type == SkillType.HETI_OUT)
         {
             FightActionModel fightActionModel = fightActionModelList.GetFightModelList()[0];
             SkillProcConf hetiSkillProcConf = fightActionModel.GetSkillProcConfBy();
@@ -1723,12 +1717,12 @@ public class FightManager : SingletonInstance<FightManager>
                 updateCameraFieldOfView.Restart();
             }
 
-            if (fightActionModel.Type == FightActionModel.CAST_SKILL)
+            if (fightActionModel.Type == SkillType.NORMAL)
             {
                 // Cast skills show their name, and play the name sound, only when they are not
                 // normal attacks. Other steps always show the name, with the sound and the
                 // alternate style only for unique or assistant skills.
-                if (fightActionModel.RealSkillType != FightActionModel.NORMAL)
+                if (fightActionModel.RealSkillType != SkillType.NORMAL)
                 {
                     if (fightPanel != null)
                     {
@@ -1784,7 +1778,7 @@ public class FightManager : SingletonInstance<FightManager>
                 StartAttack(nextFightActionModel);
                 return true;
             }
-            else if (action.fightActionModel.SkillConf.Type == FightActionModel.NORMAL || action.fightActionModel.SkillConf.Type == FightActionModel.PASSIVE || action.fightActionModel.SkillConf.Type == 4)
+            else if (action.fightActionModel.SkillConf.Type == SkillType.NORMAL || action.fightActionModel.SkillConf.Type == SkillType.PASSIVE || action.fightActionModel.SkillConf.Type == 4)
             {
                 action.IsTriggered = true;
                 if (fightActionModelList.next != null)
@@ -1865,7 +1859,7 @@ public class FightManager : SingletonInstance<FightManager>
                         fightActionModel.OutHeroAction.TargetActionAnimation.In();
                         // Fit-skill heroes are hidden and destroyed after 5 s rather than returned
                         // to place.
-                        if (fightActionModel.Type == FightActionModel.HETI_OUT)
+                        if (fightActionModel.Type == SkillType.HETI_OUT)
                         {
                             fightActionModel.OutHeroAction.Hide();
                             fightActionModel.OutHeroAction.NameAndHp.HideHud();
@@ -1897,7 +1891,7 @@ public class FightManager : SingletonInstance<FightManager>
     private void Next()
     {
         Trace("Next");
-        if (BattleAIManager.fubenID == Global.defaultGuideMap && currentAction.fightActionModel.Type == FightActionModel.HETI_OUT)
+        if (BattleAIManager.fubenID == Global.defaultGuideMap && currentAction.fightActionModel.Type == SkillType.HETI_OUT)
         {//第二场遭遇战结束
             startWithNoUI(false);
             TaskManager.Instance.ShowGuideDialogue(19997, false, AutoEscapeByGuide);
@@ -1952,19 +1946,19 @@ public class FightManager : SingletonInstance<FightManager>
         {
 
             operationType = value;
-            BattleAIManager.SetAutoFight(operationType == FightOperationType.AI_OPERATION, UseUniqueSkillSucess);
+            BattleAIManager.SetAutoFight(operationType == (int)FightOperationType.auto, UseUniqueSkillSucess);
         }
     }
 
     public int ChangeFightOperationType()
     {
-        if (operationType == FightOperationType.AI_OPERATION)
+        if (operationType == (int)FightOperationType.auto)
         {
-            OperationType = FightOperationType.HAND_OPERATION;
+            OperationType = (int)FightOperationType.noneAuto;
         }
         else
         {
-            OperationType = FightOperationType.AI_OPERATION;
+            OperationType = (int)FightOperationType.auto;
         }
         fightPanel.UpdateAutoFightButton(OperationType);
 
@@ -1993,9 +1987,9 @@ public class FightManager : SingletonInstance<FightManager>
         }
 
         // A manual skill click always ends auto play.
-        if (operationType == FightOperationType.AI_OPERATION)
+        if (operationType == (int)FightOperationType.auto)
         {
-            OperationType = FightOperationType.HAND_OPERATION;
+            OperationType = (int)FightOperationType.noneAuto;
             fightPanel.UpdateAutoFightButton(OperationType);
         }
     }

@@ -1,9 +1,6 @@
 using System.Collections;
 using System;
 using System.Collections.Generic;
-using Fight;
-using HappyForestGump;
-using Puppet;
 using UnityEngine;
 
 public class FightPanel : AppModule
@@ -613,7 +610,7 @@ public class FightPanel : AppModule
 	/// the small tip, whose background and text fade over 0.5 s and 1.5 s. Both fades start after 1
 	/// s. An empty name shows nothing.
 	/// </summary>
-	public void ShowSkillName(string name,bool isUniqueOrAssistantSkill)
+	public void ShowSkillName(string name,bool isUniqueOrAssistantSkill = false)
 	{
 		if (!string.IsNullOrEmpty(name)) {
 			if (isUniqueOrAssistantSkill) {

@@ -143,7 +143,7 @@ public class FightPreloadProxy : MonoBehaviour
 		this.isLoadComplete = false;
 		SkillProcConf skillProcConf = fightActionModel.skillProcConf;
 		// On low quality the attack effect is still loaded for action types 5 and 2.
-		if (SingletonInstance<SettingManager>.Instance.GameQuality != GameQuality.low || fightActionModel.Type == 5 || fightActionModel.Type == 2)
+		if (SingletonInstance<SettingManager>.Instance.GameQuality != GameQualityType.LOW || fightActionModel.Type == 5 || fightActionModel.Type == 2)
 		{
 			this.Push(skillProcConf.attackEffect);
 		}
@@ -167,7 +167,7 @@ public class FightPreloadProxy : MonoBehaviour
 				}
 			}
 		}
-		if (skillProcConf.skillEffectModelList != null && SingletonInstance<SettingManager>.Instance.GameQuality != GameQuality.low)
+		if (skillProcConf.skillEffectModelList != null && SingletonInstance<SettingManager>.Instance.GameQuality != GameQualityType.LOW)
 		{
 			// Loads one set of skill effects per action event (at least one) for each target, e.g.
 			// 2 events × 3 targets × 2 effects = 12 loads.

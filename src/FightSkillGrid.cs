@@ -1,5 +1,4 @@
 using System;
-using CSProtocol;
 using UnityEngine;
 
 /// <summary>
@@ -551,7 +550,7 @@ public class FightSkillGrid : MonoBehaviour
 				this.skillIcon.mainTexture = texture;
 			});
 		}
-		if (SingletonInstance<SettingManager>.Instance.GameQuality != GameQuality.low && !this.isScaleMode)
+		if (SingletonInstance<SettingManager>.Instance.GameQuality != GameQualityType.LOW && !this.isScaleMode)
 		{
 			if (this.skillReadyTipParticle == null)
 			{

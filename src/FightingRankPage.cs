@@ -1,6 +1,3 @@
-using Logic;
-using Common;
-using UIManager;
 using System.Collections.Generic;
 using ProtoMsg;
 using UnityEngine;

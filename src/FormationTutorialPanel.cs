@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using Pathfinding.Serialization.JsonFx;
 
 /// <summary>
 /// Browses recommended line-ups one page per config entry, with two tabs choosing which list is

@@ -480,7 +480,7 @@ public class FormationXiakePage
 					forceInfo.Index = info.list.IndexOf(forceInfo.ID) + 1;
 				}
 
-				var evt = new FormationCompareEvent("heroChange", openData.type, forceList);
+				var evt = new FormationCompareEvent("heroChange", openData.type, forceList, null);
 				FormationCompare.DispathcEvent(evt);
 			}
 

@@ -108,7 +108,7 @@ public class FubenManager
     {
         // Throws KeyNotFoundException if currentCDMapId has no map entry, so currentCDMapId must
         // be set before this runs.
-        MapConf mapData = ConfigManager.Instance.mapElementConfMap[currentCDMapId];
+        MapElementConf mapData = ConfigManager.Instance.mapElementConfMap[currentCDMapId];
         NpcNode[] nodes = mapData.npcNodes;
         for (int i = 0; i < nodes.Length; i++)
         {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Module.Log;
 
 /// <summary>
 /// 副本面板
@@ -13,7 +12,7 @@ public class FubenPanel : AppModule
     //副本宽度
     private const float FUBEN_WIDTH = 320;
     //引导索引
-    private const string GUIDE_ID = "31";
+    private const int GUIDE_ID = 31;
 
     //普通面板相对象
     private Transform pt;
@@ -341,7 +340,7 @@ public class FubenPanel : AppModule
         {
             DefaultOpen();
         }
-        else if (openData.flag == FubenPanelOpenFlag.NOTSETTING)
+        else if (openData.flag == FubenPanelOpenFlag.NORMAL)
         {
             if (openData.type == FubenEnum.PU_TONG)
             {
@@ -366,7 +365,7 @@ public class FubenPanel : AppModule
             }
             else if (openData.type == FubenEnum.JING_YING)
             {
-                if (AppOpenManager.Contains(AppOpenEnum.FUBEN_JING_YING))
+                if (AppOpenManager.Contains((int)AppType.JING_YING_FUBEN))
                 {
                     ChangeType(FubenEnum.JING_YING);
                     ptZhangjieID = GetMaxChapter(FubenEnum.PU_TONG);
@@ -839,7 +838,7 @@ public class FubenPanel : AppModule
         {
             // Elite mode only switches once the feature is open. Otherwise a popup is shown and
             // the current view stays.
-            if (AppOpenManager.Contains(AppOpenEnum.FUBEN_JING_YING))
+            if (AppOpenManager.Contains((int)AppType.JING_YING_FUBEN))
             {
                 if (jytabGuideInfo != null)
                 {
@@ -1416,7 +1415,7 @@ public class FubenPanel : AppModule
                         // Closing stages are faded and all moved to the same point, because the
                         // width is not advanced for them. They are destroyed 0.4 s later by the
                         // Invoke in the click handler.
-                        fubenGrid.SetPanelAlpha(0.1f);
+                        fubenGrid.SetPanelAlpha(0.1f, 0);
                         TweenPosition.Begin(fubenGrid.gameObject, 0.4f, new Vector3(ptTotalWidth - 30, -50));
                     }
                 }
@@ -1437,7 +1436,7 @@ public class FubenPanel : AppModule
                     foreach (Transform fuben in jyFubenList)
                     {
                         JyFubenGrid fubenGrid = CommonUtil.GetComponent<JyFubenGrid>(fuben);
-                        fubenGrid.SetPanelAlpha(0.1f);
+                        fubenGrid.SetPanelAlpha(0.1f, 0);
                         TweenPosition.Begin(fubenGrid.gameObject, 0.4f, new Vector3(jyTotalWidth - 30, -50));
                     }
                 }

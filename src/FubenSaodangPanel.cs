@@ -1,8 +1,6 @@
 using ProtoBuf;
-using Proto;
 using System.Collections.Generic;
 using UnityEngine;
-using ProtoCommon;
 
 /// <summary>
 /// Results of a quick repeated clear: one row per run with that run's share of exp and money and

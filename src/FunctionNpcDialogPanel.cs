@@ -682,7 +682,7 @@ class FunctionNpcModel
     private NpcFuncType npcType;
     private object data;
 
-    public FunctionNpcModel(NpcFuncType npcType, object data)
+    public FunctionNpcModel(NpcFuncType npcType, object data = null)
     {
         this.npcType = npcType;
         this.data = data;

@@ -7,7 +7,7 @@ public class GaLogoPanel : AppModule {
     /// The collider is disabled so the logo does not take input.
     /// </summary>
     protected override void OnAwake() {
-        ahz.GetComponent<BoxCollider>().enabled = false;
+        gameObject.GetComponent<BoxCollider>().enabled = false;
         ResizeUtil.AlignToCenter(gameObject);
     }
 

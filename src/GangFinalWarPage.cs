@@ -37,7 +37,7 @@ public class GangFinalWarPage
         transform = go.transform;
         transform.parent = parent;
         transform.localPosition = Vector3.zero;
-        parent.gameObject.BringToTop(go);
+        NguiUtil.BringToTop(parent.gameObject, go);
 
         itemGrid = transform.Find("reward/itemGrid").gameObject.GetComponent<UIGrid>();
         championIconTexture = transform.Find("championIconTexture").gameObject.GetComponent<UITexture>();
@@ -182,7 +182,7 @@ public class GangFinalWarPage
         // Shrinks the pooled grid's current scale rather than setting an absolute value.
         itemGrid.transform.localScale *= 0.7f;
         this.itemGrid.AddChild(itemGrid.transform);
-        transform.gameObject.BringToTop(itemGrid.gameObject);
+        NguiUtil.BringToTop(transform.gameObject, itemGrid.gameObject);
         UIEventListener.Get(itemGrid.gameObject).onClick = ShowItemInfo;
     }
 

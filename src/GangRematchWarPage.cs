@@ -22,7 +22,7 @@ public class GangRematchWarPage
         transform = go.transform;
         transform.parent = parent;
         transform.localPosition = Vector3.zero;
-        parent.gameObject.BringToTop(go);
+        NguiUtil.BringToTop(parent.gameObject, go);
 
         leftDic0 = new Dictionary<uint, List<GangVsGrid>>();
         leftDic1 = new Dictionary<uint, List<GangVsGrid>>();

@@ -130,7 +130,7 @@ public class GangTurntablePanel : AppModule
             // Convert.ToInt32.
             itemGrid.gameObject.name = itemInfo.ID.ToString();
             UIEventListener.Get(itemGrid.gameObject).onClick = ShowItemInfo;
-            this.transform.gameObject.BringToTop(itemGrid.gameObject);
+            NguiUtil.BringToTop(this.transform.gameObject, itemGrid.gameObject);
 
             itemList.Add(itemGrid);
         }

@@ -415,7 +415,7 @@ public class GangWarsPanel : AppModule
         } else if (titleInfo.reborn_time_left > 0)
         {
             // A respawn countdown is shown only while the player may stay in the battle.
-            ScenePVPManager.Instance.showCountDown((int)titleInfo.reborn_time_left, true, 4, string.Empty, LanguageXml.GetLanguage(" 后复活"),null,300);
+            ScenePVPManager.Instance.showCountDown((uint)titleInfo.reborn_time_left, true, 4, string.Empty, LanguageXml.GetLanguage(" 后复活"),null,300);
         }
     }
 

@@ -37,7 +37,7 @@ public class GetPowerPanel : AppModule
 		// exist, or the next line throws.
 		actId = (uint)data;
 		isGet = false;
-		ConfActive confActive = ConfigManager.Instance.getActiveConfByID((int)actId);
+		ActiveConf confActive = ConfigManager.Instance.getActiveConfByID((int)actId);
 		timeTxt.text = GuildXml.Instance.GetTime(confActive.open_time, 1, true);
 		// Fixed display amount; it does not come from the config or the server reply.
 		getTxt.text = "60";

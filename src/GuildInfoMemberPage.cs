@@ -219,7 +219,7 @@ public class GuildInfoMemberPage
             chatMessageInfo.userName = info.membername;
 			chatMessageInfo.avatarID = Global.ActorHeroID;
             chatMessageInfo.level = info.level;
-            chatMessageInfo.channel = (ushort)ChatChannelType.CHAT_USER;
+            chatMessageInfo.channel = (int)ChatChannel.PRIVATE;
 
             chatMessageInfo.icon = Global.ActorInfo.icon;
             chatMessageInfo.image = Global.ActorInfo.image;

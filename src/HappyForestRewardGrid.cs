@@ -1,4 +1,3 @@
-using UiFrame;
 using UnityEngine;
 
 public class HappyForestRewardGrid : MonoBehaviour

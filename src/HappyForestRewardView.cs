@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using DataTable;
 
 public class HappyForestRewardView : MonoBehaviour
 {

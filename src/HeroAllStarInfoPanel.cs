@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using XReader;
-using Module.Log;
 
 /// <summary>
 /// Panel listing a hero's star grades from its base star up to MAX_STAR, with the bonus and skills

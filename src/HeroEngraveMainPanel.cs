@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Engine;
-using Config;
-using Engine.Utility;
-using GameMain.Entities;
 
 /// <summary>
 /// Screen for raising one of a hero's four inscriptions by spending bag materials; opened with an

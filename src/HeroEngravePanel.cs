@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Engine;
-using Engine.Utility;
-using Config;
-using GameMain.Entities;
 
 /// <summary>
 /// Overview of one hero's four inscriptions, paged through the heroes that have engrave data.

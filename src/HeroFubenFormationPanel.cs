@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Engine;
-using GameMain.GlobeDefine;
-using Engine.Utility;
 
 /// <summary>
 /// Shows the formation, name, power and skills of the first player to clear a dungeon, whose id is

@@ -360,7 +360,7 @@ public class HeroShengjiPage : BaseHeroPage
             PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("战争进行中..."), 1.5f);
             return;
         }
-        if (Toolbar.Instance.CurrentMode == Toolbar.WorldMode.World)
+        if (Toolbar.Instance.CurrentMode == Toolbar.ToolBarMode.NORMAL)
         {
             // Tells the task panel to return here when it closes.
             TaskPanel.backToHeroPanel = true;
@@ -380,7 +380,7 @@ public class HeroShengjiPage : BaseHeroPage
             PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("战争进行中..."), 1.5f);
             return;
         }
-        if (Toolbar.Instance.CurrentMode == Toolbar.WorldMode.World)
+        if (Toolbar.Instance.CurrentMode == Toolbar.ToolBarMode.NORMAL)
         {
             TaskPanel.backToHeroPanel = true;
             TaskManager.Instance.OpenTaskPage(TaskManager.TASK_TYPE.TASK_REWARD);
@@ -400,7 +400,7 @@ public class HeroShengjiPage : BaseHeroPage
             PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("战争进行中..."), 1.5f);
             return;
         }
-        if (Toolbar.Instance.CurrentMode == Toolbar.WorldMode.World)
+        if (Toolbar.Instance.CurrentMode == Toolbar.ToolBarMode.NORMAL)
         {
             ModuleManager.Show(ModuleEnum.UI_FUBEN, null, true, false, true);
         }

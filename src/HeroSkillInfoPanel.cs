@@ -124,8 +124,8 @@ public class HeroSkillInfoPanel : AppModule
         heroAbilityConf = ConfigManager.Instance.heroAbilityConfMap[heroId];
 
         HeroConf conf = ConfigManager.Instance.heroConfMap[heroId];
-        nameTxt.text = QualityColor.GetColorText(conf.name, (QualityType)conf.showQuality);
-        ssSprite.spriteName = QualityColor.GetSSRTip((QualityType)conf.showQuality);
+        nameTxt.text = QualityColor.GetColorText(conf.name, conf.showQuality);
+        ssSprite.spriteName = QualityColor.GetSSRTip(conf.showQuality);
         // Stars 1..5 are shown up to the hero's base star, e.g. baseStar 3 turns on star_1 to
         // star_3.
         for (int i = 1; i <= 5; i++)

@@ -277,7 +277,7 @@ public class HeroUpStarPanel : AppModule
     {
         bool b = true;
 
-        if (!AppOpenManager.Contains(OpenType.HERO_SHENGXING))
+        if (!AppOpenManager.Contains((int)AppType.HERO_UP_STAR))
             return false;
 
         // Red dot only when the upgrade feature is open, the hero is below five stars and both

@@ -289,7 +289,7 @@ public class HeroXiulianPage : BaseHeroPage
     public static bool NeedRedPoint(HeroInfo info, int type)
     {
         bool pointenough = true;
-        if (!AppOpenManager.Contains(Function.HERO_XIULIAN))
+        if (!AppOpenManager.Contains((int)AppType.HERO_XIU_LIAN))
         {
             return false;
         }

@@ -1,7 +1,5 @@
-using Game.UI.TIP;
 using UnityEngine;
 using System;
-using Game.UI;
 
 using System.Collections.Generic;
 
@@ -200,8 +198,8 @@ public class ItemBagPanel : AppModule
 
         SocketManager.RemoveCmdListener(Cmd_6696.CMD, onCmd_6696);
 
-        ItemManager.RemoveEventListener(ItemBagEvent.ITEM_UPDATE, OnItemUpdate);
-        ItemManager.RemoveEventListener(ItemBagEvent.ITEM_CHANGE, OnItemUpdate);
+        ItemManager.RemoveEventListener(ItemEvent.ITEM_UPDATE, OnItemUpdate);
+        ItemManager.RemoveEventListener(ItemEvent.ITEM_CHANGE, OnItemUpdate);
     }
 
     /// <summary>
@@ -242,7 +240,7 @@ public class ItemBagPanel : AppModule
         else if (_SelectedItemInfo.Conf.Type == FRAG_CANGBAOTU) // 藏宝图碎片，数量大于6时合成
         {
             // Reads the live count from ItemManager rather than the possibly stale selected info.
-            uint num = ItemManager.GetItemInfo(_SelectedItemInfo.Conf.ID).Count;
+            uint num = (uint)ItemManager.GetItemInfo(_SelectedItemInfo.Conf.ID).Count;
             if (num >= FRAG_CANGBAOTU_COMPOUND_NUM)
             {
                 // The reply arrives as 6696, which refreshes the bag list.
@@ -399,8 +397,8 @@ public class ItemBagPanel : AppModule
     private void GetItems()
     {
         SocketManager.AddCmdListener(Cmd_6696.CMD, onCmd_6696);
-        ItemManager.AddEventListener(ItemBagEvent.ITEM_UPDATE, OnItemUpdate);
-        ItemManager.AddEventListener(ItemBagEvent.ITEM_CHANGE, OnItemUpdate);
+        ItemManager.AddEventListener(ItemEvent.ITEM_UPDATE, OnItemUpdate);
+        ItemManager.AddEventListener(ItemEvent.ITEM_CHANGE, OnItemUpdate);
 
         ItemManager.UpdateList(ItemEnum.BAG);
     }

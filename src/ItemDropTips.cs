@@ -79,7 +79,7 @@ public class ItemDropTips : AppModule {
 			ItemDropTipsItem item = CommonUtil.GetComponent<ItemDropTipsItem>(tipsItemGrid.GetChild(i), string.Empty);
 			if (guideInfo == null)
 			{
-				guideInfo = GuideUtils.AddGuideInfo(item.gameObject, (uint)60022);
+				guideInfo = GuideUtils.AddGuideInfo(item.gameObject, 60022);
 			}
 
 			item.Conf = itemDropConf;

@@ -2,12 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum JewelShowPageType
-{
-    jewel_page,
-    fengling_page,
-}
-
 public class JewelPanel : AppModule {
 	private const int jewelTipsId = 410111;//宝石tips ID
     private const int BAG_NUM_DEFULT = 15;//背包默认显示格子数量

@@ -79,7 +79,7 @@ public class Jumppoint : BaseMapObject
         {
             JumpPointNode node = nodeList[i];
 
-            GameObject go = (GameObject)Instantiate(Resources.Load("UI/JumpPoint", typeof(GameObject)));
+            GameObject go = (GameObject)GameObject.Instantiate(Resources.Load("UI/JumpPoint", typeof(GameObject)));
 
             go.transform.position = node.pos;
             go.transform.rotation = node.rotation;
@@ -399,7 +399,7 @@ public class Jumppoint : BaseMapObject
 
             isTriggerCD = false;
 
-            hero.JumpEnd();
+            hero.JumpEnd(true);
 
             hero.UnBlock();
         }

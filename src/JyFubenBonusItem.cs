@@ -1,7 +1,5 @@
 using UnityEngine;
 using ProtoBuf;
-using Proto;
-using ProtoCommon;
 
 /// <summary>
 /// Reward entry showing the stage whose first clear grants it.

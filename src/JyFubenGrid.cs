@@ -1,7 +1,5 @@
 using UnityEngine;
 using ProtoBuf;
-using Proto;
-using ProtoCommon;
 
 /// <summary>
 /// Stage grid for this dungeon type. It matches the Pt stage grid but has no boss mask.

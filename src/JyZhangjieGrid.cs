@@ -1,7 +1,5 @@
 using UnityEngine;
 using ProtoBuf;
-using Proto;
-using ProtoCommon;
 
 /// <summary>
 /// Chapter grid for this dungeon type. It is the same as the Pt chapter grid plus an extra

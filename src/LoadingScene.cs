@@ -101,7 +101,7 @@ public class LoadingScene : MonoBehaviour
     {
         // Each scene type maps to a level name; any other type keeps the previous targetLevel,
         // which may be null.
-        if(SceneManager.Instance.SceneType == SceneEnum.MAP)
+        if(SceneManager.Instance.SceneType == SceneEnum.CITY)
         {
             targetLevel = "100";
 		}

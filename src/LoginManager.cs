@@ -245,7 +245,7 @@ public class LoginManager
     public static void Verify(Action callback, Action<Cmd_872> errorCallback)
     {
         ClearConnect();
-        SocketManager.Instance.Close(false);
+        SocketManager.Close(false);
         onVerify = callback;
         onVerifyError = errorCallback;
         if (SocketManager.Instance.IsConnected)
@@ -279,6 +279,7 @@ public class LoginManager
         SocketManager.AddCmdListener(1128u, OnCmd_1128); //1128 三选一
         SocketManager.AddCmdListener(872u, OnCmd_872);  //872 三选一
         SocketManager.AddCmdListener(4001u, OnCmd_4001); //4001 三选一
+        SocketManager.AddCmdListener(2152u, OnCmd_2152);
 
         ByteArray ba = new ByteArray();
         ba.WriteUnsignedShort(UserType);

@@ -149,7 +149,7 @@ public class LotteryManager : SingletonInstance<LotteryManager>
 
                     // The shortcut prompt is offered only when the shake screen is open to this
                     // player; otherwise a plain notice is shown.
-                    if (AppOpenManager.Contains((int)AppOpenWinEnum.YAOYIYAO))
+                    if (AppOpenManager.Contains((int)AppType.YAO_YI_YAO))
                     {
                         string info = LanguageXml.GetLanguage("铜币不足，是否前往摇一摇快速获得铜币？");
                         Alert.Show(info, () =>
@@ -166,7 +166,7 @@ public class LotteryManager : SingletonInstance<LotteryManager>
             }
             else if (num == LotteryManager.TEN && Global.ActorInfo.Gold < SingletonInstance<ChouJiangXml>.Instance.TenGold)
             {
-                if (AppOpenManager.Contains((int)AppOpenWinEnum.YAOYIYAO))
+                if (AppOpenManager.Contains((int)AppType.YAO_YI_YAO))
                 {
                     string info = LanguageXml.GetLanguage("铜币不足，是否前往摇一摇快速获得铜币？");
                     Alert.Show(info, () =>

@@ -759,11 +759,11 @@ public class Main : MonoBehaviour
         DownloadManager.Instance.DisposeWWW(name);
     }
 
-    public void CancelLoad(string name)
+    public void CancelLoad(string name, Action<GameObject, string> onLoadComplete)
     {
         if (requestingDependLoadList != null && requestingDependLoadList.ContainsKey(name))
         {
-            requestingDependLoadList.Remove(name);
+            requestingDependLoadList[name].Remove(onLoadComplete);
         }
     }
 

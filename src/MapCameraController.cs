@@ -142,7 +142,7 @@ public class MapCameraController : MonoBehaviour
         }
     }
 
-    public void StartCCTV(GameObject target, System.Action cctvComplete, bool isTweenMove = true)
+    public void StartCCTV(GameObject target, System.Action cctvComplete = null, bool isTweenMove = true)
     {
         // Turns the target to face the camera: the camera's yaw plus 180 degrees.
         target.transform.rotation = Quaternion.Euler(0, cameraTransformRot.eulerAngles.y + 180, 0);

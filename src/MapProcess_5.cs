@@ -86,15 +86,15 @@ public class MapProcess_5 : BaseMapProcess
         // completes.
         if (this.hero != null && !isComplete)
         {
-            if (hero.ActionType == HeroActionType.STAND)
-                hero.ActionType = HeroActionType.WALK;
+            if (hero.ActionType == ActionEnumType.scene_idle)
+                hero.ActionType = ActionEnumType.walk;
             // Movement is speed per frame, not per second, so the run pace depends on frame rate.
             hero.GameObject.transform.position += new Vector3(speed, 0, 0);
 
             if (teamMate != null && teamMate.GameObject != null)
             {
-                if (teamMate.ActionType == HeroActionType.STAND)
-                    teamMate.ActionType = HeroActionType.WALK;
+                if (teamMate.ActionType == ActionEnumType.scene_idle)
+                    teamMate.ActionType = ActionEnumType.walk;
                 Vector3 heroPo = hero.GameObject.transform.position;
                 // The teammate is kept 4 units behind the hero on z with the same facing.
                 teamMate.GameObject.transform.position = new Vector3(heroPo.x, heroPo.y, heroPo.z - 4);
@@ -181,7 +181,7 @@ public class MapProcess_5 : BaseMapProcess
                     teamMate.ActionResId = mi.HeroConf.actionResId;
                     teamMate.Stand();
 
-                    teamMate.ActionType = HeroActionType.WALK;
+                    teamMate.ActionType = ActionEnumType.walk;
                 }
             }
         }
@@ -320,7 +320,7 @@ class BiaoChe
     {
         if (animator != null)
         {
-            animator.SetInteger("actionType", (int)HeroActionType.STAND);
+            animator.SetInteger("actionType", (int)ActionEnumType.scene_idle);
         }
     }
 
@@ -328,7 +328,7 @@ class BiaoChe
     {
         if (animator != null)
         {
-            animator.SetInteger("actionType", (int)HeroActionType.WALK);
+            animator.SetInteger("actionType", (int)ActionEnumType.walk);
         }
     }
 

@@ -34,7 +34,7 @@ public class MapProcess_6 : BaseMapProcess
         }
         else
         {
-            ITask task = SingletonInstance<ConfigManager>.Instance.getTaskByID(TaskManager.Instance.MainTaskInfo.Id);
+            TaskConf task = SingletonInstance<ConfigManager>.Instance.getTaskByID(TaskManager.Instance.MainTaskInfo.Id);
             if (task.fubenID != FubenManager.currentBossFubenID)
             {
                 TaskManager.Instance.changeToOld(FubenManager.currentBossFubenID);

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Braterix;
 
 /// <summary>
 /// 东瀛入侵活动地图流程

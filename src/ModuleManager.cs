@@ -343,7 +343,7 @@ public class ModuleManager
         }
 
         // None only runs the loading and hide-other steps; no screen is opened.
-        if (type == ModuleEnum.None)
+        if (type == ModuleEnum.UI_NONE)
         {
             return;
         }
@@ -784,7 +784,7 @@ public class ModuleManager
     /// </summary>
     public static void showDelayPanelNow()
     {
-        if (SceneManager.Instance.SceneType == SceneEnum.MAIN)
+        if (SceneManager.Instance.SceneType == SceneEnum.CITY)
         {
             // Reverses the queue in place so the screen queued last is shown first.
             delayPanel.Reverse();//交换上下位置

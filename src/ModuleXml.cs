@@ -45,10 +45,3 @@ public class ModuleXml
         return moduleChildList;
     }
 }
-
-public struct ModuleChild
-{
-    public string childName;
-    public string font;
-    public string atlas;
-}

@@ -1,7 +1,3 @@
-using Welrovo.AI;
-using Welrovo.FSM;
-using Welrovo.GameData;
-using Welrovo.Util;
 using Pathfinding;
 using System;
 using System.Collections;
@@ -322,7 +318,7 @@ public class Npc : Role
                                     isHeroInWarningRange = true;
                                     if (npcConf.funcType == (int)NpcFuncType.worldBossMonster)
                                     {
-                                        ActionType = actions.ACT_SPECIAL;
+                                        ActionType = ActionEnumType.idle2;
                                         Toolbar.Instance.showCenterLabel(npcConf.name, true, 1.5f);
                                     }
                                     RemoveEffect(attackEffect);
@@ -487,7 +483,7 @@ public class Npc : Role
     {
         get
         {
-            if (npcConf != null && npcConf.funcType == (int)NpcFuncType.leaderHunt)
+            if (npcConf != null && npcConf.funcType == (int)NpcFuncType.campLeader)
             {
                 return default_interactive_dis + 3f;
             }
@@ -536,7 +532,7 @@ public class Npc : Role
     void LookAtTarget()
     {
         // Rotates on the horizontal plane only; leader-hunt NPCs keep their facing.
-        if (npcConf.funcType != (int)NpcFuncType.leaderHunt && heroPlayer != null && heroPlayer.Transform != null && Transform != null)
+        if (npcConf.funcType != (int)NpcFuncType.campLeader && heroPlayer != null && heroPlayer.Transform != null && Transform != null)
         {
             var rotDelta = heroPlayer.Transform.position - Transform.position;
             rotDelta.y = 0f;
@@ -555,7 +551,7 @@ public class Npc : Role
             LookAtTarget();
             // While in a team, only team-wanted, team fuben and the two DongYing NPC types can be
             // used; all others are blocked.
-            if (PlayerManager.Instance.HeroModel.IsInTeam && npcConf.funcType != (int)NpcFuncType.teamWanted && npcConf.funcType != (int)NpcFuncType.teamWantedFuben && npcConf.funcType != (int)NpcFuncType.jingYing && npcConf.funcType != (int)NpcFuncType.ganLaiQian)
+            if (PlayerManager.Instance.HeroModel.IsInTeam && npcConf.funcType != (int)NpcFuncType.teamWanted && npcConf.funcType != (int)NpcFuncType.teamWantedMonster && npcConf.funcType != (int)NpcFuncType.dongYingElite && npcConf.funcType != (int)NpcFuncType.dongYingBoss)
             {
                 PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("正在组队中，无法进行"), 1.5f);
                 return;
@@ -622,7 +618,7 @@ public class Npc : Role
                 case (int)NpcFuncType.eliteMonster:
                     PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("功能暂未开启"), 1.5f);
                     return;
-                case (int)NpcFuncType.leaderHunt:
+                case (int)NpcFuncType.campLeader:
                     {
                         if (npcConf.camp == Global.ActorInfo.campId)
                         {
@@ -650,9 +646,9 @@ public class Npc : Role
                         }
                         break;
                     }
-                case (int)NpcFuncType.rewardRank:
+                case (int)NpcFuncType.rewardBoard:
                     {
-                        ModuleManager.Show(ModuleEnum.UI_REWARD_RANK, Global.ActorInfo.campId == 1 ? CampRank.AGILITY : CampRank.FORCE);
+                        ModuleManager.Show(ModuleEnum.UI_REWARD_RANK, Global.ActorInfo.campId == 1 ? CampRank.erengu : CampRank.wulinmeng);
                         break;
                     }
                 case (int)NpcFuncType.drink:
@@ -664,7 +660,7 @@ public class Npc : Role
                         }
                         break;
                     }
-                case (int)NpcFuncType.test:
+                case (int)NpcFuncType.testFormation:
                     {
                         ModuleManager.Show(ModuleEnum.UI_TEST_NPC_DIALOG_PANEL);
                         break;
@@ -682,7 +678,7 @@ public class Npc : Role
                         }
                         break;
                     }
-                case (int)NpcFuncType.teamWantedFuben:
+                case (int)NpcFuncType.teamWantedMonster:
                     {
                         if (!PlayerManager.Instance.HeroModel.IsTeamLeader)
                         {
@@ -704,12 +700,12 @@ public class Npc : Role
                         WorldBossManager.Instance.RequestChallengeWorldBoss();
                         break;
                     }
-                case (int)NpcFuncType.ganLaiQian:
+                case (int)NpcFuncType.dongYingBoss:
                     {
                         DongYingManager.Instance.ReqBossInfo((uint)npcConf.ID);
                         break;
                     }
-                case (int)NpcFuncType.jingYing:
+                case (int)NpcFuncType.dongYingElite:
                     {
                         DongYingManager.Instance.ReqEliteInfo((uint)npcConf.ID);
                         break;
@@ -757,10 +753,10 @@ public class Npc : Role
         {
             Stand();
             heroPlayer.Stand();
-            heroPlayer.ActionType = actions.ACT_SUBMIT;
+            heroPlayer.ActionType = ActionEnumType.startFight;
             heroPlayer.SmoothLookAt(GameObject.transform.position);
             PlayerManager.Instance.HeroPlayer.IsWaitingForFight = true;
-            ActionType = actions.ACT_SPECIAL;
+            ActionType = ActionEnumType.idle2;
             Toolbar.Instance.showCenterLabel(LanguageXml.GetLanguage("进入战斗场景"), false, 0.1f);
             PlayerManager.Instance.HidePlayer();
             Main.Instance.StartCoroutine(BattleStart(0.6f));
@@ -809,7 +805,7 @@ public class Npc : Role
             {
                 actionResId = value;
                 // These two types load their model under a "Battle" prefix.
-                if (npcConf.funcType == (int)NpcFuncType.jingYing || npcConf.funcType == (int)NpcFuncType.ganLaiQian)
+                if (npcConf.funcType == (int)NpcFuncType.dongYingElite || npcConf.funcType == (int)NpcFuncType.dongYingBoss)
                 {
                     Main.Instance.StartLoad("Battle" + ActionResId, LoadComplete);
                 }
@@ -836,7 +832,7 @@ public class Npc : Role
     protected override void LoadComplete(GameObject go, string name)
     {
         // These types stay active at any distance.
-        if (npcConf.funcType == (int)NpcFuncType.leaderHunt || npcConf.funcType == (int)NpcFuncType.drink || npcConf.funcType == (int)NpcFuncType.jingYing || npcConf.funcType == (int)NpcFuncType.ganLaiQian)
+        if (npcConf.funcType == (int)NpcFuncType.campLeader || npcConf.funcType == (int)NpcFuncType.drink || npcConf.funcType == (int)NpcFuncType.dongYingElite || npcConf.funcType == (int)NpcFuncType.dongYingBoss)
         {
             IsNeedCheckDeactiveByDis = false;
         }

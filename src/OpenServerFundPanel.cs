@@ -2,12 +2,6 @@ using ProtoMsg;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum OpenServerFundType
-{
-    openServerFundPage = 0,
-    allPeopleWelfare = 1,
-}
-
 /// <summary>
 /// Panel with two tabs, the investment fund tiers and the community welfare tiers, both filled from
 /// one stAckInvestInfo_SC reply.

@@ -11,10 +11,10 @@ public class OpenServerPanel : AppModule
   public OpenServerPanel()
   {
     List<int> idList = new List<int>();
-    idList.Add((int)eAppStartUp.APP_OPENSERVER_RANK);
-    idList.Add((int)eAppStartUp.APP_OPENSERVER_ACTIVE);
-    idList.Add((int)eAppStartUp.APP_OPENSERVER_DAYRECHARGE);
-    idList.Add((int)eAppStartUp.APP_OPENSERVER_DENGJI);
+    idList.Add((int)AppType.OPEN_SERVER_RECHARGE_RANK);
+    idList.Add((int)AppType.OPEN_SERVER_ACTIVITY);
+    idList.Add((int)AppType.RECHARGE_EVERYDAY);
+    idList.Add((int)AppType.OPEN_SERVER_LEVEL_UP);
     appIdList = idList;
   }
 

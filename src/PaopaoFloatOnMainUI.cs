@@ -125,7 +125,7 @@ public class PaopaoFloatOnMainUI : IPaopaoFloat
 
 	protected virtual void Dispose()
 	{
-		PaopaoManager.Instance.RemovePaopao(Info.ID);
+		PaopaoManager.Instance.RemovePaopao(Info.ID, false);
 	}
 
 	protected virtual void InitBorn ()

@@ -80,7 +80,7 @@ public class PaopaoManager
 
 	public void Show(PaopaoModel info)
 	{
-		if (SceneManager.Instance.SceneType != SceneManager.SceneTypeEnum.CityScene)			//不是城镇，应该是战斗
+		if (SceneManager.Instance.SceneType != SceneEnum.CITY)			//不是城镇，应该是战斗
 		{
 			// Outside a town only the last three bubbles are kept: when three are queued the
 			// oldest is dropped before the new one is added.

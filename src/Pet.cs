@@ -1,4 +1,3 @@
-using Welrovo.GameData;
 using UnityEngine;
 
  public class Pet : Role {

@@ -13,8 +13,8 @@ public class PipeiAcceptPanel : AppModule {
     bool flag_6713 = false;
     protected override void OnAwake() {
         CloseButton.AddCloseButton(this.transform, Hide);
-        userGrid = this.transform.GetComponent<UIGrid>("userPanel/userGrid");
-        acceptSprite = this.transform.GetComponent<UIButton>("acceptSprite");
+        userGrid = CommonUtil.GetComponent<UIGrid>(this.transform, "userPanel/userGrid");
+        acceptSprite = CommonUtil.GetComponent<UIButton>(this.transform, "acceptSprite");
         UIEventListener.Get(acceptSprite.gameObject).onClick = OnAcceptlick;
         this.transform.Find("Label").gameObject.GetComponent<UILabel>().text =LanguageXml.GetLanguage("约战邀请");
         this.transform.Find("acceptSprite/Label").gameObject.GetComponent<UILabel>().text = LanguageXml.GetLanguage("接受邀请");
@@ -162,12 +162,12 @@ public class PipeiAcceptPanel : AppModule {
                     selectUserName = CmdListener_40674.inviteList[i].userName;
                 }
                 Transform grid = userGrid.GetChild(i);
-                PipeiAcceptUserGrid comp = grid.GetComponent<PipeiAcceptUserGrid>(string.Empty);
+                PipeiAcceptUserGrid comp = grid.GetComponent<PipeiAcceptUserGrid>();
                 comp.Select = CmdListener_40674.inviteList[i].userName == selectUserName;
                 comp.InviteInfo = CmdListener_40674.inviteList[i];
             }
             // The scroll view is reset on every refresh, including the once-a-second one.
-            this.transform.GetComponent<UIScrollView>("userPanel").ResetPosition();
+            CommonUtil.GetComponent<UIScrollView>(this.transform, "userPanel").ResetPosition();
         }
     }
 }
@@ -178,16 +178,16 @@ public class PipeiAcceptUserGrid : MonoBehaviour {
     Cmd_40674 inviteInfo;
     public bool Select {
         set {
-            this.transform.GetComponent<UISprite>("selectSprite").gameObject.SetActive(value);
+            CommonUtil.GetComponent<UISprite>(this.transform, "selectSprite").gameObject.SetActive(value);
         }
     }
     public Cmd_40674 InviteInfo {
         get { return inviteInfo; }
         set {
             this.inviteInfo = value;
-            this.transform.GetComponent<UILabel>("nameLabel").text = inviteInfo.userName;
-            this.transform.GetComponent<UILabel>("levelLabel").text = "Lv." +inviteInfo.level;
-            this.transform.GetComponent<UILabel>("timeLabel").text = LanguageXml.GetLanguage("剩余") + inviteInfo.remainTime +LanguageXml.GetLanguage("秒");
+            CommonUtil.GetComponent<UILabel>(this.transform, "nameLabel").text = inviteInfo.userName;
+            CommonUtil.GetComponent<UILabel>(this.transform, "levelLabel").text = "Lv." +inviteInfo.level;
+            CommonUtil.GetComponent<UILabel>(this.transform, "timeLabel").text = LanguageXml.GetLanguage("剩余") + inviteInfo.remainTime +LanguageXml.GetLanguage("秒");
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using ProtoBuf;
-using ProtoTable;
 using ProtoMsg;
 
 public class PipeiInvitePanel : AppModule

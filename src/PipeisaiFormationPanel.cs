@@ -330,7 +330,7 @@ public class PipeisaiFormationPanel : AppModule
             if (Global.IsDebug) Debug.Log("OnCmd_6722");
             ModuleManager.Show(ModuleEnum.UI_PIPEI_ENTER, 
                null, 
-               hideCurrent:true
+               hideOther:true
             );
         });
 	}
@@ -360,7 +360,7 @@ public class PipeisaiFormationPanel : AppModule
         Hide();
 		ModuleManager.Show(ModuleEnum.UI_PIPEI_ENTER, 
            null, 
-           hideCurrent:true);
+           hideOther:true);
 	}
 	
 	private void OnstRetCompSkillOpEr_SC(BaseEvent e)
@@ -486,7 +486,7 @@ public class PipeisaiFormationPanel : AppModule
 		{
 			return;
 		}
-		ModuleManager.Show(ModuleEnum.UI_ACTOR_SKILL, FormationType.PI_PEI_SAI,hideCurrent:false);
+		ModuleManager.Show(ModuleEnum.UI_ACTOR_SKILL, FormationType.PI_PEI_SAI,hideOther:false);
 	}
 	
 	private void OnOkClick(GameObject obj)

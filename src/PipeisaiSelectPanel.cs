@@ -257,7 +257,7 @@ public class PipeisaiSelectPanel : AppModule
                     {
                         resultStateList = resultStateList.Concat(skillHeroConf.resultStateList).ToList();
                     }
-                    if (skillConf.Type == (int)SkillType.ST_ACTIVE)
+                    if (skillConf.Type == (int)SkillType.UNIQUE)
                     {
                         maxChakra = skillConf.CostChakra;
                     }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using ProtoMsg;
-using GameCmd;
 
 public class PlayerManager : EventDispatcher
 {
@@ -613,7 +612,7 @@ public class PlayerManager : EventDispatcher
                 SetTimeout.Start(() => // 两秒后再播放升级
                 {
                     isLevelUpPlaying = false;
-                    this.DispatchEvent(new ActorEvent(ActorEvent.LEVELUP));
+                    this.DispatchEvent(new ActorEvent(ActorEvent.LEVEL_UP));
                 }, 2f);
             });
         }

@@ -189,7 +189,7 @@ public class PopManager
 		// During a scene load nothing is shown here; the batch waits for OnLoadComplete.
 		if (this.itemList.Count > 0 && !SceneManager.Instance.IsStartLoading)
 		{
-			if (SceneManager.Instance.SceneType == SceneEnum.HOME)
+			if (SceneManager.Instance.SceneType == SceneEnum.CITY)
 			{
 				ItemAlert.Show(this.itemList);
 			}

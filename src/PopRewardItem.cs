@@ -29,13 +29,13 @@ public class PopRewardItem : MonoBehaviour
         ItemConf conf = ItemManager.GetItemConf(_itemID);
         string url = string.Empty;
         // Hero parts and heroes use the hero icon path; all else uses the item icon path.
-        if (conf.Type == (long)ItemEnum.HERO_PART)
+        if (conf.Type == ItemType.HERO_PART)
         {
             heroPart.gameObject.SetActive(true);
             url = AssetUtil.GetHeroNormalIconUrl(conf.Icon);
                 
         }
-        else if (conf.Type == (long)ItemEnum.HERO_NORMAL)
+        else if (conf.Type == ItemType.HERO_ITEM)
         {
            
             url = AssetUtil.GetHeroNormalIconUrl(conf.Icon);

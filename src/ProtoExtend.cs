@@ -1,6 +1,4 @@
 using UnityEngine;
-using TELBEZO.Net.Event;
-using TELBEZO;
 using System;
 using System.IO;
 using ProtoBuf;

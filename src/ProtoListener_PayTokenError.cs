@@ -1,5 +1,4 @@
 using ProtoMsg;
-using Utils;
 
 /// <summary>
 /// Listens for payment messages: recharge success, expired pay token, and return codes. Setup must

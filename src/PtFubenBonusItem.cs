@@ -1,7 +1,5 @@
 using UnityEngine;
 using ProtoBuf;
-using Proto;
-using ProtoCommon;
 
 /// <summary>
 /// First-clear reward entry: a half-size item icon, a quality-coloured "name x count", and a

@@ -1,7 +1,5 @@
 using UnityEngine;
 using ProtoBuf;
-using Proto;
-using ProtoCommon;
 
 /// <summary>
 /// Stage grid: name, recommended level, lock, 0 to 3 stars, and either the background art or, for

@@ -1,7 +1,5 @@
 using UnityEngine;
 using ProtoBuf;
-using Proto;
-using ProtoCommon;
 
 /// <summary>
 /// Grid for one chapter: name, earned stars over the maximum, and the chapter reward box in one of

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MELNOTIX.FWW.Tools;
 using ProtoBuf;
 using UnityEngine;
 

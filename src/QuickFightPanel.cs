@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
 using ProtoMsg;
-using Pathfinding.Serialization.JsonFx;
 using LuaInterface;
-using Module.Log;
 
 /// <summary>
 /// Intro screen before a quick battle: it widens its clip area, reveals both sides, plays the model

@@ -1,7 +1,5 @@
-using AppDto.ProtoPlayer;
 using ProtoMsg;
 using UnityEngine;
-using XLua;
 
 public class RebateProxy : EventDispatcher
 {

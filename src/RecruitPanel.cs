@@ -52,8 +52,8 @@ public class RecruitPanel : CommonRecruitPanel
 	protected override void OnShow()
 	{
 		SingletonInstance<LotteryManager>.Instance.curPage = 0;
-		Main.Instance.StartLoad(40000002u, new System.Action<GameObject, string>(this.LoadSilverGoComplete));
-		Main.Instance.StartLoad(40000001u, new System.Action<GameObject, string>(this.LoadGoldGoComplete));
+		Main.Instance.StartLoad(40000002, new System.Action<GameObject, string>(this.LoadSilverGoComplete));
+		Main.Instance.StartLoad(40000001, new System.Action<GameObject, string>(this.LoadGoldGoComplete));
 		base.OnShow();
 	}
 	protected override void OnHide()

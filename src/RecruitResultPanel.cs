@@ -115,7 +115,7 @@ public class RecruitResultPanel : AppModule
 	{
 		if (this.cardRewardInfo.isHero)
 		{
-			NguiParticle particle = NguiParticle.GetParticle(10001213u, null, delegate(GameObject go)
+			NguiParticle particle = NguiParticle.GetParticle(10001213, null, delegate(GameObject go)
 			{
 				if (this.IsHide)
 				{

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Logic.Config;
 
 /// <summary>
 /// Lists the heroes and items from the last recruitment draw and offers the same draw again with

@@ -1,6 +1,5 @@
 using ProtoMsg;
 using System.Collections.Generic;
-using Logic.Config;
 using UnityEngine;
 
 /// <summary>

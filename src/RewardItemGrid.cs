@@ -27,15 +27,15 @@ class RewardItemGrid : MonoBehaviour
         if (rewardInfo.isHero)
         {
             // Assumes the hero ID exists in heroConfMap; a missing ID throws KeyNotFoundException.
-            Logic.Config.HeroConf heroConf = SingletonInstance<Logic.Config.ConfigManager>.Instance.heroConfMap[rewardInfo.ID];
+            HeroConf heroConf = SingletonInstance<ConfigManager>.Instance.heroConfMap[rewardInfo.ID];
             this.id = heroConf.id;
             // A display-only HeroInfo built from base quality and star, not the player's owned
             // copy.
             HeroInfo heroInfo = new HeroInfo(null);
             heroInfo.HeroID = rewardInfo.ID;
             heroInfo.Name = heroConf.name;
-            heroInfo.Quality = SingletonInstance<Logic.Config.ConfigManager>.Instance.heroConfMap[heroInfo.HeroID].baseQuality;
-            heroInfo.Star = SingletonInstance<Logic.Config.ConfigManager>.Instance.heroConfMap[heroInfo.HeroID].baseStar;
+            heroInfo.Quality = SingletonInstance<ConfigManager>.Instance.heroConfMap[heroInfo.HeroID].baseQuality;
+            heroInfo.Star = SingletonInstance<ConfigManager>.Instance.heroConfMap[heroInfo.HeroID].baseStar;
             HeroGrid heroGrid = HeroGrid.GetHeroGrid();
             heroGrid.transform.parent = transform;
             heroGrid.transform.localPosition = Vector3.zero;
@@ -58,7 +58,7 @@ class RewardItemGrid : MonoBehaviour
             itemGrid.Info = itemInfo;
             itemGrid.GetComponent<BoxCollider>().enabled = false;
             // Assumes the item ID exists in itemConfMap, otherwise this throws.
-            Logic.Config.ItemConf itemConf = SingletonInstance<Logic.Config.ConfigManager>.Instance.itemConfMap[itemInfo.ID];
+            ItemConf itemConf = SingletonInstance<ConfigManager>.Instance.itemConfMap[itemInfo.ID];
             nameLabel.text = QualityColor.GetColorText(itemConf.Name, itemConf.Quality);
             UIEventListener.Get(gameObject).onClick = OnShowItemInfo;
         }

@@ -266,7 +266,7 @@ public class Role : BaseMapObject {
         } else if (Info.UsStatus == 0) {
             if (PlayerManager.Instance.HeroPlayer.Info.IsDead) {
                 PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("自身状态不可战斗"), 1.5f);
-            } else if ((ulong) Global.ActorInfo.campId != Info.CampType) {
+            } else if ((int) Global.ActorInfo.campId != Info.CampType) {
                 if (PlayerManager.Instance.HeroPlayer.Info.UsStatus == 0) {
                     ScenePVPManager.Instance.ChallengePlayer_Normal(Info.UserID);
                 }
@@ -282,7 +282,7 @@ public class Role : BaseMapObject {
     private void campWarSceneInteractive() {
         // Camp war uses Camp_battle_status instead of UsStatus: 0 is free, 3 is dead, anything
         // else is fighting. A challenge also needs battle time.
-        if ((ulong) Global.ActorInfo.campId != Info.CampType) {
+        if ((int) Global.ActorInfo.campId != Info.CampType) {
             if (CampWarManager.Instance.inCampWarBattleTime) {
                 if (Info.Camp_battle_status == 0) {
                     // If the own player is not on the map, nothing happens.
@@ -827,7 +827,7 @@ public class Role : BaseMapObject {
                 } else {
                     return new UnityEngine.Color(120f / 255f, 208f / 255f, 72f / 255f);
                 }
-            } else if ((ulong) Global.ActorInfo.campId != Info.CampType) {
+            } else if ((int) Global.ActorInfo.campId != Info.CampType) {
                 if (SceneManager.Instance.MapConf.processType > 0) {
                     // VIP副本敌方阵营和战场敌方阵营可战斗
                     return UnityEngine.Color.red;

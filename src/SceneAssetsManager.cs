@@ -140,7 +140,7 @@ public class SceneAssetsManager
 			return false;
 		}
 
-		if (SingletonInstance<SettingManager>.Instance.GameQuality != (int)SetQualityLevel.HIGH && BuildManager.Instance.CheckNeedHide(buildInfo.id))
+		if (SingletonInstance<SettingManager>.Instance.GameQuality != GameQualityType.HIGH && BuildManager.Instance.CheckNeedHide(buildInfo.id))
 		{
 			return false;
 		}
@@ -424,7 +424,7 @@ public class SceneAssetsManager
 			yield break;
 		}
 	
-		if (SingletonInstance<SettingManager>.Instance.GameQuality != (int)SetQualityLevel.HIGH && BuildManager.Instance.CheckNeedHide(buildInfo.id))
+		if (SingletonInstance<SettingManager>.Instance.GameQuality != GameQualityType.HIGH && BuildManager.Instance.CheckNeedHide(buildInfo.id))
 		{
 			loadCompletedBuildABIndex++;
 			AddBuild();
@@ -496,7 +496,7 @@ public class SceneAssetsManager
     {
         isLoading = false;
 
-        if (SceneManager.Instance.SceneType == SceneType.DOWN_TOWN)
+        if (SceneManager.Instance.SceneType == SceneEnum.CITY)
         {
 			// The pathfinding object is reused across scenes and reloaded only when its name, set
 			// to the map id, does not match the new map.

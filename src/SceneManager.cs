@@ -1,9 +1,7 @@
 using System.Collections.Generic;
-using UI;
 using UnityEngine;
 using ProtoBuf;
 using ProtoMsg;
-using Common;
 
 /// <summary>
 /// 场景控制管理器
@@ -612,7 +610,7 @@ public class SceneManager : EventDispatcher
 		}
 		if (syncLoadSceneStatusType== SyncLoadSceneStatus.BattleToMap)
 		{
-			CampTuiController.Instance.CanmpJoinBattle();
+			CampTuiController.Instance.CanmpJoinBattle(null);
 		}
 
 		_isStartLoading = false;

@@ -1,10 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using ProtoBuf;
-using ProtoTable;
 using ProtoMsg;
-using ProtoErrorCode;
-using ProtoDef;
 
 /// <summary>
 /// One half of the detail panel; the parent adds two of these, left and right, and drives each

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using ProtoTable;
 
 /// <summary>
 /// One row of the book table, read in fixed file order.

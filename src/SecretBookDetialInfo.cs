@@ -1,9 +1,6 @@
 using UnityEngine;
 using ProtoBuf;
-using ProtoTable;
 using ProtoMsg;
-using ProtoErrorCode;
-using ProtoDef;
 
 /// <summary>
 /// Window holding two child panels; which of them show depends on the open type passed in the data.

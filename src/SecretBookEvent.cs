@@ -1,8 +1,5 @@
 using UnityEngine;
-using ProtoTable;
 using ProtoMsg;
-using ProtoErrorCode;
-using ProtoDef;
 
 /// <summary>
 /// Event for the book screens; Data carries a payload whose type depends on the event.

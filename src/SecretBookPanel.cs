@@ -2,13 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using ProtoMsg;
 
-public enum SecretBookBagMode
-{
-    NORMAL,
-    REWRITE,
-    REWRITE_SURE,
-}
-
 public class SecretBookPanel : AppModule
 {
     private const int DEFAULT_BAG_CAPACITY = 24;
@@ -498,12 +491,12 @@ public class SecretBookPanel : AppModule
         var items = navigateGroup.ItemList;
         // Tabs are looked up by the SecretBookShowPage value, so the label order set in OnShow
         // must follow those values.
-        CommonUtil.GetComponent<UIButton>(items[(int)SecretBookShowPage.UNDERSTAND].transform, string.Empty).enabled = AppOpenManager.Contains((int)ActiveParams.CLASSICS);
-        NguiUtil.SetGrey(items[(int)SecretBookShowPage.UNDERSTAND].gameObject, !AppOpenManager.Contains((int)ActiveParams.CLASSICS));
-        CommonUtil.GetComponent<UIButton>(items[(int)SecretBookShowPage.BREAKTHROUGH].transform, string.Empty).enabled = AppOpenManager.Contains((int)ActiveParams.BREAKTHROUGH);
-        NguiUtil.SetGrey(items[(int)SecretBookShowPage.BREAKTHROUGH].gameObject, !AppOpenManager.Contains((int)ActiveParams.BREAKTHROUGH));
-        CommonUtil.GetComponent<UIButton>(items[(int)SecretBookShowPage.REWRITE].transform, string.Empty).enabled = AppOpenManager.Contains((int)ActiveParams.REWRITE);
-        NguiUtil.SetGrey(items[(int)SecretBookShowPage.REWRITE].gameObject, !AppOpenManager.Contains((int)ActiveParams.REWRITE));
+        CommonUtil.GetComponent<UIButton>(items[(int)SecretBookShowPage.UNDERSTAND].transform, string.Empty).enabled = AppOpenManager.Contains((int)AppType.MIJI_CANWU);
+        NguiUtil.SetGrey(items[(int)SecretBookShowPage.UNDERSTAND].gameObject, !AppOpenManager.Contains((int)AppType.MIJI_CANWU));
+        CommonUtil.GetComponent<UIButton>(items[(int)SecretBookShowPage.BREAKTHROUGH].transform, string.Empty).enabled = AppOpenManager.Contains((int)AppType.MIJI_TUPO);
+        NguiUtil.SetGrey(items[(int)SecretBookShowPage.BREAKTHROUGH].gameObject, !AppOpenManager.Contains((int)AppType.MIJI_TUPO));
+        CommonUtil.GetComponent<UIButton>(items[(int)SecretBookShowPage.REWRITE].transform, string.Empty).enabled = AppOpenManager.Contains((int)AppType.MIJI_CHONGXIE);
+        NguiUtil.SetGrey(items[(int)SecretBookShowPage.REWRITE].gameObject, !AppOpenManager.Contains((int)AppType.MIJI_CHONGXIE));
     }
 
     private void showSmallAndBigEffect()
@@ -1235,16 +1228,16 @@ public class SecretBookPanel : AppModule
         switch (index)
         {
             case (int)SecretBookShowPage.BREAKTHROUGH:
-                if (!AppOpenManager.Contains((int)ActiveParams.BREAKTHROUGH))
+                if (!AppOpenManager.Contains((int)AppType.MIJI_TUPO))
                 {
-                    PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips((int)ActiveParams.BREAKTHROUGH), 1.5f);
+                    PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips((int)AppType.MIJI_TUPO), 1.5f);
                     return;
                 }
                 break;
             case (int)SecretBookShowPage.REWRITE:
-                if (!AppOpenManager.Contains((int)ActiveParams.REWRITE))
+                if (!AppOpenManager.Contains((int)AppType.MIJI_CHONGXIE))
                 {
-                    PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips((int)ActiveParams.REWRITE), 1.5f);
+                    PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips((int)AppType.MIJI_CHONGXIE), 1.5f);
                     return;
                 }
                 break;

@@ -84,7 +84,7 @@ public class SecretBookProxy : SingletonInstance<SecretBookProxy>
         {
             // The shortcut to the shaking screen is offered only when that feature is open for the
             // player; otherwise a plain message is shown.
-            if (AppOpenManager.Contains(AppOpenEnum.COUNT_FIFTEEN_MINUTE_SHAKING))
+            if (AppOpenManager.Contains((int)AppType.YAO_YI_YAO))
             {
                 string str = LanguageXml.GetLanguage("铜币不足，是否前往摇一摇快速获得铜币？");
                 // The delegate is created once and kept, so every later shortage alert passes the

@@ -1,4 +1,3 @@
-using CProtocol;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

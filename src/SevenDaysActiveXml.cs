@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameData;
 
 /// <summary>
 /// 七日活动配置表

@@ -1,5 +1,4 @@
 using System;
-using PDHelper;
 using UnityEngine;
 
 

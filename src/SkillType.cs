@@ -16,6 +16,24 @@ public class SkillType
 
 	public const int NORMAL_PREV = 6;
 
+	// Battle-only types that the skill table (types 1–6 above) never holds: the combined (合体)
+	// skill and its hidden combined hero, and the arena and single-target checks.
+	public const int HETI_OUT = 7;
+
+	public const int PURSUE_GANK = 8;
+
+	public const int NIGIHAYAKI = 9;
+
+	public const int COMBINED_FORCE = 10;
+
+	public const int SKILL_HURT = 11;
+
+	public const int SkillColiseum = 12;
+
+	public const int SkillSingle = 13;
+
+	public const int SkillSingleRenxing = 14;
+
 	/// <summary>
 	/// The row index is the skill type code 0–6, and each row holds red, green and blue from 0 to
 	/// 255. GetColorText bounds-checks against the row count, so a new type code needs a new row or

@@ -63,7 +63,7 @@ public class SocketHeartBeat
                 // every other case the timer is just stopped.
                 if (SocketManager.Instance.IsConnected && SocketManager.IsReconnect)
                 {// 未及时收到服务器的心跳包，视为连接已经断开
-                    SocketManager.Instance.Close(true);
+                    SocketManager.Close(true);
                 }
             }
 		}

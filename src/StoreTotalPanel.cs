@@ -601,9 +601,9 @@ public class StoreZhenYing
             // disable both arrows, because currentPage 0 falls to showRight.
             if (totalPage == 1)
             {
-                leftBtn.gameObject.SetGrey(true);
+                NguiUtil.SetGrey(leftBtn.gameObject, true);
                 leftBtn.GetComponent<BoxCollider>().enabled = false;
-                rightBtn.gameObject.SetGrey(true);
+                NguiUtil.SetGrey(rightBtn.gameObject, true);
                 rightBtn.GetComponent<BoxCollider>().enabled = false;
             }
             else if (currentPage == 0)
@@ -618,9 +618,9 @@ public class StoreZhenYing
             }
             else
             {
-                leftBtn.gameObject.SetGrey(false);
+                NguiUtil.SetGrey(leftBtn.gameObject, false);
                 leftBtn.GetComponent<BoxCollider>().enabled = true;
-                rightBtn.gameObject.SetGrey(false);
+                NguiUtil.SetGrey(rightBtn.gameObject, false);
                 rightBtn.GetComponent<BoxCollider>().enabled = true;
             }
             showPoint();
@@ -656,17 +656,17 @@ public class StoreZhenYing
 
     private void showLeft()
     {
-        leftBtn.gameObject.SetGrey(false);
+        NguiUtil.SetGrey(leftBtn.gameObject, false);
         leftBtn.GetComponent<BoxCollider>().enabled = true;
-        rightBtn.gameObject.SetGrey(true);
+        NguiUtil.SetGrey(rightBtn.gameObject, true);
         rightBtn.GetComponent<BoxCollider>().enabled = false;
     }
 
     private void showRight()
     {
-        leftBtn.gameObject.SetGrey(true);
+        NguiUtil.SetGrey(leftBtn.gameObject, true);
         leftBtn.GetComponent<BoxCollider>().enabled = false;
-        rightBtn.gameObject.SetGrey(false);
+        NguiUtil.SetGrey(rightBtn.gameObject, false);
         // Only the first page can be shown with the left button greyed, so this is the state for
         // page zero.
         rightBtn.GetComponent<BoxCollider>().enabled = true;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Holoville.HOTween;
 using ProtoBuf;
 using ProtoMsg;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Holoville.HOTween;
 using ProtoBuf;
 using ProtoMsg;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Holoville.HOTween;
 using ProtoBuf;
 using ProtoMsg;
 using UnityEngine;

@@ -1970,7 +1970,7 @@ class TaskManager
                         currentRewardTaskConf = ConfigManager.Instance.getTaskByID(rewardInfos.list[i].task_id);
                         if (currentRewardTaskConf.stepType == 30)
                         {
-                            DispatchEvent(new TaskEvent(TaskEvent.TASK_MONSTER, null, rewardInfos.list[i].task_id));
+                            DispatchEvent(new TaskEvent(TaskEvent.KILL_TASK_MONSTER, null, rewardInfos.list[i].task_id));
                         }
                         else
                             currentRewardTaskConf = null;
@@ -1986,7 +1986,7 @@ class TaskManager
                         currentCampTaskConf = ConfigManager.Instance.getTaskByID(campTaskInfos.list[i].task_id);
                         if (currentCampTaskConf.stepType == 30)
                         {
-                            DispatchEvent(new TaskEvent(TaskEvent.TASK_MONSTER, null, campTaskInfos.list[i].task_id));
+                            DispatchEvent(new TaskEvent(TaskEvent.KILL_TASK_MONSTER, null, campTaskInfos.list[i].task_id));
                         }
                         else
                             currentCampTaskConf = null;
@@ -2172,7 +2172,7 @@ class TaskManager
     /// </summary>
     public void EffectOver()
     {
-        DispatchEvent(new TaskEvent(TaskEvent.TaskComplete));
+        DispatchEvent(new TaskEvent(TaskEvent.COMPLETE));
         if (instance.currentTask == TASK_TYPE.TASK_CAMP)
         {
             popReward(campInfo);

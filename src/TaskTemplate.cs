@@ -115,7 +115,7 @@ public class TaskTemplate : MonoBehaviour
 		btnImmidiate.gameObject.name = infos.index.ToString();
 		btnGo.gameObject.name = infos.index.ToString();
 		//日程功能 
-		if((int)eActiveType.TASKTYPE == infos.type)
+		if((int)TaskManager.TASK_TYPE.TASK_CAMP == infos.type)
         {
             // State 1 shows "go" (plus "finish now" when Global.isOpenVip), state 3 shows the
             // complete mark, and any other state shows the plain button; state 2 also swaps its
@@ -149,7 +149,7 @@ public class TaskTemplate : MonoBehaviour
 				Background.spriteName = "saodang";
 			}
 		}
-		else if((int)eActiveType.XSQD == infos.type)
+		else if((int)TaskManager.TASK_TYPE.TASK_REWARD == infos.type)
 		{
 			if(infos.state == 1)
 			{
@@ -226,14 +226,14 @@ public class TaskTemplate : MonoBehaviour
 			btn.gameObject.GetComponent<BoxCollider>().enabled = false;
 			NguiUtil.SetGrey(btn.gameObject, true);//置灰
 		}
-		if((int)eActiveType.TASKTYPE == infos.type)
+		if((int)TaskManager.TASK_TYPE.TASK_CAMP == infos.type)
 		{
 			name.color = sabckCol(infos.grade);
 			name.effectStyle = UILabel.Effect.Outline;
 			name.effectColor = Color.black;
 			name.effectDistance = new Vector2(2, 2);
 		}
-		else if((int)eActiveType.XSQD == infos.type)
+		else if((int)TaskManager.TASK_TYPE.TASK_REWARD == infos.type)
 		{
 			name.color = sabckCol(infos.grade);
 			name.effectStyle = UILabel.Effect.Outline;

@@ -39,6 +39,6 @@ public class TeamFubenCreatePanel : AppModule
         Hide();
         uint minLevel = (uint) ConfigManager.Instance.fubenMap[TeamManager.Instance.FubenId].LevelLimit;
         uint maxLevel = minLevel + MAX_LEVEL_ADD;
-        TeamManager.Instance.ReqFastEnterTeam((uint)TeamSelectType.TEATE_TYPE_Specail,minLevel,maxLevel);
+        TeamManager.Instance.ReqFastEnterTeam((int)TeamSelectType.TEATE_TYPE_Specail,minLevel,maxLevel);
     }
 }

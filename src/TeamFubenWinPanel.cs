@@ -26,7 +26,7 @@ public class TeamFubenWinPanel : AppModule
         teamFubenNoReward.SetActive(false);
         dongYingNoReward.SetActive(false);
 
-        if (SettingManager.Instance.GameQuality == GameQuality.HIGH)
+        if (SettingManager.Instance.GameQuality == GameQualityType.HIGH)
         {
             NguiParticle particle = NguiParticle.GetParticle("10001140", null);
             particle.transform.parent = transform;

@@ -53,13 +53,13 @@ public class TeamInvitePanel : AppModule
         SelctInvite(listGrid.GetChild(0).gameObject);
         // Subscribed only while visible; OnHide removes the same handler, so the pair must stay
         // matched.
-        TeamManager.Instance.AddEventListener(TeamEvent.RET_INVITE_SUC, RetInviteSuc);
+        TeamManager.Instance.AddEventListener(TeamManager.RET_INVITE_SUC, RetInviteSuc);
         base.OnShow();
     }
 
     protected override void OnHide()
     {
-        TeamManager.Instance.RemoveEventListener(TeamEvent.RET_INVITE_SUC, RetInviteSuc);
+        TeamManager.Instance.RemoveEventListener(TeamManager.RET_INVITE_SUC, RetInviteSuc);
         base.OnHide();
     }
 

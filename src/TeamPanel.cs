@@ -52,10 +52,10 @@ public class TeamPanel : AppModule
 
     protected override void OnShow()
     {
-        TeamManager.Instance.AddEventListener(TeamEvent.UPDATE_MY_TEAM_INFO, RetUpdateMyTeamInfo);
-        TeamManager.Instance.AddEventListener(TeamEvent.QUIT_TEAM_SUC, RetQuitTeamSuc);
-        TeamManager.Instance.AddEventListener(TeamEvent.CREATE_TEAM_SUC, RetCreateTeamSuc);
-        TeamManager.Instance.AddEventListener(TeamEvent.UPDATE_ALL_TEAM_LIST, RetUpdateAllTeamList);
+        TeamManager.Instance.AddEventListener(TeamManager.UPDATE_MY_TEAM_INFO, RetUpdateMyTeamInfo);
+        TeamManager.Instance.AddEventListener(TeamManager.QUIT_TEAM_SUC, RetQuitTeamSuc);
+        TeamManager.Instance.AddEventListener(TeamManager.CREATE_TEAM_SUC, RetCreateTeamSuc);
+        TeamManager.Instance.AddEventListener(TeamManager.UPDATE_ALL_TEAM_LIST, RetUpdateAllTeamList);
         if (TeamManager.Instance.IsHaveTeam)
         {
             // Draws the current team at once, then asks the server for the full list, which
@@ -72,10 +72,10 @@ public class TeamPanel : AppModule
 
     protected override void OnHide()
     {
-        TeamManager.Instance.RemoveEventListener(TeamEvent.UPDATE_MY_TEAM_INFO, RetUpdateMyTeamInfo);
-        TeamManager.Instance.RemoveEventListener(TeamEvent.QUIT_TEAM_SUC, RetQuitTeamSuc);
-        TeamManager.Instance.RemoveEventListener(TeamEvent.CREATE_TEAM_SUC, RetCreateTeamSuc);
-        TeamManager.Instance.RemoveEventListener(TeamEvent.UPDATE_ALL_TEAM_LIST, RetUpdateAllTeamList);
+        TeamManager.Instance.RemoveEventListener(TeamManager.UPDATE_MY_TEAM_INFO, RetUpdateMyTeamInfo);
+        TeamManager.Instance.RemoveEventListener(TeamManager.QUIT_TEAM_SUC, RetQuitTeamSuc);
+        TeamManager.Instance.RemoveEventListener(TeamManager.CREATE_TEAM_SUC, RetCreateTeamSuc);
+        TeamManager.Instance.RemoveEventListener(TeamManager.UPDATE_ALL_TEAM_LIST, RetUpdateAllTeamList);
 
         createTeamPage.Hide();
         teamListPage.Hide();

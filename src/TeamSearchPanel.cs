@@ -27,9 +27,9 @@ public class TeamSearchPanel : SingletonInstance<TeamSearchPanel>
             // Fixed position relative to the parent tf.
             transform.localPosition = new Vector3(-523, 374);
             NguiUtil.BringToTop(tf.gameObject, go);
-            TeamManager.Instance.AddEventListener(TeamEvent.REQ_FAST_ENTER_TEAM, ReqFastEnterTeam);
-            TeamManager.Instance.AddEventListener(TeamEvent.UPDATE_MY_TEAM_INFO, UpdateMyTeamInfo);
-            TeamManager.Instance.AddEventListener(TeamEvent.IS_AUTO_ENTER_TEAM, IsAutoEnterTeam);
+            TeamManager.Instance.AddEventListener(TeamManager.REQ_FAST_ENTER_TEAM, ReqFastEnterTeam);
+            TeamManager.Instance.AddEventListener(TeamManager.UPDATE_MY_TEAM_INFO, UpdateMyTeamInfo);
+            TeamManager.Instance.AddEventListener(TeamManager.IS_AUTO_ENTER_TEAM, IsAutoEnterTeam);
             ModuleManager.AddEventListener("show", OnModuleShow);
             ModuleManager.AddEventListener("hide", OnModuleHide);
 
@@ -44,9 +44,9 @@ public class TeamSearchPanel : SingletonInstance<TeamSearchPanel>
 
     public void Hide()
     {
-        TeamManager.Instance.RemoveEventListener(TeamEvent.REQ_FAST_ENTER_TEAM, ReqFastEnterTeam);
-        TeamManager.Instance.RemoveEventListener(TeamEvent.UPDATE_MY_TEAM_INFO, UpdateMyTeamInfo);
-        TeamManager.Instance.RemoveEventListener(TeamEvent.IS_AUTO_ENTER_TEAM, IsAutoEnterTeam);
+        TeamManager.Instance.RemoveEventListener(TeamManager.REQ_FAST_ENTER_TEAM, ReqFastEnterTeam);
+        TeamManager.Instance.RemoveEventListener(TeamManager.UPDATE_MY_TEAM_INFO, UpdateMyTeamInfo);
+        TeamManager.Instance.RemoveEventListener(TeamManager.IS_AUTO_ENTER_TEAM, IsAutoEnterTeam);
         ModuleManager.RemoveEventListener("show", OnModuleShow);
         ModuleManager.RemoveEventListener("hide", OnModuleHide);
         Clear();

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using ProtoMsg;
-using Game.UI.UIPage.StageFunctionsPage;
 
 /// <summary>
 /// One task row; it reuses the base reward row's buttons, labels and item list, and sets which
@@ -36,7 +35,7 @@ public class ThanksgivingActivityGrid : SevenDaysRewardGrid
             NguiUtil.SetGreyAndBoxCollider(goBtn, false);
             
 			string strState = string.Empty;
-            if (value.status == (uint)ThanksActivityState.WAITING)
+            if (value.status == (uint)ThanksActivityState.NO)
             {
                 // Login tasks cannot be done by going somewhere, so the go button is shown greyed
                 // with a "not reached" label.
@@ -51,12 +50,12 @@ public class ThanksgivingActivityGrid : SevenDaysRewardGrid
                 }
                 goBtn.SetActive(true);
             }
-            else if (value.status == (uint)ThanksActivityState.CAN_GET)
+            else if (value.status == (uint)ThanksActivityState.GET)
             {
 				strState = LanguageXml.GetLanguage("领取");
                 getBtn.SetActive(true);
             }
-            else if (value.status == (uint)ThanksActivityState.GETED)
+            else if (value.status == (uint)ThanksActivityState.GETTED)
             {
 				strState = LanguageXml.GetLanguage("已领取");
                 goBtn.SetActive(true);

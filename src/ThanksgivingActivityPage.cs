@@ -77,8 +77,8 @@ public class ThanksgivingActivityPage : BasePage
         // Listeners are added after Setup and removed after Dispose in Hide, so each Show must be
         // paired with a Hide or handlers pile up.
         ThanksgivingActivityProxy.Instance.Setup();
-        ThanksgivingActivityProxy.Instance.AddEventListener(ThanksgivingActivityProxy.UPDATE_ACTIVITY_INFO, UpdateActivityInfo);
-        ThanksgivingActivityProxy.Instance.AddEventListener(ThanksgivingActivityProxy.UPDATAE_REWARD, UpdateReward);
+        ThanksgivingActivityProxy.Instance.AddEventListener(ThanksgivingActivityEvent.UPDATE_ACTIVITY_INFO, UpdateActivityInfo);
+        ThanksgivingActivityProxy.Instance.AddEventListener(ThanksgivingActivityEvent.UPDATAE_REWARD, UpdateReward);
 
         ThanksgivingActivityProxy.Instance.ReqActivityInfo();
 
@@ -91,8 +91,8 @@ public class ThanksgivingActivityPage : BasePage
         SetTimeout.Clear(AddGridAndSetData);
 
         ThanksgivingActivityProxy.Instance.Dispose();
-        ThanksgivingActivityProxy.Instance.RemoveEventListener(ThanksgivingActivityProxy.UPDATE_ACTIVITY_INFO, UpdateActivityInfo);
-        ThanksgivingActivityProxy.Instance.RemoveEventListener(ThanksgivingActivityProxy.UPDATAE_REWARD, UpdateReward);
+        ThanksgivingActivityProxy.Instance.RemoveEventListener(ThanksgivingActivityEvent.UPDATE_ACTIVITY_INFO, UpdateActivityInfo);
+        ThanksgivingActivityProxy.Instance.RemoveEventListener(ThanksgivingActivityEvent.UPDATAE_REWARD, UpdateReward);
         base.Hide();
     }
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using GameData;
 
 /// <summary>
 /// 感恩节活动配置表

@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Utils;
 using ProtoBuf;
 using ProtoBuf.Meta;
-using ProtoTable;
-using Protocol;
 using Gamelogic.Extensions;
 
 public class WelfareProxy : EventDispatcher
@@ -173,7 +170,7 @@ public class WelfareProxy : EventDispatcher
     public bool IsNeedRedPointInResource()
     {
         // Shown only while the ResourceBack setting is 0 and the recovery function is open.
-        if (SingletonInstance<SettingManager>.Instance.ResourceBack == 0 && AppOpenManager.Contains(AppFunctionOpenType.zhaohui))
+        if (SingletonInstance<SettingManager>.Instance.ResourceBack == 0 && AppOpenManager.Contains((int)AppType.RES_RECOVERY))
         {
             for (int i = 0; i < resRecoveryModelList.Count; i++)
             {

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using ProtoMsg;
 
 public class WelfareQiandaoGrid : MonoBehaviour
 {

@@ -230,6 +230,28 @@ public partial class WelfareQiandaoPage : WelfareBasePage
 			ItemTips.Show(item.Info.ID);
 	}
 
+    // 签到格子点击: the next unsigned day signs (or, once today is signed, re-signs with a VIP
+    // count); a day owing its VIP double (state 2) claims it once the VIP level is reached. The
+    // replies come back through OnRespSign and OnRespUnsignVipRew.
+    void OnDailyGridClick(GameObject obj)
+    {
+        stRespDailySignInfo_SC info = WelfareProxy.Instance.dailySignInfo;
+        int i = obj.GetComponent<WelfareQiandaoGrid>().Index;
+        if (info == null || i < 0 || i >= info.daily_sign.Count)
+            return;
+        stDailySignData dsData = info.daily_sign[i];
+        if (dsData.state == 0 && dsData.day == info.total_signs + 1 && info.is_signed == 0)
+        {
+            ProtoManager.Send(new stReqSign_CS());
+        }
+        else if ((dsData.state == 0 && dsData.day == info.total_signs + 1) || (dsData.state == 2 && Global.ActorInfo.VipLevel >= dsData.viplev))
+        {
+            stReqUnsignVipRew_CS msg = new stReqUnsignVipRew_CS();
+            msg.day = dsData.day;
+            ProtoManager.Send(msg);
+        }
+    }
+
     // 说明点击
     private void OnIntroClick(GameObject obj)
     {

@@ -129,7 +129,7 @@ public class WorldMapPanel : AppModule
             return;
 
         size += LocalmeishuData.GetXvalue(25);
-        posx +=  Global.MidWidth(13f);
+        posx +=  LocalmeishuData.GetXvalue(13);
         if (posx >= 720)
             posx = 720;
 

@@ -747,7 +747,7 @@ public class YouLingMainPanel : AppModule
         SocketManager.RemoveCmdListener(6607, OnCmd_6607);
 
         ByteArray data = (e as SocketEvent).Data;
-        int result = data.ReadUnsignedByte();
+        int result = (int)data.ReadUnsignedByte();
         if (result == 0)
         {
             Main.RunInNextFrame(StartBattle);
@@ -1033,7 +1033,7 @@ public class YouLingMainPanel : AppModule
     {
         SocketManager.RemoveCmdListener(6626, onCmd6626);
         ByteArray arr = (e as SocketEvent).Data;
-        int t = arr.ReadUnsignedByte();
+        int t = (int)arr.ReadUnsignedByte();
         if (t == 0)
         {
             // On success, 6600 is sent. Any UI refresh after that comes from the server's reply.

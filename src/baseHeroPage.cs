@@ -7,6 +7,7 @@ using UnityEngine;
 public class BaseHeroPage
 {
     protected Transform transform;
+    protected GameObject gameObject { get { return transform.gameObject; } }
     public HeroInfo currentInfo;
     HeroPanel.HeroPageIndex type;
     bool isOnShow = false;

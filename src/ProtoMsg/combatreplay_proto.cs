@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Plugin.NetWork;
-using ObdaVia.Base;
 
 namespace ProtoMsg
 {

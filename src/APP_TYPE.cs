@@ -1,0 +1,24 @@
+/// <summary>
+/// Feature ids (as AppType and the feature-open table) of the activity pages and of the features
+/// that activity rows link to.
+/// </summary>
+public enum APP_TYPE
+{
+    APP_TYPE_ACTIVEC = (int)AppType.ACTIVITIES,
+    APP_TYPE_RECHARGE_REBATE = (int)AppType.REBATE_RECHARGE,
+    APP_TYPE_SUMMON_REBATE = (int)AppType.REBATE_CHOUJIANG,
+    APP_TYPE_COT_REBATE = (int)AppType.REBATE_BAOSHI,
+    APP_TYPE_CONSUME_REBATE = (int)AppType.REBATE_CONSUMPTION,
+    APP_TYPE_NEW_BIE_REBATE = (int)AppType.REBATE_YB_ACTIVITY,
+    APP_TYPE_FORGING_REBATE = (int)AppType.FORGING_REBATE,
+    APP_TYPE_STORE_RED_PACKET = (int)AppType.RED_ENVELOPE_MALL,
+    APP_TYPE_QUALITYRWDRANK = (int)AppType.ZIJIN_RANK,
+    APP_TYPE_DAILY_ONLINE_GIFT = (int)AppType.DAILY_ONLINE_GIFT,
+    APP_TYPE_DAILY_RECHARGE = (int)AppType.DAILY_RECHARGE,
+    APP_TYPE_BARGAIN_PRICE = (int)AppType.BARGAIN_PRICE,
+    APP_TYPE_CUMULATIVE_RECHARGE = (int)AppType.CUMULATIVE_RECHARGE,
+    APP_TYPE_SERVICE_COMBINE_ACTIVITY = (int)AppType.SERVICE_COMBINE_ACTIVITY3,
+    APP_TYPE_RECRUIT = (int)AppType.CHOU_JIANG,
+    APP_TYPE_TEAMFUBEN = (int)AppType.TEAM_FUBEN,
+    APP_TYPE_WUQIJIANG = (int)AppType.WU_JUE,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Item table Type of drop items.
+/// </summary>
+public enum BagCategory
+{
+    DROP = 1,
+}

@@ -1,0 +1,19 @@
+/// <summary>
+/// One player asking to join the guild: user id (64 bits), name (33 bytes), level and power
+/// (32 bits each).
+/// </summary>
+public class GuildApplyInfo
+{
+    public ulong UserID;
+    public string UserName;
+    public uint Level;
+    public uint Force;
+
+    public GuildApplyInfo(ByteArray data)
+    {
+        UserID = data.ReadUnsignedLong();
+        UserName = data.ReadUTFBytes(33);
+        Level = data.ReadUnsignedInt();
+        Force = data.ReadUnsignedInt();
+    }
+}

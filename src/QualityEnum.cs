@@ -1,0 +1,7 @@
+/// <summary>
+/// Hero quality values by colour; White is the lowest.
+/// </summary>
+public enum QualityEnum
+{
+    White = 0,
+}

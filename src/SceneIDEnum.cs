@@ -1,0 +1,7 @@
+/// <summary>
+/// Scene (map) ids loaded by number.
+/// </summary>
+public enum SceneIDEnum
+{
+    ID40000 = 40000,
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Marks the level-goal system's manager.
+/// </summary>
+public interface TargetLevelInterface
+{
+}

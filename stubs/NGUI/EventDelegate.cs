@@ -1,0 +1,97 @@
+// Replaces NGUI's EventDelegate: a callback list entry (a delegate, or a target and method name) that
+// widgets run for onClick/onChange/onSubmit/onFinished.
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public class EventDelegate
+{
+    public delegate void Callback();
+
+    public bool oneShot;
+    Callback mCallback;
+    MonoBehaviour mTarget;
+    string mMethodName;
+
+    public EventDelegate(Callback call) { mCallback = call; }
+
+    public EventDelegate(MonoBehaviour target, string methodName)
+    {
+        mTarget = target;
+        mMethodName = methodName;
+    }
+
+    public bool isValid { get { return mCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName)); } }
+
+    public bool Execute()
+    {
+        if (mCallback != null) { mCallback(); return true; }
+        if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return false;
+        MethodInfo m = mTarget.GetType().GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        if (m == null) return false;
+        m.Invoke(mTarget, null);
+        return true;
+    }
+
+    public override bool Equals(object obj)
+    {
+        if (obj is Callback) return mCallback != null && mCallback.Equals(obj);
+        EventDelegate d = obj as EventDelegate;
+        if (d == null) return false;
+        if (mCallback != null || d.mCallback != null) return Equals(mCallback, d.mCallback);
+        return mTarget == d.mTarget && mMethodName == d.mMethodName;
+    }
+
+    public override int GetHashCode() { return mCallback != null ? mCallback.GetHashCode() : (mMethodName ?? "").GetHashCode(); }
+
+    /// <summary>Runs every entry of the list; entries removed meanwhile by another entry are skipped.</summary>
+    public static void Execute(List<EventDelegate> list)
+    {
+        if (list == null || list.Count == 0) return;
+        EventDelegate[] copy = list.ToArray();
+        foreach (EventDelegate d in copy)
+        {
+            if (d == null || !list.Contains(d)) continue;
+            if (d.oneShot) list.Remove(d);
+            d.Execute();
+        }
+    }
+
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback) { return Add(list, callback, false); }
+
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot)
+    {
+        if (list == null || callback == null) return null;
+        foreach (EventDelegate d in list) if (d != null && d.Equals(callback)) return d;
+        EventDelegate ed = new EventDelegate(callback);
+        ed.oneShot = oneShot;
+        list.Add(ed);
+        return ed;
+    }
+
+    public static void Add(List<EventDelegate> list, EventDelegate ev) { Add(list, ev, ev != null && ev.oneShot); }
+
+    public static void Add(List<EventDelegate> list, EventDelegate ev, bool oneShot)
+    {
+        if (list == null || ev == null || list.Contains(ev)) return;
+        ev.oneShot = oneShot;
+        list.Add(ev);
+    }
+
+    public static void Set(List<EventDelegate> list, Callback callback)
+    {
+        if (list == null) return;
+        list.Clear();
+        Add(list, callback);
+    }
+
+    public static bool Remove(List<EventDelegate> list, Callback callback)
+    {
+        if (list == null) return false;
+        for (int i = 0; i < list.Count; i++)
+            if (list[i] != null && list[i].Equals(callback)) { list.RemoveAt(i); return true; }
+        return false;
+    }
+
+    public static bool Remove(List<EventDelegate> list, EventDelegate ev) { return list != null && list.Remove(ev); }
+}

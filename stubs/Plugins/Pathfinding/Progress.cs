@@ -1,0 +1,9 @@
+// Stand-in for the A* Pathfinding Project's scan progress value (only named by a delegate in src/).
+namespace Pathfinding
+{
+    public struct Progress
+    {
+        public float progress;
+        public string description;
+    }
+}

@@ -1,0 +1,165 @@
+// The engine's stand-in (UnityEngine): physics types. There is no physics world: colliders and bodies keep their
+// state, casts hit nothing, and a CharacterController moves its transform by the given motion.
+using System;
+
+namespace UnityEngine
+{
+    public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+    public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+    public enum RigidbodyInterpolation { None = 0, Interpolate = 1, Extrapolate = 2 }
+    public enum CollisionDetectionMode { Discrete = 0, Continuous = 1, ContinuousDynamic = 2 }
+
+    public struct RaycastHit
+    {
+        public Vector3 point, normal, barycentricCoordinate;
+        public float distance;
+        public Vector2 textureCoord;
+        public int triangleIndex;
+        public Collider collider;
+        public Transform transform { get { return collider == null ? null : collider.transform; } }
+        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
+    }
+    public struct RaycastHit2D
+    {
+        public Vector2 point, normal;
+        public float distance, fraction;
+        public Collider2D collider;
+        public Transform transform { get { return collider == null ? null : collider.transform; } }
+        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
+    }
+
+    public class Collision
+    {
+        public Collider collider;
+        public Vector3 relativeVelocity;
+        public GameObject gameObject { get { return collider == null ? null : collider.gameObject; } }
+        public Transform transform { get { return collider == null ? null : collider.transform; } }
+    }
+
+    public class PhysicMaterial : Object { public float dynamicFriction = 0.6f, staticFriction = 0.6f, bounciness; }
+
+    public class Collider : Component
+    {
+        public bool enabled = true, isTrigger;
+        public PhysicMaterial material, sharedMaterial;
+        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
+        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) { hitInfo = new RaycastHit(); return false; }
+        public Vector3 ClosestPointOnBounds(Vector3 position) { return bounds.ClosestPoint(position); }
+    }
+    public class BoxCollider : Collider
+    {
+        public Vector3 center, size = Vector3.one;
+        public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); } }
+    }
+    public class SphereCollider : Collider { public Vector3 center; public float radius = 0.5f; }
+    public class CapsuleCollider : Collider { public Vector3 center; public float radius = 0.5f, height = 2f; public int direction = 1; }
+    public class MeshCollider : Collider { public Mesh sharedMesh; public bool convex, smoothSphereCollisions; }
+    public class TerrainCollider : Collider { }
+    public class WheelCollider : Collider { public float radius = 0.5f, suspensionDistance = 0.3f, motorTorque, brakeTorque, steerAngle; }
+
+    public class CharacterController : Collider
+    {
+        public float radius = 0.5f, height = 2f, slopeLimit = 45f, stepOffset = 0.3f;
+        public Vector3 center;
+        public bool detectCollisions = true;
+        public bool isGrounded { get; private set; }
+        public Vector3 velocity { get; private set; }
+        public CollisionFlags collisionFlags { get; private set; }
+        /// <summary>Moves the transform; with no ground collider in the stand-in, a downward part is dropped
+        /// (the controller stands on the ground it is at).</summary>
+        public CollisionFlags Move(Vector3 motion)
+        {
+            isGrounded = motion.y <= 0f;
+            if (motion.y < 0f) motion.y = 0f;
+            transform.position += motion;
+            velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
+            return collisionFlags = isGrounded ? CollisionFlags.Below : CollisionFlags.None;
+        }
+        public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); isGrounded = true; return true; }
+    }
+
+    public class Rigidbody : Component
+    {
+        public Vector3 velocity, angularVelocity, centerOfMass, inertiaTensor;
+        public float mass = 1f, drag, angularDrag = 0.05f, maxAngularVelocity = 7f, sleepVelocity, sleepAngularVelocity;
+        public bool useGravity = true, isKinematic, freezeRotation, detectCollisions = true;
+        public RigidbodyConstraints constraints;
+        public RigidbodyInterpolation interpolation;
+        public CollisionDetectionMode collisionDetectionMode;
+        public Vector3 position { get { return transform.position; } set { transform.position = value; } }
+        public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
+        public void MovePosition(Vector3 p) { transform.position = p; }
+        public void MoveRotation(Quaternion r) { transform.rotation = r; }
+        public void AddForce(Vector3 force) { }
+        public void AddForce(Vector3 force, ForceMode mode) { }
+        public void AddForce(float x, float y, float z) { }
+        public void AddRelativeForce(Vector3 force) { }
+        public void AddTorque(Vector3 torque) { }
+        public void AddExplosionForce(float explosionForce, Vector3 explosionPosition, float explosionRadius) { }
+        public void Sleep() { }
+        public void WakeUp() { }
+        public bool IsSleeping() { return false; }
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger;
+        public Vector2 offset;
+        public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
+        public bool OverlapPoint(Vector2 point) { return false; }
+    }
+    public class BoxCollider2D : Collider2D { public Vector2 size = Vector2.one; public Vector2 center { get { return offset; } set { offset = value; } } }
+    public class CircleCollider2D : Collider2D { public float radius = 0.5f; }
+    public class PolygonCollider2D : Collider2D { public Vector2[] points = new Vector2[0]; }
+    public class Rigidbody2D : Component { public Vector2 velocity; public float mass = 1f, gravityScale = 1f, angularVelocity; public bool isKinematic, fixedAngle; }
+
+    public static class Physics
+    {
+        public const int IgnoreRaycastLayer = 4, DefaultRaycastLayers = -5, AllLayers = -1;
+        public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
+        public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
+        public static bool Raycast(Ray ray) { return false; }
+        public static bool Raycast(Ray ray, float distance) { return false; }
+        public static bool Raycast(Ray ray, float distance, int layerMask) { return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask) { hitInfo = new RaycastHit(); return false; }
+        public static RaycastHit[] RaycastAll(Ray ray) { return new RaycastHit[0]; }
+        public static RaycastHit[] RaycastAll(Ray ray, float distance) { return new RaycastHit[0]; }
+        public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask) { return new RaycastHit[0]; }
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance) { return new RaycastHit[0]; }
+        public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance, int layerMask) { return new RaycastHit[0]; }
+        public static bool Linecast(Vector3 start, Vector3 end) { return false; }
+        public static bool Linecast(Vector3 start, Vector3 end, int layerMask) { return false; }
+        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) { hitInfo = new RaycastHit(); return false; }
+        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask) { hitInfo = new RaycastHit(); return false; }
+        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
+        public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
+        public static Collider[] OverlapSphere(Vector3 position, float radius) { return new Collider[0]; }
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask) { return new Collider[0]; }
+        public static bool CheckSphere(Vector3 position, float radius) { return false; }
+        public static void IgnoreCollision(Collider a, Collider b) { }
+        public static void IgnoreCollision(Collider a, Collider b, bool ignore) { }
+        public static void IgnoreLayerCollision(int layer1, int layer2) { }
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore) { }
+    }
+    public static class Physics2D
+    {
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return new RaycastHit2D(); }
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return new RaycastHit2D(); }
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask) { return new RaycastHit2D(); }
+        public static Collider2D OverlapPoint(Vector2 point) { return null; }
+        public static Collider2D OverlapPoint(Vector2 point, int layerMask) { return null; }
+        public static Collider2D[] OverlapPointAll(Vector2 point) { return new Collider2D[0]; }
+        public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask) { return new Collider2D[0]; }
+        public static RaycastHit2D GetRayIntersection(Ray ray, float distance, int layerMask) { return new RaycastHit2D(); }
+        public static RaycastHit2D[] GetRayIntersectionAll(Ray ray, float distance, int layerMask) { return new RaycastHit2D[0]; }
+    }
+}
