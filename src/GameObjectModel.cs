@@ -18,7 +18,16 @@ public class GameObjectModel : EventDispatcher
 
     public uint id { get; set; }
 
-    public string Name { get; set; }
+    private string name;
+
+    /// <summary>
+    /// A change of name is told as "update" + DataEvent.UpdateName, the name Role's name plate waits for.
+    /// </summary>
+    public string Name
+    {
+        get { return name; }
+        set { if (name != value) { name = value; DispatchEvent(new DataEvent(DataEvent.Update + DataEvent.UpdateName)); } }
+    }
 
     public int sex { get; set; }
 

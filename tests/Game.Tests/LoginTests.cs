@@ -1,0 +1,91 @@
+using System;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The login job through the client's own LoginManager and SocketManager against the server
+    /// stand-in (stubs/GameServer), started in-process on a free loopback port.
+    /// </summary>
+    public class LoginTests : IDisposable
+    {
+        private readonly GameServer.Server server;
+
+        public LoginTests()
+        {
+            server = new GameServer.Server(0, null);
+        }
+
+        public void Dispose()
+        {
+            SocketManager.Close(false);
+            server.Stop();
+        }
+
+        private void StartServer()
+        {
+            server.Start();
+            Global.IsDebug = true;
+            Global.IsTest = false;
+            Host.debugIPAndPort2.IP = server.IP;
+            Host.debugIPAndPort2.port = server.Port;
+            // Main.xml's serverList: Cmd_1640 keeps only the servers named there.
+            ConfigManager.Instance.ParseServerConf((int)GameServer.Server.SERVER_ID, 1, "loopback");
+        }
+
+        [Fact]
+        public void ANewAccountGetsTheServerListVerifiesLogsInAndCreatesItsRole()
+        {
+            StartServer();
+            bool listed = false;
+            LoginManager.GetServerList(() => listed = true);
+            Peer.Pump(() => listed);
+            Assert.Single(LoginManager.ServerList);
+            Assert.Equal(GameServer.Server.SERVER_ID, LoginManager.ServerID);
+
+            LoginManager.Account = "tester7";
+            LoginManager.Password = "pw";
+            bool verified = false;
+            Cmd_872 refused = null;
+            LoginManager.Verify(() => verified = true, e => refused = e);
+            Peer.Pump(() => verified || refused != null);
+            Assert.Null(refused);
+            Assert.Equal("127.0.0.1", Global.LoginInfo.IP);
+            Assert.Equal((uint)server.Port, Global.LoginInfo.Port);
+            Assert.Equal("tester7", Global.LoginInfo.Account);
+
+            // The actor is read before the login callback (which needs the resident toolbar).
+            Global.ActorInfo = null;
+            LoginManager.Login(() => { }, e => Assert.Fail("3006 " + (e == null ? "no reply" : e.ErrorCode.ToString())));
+            Peer.Pump(() => Global.ActorInfo != null);
+            Assert.Equal("tester7", Global.ActorInfo.UserName);
+            Assert.Equal(0UL, Global.ActorInfo.UserID);
+
+            Global.ActorInfo = null;
+            LoginManager.CreateRole(2, "Swordsman", 1, () => { }, e => Assert.Fail("3006"));
+            Peer.Pump(() => Global.ActorInfo != null);
+            Assert.Equal("Swordsman", Global.ActorInfo.UserName);
+            Assert.NotEqual(0UL, Global.ActorInfo.UserID);
+            Assert.Equal(2u, Global.ActorInfo.Sex);
+            Assert.Equal(1u, Global.ActorInfo.campId);
+            Assert.Equal(100u, Global.ActorInfo.MapID);
+        }
+
+        [Fact]
+        public void AVerifyRefusedWith872ReachesTheErrorCallbackWithLoginErrorsMessage()
+        {
+            server.AddReply("360 -> 872 ubyte:4");
+            StartServer();
+            LoginManager.ServerID = GameServer.Server.SERVER_ID;
+            LoginManager.Account = "tester8";
+            bool verified = false;
+            Cmd_872 refused = null;
+            LoginManager.Verify(() => verified = true, e => refused = e);
+            Peer.Pump(() => verified || refused != null);
+
+            Assert.False(verified);
+            Assert.Equal(4u, refused.ErrorCode);
+            Assert.Equal("帐号密码错误！", LoginError.GetErrorMessage(refused.ErrorCode));
+        }
+    }
+}
