@@ -1,23 +1,9 @@
 /// <summary>
-/// Holds the game's Debug (a file aliases GSDebug.Debug as Debug); written to the engine's log.
+/// Holds the game's Debug (a file aliases GSDebug.Debug as Debug): the game's log, GameLog.
 /// </summary>
 public class GSDebug
 {
-    public class Debug
+    public class Debug : GameLog
     {
-        public static void Log(object message)
-        {
-            UnityEngine.Debug.Log(message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            UnityEngine.Debug.LogWarning(message);
-        }
-
-        public static void LogError(object message)
-        {
-            UnityEngine.Debug.LogError(message);
-        }
     }
 }

@@ -4,11 +4,10 @@ using UnityEngine;
 /// <summary>
 /// The scrolling news banner at the top of the screen (server message 6105 type 0). Messages queue and each stays SHOW_TIME seconds; the banner hides when the queue is empty.
 /// Made from the prefab UI_SCROLL_MSG_PANEL on first use and kept across level loads.
+/// SystemMsgPanel is the same queue with another prefab and time.
 /// </summary>
 public class ScrollMsgPanel : MonoBehaviour
 {
-    private const float SHOW_TIME = 8f;
-
     private static ScrollMsgPanel instance;
 
     private Queue<string> msgQueue = new Queue<string>();
@@ -22,19 +21,33 @@ public class ScrollMsgPanel : MonoBehaviour
         {
             if (instance == null)
             {
-                GameObject go = Main.Instance.StartLoadGrid(ModuleEnum.UI_SCROLL_MSG_PANEL.ToString());
-                go.name = ModuleEnum.UI_SCROLL_MSG_PANEL.ToString();
-                GameObject.DontDestroyOnLoad(go);
-                go.transform.position = Global.GUIRootOffset;
-                instance = go.GetComponent<ScrollMsgPanel>();
-                if (instance == null)
-                {
-                    instance = go.AddComponent<ScrollMsgPanel>();
-                }
-                go.SetActive(false);
+                instance = Load<ScrollMsgPanel>(ModuleEnum.UI_SCROLL_MSG_PANEL);
             }
             return instance;
         }
+    }
+
+    /// <summary>
+    /// Seconds each message stays.
+    /// </summary>
+    protected virtual float ShowTime
+    {
+        get { return 8f; }
+    }
+
+    protected static T Load<T>(ModuleEnum type) where T : ScrollMsgPanel
+    {
+        GameObject go = Main.Instance.StartLoadGrid(type.ToString());
+        go.name = type.ToString();
+        GameObject.DontDestroyOnLoad(go);
+        go.transform.position = Global.GUIRootOffset;
+        T panel = go.GetComponent<T>();
+        if (panel == null)
+        {
+            panel = go.AddComponent<T>();
+        }
+        go.SetActive(false);
+        return panel;
     }
 
     private void Awake()
@@ -76,7 +89,7 @@ public class ScrollMsgPanel : MonoBehaviour
         }
         isShowing = true;
         msgLabel.text = msgQueue.Dequeue();
-        showEndTime = Time.realtimeSinceStartup + SHOW_TIME;
+        showEndTime = Time.realtimeSinceStartup + ShowTime;
     }
 
     private void Update()
