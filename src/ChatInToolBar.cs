@@ -43,6 +43,7 @@ public class ChatInToolBar : MonoBehaviour
     public static ChatInToolBar initShow()
     {
         GameObject go = mainMenuGo;
+        go.SetActive(true);
         GameObject.DontDestroyOnLoad(go);
         go.AddComponent<ChatInToolBar>();
         // Adds the component to the shared object, so calling this twice would attach a second

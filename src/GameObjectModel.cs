@@ -81,7 +81,7 @@ public class GameObjectModel : EventDispatcher
     {
         battleHeroInfo = info;
         id = (uint)info.HeroID;
-        index = info.Index;
+        index = info.Index - 1;
         CampType = info.TeamID;
         Name = info.Name;
         sex = (int)info.sex;

@@ -9,16 +9,35 @@ public class MapSelector : MonoBehaviour
 {
     private void Update()
     {
-        if (!Input.GetButtonDown("Fire1") || UICamera.hoveredObject != null || GuideManager.Instance.isFuncGuideRuning)
+        if (Input.GetButtonDown("Fire1") && UICamera.hoveredObject == null)
         {
-            return;
+            WalkTo(Input.mousePosition);
         }
+    }
+
+    /// <summary>
+    /// A tap that NGUI's event camera passes to the main camera because no collider of the UI or
+    /// the map took it (its fall-through), at the touch's screen point.
+    /// </summary>
+    private void OnClick()
+    {
+        if (enabled && UICamera.currentTouch != null)
+        {
+            WalkTo(UICamera.currentTouch.pos);
+        }
+    }
+
+    /// <summary>
+    /// Walks to the ground that the ray through the screen point hits.
+    /// </summary>
+    private void WalkTo(Vector3 screenPoint)
+    {
         Camera camera = GetComponent<Camera>();
-        if (camera == null || !camera.enabled)
+        if (GuideManager.Instance.isFuncGuideRuning || camera == null || !camera.enabled)
         {
             return;
         }
-        Ray ray = camera.ScreenPointToRay(Input.mousePosition);
+        Ray ray = camera.ScreenPointToRay(screenPoint);
         RaycastHit hit;
         if (Physics.Raycast(ray, out hit))
         {

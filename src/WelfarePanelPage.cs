@@ -4,8 +4,8 @@
 public enum WelfarePanelPage
 {
     QIAN_DAO = 1,
-    DENG_JI = 2,
-    ZHAN_DOU_LI = 3,
-    MONTH_VIP = 4,
+    MONTH_VIP = 2,
+    DENG_JI = 3,
+    ZHAN_DOU_LI = 4,
     RES_RECONVERY = 5,
 }

@@ -14,6 +14,7 @@ LAYOUTS = {
     "FactionCombatRule": "ID:i TitleWords:s64 BtnWords:s64 RuleWords:s3200",
     "name": "BoyName_1:s6 BoyName_2:s6 GrilName_1:s6 GrilName_2:s6 nickName:s12",
     "loadingTips": "id:i tips:s90",
+    "title": "id:i name:s32 type:i quality:i showType:i creatType:i iconId:i conditionStr:s128 limitStr:s128",
     "item": "ID:i Name:s48 Type:i MaxNum:i IsForSell:i Price:i Quality:i UseLevel:i Icon:i "
             "Desc:s128 UseType:i dropConf:s128 HeroId:i",
     "map": "id:i processType:i mapMode:i syncType:i resId:i lightMapResId:i mapName:s32 "
@@ -29,12 +30,42 @@ LAYOUTS = {
     "npc": "ID:i camp:i name:s30 actionId:i skillInfoStr:s35 level:i normalAts:i forceAts:i "
            "banshengxiangAts:i funcType:i fubenId:i battle_level:i sex:i voice:i dialogIdStr:s26 "
            "warningRange:i signStr:s32 godLike:i",
+    "skill": "ID:i Name:s32 Type:i DamageType:i AttackType:i AttackArgs:s32 skillExtraArgs:s32 IsCanHunluan:i "
+             "BuffStr:s32 SelfBuffStr:s32 CostChakra:i CostCombo:i NormalCD:i PreviousCD:i CastCnt:i "
+             "skillTargetType:i TargetTeam:i TargetNum:i ComboCount:i SpeedRating:i PursueType:i "
+             "skillTransferCondition:i resetSkillId:i postConditionSkillId:i OutputPursueType:i PursuePrecent:i "
+             "SkillProcId:i IconId:i Critical:i Hit:i IsCanInterrupt:i upStarType:i",
+    "skillProc": "id:i sex:i attackActionId:i attackActionParam:i actionPlayLoopType:i actionPlayType:i actionPathType:i "
+                 "pathParamValue:s8 actionPathEaseType:i actionPathPointParam:s4 actionTargetPathParam:s16 speedValue:s8 "
+                 "actionEventCount:i attackEffect:i effectValue:s8 skillEffect:s16 skillEffectType:s8 "
+                 "skillEffectTriggerDelay:s8 skillEffectPlayDelay:s8 skillEffectPt:s32 skillEffectPt2:s32 "
+                 "skillEffectPathParam:s30 skillEffectPathParam2:s60 skillEffectPathParam3:s32 beAttackAction:s32 "
+                 "beAttackActionType:s32 beAttackActionType2:s32 shakeParam:s40 beAttackEffect:s32 beattackEffectParam:s32 "
+                 "beattackFlyParam:s32 beattackFlyParam2:s16 beattackBackParam:s32 beattackBackParam2:s16 "
+                 "beAttackBackAction:s16 gapValue:s32 moreTargetParam:s16 isTriggerNoWait:i cameraPath:s40 cameraEffect:s8 "
+                 "attackSkillType:i pursueType:i zhuijiPreFlag:i hetiId:s32 skillNameSound:i copyAppearEffect:i",
+    "taskDialog": "taskID:i taskName:s21 launchDialog:s900 submitDialog:s1100 OperaBeginDialog:s900 OperaEndDialog:s900",
     "fuben": "ID:i Type:i Name:s32 GroupStr:s256 ChapterID:i ChapterName:s32 temp1:i NextFubenID:i "
              "temp2:i NeedPower:i PassTime:i TaskLimit:i LevelLimit:i BattleMapID:i GoldBonus:i "
              "ExpBonus:i HeroExpBonus:i bonus:s256 fristBonus:s256 Intro:s128 targetStr:s128 "
              "BgTexture:s16 Heti:i Xingbie:i BossType:i triggerRewardStr:s64 personProbStr:s128 "
              "rewardTypeStr:s64 qualityStr:s64 bloodPercentStr:s64 specialRewardId:i isInsert:i "
              "fbMinPower:i",
+    "heroFuben": "id:i fubenId:i isShowReward:i fightPoint:i",
+    "gangName": "firstName:s32 secondName:s32",
+    "location": "id:i area1:s16 area2:s16 area3:s32 longitude:s16 latitude:s16 isDefault:i",
+    "paopao": "type:i text:s150 tips:s150 sysCallTxt:s630 otherCallTxt:s630 myCallTxt:s630",
+    "SecretBookOpen": "secretBookType:i secretBookTypeName:s32 openLevel:i",
+    "SkillHero": "skillId:i idString:s32 resultString:s32",
+    "battleScoreLevel": "level:i score_range:i color:s16 levelDesc:s16",
+    "reinforcement": "ID:i attrs:s32 heros:s32 skills:s48",
+    "Stronger": "index:i type:i name:s64 icon:i tips:s300 intr:s128",
+    "task": "taskID:i taskName:s64 taskType:i lastTaskID:i nextTaskID:i limitLevel:i stepType:i stepParameter:s16 "
+            "rewardItem:s100 iconID:i taskDesition:s64 taskDescripe:s90 taskGrade:s16 getNPCid:i setNPCid:i loopId:i",
+    "ActiveTotal": "act_id:i name:s32 funOpen:i icon:i act_type:i constraint:s32 constraintDesc:s64 open_way:s32 "
+                   "open_time:s120 timedesc:s64 num:i rewards:s48 rewardIntr:s120 activeness:i introduce:s150",
+    "Activeness": "index:i level:i liveness1:i reward1:s32 icon1:i liveness2:i reward2:s32 icon2:i "
+                  "liveness3:i reward3:s32 icon3:i liveness4:i reward4:s32 icon4:i",
 }
 
 # The hero growth strings are parsed as numbers for every row with an id, mingke as "key-value".
@@ -42,6 +73,12 @@ HERO = dict(baseStar=1, baseQuality=1, growth="1", qualityAdd="0", bloodGrowth="
             defGrowth="1", magicAtkGrowth="1", magicDefGrowth="1", mingke="1-1", isOpen=1,
             showQuality=1, skillIds="1:610013;2:610013;3:610013;4:610013;5:610013")
 NPC = dict(camp=0, level=1, battle_level=1)
+# A plain damage skill (AttackType 1, 100% of physical attack: AttackArgs "physical|magic" percent) on one
+# target of the other team; the "|"-lists parse as ints.
+SKILL = dict(DamageType=1, AttackType=1, AttackArgs="100|0", skillExtraArgs="0", BuffStr="0", SelfBuffStr="0",
+             CastCnt=1, skillTargetType=1, TargetTeam=1, TargetNum=1)
+# One attack event that plays hit reaction 1 once on the target (a stage must hit at least once).
+PROC = dict(actionEventCount=1, beAttackAction="1", beAttackActionType="1")
 # Guide battle stats (Global.defaultGuideCopyNpcIDList: 3 allies, 4 monsters).
 FIRST_FIGHT = dict(atk=100, magicAtk=100, def_=50, magicDef=50, blood=1000, speed=100,
                    bloodCurrent=1000)
@@ -51,11 +88,15 @@ ROWS = {
     "name": [dict(BoyName_1="云", BoyName_2="飞", GrilName_1="雪", GrilName_2="儿", nickName="小"),
              dict(BoyName_1="天", BoyName_2="行", GrilName_1="月", GrilName_2="灵", nickName="阿")],
     "loadingTips": [dict(id=1, tips="加载中，请稍候")],
+    # Titles (job 12): text titles, two of the ranking tab (creatType 1), one of the activity tab.
+    "title": [dict(id=1, name="天下第一", quality=3, showType=1, creatType=1, conditionStr="排行榜第一", limitStr="无"),
+              dict(id=2, name="武林新秀", quality=1, showType=1, creatType=1, conditionStr="等级达到10", limitStr="无"),
+              dict(id=3, name="侠义之士", quality=2, showType=1, creatType=2, conditionStr="完成活动", limitStr="无")],
     "item": [dict(ID=1001, Name="金疮药", Type=1, MaxNum=999, IsForSell=1, Price=10, Quality=1,
                   UseLevel=1, Icon=1001, Desc="恢复气血", UseType=0, HeroId=0)],
     # processType 0 is the city flow (MapProcess_0); resId names the map's bundle, kept apart from the
     # level names (100, 10000…) so that the bundle's placeholder does not take the level's components.
-    "map": [dict(id=100, processType=0, resId=2000100, lightMapResId=2000100, mapName="主城", backToCity=100,
+    "map": [dict(id=100, processType=0, resId=2000100, lightMapResId=2000100, mapName="主城", mapMusic=101002, backToCity=100,
                  isAllowTeam="true"),
             dict(id=10000, processType=0, resId=2010000, lightMapResId=2010000, mapName="战场", backToCity=100),
             dict(id=20000, processType=0, resId=2020000, lightMapResId=2020000, mapName="活动", backToCity=100),
@@ -63,15 +104,62 @@ ROWS = {
             dict(id=40000, processType=0, resId=2040000, lightMapResId=2040000, mapName="招募", backToCity=100)],
     # Ids the code looks up with conditionList[0] (TaskManager, CampPanel, ActorInfoPanel, GangActiveGrid,
     # CampTuiController: AppType.ZHEN_YING = 35); condition "type-value" (1 = level).
-    "appOpen": [dict(id=i, condition="1-1", name="功能%d" % i) for i in (16, 24, 25, 30, 35, 37, 38, 39, 40, 89)],
+    "appOpen": [dict(id=i, condition="1-1", name="功能%d" % i) for i in (16, 24, 25, 30, 35, 37, 38, 39, 40, 89)]
+    # The event hub's tabs (job 75): children of ACTIVITIES (88), ordered by sortIndex.
+             + [dict(id=65, condition="1-1", parentID=88, name="消费排行", sortIndex=2),
+                dict(id=80, condition="1-1", parentID=88, name="消费返利", sortIndex=1)],
     "hero": [dict(HERO, id=2000, name="少侠", actionResId=2001, sex=1),
              dict(HERO, id=2001, name="女侠", actionResId=2002, sex=2)],
-    "npc": [dict(NPC, ID=i, name="侠客", actionId=2001) for i in (341001, 341002, 341003)]
-         + [dict(NPC, ID=i, name="山贼", actionId=2002) for i in (340001, 340002, 340003, 340004)],
+    "npc": [dict(NPC, ID=i, name="侠客", actionId=2001, skillInfoStr="600001") for i in (341001, 341002, 341003)]
+         + [dict(NPC, ID=i, name="山贼", actionId=2002, skillInfoStr="600001") for i in (340001, 340002, 340003, 340004)],
+    # 600001 the guide NPCs' normal attack (Type 1), 610013 the guide hero's combined skill (Global.defaultGuideHeroHetiSkill, Type 2).
+    "skill": [dict(SKILL, ID=600001, Name="普通攻击", Type=1, SkillProcId=600001),
+              dict(SKILL, ID=610013, Name="合体技", Type=2, SkillProcId=610013)],
+    # Each skill's presentation: one stage (id = SkillProcId, level digit 0, stage digit 1) for the NPCs' sex 0.
+    "skillProc": [dict(PROC, id=60000101), dict(PROC, id=61001301)],
     "npcOfFirstFight": [dict(FIRST_FIGHT, ID=i) for i in (341001, 341002, 341003, 340001, 340002, 340003, 340004)],
+    # The guide battle's story lines (TaskManager.ShowGuideDialogue: 10000 begin/end in FightManager, 19997
+    # after the combined skill, 19998 first pursuit, 19999 GuideDialogPanel): none, so the fight goes on at once.
+    "taskDialog": [dict(taskID=i, taskName="新手战斗") for i in (10000, 19997, 19998, 19999)],
     # The guide battle (Global.defaultGuideMap): the monsters' group "npcId,index|…", fought on map 10000.
     "fuben": [dict(ID=10000, Type=1, Name="新手战斗", GroupStr="340001,1|340002,2|340003,3|340004,4",
-                   BattleMapID=10000, LevelLimit=1)],
+                   targetStr="340004", BattleMapID=10000, LevelLimit=1),
+              # The hero dungeon's stage fight (HeroFubenItemGrid reads it for each stage shown).
+              dict(ID=30001, Type=3, Name="英雄副本", GroupStr="340001,1|340002,2|340003,3|340004,4",
+                   ChapterID=301, targetStr="340004", BattleMapID=10000, LevelLimit=1)],
+    # The hero dungeon's ladder (HeroFubenPanel): ten stages, a reward shown every fifth.
+    "heroFuben": [dict(id=i, fubenId=30001, isShowReward=int(i % 5 == 0)) for i in range(1, 11)],
+    # The guild create screen's random name (job 53): first word + second word.
+    "gangName": [dict(firstName="青城", secondName="派")],
+    # A sender's place shown on an open bubble (GetLocationConf falls back to the first row).
+    "location": [dict(id=9999, area1="网络", area2="郑州", area3="郑州电信", longitude="113.75", latitude="34.56", isDefault=1)],
+    # Bubbles (job 62) by ActiveType: 1 challenge, 3 gold; the quick replies split on "|".
+    "paopao": [dict(type=1, text="挑战泡泡", tips="有人向你挑战", sysCallTxt="来吧", otherCallTxt="来吧|改天",
+                    myCallTxt="来吧"),
+               dict(type=3, text="财神泡泡", tips="财神到", sysCallTxt="恭喜发财", otherCallTxt="恭喜发财|谢谢",
+                    myCallTxt="恭喜发财")],
+    # The heroes' skills as the handbook reads them (heroes using each skill; states it causes: none).
+    "SkillHero": [dict(skillId=600001, idString=""), dict(skillId=610013, idString="2000,2001")],
+    # The secret books' ten slots (SecretBookUnderstand: serials 100..109), open from level 1 on.
+    "SecretBookOpen": [dict(secretBookType=i, secretBookTypeName="秘籍%d" % i, openLevel=1) for i in range(100, 110)],
+    # The camp home's merit levels (CampPanel.showBattleScore): level 1 from 0, level 2 from 1000.
+    "battleScoreLevel": [dict(level=1, score_range=0, levelDesc="士兵"), dict(level=2, score_range=1000, levelDesc="校尉")],
+    # A combo skill of the two guide heroes (job 22): attributes 7 and 8, skill 610013 up to quality 25.
+    "reinforcement": [dict(ID=1, attrs="7;8", heros="2000;2001", skills="25-610013")],
+    # Get-stronger rows (job 30): one of the equipment tab (type 1), one of the hero tab (type 2).
+    "Stronger": [dict(index=1, type=1, name="强化装备", tips="装备越强越好", intr="可强化$次"),
+                 dict(index=2, type=2, name="侠客升级", tips="侠客越强越好", intr="可升级$次")],
+    # Tasks (job 66): the first main task, and an achievement (sub task) to reach level 10; taskGrade "0" = no graded rewards.
+    "task": [dict(taskID=1001, taskName="初入江湖", taskType=1, nextTaskID=1002, limitLevel=1, stepType=7, stepParameter="1",
+                  rewardItem="1001:1", iconID=1, taskDesition="主线", taskGrade="0"),
+             dict(taskID=2001, taskName="小有所成", taskType=2, limitLevel=1, stepType=7, stepParameter="10",
+                  rewardItem="1001:5", iconID=1, taskDesition="等级达到10级", taskGrade="0")],
+    # The activity calendar (job 68): one all-day activity of the first tab (act_type 1), open from level 0.
+    "ActiveTotal": [dict(act_id=101, name="江湖历练", funOpen=0, icon=1, act_type=1, constraint="1-0", open_way="2",
+                         open_time="0", timedesc="全天", num=5, rewardIntr="经验", activeness=10)],
+    # Activeness rewards of liveness_index 1: four milestones, "itemId-count".
+    "Activeness": [dict(index=1, level=1, liveness1=20, reward1="1001-1", liveness2=40, reward2="1001-2",
+                        liveness3=60, reward3="1001-3", liveness4=100, reward4="1001-4")],
 }
 
 # "grid WIDTH DEPTH NODESIZE ORIGINX ORIGINY ORIGINZ", every cell walkable.

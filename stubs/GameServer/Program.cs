@@ -1,11 +1,12 @@
 // Stands in for the game's login server and game server: one console program on 127.0.0.1.
 // It speaks the client's own framing (SocketManager: an 8-byte header, uint body length then uint
 // command id, little-endian, then the body; ProtoExtend: commands 5150/5153 carry a 45-byte message
-// name, a uint length and the protobuf body), logs every packet it gets, sends the heartbeat 514
-// every few seconds, answers the login sequence and sends what a reply file lists. No game rules.
+// name, a uint length and the protobuf body), logs every packet it gets (a message with its scalar
+// fields), sends the heartbeat 514 every few seconds, answers the login sequence and sends what a
+// reply file lists. No game rules.
 //
 // Start:  dotnet run --project stubs/GameServer -- [port] [replyFile]
-//         port: default 7777, the login port that src/StreamingAssets/Android/Main.xml names.
+//         port: default 7777, the login port that src/StreamingAssets/Main.xml names.
 //
 // Built-in answers (the login sequence; each body in the layout of the client class that reads it):
 //   1384 -> 1640 (Cmd_1640: one server, id 1, open)
@@ -244,7 +245,7 @@ namespace GameServer
             {
                 key = ShortName(body.ReadUTFBytes(MSG_NAME_LENGTH));
                 body.ReadUnsignedInt();
-                Log("#" + c.Id + " <<< " + cmd + " " + key + " (" + body.BytesAvailable + " bytes)");
+                Log("#" + c.Id + " <<< " + cmd + " " + key + " (" + body.BytesAvailable + " bytes)" + Fields(key, body.Bytes));
             }
             else
             {
@@ -330,7 +331,7 @@ namespace GameServer
             ba.WriteUnsignedShort(isNew ? 0u : 1u);     // Level
             ba.WriteUnsignedShort(0);                   // VipLevel
             ba.WriteUnsignedLong(0);                    // Exp
-            ba.WriteUnsignedLong(0);                    // MaxExp
+            ba.WriteUnsignedLong(1000);                 // MaxExp (the level's exp to the next level)
             ba.WriteUnsignedInt(0);                     // Force
             ba.WriteUnsignedInt(0);                     // RechargeNum
             ba.WriteUnsignedInt(0);                     // Diamand (two words)
@@ -539,6 +540,28 @@ namespace GameServer
         }
 
         #endregion
+
+        /// <summary>
+        /// The scalar fields of a protobuf message that has any (e.g. a move's destx/desty/destz).
+        /// </summary>
+        private static string Fields(string name, byte[] bytes)
+        {
+            Type type = typeof(stRetChangeScene_SC).Assembly.GetType("ProtoMsg." + name);
+            if (type == null || bytes.Length == 0)
+            {
+                return string.Empty;
+            }
+            object msg = ProtoBuf.Serializer.NonGeneric.Deserialize(type, new MemoryStream(bytes));
+            string text = string.Empty;
+            foreach (PropertyInfo p in type.GetProperties())
+            {
+                if (p.PropertyType.IsPrimitive || p.PropertyType.IsEnum || p.PropertyType == typeof(string))
+                {
+                    text += " " + p.Name + "=" + Convert.ToString(p.GetValue(msg), CultureInfo.InvariantCulture);
+                }
+            }
+            return text;
+        }
 
         private static string ShortName(string name)
         {

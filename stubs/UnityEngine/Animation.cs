@@ -1,5 +1,6 @@
 // The engine's stand-in (UnityEngine): animation types. Nothing moves; Animator and Animation keep their parameters,
-// the state played last and when it started, so that state info and isPlaying answer from the clip's length.
+// the state played last (Play, or the value set on an int parameter) and when it started, so that state info and
+// isPlaying answer from the clip's length.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -232,8 +233,15 @@ namespace UnityEngine
         public void SetFloat(string name, float value, float dampTime, float deltaTime) { SetFloat(name, value); }
         public float GetFloat(string name) { return Get<float>(StringToHash(name)); }
         public float GetFloat(int id) { return Get<float>(id); }
-        public void SetInteger(string name, int value) { parameters[StringToHash(name)] = value; }
-        public void SetInteger(int id, int value) { parameters[id] = value; }
+        // the game's controllers go from Any State to the state named after an int parameter's value (actionType == N → "N")
+        public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
+        public void SetInteger(int id, int value)
+        {
+            object old;
+            bool changed = !parameters.TryGetValue(id, out old) || !(old is int) || (int)old != value;
+            parameters[id] = value;
+            if (changed) Play(value.ToString());
+        }
         public int GetInteger(string name) { return Get<int>(StringToHash(name)); }
         public int GetInteger(int id) { return Get<int>(id); }
         public void SetBool(string name, bool value) { parameters[StringToHash(name)] = value; }

@@ -1,7 +1,9 @@
 // The engine's stand-in (UnityEngine): assets. Prefabs and levels are blank placeholders made from the prefab table
 // (Resources.PrefabTablePath, default src/Resources/prefabs.txt): a line "NAME Class [Class …]" gives the classes on the
 // placeholder named NAME, a line "NAME/OBJECT Class …" adds a named object to it; a line whose first class is an asset
-// type ("NAME Texture2D") makes an untyped Resources.Load of NAME give a blank asset of that type. Text assets are read from src/Resources;
+// type ("NAME Texture2D") makes an untyped Resources.Load of NAME give a blank asset of that type; "tag=TAG",
+// "pos=X,Y,Z" and "rot=X,Y,Z" (Euler degrees) among the classes set the object's tag, localPosition and
+// localEulerAngles, and "%20" in NAME/OBJECT stands for a space. Text assets are read from src/Resources;
 // textures, clips, materials… are blank objects named after the path. WWW reads files and loopback http only.
 using System;
 using System.Collections;
@@ -77,16 +79,17 @@ namespace UnityEngine
                     string line = raw.Trim();
                     if (line.Length == 0 || line.StartsWith("#") || line.StartsWith("//")) continue;
                     string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-                    lines.Add(new KeyValuePair<string, List<string>>(parts[0], new List<string>(parts).GetRange(1, parts.Length - 1)));
+                    lines.Add(new KeyValuePair<string, List<string>>(parts[0].Replace("%20", " "), new List<string>(parts).GetRange(1, parts.Length - 1)));
                 }
+            // a key names a prefab or level unless a shorter prefix of it does ("A", "A/B", "A/B/C": only A)
             HashSet<string> keys = new HashSet<string>();
-            foreach (KeyValuePair<string, List<string>> l in lines) keys.Add(l.Key);
+            List<string> sorted = lines.ConvertAll(l => l.Key);
+            sorted.Sort((a, b) => a.Length.CompareTo(b.Length));
+            foreach (string k in sorted) if (Owner(k, keys) == null) keys.Add(k);
             foreach (KeyValuePair<string, List<string>> l in lines)
             {
-                // "NAME/OBJECT" when some other line is NAME (the longest such prefix); otherwise the whole key names a prefab
-                string owner = null;
-                for (int i = l.Key.LastIndexOf('/'); i > 0; i = l.Key.LastIndexOf('/', i - 1))
-                    if (keys.Contains(l.Key.Substring(0, i))) { owner = l.Key.Substring(0, i); break; }
+                // "NAME/OBJECT" when some prefab line is NAME (the longest such prefix); otherwise the whole key names a prefab
+                string owner = Owner(l.Key, keys);
                 if (owner == null)
                 {
                     List<string> cls;
@@ -100,6 +103,12 @@ namespace UnityEngine
                     list.Add(new KeyValuePair<string, List<string>>(l.Key.Substring(owner.Length + 1), l.Value));
                 }
             }
+        }
+        static string Owner(string key, HashSet<string> prefabs)
+        {
+            for (int i = key.LastIndexOf('/'); i > 0; i = key.LastIndexOf('/', i - 1))
+                if (prefabs.Contains(key.Substring(0, i))) return key.Substring(0, i);
+            return null;
         }
         static string TableKey(string path)
         {
@@ -117,10 +126,18 @@ namespace UnityEngine
         {
             foreach (string c in classes)
             {
+                if (c.StartsWith("tag=")) { g.tag = c.Substring(4); continue; }
+                if (c.StartsWith("pos=")) { g.m_transform.localPosition = Vec(c.Substring(4)); continue; }
+                if (c.StartsWith("rot=")) { g.m_transform.localEulerAngles = Vec(c.Substring(4)); continue; }
                 Type t = EngineLoop.FindType(c);
                 if (t == null || !typeof(Component).IsAssignableFrom(t)) { if (t == null) Debug.LogError("prefab table: no class " + c); }
                 else if (g.GetComponent(t) == null) g.AddComponent(t);
             }
+        }
+        static Vector3 Vec(string xyz)
+        {
+            string[] p = xyz.Split(',');
+            return new Vector3(float.Parse(p[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(p[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(p[2], System.Globalization.CultureInfo.InvariantCulture));
         }
         /// <summary>A placeholder GameObject for a prefab path: named after its last part, with the table's classes.</summary>
         internal static GameObject MakePrefab(string path, bool asset)
@@ -159,7 +176,9 @@ namespace UnityEngine
                     GameObject target = slash < 0 ? top : top.m_transform.Find(child.Key.Substring(slash + 1), true).m_go;
                     AddClasses(target, child.Value);
                 }
-            foreach (GameObject g in made) g.SetActive(true);
+            // every object of the level exists and is active before the root's script wakes (GameObject.Find in its Awake)
+            for (int i = 1; i < made.Count; i++) made[i].SetActive(true);
+            root.SetActive(true);
         }
 
         static string TextFile(string path)

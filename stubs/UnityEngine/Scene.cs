@@ -113,9 +113,15 @@ namespace UnityEngine
         {
             if (type == null) return null;
             foreach (Component c in m_components) if (!c.m_destroyed && type.IsInstanceOfType(c)) return c;
-            if (m_placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && type != typeof(Transform) && !type.ContainsGenericParameters)
+            if (m_placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && type != typeof(Transform) && !type.ContainsGenericParameters && EngineComponent(type))
                 return AddComponent(type);
             return null;
+        }
+        // only the stand-ins' components (engine, NGUI, plug-ins) are made on a placeholder; the project's own scripts come from the prefab table
+        static bool EngineComponent(Type type)
+        {
+            string a = type.Assembly.GetName().Name;
+            return type.Assembly == typeof(GameObject).Assembly || a == "NGUI" || a == "Plugins";
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
         public Component GetComponent(string type)

@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -86,6 +88,47 @@ namespace Game.Tests
             Assert.False(verified);
             Assert.Equal(4u, refused.ErrorCode);
             Assert.Equal("帐号密码错误！", LoginError.GetErrorMessage(refused.ErrorCode));
+        }
+    }
+
+    /// <summary>
+    /// The login job from the program's own start (as example/Player runs it, see Boot): the login
+    /// screen, the account form, role creation, the city's toolbar, and a kick back to login.
+    /// </summary>
+    public class LoginToCityTests
+    {
+        private static void Do(string command)
+        {
+            StringWriter log = new StringWriter();
+            PlayerHost.BootScene.Execute(command, log);
+            Assert.DoesNotContain(": no ", log.ToString());
+        }
+
+        [Fact]
+        public void ANewAccountCreatesItsRoleEntersTheCityWithItsNameOnTheToolbarAndAKickReturnsToLogin()
+        {
+            LoginManager.Account = string.Empty;   // a first login: no remembered account, so the form opens
+            using (Boot boot = new Boot(true))
+            {
+                boot.ToLogin(30f);
+                Do("click UI_LOGIN_FIRST(Clone)/loginBtn");
+                Do("wait 1");
+                Do("type UI_LOGIN_INPUT(Clone)/accountInput tester9");
+                Do("type UI_LOGIN_INPUT(Clone)/passwordInput pw");
+                Do("click UI_LOGIN_INPUT(Clone)/loginBtn");
+                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_LOGIN_ROLE), 20f), "no role creation");
+                Do("wait 3");   // the panel slides in, then picks a sex, camp and name
+                Do("type GUIRoot/UILayer/UI_LOGIN_ROLE(Clone)/downPanel/nameInput hero9");
+                Do("click GUIRoot/UILayer/UI_LOGIN_ROLE(Clone)/downPanel/submitBtn");
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene && UIScreen.Describe().Contains("mingziLabel"), 30f), "no city toolbar");
+                Assert.Contains("UI_MainHeroHead(Clone)/topParent/mingziLabel \"Lv.1 hero9\"", UIScreen.Describe());
+                Assert.Contains("UI_MainHeroHead(Clone)/topParent/worldMapBtn/mapAddress \"主城\"", UIScreen.Describe());
+
+                boot.Server.Push("3010");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_ALARM(Clone)/okBtn"), 5f), "no kick alarm");
+                Do("click GUIRoot/UILayer/UI_ALARM(Clone)/okBtn");
+                boot.ToLogin(10f);
+            }
         }
     }
 }

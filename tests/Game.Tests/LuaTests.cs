@@ -1,4 +1,7 @@
+using System.IO;
+using System.Text.RegularExpressions;
 using LuaInterface;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -56,6 +59,35 @@ namespace Game.Tests
             Assert.Equal(false, results[0]);
             Assert.Contains("invalid arguments to method: ItemInfo.New", (string)results[1]);
             Assert.Contains("invalid arguments to method: ItemInfo.New", thrown.Message);
+        }
+
+        [Fact]
+        public void WithScriptHotUpdateOnTheStartBootsTheScriptsAndALuaScreenShownByNameRunsItsStartAndShow()
+        {
+            using (Boot boot = new Boot())
+            {
+                // Script hot update on, and the entry script in the cache as the hot update leaves it.
+                string mainXml = Path.Combine(Application.streamingAssetsPath, "Main.xml");
+                File.WriteAllText(mainXml, Regex.Replace(File.ReadAllText(mainXml), "isOpenScriptsHotUpdate=\"[^\"]*\"", "isOpenScriptsHotUpdate=\"true\""));
+                string cache = Path.Combine(Application.persistentDataPath, "Android", "Lua");
+                Directory.CreateDirectory(cache);
+                File.Copy(Path.Combine(Application.streamingAssetsPath, "Android", "Lua", "Global.lua"), Path.Combine(cache, "Global.lua"));
+
+                boot.ToLogin();
+                Assert.NotNull(GameObject.Find("HotUpdateManager").GetComponent<HotUpdateManager>());
+                LuaState lua = ioo.gameManager.uluaMgr.lua;
+                Assert.NotNull(lua["Network"]);   // made by the entry script
+
+                // As MainMenu's hot-update feature button shows a Lua screen by its name.
+                ModuleManager.Show("UI_Lua_Notice", "notice", true, true);
+                Assert.True(boot.Run(() => true.Equals(lua["LuaNotice.started"]), 2f));
+
+                GameObject screen = GameObject.Find("LuaNotice");
+                Assert.NotNull(screen.GetComponent<BaseLua>());
+                Assert.Equal(1.0, (double)lua["LuaNotice.showCount"]);
+                Assert.Equal("notice", lua["LuaNotice.data"]);
+                Assert.Same(screen, lua["LuaNotice.gameObject"]);
+            }
         }
     }
 }

@@ -4,7 +4,9 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Threading;
+using System.Xml;
 using UnityEngine;
 using Xunit;
 
@@ -115,7 +117,7 @@ namespace Game.Tests
 
     internal static class Engine
     {
-        private static bool listenersSet;
+        internal static bool listenersSet;
 
         /// <summary>Registers the global socket listeners once, as Main.Setup does (each Setup adds another listener).</summary>
         public static void SetupListeners()
@@ -170,6 +172,149 @@ namespace Game.Tests
                     list();
                 }
             }
+        }
+    }
+    /// <summary>
+    /// The start as example/Player runs it, for tests that need the game from its boot scene: a
+    /// fresh engine (EngineLoop.Reset), a copy of src/StreamingAssets whose Main.xml points the
+    /// login address at an in-process server stand-in (Server) and the CDN copy at itself, a fresh
+    /// persistent data folder (PlayerPrefs), then PlayerHost.BootScene's scene with Main.
+    /// Use: <c>using (Boot boot = new Boot()) { boot.ToLogin(); ... }</c>.
+    /// </summary>
+    internal sealed class Boot : IDisposable
+    {
+        public readonly GameServer.Server Server;
+        /// <summary>The temp folder holding StreamingAssets/ and persistent/ (deleted on Dispose).</summary>
+        public readonly string Folder;
+
+        /// <summary>guidePlayed: marks the first guide battle played (SettingManager), so Main.Setup goes straight to the login screen.</summary>
+        public Boot(bool guidePlayed = true, string replyFile = null)
+        {
+            EngineLoop.Reset();
+            SocketManager.Close(false);
+            Environment.CurrentDirectory = RepoRoot();
+            Server = new GameServer.Server(0, replyFile);
+            Server.Start();
+
+            Folder = Path.Combine(Path.GetTempPath(), "GameBoot-" + Guid.NewGuid().ToString("N"));
+            string streaming = Path.Combine(Folder, "StreamingAssets");
+            Copy(Path.Combine(RepoRoot(), "src", "StreamingAssets"), streaming);
+            string mainXml = Path.Combine(streaming, "Main.xml");
+            XmlDocument doc = new XmlDocument();
+            doc.Load(mainXml);
+            foreach (XmlElement e in doc.SelectNodes("//*[@port or @debugPort1 or @debugPort2]"))
+                foreach (string name in new[] { "port", "debugPort1", "debugPort2" })
+                    if (e.HasAttribute(name))
+                        e.SetAttribute(name, Server.Port.ToString());
+            ((XmlElement)doc.SelectSingleNode("//content")).SetAttribute("cdnURL", streaming + "/");
+            doc.Save(mainXml);
+
+            Application.streamingAssetsPath = streaming;
+            Application.persistentDataPath = Path.Combine(Folder, "persistent");
+            Application.temporaryCachePath = Path.Combine(Folder, "cache");
+            Application.quitRequested = false;
+            // Main.xml's server names register once per process (the first name wins).
+            ConfigManager.Instance.serverMap.Clear();
+            SettingManager.Instance.IsPlayedFirstGuideFight = guidePlayed;
+            Engine.listenersSet = true;   // Main.Setup runs CmdListener.Setup
+
+            PlayerHost.BootScene.Build();
+        }
+
+        /// <summary>The folder holding src/: found from this source file (builds under --artifacts-path), else from the working folder.</summary>
+        public static string RepoRoot([CallerFilePath] string here = "")
+        {
+            for (DirectoryInfo d = new DirectoryInfo(Path.GetDirectoryName(here)); d != null; d = d.Parent)
+                if (Directory.Exists(Path.Combine(d.FullName, "src", "StreamingAssets")))
+                    return d.FullName;
+            return Application.FindRoot("StreamingAssets");
+        }
+
+        private static void Copy(string from, string to)
+        {
+            Directory.CreateDirectory(to);
+            foreach (string f in Directory.GetFiles(from))
+                File.Copy(f, Path.Combine(to, Path.GetFileName(f)));
+            foreach (string d in Directory.GetDirectories(from))
+                Copy(d, Path.Combine(to, Path.GetFileName(d)));
+        }
+
+        /// <summary>Runs frames of 1/30 s (as example/Player) until done holds; false when seconds of game time ran out first. each runs after every frame.</summary>
+        public bool Run(Func<bool> done, float seconds, Action each = null)
+        {
+            for (int frame = 0; frame < seconds * PlayerHost.BootScene.FramesPerSecond; frame++)
+            {
+                if (done())
+                    return true;
+                PlayerHost.BootScene.Frame();
+                if (SocketManager.Instance.IsConnected)
+                    Thread.Sleep(1);   // the socket thread's replies arrive in real time
+                if (each != null)
+                    each();
+                DedupeSocketListeners();
+            }
+            return done();
+        }
+
+        private static readonly FieldInfo[] socketListeners =
+        {
+            typeof(SocketManager).GetField("cmdListeners", BindingFlags.NonPublic | BindingFlags.Static),
+            typeof(SocketManager).GetField("eventListeners", BindingFlags.NonPublic | BindingFlags.Static),
+        };
+
+        /// <summary>
+        /// Each boot's Main.Setup registers the socket listeners again (the managers are static), and
+        /// SocketManager adds them up: keeps each listener once, as a single start in a process has it.
+        /// </summary>
+        private static void DedupeSocketListeners()
+        {
+            foreach (FieldInfo f in socketListeners)
+            {
+                System.Collections.IDictionary map = (System.Collections.IDictionary)f.GetValue(null);
+                foreach (object key in new System.Collections.ArrayList(map.Keys))
+                {
+                    Delegate all = (Delegate)map[key];
+                    Delegate[] list = all == null ? new Delegate[0] : all.GetInvocationList();
+                    Delegate once = null;
+                    foreach (Delegate d in list)
+                        if (once == null || Array.IndexOf(once.GetInvocationList(), d) < 0)
+                            once = Delegate.Combine(once, d);
+                    if (once != null && once.GetInvocationList().Length != list.Length)
+                        map[key] = once;
+                }
+            }
+        }
+
+        /// <summary>The login screen's server name label once it shows a name, else null.</summary>
+        public static UILabel ServerNameLabel()
+        {
+            foreach (LoginPanel_First panel in UnityEngine.Object.FindObjectsOfType<LoginPanel_First>())
+            {
+                Transform t = panel.transform.Find("serverNameLabel");
+                UILabel label = t == null ? null : t.GetComponent<UILabel>();
+                if (label != null && !string.IsNullOrEmpty(label.text))
+                    return label;
+            }
+            return null;
+        }
+
+        /// <summary>Runs to the login screen UI_LOGIN_FIRST showing its server name (asserts it within seconds of game time).</summary>
+        public void ToLogin(float seconds = 60f, Action each = null)
+        {
+            Assert.True(Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_LOGIN_FIRST) && ServerNameLabel() != null, seconds, each),
+                "no login screen with a server name after " + seconds + " s of game time");
+        }
+
+        public void Dispose()
+        {
+            SocketManager.Close(false);
+            Server.Stop();
+            EngineLoop.Reset();
+            Toolbar.isLoadComplete = false;   // the resident main screen went with the scene
+            Application.streamingAssetsPath = null;
+            Application.persistentDataPath = null;
+            Application.temporaryCachePath = null;
+            try { Directory.Delete(Folder, true); } catch (IOException) { }
         }
     }
 }

@@ -1,0 +1,541 @@
+using System;
+using System.Collections.Generic;
+using ProtoMsg;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// The city's shop, reward and notice jobs (JOBS.md section 2, rows 65-80): each screen opened as
+    /// its menu button opens it, fed by the server's replies over the client's socket.
+    /// </summary>
+    public class ShopJobsTests : IClassFixture<ShopJobsTests.Started>
+    {
+        /// <summary>The program booted once to its login screen (config tables read, managers set up), with a logged-in role.</summary>
+        public sealed class Started : IDisposable
+        {
+            internal readonly Boot Boot = new Boot();
+
+            public Started()
+            {
+                Boot.ToLogin();
+                Engine.GivenActor("shopper", 77);
+            }
+
+            public void Dispose()
+            {
+                Boot.Dispose();
+            }
+        }
+
+        private readonly Boot boot;
+
+        public ShopJobsTests(Started started)
+        {
+            boot = started.Boot;
+        }
+
+        [Fact]
+        public void Rankings_MenuOpensThePowerBoard_RowsAndMyRankComeFromTheReply()
+        {
+            using (Peer server = new Peer())
+            {
+                // MainMenu's paihangBtn.
+                ModuleManager.Show(ModuleEnum.UI_RANKING_MAIN, RankMainPanel.TypeB.genrenxinxi_zhandouli);
+                Assert.Equal(2u, ReadProto<stReqRankList_CS>(server).rank_type);
+
+                stRetRankList_SC ret = new stRetRankList_SC();
+                ret.rank_type = 2;
+                ret.my_rank = 2;
+                ret.urinfos.Add(RankRow(1, 501, "first", 9000));
+                ret.urinfos.Add(RankRow(2, 77, "shopper", 8000));
+                server.SendProto(ret);
+                AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_RANKING_MAIN);
+                Pump(() => panel.transform.Find("Layer5/myRankObj").childCount == 1);
+
+                List<RankItemGrid> rows = new List<RankItemGrid>(panel.transform.Find("Layer5/scroll/grid").GetComponentsInChildren<RankItemGrid>());
+                Assert.Equal(2, rows.Count);   // only active rows
+                Assert.Equal("first", Label(rows[0].transform, "UILabel_36"));
+                Assert.Equal("9000", Label(rows[0].transform, "UILabel_26"));
+                Assert.Equal("j", rows[0].transform.Find("UISprite_28").GetComponent<UISprite>().spriteName);
+                Transform mine = panel.transform.Find("Layer5/myRankObj").GetChild(0);
+                Assert.Equal("shopper", Label(mine, "UILabel_36"));
+                Assert.Equal("y", mine.Find("UISprite_28").GetComponent<UISprite>().spriteName);
+                ModuleManager.Hide(ModuleEnum.UI_RANKING_MAIN);
+            }
+        }
+
+        private static stUserRankInfo RankRow(uint rank, ulong charid, string name, uint value)
+        {
+            stUserRankInfo row = new stUserRankInfo();
+            row.rank = rank;
+            row.charid = charid;
+            row.name = name;
+            row.value = value;
+            row.data = "";
+            return row;
+        }
+
+        [Fact]
+        public void Recharge_WithoutThePlatformsPayment_ShowsNotRechargedAndSendsNothing()
+        {
+            bool debug = Global.IsDebug;
+            using (Peer server = new Peer())
+            {
+                try
+                {
+                    // MainMenu's rechargeBtn in a release build: the billing stand-in answers unpaid.
+                    Global.IsDebug = false;
+                    PayManager.Pay();
+                    Alarm alarm = UnityEngine.Object.FindObjectOfType<Alarm>();
+                    Assert.Equal(LanguageXml.GetLanguage("weichongzhi"), Label(alarm.transform, "label"));
+                    Assert.False(ModuleManager.CheckModuleIsShow(ModuleEnum.UI_VIP_TEST));
+                    boot.Run(() => false, 0.2f);
+                    Assert.Equal(0, server.Available);
+                    UICamera.Tap(alarm.transform.Find("okBtn").gameObject);
+                }
+                finally
+                {
+                    Global.IsDebug = debug;
+                }
+            }
+        }
+
+        [Fact]
+        public void FirstRecharge_AClaimableDayShowsItsRewardsAndTheClaimAsksForThatDay()
+        {
+            using (Peer server = new Peer())
+            {
+                // MainMenu's firstRechargeBtn.
+                ModuleManager.Show(ModuleEnum.UI_FIRST_RECHARGE_PANEL);
+                ReadProto<stReqDayRechargeInfo_CS>(server);
+                stRetDayRechargeInfo_SC info = new stRetDayRechargeInfo_SC();
+                info.id = 1;
+                info.left = 2;
+                info.state = 1;   // can claim
+                server.SendProto(info);
+                AppModule screen = ModuleManager.GetModuleByType(ModuleEnum.UI_FIRST_RECHARGE_PANEL);
+                Transform panel = screen.transform;
+                GameObject claim = panel.Find("reward/getRewardBtn").gameObject;
+                Pump(() => claim.activeSelf);
+
+                Assert.False(panel.Find("reward/rechargeBtn").gameObject.activeSelf);
+                List<ItemGrid> items = new List<ItemGrid>(panel.Find("itemGrid").GetComponentsInChildren<ItemGrid>());
+                Assert.Single(items);   // dayfirstrecharge.xml, day 1: 10 of item 1001
+                Assert.Equal(1001, items[0].Info.ID);
+                Assert.Equal(10, items[0].Info.Count);
+
+                UICamera.Tap(claim);
+                Assert.Equal(1u, ReadProto<stReqGetDayRechargeRwd_CS>(server).id);
+
+                // Everything claimed: the screen closes itself.
+                info.left = 0;
+                info.state = 2;
+                server.SendProto(info);
+                Pump(() => screen.IsHide);
+            }
+        }
+
+        [Fact]
+        public void OnlineGift_CountsDownThenTheClaimOfTheLastGiftClosesTheScreen()
+        {
+            using (Peer server = new Peer())
+            {
+                stNtyOnlineInfo_SC online = new stNtyOnlineInfo_SC();
+                online.id = 1;
+                online.left_time = 2;
+                server.SendProto(online);
+                Pump(() => OnlineGiftManager.Instance.OnlineGiftInfo != null && OnlineGiftManager.Instance.OnlineGiftInfo.id == 1);
+
+                // MainMenu's onlineGiftBtn.
+                ModuleManager.Show(ModuleEnum.UI_ONLINE_GIFT_PANEL);
+                AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_ONLINE_GIFT_PANEL);
+                GameObject claim = panel.transform.Find("getRewardBtn").gameObject;
+                Assert.False(claim.activeSelf);
+                Assert.Equal("00:00:02", Label(panel.transform, "timeContainer/timeTxt"));
+                ItemGrid reward = panel.transform.Find("itemGrid").GetComponentInChildren<ItemGrid>();
+                Assert.Equal(3, reward.Info.Count);   // online_rew.xml gift 1, rewitem1 (sex other than 1)
+
+                Pump(() => claim.activeSelf);
+                UICamera.Tap(claim);
+                Assert.Equal(1u, ReadProto<stReqGetOnlineRew_CS>(server).id);
+                stRetGetOnlineRew_SC ret = new stRetGetOnlineRew_SC();
+                ret.ret = 0;
+                server.SendProto(ret);
+                Pump(() => panel.IsHide);
+            }
+        }
+
+        [Fact]
+        public void Cheats_AltPeriodTogglesTenfoldTimeOnlyInADebugBuild()
+        {
+            bool debug = Global.IsDebug;
+            try
+            {
+                Global.IsDebug = false;
+                PressAltPeriod();
+                Assert.False(CheatsManager.Instance.Active);
+                Assert.Equal(1f, Time.timeScale);
+
+                Global.IsDebug = true;
+                PressAltPeriod();
+                Assert.True(CheatsManager.Instance.Active);
+                Assert.Equal(10f, Time.timeScale);
+                Assert.Equal(10f, Global.TimeScale);
+
+                PressAltPeriod();
+                Assert.False(CheatsManager.Instance.Active);
+                Assert.Equal(1f, Time.timeScale);
+            }
+            finally
+            {
+                Global.IsDebug = debug;
+                CheatsManager.Instance.SetActive(false);
+            }
+        }
+
+        [Fact]
+        public void SystemNotices_QueueAndEachStaysThreeSecondsThenTheNoticeHides()
+        {
+            using (Peer server = new Peer())
+            {
+                server.Send(6105u, Notice(1u, "first"));
+                server.Send(6105u, Notice(1u, "second"));
+                Pump(() => Label(SystemMsgPanel.Instance.transform, "msgLabel") == "first");
+                Assert.True(SystemMsgPanel.Instance.gameObject.activeSelf);
+                float shown = Time.realtimeSinceStartup;
+
+                // (Each boot in this process adds the 6105 listener again, so a notice may queue twice.)
+                Assert.True(boot.Run(() => Label(SystemMsgPanel.Instance.transform, "msgLabel") == "second", 15f));
+                Assert.True(Time.realtimeSinceStartup - shown >= 2.99f);
+                Assert.True(boot.Run(() => !SystemMsgPanel.Instance.gameObject.activeSelf, 15f));
+            }
+        }
+
+        [Fact]
+        public void Mall_AfterTheBagTheStoreListShowsTheConfiguredGoodsWithTheirPrice()
+        {
+            using (Peer server = new Peer())
+            {
+                // MainMenu's shangchengBtn.
+                ModuleManager.Show(ModuleEnum.UI_STORE);
+                ByteArray sent;
+                Assert.Equal(6150u, server.Read(out sent));   // the bag first
+                ByteArray bag = new ByteArray();
+                bag.WriteUnsignedInt((uint)ItemEnum.BAG);
+                bag.WriteUnsignedInt(0u);
+                server.Send(6151u, bag);
+                Pump(() => server.Available > 0);
+                ReadProto<stReqItemStoreList_CS>(server);
+                server.SendProto(new stRetItemStoreList_SC());   // no specials, no mystery merchant
+                AppModule store = ModuleManager.GetModuleByType(ModuleEnum.UI_STORE);
+                Pump(() => store.GetComponentInChildren<StoreItem>() != null);
+
+                StoreItem item = store.GetComponentInChildren<StoreItem>();
+                Assert.Equal(1001, item.Info.ID);   // itemstore.xml's one normal good
+                Assert.Equal("20", Label(item.transform, "oldPriceTf/labelPrice"));
+                Assert.Single(store.GetComponentsInChildren<StoreItem>());
+                ModuleManager.Hide(ModuleEnum.UI_STORE);
+            }
+        }
+
+        [Fact]
+        public void Sound_TheLoginMusicPlaysAndLosingFocusMutesItAndTellsTheServer()
+        {
+            AudioSource music = null;
+            foreach (SoundPlayer player in UnityEngine.Object.FindObjectsOfType<SoundPlayer>())
+                if (player.GetComponent<AudioSource>().clip != null && player.GetComponent<AudioSource>().clip.name == "101002")
+                    music = player.GetComponent<AudioSource>();
+            Assert.NotNull(music);   // LoginPanel_First's music
+            Assert.True(music.isPlaying);
+            Assert.True(music.loop);
+
+            SettingManager.Instance.MusicIsOpen = 1;
+            SettingManager.Instance.SoundIsOpen = 0;
+            SettingManager.Instance.VoiceValue = 0.5f;
+            using (Peer server = new Peer())
+            {
+                ByteArray sent;
+                Main.Instance.gameObject.SendMessage("OnApplicationFocus", false);
+                boot.Run(() => false, 0.5f);
+                Assert.Equal(0f, music.volume);
+                Assert.Equal(1282u, server.Read(out sent));
+                Assert.Equal(0u, sent.ReadUnsignedShort());
+
+                Main.Instance.gameObject.SendMessage("OnApplicationFocus", true);
+                boot.Run(() => false, 0.5f);
+                Assert.Equal(0.3f, music.volume, 3);
+                Assert.Equal(0f, SoundManager.Instance.UISoundVolume);
+                Assert.Equal(1282u, server.Read(out sent));
+                Assert.Equal(1u, sent.ReadUnsignedShort());
+            }
+        }
+
+        [Fact]
+        public void Tasks_TheAchievementTabListsTheServersSubTaskAndItsClaimAsksForThatTask()
+        {
+            uint level = Global.ActorInfo.Level;
+            using (Peer server = new Peer())
+            {
+                try
+                {
+                    Global.ActorInfo.Level = 12;
+                    // TaskUIItem's achievement jump: the task screen on its sub task tab asks for all tasks.
+                    TaskManager.Instance.OpenTaskPage(TaskManager.TASK_TYPE.TASK_SUB);
+                    ExpectCmd(server, CmdConfig.CL_CS_ALL_TASK_MSG);
+                    ByteArray all = new ByteArray();
+                    all.WriteUnsignedShort(2u);
+                    foreach (uint[] t in new[] { new uint[] { 1001, 1, 1, 0, 0 }, new uint[] { 2001, 2, 1, 12, 12 } })
+                        foreach (uint v in t)   // id, type (1 main, 2 sub), state (1 claimable), para1, para2
+                            all.WriteUnsignedInt(v);
+                    server.Send(CmdConfig.LC_SC_ALL_TASK_MSG, all);
+                    AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_TASK);
+                    Pump(() => panel.GetComponentInChildren<TaskTemplate>() != null);
+
+                    TaskTemplate row = panel.GetComponentInChildren<TaskTemplate>();
+                    Assert.Single(panel.GetComponentsInChildren<TaskTemplate>());   // the main task is not listed
+                    Assert.Equal("小有所成", Label(row.transform, "taskName"));
+                    Assert.Equal(LanguageXml.GetLanguage("领 取"), Label(row.transform, "Button/Label"));
+                    Assert.Equal(" (12/10)", Label(row.transform, "num/Label"));
+
+                    UICamera.Tap(row.transform.Find("Button").gameObject);
+                    Assert.Equal(2001u, ExpectCmd(server, CmdConfig.CL_CS_TASK_REWARD).ReadUnsignedInt());
+                    ModuleManager.Hide(ModuleEnum.UI_TASK);
+                }
+                finally
+                {
+                    Global.ActorInfo.Level = level;
+                }
+            }
+        }
+
+        [Fact]
+        public void ActivityCalendar_ListsTheServersActivitiesWithTheActivenessBarAndClaimsAllAtOnce()
+        {
+            using (Peer server = new Peer())
+            {
+                // MainMenu's wanfaBtn.
+                ModuleManager.Show(ModuleEnum.UI_ACTIVE);
+                Expect<stReqAllActivityInfo_CS>(server);
+                stAckActivityInfo_SC info = new stAckActivityInfo_SC();
+                info.liveness_index = 1;
+                info.liveness_degree = 30;
+                info.liveness_state.AddRange(new uint[] { 2, 1, 0, 0 });   // claimed, claimable, not yet
+                ActivityBaseInfo act = new ActivityBaseInfo();
+                act.act_id = 101;
+                act.isOpen = true;
+                act.liveness = 10;
+                act.total_cnt = 5;
+                act.finish_cnt = 3;
+                info.baseInfo.Add(act);
+                server.SendProto(info);
+                AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_ACTIVE);
+                Pump(() => panel.GetComponentInChildren<ActiveItem>() != null);
+
+                ActiveItem item = panel.GetComponentInChildren<ActiveItem>();
+                Assert.Equal("江湖历练", Label(item.transform, "nameLabel"));   // ActiveTotal 101
+                Assert.Equal("10/10", Label(item.transform, "activenessNum"));
+                Assert.Equal("3/5", Label(item.transform, "leftCount"));
+                Assert.True(item.transform.Find("ParticipateBtn").gameObject.activeSelf);
+                Assert.Equal("30", Label(panel.transform, "bottom/currentActiveNum"));
+                Assert.Equal(0.3f, panel.transform.Find("bottom/activeSlider").GetComponent<UISlider>().value, 3);   // of 100
+                Assert.Equal("40", Label(panel.transform, "bottom/active_2"));   // Activeness 1's second milestone
+
+                UICamera.Tap(panel.transform.Find("bottom/activeBtn").gameObject);
+                Assert.Equal(0u, Expect<stReqGetLiveNessRwd_CS>(server).phase);
+                ModuleManager.Hide(ModuleEnum.UI_ACTIVE);
+            }
+        }
+
+        [Fact]
+        public void ShakeForCoins_ShowsTodaysShakesAndCostAndAShakeThatLeavesTooFewIngotsGreysTheButton()
+        {
+            uint diamand = Global.ActorInfo.Diamand;
+            using (Peer server = new Peer())
+            {
+                try
+                {
+                    Global.ActorInfo.Diamand = 5;
+                    // "Not enough coins" prompts and activity 112 open the shake screen.
+                    ModuleManager.Show(ModuleEnum.UI_YAOYIYAO);
+                    ExpectCmd(server, 6690u);
+                    ByteArray state = new ByteArray();
+                    state.WriteUnsignedInt(0u);   // used today
+                    state.WriteUnsignedByte(1u);   // one record: 10 ingots gave 5000 coins at x2
+                    foreach (uint v in new uint[] { 10, 5000, 2 })
+                        state.WriteUnsignedInt(v);
+                    server.Send(6691u, state);
+                    AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_YAOYIYAO);
+                    Pump(() => Label(panel.transform, "times") == "0/3");   // ybToGold: VIP 0 shakes 3 a day
+
+                    Assert.Equal("0", Label(panel.transform, "goldNum"));   // the first shake is free
+                    Assert.Single(panel.GetComponentsInChildren<ExchangeGoldGrid>());
+                    GameObject shake = panel.transform.Find("shakeBtn").gameObject;
+                    UICamera.Tap(shake);
+                    ExpectCmd(server, 6692u);
+
+                    ByteArray shaken = new ByteArray();
+                    foreach (uint v in new uint[] { 1, 1, 2000 })   // used, multiple, coins
+                        shaken.WriteUnsignedInt(v);
+                    server.Send(6693u, shaken);
+                    Pump(() => Label(panel.transform, "times") == "1/3");
+                    Assert.Contains("10", Label(panel.transform, "goldNum"));   // the next costs 10, more than the 5 held
+                    Assert.False(shake.GetComponent<BoxCollider>().enabled);
+                    Assert.Equal(2, panel.GetComponentsInChildren<ExchangeGoldGrid>().Length);
+                    ModuleManager.Hide(ModuleEnum.UI_YAOYIYAO);
+                }
+                finally
+                {
+                    Global.ActorInfo.Diamand = diamand;
+                }
+            }
+        }
+
+        [Fact]
+        public void Welfare_TheLevelGiftTabShowsEachConfiguredLevelAndClaimsAReachedOne()
+        {
+            uint level = Global.ActorInfo.Level;
+            using (Peer server = new Peer())
+            {
+                try
+                {
+                    Global.ActorInfo.Level = 12;
+                    // MainMenu's fuliBtn, then the level gift tab.
+                    ModuleManager.Show(ModuleEnum.UI_WELFARE);
+                    AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_WELFARE);
+                    Assert.Equal(LanguageXml.GetLanguage("等级礼包"), Label(panel.transform, "tag/tagButton_3/UILabel_1"));
+                    UICamera.Tap(panel.transform.Find("tag/tagButton_3").gameObject);
+                    ExpectCmd(server, 6866u);
+                    stRetLevelGift_SC gifts = new stRetLevelGift_SC();
+                    stLevelGift claimed = new stLevelGift();
+                    claimed.level = 5;
+                    claimed.flag = 1;
+                    gifts.gift.Add(claimed);
+                    server.SendProto(gifts);
+                    Pump(() => panel.GetComponentsInChildren<WelfareDengjiGrid>().Length == 2);
+
+                    WelfareDengjiGrid[] rows = panel.GetComponentsInChildren<WelfareDengjiGrid>();
+                    Assert.Equal("5", Label(rows[0].transform, "numLabel"));   // welf.xml's levels 5 and 10
+                    Assert.Equal(LanguageXml.GetLanguage("已领取"), Label(rows[0].transform, "btn/Label"));
+                    Assert.Equal("10", Label(rows[1].transform, "numLabel"));
+                    Assert.Equal(LanguageXml.GetLanguage("领取"), Label(rows[1].transform, "btn/Label"));
+                    Assert.Equal(5, rows[1].transform.Find("totalGrid").GetComponentInChildren<ItemGrid>().Info.Count);
+
+                    UICamera.Tap(rows[1].transform.Find("btn").gameObject);
+                    Assert.Equal(10u, ExpectCmd(server, 6868u).ReadUnsignedInt());
+                    ModuleManager.Hide(ModuleEnum.UI_WELFARE);
+                }
+                finally
+                {
+                    Global.ActorInfo.Level = level;
+                }
+            }
+        }
+
+        [Fact]
+        public void EventHub_TabsAreTheOpenActivityFeaturesInConfigOrderAndEachOpensItsPage()
+        {
+            List<int> open = new List<int>(AppOpenManager.appList);
+            using (Peer server = new Peer())
+            {
+                try
+                {
+                    AppOpenManager.appList.Clear();
+                    AppOpenManager.appList.AddRange(new[] { 65, 16, 80 });   // 16 is not an activity
+                    // MainMenu's activityBtn.
+                    ModuleManager.Show(ModuleEnum.UI_ACTIVITIES_PANEL);
+                    AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_ACTIVITIES_PANEL);
+                    Transform grid = panel.transform.Find("list/listPanel/listGrid");
+                    Pump(() => grid.childCount == 2);
+
+                    Assert.Equal("消费返利", Label(grid.Find("1"), "nameTxt"));   // sortIndex 1
+                    Assert.Equal("消费排行", Label(grid.Find("2"), "nameTxt"));
+                    Assert.Equal(80u, Expect<stReqRebateActInfo_CS>(server).funid);   // the first tab's page
+
+                    UICamera.Tap(grid.Find("2").gameObject);
+                    Expect<stOpenConsume_CS>(server);   // the consumption ranking page
+                    ModuleManager.Hide(ModuleEnum.UI_ACTIVITIES_PANEL);
+                }
+                finally
+                {
+                    AppOpenManager.appList.Clear();
+                    AppOpenManager.appList.AddRange(open);
+                }
+            }
+        }
+
+        private static ByteArray Notice(uint type, string text)
+        {
+            ByteArray body = new ByteArray();
+            body.WriteUnsignedInt(type);
+            body.WriteUTFBytes(text, 512);
+            return body;
+        }
+
+        private void PressAltPeriod()
+        {
+            Input.SetKey(KeyCode.LeftAlt, true);
+            Input.SetKey(KeyCode.Period, true);
+            boot.Run(() => false, 0.1f);
+            Input.SetKey(KeyCode.Period, false);
+            Input.SetKey(KeyCode.LeftAlt, false);
+            boot.Run(() => false, 0.1f);
+        }
+
+        // ---- helpers ----
+
+        /// <summary>Runs the program's frames (Main.Update dispatches what the socket got) until done holds.</summary>
+        private void Pump(Func<bool> done)
+        {
+            Assert.True(boot.Run(done, 5f), "timed out");
+        }
+
+        /// <summary>The next protobuf message the client sent (ProtoExtend's 5150 frame), skipping other packets.</summary>
+        private static T ReadProto<T>(Peer server) where T : ProtoBuf.IExtensible
+        {
+            while (true)
+            {
+                ByteArray body;
+                if (server.Read(out body) != 5150u || body.ReadUTFBytes(45) != typeof(T).FullName)
+                    continue;
+                body.ReadUnsignedInt();
+                ByteArray rest = new ByteArray();
+                body.ReadBytes(rest, 0);
+                return ProtoBuf.Serializer.Deserialize<T>(new System.IO.MemoryStream(rest.ToArray()));
+            }
+        }
+
+        /// <summary>The next packet of command cmd the client sends (running frames until it comes), skipping others.</summary>
+        private ByteArray ExpectCmd(Peer server, uint cmd)
+        {
+            while (true)
+            {
+                Pump(() => server.Available > 0);
+                ByteArray body;
+                if (server.Read(out body) == cmd)
+                    return body;
+            }
+        }
+
+        /// <summary>The next protobuf message T the client sends, running frames until it comes.</summary>
+        private T Expect<T>(Peer server) where T : ProtoBuf.IExtensible
+        {
+            while (true)
+            {
+                ByteArray body = ExpectCmd(server, 5150u);
+                if (body.ReadUTFBytes(45) != typeof(T).FullName)
+                    continue;
+                body.ReadUnsignedInt();
+                ByteArray rest = new ByteArray();
+                body.ReadBytes(rest, 0);
+                return ProtoBuf.Serializer.Deserialize<T>(new System.IO.MemoryStream(rest.ToArray()));
+            }
+        }
+
+        private static string Label(Transform t, string path)
+        {
+            return t.Find(path).GetComponent<UILabel>().text;
+        }
+    }
+}
