@@ -21,7 +21,11 @@ public class HeroInfo
     public int Index;
     public int PosOrder;
     public int order;
-    public int TeamID;
+    /// <summary>
+    /// The player's own heroes fight as MY_TEAM (BattleAIManager, LeaderHuntPanel take their
+    /// AIHeroInfo as is); callers set ENEMY_TEAM for another player's heroes.
+    /// </summary>
+    public int TeamID = BattleTeamType.MY_TEAM;
     public uint sex = 1;
     /// <summary>
     /// Progress within the current level.

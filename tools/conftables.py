@@ -112,11 +112,15 @@ ROWS = {
              dict(HERO, id=2001, name="女侠", actionResId=2002, sex=2)],
     "npc": [dict(NPC, ID=i, name="侠客", actionId=2001, skillInfoStr="600001") for i in (341001, 341002, 341003)]
          + [dict(NPC, ID=i, name="山贼", actionId=2002, skillInfoStr="600001") for i in (340001, 340002, 340003, 340004)],
-    # 600001 the guide NPCs' normal attack (Type 1), 610013 the guide hero's combined skill (Global.defaultGuideHeroHetiSkill, Type 2).
-    "skill": [dict(SKILL, ID=600001, Name="普通攻击", Type=1, SkillProcId=600001),
-              dict(SKILL, ID=610013, Name="合体技", Type=2, SkillProcId=610013)],
+    # 600001 the guide NPCs' normal attack (Type 1, one combo point a hit), 610013 the guide hero's combined
+    # skill (Global.defaultGuideHeroHetiSkill: the assistant skill, Type 5, cast for 3 combo points), which
+    # strikes all four bandits (2007: a number of random heroes of the other team, TargetTeam 2) at 100x attack.
+    "skill": [dict(SKILL, ID=600001, Name="普通攻击", Type=1, SkillProcId=600001, ComboCount=1),
+              dict(SKILL, ID=610013, Name="合体技", Type=5, SkillProcId=610013, CostCombo=3, AttackArgs="10000|0",
+                   skillTargetType=2007, TargetTeam=2, TargetNum=4)],
     # Each skill's presentation: one stage (id = SkillProcId, level digit 0, stage digit 1) for the NPCs' sex 0.
-    "skillProc": [dict(PROC, id=60000101), dict(PROC, id=61001301)],
+    # The normal attack's stage again for the heroes' sex 1 (hero 2000 in a line-up, job 38).
+    "skillProc": [dict(PROC, id=60000101), dict(PROC, id=61001301, cameraPath="6100131"), dict(PROC, id=60000101, sex=1)],
     "npcOfFirstFight": [dict(FIRST_FIGHT, ID=i) for i in (341001, 341002, 341003, 340001, 340002, 340003, 340004)],
     # The guide battle's story lines (TaskManager.ShowGuideDialogue: 10000 begin/end in FightManager, 19997
     # after the combined skill, 19998 first pursuit, 19999 GuideDialogPanel): none, so the fight goes on at once.

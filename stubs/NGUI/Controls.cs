@@ -33,8 +33,6 @@ public class UIEventListener : MonoBehaviour
 
 public class UIButton : MonoBehaviour
 {
-    public static UIButton current;
-
     public List<EventDelegate> onClick = new List<EventDelegate>();
     /// <summary>The object whose sprite shows the button's state (itself unless set).</summary>
     public GameObject tweenTarget;
@@ -79,17 +77,12 @@ public class UIButton : MonoBehaviour
     void OnClick()
     {
         if (!isEnabled) return;
-        UIButton prev = current;
-        current = this;
         EventDelegate.Execute(onClick);
-        current = prev;
     }
 }
 
 public class UIEventTrigger : MonoBehaviour
 {
-    public static UIEventTrigger current;
-
     public List<EventDelegate> onClick = new List<EventDelegate>();
     public List<EventDelegate> onDoubleClick = new List<EventDelegate>();
 
@@ -98,10 +91,7 @@ public class UIEventTrigger : MonoBehaviour
 
     void Run(List<EventDelegate> list)
     {
-        UIEventTrigger prev = current;
-        current = this;
         EventDelegate.Execute(list);
-        current = prev;
     }
 }
 

@@ -1,8 +1,6 @@
-// Replaces NGUI's EventDelegate: a callback list entry (a delegate, or a target and method name) that
+// Replaces NGUI's EventDelegate: a callback list entry (a delegate) that
 // widgets run for onClick/onChange/onSubmit/onFinished.
 using System.Collections.Generic;
-using System.Reflection;
-using UnityEngine;
 
 public class EventDelegate
 {
@@ -10,27 +8,13 @@ public class EventDelegate
 
     public bool oneShot;
     Callback mCallback;
-    MonoBehaviour mTarget;
-    string mMethodName;
 
     public EventDelegate(Callback call) { mCallback = call; }
-
-    public EventDelegate(MonoBehaviour target, string methodName)
-    {
-        mTarget = target;
-        mMethodName = methodName;
-    }
-
-    public bool isValid { get { return mCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName)); } }
 
     public bool Execute()
     {
         if (mCallback != null) { mCallback(); return true; }
-        if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return false;
-        MethodInfo m = mTarget.GetType().GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-        if (m == null) return false;
-        m.Invoke(mTarget, null);
-        return true;
+        return false;
     }
 
     public override bool Equals(object obj)
@@ -38,11 +22,10 @@ public class EventDelegate
         if (obj is Callback) return mCallback != null && mCallback.Equals(obj);
         EventDelegate d = obj as EventDelegate;
         if (d == null) return false;
-        if (mCallback != null || d.mCallback != null) return Equals(mCallback, d.mCallback);
-        return mTarget == d.mTarget && mMethodName == d.mMethodName;
+        return Equals(mCallback, d.mCallback);
     }
 
-    public override int GetHashCode() { return mCallback != null ? mCallback.GetHashCode() : (mMethodName ?? "").GetHashCode(); }
+    public override int GetHashCode() { return mCallback != null ? mCallback.GetHashCode() : 0; }
 
     /// <summary>Runs every entry of the list; entries removed meanwhile by another entry are skipped.</summary>
     public static void Execute(List<EventDelegate> list)
@@ -78,13 +61,6 @@ public class EventDelegate
         list.Add(ev);
     }
 
-    public static void Set(List<EventDelegate> list, Callback callback)
-    {
-        if (list == null) return;
-        list.Clear();
-        Add(list, callback);
-    }
-
     public static bool Remove(List<EventDelegate> list, Callback callback)
     {
         if (list == null) return false;
@@ -92,6 +68,4 @@ public class EventDelegate
             if (list[i] != null && list[i].Equals(callback)) { list.RemoveAt(i); return true; }
         return false;
     }
-
-    public static bool Remove(List<EventDelegate> list, EventDelegate ev) { return list != null && list.Remove(ev); }
 }

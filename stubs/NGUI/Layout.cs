@@ -156,11 +156,6 @@ public class UIScrollView : MonoBehaviour
         get { return movement == Movement.Vertical || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.y != 0f); }
     }
 
-    public bool shouldMoveHorizontally
-    {
-        get { return movement == Movement.Horizontal || movement == Movement.Unrestricted || (movement == Movement.Custom && customMovement.x != 0f); }
-    }
-
     void Awake() { Remember(); }
 
     void Remember()

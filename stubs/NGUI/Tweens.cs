@@ -8,8 +8,6 @@ public abstract class UITweener : MonoBehaviour
     public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
     public enum Style { Once, Loop, PingPong }
 
-    public static UITweener current;
-
     public Method method = Method.Linear;
     public Style style = Style.Once;
     /// <summary>Reshapes the 0..1 progress when set.</summary>
@@ -24,8 +22,6 @@ public abstract class UITweener : MonoBehaviour
     float mDirection = 1f;
     bool mStarted;
     float mWait;
-
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
 
     /// <summary>Starts the tween from where its value is now (or ends it at once with no duration).</summary>
     public static T Begin<T>(GameObject go, float duration) where T : UITweener
@@ -81,10 +77,7 @@ public abstract class UITweener : MonoBehaviour
             mFactor = Mathf.Clamp01(mFactor);
             Sample(mFactor, true);
             enabled = false;
-            UITweener prev = current;
-            current = this;
             EventDelegate.Execute(onFinished);
-            current = prev;
         }
         else Sample(mFactor, false);
     }

@@ -11,9 +11,6 @@ public class UICamera : MonoBehaviour
     public class MouseOrTouch
     {
         public Vector2 pos;
-        public Vector2 delta;
-        public GameObject current;
-        public GameObject pressed;
         public ClickNotification clickNotification = ClickNotification.Always;
     }
 
@@ -53,9 +50,6 @@ public class UICamera : MonoBehaviour
         if (go == null) return;
         MouseOrTouch touch = currentScheme == ControlScheme.Mouse ? sMouse : sTouch;
         touch.pos = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
-        touch.delta = Vector2.zero;
-        touch.current = go;
-        touch.pressed = go;
         touch.clickNotification = ClickNotification.Always;
         current = sList.Count > 0 ? sList[0] : null;
         currentTouch = touch;
@@ -64,7 +58,6 @@ public class UICamera : MonoBehaviour
         go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
         if (touch.clickNotification != ClickNotification.None)
             go.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
-        touch.pressed = null;
         currentTouch = null;
     }
 }

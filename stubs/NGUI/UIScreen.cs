@@ -7,7 +7,8 @@ public static class UIScreen
 {
     /// <summary>One line per active object under the UI roots (every active UIRoot and any object
     /// named "GUIRoot"): its path from the top of the scene, the label text, the sprite or texture
-    /// name, and [click] when it takes taps.</summary>
+    /// name, and [click] when it takes taps. A root that the code moved off screen (more than a
+    /// screen's width or height away from the GUIRoot, which the UI camera looks at) is not shown.</summary>
     public static string Describe()
     {
         List<Transform> roots = new List<Transform>();
@@ -20,9 +21,22 @@ public static class UIScreen
         {
             bool nested = false;
             for (Transform p = root.parent; p != null; p = p.parent) if (roots.Contains(p)) nested = true;
-            if (!nested) Walk(root, PathOf(root), sb);
+            if (!nested && OnScreen(root, roots)) Walk(root, PathOf(root), sb);
         }
         return sb.ToString();
+    }
+
+    static bool OnScreen(Transform root, List<Transform> roots)
+    {
+        bool anyGui = false;
+        foreach (Transform g in roots)
+        {
+            if (g.name != "GUIRoot") continue;
+            anyGui = true;
+            Vector3 d = root.position - g.position;
+            if (Mathf.Abs(d.x) <= Screen.width && Mathf.Abs(d.y) <= Screen.height) return true;
+        }
+        return !anyGui;
     }
 
     static string PathOf(Transform t)

@@ -2,8 +2,8 @@
 // (Resources.PrefabTablePath, default src/Resources/prefabs.txt): a line "NAME Class [Class …]" gives the classes on the
 // placeholder named NAME, a line "NAME/OBJECT Class …" adds a named object to it; a line whose first class is an asset
 // type ("NAME Texture2D") makes an untyped Resources.Load of NAME give a blank asset of that type; "tag=TAG",
-// "pos=X,Y,Z" and "rot=X,Y,Z" (Euler degrees) among the classes set the object's tag, localPosition and
-// localEulerAngles, and "%20" in NAME/OBJECT stands for a space. Text assets are read from src/Resources;
+// "layer=NAME", "pos=X,Y,Z" and "rot=X,Y,Z" (Euler degrees) among the classes set the object's tag, layer,
+// localPosition and localEulerAngles, and "%20" in NAME/OBJECT stands for a space. Text assets are read from src/Resources;
 // textures, clips, materials… are blank objects named after the path. WWW reads files and loopback http only.
 using System;
 using System.Collections;
@@ -127,6 +127,7 @@ namespace UnityEngine
             foreach (string c in classes)
             {
                 if (c.StartsWith("tag=")) { g.tag = c.Substring(4); continue; }
+                if (c.StartsWith("layer=")) { g.layer = LayerMask.NameToLayer(c.Substring(6)); continue; }
                 if (c.StartsWith("pos=")) { g.m_transform.localPosition = Vec(c.Substring(4)); continue; }
                 if (c.StartsWith("rot=")) { g.m_transform.localEulerAngles = Vec(c.Substring(4)); continue; }
                 Type t = EngineLoop.FindType(c);

@@ -97,11 +97,36 @@ namespace Game.Tests
     /// </summary>
     public class LoginToCityTests
     {
-        private static void Do(string command)
+        internal static void Do(string command)
         {
             StringWriter log = new StringWriter();
             PlayerHost.BootScene.Execute(command, log);
             Assert.DoesNotContain(": no ", log.ToString());
+        }
+
+        /// <summary>From the login screen: a new account and its role, into the city with its toolbar.</summary>
+        internal static void ToCity(Boot boot, string account, string name)
+        {
+            boot.ToLogin(30f);
+            Do("click UI_LOGIN_FIRST(Clone)/loginBtn");
+            Do("wait 1");
+            Do("type UI_LOGIN_INPUT(Clone)/accountInput " + account);
+            Do("type UI_LOGIN_INPUT(Clone)/passwordInput pw");
+            Do("click UI_LOGIN_INPUT(Clone)/loginBtn");
+            Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_LOGIN_ROLE), 20f), "no role creation");
+            Do("wait 3");   // the panel slides in, then picks a sex, camp and name
+            Do("type GUIRoot/UILayer/UI_LOGIN_ROLE(Clone)/downPanel/nameInput " + name);
+            Do("click GUIRoot/UILayer/UI_LOGIN_ROLE(Clone)/downPanel/submitBtn");
+            Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene && UIScreen.Describe().Contains("mingziLabel"), 30f), "no city toolbar");
+        }
+
+        /// <summary>A kick (3010) from the city back to the login screen.</summary>
+        internal static void KickToLogin(Boot boot)
+        {
+            boot.Server.Push("3010");
+            Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_ALARM(Clone)/okBtn"), 5f), "no kick alarm");
+            Do("click GUIRoot/UILayer/UI_ALARM(Clone)/okBtn");
+            boot.ToLogin(10f);
         }
 
         [Fact]
@@ -110,24 +135,38 @@ namespace Game.Tests
             LoginManager.Account = string.Empty;   // a first login: no remembered account, so the form opens
             using (Boot boot = new Boot(true))
             {
-                boot.ToLogin(30f);
-                Do("click UI_LOGIN_FIRST(Clone)/loginBtn");
-                Do("wait 1");
-                Do("type UI_LOGIN_INPUT(Clone)/accountInput tester9");
-                Do("type UI_LOGIN_INPUT(Clone)/passwordInput pw");
-                Do("click UI_LOGIN_INPUT(Clone)/loginBtn");
-                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_LOGIN_ROLE), 20f), "no role creation");
-                Do("wait 3");   // the panel slides in, then picks a sex, camp and name
-                Do("type GUIRoot/UILayer/UI_LOGIN_ROLE(Clone)/downPanel/nameInput hero9");
-                Do("click GUIRoot/UILayer/UI_LOGIN_ROLE(Clone)/downPanel/submitBtn");
-                Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene && UIScreen.Describe().Contains("mingziLabel"), 30f), "no city toolbar");
+                ToCity(boot, "tester9", "hero9");
                 Assert.Contains("UI_MainHeroHead(Clone)/topParent/mingziLabel \"Lv.1 hero9\"", UIScreen.Describe());
                 Assert.Contains("UI_MainHeroHead(Clone)/topParent/worldMapBtn/mapAddress \"主城\"", UIScreen.Describe());
+                KickToLogin(boot);
+            }
+        }
 
-                boot.Server.Push("3010");
-                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_ALARM(Clone)/okBtn"), 5f), "no kick alarm");
-                Do("click GUIRoot/UILayer/UI_ALARM(Clone)/okBtn");
-                boot.ToLogin(10f);
+        [Fact]
+        public void InTheCityATapOnTheGroundWalksTheHeroTowardsTheTappedPoint()
+        {
+            LoginManager.Account = string.Empty;
+            GuideConfig.funcGuideIdList.Clear();   // the data's guide.xml lists none; a running guide would keep taps off the map
+            using (Boot boot = new Boot(true))
+            {
+                ToCity(boot, "walker9", "walker9");
+                Do("wait 1");
+
+                // the spawn cast put the hero on the city's ground (the map's A* grid spans -200..200)
+                Transform hero = PlayerManager.Instance.Hero.transform;
+                Vector3 start = hero.position;
+                Assert.True(Mathf.Abs(start.x) < 200f && Mathf.Abs(start.z) < 200f && Mathf.Abs(start.y) < 5f, "hero off the map at " + start);
+
+                // a tap (at the screen's centre) walks to the ground point that the main camera's ray meets there
+                RaycastHit hit;
+                Assert.True(Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f)), out hit), "the tap meets no ground");
+                Vector3 target = hit.point;
+                Assert.True(Vector3.Distance(start, target) > 2f);
+                Do("click MainCamera");
+                Do("wait 1");
+                Vector3 after = hero.position;
+                Assert.True(Vector3.Distance(after, target) < Vector3.Distance(start, target) - 1f, "the hero did not walk towards " + target + ": " + start + " -> " + after);
+                KickToLogin(boot);
             }
         }
     }

@@ -281,8 +281,10 @@ namespace Game.Tests
                 try
                 {
                     Global.ActorInfo.Level = 12;
-                    // TaskUIItem's achievement jump: the task screen on its sub task tab asks for all tasks.
-                    TaskManager.Instance.OpenTaskPage(TaskManager.TASK_TYPE.TASK_SUB);
+                    // The task screen (TaskManager.OpenTaskPage), then its achievement tab: all tasks are asked for.
+                    ModuleManager.Show(ModuleEnum.UI_TASK);
+                    AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_TASK);
+                    UICamera.Tap(panel.transform.Find("btnList/ToggleSub").gameObject);
                     ExpectCmd(server, CmdConfig.CL_CS_ALL_TASK_MSG);
                     ByteArray all = new ByteArray();
                     all.WriteUnsignedShort(2u);
@@ -290,16 +292,15 @@ namespace Game.Tests
                         foreach (uint v in t)   // id, type (1 main, 2 sub), state (1 claimable), para1, para2
                             all.WriteUnsignedInt(v);
                     server.Send(CmdConfig.LC_SC_ALL_TASK_MSG, all);
-                    AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_TASK);
                     Pump(() => panel.GetComponentInChildren<TaskTemplate>() != null);
 
                     TaskTemplate row = panel.GetComponentInChildren<TaskTemplate>();
                     Assert.Single(panel.GetComponentsInChildren<TaskTemplate>());   // the main task is not listed
                     Assert.Equal("小有所成", Label(row.transform, "taskName"));
-                    Assert.Equal(LanguageXml.GetLanguage("领 取"), Label(row.transform, "Button/Label"));
+                    Assert.Equal(LanguageXml.GetLanguage("领 取"), Label(row.transform, "0/Label"));   // the button, named after its row
                     Assert.Equal(" (12/10)", Label(row.transform, "num/Label"));
 
-                    UICamera.Tap(row.transform.Find("Button").gameObject);
+                    UICamera.Tap(row.transform.Find("0").gameObject);
                     Assert.Equal(2001u, ExpectCmd(server, CmdConfig.CL_CS_TASK_REWARD).ReadUnsignedInt());
                     ModuleManager.Hide(ModuleEnum.UI_TASK);
                 }
@@ -344,6 +345,8 @@ namespace Game.Tests
 
                 UICamera.Tap(panel.transform.Find("bottom/activeBtn").gameObject);
                 Assert.Equal(0u, Expect<stReqGetLiveNessRwd_CS>(server).phase);
+                // The prefab links the list to its scroll bar; OnHide resets it.
+                panel.transform.Find("scrollView").GetComponent<UIScrollView>().horizontalScrollBar = panel.transform.Find("scrollBar").GetComponent<UIScrollBar>();
                 ModuleManager.Hide(ModuleEnum.UI_ACTIVE);
             }
         }
@@ -405,6 +408,7 @@ namespace Game.Tests
                     ModuleManager.Show(ModuleEnum.UI_WELFARE);
                     AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_WELFARE);
                     Assert.Equal(LanguageXml.GetLanguage("等级礼包"), Label(panel.transform, "tag/tagButton_3/UILabel_1"));
+                    boot.Run(() => false, 0.2f);   // the sign-in page loads first
                     UICamera.Tap(panel.transform.Find("tag/tagButton_3").gameObject);
                     ExpectCmd(server, 6866u);
                     stRetLevelGift_SC gifts = new stRetLevelGift_SC();

@@ -191,6 +191,7 @@ namespace Game.Tests
         public Boot(bool guidePlayed = true, string replyFile = null)
         {
             EngineLoop.Reset();
+            ForgetDestroyedListeners();
             SocketManager.Close(false);
             Environment.CurrentDirectory = RepoRoot();
             Server = new GameServer.Server(0, replyFile);
@@ -219,6 +220,60 @@ namespace Game.Tests
             Engine.listenersSet = true;   // Main.Setup runs CmdListener.Setup
 
             PlayerHost.BootScene.Build();
+        }
+
+        private static readonly FieldInfo dispatcherListeners = typeof(EventDispatcher).GetField("listeners", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        /// <summary>
+        /// The managers' event dispatchers and SocketManager's listeners are static, and screens that listen
+        /// to them (the main screen's task list, a task screen…) need not remove themselves: in a game they
+        /// live as long as the process. EngineLoop.Reset destroys a whole scene, which a single start never
+        /// does: drops the listeners of destroyed objects, so an earlier boot's screens neither get (and fail
+        /// on) the events of this one nor keep its screens from listening.
+        /// </summary>
+        internal static void ForgetDestroyedListeners()
+        {
+            foreach (Type t in typeof(Main).Assembly.GetTypes())
+            {
+                if (t.ContainsGenericParameters)
+                    continue;
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.DeclaredOnly))
+                {
+                    if (!typeof(EventDispatcher).IsAssignableFrom(f.FieldType) || f.GetValue(null) == null)
+                        continue;
+                    System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<Action<BaseEvent>>> map =
+                        (System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<Action<BaseEvent>>>)dispatcherListeners.GetValue(f.GetValue(null));
+                    foreach (string type in new System.Collections.Generic.List<string>(map.Keys))
+                    {
+                        map[type].RemoveAll(Destroyed);
+                        if (map[type].Count == 0)
+                            map.Remove(type);
+                    }
+                }
+            }
+            foreach (FieldInfo f in socketListeners)
+            {
+                System.Collections.IDictionary map = (System.Collections.IDictionary)f.GetValue(null);
+                foreach (object key in new System.Collections.ArrayList(map.Keys))
+                {
+                    Delegate all = (Delegate)map[key];
+                    if (all == null || Array.TrueForAll(all.GetInvocationList(), d => !Destroyed(d)))
+                        continue;
+                    Delegate kept = null;
+                    foreach (Delegate d in all.GetInvocationList())
+                        if (!Destroyed(d))
+                            kept = Delegate.Combine(kept, d);
+                    if (kept == null)
+                        map.Remove(key);
+                    else
+                        map[key] = kept;
+                }
+            }
+        }
+
+        private static bool Destroyed(Delegate listener)
+        {
+            return listener.Target is UnityEngine.Object && (UnityEngine.Object)listener.Target == null;
         }
 
         /// <summary>The folder holding src/: found from this source file (builds under --artifacts-path), else from the working folder.</summary>
@@ -310,6 +365,7 @@ namespace Game.Tests
             SocketManager.Close(false);
             Server.Stop();
             EngineLoop.Reset();
+            ForgetDestroyedListeners();   // for the tests without a boot that follow
             Toolbar.isLoadComplete = false;   // the resident main screen went with the scene
             Application.streamingAssetsPath = null;
             Application.persistentDataPath = null;

@@ -11,13 +11,6 @@ namespace Pathfinding
         public int y;
         public int z;
 
-        public Int3(int x, int y, int z)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
-
         public Int3(Vector3 v)
         {
             x = Mathf.RoundToInt(v.x * Precision);

@@ -3,7 +3,5 @@ namespace Pathfinding
 {
     public struct Progress
     {
-        public float progress;
-        public string description;
     }
 }
