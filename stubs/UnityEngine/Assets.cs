@@ -3,7 +3,8 @@
 // placeholder named NAME, a line "NAME/OBJECT Class …" adds a named object to it; a line whose first class is an asset
 // type ("NAME Texture2D") makes an untyped Resources.Load of NAME give a blank asset of that type; "tag=TAG",
 // "layer=NAME", "pos=X,Y,Z" and "rot=X,Y,Z" (Euler degrees) among the classes set the object's tag, layer,
-// localPosition and localEulerAngles, and "%20" in NAME/OBJECT stands for a space. Text assets are read from src/Resources;
+// localPosition and localEulerAngles, "closed" makes Find of a child the table does not list give null (as in a real
+// prefab, for code that probes children until one is missing), and "%20" in NAME/OBJECT stands for a space. Text assets are read from src/Resources;
 // textures, clips, materials… are blank objects named after the path. WWW reads files and loopback http only.
 using System;
 using System.Collections;
@@ -126,6 +127,7 @@ namespace UnityEngine
         {
             foreach (string c in classes)
             {
+                if (c == "closed") { g.m_closed = true; continue; }
                 if (c.StartsWith("tag=")) { g.tag = c.Substring(4); continue; }
                 if (c.StartsWith("layer=")) { g.layer = LayerMask.NameToLayer(c.Substring(6)); continue; }
                 if (c.StartsWith("pos=")) { g.m_transform.localPosition = Vec(c.Substring(4)); continue; }

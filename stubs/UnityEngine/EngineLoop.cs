@@ -489,7 +489,7 @@ namespace UnityEngine
         {
             GameObject g = new GameObject(src.m_name, false);
             g.m_activeSelf = false;  // no messages until the whole hierarchy is made
-            g.tag = src.tag; g.layer = src.layer; g.m_placeholder = src.m_placeholder; g.hideFlags = src.hideFlags;
+            g.tag = src.tag; g.layer = src.layer; g.m_placeholder = src.m_placeholder; g.m_closed = src.m_closed; g.hideFlags = src.hideFlags;
             Transform t = g.m_transform, st = src.m_transform;
             t.localPosition = st.localPosition; t.localRotation = st.localRotation; t.localScale = st.localScale;
             map[src] = g; map[st] = t;

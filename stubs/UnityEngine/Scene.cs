@@ -70,6 +70,7 @@ namespace UnityEngine
         internal Transform m_transform;
         internal bool m_activeSelf = true;
         internal bool m_asset;        // loaded asset (prefab): not in the scene, runs no messages
+        internal bool m_closed;       // placeholder whose Find makes no missing child (prefab table token "closed")
         internal bool m_placeholder;  // blank stand-in for a prefab or level: Find and GetComponent make what is missing
         internal bool m_keep;         // DontDestroyOnLoad
         string m_tag = "Untagged";
@@ -419,7 +420,7 @@ namespace UnityEngine
                 foreach (Transform c in t.m_children) if (!c.m_destroyed && c.m_go.m_name == part) { next = c; break; }
                 if (next == null)
                 {
-                    if (!make) return null;
+                    if (!make || t.m_go.m_closed) return null;
                     GameObject g = new GameObject(part, m_go.m_asset);
                     g.m_placeholder = true;
                     g.layer = t.m_go.layer;
