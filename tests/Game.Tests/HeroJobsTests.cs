@@ -192,7 +192,7 @@ namespace Game.Tests
                 ModuleManager.Show(ModuleEnum.UI_PLAYER_HANDLE_PANEL, 555UL);
                 try
                 {
-                    Assert.Equal(555UL, ExpectProto<stReqViewUserProfile_CS>(peer).vcharid);
+                    Assert.Equal(555UL, boot.ExpectProto<stReqViewUserProfile_CS>(peer).vcharid);
                     stRetViewUserProfile_SC profile = new stRetViewUserProfile_SC();
                     foreach (uint power in new uint[] { 100, 250 })
                     {
@@ -206,7 +206,7 @@ namespace Game.Tests
                     Assert.True(boot.Run(() => Label(panel, "bg/fightingTxt") == "350", 2f));
 
                     Click("UI_PLAYER_HANDLE_PANEL(Clone)/btn/addFriendBtn");
-                    Assert.Equal(555UL, Expect(peer, 40004u).ReadUnsignedLong());
+                    Assert.Equal(555UL, boot.Expect(peer, 40004u).ReadUnsignedLong());
                 }
                 finally
                 {
@@ -248,9 +248,9 @@ namespace Game.Tests
                 ModuleManager.Show(ModuleEnum.UI_HERO_HANDBOOK_PANEL);
                 try
                 {
-                    Expect(peer, 5001u);
+                    boot.Expect(peer, 5001u);
                     peer.Send(5002u, HeroList(Engine.Hero(new ByteArray(), 1, 2000, 10, 1, 1)));
-                    Assert.Equal(1u, Expect(peer, 6150u).ReadUnsignedInt());
+                    Assert.Equal(1u, boot.Expect(peer, 6150u).ReadUnsignedInt());
                     peer.Send(6151u, Items(1));
                     Transform panel = ModuleManager.GetModuleByType(ModuleEnum.UI_HERO_HANDBOOK_PANEL).transform;
                     // Boy and girl (2000, 2001) are one role: counted once, and the other sex's left out.
@@ -278,14 +278,14 @@ namespace Game.Tests
                 ModuleManager.Show(ModuleEnum.UI_ACTOR_SKILL, FormationType.FU_BEN);
                 try
                 {
-                    Expect(peer, 5001u);
+                    boot.Expect(peer, 5001u);
                     peer.Send(5002u, HeroList(Engine.Hero(new ByteArray(), 1, 2000, 20, 1, 1, skills: 600001)));
                     Transform row = ModuleManager.GetModuleByType(ModuleEnum.UI_ACTOR_SKILL).transform.Find("list/row_1/skillGrid");
                     Assert.True(boot.Run(() => row.Find("1_1/selectSprite").gameObject.activeSelf, 2f));
                     Assert.False(row.Find("1_2/selectSprite").gameObject.activeSelf);
 
                     UICamera.Tap(row.Find("1_2").GetComponent<ActorSkillGrid>().Grid.gameObject);
-                    ByteArray sent = Expect(peer, 5021u);
+                    ByteArray sent = boot.Expect(peer, 5021u);
                     Assert.Equal(1u, (uint)sent.ReadUnsignedShort());
                     Assert.Equal(610013u, sent.ReadUnsignedInt());
                     Assert.Equal("合体技", Label(ModuleManager.GetModuleByType(ModuleEnum.UI_ACTOR_SKILL).transform, "info/nameLabel"));
@@ -316,11 +316,11 @@ namespace Game.Tests
                     Transform tabs = ModuleManager.GetModuleByType(ModuleEnum.UI_NEW_EQUIP).transform.Find("tagGroup");
                     Assert.True(tabs.Find("1").GetComponent<UIButton>().enabled);
                     Assert.False(tabs.Find("2").GetComponent<UIButton>().enabled);
-                    Expect(peer, 5001u);
+                    boot.Expect(peer, 5001u);
                     peer.Send(5002u, HeroList(Engine.Hero(new ByteArray(), 1, 2000, 10, 1, 1)));
-                    Assert.Equal(0u, Expect(peer, 6150u).ReadUnsignedInt());
+                    Assert.Equal(0u, boot.Expect(peer, 6150u).ReadUnsignedInt());
                     peer.Send(6151u, Items(0));
-                    Expect(peer, 6177u);
+                    boot.Expect(peer, 6177u);
                 }
                 finally
                 {
@@ -340,16 +340,16 @@ namespace Game.Tests
                 ModuleManager.Show(ModuleEnum.UI_BaoShi);
                 try
                 {
-                    Expect(peer, 5001u);
+                    boot.Expect(peer, 5001u);
                     peer.Send(5002u, HeroList(Engine.Hero(new ByteArray(), 1, 2000, 10, 1, 1)));
-                    Assert.Equal(0u, Expect(peer, 6150u).ReadUnsignedInt());
+                    Assert.Equal(0u, boot.Expect(peer, 6150u).ReadUnsignedInt());
                     peer.Send(6151u, Items(0));
-                    Expect(peer, 6177u);
+                    boot.Expect(peer, 6177u);
                     ByteArray equips = new ByteArray();
                     foreach (uint v in new uint[] { 0, 0, 0, 0 })
                         equips.WriteUnsignedInt(v);
                     peer.Send(6178u, equips);
-                    Expect(peer, 6179u);
+                    boot.Expect(peer, 6179u);
                 }
                 finally
                 {
@@ -368,7 +368,7 @@ namespace Game.Tests
                 ModuleManager.Show(ModuleEnum.UI_LIANHUA);
                 try
                 {
-                    Assert.Equal(1u, Expect(peer, 6150u).ReadUnsignedInt());
+                    Assert.Equal(1u, boot.Expect(peer, 6150u).ReadUnsignedInt());
                     Transform page = ModuleManager.GetModuleByType(ModuleEnum.UI_LIANHUA).transform.Find("lianhuaPage");
                     peer.Send(6151u, Items(1));
                     Assert.True(boot.Run(() => page.gameObject.activeSelf && page.Find("btnadd").gameObject.activeSelf, 2f));
@@ -395,9 +395,9 @@ namespace Game.Tests
                 ModuleManager.Show(ModuleEnum.UI_FORMATION, open);
                 try
                 {
-                    Assert.Equal(5u, (uint)Expect(peer, 5016u).ReadUnsignedShort());
+                    Assert.Equal(5u, (uint)boot.Expect(peer, 5016u).ReadUnsignedShort());
                     peer.Send(5017u, Formation(5, 0, 5));
-                    Expect(peer, 5001u);
+                    boot.Expect(peer, 5001u);
                     peer.Send(5002u, HeroList(Engine.Hero(new ByteArray(), 1, 2000, 10, 1, 1)));
                     Transform zhenxing = ModuleManager.GetModuleByType(ModuleEnum.UI_FORMATION).transform.Find("xiake/zhenxing");
                     Assert.True(boot.Run(() => zhenxing.Find("grid_5/heroSprite").gameObject.activeSelf, 2f));
@@ -423,18 +423,18 @@ namespace Game.Tests
                 ModuleManager.Show(ModuleEnum.UI_REINFORCEMENT, (int)FormationType.ZI_JIN);
                 try
                 {
-                    ExpectProto<stReqCompSkillList_CS>(peer);
+                    boot.ExpectProto<stReqCompSkillList_CS>(peer);
                     peer.SendProto(new stRetCompSkillList_SC());
-                    Expect(peer, 5001u);
+                    boot.Expect(peer, 5001u);
                     ByteArray heroes = new ByteArray();
                     heroes.WriteUnsignedInt(0);
                     heroes.WriteUnsignedInt(2);
                     Engine.Hero(heroes, 1, 2000, 10, 1, 1);
                     Engine.Hero(heroes, 2, 2001, 10, 1, 2);
                     peer.Send(5002u, heroes);
-                    Assert.Equal(0u, Expect(peer, 6150u).ReadUnsignedInt());
+                    Assert.Equal(0u, boot.Expect(peer, 6150u).ReadUnsignedInt());
                     peer.Send(6151u, Items(0));
-                    Assert.Equal(2u, (uint)Expect(peer, 5016u).ReadUnsignedShort());
+                    Assert.Equal(2u, (uint)boot.Expect(peer, 5016u).ReadUnsignedShort());
                     peer.Send(5017u, Formation(2, 0, 1));
                     Transform panel = ModuleManager.GetModuleByType(ModuleEnum.UI_REINFORCEMENT).transform;
                     Assert.True(boot.Run(() => panel.gameObject.activeSelf, 2f));
@@ -445,7 +445,7 @@ namespace Game.Tests
                     Assert.True(panel.Find("jihuoButton").gameObject.activeSelf);
                     Assert.False(panel.Find("shangzhenButton").gameObject.activeSelf);
                     Click("UI_REINFORCEMENT(Clone)/jihuoButton");
-                    Assert.Equal(1u, ExpectProto<stReqActCompSkill_CS>(peer).skillid);
+                    Assert.Equal(1u, boot.ExpectProto<stReqActCompSkill_CS>(peer).skillid);
                 }
                 finally
                 {
@@ -469,8 +469,8 @@ namespace Game.Tests
                 ModuleManager.Show(ModuleEnum.UI_SecretBook);
                 try
                 {
-                    Assert.Equal(2u, ExpectProto<stReqBookList_CS>(peer).type);
-                    Assert.Equal(1u, ExpectProto<stReqBookList_CS>(peer).type);
+                    Assert.Equal(2u, boot.ExpectProto<stReqBookList_CS>(peer).type);
+                    Assert.Equal(1u, boot.ExpectProto<stReqBookList_CS>(peer).type);
                     List<NavigateItem> tabs = ModuleManager.GetModuleByType(ModuleEnum.UI_SecretBook).transform.Find("navigateGroup").GetComponent<NavigateGroup>().ItemList;
                     Assert.True(tabs[(int)SecretBookShowPage.UNDERSTAND].GetComponent<UIButton>().enabled);
                     Assert.False(tabs[(int)SecretBookShowPage.BREAKTHROUGH].GetComponent<UIButton>().enabled);
@@ -496,9 +496,9 @@ namespace Game.Tests
                 ModuleManager.Show(ModuleEnum.UI_StrongerPanel);
                 try
                 {
-                    Expect(peer, 5001u);
+                    boot.Expect(peer, 5001u);
                     peer.Send(5002u, HeroList(Engine.Hero(new ByteArray(), 1, 2000, 20, 1, 1)));
-                    ExpectProto<stReqStrongerInfo_CS>(peer);
+                    boot.ExpectProto<stReqStrongerInfo_CS>(peer);
                     Transform panel = ModuleManager.GetModuleByType(ModuleEnum.UI_StrongerPanel).transform;
                     Assert.Equal("Lv:20", Label(panel, "playerInfoTran/levelLabel"));
 
@@ -525,32 +525,6 @@ namespace Game.Tests
                     ModuleManager.Hide(ModuleEnum.UI_StrongerPanel);
                     Global.ActorHeroInfo = null;
                 }
-            }
-        }
-
-        /// <summary>Runs frames until the client sent cmd (skipping other packets); its body.</summary>
-        private ByteArray Expect(Peer peer, uint cmd)
-        {
-            while (true)
-            {
-                Assert.True(boot.Run(() => peer.Available > 0, 3f), "no request " + cmd);
-                ByteArray body;
-                if (peer.Read(out body) == cmd)
-                    return body;
-            }
-        }
-
-        private T ExpectProto<T>(Peer peer) where T : ProtoBuf.IExtensible
-        {
-            while (true)
-            {
-                ByteArray body = Expect(peer, 5150u);
-                if (body.ReadUTFBytes(45) != typeof(T).FullName)
-                    continue;
-                body.ReadUnsignedInt();
-                ByteArray rest = new ByteArray();
-                body.ReadBytes(rest, 0);
-                return ProtoBuf.Serializer.Deserialize<T>(new MemoryStream(rest.ToArray()));
             }
         }
 

@@ -285,7 +285,7 @@ namespace Game.Tests
                     ModuleManager.Show(ModuleEnum.UI_TASK);
                     AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_TASK);
                     UICamera.Tap(panel.transform.Find("btnList/ToggleSub").gameObject);
-                    ExpectCmd(server, CmdConfig.CL_CS_ALL_TASK_MSG);
+                    boot.Expect(server, CmdConfig.CL_CS_ALL_TASK_MSG);
                     ByteArray all = new ByteArray();
                     all.WriteUnsignedShort(2u);
                     foreach (uint[] t in new[] { new uint[] { 1001, 1, 1, 0, 0 }, new uint[] { 2001, 2, 1, 12, 12 } })
@@ -301,7 +301,7 @@ namespace Game.Tests
                     Assert.Equal(" (12/10)", Label(row.transform, "num/Label"));
 
                     UICamera.Tap(row.transform.Find("0").gameObject);
-                    Assert.Equal(2001u, ExpectCmd(server, CmdConfig.CL_CS_TASK_REWARD).ReadUnsignedInt());
+                    Assert.Equal(2001u, boot.Expect(server, CmdConfig.CL_CS_TASK_REWARD).ReadUnsignedInt());
                     ModuleManager.Hide(ModuleEnum.UI_TASK);
                 }
                 finally
@@ -318,7 +318,7 @@ namespace Game.Tests
             {
                 // MainMenu's wanfaBtn.
                 ModuleManager.Show(ModuleEnum.UI_ACTIVE);
-                Expect<stReqAllActivityInfo_CS>(server);
+                boot.ExpectProto<stReqAllActivityInfo_CS>(server);
                 stAckActivityInfo_SC info = new stAckActivityInfo_SC();
                 info.liveness_index = 1;
                 info.liveness_degree = 30;
@@ -344,7 +344,7 @@ namespace Game.Tests
                 Assert.Equal("40", Label(panel.transform, "bottom/active_2"));   // Activeness 1's second milestone
 
                 UICamera.Tap(panel.transform.Find("bottom/activeBtn").gameObject);
-                Assert.Equal(0u, Expect<stReqGetLiveNessRwd_CS>(server).phase);
+                Assert.Equal(0u, boot.ExpectProto<stReqGetLiveNessRwd_CS>(server).phase);
                 // The prefab links the list to its scroll bar; OnHide resets it.
                 panel.transform.Find("scrollView").GetComponent<UIScrollView>().horizontalScrollBar = panel.transform.Find("scrollBar").GetComponent<UIScrollBar>();
                 ModuleManager.Hide(ModuleEnum.UI_ACTIVE);
@@ -362,7 +362,7 @@ namespace Game.Tests
                     Global.ActorInfo.Diamand = 5;
                     // "Not enough coins" prompts and activity 112 open the shake screen.
                     ModuleManager.Show(ModuleEnum.UI_YAOYIYAO);
-                    ExpectCmd(server, 6690u);
+                    boot.Expect(server, 6690u);
                     ByteArray state = new ByteArray();
                     state.WriteUnsignedInt(0u);   // used today
                     state.WriteUnsignedByte(1u);   // one record: 10 ingots gave 5000 coins at x2
@@ -376,7 +376,7 @@ namespace Game.Tests
                     Assert.Single(panel.GetComponentsInChildren<ExchangeGoldGrid>());
                     GameObject shake = panel.transform.Find("shakeBtn").gameObject;
                     UICamera.Tap(shake);
-                    ExpectCmd(server, 6692u);
+                    boot.Expect(server, 6692u);
 
                     ByteArray shaken = new ByteArray();
                     foreach (uint v in new uint[] { 1, 1, 2000 })   // used, multiple, coins
@@ -410,7 +410,7 @@ namespace Game.Tests
                     Assert.Equal(LanguageXml.GetLanguage("等级礼包"), Label(panel.transform, "tag/tagButton_3/UILabel_1"));
                     boot.Run(() => false, 0.2f);   // the sign-in page loads first
                     UICamera.Tap(panel.transform.Find("tag/tagButton_3").gameObject);
-                    ExpectCmd(server, 6866u);
+                    boot.Expect(server, 6866u);
                     stRetLevelGift_SC gifts = new stRetLevelGift_SC();
                     stLevelGift claimed = new stLevelGift();
                     claimed.level = 5;
@@ -427,7 +427,7 @@ namespace Game.Tests
                     Assert.Equal(5, rows[1].transform.Find("totalGrid").GetComponentInChildren<ItemGrid>().Info.Count);
 
                     UICamera.Tap(rows[1].transform.Find("btn").gameObject);
-                    Assert.Equal(10u, ExpectCmd(server, 6868u).ReadUnsignedInt());
+                    Assert.Equal(10u, boot.Expect(server, 6868u).ReadUnsignedInt());
                     ModuleManager.Hide(ModuleEnum.UI_WELFARE);
                 }
                 finally
@@ -455,10 +455,10 @@ namespace Game.Tests
 
                     Assert.Equal("消费返利", Label(grid.Find("1"), "nameTxt"));   // sortIndex 1
                     Assert.Equal("消费排行", Label(grid.Find("2"), "nameTxt"));
-                    Assert.Equal(80u, Expect<stReqRebateActInfo_CS>(server).funid);   // the first tab's page
+                    Assert.Equal(80u, boot.ExpectProto<stReqRebateActInfo_CS>(server).funid);   // the first tab's page
 
                     UICamera.Tap(grid.Find("2").gameObject);
-                    Expect<stOpenConsume_CS>(server);   // the consumption ranking page
+                    boot.ExpectProto<stOpenConsume_CS>(server);   // the consumption ranking page
                     ModuleManager.Hide(ModuleEnum.UI_ACTIVITIES_PANEL);
                 }
                 finally
@@ -502,33 +502,6 @@ namespace Game.Tests
             {
                 ByteArray body;
                 if (server.Read(out body) != 5150u || body.ReadUTFBytes(45) != typeof(T).FullName)
-                    continue;
-                body.ReadUnsignedInt();
-                ByteArray rest = new ByteArray();
-                body.ReadBytes(rest, 0);
-                return ProtoBuf.Serializer.Deserialize<T>(new System.IO.MemoryStream(rest.ToArray()));
-            }
-        }
-
-        /// <summary>The next packet of command cmd the client sends (running frames until it comes), skipping others.</summary>
-        private ByteArray ExpectCmd(Peer server, uint cmd)
-        {
-            while (true)
-            {
-                Pump(() => server.Available > 0);
-                ByteArray body;
-                if (server.Read(out body) == cmd)
-                    return body;
-            }
-        }
-
-        /// <summary>The next protobuf message T the client sends, running frames until it comes.</summary>
-        private T Expect<T>(Peer server) where T : ProtoBuf.IExtensible
-        {
-            while (true)
-            {
-                ByteArray body = ExpectCmd(server, 5150u);
-                if (body.ReadUTFBytes(45) != typeof(T).FullName)
                     continue;
                 body.ReadUnsignedInt();
                 ByteArray rest = new ByteArray();

@@ -294,6 +294,33 @@ namespace Game.Tests
                 Copy(d, Path.Combine(to, Path.GetFileName(d)));
         }
 
+        /// <summary>The next packet cmd the client sends (others skipped), running frames until it comes (5 s at most each).</summary>
+        public ByteArray Expect(Peer peer, uint cmd)
+        {
+            while (true)
+            {
+                Assert.True(Run(() => peer.Available > 0, 5f), "no request " + cmd);
+                ByteArray body;
+                if (peer.Read(out body) == cmd)
+                    return body;
+            }
+        }
+
+        /// <summary>The next protobuf message T the client sends (ProtoExtend's 5150 frame), running frames until it comes.</summary>
+        public T ExpectProto<T>(Peer peer) where T : ProtoBuf.IExtensible
+        {
+            while (true)
+            {
+                ByteArray body = Expect(peer, 5150u);
+                if (body.ReadUTFBytes(45) != typeof(T).FullName)
+                    continue;
+                body.ReadUnsignedInt();
+                ByteArray rest = new ByteArray();
+                body.ReadBytes(rest, 0);
+                return ProtoBuf.Serializer.Deserialize<T>(new System.IO.MemoryStream(rest.ToArray()));
+            }
+        }
+
         /// <summary>Runs frames of 1/30 s (as example/Player) until done holds; false when seconds of game time ran out first. each runs after every frame.</summary>
         public bool Run(Func<bool> done, float seconds, Action each = null)
         {
