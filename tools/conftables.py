@@ -74,9 +74,10 @@ HERO = dict(baseStar=1, baseQuality=1, growth="1", qualityAdd="0", bloodGrowth="
             showQuality=1, skillIds="1:610013;2:610013;3:610013;4:610013;5:610013")
 NPC = dict(camp=0, level=1, battle_level=1)
 # A plain damage skill (AttackType 1, 100% of physical attack: AttackArgs "physical|magic" percent) on one
-# target of the other team; the "|"-lists parse as ints.
+# target of the other team (AISkillTarget: 2001 the facing hero of the team TargetTeam names, 2 = ENEMY_TEAM;
+# 1 = MY_TEAM would hit the caster's own side); the "|"-lists parse as ints.
 SKILL = dict(DamageType=1, AttackType=1, AttackArgs="100|0", skillExtraArgs="0", BuffStr="0", SelfBuffStr="0",
-             CastCnt=1, skillTargetType=1, TargetTeam=1, TargetNum=1)
+             CastCnt=1, skillTargetType=2001, TargetTeam=2, TargetNum=1)
 # One attack event that plays hit reaction 1 once on the target (a stage must hit at least once).
 PROC = dict(actionEventCount=1, beAttackAction="1", beAttackActionType="1")
 # Guide battle stats (Global.defaultGuideCopyNpcIDList: 3 allies, 4 monsters).
@@ -101,7 +102,9 @@ ROWS = {
             dict(id=10000, processType=0, resId=2010000, lightMapResId=2010000, mapName="战场", backToCity=100),
             dict(id=20000, processType=0, resId=2020000, lightMapResId=2020000, mapName="活动", backToCity=100),
             dict(id=30000, processType=0, resId=2030000, lightMapResId=2030000, mapName="创建角色", backToCity=100),
-            dict(id=40000, processType=0, resId=2040000, lightMapResId=2040000, mapName="招募", backToCity=100)],
+            dict(id=40000, processType=0, resId=2040000, lightMapResId=2040000, mapName="招募", backToCity=100),
+            # a boss dungeon (job 32, flow 6, MapProcess_6) on the city's bundle
+            dict(id=106, processType=6, resId=2000100, lightMapResId=2000100, mapName="副本", backToCity=100)],
     # Ids the code looks up with conditionList[0] (TaskManager, CampPanel, ActorInfoPanel, GangActiveGrid,
     # CampTuiController: AppType.ZHEN_YING = 35); condition "type-value" (1 = level).
     "appOpen": [dict(id=i, condition="1-1", name="功能%d" % i) for i in (16, 24, 25, 30, 35, 37, 38, 39, 40, 89)]

@@ -112,6 +112,24 @@ namespace Game.Tests
                 Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene && ModuleManager.CheckModuleIsShow(ModuleEnum.UI_HERO_FUBEN), 20f), "not back at the hero dungeon");
                 Assert.True(SpinUntil(() => Has(sent, "<<< 6404 (1 bytes)")), "no loss reported");
                 Assert.False(AIManager.IsFighting);
+
+                // a second challenge fought to its end: the hero's normal attacks (600001, on the other team) beat
+                // the bandits, the win is reported (6404, 0) and the server's stage reward (6405) shown
+                boot.Server.AddReply("6404 -> 6405 ubyte:2 ubyte:2 uint:100 uint:200 ubyte:0");   // best/now stage 2, gold, exp, no items
+                bool won = false;
+                Action<BaseEvent> onWin = e => won = true;
+                FightManager.AddEventListener(FightResultEvent.Win, onWin);
+                Assert.True(boot.Run(() => (panel = UnityEngine.Object.FindObjectOfType<HeroFubenPanel>()) != null, 5f), "no hero dungeon");
+                Do("wait 0.5");
+                UICamera.Tap(panel.transform.Find("bottom/tiaozhanBtn").gameObject);
+                Assert.True(boot.Run(() => AIManager.IsFighting && ModuleManager.CheckModuleIsShow(ModuleEnum.UI_Fight), 10f), "no second battle");
+                Assert.True(boot.Run(() => won && ModuleManager.CheckModuleIsShow(ModuleEnum.UI_EXAM_BATTLE_RESULT), 240f),
+                    "the fight does not end in a win\n" + string.Join("\n", sent));
+                FightManager.RemoveEventListener(FightResultEvent.Win, onWin);
+                lock (sent)
+                    Assert.Equal(2, sent.FindAll(l => l.Contains("<<< 6404 (1 bytes)")).Count);   // the retreat's and the win's
+                Assert.Equal(100u, HeroFubenProxy.Instance.heroFubenRewardModel.gold);
+                Assert.False(AIManager.IsFighting);
                 ModuleManager.Hide(ModuleEnum.UI_HERO_FUBEN);
                 KickToLogin(boot);
             }
