@@ -121,33 +121,7 @@ public class EnemyGridItem : MonoBehaviour
         // If no reply has been received yet, rvengerInfo is null here.
         foreach(var h in rvengerInfo.hero_list)
         {
-            info = new HeroInfo(null);
-            info.TeamID = BattleTeamType.ENEMY_TEAM;
-            info.ID = h.heroid;
-            info.HeroID = (int)h.baseid;
-            info.Name = h.name;
-            info.Index = (int)h.pos;
-            info.Level = (int)h.attr.level;
-            info.Star = (int)h.attr.star;
-            info.Quality = (int)h.attr.qua;
-            info.ExpCurrent = h.attr.exp;
-			info.Exp = h.attr.max_exp;
-            info.BloodCurrentOf = (int)h.attr.hp;
-            info.BloodOf = (int)h.attr.max_hp;
-            info.AtkOf = (int)h.attr.physic_dmg;
-            info.MagicAtkOf = (int)h.attr.magic_dmg;
-            info.DefOf = (int)h.attr.physic_def;
-            info.MagicDefOf = (int)h.attr.magic_def;
-            info.SpeedOf = (int)h.attr.atk_speed;
-            info.CriticalOf = (int)h.attr.crit;
-            info.CriticalAddOf = (int)h.attr.crit_add;
-            info.PursueOf = (int)h.attr.chase;
-            info.ControlOf = (int)h.attr.captive;
-            info.SkillList = new System.Collections.Generic.List<int>();
-            for (int i = 0; i < h.skill.Count; ++i)
-            {
-                info.SkillList.Add((int)h.skill[i]);
-            }
+            info = HeroInfo.FromEnemy(h);
             enemyGroup.TeamList[0].HeroList.Add(info.AIHeroInfo);
         }
 

@@ -125,45 +125,13 @@ public class FCDEmbattle : SingletonInstance<FCDEmbattle>
             team.CharID = defenders[i].charid;
             for (int j = 0; j < defenders[i].hero_list.Count; j++)
             {
-                team.HeroList.Add(this.GetHero(defenders[i].hero_list[j]).AIHeroInfo);
+                team.HeroList.Add(HeroInfo.FromEnemy(defenders[i].hero_list[j]).AIHeroInfo);
             }
             team.HeroList.Sort(AIUtils.SortAIHeroInfo);
             group.TeamList.Add(team);
         }
         this.EnemyGroup = group;
         return group;
-    }
-
-    HeroInfo GetHero(ProtoMsg.stHeroInfo h)
-    {
-        HeroInfo info = new HeroInfo(null);
-        info.TeamID = BattleTeamType.ENEMY_TEAM;
-        info.ID = h.heroid;
-        info.HeroID = (int)h.baseid;
-        info.Name = h.name;
-        info.Index = (int)h.pos;
-        info.Level = (int)h.attr.level;
-        info.Star = (int)h.attr.star;
-        info.Quality = (int)h.attr.qua;
-        info.ExpCurrent = h.attr.exp;
-        info.Exp = h.attr.max_exp;
-        info.BloodCurrentOf = (int)h.attr.hp;
-        info.BloodOf = (int)h.attr.max_hp;
-        info.AtkOf = (int)h.attr.physic_dmg;
-        info.MagicAtkOf = (int)h.attr.magic_dmg;
-        info.DefOf = (int)h.attr.physic_def;
-        info.MagicDefOf = (int)h.attr.magic_def;
-        info.SpeedOf = (int)h.attr.atk_speed;
-        info.CriticalOf = (int)h.attr.crit;
-        info.CriticalAddOf = (int)h.attr.crit_add;
-        info.PursueOf = (int)h.attr.chase;
-        info.ControlOf = (int)h.attr.captive;
-        info.SkillList = new List<int>();
-        for (int i = 0; i < h.skill.Count; i++)
-        {
-            info.SkillList.Add((int)h.skill[i]);
-        }
-        return info;
     }
 
     void SendRoom(uint flag)
