@@ -169,6 +169,30 @@ ROWS = {
                         liveness3=60, reward3="1001-3", liveness4=100, reward4="1001-4")],
 }
 
+# Rows and layouts of each part, added to the tables above (ROWS.setdefault(table, []).extend([...]),
+# LAYOUTS[table] = "...").
+
+# ---- battles and dungeon stages (issue 23) ----
+
+
+# ---- the world: maps, NPCs, buildings, camp content (issue 20) ----
+
+
+# ---- heroes (issue 19) ----
+
+
+# ---- equipment and items (issue 19) ----
+
+
+# ---- activities, shops and notices (issue 21) ----
+
+
+# ---- guild, guide and tasks (issue 21) ----
+
+
+# ---- HUD, social and login screens (issue 18) ----
+
+
 # "grid WIDTH DEPTH NODESIZE ORIGINX ORIGINY ORIGINZ", every cell walkable.
 ASTAR_GRID = "grid 200 200 2 -200 0 -200\n"
 

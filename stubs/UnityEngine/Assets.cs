@@ -4,7 +4,8 @@
 // type ("NAME Texture2D") makes an untyped Resources.Load of NAME give a blank asset of that type; "tag=TAG",
 // "layer=NAME", "pos=X,Y,Z" and "rot=X,Y,Z" (Euler degrees) among the classes set the object's tag, layer,
 // localPosition and localEulerAngles, "closed" makes Find of a child the table does not list give null (as in a real
-// prefab, for code that probes children until one is missing), and "%20" in NAME/OBJECT stands for a space. Text assets are read from src/Resources;
+// prefab, for code that probes children until one is missing), "Class.field=VALUE" sets a field of the object's Class
+// as the editor does (VALUE: another object of the prefab by its path from the root, or a number or word), and "%20" in NAME/OBJECT stands for a space. Text assets are read from src/Resources;
 // textures, clips, materials… are blank objects named after the path. WWW reads files and loopback http only.
 using System;
 using System.Collections;
@@ -123,11 +124,12 @@ namespace UnityEngine
             string p = (path ?? "").Replace('\\', '/').TrimEnd('/');
             return p.Substring(p.LastIndexOf('/') + 1);
         }
-        static void AddClasses(GameObject g, List<string> classes)
+        static void AddClasses(GameObject g, List<string> classes, List<KeyValuePair<GameObject, string>> fields)
         {
             foreach (string c in classes)
             {
                 if (c == "closed") { g.m_closed = true; continue; }
+                if (c.IndexOf('=') > c.IndexOf('.') && c.IndexOf('.') > 0) { fields.Add(new KeyValuePair<GameObject, string>(g, c)); continue; }
                 if (c.StartsWith("tag=")) { g.tag = c.Substring(4); continue; }
                 if (c.StartsWith("layer=")) { g.layer = LayerMask.NameToLayer(c.Substring(6)); continue; }
                 if (c.StartsWith("pos=")) { g.m_transform.localPosition = Vec(c.Substring(4)); continue; }
@@ -135,6 +137,34 @@ namespace UnityEngine
                 Type t = EngineLoop.FindType(c);
                 if (t == null || !typeof(Component).IsAssignableFrom(t)) { if (t == null) Debug.LogError("prefab table: no class " + c); }
                 else if (g.GetComponent(t) == null) g.AddComponent(t);
+            }
+        }
+        /// <summary>"Class.field=VALUE" on an object: sets the field of its Class component (added if missing) once every
+        /// object of the prefab or level is made; for a field that holds an engine object, VALUE is the path of another
+        /// object from the placeholder's root ("." the root itself), else a number, word or enum name.</summary>
+        static void SetFields(Transform root, List<KeyValuePair<GameObject, string>> fields)
+        {
+            foreach (KeyValuePair<GameObject, string> f in fields)
+            {
+                int dot = f.Value.IndexOf('.'), eq = f.Value.IndexOf('=');
+                Type t = EngineLoop.FindType(f.Value.Substring(0, dot));
+                if (t == null || !typeof(Component).IsAssignableFrom(t)) { Debug.LogError("prefab table: no class " + f.Value); continue; }
+                Component c = f.Key.GetComponent(t) ?? f.Key.AddComponent(t);
+                string name = f.Value.Substring(dot + 1, eq - dot - 1), value = f.Value.Substring(eq + 1).Replace("%20", " ");
+                System.Reflection.FieldInfo field = null;
+                for (Type b = t; b != null && field == null; b = b.BaseType)
+                    field = b.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+                if (field == null) { Debug.LogError("prefab table: no field " + f.Value); continue; }
+                Type ft = field.FieldType;
+                object v;
+                if (typeof(Object).IsAssignableFrom(ft))
+                {
+                    Transform target = value == "." ? root : root.Find(value, false);
+                    v = target == null ? null : ft == typeof(GameObject) ? target.m_go : ft == typeof(Transform) ? target : (object)target.m_go.GetComponent(ft);
+                    if (v == null) Debug.LogError("prefab table: no object " + f.Value);
+                }
+                else v = ft.IsEnum ? Enum.Parse(ft, value) : Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture);
+                field.SetValue(c, v);
             }
         }
         static Vector3 Vec(string xyz)
@@ -150,10 +180,12 @@ namespace UnityEngine
             string key = TableKey(path);
             if (key == null) return g;
             if (!asset) g.m_activeSelf = false;
-            AddClasses(g, table[key]);
+            List<KeyValuePair<GameObject, string>> fields = new List<KeyValuePair<GameObject, string>>();
+            AddClasses(g, table[key], fields);
             List<KeyValuePair<string, List<string>>> list;
             if (children.TryGetValue(key, out list))
-                foreach (KeyValuePair<string, List<string>> child in list) AddClasses(g.m_transform.Find(child.Key, true).m_go, child.Value);
+                foreach (KeyValuePair<string, List<string>> child in list) AddClasses(g.m_transform.Find(child.Key, true, true).m_go, child.Value, fields);
+            SetFields(g.m_transform, fields);
             if (!asset) g.SetActive(true);
             return g;
         }
@@ -167,7 +199,8 @@ namespace UnityEngine
             if (key == null) return;
             List<GameObject> made = new List<GameObject> { root };
             root.m_activeSelf = false;
-            AddClasses(root, table[key]);
+            List<KeyValuePair<GameObject, string>> fields = new List<KeyValuePair<GameObject, string>>();
+            AddClasses(root, table[key], fields);
             List<KeyValuePair<string, List<string>>> list;
             if (children.TryGetValue(key, out list))
                 foreach (KeyValuePair<string, List<string>> child in list)
@@ -176,9 +209,10 @@ namespace UnityEngine
                     GameObject top = made.Find(g => g.m_name == first && g != root);
                     if (top == null) { top = new GameObject(first); top.m_placeholder = true; top.m_activeSelf = false; made.Add(top); }
                     int slash = child.Key.IndexOf('/');
-                    GameObject target = slash < 0 ? top : top.m_transform.Find(child.Key.Substring(slash + 1), true).m_go;
-                    AddClasses(target, child.Value);
+                    GameObject target = slash < 0 ? top : top.m_transform.Find(child.Key.Substring(slash + 1), true, true).m_go;
+                    AddClasses(target, child.Value, fields);
                 }
+            SetFields(root.m_transform, fields);
             // every object of the level exists and is active before the root's script wakes (GameObject.Find in its Awake)
             for (int i = 1; i < made.Count; i++) made[i].SetActive(true);
             root.SetActive(true);

@@ -408,7 +408,9 @@ namespace UnityEngine
 
         public Transform Find(string name) { return Find(name, m_go.m_placeholder); }
         public Transform FindChild(string name) { return Find(name); }
-        internal Transform Find(string path, bool make)
+        /// <summary>make: a missing child is made (on a placeholder), unless its parent is closed and the prefab table
+        /// is not the one making it (table).</summary>
+        internal Transform Find(string path, bool make, bool table = false)
         {
             if (path == null) return null;
             Transform t = this;
@@ -420,7 +422,7 @@ namespace UnityEngine
                 foreach (Transform c in t.m_children) if (!c.m_destroyed && c.m_go.m_name == part) { next = c; break; }
                 if (next == null)
                 {
-                    if (!make || t.m_go.m_closed) return null;
+                    if (!make || (t.m_go.m_closed && !table)) return null;
                     GameObject g = new GameObject(part, m_go.m_asset);
                     g.m_placeholder = true;
                     g.layer = t.m_go.layer;

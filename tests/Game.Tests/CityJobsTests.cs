@@ -65,9 +65,7 @@ namespace Game.Tests
         /// The hero dungeon's challenge (HeroFubenPanel: 6402 -> 6403 0) starts a turn-based battle with the
         /// player's line-up (5001 -> 5002) against the stage's dungeon group (Conf/fuben 30001): level 10000,
         /// the fight screen, both camps on the field and the client AI fighting; a retreat reports the loss and
-        /// returns to the hero dungeon. Not to its end: the fight
-        /// stalls after the first turns here (open), and its result screen UI_BATTLE_RESULT loops for ever in
-        /// OnAwake over the engine stand-in's placeholders (requested in /work/scratch/requests/engine.txt).
+        /// returns to the hero dungeon.
         /// </summary>
         [Fact]
         public void HeroDungeonBattle_TheChallengeFightsTheLineUpAgainstTheStagesGroupAndARetreatReportsTheLoss()

@@ -346,7 +346,6 @@ namespace Game.Tests
                 UICamera.Tap(panel.transform.Find("bottom/activeBtn").gameObject);
                 Assert.Equal(0u, boot.ExpectProto<stReqGetLiveNessRwd_CS>(server).phase);
                 // The prefab links the list to its scroll bar; OnHide resets it.
-                panel.transform.Find("scrollView").GetComponent<UIScrollView>().horizontalScrollBar = panel.transform.Find("scrollBar").GetComponent<UIScrollBar>();
                 ModuleManager.Hide(ModuleEnum.UI_ACTIVE);
             }
         }
