@@ -19,9 +19,9 @@ public class BattleActionType
     public const int GO_ON = ROUND_START;
     public const int OVER = BATTLE_END;
 
-    // Round state (fstate) of a server battle packet
+    // Round state (fstate) of a server battle packet, the step that plays it
     public const uint NONE = 0;
-    public const uint ROUND = 1;
-    public const uint HAND_IN = 2;
-    public const uint CHANGE_ROUND = 3;
+    public const uint ROUND = 4;         // PASSIVE_SKILL
+    public const uint HAND_IN = 6;       // CAST_SKILL
+    public const uint CHANGE_ROUND = 9;  // PURSUE_SKILL
 }

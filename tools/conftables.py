@@ -173,6 +173,23 @@ ROWS = {
 # LAYOUTS[table] = "...").
 
 # ---- battles and dungeon stages (issue 23) ----
+# Story chapter 1 (Type 1) and elite chapter 101 (Type 2), each stage against the bandits on battle map 10000;
+# bonus "itemId:count|…" lists the drops shown, PassTime the daily tries, LevelLimit the level to enter.
+STAGE = dict(GroupStr="340001,1|340002,2|340003,3|340004,4", targetStr="340004", BattleMapID=10000, LevelLimit=1,
+             PassTime=5, GoldBonus=100, ExpBonus=50, HeroExpBonus=50, bonus="1001:1")
+ROWS.setdefault("fuben", []).extend([
+    dict(STAGE, ID=10101, Type=1, Name="山道初战", ChapterID=1, ChapterName="初入江湖", NextFubenID=10102),
+    dict(STAGE, ID=10102, Type=1, Name="山寨夜袭", ChapterID=1, ChapterName="初入江湖", NextFubenID=10103),
+    dict(STAGE, ID=10103, Type=1, Name="寨主之战", ChapterID=1, ChapterName="初入江湖", LevelLimit=10),
+    dict(STAGE, ID=20101, Type=2, Name="精英山道", ChapterID=101, ChapterName="精英初章", NextFubenID=20102, PassTime=3),
+    dict(STAGE, ID=20102, Type=2, Name="精英山寨", ChapterID=101, ChapterName="精英初章", PassTime=3),
+])
+# A chapter's star boxes: "stars:itemId-count" a box, "|" between boxes.
+LAYOUTS["fubenReward"] = "id:i rewardInfo:s100"
+ROWS.setdefault("fubenReward", []).extend([dict(id=1, rewardInfo="3:1001-2|6:1001-5|9:1001-9"),
+                                           dict(id=101, rewardInfo="3:1001-3|6:1001-6")])
+# The fight screen's auto fight (54) and speed (55) buttons: locked until these levels.
+ROWS.setdefault("appOpen", []).extend([dict(id=54, condition="1-5", name="自动战斗"), dict(id=55, condition="1-8", name="战斗加速")])
 
 
 # ---- the world: maps, NPCs, buildings, camp content (issue 20) ----

@@ -62,6 +62,111 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// A story stage from the city (MainMenu fubenBtn, the stage, 挑战: 6200, 6202 -> 6203 0) fights the
+        /// line-up from the server (5001 -> 5002) against the stage's bandits on level 10000, with both sides'
+        /// blood on the fight screen's top and the locked auto-fight button answering its tip; the AI's win
+        /// is reported (6204) and the server's result (6205) shown before the city comes back.
+        /// </summary>
+        [Fact]
+        public void StoryStage_TheLineUpFightsToTheResultScreenWithBothSidesBloodAndReturnsToTheCity()
+        {
+            LoginManager.Account = string.Empty;
+            GuideConfig.funcGuideIdList.Clear();
+            using (Boot boot = new Boot(true))
+            {
+                LoginToCityTests.ToCity(boot, "story31", "story31");
+                List<string> sent = Logged(boot);
+                boot.Server.AddReply("6200 -> 6201 uint:1 uint:10101 uint:0 uint:5 uint:0");   // stage 10101: no star, 5 tries
+                boot.Server.AddReply("6200 -> 6209 uint:0");
+                ByteArray heroes = new ByteArray();
+                heroes.WriteUnsignedInt(0u);   // no reinforcement skill
+                heroes.WriteUnsignedInt(2u);
+                Engine.Hero(heroes, 1, 2000, 10, 1, 1, 0, 0, 5000, 3000, 600001);   // 900 blood each
+                Engine.Hero(heroes, 2, 2001, 8, 1, 2, 0, 0, 4000, 2000, 600001);
+                boot.Server.AddReply("5001 -> 5002 hex:" + Convert.ToHexString(heroes.ToArray()));
+                boot.Server.AddReply("6202 -> 6203 ubyte:0 uint:10101");
+                // the win: 3 stars, exp 77, actor exp 88, coin 99, no first elite pass, four hero flags, item 1001 x2
+                boot.Server.AddReply("6204 -> 6205 uint:10101 uint:3 uint:77 uint:88 uint:99 ubyte:0 ubyte:1 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:1001 uint:2");
+
+                Do("click UI_MainMenu(Clone)/bottomParent/bottomList/fubenBtn");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_PT_FUBEN(Clone)/Panel/nameLabel \"山道初战\""), 5f), "no story stage");
+                Do("click GUIRoot/UILayer/UI_FUBEN(Clone)/pt/ptRoot/UI_PT_FUBEN(Clone)");
+                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_FUBEN_ENTER), 5f), "no stage screen");
+                Do("click GUIRoot/UILayer/UI_FUBEN_ENTER(Clone)/enterButton");
+                AppModule fight = null;
+                Assert.True(boot.Run(() => (fight = ModuleManager.GetModuleByType(ModuleEnum.UI_Fight)) != null
+                    && Label(fight, "FightUI/Top/RightBloodTxt").EndsWith("/1800"), 15f),
+                    "no fight of the line-up\n" + string.Join("\n", sent));
+                Assert.Equal(2000, FightManager.Instance.GetHero(0, BattleTeamType.MY_TEAM).GetComponent<ActionAnimation>().HeroId);
+                Assert.Equal(2001, FightManager.Instance.GetHero(1, BattleTeamType.MY_TEAM).GetComponent<ActionAnimation>().HeroId);
+                Assert.Equal(340001, FightManager.Instance.GetHero(0, BattleTeamType.ENEMY_TEAM).GetComponent<ActionAnimation>().HeroId);
+                Assert.EndsWith("/4000", Label(fight, "FightUI/Top/LeftBloodTxt"));   // four bandits of 1000 against two heroes of 900
+
+                // auto fight opens at level 5 (Conf/appOpen 54): the level-1 role gets the tip
+                List<string> log = new List<string>();
+                Application.LogCallback onLog = (text, trace, type) => log.Add(text);
+                Application.logMessageReceived += onLog;
+                Do("click GUIRoot/UILayer/UI_Fight(Clone)/FightUI/Bottom1/UISprite_1");
+                Application.logMessageReceived -= onLog;
+                Assert.Contains("ShowSimplePop 等级达到5级后开启", log);
+
+                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_BATTLE_RESULT), 240f), "no result\n" + string.Join("\n", sent));
+                Assert.True(SpinUntil(() => Has(sent, "<<< 6204 (16 bytes)")), "no win reported");
+                AppModule result = ModuleManager.GetModuleByType(ModuleEnum.UI_BATTLE_RESULT);
+                ItemGrid reward = null;
+                Assert.True(boot.Run(() => (reward = result.GetComponentInChildren<ItemGrid>()) != null, 5f), "no reward");
+                Assert.Equal(2, reward.Info.Count);
+                Assert.Equal("99", Label(result, "WinSprite/oldReward/num"));
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene, 20f), "not back in the city");
+                KickToLogin(boot);
+            }
+        }
+
+        /// <summary>
+        /// A fight the server runs (stRetBattleAtk_SC pushed in the city) plays its round packages as they come:
+        /// each fstate (HAND_IN, CHANGE_ROUND, ROUND) as the step that plays the list BattlePVPManager fills, the
+        /// top HP following each package, the round sync's number on screen, then its reward on the win screen.
+        /// </summary>
+        [Fact]
+        public void ServerFight_EachRoundPackagePlaysAndTheTopHpFollowsIt()
+        {
+            LoginManager.Account = string.Empty;
+            GuideConfig.funcGuideIdList.Clear();
+            using (Boot boot = new Boot(true))
+            {
+                LoginToCityTests.ToCity(boot, "pvp39", "pvp39");
+                List<string> sent = Logged(boot);
+                // battle 77 (type 1 on stage 10101, base type 1): my 900/1000 and 500/600 against 700/800 and 650/700
+                string side = "btinfo[{0}].camp={1} btinfo[{0}].bthero[0].baseid=2000 btinfo[{0}].bthero[0].pos=1 btinfo[{0}].bthero[0].hp={2} "
+                    + "btinfo[{0}].bthero[0].maxhp={3} btinfo[{0}].bthero[1].baseid=2001 btinfo[{0}].bthero[1].pos=2 btinfo[{0}].bthero[1].hp={4} btinfo[{0}].bthero[1].maxhp={5} ";
+                boot.Server.Push("stRetBattleAtk_SC ret=0 battletype=1 battleid=77 fbid=10101 selfcamp=1 round=1 base_type=1 wave_sum=1 btinfo[0].charid=10001 "
+                    + string.Format(side, 0, 1, 900, 1000, 500, 600) + string.Format(side, 1, 2, 700, 800, 650, 700));
+                AppModule fight = null;
+                Assert.True(boot.Run(() => (fight = ModuleManager.GetModuleByType(ModuleEnum.UI_Fight)) != null && Has(sent, "stReqBattleTurnAtkPKG_CS"), 15f), "no server fight");
+                Assert.Equal("1400/1600", Label(fight, "FightUI/Top/RightBloodTxt"));
+                Assert.Equal("1350/1500", Label(fight, "FightUI/Top/LeftBloodTxt"));
+
+                string hit = "stRetBattleTurnAtkPKG_SC battletype=1 battleid=77 round={0} fstate={1} camp={2} pos={3} skillid=600001 atk_type=1 "
+                    + "rdef[0].camp={4} rdef[0].pos={5} rdef[0].hp_type=1 rdef[0].change_hp={6} rdef[0].change_type=1 rdef[0].cur_hp={7} rdef[0].total_hp={8}";
+                boot.Server.Push(string.Format(hit, 1, BattleActionType.HAND_IN, 1, 1, 2, 1, 300, 400, 800));   // my hero hits theirs: 700 -> 400
+                Assert.True(boot.Run(() => Label(fight, "FightUI/Top/LeftBloodTxt") == "1050/1500", 10f), "round 1 not played: " + Label(fight, "FightUI/Top/LeftBloodTxt"));
+                boot.Server.Push("stSyncBattleRound_SC round=2 power=40");
+                boot.Server.Push(string.Format(hit, 2, BattleActionType.CHANGE_ROUND, 2, 2, 1, 2, 120, 380, 600));   // theirs hits mine: 500 -> 380
+                Assert.True(boot.Run(() => Label(fight, "FightUI/Top/RightBloodTxt") == "1280/1600", 10f), "round 2 not played");
+                Assert.Equal("2", Label(fight, "FightUI/Top/RoundTxt"));
+                boot.Server.Push(string.Format(hit, 2, BattleActionType.ROUND, 1, 2, 2, 2, 50, 600, 700));   // a passive: 650 -> 600
+                Assert.True(boot.Run(() => Label(fight, "FightUI/Top/LeftBloodTxt") == "1000/1500", 10f), "the passive not played");
+
+                boot.Server.Push("stSendBattleReward_SC battle_type=1 rwds.rwd[0].itemid=1001 rwds.rwd[0].num=2");
+                boot.Server.Push("stBattleOver_SC reason=1 star=3 win_camp=1");
+                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_TEAM_FUBEN_WIN_PANEL), 15f), "no win screen");
+                Assert.Equal("x2", Label(ModuleManager.GetModuleByType(ModuleEnum.UI_TEAM_FUBEN_WIN_PANEL), "rewardGrid/ItemGrid(Clone)/count"));
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene, 20f), "not back in the city");
+                KickToLogin(boot);
+            }
+        }
+
+        /// <summary>
         /// The hero dungeon's challenge (HeroFubenPanel: 6402 -> 6403 0) starts a turn-based battle with the
         /// player's line-up (5001 -> 5002) against the stage's dungeon group (Conf/fuben 30001): level 10000,
         /// the fight screen, both camps on the field and the client AI fighting; a retreat reports the loss and
