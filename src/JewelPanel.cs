@@ -250,6 +250,7 @@ public class JewelPanel : AppModule {
         equipGrid.gameObject.SetActive(true);
         jewelPage.gameObject.SetActive(true);
         fenglingPage.gameObject.SetActive(false);
+        fengLingClass.OnHide();
 
         equipGrid.Reposition();
         if (isClickTag == true)
@@ -268,6 +269,7 @@ public class JewelPanel : AppModule {
         fenglingPage.gameObject.SetActive(true);
 
         fengLingClass.refreshInfo();
+        fengLingClass.OnShow();
 
         clearRedPoint();
     }

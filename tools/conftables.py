@@ -153,9 +153,11 @@ ROWS = {
     "battleScoreLevel": [dict(level=1, score_range=0, levelDesc="士兵"), dict(level=2, score_range=1000, levelDesc="校尉")],
     # A combo skill of the two guide heroes (job 22): attributes 7 and 8, skill 610013 up to quality 25.
     "reinforcement": [dict(ID=1, attrs="7;8", heros="2000;2001", skills="25-610013")],
-    # Get-stronger rows (job 30): one of the equipment tab (type 1), one of the hero tab (type 2).
-    "Stronger": [dict(index=1, type=1, name="强化装备", tips="装备越强越好", intr="可强化$次"),
-                 dict(index=2, type=2, name="侠客升级", tips="侠客越强越好", intr="可升级$次")],
+    # Get-stronger rows (job 30): two of the equipment tab (type 1), one of the hero tab (type 2); the index picks the
+    # screen its jump opens (changeStrongItem.onClickGoBtn: 101 strengthen, 103 gems, 202 hero level-up).
+    "Stronger": [dict(index=101, type=1, name="强化装备", tips="装备越强越好", intr="可强化$次"),
+                 dict(index=103, type=1, name="镶嵌宝石", tips="宝石越多越好", intr="可镶嵌$颗"),
+                 dict(index=202, type=2, name="侠客升级", tips="侠客越强越好", intr="可升级$次")],
     # Tasks (job 66): the first main task, and an achievement (sub task) to reach level 10; taskGrade "0" = no graded rewards.
     "task": [dict(taskID=1001, taskName="初入江湖", taskType=1, nextTaskID=1002, limitLevel=1, stepType=7, stepParameter="1",
                   rewardItem="1001:1", iconID=1, taskDesition="主线", taskGrade="0"),
@@ -182,6 +184,65 @@ ROWS = {
 
 
 # ---- equipment and items (issue 19) ----
+LAYOUTS["equip"] = "id:i name:s32 upgrade_level:i attribute:s64 id_next_level:i upgrade_material:s64 upgrade_change:s64"
+LAYOUTS["equipUpgrade"] = "id:i name:s48 upgrade_level:i id_next_level:i upgrade_material:s64 autoStrengthenOrder:i"
+LAYOUTS["equipStrengthen"] = "strengthen_level:i gold:i"
+LAYOUTS["equipChongZhu"] = ("strengthen_level:i gold:i diamond:i crit:s64 crit_def:s64 combo:s64 atk_speed:s64 "
+                            "crit_add:s64")
+LAYOUTS["refining"] = "level:i costItemStr:s12 firstAttactk:i crit:i critDamage:i batter:i control:i"
+LAYOUTS["purification"] = "colorType:i rate:i"
+LAYOUTS["stone"] = "id:i name:s32 stoneLevel:i nextID:i stoneType:i addProperty:i composeNums:i Exp:i totalExp:i"
+LAYOUTS["seal"] = "fengling_level:i fengling_item:s48 attr_add_6:i attr_add_7:i attr_add_8:i attr_add_9:i attr_add_10:i"
+LAYOUTS["pieceSplit"] = "id:i pieceName:s32 splitCount:i"
+# Items (Type / 1000 is the bag tab: 3 equipment, 4 gems, 6 materials; UseType 2 is used at once, 6 opens the gem
+# screen); equipment ids end in their slot (EquipManager.getEquipPos), a gem's in its level.
+ITEM = dict(MaxNum=999, Quality=2, UseLevel=1)
+ROWS.setdefault("item", []).extend([
+    dict(ITEM, ID=1003, Name="合成符", Type=6001, Icon=1003, Desc="宝石合成所需", UseType=6),
+    dict(ITEM, ID=1004, Name="小还丹", Type=6002, IsForSell=1, Price=5, Quality=3, Icon=1004, Desc="服用回复体力", UseType=2),
+    dict(ITEM, ID=110000, Name="青铜护甲", Type=3002, MaxNum=1, Icon=110000, Desc="护甲"),
+    dict(ITEM, ID=110001, Name="青铜头盔", Type=3002, MaxNum=1, Icon=110001, Desc="头盔"),
+    dict(ITEM, ID=110003, Name="青铜长剑", Type=3002, MaxNum=1, Quality=3, Icon=110003, Desc="长剑"),
+    dict(ITEM, ID=120003, Name="白银长剑", Type=3002, MaxNum=1, Quality=4, Icon=120003, Desc="长剑"),
+    dict(ITEM, ID=301001, Name="红宝石1级", Type=4001, Icon=301001, Desc="宝石"),
+    dict(ITEM, ID=301002, Name="红宝石2级", Type=4001, Quality=3, Icon=301002, Desc="宝石"),
+    # two hero pieces for refining (ids of this part's own; the hero pieces of the heroes' chips are the heroes part's)
+    dict(ITEM, ID=409001, Name="少侠碎片", Type=2001, Quality=3, Icon=2001, Desc="碎片", HeroId=2000),
+    dict(ITEM, ID=409002, Name="女侠碎片", Type=2001, Quality=3, Icon=2002, Desc="碎片", HeroId=2001),
+])
+# An equipment's attribute, its advance to the next id and the materials ("itemId:count,…"; none at the top).
+ROWS.setdefault("equip", []).extend([
+    dict(id=110000, name="青铜护甲", upgrade_level=1, attribute="3", id_next_level=120000, upgrade_material="1001:2"),
+    dict(id=110001, name="青铜头盔", upgrade_level=1, attribute="4", id_next_level=120001, upgrade_material="1001:9"),
+    dict(id=110003, name="青铜长剑", upgrade_level=1, attribute="5", id_next_level=120003, upgrade_material="1001:2"),
+    dict(id=120003, name="白银长剑", upgrade_level=2, attribute="8")])
+ROWS.setdefault("equipUpgrade", []).extend([
+    dict(id=110000, name="青铜护甲", upgrade_level=1, id_next_level=120000, upgrade_material="1001:2"),
+    dict(id=110001, name="青铜头盔", upgrade_level=1, id_next_level=120001, upgrade_material="1001:9"),
+    dict(id=110003, name="青铜长剑", upgrade_level=1, id_next_level=120003, upgrade_material="1001:2"),
+    dict(id=120003, name="白银长剑", upgrade_level=2)])
+# Strengthen gold by level (a level's row holds from it up), recast, forge (level, cost "itemId:count", attributes),
+# smelt colours by rate.
+ROWS.setdefault("equipStrengthen", []).extend([dict(strengthen_level=0, gold=100), dict(strengthen_level=10, gold=500)])
+ROWS.setdefault("equipChongZhu", []).extend([
+    dict(strengthen_level=0, gold=200, crit="1,2", crit_def="1,2", combo="1,2", atk_speed="1,2", crit_add="1,2")])
+ROWS.setdefault("refining", []).extend([
+    dict(level=i, costItemStr="1001:1", firstAttactk=i, crit=i, critDamage=i, batter=i, control=i) for i in (1, 2, 3)])
+ROWS.setdefault("purification", []).extend([dict(colorType=i, rate=10 * i) for i in range(1, 6)])
+# Gems (stoneType 3 adds outer defence, as equipment of slot 0) and the seal levels' materials and bonuses.
+ROWS.setdefault("stone", []).extend([
+    dict(id=301001, name="红宝石1级", stoneLevel=1, nextID=301002, stoneType=3, addProperty=20, composeNums=3, Exp=10,
+         totalExp=10),
+    dict(id=301002, name="红宝石2级", stoneLevel=2, stoneType=3, addProperty=50, composeNums=3, Exp=30, totalExp=40)])
+ROWS.setdefault("seal", []).extend([
+    dict(fengling_level=i, fengling_item="1001:%d" % (i + 1), attr_add_6=100 * i, attr_add_7=100 * i, attr_add_8=100 * i,
+         attr_add_9=100 * i, attr_add_10=100 * i) for i in range(1, 5)])
+ROWS.setdefault("pieceSplit", []).extend([dict(id=409001, pieceName="少侠碎片", splitCount=5),
+                                          dict(id=409002, pieceName="女侠碎片", splitCount=8)])
+# Feature gates of the equipment tabs (strengthen, advance, forge, smelt) and the gem screen.
+ROWS.setdefault("appOpen", []).extend([dict(id=i, condition="1-%d" % lv, name=n) for i, lv, n in
+                                       ((14, 5, "强化"), (15, 10, "进阶"), (49, 20, "锻造"), (50, 25, "熔炼"),
+                                        (23, 15, "宝石"))])
 
 
 # ---- activities, shops and notices (issue 21) ----

@@ -299,11 +299,14 @@ namespace Game.Tests
         }
 
         // Job 26: the equipment screen greys the tabs of features not open (strengthen 14 open,
-        // advance 15 not) and loads heroes (5001), bag (6150 type 0) then the equipment (6177).
+        // advance 15 not), loads heroes (5001), bag (6150 type 0) then the worn equipment (6177);
+        // strengthening costs the table's gold (short of it nothing is sent), asks the server (6156)
+        // and shows the level and attribute of the piece it answers (6181).
         [Fact]
-        public void EquipmentScreenGatesItsTabsByFeatureAndLoadsHeroesBagThenEquipment()
+        public void EquipmentScreenLoadsTheWornEquipmentAndStrengthensItForTheTablesGold()
         {
             AppOpenManager.Clear();
+            Global.ActorInfo.Level = 20;
             using (Peer peer = new Peer())
             {
                 stFunOpenList list = new stFunOpenList();
@@ -313,14 +316,39 @@ namespace Game.Tests
                 ModuleManager.Show(ModuleEnum.UI_NEW_EQUIP);
                 try
                 {
-                    Transform tabs = ModuleManager.GetModuleByType(ModuleEnum.UI_NEW_EQUIP).transform.Find("tagGroup");
-                    Assert.True(tabs.Find("1").GetComponent<UIButton>().enabled);
-                    Assert.False(tabs.Find("2").GetComponent<UIButton>().enabled);
+                    Transform panel = ModuleManager.GetModuleByType(ModuleEnum.UI_NEW_EQUIP).transform;
+                    Assert.True(panel.Find("tagGroup/1").GetComponent<UIButton>().enabled);
+                    Assert.False(panel.Find("tagGroup/2").GetComponent<UIButton>().enabled);
                     boot.Expect(peer, 5001u);
-                    peer.Send(5002u, HeroList(Engine.Hero(new ByteArray(), 1, 2000, 10, 1, 1)));
+                    peer.Send(5002u, HeroList(Engine.Hero(new ByteArray(), 1, 2000, 20, 1, 1)));
                     Assert.Equal(0u, boot.Expect(peer, 6150u).ReadUnsignedInt());
                     peer.Send(6151u, Items(0));
                     boot.Expect(peer, 6177u);
+                    ByteArray equips = new ByteArray();
+                    foreach (uint v in new uint[] { 0, 0, 0, 2 })   // free strengthens, help count and time, two pieces
+                        equips.WriteUnsignedInt(v);
+                    peer.Send(6178u, Equip(Equip(equips, 501, 110000, 0), 502, 110003, 0));
+                    Assert.True(boot.Run(() => panel.Find("rightCon/chuanDai").gameObject.activeSelf, 2f));
+                    Transform page = panel.Find("rightCon/qiangHua");
+                    Click("UI_NEW_EQUIP(Clone)/tagGroup/1");
+                    Assert.True(boot.Run(() => page.gameObject.activeSelf, 2f));
+                    Assert.Equal("青铜护甲", Label(page, "target/name"));
+                    Assert.Equal("100", Label(page, "detail/consumeCoin/onceNum"));
+
+                    Global.ActorInfo.Gold = 50;
+                    Assert.Equal(new[] { "铜币不足！" }, EquipJobsTests.Pops(() => Click("UI_NEW_EQUIP(Clone)/rightCon/qiangHua/buttons/normalBtn")));
+                    Global.ActorInfo.Gold = 1000;
+                    Click("UI_NEW_EQUIP(Clone)/rightCon/qiangHua/buttons/normalBtn");
+                    ByteArray sent = boot.Expect(peer, 6156u);
+                    Assert.Equal(501u, sent.ReadUnsignedInt());
+                    Assert.Equal(0u, sent.ReadUnsignedByte());
+                    Assert.Equal(1UL, sent.ReadUnsignedLong());
+                    ByteArray done = new ByteArray();
+                    done.WriteUnsignedByte(2);   // strengthened
+                    done.WriteUnsignedInt(0);
+                    peer.Send(6181u, Equip(done, 501, 110000, 1));
+                    Assert.True(boot.Run(() => Label(page, "detail/level/currentLevel") == "1", 2f));
+                    Assert.Equal("54", Label(page, "detail/des0/currentNum"));
                 }
                 finally
                 {
@@ -331,9 +359,11 @@ namespace Game.Tests
         }
 
         // Job 27: the gem screen loads in a chain - heroes (5001), bag (6150 type 0), equipment
-        // (6177) - and only then asks for the gems (6179).
+        // (6177), then the gems (6179); the seal page asks for the bag, then the seal level (6173),
+        // and shows it with the materials of its Conf/seal row; a successful seal (6171 -> 6174 0)
+        // raises it, and with too few materials for the next level the seal is refused on the spot.
         [Fact]
-        public void GemScreenAsksForTheGemsAfterHeroesBagAndEquipment()
+        public void GemScreenLoadsTheGemsAndTheSealPageShowsTheServersLevelAndRaisesIt()
         {
             using (Peer peer = new Peer())
             {
@@ -350,6 +380,27 @@ namespace Game.Tests
                         equips.WriteUnsignedInt(v);
                     peer.Send(6178u, equips);
                     boot.Expect(peer, 6179u);
+
+                    Click("UI_BaoShi(Clone)/tagGroup/fenglingPage");
+                    Assert.Equal(0u, boot.Expect(peer, 6150u).ReadUnsignedInt());
+                    peer.Send(6151u, Items(0, 9001, 1001, 3));
+                    boot.Expect(peer, 6173u);
+                    ByteArray level = new ByteArray();
+                    level.WriteUnsignedInt(2);
+                    peer.Send(6172u, level);
+                    Transform seal = ModuleManager.GetModuleByType(ModuleEnum.UI_BaoShi).transform.Find("fenglingPage/sealSpiritRight");
+                    Assert.True(boot.Run(() => Label(seal, "title/sealSpiritLv") == "2", 2f));
+                    Assert.Equal("3", Label(seal, "canSeal/icon0/Label"));
+
+                    Click("UI_BaoShi(Clone)/fenglingPage/sealSpiritRight/canSeal/buttonSeal");
+                    boot.Expect(peer, 6171u);
+                    ByteArray ok = new ByteArray();
+                    ok.WriteUnsignedByte(0);
+                    peer.Send(6174u, ok);
+                    Assert.True(boot.Run(() => Label(seal, "title/sealSpiritLv") == "3", 2f));
+                    Assert.Equal("4", Label(seal, "canSeal/icon0/Label"));
+                    Assert.Equal(new[] { "你的封灵材料不足，无法封灵！！" },
+                        EquipJobsTests.Pops(() => Click("UI_BaoShi(Clone)/fenglingPage/sealSpiritRight/canSeal/buttonSeal")));
                 }
                 finally
                 {
@@ -358,10 +409,11 @@ namespace Game.Tests
             }
         }
 
-        // Job 29: the refining screen shows its refine page once the shards arrive (6150 type 1),
-        // empty: the add button and the hint, no item.
+        // Job 29: the refining screen shows its empty refine page once the shards arrive (6150 type
+        // 1); the add button lists the pieces that have a Conf/pieceSplit row, one a slot; a piece
+        // and its count, once confirmed at the table's rate, are sent to be split (stReqPieceSplit_CS).
         [Fact]
-        public void RefiningScreenShowsTheEmptyRefinePageOnceTheShardsArrive()
+        public void RefiningListsThePiecesAndSplitsTheChosenCountAtTheTablesRate()
         {
             using (Peer peer = new Peer())
             {
@@ -371,9 +423,27 @@ namespace Game.Tests
                     Assert.Equal(1u, boot.Expect(peer, 6150u).ReadUnsignedInt());
                     Transform page = ModuleManager.GetModuleByType(ModuleEnum.UI_LIANHUA).transform.Find("lianhuaPage");
                     peer.Send(6151u, Items(1));
-                    Assert.True(boot.Run(() => page.gameObject.activeSelf && page.Find("btnadd").gameObject.activeSelf, 2f));
+                    Assert.True(boot.Run(() => !page.parent.Find("switchTag/lianhuaTag/normal").gameObject.activeSelf, 2f));
+                    Assert.True(page.Find("btnadd").gameObject.activeSelf);
                     Assert.Equal("请加入需要炼化的侠客碎片", Label(page, "lianhuaTips"));
                     Assert.False(page.Find("lianhuaGrid").gameObject.activeSelf);
+
+                    Click("UI_LIANHUA(Clone)/lianhuaPage/btnadd");
+                    Assert.Equal(1u, boot.Expect(peer, 6150u).ReadUnsignedInt());
+                    peer.Send(6151u, Items(1, 8001, 409001, 7, 8002, 409002, 3));
+                    Transform slots = page.parent.Find("lianhuaSelectPage/lianhuaGrid");
+                    Assert.True(boot.Run(() => Label(slots, "slot1/icon/Label") == "3", 2f));
+                    Assert.False(slots.Find("slot2").gameObject.activeSelf);
+
+                    Click("UI_LIANHUA(Clone)/lianhuaSelectPage/lianhuaGrid/slot0");
+                    Click("UI_LIANHUA_SELECT(Clone)/btnAdd");
+                    Click("UI_LIANHUA_SELECT(Clone)/btnBuy");
+                    Click("UI_LIANHUA(Clone)/lianhuaPage/lianhuaBtn");
+                    Assert.Equal("确认将[fff799]少侠碎片2个[-]炼化成[fff799]碎片精华10个[-]？", Label(UnityEngine.Object.FindObjectOfType<Alert>().transform, "label"));
+                    Click("UI_ALERT(Clone)/okBtn");
+                    stReqPieceSplit_CS split = boot.ExpectProto<stReqPieceSplit_CS>(peer);
+                    Assert.Equal(409001u, split.piece_id);
+                    Assert.Equal(2u, split.piece_count);
                 }
                 finally
                 {
@@ -484,9 +554,10 @@ namespace Game.Tests
         }
 
         // Job 30: "get stronger" draws the leader once the heroes arrive, then asks for the counts;
-        // each tab's red dot sums its rows' counts and the first tab lists its own rows only.
+        // each tab's red dot sums its rows' counts and the first tab lists its own rows only; a row's
+        // jump opens its screen (103: the gem screen, which loads the heroes).
         [Fact]
-        public void GetStrongerShowsTheLeaderThenCountsPerTabAndListsTheFirstTab()
+        public void GetStrongerCountsPerTabAndARowsJumpOpensItsScreen()
         {
             Global.ActorInfo.Level = 20;
             Global.ActorInfo.Sex = 1;
@@ -503,26 +574,32 @@ namespace Game.Tests
                     Assert.Equal("Lv:20", Label(panel, "playerInfoTran/levelLabel"));
 
                     stAckStrongerInfo_SC ack = new stAckStrongerInfo_SC();
-                    foreach (uint group in new uint[] { 1, 2 })
+                    foreach (uint group in new uint[] { 103, 202 })
                     {
                         stStrongerInfo info = new stStrongerInfo();
                         info.groupid = group;
-                        info.showcnt = 3 - group;
+                        info.showcnt = group / 100;
                         ack.infos.Add(info);
                     }
                     peer.SendProto(ack);
                     Transform row = panel.Find("scrollView/grid/strongerItem_0");
                     Assert.True(boot.Run(() => row.gameObject.activeSelf, 2f));
-                    Assert.Equal("2", Label(panel, "redPointGroup/redPoint_0/Label"));
-                    Assert.Equal("1", Label(panel, "redPointGroup/redPoint_1/Label"));
+                    Assert.Equal("1", Label(panel, "redPointGroup/redPoint_0/Label"));
+                    Assert.Equal("2", Label(panel, "redPointGroup/redPoint_1/Label"));
                     Assert.False(panel.Find("redPointGroup/redPoint_2").gameObject.activeSelf);
-                    Assert.Equal("强化装备", Label(row, "nameLabel"));
-                    Assert.Equal("[fff799]可强化[-]2[fff799]次[-]", Label(row, "intrLabel"));
+                    Assert.Equal("镶嵌宝石", Label(row, "nameLabel"));
+                    Assert.Equal("[fff799]可镶嵌[-]1[fff799]颗[-]", Label(row, "intrLabel"));
                     Assert.False(panel.Find("scrollView/grid/strongerItem_1").gameObject.activeSelf);
+
+                    Click("UI_StrongerPanel(Clone)/scrollView/grid/strongerItem_0/goBtn");
+                    Assert.False(ModuleManager.CheckModuleIsShow(ModuleEnum.UI_StrongerPanel));
+                    Assert.True(ModuleManager.GetModuleByType(ModuleEnum.UI_BaoShi).gameObject.activeSelf);
+                    boot.Expect(peer, 5001u);
                 }
                 finally
                 {
                     ModuleManager.Hide(ModuleEnum.UI_StrongerPanel);
+                    ModuleManager.Hide(ModuleEnum.UI_BaoShi);
                     Global.ActorHeroInfo = null;
                 }
             }
@@ -550,13 +627,29 @@ namespace Game.Tests
             return f;
         }
 
-        /// <summary>6151: an empty item list of the type.</summary>
-        private static ByteArray Items(uint type)
+        /// <summary>6151: the item list of the type, stacks given as server id, item id, count.</summary>
+        internal static ByteArray Items(uint type, params int[] stacks)
         {
             ByteArray items = new ByteArray();
             items.WriteUnsignedInt(type);
-            items.WriteUnsignedInt(0);
+            items.WriteUnsignedInt((uint)stacks.Length / 3);
+            for (int i = 0; i < stacks.Length; i++)
+            {
+                items.WriteUnsignedInt((uint)stacks[i]);
+                if (i % 3 == 2)
+                    items.WriteUnsignedInt(0);   // no expiry
+            }
             return items;
+        }
+
+        /// <summary>Appends an equipment record (EquipItemInfo) worn by hero 1: no gems, every action allowed.</summary>
+        internal static ByteArray Equip(ByteArray b, int serverID, int id, int strengthen)
+        {
+            foreach (int v in new[] { serverID, id, 1, 0, strengthen, 1, 0, 0, 0, 0, 0 })
+                b.WriteUnsignedInt((uint)v);
+            b.WriteUnsignedLong(1);
+            b.WriteBytes(new byte[3]);
+            return b;
         }
 
         private static void Click(string path)

@@ -1,0 +1,142 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using ProtoMsg;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Jobs of the equipment and the bag (JOBS.md section 2, rows 26-30; the screens' own tests of
+    /// 26, 27, 29 and 30 are in HeroJobsTests): the program booted once to the login screen, each
+    /// screen opened as its HUD button opens it and fed by the server over SocketManager.
+    /// </summary>
+    public class EquipJobsTests : IClassFixture<HeroJobsTests.LoginScreen>
+    {
+        private readonly Boot boot;
+
+        public EquipJobsTests(HeroJobsTests.LoginScreen fixture)
+        {
+            boot = fixture.Boot;
+            Engine.GivenActor("hero", 77);
+        }
+
+        // Job 28: the bag asks for its items (6150 type 0) and lists them by type, the first one
+        // selected; a use the item's feature gate refuses says so; the "use" tab lists the
+        // consumables, whose use (6153) and sale of the chosen count (6152) come back as new counts (6154).
+        [Fact]
+        public void BagListsTheItemsUsesOneAndSellsTheChosenCount()
+        {
+            AppOpenManager.Clear();
+            using (Peer peer = new Peer())
+            {
+                ModuleManager.Show(ModuleEnum.UI_ITEM_BAG);
+                try
+                {
+                    Assert.Equal(0u, boot.Expect(peer, 6150u).ReadUnsignedInt());
+                    peer.Send(6151u, HeroJobsTests.Items(0, 9004, 1004, 3, 9003, 1003, 2));
+                    Transform bag = ModuleManager.GetModuleByType(ModuleEnum.UI_ITEM_BAG).transform;
+                    Transform grid = bag.Find("RightPanel/listPanel/Grid");
+                    Assert.True(boot.Run(() => grid.childCount == 2 && grid.GetChild(1).gameObject.activeSelf, 2f));
+                    Assert.Equal("x2", Label(grid.GetChild(0), "count"));
+                    Assert.Equal("x3", Label(grid.GetChild(1), "count"));
+                    Assert.Equal("宝石合成所需", Label(bag, "LeftPanel/DesLabel"));
+                    Assert.Equal(new[] { "等级达到15级后开启" }, Pops(() => Click("UI_ITEM_BAG(Clone)/LeftPanel/UseBtn")));
+
+                    Click("UI_ITEM_BAG(Clone)/itemUseBtn");
+                    Assert.True(boot.Run(() => Label(bag, "LeftPanel/DesLabel") == "服用回复体力", 2f));
+                    Assert.False(grid.GetChild(1).gameObject.activeSelf);
+                    Click("UI_ITEM_BAG(Clone)/LeftPanel/UseBtn");
+                    ByteArray used = boot.Expect(peer, 6153u);
+                    Assert.Equal(new[] { 0, 9004, 1 }, new[] { used.ReadInt(), used.ReadInt(), used.ReadInt() });
+                    peer.Send(6154u, HeroJobsTests.Items(0, 9004, 1004, 2));
+                    Assert.True(boot.Run(() => Label(bag, "LeftPanel/NumLabel") == "拥有 2 件", 2f));
+
+                    Click("UI_ITEM_BAG(Clone)/LeftPanel/SellBtn");
+                    Transform sell = ModuleManager.GetModuleByType(ModuleEnum.UI_SELL_ITEM_PANEL).transform;
+                    Assert.Equal("10", Label(sell, "totalPriceTxt"));
+                    Click("UI_SELL_ITEM_PANEL(Clone)/numChangedBar/preBtn");
+                    Assert.Equal("5", Label(sell, "totalPriceTxt"));
+                    Click("UI_SELL_ITEM_PANEL(Clone)/sellBtn");
+                    ByteArray sold = boot.Expect(peer, 6152u);
+                    Assert.Equal(new[] { 0, 9004, 1 }, new[] { sold.ReadInt(), sold.ReadInt(), sold.ReadInt() });
+                    peer.Send(6154u, HeroJobsTests.Items(0, 9004, 1004, 1));
+                    Assert.True(boot.Run(() => Label(bag, "LeftPanel/NumLabel") == "拥有 1 件", 2f));
+                    Assert.False(ModuleManager.CheckModuleIsShow(ModuleEnum.UI_SELL_ITEM_PANEL));
+                }
+                finally
+                {
+                    ModuleManager.Hide(ModuleEnum.UI_ITEM_BAG);
+                }
+            }
+        }
+
+        // The advance marks (EquipManager.checkUpGrade, on each equipment list) while the advance
+        // feature (15) is open: a piece may advance when the bag holds its Conf/equipUpgrade materials,
+        // not when short of them nor at the top (no materials); with the feature closed the server's stand.
+        [Fact]
+        public void AdvanceMarksFollowTheUpgradeMaterialsInTheBagWhileTheFeatureIsOpen()
+        {
+            AppOpenManager.Clear();
+            using (Peer peer = new Peer())
+            {
+                stFunOpenList list = new stFunOpenList();
+                list.funcid.Add(15);
+                peer.SendProto(list);
+                ItemManager.UpdateList(ItemEnum.BAG);
+                boot.Expect(peer, 6150u);
+                peer.Send(6151u, HeroJobsTests.Items(0, 9001, 1001, 2));
+                Assert.True(boot.Run(() => AppOpenManager.Contains(15) && ItemManager.GetItemCnt(1001) == 2, 2f));
+                foreach (bool open in new[] { true, false })
+                {
+                    List<EquipItemInfo> before = EquipManager.GetList();
+                    EquipManager.UpdateEquip();
+                    boot.Expect(peer, 6177u);
+                    ByteArray equips = new ByteArray();
+                    foreach (uint v in new uint[] { 0, 0, 0, 3 })
+                        equips.WriteUnsignedInt(v);
+                    HeroJobsTests.Equip(HeroJobsTests.Equip(HeroJobsTests.Equip(equips, 501, 110000, 0), 502, 110001, 0), 503, 120003, 0);
+                    peer.Send(6178u, equips);
+                    Assert.True(boot.Run(() => EquipManager.GetList() != before, 2f));
+                    Assert.Equal(open ? new[] { true, false, false } : new[] { true, true, true },
+                        EquipManager.GetList().ConvertAll(e => e.canUpGrade).ToArray());
+                    AppOpenManager.Clear();
+                }
+            }
+        }
+
+        /// <summary>The texts of the simple pops (PopGetItem.ShowSimplePop logs each one) shown while act runs.</summary>
+        internal static string[] Pops(Action act)
+        {
+            List<string> pops = new List<string>();
+            Application.LogCallback log = (text, stack, type) =>
+            {
+                if (text.StartsWith("ShowSimplePop ") && !text.Contains("load fail"))
+                    pops.Add(text.Substring("ShowSimplePop ".Length));
+            };
+            Application.logMessageReceived += log;
+            try
+            {
+                act();
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+            }
+            return pops.ToArray();
+        }
+
+        private static void Click(string path)
+        {
+            StringWriter log = new StringWriter();
+            PlayerHost.BootScene.Execute("click " + path, log);
+            Assert.DoesNotContain("no active object", log.ToString());
+        }
+
+        private static string Label(Transform parent, string path)
+        {
+            return parent.Find(path).GetComponent<UILabel>().text;
+        }
+    }
+}
