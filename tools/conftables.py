@@ -194,12 +194,15 @@ LAYOUTS["purification"] = "colorType:i rate:i"
 LAYOUTS["stone"] = "id:i name:s32 stoneLevel:i nextID:i stoneType:i addProperty:i composeNums:i Exp:i totalExp:i"
 LAYOUTS["seal"] = "fengling_level:i fengling_item:s48 attr_add_6:i attr_add_7:i attr_add_8:i attr_add_9:i attr_add_10:i"
 LAYOUTS["pieceSplit"] = "id:i pieceName:s32 splitCount:i"
-# Items (Type / 1000 is the bag tab: 3 equipment, 4 gems, 6 materials; UseType 2 is used at once, 6 opens the gem
-# screen); equipment ids end in their slot (EquipManager.getEquipPos), a gem's in its level.
+# Items (Type / 1000 is the bag tab: 3 equipment, 4 gems, 6 materials; UseType 2 is used at once, 3 not at all, 6
+# opens the gem screen); equipment ids end in their slot (EquipManager.getEquipPos), a gem's in its level.
 ITEM = dict(MaxNum=999, Quality=2, UseLevel=1)
 ROWS.setdefault("item", []).extend([
     dict(ITEM, ID=1003, Name="合成符", Type=6001, Icon=1003, Desc="宝石合成所需", UseType=6),
     dict(ITEM, ID=1004, Name="小还丹", Type=6002, IsForSell=1, Price=5, Quality=3, Icon=1004, Desc="服用回复体力", UseType=2),
+    # the smelt stone (used: opens smelting, UseType 10) and the smelt's protection charm
+    dict(ITEM, ID=1005, Name="熔炼石", Type=6003, Icon=1005, Desc="熔炼装备属性", UseType=10),
+    dict(ITEM, ID=1006, Name="保护符", Type=6004, Icon=1006, Desc="熔炼时保护锁定属性", UseType=3),
     dict(ITEM, ID=110000, Name="青铜护甲", Type=3002, MaxNum=1, Icon=110000, Desc="护甲"),
     dict(ITEM, ID=110001, Name="青铜头盔", Type=3002, MaxNum=1, Icon=110001, Desc="头盔"),
     dict(ITEM, ID=110003, Name="青铜长剑", Type=3002, MaxNum=1, Quality=3, Icon=110003, Desc="长剑"),
@@ -239,6 +242,15 @@ ROWS.setdefault("seal", []).extend([
          attr_add_9=100 * i, attr_add_10=100 * i) for i in range(1, 5)])
 ROWS.setdefault("pieceSplit", []).extend([dict(id=409001, pieceName="少侠碎片", splitCount=5),
                                           dict(id=409002, pieceName="女侠碎片", splitCount=8)])
+# The level goals (TargetLevelSystem: OpenType 1 shows the goal's hero, RoleShow; "0" for no line-up, skills or art;
+# the reward "itemId:count:…").
+LAYOUTS["TargetLvel"] = ("Id:i name:s32 OpenLevel:i OpenType:i RoleShow:i RoleFormation:s256 RoleSkill:s256 Image:s256 "
+                         "Bouns:s256 levelIcon:i formationNmae:s256 dec:s256")
+ROWS.setdefault("TargetLvel", []).extend([
+    dict(Id=1, name="初出茅庐", OpenLevel=1, OpenType=1, RoleShow=2000, RoleFormation="0", RoleSkill="0", Image="0",
+         Bouns="1001:2", levelIcon=2001, dec="少侠初入江湖"),
+    dict(Id=2, name="小有名气", OpenLevel=10, OpenType=1, RoleShow=2001, RoleFormation="0", RoleSkill="0", Image="0",
+         Bouns="1001:5", levelIcon=2002, dec="女侠名动一方")])
 # Feature gates of the equipment tabs (strengthen, advance, forge, smelt) and the gem screen.
 ROWS.setdefault("appOpen", []).extend([dict(id=i, condition="1-%d" % lv, name=n) for i, lv, n in
                                        ((14, 5, "强化"), (15, 10, "进阶"), (49, 20, "锻造"), (50, 25, "熔炼"),

@@ -72,6 +72,55 @@ namespace Game.Tests
             }
         }
 
+        // Job 30's level goals: the head bar's goal icon shows the goal the server names; it opens the
+        // goal list (stReqGogalGuidanceInfo_CS), whose goals above the player's level are locked with
+        // their Conf/TargetLvel level, the current one showing its hero and reward; a claim is marked done.
+        [Fact]
+        public void LevelGoalsListTheGoalsLockTheHigherOnesAndClaimTheCurrentOne()
+        {
+            Global.ActorInfo.Level = 5;
+            using (Peer peer = new Peer())
+            {
+                stRefreshCurGogal_SC current = new stRefreshCurGogal_SC();
+                current.id = 1;
+                peer.SendProto(current);
+                Transform icon = TargetLevelController.targetLevelIcon.transform;
+                Assert.True(boot.Run(() => Label(icon, "Sprite/Label") == "1级领取", 2f));
+                GameObject task = icon.Find("Sprite_Task").gameObject;
+                UIEventListener.Get(task).onClick(task);   // the head bar shows the icon in the city only
+                try
+                {
+                    boot.ExpectProto<stReqGogalGuidanceInfo_CS>(peer);
+                    stRetGogalGuidanceInfo_SC goals = new stRetGogalGuidanceInfo_SC();
+                    foreach (int id in new[] { 1, 2 })
+                    {
+                        stGogalEntry entry = new stGogalEntry();
+                        entry.id = id;
+                        entry.state = (uint)(2 - id);
+                        goals.entries.Add(entry);
+                    }
+                    peer.SendProto(goals);
+                    Transform panel = ModuleManager.GetModuleByType(ModuleEnum.UI_TARGETLEVEL).transform;
+                    Transform list = panel.Find("BG/UIScrollView/grid");
+                    Assert.True(boot.Run(() => list.childCount == 2, 2f));
+                    Assert.Equal("初出茅庐", Label(list, "targetLevel0/Sprite_kaiqi/Label"));
+                    Assert.Equal("等级10开启", Label(list, "targetLevel1/Sprite_weikaiqi/Label_term2"));
+                    Assert.True(boot.Run(() => Label(panel, "Page/page1/Sprite_ditu/Label") == "少侠", 2f));
+                    Assert.Equal("x2", Label(panel, "Page/page1/Bouns/ItemGrid(Clone)/count"));
+
+                    Click("UI_TARGETLEVEL(Clone)/Page/page1/lingqu");
+                    Assert.Equal(1u, boot.ExpectProto<stGetGogalGuidanceRwd_CS>(peer).id);
+                    stGetGogalGuidanceRwd_SC claimed = new stGetGogalGuidanceRwd_SC();
+                    peer.SendProto(claimed);
+                    Assert.True(boot.Run(() => Label(panel, "Page/page1/lingqu/Label") == "已领取", 2f));
+                }
+                finally
+                {
+                    ModuleManager.Hide(ModuleEnum.UI_TARGETLEVEL);
+                }
+            }
+        }
+
         // The advance marks (EquipManager.checkUpGrade, on each equipment list) while the advance
         // feature (15) is open: a piece may advance when the bag holds its Conf/equipUpgrade materials,
         // not when short of them nor at the top (no materials); with the feature closed the server's stand.
