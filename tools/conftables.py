@@ -185,7 +185,51 @@ ROWS = {
 
 
 # ---- activities, shops and notices (issue 21) ----
+# The calendar's activities (ActiveItem.onClickParticipate: 102-118; 119, 120 are the world part's), all day from level 0;
+# act_type 1 the first tab, 2 the second (PvP).
+ROWS.setdefault("ActiveTotal", []).extend([
+    dict(act_id=i, name=n, funOpen=0, icon=1, act_type=t, constraint="1-0", open_way="2", open_time="0", timedesc="全天",
+         num=5, rewardIntr="奖励", activeness=10)
+    for i, n, t in ((102, "幽灵山庄", 1), (103, "门派试炼", 1), (104, "缉拿要犯", 1), (105, "技巧竞技", 2), (106, "匹配赛", 2),
+                    (107, "阵营战", 2), (108, "阵营推图", 2), (109, "门派运镖", 1), (110, "门派劫镖", 1),
+                    (112, "摇一摇", 1), (113, "无尽之乐", 1), (114, "摇钱树", 1), (115, "江湖宴饮", 1), (116, "组队副本", 1),
+                    (117, "门派争霸", 2), (118, "组队讨伐", 1))]
+    # the inn's stamina at lunch and dinner (GetPowerPanel shows the windows)
+    + [dict(act_id=111, name="悦来客栈", funOpen=0, icon=1, act_type=1, constraint="1-0", open_way="1",
+            open_time="12:00-14:00;18:00-20:00", timedesc="12:00-14:00 18:00-20:00", num=2, rewardIntr="体力", activeness=5)])
+# VIP levels (VipConf.Read); ConfigManager keeps a level only when powerBuyTime > 0. Free and sale packs "id:count|…".
+LAYOUTS["vip"] = ("level:i money:i dayBonus:s256 exchangeGold_count:i powerBuyTime:i fubenResetTime:i paiweiBuyTime:i "
+                  "vip_fbexp:i vip_ylgold:i vip_ylcount:i vip_ZiJinCount:i vip_happyforest:i buqianTime:i bloodNum:i "
+                  "atkNum:i magicAtkNum:i powerMaxNum:i shopDiscount:i freeItems:s256 peckOldPrice:i peckNewPrice:i "
+                  "saleItems:s256 item:s16 privilegeDes:s768 vipIcon:i")
+ROWS.setdefault("vip", []).extend([
+    dict(level=v, money=m, exchangeGold_count=3 + v, powerBuyTime=2 + v, fubenResetTime=v, paiweiBuyTime=1 + v,
+         vip_ylcount=3 + v, vip_ZiJinCount=5 + v, vip_happyforest=3, buqianTime=v, powerMaxNum=100, shopDiscount=100,
+         freeItems="1001:%d" % (v + 1), peckOldPrice=100 * v, peckNewPrice=50 * v, saleItems="1001:%d" % (2 * v),
+         privilegeDes="V%d特权：每日可购买体力%d次" % (v, 2 + v))
+    for v, m in ((0, 0), (1, 60), (2, 300))])
 
+
+# The event hub (ActivitiesPanel, job 75): ACTIVITIES itself (88, kept in the open list while a child is open) and
+# its pages by feature id (ActivitiesPanel.OnSelect), children of 88 in sortIndex order (65 and 80 are above).
+ROWS.setdefault("appOpen", []).extend(
+    [dict(id=88, condition="1-1", name="活动")]
+    + [dict(id=i, condition="1-1", parentID=88, name=n, sortIndex=k) for k, (i, n) in enumerate((
+        (90, "开服基金"), (91, "每日充值"), (101, "战力排行"), (63, "七日狂欢"), (73, "感恩回馈"), (74, "名将回馈"),
+        (75, "福利回馈"), (76, "锻造返利"), (77, "充值返利"), (78, "招募返利"), (79, "宝石返利"), (83, "元宝返利"),
+        (81, "红包商城"), (82, "紫禁排名"), (104, "每日在线"), (105, "每日首充"), (106, "限时特价"), (107, "累计充值"),
+        (108, "合服特惠")), 3)])
+# Goods of the mall and the points shops (job 70, Xml/itemstore.xml, massiveShop.xml, redstore.xml) besides 1001.
+ROWS.setdefault("item", []).extend([
+    dict(ID=21001, Name="大还丹", Type=1, MaxNum=999, IsForSell=1, Price=30, Quality=2, UseLevel=1, Icon=1001,
+         Desc="恢复内力", UseType=0, HeroId=0),
+    dict(ID=21002, Name="体力丹", Type=1, MaxNum=999, IsForSell=1, Price=50, Quality=3, UseLevel=1, Icon=1001,
+         Desc="恢复体力", UseType=0, HeroId=0)])
+# Endless joy's stages (job 35, Xml/happy_forest.xml): the damage tiers, the reward of each "tier:count" and its icon;
+# type 3 (the coin envoy) shows coins only.
+LAYOUTS["HappyForestReward"] = "fubenID:i type:i hurt:s128 rewardNum:s128 icon:s128"
+ROWS.setdefault("HappyForestReward", []).extend([
+    dict(fubenID=21300 + t, type=t, hurt="1000/5000", rewardNum="1:1/2:2", icon="1001/1001") for t in (1, 2, 3, 4)])
 
 # ---- guild, guide and tasks (issue 21) ----
 

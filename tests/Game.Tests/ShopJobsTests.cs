@@ -214,29 +214,47 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Mall_AfterTheBagTheStoreListShowsTheConfiguredGoodsWithTheirPrice()
+        public void Mall_AfterTheBagTheFirstTabListsTheConfiguredGoodsAndAGoodIsBought()
         {
+            uint diamand = Global.ActorInfo.Diamand;
             using (Peer server = new Peer())
             {
-                // MainMenu's shangchengBtn.
-                ModuleManager.Show(ModuleEnum.UI_STORE);
-                ByteArray sent;
-                Assert.Equal(6150u, server.Read(out sent));   // the bag first
-                ByteArray bag = new ByteArray();
-                bag.WriteUnsignedInt((uint)ItemEnum.BAG);
-                bag.WriteUnsignedInt(0u);
-                server.Send(6151u, bag);
-                Pump(() => server.Available > 0);
-                ReadProto<stReqItemStoreList_CS>(server);
-                server.SendProto(new stRetItemStoreList_SC());   // no specials, no mystery merchant
-                AppModule store = ModuleManager.GetModuleByType(ModuleEnum.UI_STORE);
-                Pump(() => store.GetComponentInChildren<StoreItem>() != null);
+                try
+                {
+                    Global.ActorInfo.Diamand = 60;
+                    // MainMenu's shangchengBtn.
+                    ModuleManager.Show(ModuleEnum.UI_STORE);
+                    ByteArray sent;
+                    Assert.Equal(6150u, server.Read(out sent));   // the bag first
+                    ByteArray bag = new ByteArray();
+                    bag.WriteUnsignedInt((uint)ItemEnum.BAG);
+                    bag.WriteUnsignedInt(0u);
+                    server.Send(6151u, bag);
+                    Pump(() => server.Available > 0);
+                    ReadProto<stReqItemStoreList_CS>(server);
+                    server.SendProto(new stRetItemStoreList_SC());   // no specials on sale, no mystery merchant
+                    AppModule store = ModuleManager.GetModuleByType(ModuleEnum.UI_STORE);
+                    Pump(() => store.GetComponentInChildren<StoreItem>() != null);
 
-                StoreItem item = store.GetComponentInChildren<StoreItem>();
-                Assert.Equal(1001, item.Info.ID);   // itemstore.xml's one normal good
-                Assert.Equal("20", Label(item.transform, "oldPriceTf/labelPrice"));
-                Assert.Single(store.GetComponentsInChildren<StoreItem>());
-                ModuleManager.Hide(ModuleEnum.UI_STORE);
+                    // itemstore.xml's two normal goods under the first tab; the special one is not on sale.
+                    Assert.True(store.transform.Find("btns/1/select").gameObject.activeSelf);
+                    StoreItem[] goods = store.GetComponentsInChildren<StoreItem>();
+                    Assert.Equal(new[] { 1001, 21001 }, Array.ConvertAll(goods, g => g.Info.ID));
+                    Assert.Equal("50", Label(goods[1].transform, "oldPriceTf/labelPrice"));
+
+                    UICamera.Tap(goods[1].transform.Find("iconBg").GetComponentInChildren<ItemGrid>().gameObject);
+                    Pump(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_Store_Buy));
+                    UICamera.Tap(ModuleManager.GetModuleByType(ModuleEnum.UI_Store_Buy).transform.Find("btnBuy").gameObject);
+                    stReqBuyStoreItem_CS req = ReadProto<stReqBuyStoreItem_CS>(server);
+                    Assert.Equal(21001u, req.id);
+                    Assert.Equal(1u, req.num);
+                    ModuleManager.Hide(ModuleEnum.UI_Store_Buy);
+                    ModuleManager.Hide(ModuleEnum.UI_STORE);
+                }
+                finally
+                {
+                    Global.ActorInfo.Diamand = diamand;
+                }
             }
         }
 
