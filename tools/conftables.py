@@ -225,6 +225,14 @@ ROWS.setdefault("item", []).extend([
          Desc="恢复内力", UseType=0, HeroId=0),
     dict(ID=21002, Name="体力丹", Type=1, MaxNum=999, IsForSell=1, Price=50, Quality=3, UseLevel=1, Icon=1001,
          Desc="恢复体力", UseType=0, HeroId=0)])
+# Notices (jobs 3, 77; ActiveSysMsgConf): 1 the text notice of a closed server (SysTextNotifyPanel: little titles "|",
+# content sections "|" and lines "#"), 2 the pictures of the login notice (resIdStr "id;id"), 4 picks the picture notice.
+LAYOUTS["ActiveNews"] = "id:i name:s20 title:s100 littleTitle:s100 content:s2400 type:i resIdStr:s15"
+ROWS.setdefault("ActiveNews", []).extend([
+    dict(id=1, name="维护公告", title="停服维护公告", littleTitle="维护时间|维护内容",
+         content="今日10:00至12:00停服维护#请耐心等待|修复已知问题", type=1),
+    dict(id=2, name="图片公告", title="新版本公告", type=2, resIdStr="900001;900002"),
+    dict(id=3, name="登录公告", title="登录公告", type=4)])
 # Endless joy's stages (job 35, Xml/happy_forest.xml): the damage tiers, the reward of each "tier:count" and its icon;
 # type 3 (the coin envoy) shows coins only.
 LAYOUTS["HappyForestReward"] = "fubenID:i type:i hurt:s128 rewardNum:s128 icon:s128"

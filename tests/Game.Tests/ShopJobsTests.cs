@@ -486,6 +486,31 @@ namespace Game.Tests
             }
         }
 
+        [Fact]
+        public void CdKey_AnIllegalCodeIsRefusedAndALongOneIsCutTo32BeforeItIsSent()
+        {
+            using (Peer server = new Peer())
+            {
+                // No screen opens it (JOBS.md job 76): shown as ModuleManager shows it.
+                ModuleManager.Show(ModuleEnum.UI_CDKEY_EXCHANGE_PANEL);
+                AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_CDKEY_EXCHANGE_PANEL);
+                UIInput input = panel.transform.Find("inputSprite").GetComponent<UIInput>();
+                GameObject exchange = panel.transform.Find("exchangeBtn").gameObject;
+                input.value = "GIFT 2024";   // a space is not allowed
+                UICamera.Tap(exchange);
+                input.value = "";
+                UICamera.Tap(exchange);
+                boot.Run(() => false, 0.2f);
+                Assert.Equal(0, server.Available);
+
+                input.value = "ABCD-1234-EFGH-5678-IJKL-9012-MNOP-3456";
+                Assert.Equal(32, input.value.Length);
+                UICamera.Tap(exchange);
+                Assert.Equal("ABCD-1234-EFGH-5678-IJKL-9012-MN", ReadProto<stUsePcard_CS>(server).cardno);
+                ModuleManager.Hide(ModuleEnum.UI_CDKEY_EXCHANGE_PANEL);
+            }
+        }
+
         private static ByteArray Notice(uint type, string text)
         {
             ByteArray body = new ByteArray();
@@ -530,6 +555,153 @@ namespace Game.Tests
         private static string Label(Transform t, string path)
         {
             return t.Find(path).GetComponent<UILabel>().text;
+        }
+    }
+
+    /// <summary>
+    /// The activity and notice jobs that need the city (a hero on the map, the HUD, the toolbar's
+    /// tips): the program booted and logged in to the city once (LoginToCityTests.ToCity), the server
+    /// stand-in answering from rules added per test and pushing what the listeners take.
+    /// </summary>
+    public class CityShopJobsTests : IClassFixture<CityShopJobsTests.InTheCity>
+    {
+        public sealed class InTheCity : IDisposable
+        {
+            internal readonly Boot Boot = new Boot(true);
+            internal readonly List<string> Sent = new List<string>();
+
+            public InTheCity()
+            {
+                LoginManager.Account = string.Empty;
+                GuideConfig.funcGuideIdList.Clear();
+                LoginToCityTests.ToCity(Boot, "joy35", "joy35");
+                Boot.Server.Logged += line => { lock (Sent) Sent.Add(line); };
+            }
+
+            public void Dispose()
+            {
+                LoginToCityTests.KickToLogin(Boot);
+                Boot.Dispose();
+            }
+        }
+
+        private readonly InTheCity city;
+
+        public CityShopJobsTests(InTheCity city)
+        {
+            this.city = city;
+        }
+
+        [Fact]
+        public void EndlessJoy_JoinedFromTheCalendarShowsTheEnvoysTriesAndRewardsAndASweepBelowV4AsksForVip()
+        {
+            city.Boot.Server.AddReply("stReqAllActivityInfo_CS -> stAckActivityInfo_SC liveness_index=1 liveness_state=0,0,0,0 "
+                + "baseInfo[0].act_id=113 baseInfo[0].isOpen=true baseInfo[0].total_cnt=3 baseInfo[0].finish_cnt=2");
+            string envoys = "stReqHappyForestInfo_CS -> stAckHappyForestInfo_SC circle=1";
+            for (int i = 0; i < 4; i++)   // the first envoy with 2 tries left; its rewards claimed and claimable
+                envoys += string.Format(" info[{0}].type={1} info[{0}].leftCnt={2} info[{0}].totalHurt=3200 info[{0}].extraReward=2,1", i, i + 1, i == 0 ? 2 : 0);
+            city.Boot.Server.AddReply(envoys);
+            LoginToCityTests.Do("click UI_MainMenu(Clone)/bottomParent/bottomList/wanfaBtn");
+            ActiveItem item = null;
+            Assert.True(city.Boot.Run(() => (item = UnityEngine.Object.FindObjectOfType<ActiveItem>()) != null, 5f), "no calendar");
+            Assert.Equal("无尽之乐", Label(item, "nameLabel"));   // ActiveTotal 113
+
+            UICamera.Tap(item.transform.Find("ParticipateBtn").gameObject);
+            HappyForestPanel panel = null;
+            Assert.True(city.Boot.Run(() => (panel = UnityEngine.Object.FindObjectOfType<HappyForestPanel>()) != null && Label(panel, "levelUI/num") == "2/3", 5f),
+                "no envoys");   // of VIP 0's three tries
+            Assert.False(ModuleManager.CheckModuleIsShow(ModuleEnum.UI_ACTIVE));
+            Assert.Equal("酒使", Label(panel, "levelUI/desTitle"));   // happy_forest.xml type 1
+            Assert.Equal("气使", Label(panel, "levelUI/sishi_4/name"));
+
+            UICamera.Tap(panel.transform.Find("levelUI/top/btnReward").gameObject);
+            HappyForestRewardGrid[] rewards = panel.GetComponentsInChildren<HappyForestRewardGrid>();
+            Assert.Equal(new[] { "1000", "5000" }, Array.ConvertAll(rewards, r => Label(r, "hurtLabel")));
+            Assert.Equal("500", Label(rewards[1], "coinNumLabel"));
+            UICamera.Tap(panel.transform.Find("rewardUI/btn").gameObject);
+            Assert.True(SpinUntil(() => Has("stReqHapGetAllReward_CS (2 bytes) type=1")));
+
+            UICamera.Tap(panel.transform.Find("levelUI/saoDangBtn").gameObject);
+            Assert.Contains("V4", Label(UnityEngine.Object.FindObjectOfType<Alert>(), "label"));
+            ModuleManager.HideAll();
+        }
+
+        [Fact]
+        public void HelperTips_EachNamesItsFeatureATipOfAClosedFeatureIsLeftOutAndATapOpensTheTipsScreen()
+        {
+            uint level = Global.ActorInfo.Level;
+            try
+            {
+                Global.ActorInfo.Level = 12;   // the server's tips (5120) are shown from level 10
+                city.Boot.Server.AddReply("stReqSingleActInfo_CS -> ActivityBaseInfo act_id=111 status=1");
+                city.Boot.Server.Push("stFunOpenList funcid=33");
+                // the inn's stamina (no feature needed), hero practice (feature 33), gem inlay (feature 23, not open)
+                city.Boot.Server.Push("5120 ubyte:3 uint:14 uint:0 uint:4 uint:0 uint:7 uint:0");
+                HelpItem[] tips = null;
+                Assert.True(city.Boot.Run(() => (tips = UnityEngine.Object.FindObjectsOfType<HelpItem>()).Length == 2, 5f), "no tips");
+                Assert.Equal(new[] { "领取体力", "侠客修炼" }, Array.ConvertAll(tips, t => Label(t, "nameLabel")));   // helpTipsIcon.xml
+
+                UICamera.Tap(tips[0].transform.Find("bg").gameObject);
+                GetPowerPanel power = null;
+                Assert.True(city.Boot.Run(() => (power = UnityEngine.Object.FindObjectOfType<GetPowerPanel>()) != null && Label(power, "getTipTxt") == "领取", 5f),
+                    "no stamina screen");
+                Assert.True(Has("stReqSingleActInfo_CS (2 bytes) act_id=111"));
+                Assert.Single(UnityEngine.Object.FindObjectsOfType<HelpItem>());
+                ModuleManager.HideAll();
+            }
+            finally
+            {
+                Global.ActorInfo.Level = level;
+            }
+        }
+
+        private bool Has(string part)
+        {
+            lock (city.Sent)
+                return city.Sent.Exists(l => l.Contains(part));
+        }
+
+        /// <summary>Waits (real time, no frames) up to 2 s for what the server's thread logs.</summary>
+        private static bool SpinUntil(Func<bool> done)
+        {
+            return System.Threading.SpinWait.SpinUntil(done, 2000);
+        }
+
+        private static string Label(Component c, string path)
+        {
+            return c.transform.Find(path).GetComponent<UILabel>().text;
+        }
+    }
+
+    public class MaintenanceNoticeTests
+    {
+        [Fact]
+        public void LoggingInToAClosedServerShowsTheMaintenanceNoticeRowInsteadOfVerifying()
+        {
+            string replies = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(replies, "1384 -> 1640 uint:1 ushort:1 uint:0 ubyte:1\n");   // the one server, status 1
+            List<string> sent = new List<string>();
+            try
+            {
+                using (Boot boot = new Boot(true, replies))
+                {
+                    boot.ToLogin();
+                    boot.Server.Logged += line => { lock (sent) sent.Add(line); };
+                    LoginToCityTests.Do("click UI_LOGIN_FIRST(Clone)/loginBtn");
+                    SysTextNotifyPanel notice = null;
+                    Assert.True(boot.Run(() => (notice = UnityEngine.Object.FindObjectOfType<SysTextNotifyPanel>()) != null, 5f), "no notice");
+                    // ActiveNews type 1: each little title with the first content section's lines
+                    Assert.Equal("停服维护公告", notice.transform.Find("Parent/scrollview/title").GetComponent<UILabel>().text);
+                    Assert.StartsWith("维护时间\n\r\n今日10:00至12:00停服维护\n请耐心等待\n\r\n维护内容",
+                        notice.transform.Find("Parent/scrollview/content").GetComponent<UILabel>().text);
+                    lock (sent)
+                        Assert.DoesNotContain(sent, l => l.Contains("<<< 360 "));
+                }
+            }
+            finally
+            {
+                System.IO.File.Delete(replies);
+            }
         }
     }
 }

@@ -192,6 +192,7 @@ namespace Game.Tests
         {
             EngineLoop.Reset();
             ForgetDestroyedListeners();
+            ForgetCachedScreens();
             SocketManager.Close(false);
             Environment.CurrentDirectory = RepoRoot();
             Server = new GameServer.Server(0, replyFile);
@@ -268,6 +269,19 @@ namespace Game.Tests
                     else
                         map[key] = kept;
                 }
+            }
+        }
+
+        /// <summary>
+        /// ModuleManager keeps a hidden screen that asks for it (IsNeedCache) for its next Show, under the
+        /// scene's UI layer: an earlier boot's cached screens went with its scene.
+        /// </summary>
+        private static void ForgetCachedScreens()
+        {
+            foreach (string name in new[] { "cacheModuleDictionary", "cacheModuleList" })
+            {
+                object cache = typeof(ModuleManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                cache.GetType().GetMethod("Clear").Invoke(cache, null);
             }
         }
 
