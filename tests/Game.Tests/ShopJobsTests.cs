@@ -168,6 +168,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SevenDayGift_TheDaysClaimedAreMarkedAndClaimingADaySendsItsIndex()
+        {
+            using (Peer server = new Peer())
+            {
+                // No screen opens it (JOBS.md job 74): shown as ModuleManager shows it.
+                ModuleManager.Show(ModuleEnum.UI_SEVEN_GIFTS);
+                AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_SEVEN_GIFTS);
+                Transform day2 = panel.transform.Find("Layer/Parent/scrollview/content1");
+                Assert.Equal("第二天", Label(day2, "daySprite/dayTxt"));   // seven_login.xml
+                Assert.Equal(new[] { 1001, 21001 }, Array.ConvertAll(day2.Find("daoju1").GetComponentsInChildren<ItemGrid>(), g => g.Info.ID));
+                boot.Expect(server, 0x1ACA);
+                ByteArray days = new ByteArray();
+                days.WriteUnsignedByte(2u);
+                foreach (uint v in new uint[] { 1, 1, 2, 0 })   // day 1 claimed, day 2 not yet
+                    days.WriteUnsignedByte(v);
+                server.Send(0x1ACB, days);
+                Pump(() => day2.Find("pickbg1").gameObject.activeSelf);
+                Assert.Equal(LanguageXml.GetLanguage("已领取"), Label(panel.transform, "Layer/Parent/scrollview/content0/pickbg0/picktext0"));
+                Assert.False(panel.transform.Find("Layer/Parent/scrollview/content0/pickbg0").GetComponent<BoxCollider>().enabled);
+                Assert.Contains("燕青", Label(panel.transform, "Layer/name"));   // the second day's hero until it is claimed
+
+                UICamera.Tap(day2.Find("pickbg1").gameObject);
+                Assert.Equal(1, boot.Expect(server, 0x1ACC).ReadInt());
+                ModuleManager.Hide(ModuleEnum.UI_SEVEN_GIFTS);
+            }
+        }
+
+        [Fact]
         public void Cheats_AltPeriodTogglesTenfoldTimeOnlyInADebugBuild()
         {
             bool debug = Global.IsDebug;
