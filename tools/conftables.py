@@ -233,9 +233,9 @@ ROWS.setdefault("ActiveNews", []).extend([
          content="今日10:00至12:00停服维护#请耐心等待|修复已知问题", type=1),
     dict(id=2, name="图片公告", title="新版本公告", type=2, resIdStr="900001;900002"),
     dict(id=3, name="登录公告", title="登录公告", type=4)])
-# The heroes the 7-day gift shows (SevenGiftPanel: 1003 until the second day is claimed, then 1013).
-ROWS.setdefault("hero", []).extend([dict(HERO, id=1003, name="燕青", actionResId=2001, sex=1),
-                                    dict(HERO, id=1013, name="花荣", actionResId=2001, sex=1)])
+# The heroes the 7-day gift shows (SevenGiftPanel: 1003 until the second day is claimed, then 1013), not in the handbook.
+ROWS.setdefault("hero", []).extend([dict(HERO, id=1003, name="燕青", actionResId=2001, sex=1, isOpen=0),
+                                    dict(HERO, id=1013, name="花荣", actionResId=2001, sex=1, isOpen=0)])
 # Endless joy's stages (job 35, Xml/happy_forest.xml): the damage tiers, the reward of each "tier:count" and its icon;
 # type 3 (the coin envoy) shows coins only.
 LAYOUTS["HappyForestReward"] = "fubenID:i type:i hurt:s128 rewardNum:s128 icon:s128"
