@@ -488,7 +488,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EventHub_TabsAreTheOpenActivityFeaturesInConfigOrderAndEachOpensItsPage()
+        public void EventHub_TabsAreTheOpenActivityFeaturesInConfigOrderTheRebatePageListsItsRowsAndEachTabOpensItsPage()
         {
             List<int> open = new List<int>(AppOpenManager.appList);
             using (Peer server = new Peer())
@@ -496,7 +496,7 @@ namespace Game.Tests
                 try
                 {
                     AppOpenManager.appList.Clear();
-                    AppOpenManager.appList.AddRange(new[] { 65, 16, 80 });   // 16 is not an activity
+                    AppOpenManager.appList.AddRange(new[] { 65, 88, 16, 80 });   // 88 the hub itself (kept while a child is open), 16 not an activity
                     // MainMenu's activityBtn.
                     ModuleManager.Show(ModuleEnum.UI_ACTIVITIES_PANEL);
                     AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_ACTIVITIES_PANEL);
@@ -506,6 +506,22 @@ namespace Game.Tests
                     Assert.Equal("消费返利", Label(grid.Find("1"), "nameTxt"));   // sortIndex 1
                     Assert.Equal("消费排行", Label(grid.Find("2"), "nameTxt"));
                     Assert.Equal(80u, boot.ExpectProto<stReqRebateActInfo_CS>(server).funid);   // the first tab's page
+                    stRetRebateActInfo_SC rebate = new stRetRebateActInfo_SC();
+                    rebate.funid = 80;
+                    foreach (uint state in new uint[] { 1, 0 })   // the first reached, the second not
+                    {
+                        stActEntry entry = new stActEntry();
+                        entry.entryid = (uint)rebate.entries.Count + 1;
+                        entry.state = state;
+                        entry.extparam = 120;   // ingots spent
+                        rebate.entries.Add(entry);
+                    }
+                    server.SendProto(rebate);
+                    Pump(() => panel.GetComponentsInChildren<RebateActivityGrid>().Length == 2);
+                    RebateActivityGrid[] rows = panel.GetComponentsInChildren<RebateActivityGrid>();
+                    Assert.Contains("累计消费100元宝[-][FFFFFF](120/100)", Label(rows[0].transform, "nameTxt"));   // fanli.xml, funid 80
+                    Assert.Equal(LanguageXml.GetLanguage("领取"), Label(rows[0].transform, "stateTxt"));
+                    Assert.Contains("(120/500)", Label(rows[1].transform, "nameTxt"));
 
                     UICamera.Tap(grid.Find("2").gameObject);
                     boot.ExpectProto<stOpenConsume_CS>(server);   // the consumption ranking page
