@@ -240,7 +240,7 @@ ROWS.setdefault("hero", []).extend([dict(HERO, id=1003, name="燕青", actionRes
 # type 3 (the coin envoy) shows coins only.
 LAYOUTS["HappyForestReward"] = "fubenID:i type:i hurt:s128 rewardNum:s128 icon:s128"
 ROWS.setdefault("fuben", []).extend([
-    dict(ID=21300 + t, Type=6, Name="无尽之乐", GroupStr="340001,1|340002,2|340003,3|340004,4", targetStr="340004",
+    dict(ID=21300 + t, Type=6, Name="无尽之乐", ChapterID=213, GroupStr="340001,1|340002,2|340003,3|340004,4", targetStr="340004",
          BattleMapID=10000, LevelLimit=1) for t in (1, 2, 3, 4)])
 ROWS.setdefault("HappyForestReward", []).extend([
     dict(fubenID=21300 + t, type=t, hurt="1000/5000", rewardNum="1:1/2:2", icon="1001/1001") for t in (1, 2, 3, 4)])
