@@ -208,8 +208,6 @@ ROWS.setdefault("vip", []).extend([
          freeItems="1001:%d" % (v + 1), peckOldPrice=100 * v, peckNewPrice=50 * v, saleItems="1001:%d" % (2 * v),
          privilegeDes="V%d特权：每日可购买体力%d次" % (v, 2 + v))
     for v, m in ((0, 0), (1, 60), (2, 300))])
-
-
 # The event hub (ActivitiesPanel, job 75): ACTIVITIES itself (88, kept in the open list while a child is open) and
 # its pages by feature id (ActivitiesPanel.OnSelect), children of 88 in sortIndex order (65 and 80 are above).
 ROWS.setdefault("appOpen", []).extend(
@@ -236,8 +234,8 @@ ROWS.setdefault("ActiveNews", []).extend([
 # The heroes the 7-day gift shows (SevenGiftPanel: 1003 until the second day is claimed, then 1013), not in the handbook.
 ROWS.setdefault("hero", []).extend([dict(HERO, id=1003, name="燕青", actionResId=2001, sex=1, isOpen=0),
                                     dict(HERO, id=1013, name="花荣", actionResId=2001, sex=1, isOpen=0)])
-# Endless joy's stages (job 35, Xml/happy_forest.xml): the damage tiers, the reward of each "tier:count" and its icon;
-# type 3 (the coin envoy) shows coins only.
+# Endless joy's stages (job 35, Xml/happy_forest.xml): their fights (fuben type 6, a chapter of their own), and the
+# damage tiers, the reward of each "tier:count" and its icon; type 3 (the coin envoy) shows coins only.
 LAYOUTS["HappyForestReward"] = "fubenID:i type:i hurt:s128 rewardNum:s128 icon:s128"
 ROWS.setdefault("fuben", []).extend([
     dict(ID=21300 + t, Type=6, Name="无尽之乐", ChapterID=213, GroupStr="340001,1|340002,2|340003,3|340004,4", targetStr="340004",
