@@ -228,7 +228,9 @@ public class GuideManager
         if (funcArrow == null)
         {
             funcArrow = GuideArrowView.GetGuideArrowView();
-            funcArrow.topParent = ModuleManager.GetGuideMask().gameObject;
+            AppModule mask = ModuleManager.GetGuideMask();
+            mask.Show();
+            funcArrow.topParent = mask.gameObject;
         }
         string dir = GetString(step, "dir", GuideDirectionType.RIGHT);
         bool isFinal = curGuide.stepIndex == curGuide.steps.Count - 1;

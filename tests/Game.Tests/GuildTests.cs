@@ -8,6 +8,41 @@ namespace Game.Tests
     /// <summary>Guild managers fed by the server's protobuf messages on the socket (ProtoExtend's frames).</summary>
     public class GuildTests
     {
+        private static void Do(string command)
+        {
+            LoginToCityTests.Do(command);
+        }
+
+        /// <summary>
+        /// The new-player guide (job 67): the first city load starts Xml/guide's guide; the arrow points at each step's
+        /// button, which stays on screen and takes taps under the guide's mask, and its tap goes on to the next step (a
+        /// tap elsewhere does not); after the last step the button is back in its place and the guide is over.
+        /// </summary>
+        [Fact]
+        public void NewPlayerGuide_EachGuidedButtonIsTappedUnderTheArrowAndTheLastStepEndsTheGuide()
+        {
+            LoginManager.Account = string.Empty;
+            using (Boot boot = new Boot(true, null, true))
+            {
+                LoginToCityTests.ToCity(boot, "guide67", "guide67");
+                const string cont = "GUIRoot/UILayer/UI_GUIDE_MASK(Clone)/cont/";
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains(cont + "settingBtn [click]"), 5f), "no guided button");
+                Assert.Contains("tipLabel \"点击设置，选择自动播放的语音频道\"", UIScreen.Describe());
+                Do("click " + cont + "settingBtn");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains(cont + "box_4 [click]"), 5f), "no second step");
+                Assert.Contains("UI_CHAT_TOOLBAR(Clone)/settingBtn [click]", UIScreen.Describe());
+
+                Do("click GUIRoot/UILayer/UI_CHAT_SETTING_PANEL(Clone)/Panel/VoiceGrid/box_2");
+                Do("wait 0.5");
+                Assert.Contains(cont + "box_4 [click]", UIScreen.Describe());
+                Do("click " + cont + "box_4");
+                Assert.True(boot.Run(() => GuideManager.Instance.isGuideOver, 5f), "the guide goes on");
+                string screen = UIScreen.Describe();
+                Assert.DoesNotContain("UI_GUIDE_MASK", screen);
+                Assert.Contains("UI_CHAT_SETTING_PANEL(Clone)/Panel/VoiceGrid/box_4/bg_2", screen);
+            }
+        }
+
         [Fact]
         public void GangSkillManager_SkillInfoFromServer_IsWhatTheSkillPanelReads()
         {

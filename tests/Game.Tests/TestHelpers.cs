@@ -187,9 +187,14 @@ namespace Game.Tests
         /// <summary>The temp folder holding StreamingAssets/ and persistent/ (deleted on Dispose).</summary>
         public readonly string Folder;
 
-        /// <summary>guidePlayed: marks the first guide battle played (SettingManager), so Main.Setup goes straight to the login screen.</summary>
-        public Boot(bool guidePlayed = true, string replyFile = null)
+        private readonly bool cityGuide;
+
+        /// <summary>guidePlayed: marks the first guide battle played (SettingManager), so Main.Setup goes straight to the login screen.
+        /// cityGuide: keeps the new-player guide of Xml/guide for the role (job 67); without it the guide list is emptied once the
+        /// config is read, as for a player past the guide (a running guide holds map taps and battles, MapSelector, FightManager).</summary>
+        public Boot(bool guidePlayed = true, string replyFile = null, bool cityGuide = false)
         {
+            this.cityGuide = cityGuide;
             EngineLoop.Reset();
             ForgetDestroyedListeners();
             SocketManager.Close(false);
@@ -216,6 +221,11 @@ namespace Game.Tests
             Application.quitRequested = false;
             // Main.xml's server names register once per process (the first name wins).
             ConfigManager.Instance.serverMap.Clear();
+            // So does the guide table (GuideConfig's static lists); the guide's progress starts anew.
+            foreach (string map in new[] { "guideMap", "notifyGuideMap" })
+                ((System.Collections.IDictionary)typeof(GuideConfig).GetField(map, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            GuideConfig.funcGuideIdList.Clear();
+            GuideManager.Instance.Clear();
             SettingManager.Instance.IsPlayedFirstGuideFight = guidePlayed;
             Engine.listenersSet = true;   // Main.Setup runs CmdListener.Setup
 
@@ -329,6 +339,8 @@ namespace Game.Tests
                 if (done())
                     return true;
                 PlayerHost.BootScene.Frame();
+                if (!cityGuide && ConfigManager.Instance.IsParseConfComplete)
+                    GuideConfig.funcGuideIdList.Clear();
                 if (SocketManager.Instance.IsConnected)
                     Thread.Sleep(1);   // the socket thread's replies arrive in real time
                 if (each != null)
