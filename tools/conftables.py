@@ -107,7 +107,7 @@ ROWS = {
             dict(id=106, processType=6, resId=2000100, lightMapResId=2000100, mapName="副本", backToCity=100)],
     # Ids the code looks up with conditionList[0] (TaskManager, CampPanel, ActorInfoPanel, GangActiveGrid,
     # CampTuiController: AppType.ZHEN_YING = 35); condition "type-value" (1 = level).
-    "appOpen": [dict(id=i, condition="1-1", name="功能%d" % i) for i in (16, 24, 25, 30, 35, 37, 38, 39, 40, 89)]
+    "appOpen": [dict(id=i, condition="1-1", name="功能%d" % i) for i in (16, 24, 25, 30, 35, 37, 39, 40, 89)]
     # The event hub's tabs (job 75): children of ACTIVITIES (88), ordered by sortIndex.
              + [dict(id=65, condition="1-1", parentID=88, name="消费排行", sortIndex=2),
                 dict(id=80, condition="1-1", parentID=88, name="消费返利", sortIndex=1)],
@@ -188,6 +188,23 @@ ROWS = {
 
 
 # ---- guild, guide and tasks (issue 21) ----
+# The guild's gated activities (GangActiveGrid): 38 the trial (its tip names the level), 67 the turntable.
+ROWS.setdefault("appOpen", []).extend([dict(id=38, condition="1-30", name="门派试炼"),
+                                       dict(id=67, condition="1-20", name="门派转盘")])
+# The guild trial's stage (Xml/guildTrail fubenId), of a type and chapter of its own (no story chapter): the
+# guide battle's bandits, three drops shown on the trial screen.
+ROWS.setdefault("fuben", []).extend([
+    dict(ID=60001, Type=4, Name="门派试炼", ChapterID=601, GroupStr="340001,1|340002,2|340003,3|340004,4",
+         targetStr="340004", BattleMapID=10000, LevelLimit=1, bonus="1001:1|1001:2|1001:3")])
+# Daily tasks (taskType 3) whose "go" opens their screen (TaskPanel.executeDialory by stepType): 41 the bubble
+# box (job 62), 42 the guild turntable, 43 the guild trial.
+ROWS.setdefault("task", []).extend([
+    dict(taskID=3001, taskName="泡泡传情", taskType=3, limitLevel=1, stepType=41, stepParameter="1", rewardItem="1001:1",
+         iconID=1, taskDesition="日常", taskDescripe="打开泡泡盒子，回应一个泡泡", taskGrade="0"),
+    dict(taskID=3002, taskName="门派转盘", taskType=3, limitLevel=1, stepType=42, stepParameter="1", rewardItem="1001:1",
+         iconID=1, taskDesition="日常", taskDescripe="转动一次门派转盘", taskGrade="0"),
+    dict(taskID=3003, taskName="门派试炼", taskType=3, limitLevel=1, stepType=43, stepParameter="1", rewardItem="1001:2",
+         iconID=1, taskDesition="日常", taskDescripe="挑战一次门派试炼", taskGrade="0")])
 
 
 # ---- HUD, social and login screens (issue 18) ----
