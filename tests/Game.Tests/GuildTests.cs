@@ -1,11 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using ProtoMsg;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Guild managers fed by the server's protobuf messages on the socket (ProtoExtend's frames).</summary>
+    /// <summary>
+    /// The guild's jobs from the city (JOBS.md section 2, rows 54-59; the bubble box's task, 62; the guide, 67): a
+    /// new role logged in to the city (LoginToCityTests.ToCity) and in a guild, the guild home opened from the main
+    /// menu with the server stand-in's answers; and guild managers fed by the server's protobuf messages.
+    /// </summary>
     public class GuildTests
     {
         private static void Do(string command)
@@ -40,6 +46,227 @@ namespace Game.Tests
                 string screen = UIScreen.Describe();
                 Assert.DoesNotContain("UI_GUIDE_MASK", screen);
                 Assert.Contains("UI_CHAT_SETTING_PANEL(Clone)/Panel/VoiceGrid/box_4/bg_2", screen);
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
+        /// <summary>
+        /// The guild home (job 54) lists the guild's activities with the server's counts (Xml/guild's rows, home and
+        /// welfare pages), and the donation page donates the configured coins for the configured gain; an ingot
+        /// donation without ingots asks to recharge and sends nothing.
+        /// </summary>
+        [Fact]
+        public void GuildHome_ListsItsActivitiesWithTheServersCounts_DonatesCoinsAndRefusesIngotsNotHeld()
+        {
+            using (Boot boot = new Boot(true))
+            {
+                Transform panel = GuildHome(boot, "guild54", "40638 -> 40638 uint:50 uint:1888 ushort:1 ushort:5 ushort:0 ushort:3",
+                    "6502 -> 6503 ubyte:0");
+                Assert.Equal("今日剩余：2/4", Text(Row(panel, "home", "门派夺宝"), "titleTxt1"));
+                Assert.Equal("今日挑战：1/1", Text(Row(panel, "home", "门派试炼"), "titleTxt1"));
+                Assert.NotNull(Row(panel, "home", "门派战"));
+                Do("click GUIRoot/UILayer/UI_GUILD_INFO(Clone)/btns/5");
+                Assert.True(boot.Run(() => Text(Row(panel, "home(Clone)", "门派转盘"), "titleTxt1") == "今日剩余：4/5", 5f), "no welfare rows");
+                Assert.Equal("学习上限：10级", Text(Row(panel, "home(Clone)", "门派技能"), "titleTxt1"));
+
+                List<string> sent = Logged(boot);
+                boot.Server.Push("6155 uint:50000 uint:0 uint:0 uint:0 uint:0 uint:0");   // 50000 coins, no ingots
+                Do("click GUIRoot/UILayer/UI_GUILD_INFO(Clone)/btns/3");
+                Assert.True(boot.Run(() => Text(panel, "donate/goldContribute/countTxt") == "4/5" && Global.ActorInfo.Gold == 50000, 5f), "no donation page");
+                Assert.Equal("30000", Text(panel, "donate/goldContribute/goldMaxTxt"));
+                Do("click GUIRoot/UILayer/UI_GUILD_INFO(Clone)/donate/goldContribute/goldSprite");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("donate/addContributeTxt \"+10\""), 5f), "no donation");
+                Assert.Equal(1, Count(sent, "<<< 6502 (5 bytes)"));
+                Do("click GUIRoot/UILayer/UI_GUILD_INFO(Clone)/donate/ybContribute/diamandSprite");
+                Assert.Contains("UI_ALERT(Clone)/label \"元宝不足，是否前往充值？\"", UIScreen.Describe());
+                Assert.Equal(1, Count(sent, "<<< 6502"));
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
+        /// <summary>
+        /// The welfare page's turntable and skills (job 55): the wheel shows the server's turns, contribution and
+        /// prizes and a spin shows the prize the server picked; the skills show each configured skill at the server's
+        /// level with the next level's cost and cap; clearing the learning cooldown without ingots asks to recharge.
+        /// </summary>
+        [Fact]
+        public void GuildTurntableAndSkills_ShowTheServersWheelAndSkills_ASpinShowsItsPrize_NoIngotsKeepTheCooldown()
+        {
+            using (Boot boot = new Boot(true))
+            {
+                Transform panel = GuildHome(boot, "guild55",
+                    "6504 -> 6505 uint:1 uint:4 uint:120 uint:50 uint:2 uint:1001 uint:1 uint:1001 uint:5",
+                    "6506 -> 6512 uint:1",
+                    "stReqGuildSkillInfo_CS -> stGuildSkillInfo_SC cd_left=600 cur_gx=1234 skillinfo[0].prop_index=1 skillinfo[0].prop_level=2");
+                boot.Server.Push("stFunOpenList funcid=38,67");
+                Assert.True(boot.Run(() => AppOpenManager.Contains(67), 5f), "no open list");
+                Do("click GUIRoot/UILayer/UI_GUILD_INFO(Clone)/btns/5");
+                UICamera.Tap(Row(panel, "home(Clone)", "门派转盘").Find("goBtn").gameObject);
+                Transform wheel = null;
+                Assert.True(boot.Run(() => (wheel = Module(ModuleEnum.UI_GANG_TURNTABLE_PANEL)) != null && Text(wheel, "turnCountTxt") == "3/4", 5f), "no wheel");
+                Assert.Equal("120", Text(wheel, "curContributeTxt"));
+                Do("click GUIRoot/UILayer/UI_GANG_TURNTABLE_PANEL(Clone)/startBg");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_ItemAlert(Clone)/MaskClip/GridContainer/ItemGrid(Clone)/count \"x5\""), 5f), "no prize");
+                ModuleManager.Hide(ModuleEnum.UI_ItemAlert);
+                ModuleManager.Hide(ModuleEnum.UI_GANG_TURNTABLE_PANEL);   // back to the guild home
+
+                panel = HomeShown(boot);
+                Do("click GUIRoot/UILayer/UI_GUILD_INFO(Clone)/btns/5");
+                UICamera.Tap(Row(panel, "home(Clone)", "门派技能").Find("goBtn").gameObject);
+                Transform skills = null;
+                Assert.True(boot.Run(() => (skills = Module(ModuleEnum.UI_GANG_SKILL_PANEL)) != null && Text(skills, "curContributeTxt") == "1234", 5f), "no skills");
+                Transform grid = skills.Find("list/listPanel/listGrid");
+                Assert.Equal(new[] { "外攻增益", "外防增益" }, new[] { Text(grid.GetChild(0), "propTxt"), Text(grid.GetChild(1), "propTxt") });
+                Assert.Equal("200", Text(grid.GetChild(0), "costContributeTxt"));   // level 2 of 3: the third's cost
+                Assert.Equal("(外攻上限+300)", Text(grid.GetChild(0), "propMaxTxt"));
+                Assert.Equal("10", Text(skills, "stduyMaxLvTxt"));
+                List<string> sent = Logged(boot);
+                Do("click GUIRoot/UILayer/UI_GANG_SKILL_PANEL(Clone)/clearCdBtn");
+                Assert.Contains("UI_ALERT(Clone)/label \"元宝不足，是否前往充值？\"", UIScreen.Describe());
+                Assert.Equal(0, Count(sent, "stReqClearGuildSkillCd_CS"));
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
+        /// <summary>
+        /// The guild trial (job 56): closed, its row names the level it opens at (Conf/appOpen 38); open, the trial
+        /// shows the server's score with the guild level's score rewards (Xml/guildTrail) and the stage's drops; a sweep
+        /// below VIP 4 shows the privilege instead of sweeping.
+        /// </summary>
+        [Fact]
+        public void GuildTrial_ClosedNamesItsLevel_OpenShowsTheServersScoreAndTheLevelsRewards_ASweepNeedsVip4()
+        {
+            using (Boot boot = new Boot(true))
+            {
+                Transform panel = GuildHome(boot, "guild56", "6552 -> 6553 uint:150 uint:1 uint:1 ubyte:0 uint:0");
+                boot.Server.Push("stFunOpenList funcid=67");
+                Assert.True(boot.Run(() => !AppOpenManager.Contains(38), 5f), "no open list");
+                UICamera.Tap(Row(panel, "home", "门派试炼").Find("goBtn").gameObject);
+                Assert.True(Popped("30级开启！"));
+                Assert.Null(Module(ModuleEnum.UI_GANG_TRIAL_PANEL));
+
+                boot.Server.Push("stFunOpenList funcid=38,67");
+                Assert.True(boot.Run(() => AppOpenManager.Contains(38), 5f), "no open list");
+                UICamera.Tap(Row(panel, "home", "门派试炼").Find("goBtn").gameObject);
+                Transform trial = null;
+                Assert.True(boot.Run(() => (trial = Module(ModuleEnum.UI_GANG_TRIAL_PANEL)) != null && Text(trial, "activityTxt") == "150", 5f), "no trial");
+                Assert.Equal("门派等级：1", Text(trial, "gangLvlTxt"));
+                Transform scores = trial.Find("scoreGrid");
+                Assert.Equal(new[] { "100", "200", "300" }, new[] { 0, 1, 2 }.Select(i => Text(scores.GetChild(i), "itemNumTxt")));
+                Assert.Equal(3, trial.Find("itemGrid").childCount);
+                List<string> sent = Logged(boot);
+                Do("click GUIRoot/UILayer/UI_GANG_TRIAL_PANEL(Clone)/saoDangBtn");
+                Assert.Contains("UI_ALERT(Clone)/label \"此功能需达到V4后开启！\"", UIScreen.Describe());
+                Assert.Equal(0, Count(sent, "<<< 6554"));
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
+        /// <summary>
+        /// The guild convoy (job 57): while the server says it is closed, its row says so and opens nothing; once
+        /// open, the convoy screen shows today's escorts and robberies left from the server's counts.
+        /// </summary>
+        [Fact]
+        public void GuildConvoy_ClosedSaysSo_OpenShowsTheEscortsAndRobberiesLeft()
+        {
+            using (Boot boot = new Boot(true))
+            {
+                Transform panel = GuildHome(boot, "guild57", "6527 -> 6528 uint:1 uint:3 uint:4 uint:4");
+                boot.Server.Push("6518 " + Counts(false));
+                Assert.True(boot.Run(() => !Row(panel, "home", "门派押囚").GetComponent<GangActiveGrid>().ActiveCondition.convoyIsOpen, 5f), "still open");
+                UICamera.Tap(Row(panel, "home", "门派押囚").Find("goBtn").gameObject);
+                Assert.True(Popped("未到活动开启时间！"));
+                Assert.Null(Module(ModuleEnum.UI_CONVOY_WREST_PANEL));
+
+                boot.Server.Push("6518 " + Counts(true));
+                Assert.True(boot.Run(() => Row(panel, "home", "门派押囚").GetComponent<GangActiveGrid>().ActiveCondition.convoyIsOpen, 5f), "not open");
+                UICamera.Tap(Row(panel, "home", "门派押囚").Find("goBtn").gameObject);
+                Transform convoy = null;
+                Assert.True(boot.Run(() => (convoy = Module(ModuleEnum.UI_CONVOY_WREST_PANEL)) != null && Text(convoy, "convoyTxt") == "2", 5f), "no convoy");
+                Assert.Equal("0", Text(convoy, "wrestTxt"));
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
+        /// <summary>
+        /// The guild battle (job 58): the server's sign-up stage opens its screen with the time left; a sign-up the
+        /// server refuses shows its reason and leaves the button, an accepted one marks the guild signed up.
+        /// </summary>
+        [Fact]
+        public void GuildBattle_TheServersSignUpStageOpensIt_ARefusedSignUpShowsTheReason_AnAcceptedOneIsMarked()
+        {
+            using (Boot boot = new Boot(true))
+            {
+                LoginManager.Account = string.Empty;
+                LoginToCityTests.ToCity(boot, "guild58", "guild58");
+                boot.Server.Push("stRetGuildBattle_SC battle_state=1 left_time=600 state=0 round=1 rhs_name=Rival");
+                Transform battle = null;
+                Assert.True(boot.Run(() => (battle = Module(ModuleEnum.UI_FACTION_BATTLE)) != null
+                    && Text(battle, "SingUp/SignUp/Rule_SignUp/UILabel_Time").StartsWith("00:09:5"), 5f), "no guild battle");
+                const string join = "GUIRoot/UILayer/UI_FACTION_BATTLE(Clone)/SingUp/SignUp/button/Faction_SignUpJoin";
+                List<string> sent = Logged(boot);
+                Do("click " + join);
+                boot.Server.Push("stRetGBReg_SC ret=9");
+                Assert.True(boot.Run(() => Popped("只有长老跟掌门才可以报名"), 5f), "no refusal");
+                Assert.Equal("报 名", Text(battle, "SingUp/SignUp/button/Faction_SignUpJoin/UILabel_5"));
+                Do("click " + join);
+                boot.Server.Push("stRetGBReg_SC ret=0");
+                Assert.True(boot.Run(() => Text(battle, "SingUp/SignUp/button/Faction_SignUpJoin/UILabel_5") == "已报名", 5f), "not signed up");
+                Assert.Equal(2, Count(sent, "stReqGBReg_CS"));
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
+        /// <summary>
+        /// The new guild battle (job 59): the guild home's war row asks for the battle and its area shows both guilds,
+        /// the phase and time left, and each side's rooms by the server's room ids (Xml/newguildbattle); in the
+        /// preparation phase the battle info says there is none yet.
+        /// </summary>
+        [Fact]
+        public void NewGuildBattle_TheWarRowOpensTheAreaWithEachSidesRooms_NoBattleInfoWhilePreparing()
+        {
+            using (Boot boot = new Boot(true))
+            {
+                Transform panel = GuildHome(boot, "guild59", "stReqNewGBInfo_CS -> stRetNewGBInfo_SC state=1 left_time=600 lhs_name=Mine " +
+                    "rhs_name=Rival lhs_list[0].room=1 lhs_list[1].room=2 rhs_list[0].room=1 rhs_list[1].room=3");
+                UICamera.Tap(Row(panel, "home", "门派战").Find("goBtn").gameObject);
+                Transform area = null;
+                Assert.True(boot.Run(() => (area = Module(ModuleEnum.UI_FACTION_COMBATAREA)) != null, 5f), "no battle area");
+                Assert.Equal("Rival", Text(area, "TopReady/Right/Name"));
+                Assert.Equal("准备日", Text(area, "Timer/Date"));
+                Assert.Equal("正殿", Text(area, "Field/FieldPrimary1/TRoot/FieldName/FieldName"));
+                Assert.Equal("积分: 300", Text(area, "Field/FieldPrimary1/TRoot/Points/Value"));
+                Assert.Equal("东偏殿", Text(area, "Field/FieldSecondary1/TRoot/FieldName/FieldName"));
+                Do("click GUIRoot/UILayer/UI_FACTION_COMBATAREA(Clone)/Btn6");
+                Assert.Equal("西偏殿", Text(area, "Field/FieldSecondary1/TRoot/FieldName/FieldName"));
+                Do("click GUIRoot/UILayer/UI_FACTION_COMBATAREA(Clone)/Btn3");
+                Assert.True(Popped("当前为准备日阶段，无任何对战信息"));
+                Assert.Null(Module(ModuleEnum.UI_FACTION_COMBATINFO));
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
+        /// <summary>
+        /// A daily task's "go" (job 62, TaskPanel stepType 41) opens the bubble box, which asks for the box's bubbles
+        /// and shows them.
+        /// </summary>
+        [Fact]
+        public void BubbleBoxTask_ItsGoOpensTheBoxWithTheServersBubbles()
+        {
+            using (Boot boot = new Boot(true))
+            {
+                LoginManager.Account = string.Empty;
+                LoginToCityTests.ToCity(boot, "task62", "task62");
+                boot.Server.AddReply("6310 -> 6311 ubyte:1 uint:3001 uint:0 ubyte:0");
+                boot.Server.AddReply("stReqBubbleBox_CS -> stRetBubbleBox_SC bubble_list[0].bid=301 bubble_list[0].main_type=2 " +
+                    "bubble_list[0].bubble_type=3 bubble_list[0].charid=9 bubble_list[0].name=Giver bubble_list[0].miss_time=60");
+                Global.ActorInfo.Level = 12;   // the task screen opens from level 10
+                Do("click UI_MainTaskAndTeam(Clone)/extend/left");
+                Do("click GUIRoot/UILayer/UI_TASK(Clone)/btnList/ToggleDialy");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("grid/40000003(Clone)/taskName \"泡泡传情\""), 5f), "no daily task");
+                Do("click GUIRoot/UILayer/UI_TASK(Clone)/scrollSprite/scrollView/grid/40000003(Clone)/0");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_PAOPAO_BOX(Clone)/UI_Paopao_gold(Clone)/Label \"Giver\""), 5f), "no bubble box");
+                LoginToCityTests.KickToLogin(boot);
             }
         }
 
@@ -130,6 +357,89 @@ namespace Game.Tests
             Assert.Equal(3u, a.pos);
             Assert.Equal(2, b.room);
             Assert.Equal(1u, b.pos);
+        }
+
+        // ---- helpers ----
+
+        /// <summary>The guild's answers: no red points, no applicants, the guild (level 1, 1888 money, 12/30 members)
+        /// and its activity counts (turntable 1 of 5 used, convoy 1 and robbery 2 used, convoy open, skill level 2).</summary>
+        private static readonly string[] GuildReplies =
+        {
+            "6545 -> 6546 ubyte:0 ubyte:0 ubyte:0 ubyte:0 ubyte:0 ubyte:0",
+            "40630 -> 40631 uint:0",
+            "40635 -> 40636 utf151:Welcome uint:1 utf33:Captain uint:1888 uint:12 uint:30 uint:0 ubyte:0 uint:321 uint:45 ulong:1",
+            "6517 -> 6518 " + Counts(true),
+        };
+
+        private static string Counts(bool convoyOpen)
+        {
+            return "uint:1 uint:5 uint:0 uint:1 uint:2 ubyte:" + (convoyOpen ? 1 : 0) + " uint:1 uint:777 uint:2";
+        }
+
+        /// <summary>A new role in the city, in guild 90 (as the server's 6501 would make it), with the guild's and the
+        /// job's answers; the main menu's guild button opens the guild home: the panel once its rows show.</summary>
+        private static Transform GuildHome(Boot boot, string account, params string[] replies)
+        {
+            LoginManager.Account = string.Empty;
+            LoginToCityTests.ToCity(boot, account, account);
+            foreach (string reply in GuildReplies)
+                boot.Server.AddReply(reply);
+            foreach (string reply in replies)
+                boot.Server.AddReply(reply);
+            Global.ActorInfo.GuildID = 90;
+            Do("click UI_MainMenu(Clone)/topParent/leftList/menpaiBtn");
+            return HomeShown(boot);
+        }
+
+        /// <summary>The guild home once its page is shown (after the server's red points) with the server's counts.</summary>
+        private static Transform HomeShown(Boot boot)
+        {
+            Transform panel = null;
+            Assert.True(boot.Run(() => (panel = Module(ModuleEnum.UI_GUILD_INFO)) != null && panel.Find("home").gameObject.activeSelf
+                && Text(Row(panel, "home", "门派押囚"), "titleTxt1") == "今日剩余：2/3", 5f), "no guild home with its activities");
+            return panel;
+        }
+
+        private static Transform Module(ModuleEnum type)
+        {
+            AppModule module = ModuleManager.GetModuleByType(type);
+            return module != null && module.gameObject.activeInHierarchy ? module.transform : null;
+        }
+
+        /// <summary>The activity row of a guild page ("home", or the welfare page "home(Clone)") by its name.</summary>
+        private static Transform Row(Transform panel, string page, string name)
+        {
+            Transform grid = panel.Find(page + "/active/listPanel/listGrid");
+            for (int i = 0; grid != null && i < grid.childCount; i++)
+                if (Text(grid.GetChild(i), "nameTxt") == name)
+                    return grid.GetChild(i);
+            return null;
+        }
+
+        private static string Text(Transform t, string path)
+        {
+            Transform found = t.Find(path);
+            return found == null ? null : found.GetComponent<UILabel>().plainText;
+        }
+
+        private static bool Popped(string text)
+        {
+            return UIScreen.Describe().Contains("PopGetItems(Clone)/txt \"" + text + "\"");
+        }
+
+        /// <summary>The packets the server stand-in gets from now on, one log line each.</summary>
+        private static List<string> Logged(Boot boot)
+        {
+            List<string> lines = new List<string>();
+            boot.Server.Logged += line => { lock (lines) lines.Add(line); };
+            return lines;
+        }
+
+        private static int Count(List<string> lines, string part)
+        {
+            System.Threading.Thread.Sleep(100);   // the server's thread logs what came
+            lock (lines)
+                return lines.FindAll(l => l.Contains(part)).Count;
         }
     }
 }

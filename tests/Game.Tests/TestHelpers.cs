@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -197,6 +198,7 @@ namespace Game.Tests
             this.cityGuide = cityGuide;
             EngineLoop.Reset();
             ForgetDestroyedListeners();
+            ForgetDestroyedModules();
             SocketManager.Close(false);
             Environment.CurrentDirectory = RepoRoot();
             Server = new GameServer.Server(0, replyFile);
@@ -278,6 +280,22 @@ namespace Game.Tests
                     else
                         map[key] = kept;
                 }
+            }
+        }
+
+        /// <summary>ModuleManager's registry and cache of screens are static as well: drops the screens of a destroyed
+        /// scene, so that a later boot makes its screens anew (a cached task screen would be reused dead).</summary>
+        internal static void ForgetDestroyedModules()
+        {
+            List<ModuleEnum> cached = (List<ModuleEnum>)typeof(ModuleManager).GetField("cacheModuleList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            foreach (string name in new[] { "moduleDictionary", "cacheModuleDictionary" })
+            {
+                Dictionary<ModuleEnum, AppModule> map = (Dictionary<ModuleEnum, AppModule>)typeof(ModuleManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                foreach (ModuleEnum type in new List<ModuleEnum>(map.Keys))
+                    if (map[type] == null)
+                        map.Remove(type);
+                if (name == "cacheModuleDictionary")
+                    cached.RemoveAll(type => !map.ContainsKey(type));
             }
         }
 
@@ -405,6 +423,7 @@ namespace Game.Tests
             Server.Stop();
             EngineLoop.Reset();
             ForgetDestroyedListeners();   // for the tests without a boot that follow
+            ForgetDestroyedModules();
             Toolbar.isLoadComplete = false;   // the resident main screen went with the scene
             Application.streamingAssetsPath = null;
             Application.persistentDataPath = null;
