@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -187,12 +188,17 @@ namespace Game.Tests
         /// <summary>The temp folder holding StreamingAssets/ and persistent/ (deleted on Dispose).</summary>
         public readonly string Folder;
 
-        /// <summary>guidePlayed: marks the first guide battle played (SettingManager), so Main.Setup goes straight to the login screen.</summary>
-        public Boot(bool guidePlayed = true, string replyFile = null)
+        private readonly bool cityGuide;
+
+        /// <summary>guidePlayed: marks the first guide battle played (SettingManager), so Main.Setup goes straight to the login screen.
+        /// cityGuide: keeps the new-player guide of Xml/guide for the role (job 67); without it the guide list is emptied once the
+        /// config is read, as for a player past the guide (a running guide holds map taps and battles, MapSelector, FightManager).</summary>
+        public Boot(bool guidePlayed = true, string replyFile = null, bool cityGuide = false)
         {
+            this.cityGuide = cityGuide;
             EngineLoop.Reset();
             ForgetDestroyedListeners();
-            ForgetCachedScreens();
+            ForgetDestroyedModules();
             SocketManager.Close(false);
             Environment.CurrentDirectory = RepoRoot();
             Server = new GameServer.Server(0, replyFile);
@@ -217,6 +223,11 @@ namespace Game.Tests
             Application.quitRequested = false;
             // Main.xml's server names register once per process (the first name wins).
             ConfigManager.Instance.serverMap.Clear();
+            // So does the guide table (GuideConfig's static lists); the guide's progress starts anew.
+            foreach (string map in new[] { "guideMap", "notifyGuideMap" })
+                ((System.Collections.IDictionary)typeof(GuideConfig).GetField(map, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            GuideConfig.funcGuideIdList.Clear();
+            GuideManager.Instance.Clear();
             SettingManager.Instance.IsPlayedFirstGuideFight = guidePlayed;
             Engine.listenersSet = true;   // Main.Setup runs CmdListener.Setup
 
@@ -272,16 +283,19 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>
-        /// ModuleManager keeps a hidden screen that asks for it (IsNeedCache) for its next Show, under the
-        /// scene's UI layer: an earlier boot's cached screens went with its scene.
-        /// </summary>
-        private static void ForgetCachedScreens()
+        /// <summary>ModuleManager's registry and cache of screens are static as well: drops the screens of a destroyed
+        /// scene, so that a later boot makes its screens anew (a cached task screen would be reused dead).</summary>
+        internal static void ForgetDestroyedModules()
         {
-            foreach (string name in new[] { "cacheModuleDictionary", "cacheModuleList" })
+            List<ModuleEnum> cached = (List<ModuleEnum>)typeof(ModuleManager).GetField("cacheModuleList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            foreach (string name in new[] { "moduleDictionary", "cacheModuleDictionary" })
             {
-                object cache = typeof(ModuleManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-                cache.GetType().GetMethod("Clear").Invoke(cache, null);
+                Dictionary<ModuleEnum, AppModule> map = (Dictionary<ModuleEnum, AppModule>)typeof(ModuleManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+                foreach (ModuleEnum type in new List<ModuleEnum>(map.Keys))
+                    if (map[type] == null)
+                        map.Remove(type);
+                if (name == "cacheModuleDictionary")
+                    cached.RemoveAll(type => !map.ContainsKey(type));
             }
         }
 
@@ -343,6 +357,8 @@ namespace Game.Tests
                 if (done())
                     return true;
                 PlayerHost.BootScene.Frame();
+                if (!cityGuide && ConfigManager.Instance.IsParseConfComplete)
+                    GuideConfig.funcGuideIdList.Clear();
                 if (SocketManager.Instance.IsConnected)
                     Thread.Sleep(1);   // the socket thread's replies arrive in real time
                 if (each != null)
@@ -407,6 +423,7 @@ namespace Game.Tests
             Server.Stop();
             EngineLoop.Reset();
             ForgetDestroyedListeners();   // for the tests without a boot that follow
+            ForgetDestroyedModules();
             Toolbar.isLoadComplete = false;   // the resident main screen went with the scene
             Application.streamingAssetsPath = null;
             Application.persistentDataPath = null;
