@@ -32,10 +32,6 @@ public class EnemyGridItem : MonoBehaviour
         UIEventListener.Get(this.revengeBtn).onClick = OnPkClick;
         this.transform.Find("huaSprite/label").GetComponent<UILabel>().text = LanguageXml.GetLanguage("泡泡");
         this.transform.Find("fucouSprite/label").GetComponent<UILabel>().text = LanguageXml.GetLanguage("复仇");
-        // Every row subscribes to the revenge reply and hero updates. Because of this, the reply
-        // and the following hero update reach all live rows, not only the one that was clicked.
-        ProtoManager.AddMsgListener<ProtoMsg.stRetRevengeOffline_SC>(OnRetRevengeOfflineInfo);
-        HeroManager.AddEventListener("update", OnHeroUpdate);
     }
 
     private void OnDestroy()
@@ -77,16 +73,20 @@ public class EnemyGridItem : MonoBehaviour
 
         ProtoMsg.stReqRevengeOffline_CS cs = new ProtoMsg.stReqRevengeOffline_CS();
         cs.charid = _stEnemyInfo.charid;
+        // Only the clicked row waits for the reply and the hero update that follows it.
+        ProtoManager.AddMsgListener<ProtoMsg.stRetRevengeOffline_SC>(OnRetRevengeOfflineInfo);
         ProtoManager.Send(cs);
     }
 
     void OnRetRevengeOfflineInfo(BaseEvent be)
     {
+        ProtoManager.RemoveMsgListener<ProtoMsg.stRetRevengeOffline_SC>(OnRetRevengeOfflineInfo);
         rvengerInfo = ((ProtoEvent)be).GetData<ProtoMsg.stRetRevengeOffline_SC>();
         // Only a reply with ret 0 leads on: it refreshes the hero list, and the resulting "update"
         // event starts the battle in OnHeroUpdate.
         if (rvengerInfo.ret == 0)
         {
+            HeroManager.AddEventListener("update", OnHeroUpdate);
             HeroManager.UpdateList();
         }
     }
@@ -98,6 +98,7 @@ public class EnemyGridItem : MonoBehaviour
     /// </summary>
     void OnHeroUpdate(BaseEvent be)
     {
+        HeroManager.RemoveEventListener("update", OnHeroUpdate);
         AIGroupInfo  selfGroup;
         AIGroupInfo enemyGroup;
         selfGroup = new AIGroupInfo();
@@ -118,7 +119,6 @@ public class EnemyGridItem : MonoBehaviour
         enemyGroup.TeamList.Add(new AITeamInfo());
         enemyGroup.TeamList[0].TeamID = BattleTeamType.ENEMY_TEAM;
         HeroInfo info = null;
-        // If no reply has been received yet, rvengerInfo is null here.
         foreach(var h in rvengerInfo.hero_list)
         {
             info = HeroInfo.FromEnemy(h);

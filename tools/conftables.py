@@ -191,6 +191,9 @@ ROWS = {
 
 
 # ---- HUD, social and login screens (issue 18) ----
+# The revenge fight (job 44: EnemyGridItem starts BattleAIManager.StartContinueBattle on dungeon 999998).
+ROWS.setdefault("fuben", []).extend([dict(ID=999998, Type=1, Name="仇人刺杀", GroupStr="340001,1", targetStr="340001",
+                                          BattleMapID=10000, LevelLimit=1)])
 
 
 # "grid WIDTH DEPTH NODESIZE ORIGINX ORIGINY ORIGINZ", every cell walkable.
