@@ -191,9 +191,17 @@ ROWS = {
 
 
 # ---- HUD, social and login screens (issue 18) ----
+def add_absent(table, key, rows):
+    """Adds the rows whose id no part above has given the table (the readers Add by id, a second row throws)."""
+    have = set(r[key] for r in ROWS.setdefault(table, []))
+    ROWS[table].extend(r for r in rows if r[key] not in have)
+
+
 # The revenge fight (job 44: EnemyGridItem starts BattleAIManager.StartContinueBattle on dungeon 999998).
-ROWS.setdefault("fuben", []).extend([dict(ID=999998, Type=1, Name="仇人刺杀", GroupStr="340001,1", targetStr="340001",
-                                          BattleMapID=10000, LevelLimit=1)])
+add_absent("fuben", "ID", [dict(ID=999998, Type=1, Name="仇人刺杀", GroupStr="340001,1", targetStr="340001",
+                                BattleMapID=10000, LevelLimit=1)])
+# The icon a mail without attachments shows in the mail list (MailItemGrid: item 100010).
+add_absent("item", "ID", [dict(ID=100010, Name="系统邮件", Type=1, MaxNum=1, Quality=1, Icon=100010)])
 
 
 # "grid WIDTH DEPTH NODESIZE ORIGINX ORIGINY ORIGINZ", every cell walkable.
