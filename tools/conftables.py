@@ -198,8 +198,11 @@ def add_absent(table, key, rows):
 
 
 # The revenge fight (job 44: EnemyGridItem starts BattleAIManager.StartContinueBattle on dungeon 999998).
-add_absent("fuben", "ID", [dict(ID=999998, Type=1, Name="仇人刺杀", GroupStr="340001,1", targetStr="340001",
+add_absent("fuben", "ID", [dict(ID=999998, Name="仇人刺杀", GroupStr="340001,1", ChapterID=9999, targetStr="340001",
                                 BattleMapID=10000, LevelLimit=1)])
+# The guide heroes' poses as an avatar plays them (AvatarAction on another player's profile, job 13).
+LAYOUTS.setdefault("heroActionEffect", "heroId:i actionStr:s128 effectStr:s128")
+add_absent("heroActionEffect", "heroId", [dict(heroId=i, actionStr="103", effectStr="0") for i in (2000, 2001)])
 # The icon a mail without attachments shows in the mail list (MailItemGrid: item 100010).
 add_absent("item", "ID", [dict(ID=100010, Name="系统邮件", Type=1, MaxNum=1, Quality=1, Icon=100010)])
 

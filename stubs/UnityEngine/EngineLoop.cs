@@ -481,7 +481,8 @@ namespace UnityEngine
             if (parent != null) root.m_transform.SetParent(parent, worldStays);
             if (pos.HasValue) root.m_transform.position = pos.Value;
             if (rot.HasValue) root.m_transform.rotation = rot.Value;
-            foreach (KeyValuePair<Object, Object> kv in map) if (kv.Key is Component) CopyFields((Component)kv.Key, (Component)kv.Value, map);
+            // a transform's place and links are CloneTree's (copying them would give the root the original's parent)
+            foreach (KeyValuePair<Object, Object> kv in map) if (kv.Key is Component && !(kv.Key is Transform)) CopyFields((Component)kv.Key, (Component)kv.Value, map);
             if (root.activeInHierarchy) ActivationChanged(root);
             return map[original];
         }
