@@ -197,6 +197,20 @@ def add_absent(table, key, rows):
     ROWS[table].extend(r for r in rows if r[key] not in have)
 
 
+# The HUD's feature buttons (their AppInfo ids in src/Resources/prefabs.txt: Toolbar reads each id's row): the server's
+# open list shows them, its red-dot list marks them (pointType 1). 101 (the ranking) has the unlock notice (AppOpenPanel:
+# intro, icon by number); 901 is the hot-update feature, the Lua screen UI_Lua_Notice on MainMenu's luaNoticeBtn
+# (MainMenu.CheckHotUpdateApp).
+add_absent("appOpen", "id", [dict(id=i, condition="1-1", pointType=1, name=n) for i, n in (
+    (5, "商城"), (6, "邮件"), (17, "招募"), (22, "经脉"), (23, "宝石"), (46, "福利"), (52, "副本"), (62, "首充"),
+    (88, "活动"), (96, "我要变强"), (104, "在线礼包"), (111, "炼化"))]
+    + [dict(id=101, condition="1-1", isNotice=1, pointType=1, name="排行榜", intro="排行榜已开启，快去看看谁是江湖第一", spriteName="101"),
+       dict(id=901, condition="1-1", name="江湖公告", hotUpdate=1, path="topParent/topList/luaNoticeBtn",
+            moduleName="UI_Lua_Notice")])
+# The next features to unlock, shown on the HUD by the hero's level (AppOpenTips).
+LAYOUTS["appOpenTips"] = "id:i openLevel:i name:s24 resId:i"
+ROWS.setdefault("appOpenTips", []).extend([dict(id=1, openLevel=10, name="排行榜", resId=101),
+                                           dict(id=2, openLevel=30, name="炼化", resId=111)])
 # The revenge fight (job 44: EnemyGridItem starts BattleAIManager.StartContinueBattle on dungeon 999998).
 add_absent("fuben", "ID", [dict(ID=999998, Name="仇人刺杀", GroupStr="340001,1", ChapterID=9999, targetStr="340001",
                                 BattleMapID=10000, LevelLimit=1)])
