@@ -501,39 +501,57 @@ namespace Game.Tests
             }
         }
 
+        // Job 60 (and 44's tab): MainMenu's jianghuBtn shows the friends screen, which asks for the lists (40002) and shows
+        // the friends online first, then by level; accepting the applicant (40009) adds it once the server confirms (40003
+        // type 1); the third tab asks for the enemies.
         [Fact]
-        public void Friends_ListReplyIsSortedOnlineFirstThenByLevelAndKeepsOnlineStates()
+        public void Friends_TheScreenListsOnlineFirstThenByLevel_AnAcceptedApplicantJoins_TheThirdTabAsksForTheEnemies()
         {
+            Engine.GivenActor("me", 5);
             if (PlayerManager.Instance.GetPlayerList() == null)
                 PlayerManager.Instance.Setup();   // as Main.Setup: the friend marks go on the roles in the scene
-            RelationshipManager friends = RelationshipManager.Instance;
-            int events = 0;
-            Action<BaseEvent> onList = e => events++;
-            RelationshipManager.AddEventListener(RelationshipEvent.GET_FRIEND_LIST, onList);
-            try
+            using (Peer peer = new Peer())
             {
-                using (Peer peer = new Peer())
+                RelationManager.Instance.Setup();   // as the first city entry does (SceneManager)
+                ModuleManager.Show(ModuleEnum.UI_FRIEND);
+                try
                 {
-                    friends.GetFriendList();
-                    ByteArray sent;
-                    Assert.Equal(40002u, peer.Read(out sent));
+                    boot.Expect(peer, 40002u);
                     ByteArray list = new ByteArray();
                     list.WriteUnsignedShort(0);
-                    list.WriteUnsignedInt(3);
+                    list.WriteUnsignedInt(2);
                     Friend(list, 11, "offline50", 50, false);
                     Friend(list, 12, "online10", 10, true);
-                    Friend(list, 13, "online20", 20, true);
                     peer.Send(40003u, list);
-                    Peer.Pump(() => events == 1);
-                    Assert.Equal(new ulong[] { 13, 12, 11 }, friends.FriendList.ConvertAll(f => f.UserID));
-                    Assert.True(friends.IsFriend(11));
-                    Assert.True(friends.IsOnline(12));
-                    Assert.False(friends.IsOnline(11));
+                    ByteArray applicants = new ByteArray();
+                    applicants.WriteUnsignedInt(1);
+                    Friend(applicants, 13, "applicant", 20, true);
+                    peer.Send(40010u, applicants);
+                    Transform panel = ModuleManager.GetModuleByType(ModuleEnum.UI_FRIEND).transform;
+                    Transform friends = panel.Find("friendMain/friend/friendPanel/friendGrid");
+                    Transform applyRows = panel.Find("friendMain/apply/applyPanel/applyGrid");
+                    Pump(() => friends.childCount == 2 && applyRows.childCount == 1);
+                    Assert.Equal("Lv.10 online10", Label(friends.GetChild(0), "nameLabel"));
+                    Assert.Equal("Lv.50 offline50", Label(friends.GetChild(1), "nameLabel"));
+
+                    UICamera.Tap(applyRows.GetChild(0).Find("okSprite").gameObject);
+                    Assert.Equal(13ul, boot.Expect(peer, 40009u).ReadUnsignedLong());
+                    ByteArray added = new ByteArray();
+                    added.WriteUnsignedShort(1);
+                    added.WriteUnsignedInt(1);
+                    Friend(added, 13, "applicant", 20, true);
+                    peer.Send(40003u, added);
+                    Pump(() => friends.childCount == 3);
+                    Assert.Equal("Lv.20 applicant", Label(friends.GetChild(0), "nameLabel"));
+                    Assert.Equal("好友(2/3)", Label(panel, "friendMain/friendSprite/friendLabel"));
+
+                    UICamera.Tap(panel.Find("tagGroup/2").gameObject);
+                    boot.ExpectProto<stReqEnemyList_CS>(peer);
                 }
-            }
-            finally
-            {
-                RelationshipManager.RemoveEventListener(RelationshipEvent.GET_FRIEND_LIST, onList);
+                finally
+                {
+                    ModuleManager.Hide(ModuleEnum.UI_FRIEND);
+                }
             }
         }
 
@@ -585,34 +603,185 @@ namespace Game.Tests
             }
         }
 
+        // Job 64: MainMenu's youjianBtn shows the mail screen: it asks for the mail (40121), whose pages arrive as one list
+        // (the unread tab shows the unread mails); opening one asks the server (40123) and shows it, its claim (40125)
+        // marks it claimed and moves it to the read tab, where opening it again asks nothing.
         [Fact]
-        public void Mail_ListOverTwoPagesArrivesAsOneModelSplitIntoReadAndUnread()
+        public void Mail_PagesListTheUnreadMails_OpeningOneShowsIt_ItsClaimMovesItToTheReadTab()
         {
-            MailManager mail = MailManager.Instance;
-            List<MailModel> models = new List<MailModel>();
-            Action<BaseEvent> onModel = e => models.Add((MailModel)((MailEvent)e).data);
-            MailManager.AddEventListener(MailEvent.MAIL_MODEL, onModel);
-            mail.AddCmdListener();
-            try
+            using (Peer peer = new Peer())
             {
-                using (Peer peer = new Peer())
+                ModuleManager.Show(ModuleEnum.UI_MAIL);
+                try
                 {
-                    mail.RequestMailModel();
-                    ByteArray sent;
-                    Assert.Equal(40121u, peer.Read(out sent));
-                    peer.Send(40122u, MailPage(2, 1, 1, MailStateConst.UN_READ, 2, 1));
+                    boot.Expect(peer, 40121u);
+                    peer.Send(40122u, MailPage(2, 1, 1, MailStateConst.UN_READ, 2, MailStateConst.READ));
                     peer.Send(40122u, MailPage(2, 2, 3, MailStateConst.UN_READ));
-                    Peer.Pump(() => models.Count == 1);
-                    Assert.Equal(3u, models[0].count);
-                    Assert.Equal(new uint[] { 1, 3 }, new List<uint>(models[0].mailUnReadListMap.Keys).ToArray());
-                    Assert.True(models[0].mailReadListMap.ContainsKey(2));
-                    Assert.Equal("mail 3", models[0].mailListMap[3].title);
+                    Transform panel = ModuleManager.GetModuleByType(ModuleEnum.UI_MAIL).transform;
+                    Transform rows = panel.Find("mailCont/mailList/hasGrid");
+                    Pump(() => rows.gameObject.activeSelf && rows.GetChild(1).gameObject.activeSelf);
+                    Assert.Equal("mail 1", Label(rows.GetChild(0), "Info/titleTxt"));
+                    Assert.Equal("mail 3", Label(rows.GetChild(1), "Info/titleTxt"));
+                    Assert.False(rows.GetChild(2).gameObject.activeSelf);
+
+                    UICamera.Tap(rows.GetChild(0).gameObject);
+                    Assert.Equal(1u, boot.Expect(peer, 40123u).ReadUnsignedInt());
+                    peer.Send(40124u, Result(0));
+                    Pump(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_MAIL_DETAIL));
+                    Transform detail = ModuleManager.GetModuleByType(ModuleEnum.UI_MAIL_DETAIL).transform;
+                    Assert.Equal("mail 1", Label(detail, "mailTitleTxt"));
+                    UICamera.Tap(detail.Find("rewardCont/getRewardBtn").gameObject);
+                    Assert.Equal(1u, boot.Expect(peer, 40125u).ReadUnsignedInt());
+                    peer.Send(40126u, Result(0));
+                    Pump(() => detail.Find("rewardCont/hadRewardSp").gameObject.activeSelf);
+                    Assert.Equal("mail 3", Label(rows.GetChild(0), "Info/titleTxt"));
+                    Assert.False(rows.GetChild(1).gameObject.activeSelf);
+
+                    ModuleManager.Hide(ModuleEnum.UI_MAIL_DETAIL);
+                    UICamera.Tap(panel.Find("tagGroup/1").gameObject);
+                    Assert.Equal(new[] { "mail 2", "mail 1" }, new[] { Label(rows.GetChild(0), "Info/titleTxt"), Label(rows.GetChild(1), "Info/titleTxt") });
+                    UICamera.Tap(rows.GetChild(1).gameObject);
+                    Assert.True(ModuleManager.CheckModuleIsShow(ModuleEnum.UI_MAIL_DETAIL));
+                    Assert.Equal(0, peer.Available);
+                }
+                finally
+                {
+                    ModuleManager.Hide(ModuleEnum.UI_MAIL_DETAIL);
+                    ModuleManager.Hide(ModuleEnum.UI_MAIL);
                 }
             }
-            finally
+        }
+
+        // Job 14: the profile's message board (ActorInfoPanel's MesePanel asks for the own card): it lists the moods; a
+        // message left under one (an empty one is refused) goes out with the mood's date and shows once the server's
+        // refreshed card arrives; an own mood is deleted after the alert when the server confirms.
+        [Fact]
+        public void SocialCard_ListsTheMoods_LeavesAMessageUnderOne_DeletesAMood()
+        {
+            Engine.GivenActor("me", 5);
+            using (Peer peer = new Peer())
             {
-                mail.Dispose();
-                MailManager.RemoveEventListener(MailEvent.MAIL_MODEL, onModel);
+                SocialInfoManager.DispatchEvent(new SocialInfoEvent(SocialInfoEvent.OPEN_SOCIAL_PANEL, 5ul));
+                Assert.Equal(5ul, boot.ExpectProto<stReqGetTwExtraInfo_CS>(peer).charid);
+                stRetGetTwExtraInfo_SC card = Card(100, 200);
+                peer.SendProto(card);
+                Pump(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_Information_Blue));
+                Transform info = ModuleManager.GetModuleByType(ModuleEnum.UI_Information_Blue).transform.Find("Info");
+                Transform moods = info.Find("MessageScorllView/container");
+                try
+                {
+                    Pump(() => moods.childCount == 2);
+                    Assert.Equal("me", Label(info, "Name"));
+                    Assert.Equal("mood 200", Label(moods.Find("200"), "content"));
+
+                    UICamera.Tap(moods.Find("200/messageBtn").gameObject);
+                    UICamera.Tap(info.Find("WriteMessage/Info/Ok").gameObject);   // nothing typed: refused, nothing sent
+                    info.Find("WriteMessage/Info/messageInput").GetComponent<UIInput>().value = "well said";
+                    UICamera.Tap(info.Find("WriteMessage/Info/Ok").gameObject);
+                    stReqLeaveMessage_CS left = boot.ExpectProto<stReqLeaveMessage_CS>(peer);
+                    Assert.Equal(200u, left.date);
+                    Assert.Equal("well said", left.messae);
+                    peer.SendProto(new stRetLeaveMessage_SC());
+                    boot.ExpectProto<stReqGetTwExtraInfo_CS>(peer);
+                    stFansMessageInfo message = new stFansMessageInfo();
+                    message.name = "me";
+                    message.message = "well said";
+                    card = Card(100, 200);
+                    card.message_list[1].message_list.Add(message);
+                    peer.SendProto(card);
+                    Pump(() => Child(Child(moods, "200"), "0") != null);
+                    Assert.Equal("me:well said", Label(moods.Find("200"), "0"));
+
+                    UICamera.Tap(moods.Find("100/content").gameObject);
+                    UICamera.Tap(UnityEngine.Object.FindObjectOfType<Alert>().transform.Find("okBtn").gameObject);
+                    Assert.Equal(100u, boot.ExpectProto<stReqDelMessage_CS>(peer).date);
+                    stRetDelMessage_SC deleted = new stRetDelMessage_SC();
+                    deleted.date = 100;
+                    peer.SendProto(deleted);
+                    Pump(() => moods.childCount == 1);
+                }
+                finally
+                {
+                    SocialInfoManager.DispatchEvent(new SocialInfoEvent(SocialInfoEvent.CLOSE_SOCIAL_PANEL));
+                }
+            }
+        }
+
+        // Job 13: another player's profile (the chat's look button) asks for it and shows the first hero with its skills'
+        // kinds, one label under each skill, the unused labels hidden.
+        [Fact]
+        public void PlayerProfile_ShowsTheFirstHerosSkillsUnderTheirSlots()
+        {
+            using (Peer peer = new Peer())
+            {
+                ModuleManager.Show(ModuleEnum.UI_PLAYER_INFO, new PlayerData(555, 0), false, false, true);
+                try
+                {
+                    Assert.Equal(555ul, boot.ExpectProto<stReqViewUserProfile_CS>(peer).vcharid);
+                    stRetViewUserProfile_SC profile = new stRetViewUserProfile_SC();
+                    foreach (uint baseId in new uint[] { 2000, 2001 })
+                    {
+                        stViewHeroInfo hero = new stViewHeroInfo();
+                        hero.baseid = baseId;
+                        hero.name = "hero" + baseId;
+                        hero.level = 30;
+                        hero.attr = new stViewHeroAttr();
+                        hero.equip = new stViewEquip();
+                        hero.skills.Add(600001);
+                        profile.heros.Add(hero);
+                    }
+                    peer.SendProto(profile);
+                    Transform panel = ModuleManager.GetModuleByType(ModuleEnum.UI_PLAYER_INFO).transform;
+                    Pump(() => Label(panel, "preview/nameLabel") == "Lv.30 hero2000");
+                    Assert.Equal("普攻", Label(panel, "info/skillLabelGrid/Label0"));
+                    Assert.False(panel.Find("info/skillLabelGrid/Label1").gameObject.activeSelf);
+                }
+                finally
+                {
+                    ModuleManager.Hide(ModuleEnum.UI_PLAYER_INFO);
+                }
+            }
+        }
+
+        // Jobs 43 and 63: a duel invitation and a team invitation each put their notice icon on the toolbar; the icons
+        // open the duel invitations (asked for, stReqChallengeInvitation_CS) and the team invitations.
+        [Fact]
+        public void NoticeIcons_ADuelAndATeamInvitationPutTheirIconsUp_WhichOpenTheirScreens()
+        {
+            Engine.GivenActor("me", 5);
+            TeamManager.Instance.Setup();
+            using (Peer peer = new Peer())
+            {
+                Toolbar.Instance.Show();   // as the city's map does
+                stNotifyChallengeInvite_SC duel = new stNotifyChallengeInvite_SC();
+                peer.SendProto(duel);
+                stTeamInvite invite = new stTeamInvite();
+                invite.id = 801;
+                invite.username = "leader";
+                invite.level = 30;
+                invite.time_end = 4000000000;
+                peer.SendProto(invite);
+                Transform toolbar = Toolbar.Instance.transform;
+                Pump(() => Child(toolbar, "PkApplyNotifyGrid(Clone)") != null && Child(toolbar, "InviteNotifyGrid(Clone)") != null);
+                try
+                {
+                    UICamera.Tap(toolbar.Find("PkApplyNotifyGrid(Clone)").gameObject);
+                    Assert.True(ModuleManager.CheckModuleIsShow(ModuleEnum.UI_PK_APPLY_PANEL));
+                    boot.ExpectProto<stReqChallengeInvitation_CS>(peer);
+
+                    UICamera.Tap(toolbar.Find("InviteNotifyGrid(Clone)").gameObject);
+                    Pump(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_TEAM_INVITE_PANEL));
+                    Transform rows = ModuleManager.GetModuleByType(ModuleEnum.UI_TEAM_INVITE_PANEL).transform.Find("list/listPanel/listGrid");
+                    Assert.Equal("leader Lv30", Label(rows.GetChild(0), "infoTxt"));
+                }
+                finally
+                {
+                    ModuleManager.Hide(ModuleEnum.UI_PK_APPLY_PANEL);
+                    ModuleManager.Hide(ModuleEnum.UI_TEAM_INVITE_PANEL);
+                    NotifyManager.Instance.Clear();
+                    TeamManager.Instance.Clear();
+                    Toolbar.Instance.Hide();
+                }
             }
         }
 
@@ -706,6 +875,41 @@ namespace Game.Tests
             b.WriteBytes(new byte[24]);   // last offline, relation exp/max/level, icon
         }
 
+        /// <summary>The child of that name, if there is one (Find on a placeholder makes a blank one).</summary>
+        private static Transform Child(Transform t, string name)
+        {
+            for (int i = 0; t != null && i < t.childCount; i++)
+                if (t.GetChild(i).name == name)
+                    return t.GetChild(i);
+            return null;
+        }
+
+        /// <summary>A ushort result (0: done).</summary>
+        private static ByteArray Result(uint code)
+        {
+            ByteArray b = new ByteArray();
+            b.WriteUnsignedShort(code);
+            return b;
+        }
+
+        /// <summary>The own card (charid 5, blue) with a mood of each date ("mood DATE").</summary>
+        private static stRetGetTwExtraInfo_SC Card(params uint[] dates)
+        {
+            stRetGetTwExtraInfo_SC card = new stRetGetTwExtraInfo_SC();
+            card.charid = 5;
+            card.name = "me";
+            card.color = (uint)SocialInfoManager.Skin.Blue;
+            card.pos_id = 9999;
+            foreach (uint date in dates)
+            {
+                stMessageInfo mood = new stMessageInfo();
+                mood.date = date;
+                mood.message = "mood " + date;
+                card.message_list.Add(mood);
+            }
+            return card;
+        }
+
         private static TeamMember Member(ulong id, string name)
         {
             TeamMember m = new TeamMember();
@@ -714,7 +918,7 @@ namespace Game.Tests
             return m;
         }
 
-        /// <summary>A 40122 page: total pages, this page, then (mail id, state) pairs without rewards.</summary>
+        /// <summary>A 40122 page: total pages, this page, then (mail id, state) pairs, each mail with five of item 1001.</summary>
         private static ByteArray MailPage(uint pages, uint page, params uint[] idState)
         {
             ByteArray b = new ByteArray();
@@ -728,8 +932,10 @@ namespace Game.Tests
                 b.WriteUnsignedInt(0);
                 b.WriteUTFBytes("mail " + idState[i], 51);
                 b.WriteUTFBytes("text", 401);
-                b.WriteUnsignedShort(0);
-                b.WriteBytes(new byte[32]);
+                b.WriteUnsignedShort(1);
+                b.WriteUnsignedInt(1001);
+                b.WriteUnsignedInt(5);
+                b.WriteBytes(new byte[24]);
             }
             return b;
         }
