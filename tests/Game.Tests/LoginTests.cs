@@ -142,6 +142,67 @@ namespace Game.Tests
             }
         }
 
+        // Job 3: the login screen's server button lists Main.xml's servers with the state the server gives (1640); an
+        // open one is chosen and the list closes, a closed one opens the maintenance notice instead.
+        [Fact]
+        public void TheServerListShowsEachServersStateAndAClosedOneOpensTheMaintenanceNotice()
+        {
+            using (Boot boot = new Boot(true))
+            {
+                boot.Server.AddReply("1384 -> 1640 uint:2 ushort:1 uint:5 ubyte:0 ushort:2 uint:0 ubyte:1");
+                boot.ToLogin(30f);
+                Do("click UI_LOGIN_FIRST(Clone)/serverBtn");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("leftGrid/0/columnLabel \"001-010\""), 5f), "no server columns");
+                Do("click UI_LOGIN_SERVER(Clone)/leftPanel/leftGrid/0");
+                string screen = UIScreen.Describe();
+                foreach (string row in new[] { "1/nameLabel \"本地服\"", "1/statusLabel \"正常\"", "2/nameLabel \"本地二服\"", "2/statusLabel \"维护\"" })
+                    Assert.Contains("UI_LOGIN_SERVER(Clone)/rightPanel/rightGrid/" + row, screen);
+
+                Do("click UI_LOGIN_SERVER(Clone)/rightPanel/rightGrid/2");
+                Assert.True(ModuleManager.CheckModuleIsShow(ModuleEnum.UI_SYS_TEXT_NOTIFY_PANEL));
+                Assert.Equal(1u, LoginManager.ServerID);
+                ModuleManager.Hide(ModuleEnum.UI_SYS_TEXT_NOTIFY_PANEL);
+                Do("click UI_LOGIN_SERVER(Clone)/rightPanel/rightGrid/1");
+                Assert.False(ModuleManager.CheckModuleIsShow(ModuleEnum.UI_LOGIN_SERVER));
+                Assert.Contains("UI_LOGIN_FIRST(Clone)/serverNameLabel \"本地服\"", UIScreen.Describe());
+            }
+        }
+
+        // Job 10 in the city: the server's open list shows its features' buttons; a newly opened feature with a notice is
+        // announced and, once tapped, its button shows; a level-up shows its panel, which reveals the new values and
+        // closes on a tap (its particle loaded).
+        [Fact]
+        public void InTheCityTheOpenListShowsItsButtonsANewFeatureIsAnnouncedAndALevelUpShowsItsPanel()
+        {
+            LoginManager.Account = string.Empty;
+            GuideConfig.funcGuideIdList.Clear();
+            using (Boot boot = new Boot(true))
+            {
+                boot.Server.AddReply("stReqSceneUserInfo_CS -> stFunOpenList funcid=6,24");
+                ToCity(boot, "opener9", "opener9");
+                Func<string, bool> shown = path => MainMenu.Instance.transform.Find("topParent/" + path).gameObject.activeSelf;
+                Assert.True(boot.Run(() => shown("topList/youjianBtn"), 5f), "the open list shows no button");
+                Assert.True(shown("leftList/menpaiBtn"));
+                Assert.False(shown("leftList/paihangBtn") || shown("topList/zhaomuBtn"));
+
+                boot.Server.Push("stRetFunOpen id=101");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_APP_OPEN(Clone)/introLabel \"排行榜已开启"), 5f), "no unlock notice");
+                Do("click GUIRoot/UILayer/UI_APP_OPEN(Clone)/bgSprite");
+                Assert.True(boot.Run(() => !ModuleManager.CheckModuleIsShow(ModuleEnum.UI_APP_OPEN), 5f));
+                Assert.True(shown("leftList/paihangBtn"));
+
+                foreach (string level in new[] { "uint:25 uint:1 uint:1 uint:0 ulong:250 ulong:1000 uint:12345", "uint:26 uint:1 uint:1 uint:0 ulong:10 ulong:1200 uint:13000" })
+                    boot.Server.Push("5010 ushort:0 ulong:1 uint:2001 " + level + " uint:500 uint:500 uint:100 uint:90 uint:80 uint:70 uint:60 uint:5 uint:5 uint:5 uint:5 uint:0");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_LEVEL_UP_PANEL(Clone)/Panel2/addPropTxt5 "), 5f), "no level-up panel");
+                Assert.Contains("UI_LEVEL_UP_PANEL(Clone)/Panel2/addPropTxt0 \"13000\"", UIScreen.Describe());
+                Assert.Contains("UI_LEVEL_UP_PANEL(Clone)/Panel1/titleTexture/levelTxt \"26\"", UIScreen.Describe());
+                Do("wait 0.2");   // the reveal's last step
+                Do("click GUIRoot/UILayer/UI_LEVEL_UP_PANEL(Clone)/mask");
+                Assert.True(boot.Run(() => !ModuleManager.CheckModuleIsShow(ModuleEnum.UI_LEVEL_UP_PANEL), 5f), "the level-up panel stays");
+                KickToLogin(boot);
+            }
+        }
+
         [Fact]
         public void InTheCityATapOnTheGroundWalksTheHeroTowardsTheTappedPoint()
         {

@@ -62,7 +62,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WithScriptHotUpdateOnTheStartBootsTheScriptsAndALuaScreenShownByNameRunsItsStartAndShow()
+        public void WithScriptHotUpdateOnTheStartBootsTheScriptsAndTheHotUpdateFeaturesButtonShowsItsLuaScreen()
         {
             using (Boot boot = new Boot())
             {
@@ -78,15 +78,26 @@ namespace Game.Tests
                 LuaState lua = ioo.gameManager.uluaMgr.lua;
                 Assert.NotNull(lua["Network"]);   // made by the entry script
 
-                // As MainMenu's hot-update feature button shows a Lua screen by its name.
-                ModuleManager.Show("UI_Lua_Notice", "notice", true, true);
+                // The open list holds the hot-update feature (appOpen 901): MainMenu shows its button, which shows the
+                // feature's Lua screen by its name.
+                MainMenu.Instance.Show();   // as the city's toolbar does
+                GameObject button = MainMenu.Instance.transform.Find("topParent/topList/luaNoticeBtn").gameObject;
+                using (Peer peer = new Peer())
+                {
+                    ProtoMsg.stFunOpenList open = new ProtoMsg.stFunOpenList();
+                    open.funcid.Add(901);
+                    peer.SendProto(open);
+                    Assert.True(boot.Run(() => button.activeSelf, 2f));
+                }
+                UICamera.Tap(button);
                 Assert.True(boot.Run(() => true.Equals(lua["LuaNotice.started"]), 2f));
 
                 GameObject screen = GameObject.Find("LuaNotice");
                 Assert.NotNull(screen.GetComponent<BaseLua>());
                 Assert.Equal(1.0, (double)lua["LuaNotice.showCount"]);
-                Assert.Equal("notice", lua["LuaNotice.data"]);
                 Assert.Same(screen, lua["LuaNotice.gameObject"]);
+                MainMenu.Instance.Hide();
+                AppOpenManager.Clear();
             }
         }
     }
