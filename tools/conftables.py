@@ -354,6 +354,34 @@ ROWS.setdefault("task", []).extend([
 
 
 # ---- HUD, social and login screens (issue 18) ----
+def add_absent(table, key, rows):
+    """Adds the rows whose id no part above has given the table (the readers Add by id, a second row throws)."""
+    have = set(r[key] for r in ROWS.setdefault(table, []))
+    ROWS[table].extend(r for r in rows if r[key] not in have)
+
+
+# The HUD's feature buttons (their AppInfo ids in src/Resources/prefabs.txt: Toolbar reads each id's row): the server's
+# open list shows them, its red-dot list marks them (pointType 1). 101 (the ranking) has the unlock notice (AppOpenPanel:
+# intro, icon by number); 901 is the hot-update feature, the Lua screen UI_Lua_Notice on MainMenu's luaNoticeBtn
+# (MainMenu.CheckHotUpdateApp).
+add_absent("appOpen", "id", [dict(id=i, condition="1-1", pointType=1, name=n) for i, n in (
+    (5, "商城"), (6, "邮件"), (17, "招募"), (22, "经脉"), (23, "宝石"), (46, "福利"), (52, "副本"), (62, "首充"),
+    (88, "活动"), (96, "我要变强"), (104, "在线礼包"), (111, "炼化"))]
+    + [dict(id=101, condition="1-1", isNotice=1, pointType=1, name="排行榜", intro="排行榜已开启，快去看看谁是江湖第一", spriteName="101"),
+       dict(id=901, condition="1-1", name="江湖公告", hotUpdate=1, path="topParent/topList/luaNoticeBtn",
+            moduleName="UI_Lua_Notice")])
+# The next features to unlock, shown on the HUD by the hero's level (AppOpenTips).
+LAYOUTS["appOpenTips"] = "id:i openLevel:i name:s24 resId:i"
+ROWS.setdefault("appOpenTips", []).extend([dict(id=1, openLevel=10, name="排行榜", resId=101),
+                                           dict(id=2, openLevel=30, name="炼化", resId=111)])
+# The revenge fight (job 44: EnemyGridItem starts BattleAIManager.StartContinueBattle on dungeon 999998).
+add_absent("fuben", "ID", [dict(ID=999998, Name="仇人刺杀", GroupStr="340001,1", ChapterID=9999, targetStr="340001",
+                                BattleMapID=10000, LevelLimit=1)])
+# The guide heroes' poses as an avatar plays them (AvatarAction on another player's profile, job 13).
+LAYOUTS.setdefault("heroActionEffect", "heroId:i actionStr:s128 effectStr:s128")
+add_absent("heroActionEffect", "heroId", [dict(heroId=i, actionStr="103", effectStr="0") for i in (2000, 2001)])
+# The icon a mail without attachments shows in the mail list (MailItemGrid: item 100010).
+add_absent("item", "ID", [dict(ID=100010, Name="系统邮件", Type=1, MaxNum=1, Quality=1, Icon=100010)])
 
 
 # "grid WIDTH DEPTH NODESIZE ORIGINX ORIGINY ORIGINZ", every cell walkable.
