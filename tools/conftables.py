@@ -361,13 +361,13 @@ def add_absent(table, key, rows):
 
 
 # The HUD's feature buttons (their AppInfo ids in src/Resources/prefabs.txt: Toolbar reads each id's row): the server's
-# open list shows them, its red-dot list marks them (pointType 1). 101 (the ranking) has the unlock notice (AppOpenPanel:
+# open list shows them, its red-dot list marks them (pointType 1). 17 (recruit) has the unlock notice (AppOpenPanel:
 # intro, icon by number); 901 is the hot-update feature, the Lua screen UI_Lua_Notice on MainMenu's luaNoticeBtn
 # (MainMenu.CheckHotUpdateApp).
 add_absent("appOpen", "id", [dict(id=i, condition="1-1", pointType=1, name=n) for i, n in (
-    (5, "商城"), (6, "邮件"), (17, "招募"), (22, "经脉"), (23, "宝石"), (46, "福利"), (52, "副本"), (62, "首充"),
+    (5, "商城"), (6, "邮件"), (22, "经脉"), (23, "宝石"), (46, "福利"), (52, "副本"), (62, "首充"),
     (88, "活动"), (96, "我要变强"), (104, "在线礼包"), (111, "炼化"))]
-    + [dict(id=101, condition="1-1", isNotice=1, pointType=1, name="排行榜", intro="排行榜已开启，快去看看谁是江湖第一", spriteName="101"),
+    + [dict(id=17, condition="1-1", isNotice=1, pointType=1, name="招募", intro="招募已开启，快去招募侠客", spriteName="17"),
        dict(id=901, condition="1-1", name="江湖公告", hotUpdate=1, path="topParent/topList/luaNoticeBtn",
             moduleName="UI_Lua_Notice")])
 # The next features to unlock, shown on the HUD by the hero's level (AppOpenTips).

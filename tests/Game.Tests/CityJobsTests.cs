@@ -74,7 +74,9 @@ namespace Game.Tests
             GuideConfig.funcGuideIdList.Clear();
             using (Boot boot = new Boot(true))
             {
+                boot.Server.AddReply("stReqSceneUserInfo_CS -> stFunOpenList funcid=52");   // the dungeon button shows
                 LoginToCityTests.ToCity(boot, "story31", "story31");
+                Assert.True(boot.Run(() => MainMenu.Instance.transform.Find("bottomParent/bottomList/fubenBtn").gameObject.activeSelf, 5f), "no dungeon button");
                 List<string> sent = Logged(boot);
                 boot.Server.AddReply("6200 -> 6201 uint:1 uint:10101 uint:0 uint:5 uint:0");   // stage 10101: no star, 5 tries
                 boot.Server.AddReply("6200 -> 6209 uint:0");

@@ -381,7 +381,9 @@ namespace Game.Tests
         private static Transform GuildHome(Boot boot, string account, params string[] replies)
         {
             LoginManager.Account = string.Empty;
+            boot.Server.AddReply("stReqSceneUserInfo_CS -> stFunOpenList funcid=24");   // the guild button shows
             LoginToCityTests.ToCity(boot, account, account);
+            Assert.True(boot.Run(() => MainMenu.Instance.transform.Find("topParent/leftList/menpaiBtn").gameObject.activeSelf, 5f), "no guild button");
             foreach (string reply in GuildReplies)
                 boot.Server.AddReply(reply);
             foreach (string reply in replies)

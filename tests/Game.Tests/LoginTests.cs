@@ -183,13 +183,13 @@ namespace Game.Tests
                 Func<string, bool> shown = path => MainMenu.Instance.transform.Find("topParent/" + path).gameObject.activeSelf;
                 Assert.True(boot.Run(() => shown("topList/youjianBtn"), 5f), "the open list shows no button");
                 Assert.True(shown("leftList/menpaiBtn"));
-                Assert.False(shown("leftList/paihangBtn") || shown("topList/zhaomuBtn"));
+                Assert.False(shown("topList/zhaomuBtn"));
 
-                boot.Server.Push("stRetFunOpen id=101");
-                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_APP_OPEN(Clone)/introLabel \"排行榜已开启"), 5f), "no unlock notice");
+                boot.Server.Push("stRetFunOpen id=17");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_APP_OPEN(Clone)/introLabel \"招募已开启"), 5f), "no unlock notice");
                 Do("click GUIRoot/UILayer/UI_APP_OPEN(Clone)/bgSprite");
                 Assert.True(boot.Run(() => !ModuleManager.CheckModuleIsShow(ModuleEnum.UI_APP_OPEN), 5f));
-                Assert.True(shown("leftList/paihangBtn"));
+                Assert.True(shown("topList/zhaomuBtn"));
 
                 foreach (string level in new[] { "uint:25 uint:1 uint:1 uint:0 ulong:250 ulong:1000 uint:12345", "uint:26 uint:1 uint:1 uint:0 ulong:10 ulong:1200 uint:13000" })
                     boot.Server.Push("5010 ushort:0 ulong:1 uint:2001 " + level + " uint:500 uint:500 uint:100 uint:90 uint:80 uint:70 uint:60 uint:5 uint:5 uint:5 uint:5 uint:0");
