@@ -3,10 +3,10 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The player's bag, one list per source (ItemEnum: bag items, hero pieces, equipment pieces),
-/// each keyed by the item's server id. UpdateList asks the server for one list (6150 with the
-/// type); the whole list comes back in 6151 and ITEM_UPDATE is dispatched. Changes come in 6154
-/// (CmdListener_6154 → OnItemChange): each record is an item's new state, a count of 0 removes it;
-/// ITEM_CHANGE and ITEM_CHANGE_TO_HELP are dispatched after it.
+/// each keyed by the item's server id (hero pieces by their item id). UpdateList asks the server
+/// for one list (6150 with the type); the whole list comes back in 6151 and ITEM_UPDATE is
+/// dispatched. Changes come in 6154 (CmdListener_6154 → OnItemChange): each record is an item's
+/// new state, a count of 0 removes it; ITEM_CHANGE and ITEM_CHANGE_TO_HELP are dispatched after it.
 /// </summary>
 public class ItemManager
 {
@@ -64,14 +64,14 @@ public class ItemManager
         {
             if (info.Count > 0)
             {
-                dict[info.ServerID] = info;
+                dict[Key(type, info)] = info;
             }
         }
         DispathcEvent(new ItemEvent(ItemEvent.ITEM_UPDATE, type, cmd.itemList));
     }
 
     /// <summary>
-    /// A change of some items (6154): each record replaces the item of its server id, a count of 0
+    /// A change of some items (6154): each record replaces the item of its key, a count of 0
     /// removes it.
     /// </summary>
     static public void OnItemChange(Cmd_6154 cmd)
@@ -82,11 +82,11 @@ public class ItemManager
         {
             if (info.Count <= 0)
             {
-                dict.Remove(info.ServerID);
+                dict.Remove(Key(type, info));
             }
             else
             {
-                dict[info.ServerID] = info;
+                dict[Key(type, info)] = info;
             }
         }
         DispathcEvent(new ItemEvent(ItemEvent.ITEM_CHANGE, type, cmd.itemList));
@@ -94,7 +94,16 @@ public class ItemManager
     }
 
     /// <summary>
-    /// The items of one type by server id (empty, never null, before the server sent any).
+    /// A bag's stacks are told apart by server id; a hero's pieces are one stack, looked up by the
+    /// hero's chip item id (HeroHandbookPanel).
+    /// </summary>
+    static private int Key(ItemEnum type, ItemInfo info)
+    {
+        return type == ItemEnum.HERO_PART ? info.ID : info.ServerID;
+    }
+
+    /// <summary>
+    /// The items of one type by key (empty, never null, before the server sent any).
     /// </summary>
     static public Dictionary<int, ItemInfo> GetItemDict(ItemEnum type)
     {

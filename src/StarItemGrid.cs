@@ -32,11 +32,11 @@ public class StarItemGrid
 	
 	private void OnStarClick(GameObject obj){
 		// Only the very next level (current + 1) can be clicked; the star requirement is read from
-		// the current level's config.
+		// that level's config.
 		if(starLevel == curStarLevel+1){
 			// 点击升星
 			Debug.Log("Click");
-			XingNengConf currentConf = SingletonInstance<ConfigManager>.Instance.xingNengConfMap[(int)curStarLevel];
+			XingNengConf currentConf = SingletonInstance<ConfigManager>.Instance.xingNengConfMap[(int)starLevel];
 			if(hasStar < currentConf.needStar){
 				Alert.Show(LanguageXml.GetLanguage("副本星星不够"));
 			}else{

@@ -68,7 +68,7 @@ public class XingNengPanel : AppModule
             _bloodTxt.text = info.hp.ToString();
             _attackTxt.text = info.attack.ToString();
             _magicAtkTxt.text = info.magicAttack.ToString();
-            _defenceTxt.text = info.magicDef.ToString();
+            _defenceTxt.text = info.attackDef.ToString();
             _magicDefTxt.text = info.magicDef.ToString();
             _CriticalTxt.text = info.critical.ToString();
             _CriticalReduceTxt.text = info.criticalDef.ToString();

@@ -68,9 +68,10 @@ LAYOUTS = {
                   "liveness3:i reward3:s32 icon3:i liveness4:i reward4:s32 icon4:i",
 }
 
-# The hero growth strings are parsed as numbers for every row with an id, mingke as "key-value".
+# The hero growth strings are parsed as numbers for every row with an id, mingke as "slot-attribute" for
+# the four engraving slots (HeroEngravePanel: attributes 7-10, HeroMingkeConf).
 HERO = dict(baseStar=1, baseQuality=1, growth="1", qualityAdd="0", bloodGrowth="1", atkGrowth="1",
-            defGrowth="1", magicAtkGrowth="1", magicDefGrowth="1", mingke="1-1", isOpen=1,
+            defGrowth="1", magicAtkGrowth="1", magicDefGrowth="1", mingke="1-7;2-8;3-9;4-10", isOpen=1,
             showQuality=1, skillIds="1:610013;2:610013;3:610013;4:610013;5:610013")
 NPC = dict(camp=0, level=1, battle_level=1)
 # A plain damage skill (AttackType 1, 100% of physical attack: AttackArgs "physical|magic" percent) on one
@@ -179,6 +180,76 @@ ROWS = {
 
 
 # ---- heroes (issue 19) ----
+# Four heroes beside the two actors (jobs 17, 18, 20, 21): each with its chip (Conf/item Type 2001, the
+# hero piece) and a silver and a gold recruit price, so that each draw's hero preview has its four
+# (RecruitScene.SHOW_MAX); they use the actors' action bundles (2001 boy, 2002 girl).
+# Growth strings: a stat's aptitude at a quality (HeroShengjiePage.GetQualityValue) rises with the quality.
+GROWTH = dict(growth="0.5", qualityAdd="1", bloodGrowth="10", atkGrowth="2", defGrowth="1", magicAtkGrowth="2",
+              magicDefGrowth="1")
+ROWS.setdefault("hero", []).extend([dict(HERO, **GROWTH, **h) for h in (
+    dict(id=3001, name="萧远", actionResId=2001, sex=1, type=1, chipId=51001, silver=1, gold=1, intro="江湖刀客"),
+    dict(id=3002, name="林岳", actionResId=2001, sex=1, type=2, chipId=51002, silver=2, gold=2, intro="少林俗家"),
+    dict(id=3003, name="苏晴", actionResId=2002, sex=2, type=3, chipId=51003, silver=3, gold=3, intro="药王传人"),
+    dict(id=3004, name="叶青", actionResId=2002, sex=2, type=1, chipId=51004, silver=4, gold=4, intro="峨眉剑客"))])
+ROWS.setdefault("item", []).extend(
+    [dict(ID=51000 + i, Name=n + "碎片", Type=2001, MaxNum=999, Quality=2, UseLevel=1, Icon=icon, Desc="侠客碎片",
+          HeroId=3000 + i) for i, n, icon in ((1, "萧远", 2001), (2, "林岳", 2001), (3, "苏晴", 2002), (4, "叶青", 2002))]
+    # The level-up page's experience items (HeroShengjiPage.FOOD_LIST) and the advance material.
+    + [dict(ID=110000 + i, Name=n, Type=6001, MaxNum=999, Quality=i, UseLevel=1, Icon=110000 + i, Desc="增加侠客经验")
+       for i, n in ((1, "小经验丹"), (2, "中经验丹"), (3, "大经验丹"), (4, "特经验丹"))]
+    + [dict(ID=120001, Name="升阶石", Type=6002, MaxNum=999, Quality=2, UseLevel=1, Icon=120001, Desc="侠客升阶材料")]
+    # The recruit tokens (Xml/choujiang.xml duihuan: a coin draw's and a diamond draw's).
+    + [dict(ID=130001, Name="银令", Type=6003, MaxNum=999, Quality=2, UseLevel=1, Icon=130001, Desc="铜币招募令"),
+       dict(ID=130002, Name="金令", Type=6003, MaxNum=999, Quality=4, UseLevel=1, Icon=130002, Desc="元宝招募令")])
+# What a hero's model plays when tapped (AvatarAction, HeroAvatarAction): actions, and an effect each (0: none).
+LAYOUTS["heroActionEffect"] = "heroId:i actionStr:s128 effectStr:s128"
+ROWS.setdefault("heroActionEffect", []).extend(
+    [dict(heroId=i, actionStr="103;104", effectStr="0;0") for i in (2000, 2001, 3001, 3002, 3003, 3004)])
+# A pursuit skill (PursueType 1, "追击天"; the normal attack's presentation) that a hero may have learnt,
+# so that the line-up's pursuit filter (FormationXiakePage.UpdateXiakeList) has a hero to show.
+ROWS.setdefault("skill", []).append(dict(SKILL, ID=630001, Name="天罡掌", Type=1, SkillProcId=600001, ComboCount=1,
+                                         PursueType=1))
+# A second combo skill (job 22), of heroes 3001 and 3002: attributes 1 and 2.
+ROWS.setdefault("reinforcement", []).append(dict(ID=2, attrs="1;2", heros="3001;3002", skills="25-610013"))
+# The line-up tutorial's pages (job 21): type 0 the basic tab, 1 the advanced one; "heroId:slot;…" and
+# at least two skills "id:id".
+LAYOUTS["formationTutorial"] = "type:i name:s30 formationStr:s30 skillStr:s40 des:s900"
+ROWS.setdefault("formationTutorial", []).extend([
+    dict(type=0, name="攻守兼备", formationStr="2000:5;3002:2;3003:8", skillStr="600001:610013", des="前排抗伤，后排输出"),
+    dict(type=0, name="快攻", formationStr="2000:5;3001:4;3004:6", skillStr="600001:610013", des="先手压制"),
+    dict(type=1, name="铁桶阵", formationStr="2000:5;3001:2;3002:4;3003:6", skillStr="600001:610013:600001",
+         des="层层防守")])
+# Secret books (job 24): two books of the first two meridians (SecretBookOpen serials 100, 101); per quality
+# (1-9) the base stats and the breakthrough cap; the exp a level needs per quality; per attribute
+# (SecretBookAttribute 1-12) the value ranges "low|high" that colour it by quality.
+LAYOUTS["SecretBook"] = ("baseid:i name:s32 quality:i serialID:i serialName:s32 useLevel:i b_hp:i b_magicdmg:i "
+                         "b_magicdef:i b_physicdmg:i b_physicdef:i cost_gold:i b_exp:i icon:i")
+LAYOUTS["SecretBookAttribute"] = "quality:i hp:i magicdmg:i magicdef:i physicdmg:i physicdef:i maxlevel:i addrate:i"
+LAYOUTS["SecretBookExp"] = "breakthroughLevel:i " + " ".join("quality_%d:i" % q for q in range(1, 10))
+LAYOUTS["SecretBookColor"] = "attriID:i " + " ".join("quality%d:s16" % q for q in range(1, 10))
+ROWS.setdefault("SecretBook", []).extend([
+    dict(baseid=7001, name="易筋经", quality=2, serialID=100, serialName="任脉", useLevel=1, b_hp=100, b_physicdmg=10,
+         cost_gold=1000, b_exp=10, icon=7001),
+    dict(baseid=7002, name="洗髓经", quality=3, serialID=101, serialName="督脉", useLevel=10, b_hp=200, b_magicdmg=20,
+         cost_gold=2000, b_exp=20, icon=7002)])
+ROWS.setdefault("SecretBookAttribute", []).extend(
+    [dict(quality=q, hp=100 * q, physicdmg=10 * q, maxlevel=10, addrate=10) for q in range(1, 10)])
+ROWS.setdefault("SecretBookExp", []).extend(
+    [dict(breakthroughLevel=lv, **{"quality_%d" % q: 10 * lv * q for q in range(1, 10)}) for lv in range(0, 12)])
+ROWS.setdefault("SecretBookColor", []).extend(
+    [dict(attriID=a, **{"quality%d" % q: "%d|%d" % (10 * (q - 1), 10 * q - 1 if q < 9 else 99999) for q in range(1, 10)})
+     for a in range(1, 13)])
+# Engraving (job 19): per engraving level, the bonus to attributes 7-10 (HeroMingkeConf).
+LAYOUTS["heroMingke"] = "Level:i v7:i v8:i v9:i v10:i"
+ROWS.setdefault("heroMingke", []).extend([dict(Level=lv, v7=5 * lv, v8=5 * lv, v9=10 * lv, v10=5 * lv) for lv in range(1, 6)])
+# Star energy (job 25): the dungeon stars each star level needs, one page of seven (XingNengPanel).
+LAYOUTS["xingneng"] = "level:i needStar:i"
+ROWS.setdefault("xingneng", []).extend([dict(level=lv, needStar=3 * lv) for lv in range(1, 8)])
+# The gates the hero, leader-skill and secret-book screens name ("N级开启"): leader skills 13, advance 19,
+# star-up 20, train 33, the secret books' understand, breakthrough and rewrite 85-87; level 15 each.
+ROWS.setdefault("appOpen", []).extend(
+    [dict(id=i, condition="1-15", name=n) for i, n in ((13, "主角技能"), (19, "侠客升阶"), (20, "侠客升星"), (33, "侠客修炼"),
+                                                       (85, "秘籍参悟"), (86, "秘籍突破"), (87, "秘籍重写"))])
 
 
 # ---- equipment and items (issue 19) ----

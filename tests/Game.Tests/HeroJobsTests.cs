@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using ProtoMsg;
 using UnityEngine;
 using Xunit;
@@ -238,9 +239,11 @@ namespace Game.Tests
         }
 
         // Job 18: the handbook loads the heroes (5001) then the shards (6150 type 1), lists every
-        // open hero of the config and counts the owned ones.
+        // open hero of the config (the other sex's actor left out), counts the owned ones and shows
+        // each hero's shards, which the server sends under ids of its own; the star panel shows the
+        // bonus of the star tapped.
         [Fact]
-        public void HandbookCountsOwnedHeroesAgainstAllOpenOnes()
+        public void HandbookCountsOwnedHeroesShowsTheirShardsAndTheStarBonus()
         {
             Global.ActorInfo.Sex = 1;
             using (Peer peer = new Peer())
@@ -251,19 +254,173 @@ namespace Game.Tests
                     boot.Expect(peer, 5001u);
                     peer.Send(5002u, HeroList(Engine.Hero(new ByteArray(), 1, 2000, 10, 1, 1)));
                     Assert.Equal(1u, boot.Expect(peer, 6150u).ReadUnsignedInt());
-                    peer.Send(6151u, Items(1));
+                    ByteArray shards = new ByteArray();
+                    foreach (uint v in new uint[] { 1, 1, 201, 51003, 40, 0 })   // type, count; server id, item, count, expiry
+                        shards.WriteUnsignedInt(v);
+                    peer.Send(6151u, shards);
                     Transform panel = ModuleManager.GetModuleByType(ModuleEnum.UI_HERO_HANDBOOK_PANEL).transform;
-                    // Boy and girl (2000, 2001) are one role: counted once, and the other sex's left out.
-                    Assert.True(boot.Run(() => Label(panel, "collectNumTxt") == "1/1", 2f));
-                    HeroHandbookInfo shown = Assert.Single(HeroHandbookManager.Instance.CurPageInfoList);
-                    Assert.Equal(2000, shown.HeroInfoes.HeroID);
-                    Assert.True(shown.IsGetted);
+                    Assert.True(boot.Run(() => Label(panel, "collectNumTxt") == "1/5", 2f));
+                    List<HeroHandbookInfo> shown = HeroHandbookManager.Instance.CurPageInfoList;
+                    Assert.Equal(new[] { 2000, 3001, 3002, 3003, 3004 }, shown.ConvertAll(h => h.HeroInfoes.HeroID).OrderBy(id => id));
+                    Assert.True(shown.Find(h => h.HeroInfoes.HeroID == 2000).IsGetted);
+                    Assert.Equal(40, shown.Find(h => h.HeroInfoes.HeroID == 3003).HeroPartCount);
+                    Assert.Equal(0, shown.Find(h => h.HeroInfoes.HeroID == 3001).HeroPartCount);
+
+                    ModuleManager.Show(ModuleEnum.UI_HERO_ALL_STAR_INFO_PANEL, shown.Find(h => h.HeroInfoes.HeroID == 3003));
+                    Transform stars = ModuleManager.GetModuleByType(ModuleEnum.UI_HERO_ALL_STAR_INFO_PANEL).transform;
+                    Assert.Equal("全属性提高0%", Label(stars, "addProTxt"));
+                    UICamera.Tap(stars.Find("3").gameObject);
+                    Assert.Equal("全属性提高20%", Label(stars, "addProTxt"));
                 }
                 finally
                 {
+                    ModuleManager.Hide(ModuleEnum.UI_HERO_ALL_STAR_INFO_PANEL);
                     ModuleManager.Hide(ModuleEnum.UI_HERO_HANDBOOK_PANEL);
                 }
             }
+        }
+
+        // Job 17: the hero screen lists the heroes once their shards arrive (6150 type 1); the
+        // advance page shows what the next quality asks for, and a locked tab names its level.
+        [Fact]
+        public void HeroScreenListsHeroesShowsTheAdvanceCostAndNamesTheLockedTabsLevel()
+        {
+            AppOpenManager.Clear();
+            Global.ActorHeroInfo = new HeroInfo(new ByteArray(Engine.Hero(new ByteArray(), 1, 2000, 10, 1, 1).ToArray()));
+            List<string> log = new List<string>();
+            Application.LogCallback onLog = (text, stack, type) => log.Add(text);
+            Application.logMessageReceived += onLog;
+            using (Peer peer = new Peer())
+            {
+                stFunOpenList open = new stFunOpenList();
+                open.funcid.Add(19);
+                peer.SendProto(open);
+                Assert.True(boot.Run(() => AppOpenManager.Contains(19), 2f));
+                ModuleManager.Show(ModuleEnum.UI_HERO);
+                try
+                {
+                    boot.Expect(peer, 5001u);
+                    ByteArray heroes = new ByteArray();
+                    heroes.WriteUnsignedInt(0);
+                    heroes.WriteUnsignedInt(2);
+                    Engine.Hero(heroes, 1, 2000, 10, 1, 1);
+                    Engine.Hero(heroes, 2, 3001, 8, 2, 0);
+                    peer.Send(5002u, heroes);
+                    while (boot.Expect(peer, 6150u).ReadUnsignedInt() != 1)
+                    {
+                        // the level-up page's bag (type 0) may be asked for first
+                    }
+                    peer.Send(6151u, Items(1));
+                    Transform panel = ModuleManager.GetModuleByType(ModuleEnum.UI_HERO).transform;
+                    Assert.True(boot.Run(() => panel.gameObject.activeSelf, 2f));
+                    HeroGrid[] grids = panel.Find("list/heroPanel").GetComponentsInChildren<HeroGrid>();
+                    Assert.Equal(new[] { 2000, 3001 }, Array.ConvertAll(grids, g => g.Info.HeroID));
+
+                    // The actor (quality 7, level 10) is shown: quality 8 needs level 30 and 7 stones.
+                    Click("UI_HERO(Clone)/tagGroup/2");
+                    Assert.True(boot.Run(() => panel.Find("UI_HERO_shengjie(Clone)") != null, 2f));
+                    Transform page = panel.Find("UI_HERO_shengjie(Clone)");
+                    Assert.Equal("（30级开启）", Label(page, "limitLabel"));
+                    Assert.Equal("[ff0000]0[-]/7", Label(page, "itemGrid/ItemGrid(Clone)/count"));
+
+                    Click("UI_HERO(Clone)/tagGroup/4");
+                    Assert.Contains("ShowSimplePop 15级开启！", log);
+                }
+                finally
+                {
+                    Application.logMessageReceived -= onLog;
+                    ModuleManager.Hide(ModuleEnum.UI_HERO);
+                    Global.ActorHeroInfo = null;
+                    AppOpenManager.Clear();
+                }
+            }
+        }
+
+        // Job 19 (no opener in the code): the engraving screen asks for the heroes, then their
+        // engravings (5051); a slot shows its level and the bonus that level gives the slot's
+        // attribute. Its engraving page loads the bag and turns down a start with no material.
+        [Fact]
+        public void EngravingShowsEachSlotsLevelAndBonusAndWantsAMaterial()
+        {
+            using (Peer peer = new Peer())
+            {
+                ModuleManager.Show(ModuleEnum.UI_HERO_ENGRAVE);
+                try
+                {
+                    boot.Expect(peer, 5001u);
+                    peer.Send(5002u, HeroList(Engine.Hero(new ByteArray(), 1, 3001, 10, 1, 1)));
+                    boot.Expect(peer, 5051u);
+                    ByteArray engraving = new ByteArray();
+                    engraving.WriteUnsignedInt(1);
+                    engraving.WriteUnsignedLong(1);
+                    foreach (uint v in new uint[] { 2, 0, 0, 0, 1, 5, 0, 0 })   // level, exp of slots 1-4
+                        engraving.WriteUnsignedInt(v);
+                    peer.Send(5052u, engraving);
+                    Transform panel = ModuleManager.GetModuleByType(ModuleEnum.UI_HERO_ENGRAVE).transform;
+                    Assert.True(boot.Run(() => Label(panel, "item_1/label_1") == "Lv.2", 2f));
+                    Assert.Equal("追击：+10", Label(panel, "item_1/label_2"));
+                    Assert.Equal("暴击：+0", Label(panel, "item_2/label_2"));
+                    Assert.Equal("暴伤：+10", Label(panel, "item_3/label_2"));
+
+                    UICamera.Tap(panel.Find("item_1/icon").gameObject);
+                    Assert.Equal(0u, boot.Expect(peer, 6150u).ReadUnsignedInt());
+                    peer.Send(6151u, Items(0));
+                    Transform main = ModuleManager.GetModuleByType(ModuleEnum.UI_HERO_ENGRAVE_MAIN).transform;
+                    Assert.True(boot.Run(() => Label(main, "shuxing/label_2") == "追击：+10", 2f));
+                    Click("UI_HERO_ENGRAVE_MAIN(Clone)/wupin/startButton");
+                    Alarm alarm = UnityEngine.Object.FindObjectOfType<Alarm>();
+                    Assert.Equal("未选择铭刻材料！", Label(alarm.transform, "label"));
+                    UICamera.Tap(alarm.transform.Find("okBtn").gameObject);
+                }
+                finally
+                {
+                    ModuleManager.Hide(ModuleEnum.UI_HERO_ENGRAVE_MAIN);
+                    ModuleManager.Hide(ModuleEnum.UI_HERO_ENGRAVE);
+                }
+            }
+        }
+
+        // Job 25 (no opener in the code): the star-energy screen asks for its state (6370) and shows
+        // it, outer and inner defence each its own; the next star asks to go up (6372) only when
+        // the dungeon stars cover what that star level needs (level 1: 3).
+        [Fact]
+        public void StarEnergyShowsItsStateAndGoesUpAStarOnlyWithEnoughStars()
+        {
+            using (Peer peer = new Peer())
+            {
+                ModuleManager.Show(ModuleEnum.UI_XING_NENG);
+                try
+                {
+                    boot.Expect(peer, 6370u);
+                    peer.Send(6371u, StarEnergy(2));
+                    Transform panel = ModuleManager.GetModuleByType(ModuleEnum.UI_XING_NENG).transform;
+                    Assert.True(boot.Run(() => Label(panel, "starNumTxt") == "2", 2f));
+                    Assert.Equal("20", Label(panel, "DefenceTxt"));
+                    Assert.Equal("10", Label(panel, "MagicDefTxt"));
+
+                    UICamera.Tap(panel.Find("starCont/star_0").gameObject);
+                    Alert alert = UnityEngine.Object.FindObjectOfType<Alert>();
+                    Assert.Equal("副本星星不够", Label(alert.transform, "label"));
+                    UICamera.Tap(alert.transform.Find("okBtn").gameObject);
+                    peer.Send(6371u, StarEnergy(3));
+                    Assert.True(boot.Run(() => Label(panel, "starNumTxt") == "3", 2f));
+                    UICamera.Tap(panel.Find("starCont/star_0").gameObject);
+                    boot.Expect(peer, 6372u);
+                }
+                finally
+                {
+                    ModuleManager.Hide(ModuleEnum.UI_XING_NENG);
+                }
+            }
+        }
+
+        /// <summary>6371: star level 0 with the stars held; blood, outer/inner attack, outer/inner defence, critical, its defence.</summary>
+        private static ByteArray StarEnergy(uint stars)
+        {
+            ByteArray info = new ByteArray();
+            foreach (uint v in new uint[] { 0, 0, stars, 500, 40, 30, 20, 10, 5, 6 })
+                info.WriteUnsignedInt(v);
+            return info;
         }
 
         // Job 23: the leader skills come from Xml/userskill; the worn one is marked, and clicking an
