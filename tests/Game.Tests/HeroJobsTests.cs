@@ -603,6 +603,15 @@ namespace Game.Tests
                     Assert.False(panel.Find("shangzhenButton").gameObject.activeSelf);
                     Click("UI_REINFORCEMENT(Clone)/jihuoButton");
                     Assert.Equal(1u, boot.ExpectProto<stReqActCompSkill_CS>(peer).skillid);
+                    // Once active, the skill can be equipped and upgraded (its upgrade cost from Xml/heroMassive).
+                    stRefCompSkill_SC active = new stRefCompSkill_SC();
+                    active.optype = CompSkillOpType.OP_COMPSKILL_ACT;
+                    active.skill = new stCompSkillMsg();
+                    active.skill.skillid = 1;
+                    active.skill.qualv = 1;
+                    peer.SendProto(active);
+                    Assert.True(boot.Run(() => panel.Find("shangzhenButton").gameObject.activeSelf, 2f));
+                    Assert.True(panel.Find("shengjieButton").gameObject.activeSelf);
                 }
                 finally
                 {
@@ -613,8 +622,9 @@ namespace Game.Tests
 
         // Job 24: the secret-book screen asks for the stored books (type 2), then the installed
         // ones (type 1); its tabs follow the features open (understand 85 open, breakthrough 86 not).
+        // A stored book opens its detail, which installs it.
         [Fact]
-        public void SecretBooksAskForStoredThenInstalledBooksAndGateTheirTabs()
+        public void SecretBooksAskForStoredThenInstalledBooksGateTheirTabsAndInstallOne()
         {
             AppOpenManager.Clear();
             using (Peer peer = new Peer())
@@ -631,9 +641,28 @@ namespace Game.Tests
                     List<NavigateItem> tabs = ModuleManager.GetModuleByType(ModuleEnum.UI_SecretBook).transform.Find("navigateGroup").GetComponent<NavigateGroup>().ItemList;
                     Assert.True(tabs[(int)SecretBookShowPage.UNDERSTAND].GetComponent<UIButton>().enabled);
                     Assert.False(tabs[(int)SecretBookShowPage.BREAKTHROUGH].GetComponent<UIButton>().enabled);
+
+                    // A stored book's detail shows its meridian and its quality's breakthrough cap; "add" installs it.
+                    stAckStoreBook_SC store = new stAckStoreBook_SC();
+                    bookInfo book = new bookInfo();
+                    book.bookid = 12;
+                    book.baseid = 7002;
+                    book.quality = 3;
+                    book.level = 1;
+                    store.bookinfo.Add(book);
+                    peer.SendProto(store);
+                    Transform grid = ModuleManager.GetModuleByType(ModuleEnum.UI_SecretBook).transform.Find("bagPage/scrollView/bigGrid");
+                    Assert.True(boot.Run(() => grid.childCount > 0 && grid.GetChild(0).gameObject.activeSelf, 2f));
+                    UICamera.Tap(grid.GetChild(0).gameObject);
+                    Transform detail = ModuleManager.GetModuleByType(ModuleEnum.UI_SecretBookDetialInfo).transform;
+                    Assert.Equal("经脉：督脉", Label(detail, "leftPage/secretBookLevel"));
+                    Assert.Equal("1/10", Label(detail, "leftPage/breakthroughLevel"));
+                    Click("UI_SecretBookDetialInfo(Clone)/leftPage/leftBtn");
+                    Assert.Equal(12UL, boot.ExpectProto<stReqInstallBook_CS>(peer).bookid);
                 }
                 finally
                 {
+                    ModuleManager.Hide(ModuleEnum.UI_SecretBookDetialInfo);
                     ModuleManager.Hide(ModuleEnum.UI_SecretBook);
                     AppOpenManager.Clear();
                 }
