@@ -106,9 +106,10 @@ namespace Game.Tests
         }
 
         // Job 20: the recruit screen (as RecruitScene opens it) asks for the draw info (5060); a
-        // coin draw on cooldown shows its count-down, a diamond draw past it shows the free button.
+        // coin draw on cooldown shows its count-down, a diamond draw past it shows the free button;
+        // ten diamond draws cost what Xml/choujiang says, which the player must have.
         [Fact]
-        public void RecruitScreenCountsDownTheCoinDrawAndOffersTheFreeDiamondDraw()
+        public void RecruitScreenCountsDownTheCoinDrawOffersTheFreeDiamondDrawAndChecksTheTenDrawsPrice()
         {
             LotteryManager lottery = SingletonInstance<LotteryManager>.Instance;
             using (Peer peer = new Peer())
@@ -138,9 +139,24 @@ namespace Game.Tests
                     Assert.False(panel.Find("bottomContainer/coinFreeBtn").gameObject.activeSelf);
                     Assert.False(panel.Find("bottomContainer/freeTipTxt2").gameObject.activeSelf);
                     Assert.True(panel.Find("bottomContainer/diamondFreeBtn").gameObject.activeSelf);
+
+                    // The diamond draw's screen (as RecruitScene shows it) prices ten draws from
+                    // Xml/choujiang; with no diamonds, ten draws ask to recharge instead.
+                    Global.ActorInfo.Level = 20;
+                    lottery.selectType = LotteryTypeConst.DAIMOND;
+                    ModuleManager.Show(ModuleEnum.UI_SINGLE_RECRUIT_PANEL);
+                    boot.Expect(peer, 5060u);
+                    peer.Send(5061, info);
+                    Transform single = ModuleManager.GetModuleByType(ModuleEnum.UI_SINGLE_RECRUIT_PANEL).transform;
+                    Assert.True(boot.Run(() => Label(single, "bottomContainer/tenCostTxt") == "2520", 2f));
+                    Click("UI_SINGLE_RECRUIT_PANEL(Clone)/bottomContainer/10");
+                    Alert alert = UnityEngine.Object.FindObjectOfType<Alert>();
+                    Assert.Equal("元宝不足，是否前往充值？", Label(alert.transform, "label"));
+                    UICamera.Tap(alert.transform.Find("cancelBtn").gameObject);
                 }
                 finally
                 {
+                    ModuleManager.Hide(ModuleEnum.UI_SINGLE_RECRUIT_PANEL);
                     ModuleManager.Hide(ModuleEnum.UI_RECRUIT_PANEL);
                     lottery.RemoveCmdListener();
                 }
