@@ -241,7 +241,8 @@ ROWS.setdefault("SecretBookColor", []).extend(
      for a in range(1, 13)])
 # Engraving (job 19): per engraving level, the bonus to attributes 7-10 (HeroMingkeConf).
 LAYOUTS["heroMingke"] = "Level:i v7:i v8:i v9:i v10:i"
-ROWS.setdefault("heroMingke", []).extend([dict(Level=lv, v7=5 * lv, v8=5 * lv, v9=10 * lv, v10=5 * lv) for lv in range(1, 6)])
+ROWS.setdefault("heroMingke", []).extend(
+    [dict(Level=lv, v7=5 * lv, v8=5 * lv, v9=10 * lv, v10=5 * lv) for lv in range(1, 6)])
 # Star energy (job 25): the dungeon stars each star level needs, one page of seven (XingNengPanel).
 LAYOUTS["xingneng"] = "level:i needStar:i"
 ROWS.setdefault("xingneng", []).extend([dict(level=lv, needStar=3 * lv) for lv in range(1, 8)])

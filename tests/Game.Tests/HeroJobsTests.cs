@@ -556,11 +556,15 @@ namespace Game.Tests
         }
 
         // Job 21: the line-up screen asks for the formation of its type (5016), then the heroes
-        // (5001); the slot the server names shows its hero, the others their empty background.
+        // (5001); the slot the server names shows its hero, the others their empty background. Its
+        // tutorial shows the table's first basic line-up.
         [Fact]
-        public void LineUpAsksForItsTypesFormationAndPlacesTheHeroInItsSlot()
+        public void LineUpPlacesTheHeroInItsSlotGatesLeaderSkillsAndOpensItsTutorial()
         {
             Global.ActorHeroInfo = new HeroInfo(new ByteArray(Engine.Hero(new ByteArray(), 1, 2000, 10, 1, 1).ToArray()));
+            List<string> log = new List<string>();
+            Application.LogCallback onLog = (text, stack, type) => log.Add(text);
+            Application.logMessageReceived += onLog;
             using (Peer peer = new Peer())
             {
                 FormationPanelData open = new FormationPanelData();
@@ -577,9 +581,19 @@ namespace Game.Tests
                     Assert.False(zhenxing.Find("grid_5/bgSprite").gameObject.activeSelf);
                     Assert.True(zhenxing.Find("grid_1/bgSprite").gameObject.activeSelf);
                     Assert.False(zhenxing.Find("grid_1/heroSprite").gameObject.activeSelf);
+
+                    // Leader skills not open yet, their button names the level they open at (job 23).
+                    AppOpenManager.Clear();
+                    Click("UI_FORMATION(Clone)/xiake/skillBtn");
+                    Assert.Contains("ShowSimplePop 等级达到15级后开启", log);
+                    Click("UI_FORMATION(Clone)/formationTutorialBtn");
+                    Transform tutorial = ModuleManager.GetModuleByType(ModuleEnum.UI_FORMATION_TUTORIAL_PANEL).transform;
+                    Assert.Equal("攻守兼备", Label(tutorial, "titleTxt"));
                 }
                 finally
                 {
+                    Application.logMessageReceived -= onLog;
+                    ModuleManager.Hide(ModuleEnum.UI_FORMATION_TUTORIAL_PANEL);
                     ModuleManager.Hide(ModuleEnum.UI_FORMATION);
                     Global.ActorHeroInfo = null;
                 }
