@@ -216,7 +216,7 @@ ROWS.setdefault("item", []).extend(
     # The level-up page's experience items (HeroShengjiPage.FOOD_LIST) and the advance material.
     + [dict(ID=110000 + i, Name=n, Type=6001, MaxNum=999, Quality=i, UseLevel=1, Icon=110000 + i, Desc="增加侠客经验")
        for i, n in ((1, "小经验丹"), (2, "中经验丹"), (3, "大经验丹"), (4, "特经验丹"))]
-    + [dict(ID=120001, Name="升阶石", Type=6002, MaxNum=999, Quality=2, UseLevel=1, Icon=120001, Desc="侠客升阶材料")]
+    + [dict(ID=140001, Name="升阶石", Type=6002, MaxNum=999, Quality=2, UseLevel=1, Icon=140001, Desc="侠客升阶材料")]
     # The recruit tokens (Xml/choujiang.xml duihuan: a coin draw's and a diamond draw's).
     + [dict(ID=130001, Name="银令", Type=6003, MaxNum=999, Quality=2, UseLevel=1, Icon=130001, Desc="铜币招募令"),
        dict(ID=130002, Name="金令", Type=6003, MaxNum=999, Quality=4, UseLevel=1, Icon=130002, Desc="元宝招募令")])
@@ -292,10 +292,10 @@ ROWS.setdefault("item", []).extend([
     # the smelt stone (used: opens smelting, UseType 10) and the smelt's protection charm
     dict(ITEM, ID=1005, Name="熔炼石", Type=6003, Icon=1005, Desc="熔炼装备属性", UseType=10),
     dict(ITEM, ID=1006, Name="保护符", Type=6004, Icon=1006, Desc="熔炼时保护锁定属性", UseType=3),
-    dict(ITEM, ID=110000, Name="青铜护甲", Type=3002, MaxNum=1, Icon=110000, Desc="护甲"),
-    dict(ITEM, ID=110001, Name="青铜头盔", Type=3002, MaxNum=1, Icon=110001, Desc="头盔"),
-    dict(ITEM, ID=110003, Name="青铜长剑", Type=3002, MaxNum=1, Quality=3, Icon=110003, Desc="长剑"),
-    dict(ITEM, ID=120003, Name="白银长剑", Type=3002, MaxNum=1, Quality=4, Icon=120003, Desc="长剑"),
+    dict(ITEM, ID=210000, Name="青铜护甲", Type=3002, MaxNum=1, Icon=210000, Desc="护甲"),
+    dict(ITEM, ID=210001, Name="青铜头盔", Type=3002, MaxNum=1, Icon=210001, Desc="头盔"),
+    dict(ITEM, ID=210003, Name="青铜长剑", Type=3002, MaxNum=1, Quality=3, Icon=210003, Desc="长剑"),
+    dict(ITEM, ID=220003, Name="白银长剑", Type=3002, MaxNum=1, Quality=4, Icon=220003, Desc="长剑"),
     dict(ITEM, ID=301001, Name="红宝石1级", Type=4001, Icon=301001, Desc="宝石"),
     dict(ITEM, ID=301002, Name="红宝石2级", Type=4001, Quality=3, Icon=301002, Desc="宝石"),
     # two hero pieces for refining (ids of this part's own; the hero pieces of the heroes' chips are the heroes part's)
@@ -304,15 +304,15 @@ ROWS.setdefault("item", []).extend([
 ])
 # An equipment's attribute, its advance to the next id and the materials ("itemId:count,…"; none at the top).
 ROWS.setdefault("equip", []).extend([
-    dict(id=110000, name="青铜护甲", upgrade_level=1, attribute="3", id_next_level=120000, upgrade_material="1001:2"),
-    dict(id=110001, name="青铜头盔", upgrade_level=1, attribute="4", id_next_level=120001, upgrade_material="1001:9"),
-    dict(id=110003, name="青铜长剑", upgrade_level=1, attribute="5", id_next_level=120003, upgrade_material="1001:2"),
-    dict(id=120003, name="白银长剑", upgrade_level=2, attribute="8")])
+    dict(id=210000, name="青铜护甲", upgrade_level=1, attribute="3", id_next_level=220000, upgrade_material="1001:2"),
+    dict(id=210001, name="青铜头盔", upgrade_level=1, attribute="4", id_next_level=220001, upgrade_material="1001:9"),
+    dict(id=210003, name="青铜长剑", upgrade_level=1, attribute="5", id_next_level=220003, upgrade_material="1001:2"),
+    dict(id=220003, name="白银长剑", upgrade_level=2, attribute="8")])
 ROWS.setdefault("equipUpgrade", []).extend([
-    dict(id=110000, name="青铜护甲", upgrade_level=1, id_next_level=120000, upgrade_material="1001:2"),
-    dict(id=110001, name="青铜头盔", upgrade_level=1, id_next_level=120001, upgrade_material="1001:9"),
-    dict(id=110003, name="青铜长剑", upgrade_level=1, id_next_level=120003, upgrade_material="1001:2"),
-    dict(id=120003, name="白银长剑", upgrade_level=2)])
+    dict(id=210000, name="青铜护甲", upgrade_level=1, id_next_level=220000, upgrade_material="1001:2"),
+    dict(id=210001, name="青铜头盔", upgrade_level=1, id_next_level=220001, upgrade_material="1001:9"),
+    dict(id=210003, name="青铜长剑", upgrade_level=1, id_next_level=220003, upgrade_material="1001:2"),
+    dict(id=220003, name="白银长剑", upgrade_level=2)])
 # Strengthen gold by level (a level's row holds from it up), recast, forge (level, cost "itemId:count", attributes),
 # smelt colours by rate.
 ROWS.setdefault("equipStrengthen", []).extend([dict(strengthen_level=0, gold=100), dict(strengthen_level=10, gold=500)])
@@ -449,9 +449,6 @@ ROWS.setdefault("appOpenTips", []).extend([dict(id=1, openLevel=10, name="排行
 # The revenge fight (job 44: EnemyGridItem starts BattleAIManager.StartContinueBattle on dungeon 999998).
 add_absent("fuben", "ID", [dict(ID=999998, Name="仇人刺杀", GroupStr="340001,1", ChapterID=9999, targetStr="340001",
                                 BattleMapID=10000, LevelLimit=1)])
-# The guide heroes' poses as an avatar plays them (AvatarAction on another player's profile, job 13).
-LAYOUTS.setdefault("heroActionEffect", "heroId:i actionStr:s128 effectStr:s128")
-add_absent("heroActionEffect", "heroId", [dict(heroId=i, actionStr="103", effectStr="0") for i in (2000, 2001)])
 # The icon a mail without attachments shows in the mail list (MailItemGrid: item 100010).
 add_absent("item", "ID", [dict(ID=100010, Name="系统邮件", Type=1, MaxNum=1, Quality=1, Icon=100010)])
 

@@ -145,7 +145,7 @@ namespace Game.Tests
                     ByteArray equips = new ByteArray();
                     foreach (uint v in new uint[] { 0, 0, 0, 3 })
                         equips.WriteUnsignedInt(v);
-                    HeroJobsTests.Equip(HeroJobsTests.Equip(HeroJobsTests.Equip(equips, 501, 110000, 0), 502, 110001, 0), 503, 120003, 0);
+                    HeroJobsTests.Equip(HeroJobsTests.Equip(HeroJobsTests.Equip(equips, 501, 210000, 0), 502, 210001, 0), 503, 220003, 0);
                     peer.Send(6178u, equips);
                     Assert.True(boot.Run(() => EquipManager.GetList() != before, 2f));
                     Assert.Equal(open ? new[] { true, false, false } : new[] { true, true, true },

@@ -500,7 +500,7 @@ namespace Game.Tests
                     ByteArray equips = new ByteArray();
                     foreach (uint v in new uint[] { 0, 0, 0, 2 })   // free strengthens, help count and time, two pieces
                         equips.WriteUnsignedInt(v);
-                    peer.Send(6178u, Equip(Equip(equips, 501, 110000, 0), 502, 110003, 0));
+                    peer.Send(6178u, Equip(Equip(equips, 501, 210000, 0), 502, 210003, 0));
                     Assert.True(boot.Run(() => panel.Find("rightCon/chuanDai").gameObject.activeSelf, 2f));
                     Transform page = panel.Find("rightCon/qiangHua");
                     Click("UI_NEW_EQUIP(Clone)/tagGroup/1");
@@ -519,7 +519,7 @@ namespace Game.Tests
                     ByteArray done = new ByteArray();
                     done.WriteUnsignedByte(2);   // strengthened
                     done.WriteUnsignedInt(0);
-                    peer.Send(6181u, Equip(done, 501, 110000, 1));
+                    peer.Send(6181u, Equip(done, 501, 210000, 1));
                     Assert.True(boot.Run(() => Label(page, "detail/level/currentLevel") == "1", 2f));
                     Assert.Equal("54", Label(page, "detail/des0/currentNum"));
                 }
