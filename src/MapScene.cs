@@ -195,6 +195,7 @@ public class MapScene : Scene
         }
 
         PlayerManager.Instance.CheckShowPlayer();
+        SceneManager.Instance.DispatchEvent(new SceneEvent(SceneEvent.INIT_COMPLETE, this));
     }
 
     /// <summary>

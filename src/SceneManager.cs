@@ -635,6 +635,7 @@ public class SceneManager : EventDispatcher
 	    {
 	        PaopaoManager.Instance.ShowList();
 	    }
+	    DispatchEvent(new SceneEvent(SceneEvent.LOAD_COMPLETE, Scene));
     }
 
     /// <summary>

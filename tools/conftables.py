@@ -100,11 +100,11 @@ ROWS = {
     "map": [dict(id=100, processType=0, resId=2000100, lightMapResId=2000100, mapName="主城", mapMusic=101002, backToCity=100,
                  isAllowTeam="true"),
             dict(id=10000, processType=0, resId=2010000, lightMapResId=2010000, mapName="战场", backToCity=100),
-            dict(id=20000, processType=0, resId=2020000, lightMapResId=2020000, mapName="活动", backToCity=100),
+            dict(id=20000, processType=0, resId=2020000, lightMapResId=2020000, mapName="活动", mapMusic=101002, backToCity=100),
             dict(id=30000, processType=0, resId=2030000, lightMapResId=2030000, mapName="创建角色", backToCity=100),
             dict(id=40000, processType=0, resId=2040000, lightMapResId=2040000, mapName="招募", backToCity=100),
             # a boss dungeon (job 32, flow 6, MapProcess_6) on the city's bundle
-            dict(id=106, processType=6, resId=2000100, lightMapResId=2000100, mapName="副本", backToCity=100)],
+            dict(id=106, processType=6, resId=2000100, lightMapResId=2000100, mapName="副本", mapMusic=101002, backToCity=100)],
     # Ids the code looks up with conditionList[0] (TaskManager, CampPanel, ActorInfoPanel, GangActiveGrid,
     # CampTuiController: AppType.ZHEN_YING = 35); condition "type-value" (1 = level).
     "appOpen": [dict(id=i, condition="1-1", name="功能%d" % i) for i in (16, 24, 25, 30, 35, 37, 38, 39, 40, 89)]
@@ -176,6 +176,73 @@ ROWS = {
 
 
 # ---- the world: maps, NPCs, buildings, camp content (issue 20) ----
+LAYOUTS["build"] = "id:i name:s32 resId:i type:i interactiveDis:i des:s128 interactiveTime:i continueTime:i index:i"
+LAYOUTS["battleField"] = ("name:s32 grade:i belowLevel:i upLevel:i reward:s64 draw_reward:s64 winReward:s64 mapID:i "
+                          "rewardFirst:s64 rewardSecond:s64 rewardThird:s64")
+# Maps on the city's bundle, each with the city's music: the camp homes (ConfigManager.GetCampMap: processType =
+# camp; camp 1 home 137, camp 2 home 136, SceneManager.IsInSelfCampMap), the camp war's battlefields (flow 4, one
+# per battleField level bracket), the world boss (flow 8) and the eastern invasion (flow 9); the escort run (flow 5)
+# on its own road bundle (MapProcess_5 measures the road by its MeshCollider's mesh).
+WORLD_MAP = dict(resId=2000100, lightMapResId=2000100, mapMusic=101002, backToCity=100)
+ROWS.setdefault("map", []).extend([
+    dict(WORLD_MAP, id=136, processType=2, mapName="武林盟"),
+    dict(WORLD_MAP, id=137, processType=1, mapName="恶人谷"),
+    dict(WORLD_MAP, id=500, processType=4, mapName="阵营战场"),
+    dict(WORLD_MAP, id=501, processType=4, mapName="阵营战场"),
+    dict(WORLD_MAP, id=502, processType=8, mapName="世界BOSS"),
+    dict(WORLD_MAP, id=503, processType=9, mapName="东瀛入侵"),
+    dict(WORLD_MAP, id=504, processType=5, mapName="押镖", resId=2000504, lightMapResId=2000504)])
+# NPCs of the city (task NPC, the wanted-poster and team-hunt NPCs, the trial NPC, the wanted criminal), of the camp
+# homes (camp leaders 303002/304002 as CampPanel seeks them; camp 1's chase and reward boards, banquet host, an NPC
+# of the other camp and a camp-3 monster to challenge) and of the event maps (world boss; eastern invasion boss and
+# elite, whose models load as "Battle" + actionId). funcType: NpcFuncType's values.
+WORLD_NPC = dict(NPC, actionId=2001, skillInfoStr="600001")
+ROWS.setdefault("npc", []).extend([
+    dict(WORLD_NPC, ID=300001, name="老村长", funcType=2),
+    dict(WORLD_NPC, ID=305001, name="捕头", funcType=25),
+    dict(WORLD_NPC, ID=305002, name="试炼官", funcType=17),
+    dict(WORLD_NPC, ID=305003, name="讨伐使", funcType=18),
+    dict(WORLD_NPC, ID=380001, name="江洋大盗", funcType=10, fubenId=10000, actionId=2002),
+    dict(WORLD_NPC, ID=303002, name="谷主", camp=1, funcType=9),
+    dict(WORLD_NPC, ID=304002, name="盟主", camp=2, funcType=9),
+    dict(WORLD_NPC, ID=303003, name="追杀榜", camp=1, funcType=13),
+    dict(WORLD_NPC, ID=303004, name="悬赏榜", camp=1, funcType=15),
+    dict(WORLD_NPC, ID=303005, name="宴席总管", camp=1, funcType=16),
+    dict(WORLD_NPC, ID=304006, name="武林盟卫士", camp=2, funcType=6, actionId=2002),
+    dict(WORLD_NPC, ID=309001, name="山林野兽", camp=3, funcType=6, actionId=2002),
+    dict(WORLD_NPC, ID=308001, name="世界BOSS", funcType=29),
+    dict(WORLD_NPC, ID=307001, name="东瀛首领", funcType=22),
+    dict(WORLD_NPC, ID=307002, name="东瀛精英", funcType=21)])
+# The money tree on the city (type 6, the server opens index 0 of map 100) and camp 1's banquet table (type 7).
+ROWS.setdefault("build", []).extend([
+    dict(id=10010001, name="摇钱树", resId=600001, type=6, interactiveDis=5, index=0),
+    dict(id=13710001, name="宴席", resId=600002, type=7, interactiveDis=5)])
+# The camp war's level brackets (CampWarManager.getCanEnterMap): the battlefield and its rewards "item:count/…".
+ROWS.setdefault("battleField", []).extend([
+    dict(name="初级战场", grade=1, belowLevel=1, upLevel=29, reward="1001:10", draw_reward="1001:20",
+         winReward="1001:50", mapID=500),
+    dict(name="高级战场", grade=2, belowLevel=30, upLevel=100, reward="1001:20", draw_reward="1001:40",
+         winReward="1001:100", mapID=501)])
+# The calendar's world boss (119) and eastern invasion (120) (ActiveItem: enter requests), of the activity tab; and
+# the wanted posters (104: the wanted-poster NPC's dialogue shows its rewards "itemId-count;…").
+ROWS.setdefault("ActiveTotal", []).extend([
+    dict(act_id=104, name="通缉令", funOpen=42, icon=1, act_type=1, constraint="1-0", open_way="1", open_time="0",
+         timedesc="全天", num=5, rewards="1001-2", rewardIntr="金疮药", activeness=10),
+    dict(act_id=119, name="世界BOSS", funOpen=0, icon=1, act_type=1, constraint="1-0", open_way="2", open_time="0",
+         timedesc="全天", num=1, rewardIntr="铜币", activeness=10),
+    dict(act_id=120, name="东瀛入侵", funOpen=0, icon=1, act_type=1, constraint="1-0", open_way="2", open_time="0",
+         timedesc="全天", num=1, rewardIntr="铜币", activeness=10)])
+# The wanted-poster NPC's feature (AppType.TJ_TASK: its refusal names the level it opens at).
+ROWS.setdefault("appOpen", []).extend([dict(id=42, condition="1-10", name="通缉令")])
+# Job 66: a main task of talking to the city's old village head (taken from him, handed in to him), and its lines
+# (NpcLogPanel: "speaker npc|show|text", "#" between lines, "$" the role's name).
+ROWS.setdefault("task", []).extend([
+    dict(taskID=1901, taskName="拜见村长", taskType=1, limitLevel=1, stepType=1, stepParameter="0", rewardItem="1001:2",
+         iconID=1, taskDesition="主线", taskDescripe="去见老村长", taskGrade="0", getNPCid=300001, setNPCid=300001)])
+ROWS.setdefault("taskDialog", []).extend([
+    dict(taskID=1901, taskName="拜见村长", launchDialog="300001|1|$，你来了。#300001|1|江湖险恶，先去城里走走吧。",
+         submitDialog="300001|1|不错，$，这是给你的。")])
+
 
 
 # ---- heroes (issue 19) ----

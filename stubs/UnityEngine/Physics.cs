@@ -1,6 +1,7 @@
 // The engine's stand-in (UnityEngine): physics types. There is no physics simulation: colliders and bodies keep their
-// state and a CharacterController moves its transform by the given motion. Ray casts and line casts hit only the
-// ground: an enabled TerrainCollider, as a flat plane at its transform's y, on a layer in the cast's mask.
+// state and a CharacterController moves its transform by the given motion. Ray casts and line casts hit the ground (an
+// enabled TerrainCollider, as a flat plane at its transform's y) and the other enabled colliders of active objects (as
+// their bounds box: a capsule, sphere, box or mesh collider, or a character controller), on a layer in the cast's mask.
 using System;
 using System.Collections.Generic;
 
@@ -55,9 +56,28 @@ namespace UnityEngine
         public Vector3 center, size = Vector3.one;
         public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); } }
     }
-    public class SphereCollider : Collider { public Vector3 center; public float radius = 0.5f; }
-    public class CapsuleCollider : Collider { public Vector3 center; public float radius = 0.5f, height = 2f; public int direction = 1; }
-    public class MeshCollider : Collider { public Mesh sharedMesh; public bool convex, smoothSphereCollisions; }
+    public class SphereCollider : Collider
+    {
+        public Vector3 center; public float radius = 0.5f;
+        public override Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(Vector3.one * (2f * radius), transform.lossyScale)); } }
+    }
+    public class CapsuleCollider : Collider
+    {
+        public Vector3 center; public float radius = 0.5f, height = 2f; public int direction = 1;
+        public override Bounds bounds { get { return CapsuleBounds(this, center, radius, height, direction); } }
+        /// <summary>The box around a capsule of the given radius and height along axis direction (0 x, 1 y, 2 z).</summary>
+        internal static Bounds CapsuleBounds(Component c, Vector3 center, float radius, float height, int direction)
+        {
+            Vector3 size = Vector3.one * (2f * radius);
+            size[direction] = Mathf.Max(height, 2f * radius);
+            return new Bounds(c.transform.TransformPoint(center), Vector3.Scale(size, c.transform.lossyScale));
+        }
+    }
+    public class MeshCollider : Collider
+    {
+        public Mesh sharedMesh; public bool convex, smoothSphereCollisions;
+        public override Bounds bounds { get { return sharedMesh == null ? base.bounds : new Bounds(transform.TransformPoint(sharedMesh.bounds.center), Vector3.Scale(sharedMesh.bounds.size, transform.lossyScale)); } }
+    }
     public class TerrainCollider : Collider { }
     public class WheelCollider : Collider { public float radius = 0.5f, suspensionDistance = 0.3f, motorTorque, brakeTorque, steerAngle; }
 
@@ -66,6 +86,7 @@ namespace UnityEngine
         public float radius = 0.5f, height = 2f, slopeLimit = 45f, stepOffset = 0.3f;
         public Vector3 center;
         public bool detectCollisions = true;
+        public override Bounds bounds { get { return CapsuleCollider.CapsuleBounds(this, center, radius, height, 1); } }
         public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
         public CollisionFlags collisionFlags { get; private set; }
@@ -148,28 +169,58 @@ namespace UnityEngine
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) { return Linecast(start, end, out hitInfo, DefaultRaycastLayers); }
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask) { return Raycast(start, end - start, out hitInfo, (end - start).magnitude, layerMask); }
 
-        /// <summary>The ground hits along a ray, nearest first: each enabled TerrainCollider on a layer in the mask is a
-        /// flat plane at its transform's y.</summary>
+        /// <summary>The hits along a ray, nearest first, of the colliders on a layer in the mask: each enabled
+        /// TerrainCollider is a flat plane at its transform's y, each other enabled collider its bounds box.</summary>
         static List<RaycastHit> Hits(Vector3 origin, Vector3 direction, float distance, int layerMask)
         {
             List<RaycastHit> hits = new List<RaycastHit>();
             Vector3 dir = direction.normalized;
-            if (dir.y == 0f) return hits;
-            foreach (Object o in EngineLoop.FindObjects(typeof(TerrainCollider)))
+            foreach (Object o in EngineLoop.FindObjects(typeof(Collider)))
             {
-                TerrainCollider c = (TerrainCollider)o;
+                Collider c = (Collider)o;
                 if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0) continue;
-                float t = (c.transform.position.y - origin.y) / dir.y;
-                if (t < 0f || t > distance) continue;
                 RaycastHit h = new RaycastHit();
+                float t;
+                if (c is TerrainCollider)
+                {
+                    if (dir.y == 0f) continue;
+                    t = (c.transform.position.y - origin.y) / dir.y;
+                    h.normal = Vector3.up;
+                }
+                else if (!BoxHit(c.bounds, origin, dir, out t, out h.normal)) continue;
+                if (t < 0f || t > distance) continue;
                 h.point = origin + dir * t;
-                h.normal = Vector3.up;
                 h.distance = t;
                 h.collider = c;
                 hits.Add(h);
             }
             hits.Sort((a, b) => a.distance.CompareTo(b.distance));
             return hits;
+        }
+
+        /// <summary>Where a ray from origin (outside the box) enters a box of some size: the slab test.</summary>
+        static bool BoxHit(Bounds b, Vector3 origin, Vector3 dir, out float t, out Vector3 normal)
+        {
+            t = 0f;
+            normal = Vector3.zero;
+            if (b.size == Vector3.zero) return false;
+            float near = float.NegativeInfinity, far = float.PositiveInfinity;
+            Vector3 min = b.min, max = b.max;
+            for (int i = 0; i < 3; i++)
+            {
+                if (dir[i] == 0f)
+                {
+                    if (origin[i] < min[i] || origin[i] > max[i]) return false;
+                    continue;
+                }
+                float t1 = (min[i] - origin[i]) / dir[i], t2 = (max[i] - origin[i]) / dir[i];
+                if (t1 > t2) { float s = t1; t1 = t2; t2 = s; }
+                if (t1 > near) { near = t1; normal = Vector3.zero; normal[i] = dir[i] > 0f ? -1f : 1f; }
+                far = Mathf.Min(far, t2);
+            }
+            if (near > far || far < 0f || near < 0f) return false;
+            t = near;
+            return true;
         }
         public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
         public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float distance) { hitInfo = new RaycastHit(); return false; }
