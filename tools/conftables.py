@@ -193,8 +193,8 @@ ROWS.setdefault("map", []).extend([
     dict(WORLD_MAP, id=503, processType=9, mapName="东瀛入侵"),
     dict(WORLD_MAP, id=504, processType=5, mapName="押镖", resId=2000504, lightMapResId=2000504)])
 # NPCs of the city (task NPC, the wanted-poster and team-hunt NPCs, the trial NPC, the wanted criminal), of the camp
-# homes (camp leaders 303002/304002 as CampPanel seeks them; camp 1's chase and reward boards, banquet host, an NPC
-# of the other camp and a camp-3 monster to challenge) and of the event maps (world boss; eastern invasion boss and
+# homes (camp leaders 303002/304002 as CampPanel seeks them; camp 1's chase and reward boards, banquet host, two NPCs
+# of the other camp to challenge) and of the event maps (world boss; eastern invasion boss and
 # elite, whose models load as "Battle" + actionId). funcType: NpcFuncType's values.
 WORLD_NPC = dict(NPC, actionId=2001, skillInfoStr="600001")
 ROWS.setdefault("npc", []).extend([
@@ -209,7 +209,7 @@ ROWS.setdefault("npc", []).extend([
     dict(WORLD_NPC, ID=303004, name="悬赏榜", camp=1, funcType=15),
     dict(WORLD_NPC, ID=303005, name="宴席总管", camp=1, funcType=16),
     dict(WORLD_NPC, ID=304006, name="武林盟卫士", camp=2, funcType=6, actionId=2002),
-    dict(WORLD_NPC, ID=309001, name="山林野兽", camp=3, funcType=6, actionId=2002),
+    dict(WORLD_NPC, ID=304007, name="武林盟护法", camp=2, funcType=6, actionId=2002),
     dict(WORLD_NPC, ID=308001, name="世界BOSS", funcType=29),
     dict(WORLD_NPC, ID=307001, name="东瀛首领", funcType=22),
     dict(WORLD_NPC, ID=307002, name="东瀛精英", funcType=21)])
