@@ -217,6 +217,9 @@ ROWS.setdefault("npc", []).extend([
 ROWS.setdefault("build", []).extend([
     dict(id=10010001, name="摇钱树", resId=600001, type=6, interactiveDis=5, index=0),
     dict(id=13710001, name="宴席", resId=600002, type=7, interactiveDis=5)])
+# The leader hunt's reward (LeaderHuntPanel shows item 800000's icon).
+ROWS.setdefault("item", []).extend([dict(ID=800000, Name="首领令", Type=1, MaxNum=1, Quality=4, UseLevel=1, Icon=800000,
+                                         Desc="阵营首领的信物")])
 # The camp war's level brackets (CampWarManager.getCanEnterMap): the battlefield and its rewards "item:count/…".
 ROWS.setdefault("battleField", []).extend([
     dict(name="初级战场", grade=1, belowLevel=1, upLevel=29, reward="1001:10", draw_reward="1001:20",

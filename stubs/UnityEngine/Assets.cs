@@ -5,7 +5,8 @@
 // "layer=NAME", "pos=X,Y,Z" and "rot=X,Y,Z" (Euler degrees) among the classes set the object's tag, layer,
 // localPosition and localEulerAngles, "closed" makes Find of a child the table does not list give null (as in a real
 // prefab, for code that probes children until one is missing), "Class.field=VALUE" sets a field of the object's Class
-// as the editor does (VALUE: another object of the prefab by its path from the root, or a number or word), and "%20" in NAME/OBJECT stands for a space. Text assets are read from src/Resources;
+// as the editor does (VALUE: another object of the prefab by its path from the root, a blank asset's name for an asset
+// field, or a number or word), and "%20" in NAME/OBJECT stands for a space. Text assets are read from src/Resources;
 // textures, clips, materials… are blank objects named after the path. WWW reads files and loopback http only.
 using System;
 using System.Collections;
@@ -141,7 +142,8 @@ namespace UnityEngine
         }
         /// <summary>"Class.field=VALUE" on an object: sets the field of its Class component (added if missing) once every
         /// object of the prefab or level is made; for a field that holds an engine object, VALUE is the path of another
-        /// object from the placeholder's root ("." the root itself), else a number, word or enum name.</summary>
+        /// object from the placeholder's root ("." the root itself), for a field that holds an asset (a clip, a mesh…) the
+        /// name of a blank asset of the field's type, else a number, word or enum name.</summary>
         static void SetFields(Transform root, List<KeyValuePair<GameObject, string>> fields)
         {
             foreach (KeyValuePair<GameObject, string> f in fields)
@@ -157,7 +159,9 @@ namespace UnityEngine
                 if (field == null) { Debug.LogError("prefab table: no field " + f.Value); continue; }
                 Type ft = field.FieldType;
                 object v;
-                if (typeof(Object).IsAssignableFrom(ft))
+                if (typeof(Object).IsAssignableFrom(ft) && ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft))
+                    v = MakeAsset(value, ft);
+                else if (typeof(Object).IsAssignableFrom(ft))
                 {
                     Transform target = value == "." ? root : root.Find(value, false);
                     v = target == null ? null : ft == typeof(GameObject) ? target.m_go : ft == typeof(Transform) ? target : (object)target.m_go.GetComponent(ft);
