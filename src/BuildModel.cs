@@ -1,8 +1,7 @@
 /// <summary>
-/// A building of the map that the player can walk up to, with its row of the building table
-/// (null when the table has none).
+/// A building of the map that the player can walk up to; its row of the building table is
+/// MapObjectInfo.BuildConf (null when the table has none).
 /// </summary>
 public class BuildModel : MapObjectInfo
 {
-    public BuildConf BuildConf;
 }

@@ -6,7 +6,7 @@ using Pathfinding;
 using System.Reflection;
 
 /// <summary>
-/// Scene for a playable map: builds waypoints, spawn cameras, hero, NPCs and jump points, then runs
+/// Scene for a playable map: builds waypoints, spawn cameras, hero, NPCs, buildings and jump points, then runs
 /// the map flow chosen by the map's process type.
 /// </summary>
 public class MapScene : Scene
@@ -140,6 +140,7 @@ public class MapScene : Scene
         InitCamera();
         AddHero();
         AddNpc();
+        AddBuild();
         AddJumppoint();
         SingletonInstance<FightCompareManager>.Instance.Setup(); //设置战斗力比较相关
 
@@ -253,6 +254,16 @@ public class MapScene : Scene
         if (mapElementConf.npcNodes != null)
         {
             NpcManager.Instance.AddNpc(mapElementConf.npcNodes);
+        }
+    }
+    /// <summary>
+    /// The map's configured buildings, which SceneAssetsManager leaves to the map to place.
+    /// </summary>
+    private void AddBuild()
+    {
+        foreach (BuildNode node in SceneAssetsManager.notPreloadBuildMap)
+        {
+            BuildManager.Instance.AddNotPreloadBuild(node);
         }
     }
     /// <summary>
