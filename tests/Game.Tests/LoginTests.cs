@@ -143,7 +143,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void InTheCityATapOnTheGroundWalksTheHeroTowardsTheTappedPoint()
+        public void InTheCityATapSelectsTheNpcItMeetsAndATapOnTheGroundWalksTheHeroThere()
         {
             LoginManager.Account = string.Empty;
             GuideConfig.funcGuideIdList.Clear();   // the data's guide.xml lists none; a running guide would keep taps off the map
@@ -157,12 +157,26 @@ namespace Game.Tests
                 Vector3 start = hero.position;
                 Assert.True(Mathf.Abs(start.x) < 200f && Mathf.Abs(start.z) < 200f && Mathf.Abs(start.y) < 5f, "hero off the map at " + start);
 
-                // a tap (at the screen's centre) walks to the ground point that the main camera's ray meets there
+                // a tap (at the screen's centre) meets the task NPC standing ahead of the spawn: it becomes the
+                // hero's target, and the hero walks up to it
+                Do("click MainCamera");
+                Assert.Equal(300001, PlayerManager.Instance.HeroPlayer.TargetNpcId);
+                Do("wait 1");
+                Npc npc = NpcManager.Instance.GetNpc(300001);
+                Assert.True(Vector3.Distance(hero.position, npc.Transform.position) < 4.5f, "the hero did not walk up to the NPC");
+
+                // the server moves the hero to a lane with no NPC ahead: a tap there meets the ground, and the
+                // hero walks to the point the main camera's ray meets
+                boot.Server.Push("stSyncSceneUserMove_CSC charid=" + Global.ActorInfo.UserID + " destx=-5 desty=0 destz=0");
+                Assert.True(boot.Run(() => Mathf.Abs(hero.position.x + 5f) < 0.1f && !PlayerManager.Instance.HeroPlayer.IsWalking, 5f), "no server move");
+                start = hero.position;
                 RaycastHit hit;
                 Assert.True(Physics.Raycast(Camera.main.ScreenPointToRay(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f)), out hit), "the tap meets no ground");
+                Assert.IsType<TerrainCollider>(hit.collider);
                 Vector3 target = hit.point;
                 Assert.True(Vector3.Distance(start, target) > 2f);
                 Do("click MainCamera");
+                Assert.Equal(0, PlayerManager.Instance.HeroPlayer.TargetNpcId);
                 Do("wait 1");
                 Vector3 after = hero.position;
                 Assert.True(Vector3.Distance(after, target) < Vector3.Distance(start, target) - 1f, "the hero did not walk towards " + target + ": " + start + " -> " + after);

@@ -1,11 +1,16 @@
 using System;
+using System.Collections.Generic;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
 {
     /// <summary>
-    /// Map-flow jobs (JOBS.md section 2): the program booted and logged in to the city
-    /// (LoginToCityTests.ToCity), then a map of the job's flow entered through SceneManager.Load.
+    /// Map-flow and world jobs (JOBS.md section 2): the program booted and logged in to the city
+    /// (LoginToCityTests.ToCity), then a map of the job's flow entered through SceneManager.Load, or
+    /// the city's players, NPCs and buildings tapped (a tap at the screen's centre meets the ground
+    /// 7.32 ahead of the hero: the city's NPCs stand that far ahead of the spawn, in lanes 10 apart
+    /// that the server moves the hero to).
     /// </summary>
     public class MapFlowJobsTests
     {
@@ -35,6 +40,144 @@ namespace Game.Tests
                 LoginToCityTests.Do("click GUIRoot/UILayer/UI_BattleDieReborn(Clone)/rebornBtn");
                 Assert.True(boot.Run(() => !ModuleManager.CheckModuleIsShow(ModuleEnum.UI_BattleDieReborn), 5f), "revive panel still up");
                 Assert.False(PlayerManager.Instance.HeroPlayer.IsDead());
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
+        private static List<string> Logged(Boot boot)
+        {
+            List<string> lines = new List<string>();
+            boot.Server.Logged += line => { lock (lines) lines.Add(line); };
+            return lines;
+        }
+
+        private static bool Sent(List<string> lines, string part)
+        {
+            lock (lines)
+                return lines.Exists(l => l.Contains(part));
+        }
+
+        /// <summary>The server moves the hero to lane x of the map (in front of that lane's NPC).</summary>
+        private static void MoveHeroTo(Boot boot, float x)
+        {
+            boot.Server.Push("stSyncSceneUserMove_CSC charid=" + Global.ActorInfo.UserID + " destx=" + x + " desty=0 destz=0");
+            Assert.True(boot.Run(() => Mathf.Abs(PlayerManager.Instance.Hero.transform.position.x - x) < 0.1f && !PlayerManager.Instance.HeroPlayer.IsWalking, 5f), "the hero did not reach lane " + x);
+        }
+
+        // Job 16 (and 13's way in): another player of the map, moved by the server between the hero and
+        // the task NPC, is what a tap meets: his actions open and ask for his profile.
+        [Fact]
+        public void MapPresence_ATapOnAnotherPlayerOpensHisActionsAndAsksForHisProfile()
+        {
+            LoginManager.Account = string.Empty;
+            GuideConfig.funcGuideIdList.Clear();
+            using (Boot boot = new Boot(true))
+            {
+                boot.Server.AddReply("stReqSceneUserInfo_CS -> stRetSceneUserInfo_SC rtype=0 suinfo[0].charid=30002 suinfo[0].name=Bob suinfo[0].baseid=2000 suinfo[0].level=30 suinfo[0].online=1 suinfo[0].camp_id=2");
+                boot.Server.AddReply("stReqViewUserProfile_CS -> stRetViewUserProfile_SC ret=0 heros[0].baseid=2000 heros[0].name=BobHero heros[0].pos=1 heros[0].fpoint=5000 heros[0].level=30");
+                LoginToCityTests.ToCity(boot, "tap16", "tap16");
+                List<string> sent = Logged(boot);
+                Assert.True(boot.Run(() => PlayerManager.Instance.GetPlayerBy(30002) != null && PlayerManager.Instance.GetPlayerBy(30002).GameObject != null, 5f), "Bob is not on the map");
+                LoginToCityTests.Do("wait 1");
+                boot.Server.Push("stSyncSceneUserMove_CSC charid=30002 destx=0 desty=0 destz=6.3");
+                Assert.True(boot.Run(() => Mathf.Abs(PlayerManager.Instance.GetPlayerBy(30002).Transform.position.z - 6.3f) < 0.3f && !PlayerManager.Instance.GetPlayerBy(30002).IsWalking, 5f), "Bob did not walk");
+
+                LoginToCityTests.Do("click MainCamera");
+                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_PLAYER_HANDLE_PANEL), 5f), "no player actions");
+                // the server answers the profile request (for Bob's id) with his heroes' power
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_PLAYER_HANDLE_PANEL(Clone)/bg/fightingTxt \"5000\""), 10f), "no profile");
+                Assert.True(Sent(sent, "vcharid=30002"));
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
+        // Job 37: with the wanted posters open (feature 42), the poster NPC's dialogue takes a hunt; the
+        // server names the criminal, whom "立即前往" walks to and fights (an enemy type 10 battle).
+        [Fact]
+        public void NpcEvents_TheWantedPosterNpcHandsOutACriminalWhomTheHeroWalksToAndFights()
+        {
+            LoginManager.Account = string.Empty;
+            GuideConfig.funcGuideIdList.Clear();
+            using (Boot boot = new Boot(true))
+            {
+                boot.Server.AddReply("stReqCriminalActStart_CS -> stAckCriminalActStart_SC act_id=104 criminal_id=380001");
+                LoginToCityTests.ToCity(boot, "wanted37", "wanted37");
+                boot.Server.Push("stFunOpenList funcid=42");
+                Assert.True(boot.Run(() => AppOpenManager.Contains(42), 5f), "feature 42 not open");
+                MoveHeroTo(boot, 10f);
+
+                LoginToCityTests.Do("click MainCamera");
+                Assert.True(boot.Run(() => PlayerManager.Instance.HeroPlayer.TargetMapObject == null && PlayerManager.Instance.HeroPlayer.TargetNpcId == 305001, 5f), "the poster NPC was not reached");
+                boot.Server.Push("stAckCriminalActInfo_SC act_id=104 criminal_id=0 accept_cnt=0");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("confirmTxt \"藏宝任务\""), 5f), "no hunt offered");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_FUNCTION_NPC_DIALOG_PANEL(Clone)/select/btnActive");
+                Assert.True(boot.Run(() => ActiveManager.Instance.CriminalID == 380001, 5f), "no criminal named");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_FUNCTION_NPC_DIALOG_PANEL(Clone)/fullScreenClick");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_FUNCTION_NPC_DIALOG_PANEL(Clone)/select/btnActive");
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is BattleScene, 20f), "no fight with the criminal");
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
+        // Job 50: the server opens the city's money tree (index 0 of map 100): the tree is placed beside the
+        // spawn and, the hero being in its range, its panel opens with the server's count.
+        [Fact]
+        public void MoneyTree_TheTreeTheServerOpensStandsBesideTheHeroAndOpensItsPanel()
+        {
+            LoginManager.Account = string.Empty;
+            using (Boot boot = new Boot(true))
+            {
+                boot.Server.AddReply("stReqShakeMoneyInfo_CS -> stAckShakeMoneyInfo_SC leftcd=300 attend=false leftcnt=2 num=7 totalNum=20");
+                LoginToCityTests.ToCity(boot, "tree50", "tree50");
+                Assert.Null(BuildManager.Instance.GetBuild(10010001));
+                boot.Server.Push("stAckShakeMoneyPos_SC state=true mapid=100 index=0");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_MoneyTreePanel(Clone)/cishu \"2\""), 5f), "no money tree panel");
+                Assert.Equal(6, BuildManager.Instance.GetBuild(10010001).BuildConf.type);
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
+        // Job 77: a role of level 10 or more that logs in straight to the city gets the system notice once
+        // the city has loaded.
+        [Fact]
+        public void LoginNotice_ARoleOfLevel12GetsTheSystemNoticeOnceTheCityHasLoaded()
+        {
+            LoginManager.Account = string.Empty;
+            BattleAIManager.fubenID = 0;   // no guide battle was the last fight (the notice waits for its end)
+            using (Boot boot = new Boot(true))
+            {
+                // the account's role: level 12 on map 100 (Cmd_3005, then the 32 buffer flags)
+                boot.Server.AddReply("3003 -> 3005 ulong:0 utf33:notice77 ulong:10001 ubyte:2 uint:0 ushort:12 ushort:0 ulong:0 ulong:1000 uint:0 uint:0 uint:500 uint:0 uint:100000 uint:50 uint:100 ushort:0 uint:0 ushort:1 uint:100 float:0 float:0 float:0 ulong:0 utf33: utf257: ubyte:0 uint:1 uint:0 uint:0 uint:0 bool:false uint:0 ulong:0 ulong:0 hex:" + new string('0', 256));
+                boot.ToLogin(30f);
+                LoginToCityTests.Do("click UI_LOGIN_FIRST(Clone)/loginBtn");
+                LoginToCityTests.Do("wait 1");
+                LoginToCityTests.Do("type UI_LOGIN_INPUT(Clone)/accountInput notice77");
+                LoginToCityTests.Do("type UI_LOGIN_INPUT(Clone)/passwordInput pw");
+                LoginToCityTests.Do("click UI_LOGIN_INPUT(Clone)/loginBtn");
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 20f), "not in the city");
+                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_SYSTEM_NEWS), 2f), "no system notice");
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
+        // Job 15: the world map's entry of the camp map 136 walks the hero to the city's portal to it, which
+        // (after the PK warning) loads the map.
+        [Fact]
+        public void WorldMap_TravelWalksToTheCitysPortalWhichLoadsTheMap()
+        {
+            LoginManager.Account = string.Empty;
+            GuideConfig.funcGuideIdList.Clear();
+            using (Boot boot = new Boot(true))
+            {
+                LoginToCityTests.ToCity(boot, "travel15", "travel15");
+                LoginToCityTests.Do("click UI_MainHeroHead(Clone)/topParent/worldMapBtn");
+                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_WORLD_MAP_PANEL), 5f), "no world map");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_WORLD_MAP_PANEL(Clone)/Panel/136");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_ALERT(Clone)/okBtn"), 10f), "the portal was not reached");
+                Assert.True(Vector3.Distance(PlayerManager.Instance.Hero.transform.position, new Vector3(-6f, 0f, -10f)) < 5f);
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_ALERT(Clone)/okBtn");
+                Assert.True(boot.Run(() => SceneManager.Instance.MapID == 136 && SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 10f), "map 136 not loaded");
+                Assert.Contains("mapAddress \"武林盟\"", UIScreen.Describe());
                 LoginToCityTests.KickToLogin(boot);
             }
         }
