@@ -417,12 +417,12 @@ ROWS.setdefault("appOpen", []).extend([dict(id=i, condition="1-%d" % lv, name=n)
 
 
 # ---- activities, shops and notices (issue 21) ----
-# The calendar's activities (ActiveItem.onClickParticipate: 102-118; 119, 120 are the world part's), all day from level 0;
-# act_type 1 the first tab, 2 the second (PvP).
+# The calendar's activities (ActiveItem.onClickParticipate: 102-118; 104, 119 and 120 are above, with the world), all day
+# from level 0; act_type 1 the first tab, 2 the second (PvP).
 ROWS.setdefault("ActiveTotal", []).extend([
     dict(act_id=i, name=n, funOpen=0, icon=1, act_type=t, constraint="1-0", open_way="2", open_time="0", timedesc="全天",
          num=5, rewardIntr="奖励", activeness=10)
-    for i, n, t in ((102, "幽灵山庄", 1), (103, "门派试炼", 1), (104, "缉拿要犯", 1), (105, "技巧竞技", 2), (106, "匹配赛", 2),
+    for i, n, t in ((102, "幽灵山庄", 1), (103, "门派试炼", 1), (105, "技巧竞技", 2), (106, "匹配赛", 2),
                     (107, "阵营战", 2), (108, "阵营推图", 2), (109, "门派运镖", 1), (110, "门派劫镖", 1),
                     (112, "摇一摇", 1), (113, "无尽之乐", 1), (114, "摇钱树", 1), (115, "江湖宴饮", 1), (116, "组队副本", 1),
                     (117, "门派争霸", 2), (118, "组队讨伐", 1))]

@@ -155,7 +155,7 @@ namespace Game.Tests
                 LoginToCityTests.Do("type UI_LOGIN_INPUT(Clone)/passwordInput pw");
                 LoginToCityTests.Do("click UI_LOGIN_INPUT(Clone)/loginBtn");
                 Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 20f), "not in the city");
-                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_SYSTEM_NEWS), 2f), "no system notice");
+                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_SYS_PICTURE_NOTIFY_PANEL), 2f), "no system notice");   // ActiveNews type 4
                 LoginToCityTests.KickToLogin(boot);
             }
         }

@@ -229,22 +229,20 @@ namespace Game.Tests
             GuideConfig.funcGuideIdList.Clear();
             GuideManager.Instance.Clear();
             SettingManager.Instance.IsPlayedFirstGuideFight = guidePlayed;
+            SettingManager.Instance.IsShowNotify = false;   // a process shows the system notice once
             Engine.listenersSet = true;   // Main.Setup runs CmdListener.Setup
 
             PlayerHost.BootScene.Build();
         }
 
         private static readonly FieldInfo dispatcherListeners = typeof(EventDispatcher).GetField("listeners", BindingFlags.NonPublic | BindingFlags.Instance);
-        private static readonly FieldInfo cachedModules = typeof(ModuleManager).GetField("cacheModuleDictionary", BindingFlags.NonPublic | BindingFlags.Static);
-        private static readonly FieldInfo cachedModuleList = typeof(ModuleManager).GetField("cacheModuleList", BindingFlags.NonPublic | BindingFlags.Static);
 
         /// <summary>
         /// The managers' event dispatchers and SocketManager's listeners are static, and screens that listen
         /// to them (the main screen's task list, a task screen…) need not remove themselves: in a game they
         /// live as long as the process. EngineLoop.Reset destroys a whole scene, which a single start never
         /// does: drops the listeners of destroyed objects, so an earlier boot's screens neither get (and fail
-        /// on) the events of this one nor keep its screens from listening; and drops ModuleManager's cached
-        /// screens that went with it, so that a later Show loads the screen afresh.
+        /// on) the events of this one nor keep its screens from listening.
         /// </summary>
         internal static void ForgetDestroyedListeners()
         {
@@ -266,14 +264,6 @@ namespace Game.Tests
                     }
                 }
             }
-            // a screen cached on hiding (isNeedCache) went with the destroyed scene
-            System.Collections.IDictionary cache = (System.Collections.IDictionary)cachedModules.GetValue(null);
-            foreach (object type in new System.Collections.ArrayList(cache.Keys))
-                if ((UnityEngine.Object)cache[type] == null)
-                {
-                    cache.Remove(type);
-                    ((System.Collections.IList)cachedModuleList.GetValue(null)).Remove(type);
-                }
             foreach (FieldInfo f in socketListeners)
             {
                 System.Collections.IDictionary map = (System.Collections.IDictionary)f.GetValue(null);
