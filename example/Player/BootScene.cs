@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 
@@ -9,7 +10,8 @@ namespace PlayerHost
 {
     /// <summary>
     /// The engine's part of the start: the boot scene that Main finds by name, the frame loop at 30
-    /// frames a second of game time, and the commands a player gives (click, type, wait, screen).
+    /// frames a second of game time, and the commands a player gives (click, type, press, release,
+    /// drag, key, wait, screen).
     /// </summary>
     public static class BootScene
     {
@@ -58,44 +60,62 @@ namespace PlayerHost
 
         /// <summary>
         /// The active GameObject at a path as UIScreen prints it ("GUIRoot/UI_LOGIN_FIRST/loginBtn"),
-        /// from a root of the scene down through active children; null when there is none.
+        /// from a root of the scene down through active children; null when there is none. A part
+        /// "NAME[k]" is the k-th further active sibling named NAME (UIScreen.NameOf); a plain NAME is
+        /// the first of that name that holds the rest of the path.
         /// </summary>
         public static GameObject FindPath(string path)
         {
             string[] parts = path.Trim().Trim('/').Split('/');
+            List<Transform> roots = new List<Transform>();
             foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
             {
-                if (t.parent == null && t.name == parts[0])
+                if (t.parent == null)
                 {
-                    Transform found = Walk(t, parts, 1);
-                    if (found != null)
-                    {
-                        return found.gameObject;
-                    }
+                    roots.Add(t);
+                }
+            }
+            Transform found = Walk(roots, parts, 0);
+            return found != null ? found.gameObject : null;
+        }
+
+        static Transform Walk(List<Transform> candidates, string[] parts, int index)
+        {
+            foreach (Transform c in Named(candidates, parts[index]))
+            {
+                if (index + 1 == parts.Length)
+                {
+                    return c;
+                }
+                List<Transform> children = new List<Transform>();
+                for (int i = 0; i < c.childCount; i++)
+                {
+                    children.Add(c.GetChild(i));
+                }
+                Transform found = Walk(children, parts, index + 1);
+                if (found != null)
+                {
+                    return found;
                 }
             }
             return null;
         }
 
-        static Transform Walk(Transform t, string[] parts, int index)
+        // the active objects among candidates that a path part names, in order
+        static List<Transform> Named(List<Transform> candidates, string part)
         {
-            if (index == parts.Length)
+            List<Transform> named = candidates.FindAll(c => c.name == part && c.gameObject.activeSelf);
+            Match m = Regex.Match(part, @"^(.*)\[(\d+)\]$");
+            if (named.Count == 0 && m.Success)
             {
-                return t;
-            }
-            for (int i = 0; i < t.childCount; i++)
-            {
-                Transform c = t.GetChild(i);
-                if (c.name == parts[index] && c.gameObject.activeSelf)
+                int k = int.Parse(m.Groups[2].Value);
+                List<Transform> same = candidates.FindAll(c => c.name == m.Groups[1].Value && c.gameObject.activeSelf);
+                if (k < same.Count)
                 {
-                    Transform found = Walk(c, parts, index + 1);
-                    if (found != null)
-                    {
-                        return found;
-                    }
+                    named.Add(same[k]);
                 }
             }
-            return null;
+            return named;
         }
 
         /// <summary>
@@ -130,13 +150,39 @@ namespace PlayerHost
                     Wait(seconds);
                     return true;
                 case "click":
+                case "press":
+                case "release":
                     GameObject go = FindPath(rest);
                     if (go == null)
                     {
-                        output.WriteLine("click: no active object at " + rest);
+                        output.WriteLine(command + ": no active object at " + rest);
                         return true;
                     }
-                    UICamera.Tap(go);
+                    if (command == "release")
+                    {
+                        if (UICamera.pressedObject == null)
+                        {
+                            output.WriteLine("release: nothing is held");
+                            return true;
+                        }
+                        UICamera.Release(go);
+                    }
+                    else if (command == "click" ? !UICamera.Tap(go) : !UICamera.Press(go))
+                    {
+                        output.WriteLine(command + ": the collider at " + rest + " is off, the tap misses it");
+                    }
+                    break;
+                case "drag":
+                    if (!Drag(rest, output))
+                    {
+                        return true;
+                    }
+                    break;
+                case "key":
+                    if (!Keys(rest, output))
+                    {
+                        return true;
+                    }
                     break;
                 case "type":
                     if (!Type(rest, output))
@@ -145,10 +191,68 @@ namespace PlayerHost
                     }
                     break;
                 default:
-                    output.WriteLine("unknown command: " + command + " (click PATH, type PATH TEXT, wait SECONDS, screen, quit)");
+                    output.WriteLine("unknown command: " + command + " (click PATH, type PATH TEXT, press PATH, release PATH, drag PATH DX DY, key KEYS, wait SECONDS, screen, quit)");
                     return true;
             }
             Frame();
+            return true;
+        }
+
+        /// <summary>Frames over which a drag's move is spread, as a finger moves.</summary>
+        public const int DragFrames = 6;
+
+        // "PATH DX DY": the finger goes down on PATH (unless it is held there) and moves DX, DY
+        // pixels (x right, y up) over DragFrames frames; it stays down until `release`.
+        static bool Drag(string rest, TextWriter output)
+        {
+            string[] words = rest.Split(' ');
+            float dx = 0f, dy = 0f;
+            GameObject go = words.Length < 3 ? null : FindPath(string.Join(" ", words, 0, words.Length - 2));
+            if (words.Length < 3
+                || !float.TryParse(words[words.Length - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out dx)
+                || !float.TryParse(words[words.Length - 1], NumberStyles.Float, CultureInfo.InvariantCulture, out dy))
+            {
+                output.WriteLine("drag: not PATH DX DY: " + rest);
+                return false;
+            }
+            if (go == null)
+            {
+                output.WriteLine("drag: no active object at " + rest);
+                return false;
+            }
+            if (UICamera.pressedObject != go && !UICamera.Press(go))
+            {
+                output.WriteLine("drag: the collider at " + rest + " is off, the tap misses it");
+                return false;
+            }
+            for (int i = 0; i < DragFrames; i++)
+            {
+                Frame();
+                UICamera.Move(new Vector2(dx, dy) / DragFrames);
+            }
+            return true;
+        }
+
+        // "KEYS": key names joined by '+' (KeyCode names; Alt, Ctrl and Shift for the left ones),
+        // held together for one frame, then let go.
+        static bool Keys(string rest, TextWriter output)
+        {
+            List<KeyCode> keys = new List<KeyCode>();
+            foreach (string name in rest.Split('+'))
+            {
+                string n = name.Trim();
+                n = n == "Alt" ? "LeftAlt" : n == "Ctrl" ? "LeftControl" : n == "Shift" ? "LeftShift" : n;
+                KeyCode key;
+                if (!Enum.TryParse(n, true, out key) || int.TryParse(n, out _))
+                {
+                    output.WriteLine("key: no key " + name + " (KeyCode names joined by +, e.g. Alt+Period)");
+                    return false;
+                }
+                keys.Add(key);
+            }
+            keys.ForEach(k => Input.SetKey(k, true));
+            Frame();
+            keys.ForEach(k => Input.SetKey(k, false));
             return true;
         }
 

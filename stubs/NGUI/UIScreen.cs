@@ -6,7 +6,7 @@ using UnityEngine;
 public static class UIScreen
 {
     /// <summary>One line per active object under the UI roots (every active UIRoot and any object
-    /// named "GUIRoot"): its path from the top of the scene, the label text, the sprite or texture
+    /// named "GUIRoot"): its path from the top of the scene (see NameOf), the label text, the sprite or texture
     /// name, and [click] when it takes taps. A root that the code moved off screen (more than a
     /// screen's width or height away from the GUIRoot, which the UI camera looks at) is not shown.</summary>
     public static string Describe()
@@ -41,9 +41,33 @@ public static class UIScreen
 
     static string PathOf(Transform t)
     {
-        string path = t.name;
-        for (Transform p = t.parent; p != null; p = p.parent) path = p.name + "/" + path;
+        string path = NameOf(t);
+        for (Transform p = t.parent; p != null; p = p.parent) path = NameOf(p) + "/" + path;
         return path;
+    }
+
+    /// <summary>The object's name as a path shows it: the second and later active siblings (or
+    /// roots of the scene) of one name get their index among them, "NAME[1]", "NAME[2]"….</summary>
+    public static string NameOf(Transform t)
+    {
+        int index = 0;
+        foreach (Transform s in Siblings(t))
+        {
+            if (s == t) break;
+            if (s.name == t.name && s.gameObject.activeSelf) index++;
+        }
+        return index == 0 ? t.name : t.name + "[" + index + "]";
+    }
+
+    /// <summary>The children of t's parent in order, or the roots of the scene for a root.</summary>
+    public static List<Transform> Siblings(Transform t)
+    {
+        List<Transform> list = new List<Transform>();
+        if (t.parent != null)
+            for (int i = 0; i < t.parent.childCount; i++) list.Add(t.parent.GetChild(i));
+        else
+            foreach (Transform r in Object.FindObjectsOfType<Transform>()) if (r.parent == null) list.Add(r);
+        return list;
     }
 
     static void Walk(Transform t, string path, StringBuilder sb)
@@ -66,16 +90,14 @@ public static class UIScreen
         for (int i = 0; i < t.childCount; i++)
         {
             Transform c = t.GetChild(i);
-            if (c.gameObject.activeSelf) Walk(c, path + "/" + c.name, sb);
+            if (c.gameObject.activeSelf) Walk(c, path + "/" + NameOf(c), sb);
         }
     }
 
     static bool TakesClicks(GameObject go)
     {
-        Collider c = NGUITools.Peek<Collider>(go);
-        if (c != null && c.enabled) return true;
-        Collider2D c2 = NGUITools.Peek<Collider2D>(go);
-        if (c2 != null && c2.enabled) return true;
+        if (!UICamera.TakesTaps(go)) return false;
+        if (NGUITools.Peek<Collider>(go) != null || NGUITools.Peek<Collider2D>(go) != null) return true;
         return NGUITools.Peek<UIButton>(go) != null || NGUITools.Peek<UIEventListener>(go) != null;
     }
 }
