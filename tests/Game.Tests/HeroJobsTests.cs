@@ -67,7 +67,8 @@ namespace Game.Tests
         }
 
         // Job 12: the title screen asks for the owned titles (6420); owned ones come first and the
-        // first row of the tab is selected; wearing it sends its id (6422).
+        // first row of the tab is selected; wearing it sends its id (6422). The second row (its
+        // path's index) selects a title not owned, whose wear button takes no tap.
         [Fact]
         public void TitleScreenListsOwnedTitlesFirstAndWearsTheSelectedOne()
         {
@@ -96,6 +97,11 @@ namespace Game.Tests
                     Click("UI_TITLE_PANEL(Clone)/upStarBtn");
                     Assert.Equal(6422u, peer.Read(out sent));
                     Assert.Equal(2, sent.ReadInt());
+
+                    Click("UI_TITLE_PANEL(Clone)/titleCont/titleList/hasGrid/TitleItemGrid(Clone)[1]");
+                    Assert.Equal("天下第一", Label(panel, "nameLabel"));
+                    Click("UI_TITLE_PANEL(Clone)/upStarBtn");
+                    Assert.False(boot.Run(() => peer.Available > 0, 0.5f), "a tap on the disabled wear button went out");
                 }
                 finally
                 {

@@ -478,12 +478,7 @@ namespace Game.Tests
 
         private void PressAltPeriod()
         {
-            Input.SetKey(KeyCode.LeftAlt, true);
-            Input.SetKey(KeyCode.Period, true);
-            boot.Run(() => false, 0.1f);
-            Input.SetKey(KeyCode.Period, false);
-            Input.SetKey(KeyCode.LeftAlt, false);
-            boot.Run(() => false, 0.1f);
+            LoginToCityTests.Do("key Alt+Period");
         }
 
         // ---- helpers ----
