@@ -8,7 +8,8 @@ namespace PlayerHost
     /// <summary>
     /// Runs the game client as the engine would: the boot scene with Main, then frames and the
     /// commands read from standard input, one a line (click PATH, type PATH TEXT, press PATH,
-    /// release PATH, drag PATH DX DY, key KEYS, wait SECONDS, screen, quit). At the end of input it prints the screen and exits.
+    /// release PATH, drag PATH DX DY, key KEYS, wait SECONDS, screen, quit). At the end of input it
+    /// prints the screen and exits.
     /// Options: --streaming DIR (streaming assets, default src/StreamingAssets),
     /// --data DIR (the persistent data folder that keeps PlayerPrefs, default under the temp folder).
     /// Piped input runs one frame after each command, and `wait` runs 30 frames a second of game time

@@ -60,7 +60,7 @@ public static class UIScreen
     }
 
     /// <summary>The children of t's parent in order, or the roots of the scene for a root.</summary>
-    public static List<Transform> Siblings(Transform t)
+    static List<Transform> Siblings(Transform t)
     {
         List<Transform> list = new List<Transform>();
         if (t.parent != null)
