@@ -305,7 +305,9 @@ public class GuideManager
         if (tipsArrow == null)
         {
             tipsArrow = GuideArrowView.GetGuideArrowView();
-            tipsArrow.topParent = ModuleManager.GetGuideMask().gameObject;
+            AppModule mask = ModuleManager.GetGuideMask();
+            mask.Show();
+            tipsArrow.topParent = mask.gameObject;
         }
         tipsArrow.MoveTo(target, dir, label, isShowMask, alpha, isFinalGuide, isShowEffect, tipdir);
         tipsArrow.Show();

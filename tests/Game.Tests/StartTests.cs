@@ -25,12 +25,14 @@ namespace Game.Tests
         private static readonly FieldInfo bottomView = typeof(FightPanel).GetField("currentBottomView", BindingFlags.NonPublic | BindingFlags.Instance);
         private static readonly FieldInfo hetiButton = typeof(BottomView).GetField("hetiBtnClick", BindingFlags.NonPublic | BindingFlags.Instance);
 
-        /// <summary>The guide battle waits for the player to tap the combined skill the guide arrow points at (BottomView.TryShowTipsGuide).</summary>
+        /// <summary>The guide battle waits for the player to tap the combined skill the guide arrow points at (BottomView.TryShowTipsGuide),
+        /// shown on the guide's mask.</summary>
         private static void TapTheCombinedSkillWhenTheGuideAsks()
         {
             FightPanel panel = FightManager.Instance.FightPanel;
             if (panel != null && panel.IsShowTipsGuide)
             {
+                Assert.Contains("GUIRoot/UILayer/UI_GUIDE_MASK(Clone)/cont/UISprite_28_bg [click]", UIScreen.Describe());
                 UICamera.Tap((GameObject)hetiButton.GetValue(bottomView.GetValue(panel)));
             }
         }
