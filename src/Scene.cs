@@ -4,7 +4,8 @@ using UnityEngine;
 /// Base of the level scripts (MapScene, RoleScene, BattleScene, RecruitScene): the script on a
 /// level's root. Awake makes it SceneManager's current scene and finds what screens and scene
 /// objects hang under: the GUI camera, the UI layer under GUIRoot, the main camera, the loaded map
-/// and the build parent. Start runs InitMap and then LoadCompleted, which hides the loading bar,
+/// and the build parent, then dispatches SceneEvent_LoadComplete (the level is loaded: the city's
+/// Awake shows the screens queued for it after that, FubenPanel's among them). Start runs InitMap and then LoadCompleted, which hides the loading bar,
 /// sets up the prefab pool (unless the subclass turned these off to do them later, as the battle
 /// does) and tells SceneManager the load is over.
 /// </summary>
@@ -68,6 +69,7 @@ public class Scene : MonoBehaviour
         ContentMainCamera = Camera.main;
         mapAB = SceneAssetsManager.mapAB;
         BuildParent = SceneManager.Instance.BuildParent;
+        SceneManager.Instance.DispatchEvent(new SceneEvent(SceneEvent.LOAD_COMPLETE, this));
     }
 
     protected virtual void Start()

@@ -635,7 +635,6 @@ public class SceneManager : EventDispatcher
 	    {
 	        PaopaoManager.Instance.ShowList();
 	    }
-	    DispatchEvent(new SceneEvent(SceneEvent.LOAD_COMPLETE, Scene));
     }
 
     /// <summary>

@@ -177,15 +177,17 @@ ROWS = {
 
 # ---- battles and dungeon stages (issue 23) ----
 # Story chapter 1 (Type 1) and elite chapter 101 (Type 2), each stage against the bandits on battle map 10000;
-# bonus "itemId:count|…" lists the drops shown, PassTime the daily tries, LevelLimit the level to enter.
+# bonus "itemId:count|…" lists the drops shown, PassTime the daily tries, LevelLimit the level to enter; an elite stage's
+# first pass gives a hero's shards, fristBonus "itemId-count" (the first-pass screen shows the first).
 STAGE = dict(GroupStr="340001,1|340002,2|340003,3|340004,4", targetStr="340004", BattleMapID=10000, LevelLimit=1,
              PassTime=5, GoldBonus=100, ExpBonus=50, HeroExpBonus=50, bonus="1001:1")
 ROWS.setdefault("fuben", []).extend([
     dict(STAGE, ID=10101, Type=1, Name="山道初战", ChapterID=1, ChapterName="初入江湖", NextFubenID=10102),
     dict(STAGE, ID=10102, Type=1, Name="山寨夜袭", ChapterID=1, ChapterName="初入江湖", NextFubenID=10103),
     dict(STAGE, ID=10103, Type=1, Name="寨主之战", ChapterID=1, ChapterName="初入江湖", LevelLimit=10),
-    dict(STAGE, ID=20101, Type=2, Name="精英山道", ChapterID=101, ChapterName="精英初章", NextFubenID=20102, PassTime=3),
-    dict(STAGE, ID=20102, Type=2, Name="精英山寨", ChapterID=101, ChapterName="精英初章", PassTime=3),
+    dict(STAGE, ID=20101, Type=2, Name="精英山道", ChapterID=101, ChapterName="精英初章", NextFubenID=20102, PassTime=3,
+         fristBonus="51001-5"),
+    dict(STAGE, ID=20102, Type=2, Name="精英山寨", ChapterID=101, ChapterName="精英初章", PassTime=3, fristBonus="51002-5"),
 ])
 # A chapter's star boxes: "stars:itemId-count" a box, "|" between boxes.
 LAYOUTS["fubenReward"] = "id:i rewardInfo:s100"

@@ -45,7 +45,8 @@ namespace Game.Tests
             using (Peer peer = new Peer())
             {
                 FubenManager.Clear();
-                ModuleManager.Show(ModuleEnum.UI_FUBEN);
+                ModuleManager.Show(ModuleEnum.UI_FUBEN);   // a bundle: it shows, and asks, once loaded
+                booted.Run(() => ModuleManager.GetModuleByType(ModuleEnum.UI_FUBEN) != null);
                 Expect(peer, "6200");
                 ByteArray list = new ByteArray();
                 list.WriteUnsignedInt(1u);

@@ -65,7 +65,7 @@ namespace Game.Tests
         /// A story stage from the city (MainMenu fubenBtn, the stage, 挑战: 6200, 6202 -> 6203 0) fights the
         /// line-up from the server (5001 -> 5002) against the stage's bandits on level 10000, with both sides'
         /// blood on the fight screen's top and the locked auto-fight button answering its tip; the AI's win
-        /// is reported (6204) and the server's result (6205) shown before the city comes back.
+        /// is reported (6204) and the server's result (6205) shown before the city comes back with the stage list.
         /// </summary>
         [Fact]
         public void StoryStage_TheLineUpFightsToTheResultScreenWithBothSidesBloodAndReturnsToTheCity()
@@ -78,7 +78,7 @@ namespace Game.Tests
                 LoginToCityTests.ToCity(boot, "story31", "story31");
                 Assert.True(boot.Run(() => MainMenu.Instance.transform.Find("bottomParent/bottomList/fubenBtn").gameObject.activeSelf, 5f), "no dungeon button");
                 List<string> sent = Logged(boot);
-                boot.Server.AddReply("6200 -> 6201 uint:1 uint:10101 uint:0 uint:5 uint:0");   // stage 10101: no star, 5 tries
+                boot.Server.AddReply("6200 -> 6201 uint:1 uint:10101 uint:1 uint:5 uint:0");   // stage 10101: one star, 5 tries
                 boot.Server.AddReply("6200 -> 6209 uint:0");
                 ByteArray heroes = new ByteArray();
                 heroes.WriteUnsignedInt(0u);   // no reinforcement skill
@@ -120,6 +120,8 @@ namespace Game.Tests
                 Assert.Equal(2, reward.Info.Count);
                 Assert.Equal("99", Label(result, "WinSprite/oldReward/num"));
                 Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene, 20f), "not back in the city");
+                // a stage fought before (a star) reopens the stage list once the city has loaded (FubenPanel)
+                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_FUBEN), 10f), "no stage list");
                 KickToLogin(boot);
             }
         }
