@@ -24,12 +24,16 @@ namespace Game.Tests
                 LoginToCityTests.ToCity(Boot, "input22", "input22");
             }
 
-            /// <summary>Ends as the other city tests do, kicked back to the login screen (3010), the client's socket
-            /// back on the boot's server from the tests' peers.</summary>
+            /// <summary>Ends as the other city tests do, kicked back to the login screen (3010), here by a peer.</summary>
             public void Dispose()
             {
-                SocketManager.Connect("127.0.0.1", Boot.Server.Port);
-                LoginToCityTests.KickToLogin(Boot);
+                using (Peer peer = new Peer())
+                {
+                    peer.Send(3010u, new ByteArray());
+                    Boot.Run(() => UIScreen.Describe().Contains("UI_ALARM(Clone)/okBtn"), 5f);
+                    LoginToCityTests.Do("click GUIRoot/UILayer/UI_ALARM(Clone)/okBtn");
+                }
+                Boot.ToLogin(10f);
                 Boot.Dispose();
             }
         }
