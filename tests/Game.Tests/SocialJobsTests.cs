@@ -50,26 +50,28 @@ namespace Game.Tests
                 Assert.Equal(0u, sent.ReadUnsignedInt());   // page
                 Assert.Equal(1u, sent.ReadUnsignedInt());   // camp
                 ByteArray list = new ByteArray();
-                foreach (uint v in new uint[] { 0, 2, 0 })  // cooldown, count, page
+                foreach (uint v in new uint[] { 0, 3, 0 })  // cooldown, count, page
                     list.WriteUnsignedInt(v);
                 list.WriteUnsignedByte(0);
                 Guild(list, 71, "青城", 1, 10);
                 Guild(list, 72, "唐门", 2, 20);
+                Guild(list, 73, "峨眉", 1, 5);
                 server.Send(40609u, list);
                 Transform rows = ModuleManager.GetModuleByType(ModuleEnum.UI_GUILD_LIST).transform.Find("list/listPanel");
-                Pump(() => rows.childCount == 1);
+                Pump(() => rows.childCount == 2);
                 Assert.Equal("青城", Label(rows.GetChild(0), "nameLabel"));
-                Assert.Equal("10/30", Label(rows.GetChild(0), "memberLabel"));
+                Assert.Equal("5/30", Label(rows.GetChild(1), "memberLabel"));
 
-                UICamera.Tap(rows.GetChild(0).Find("applySprite").gameObject);
+                // The second row applies with its own guild's id.
+                UICamera.Tap(rows.GetChild(1).Find("applySprite").gameObject);
                 Assert.Equal(40602u, server.Read(out sent));
-                Assert.Equal(71ul, sent.ReadUnsignedLong());
+                Assert.Equal(73ul, sent.ReadUnsignedLong());
                 ByteArray applied = new ByteArray();
-                applied.WriteUnsignedLong(71);
+                applied.WriteUnsignedLong(73);
                 applied.WriteUnsignedByte(0);
                 server.Send(40603u, applied);
-                Pump(() => rows.childCount == 1 && rows.GetChild(0).Find("applyLabel").gameObject.activeSelf);
-                Assert.False(rows.GetChild(0).Find("applySprite").gameObject.activeSelf);
+                Pump(() => rows.childCount == 2 && rows.GetChild(1).Find("applyLabel").gameObject.activeSelf);
+                Assert.False(rows.GetChild(1).Find("applySprite").gameObject.activeSelf);
 
                 UICamera.Tap(rows.parent.parent.Find("normal/createSprite").gameObject);
                 Transform create = ModuleManager.GetModuleByType(ModuleEnum.UI_GUILD_CREATE).transform;
