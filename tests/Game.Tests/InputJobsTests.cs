@@ -31,8 +31,8 @@ namespace Game.Tests
                 {
                     peer.Send(3010u, new ByteArray());
                     Boot.Run(() => UIScreen.Describe().Contains("UI_ALARM(Clone)/okBtn"), 5f);
-                    LoginToCityTests.Do("click GUIRoot/UILayer/UI_ALARM(Clone)/okBtn");
                 }
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_ALARM(Clone)/okBtn");   // once the peer is gone: its close would end the login screen's connection
                 Boot.ToLogin(10f);
                 Boot.Dispose();
             }
