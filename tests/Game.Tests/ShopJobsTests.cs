@@ -311,14 +311,14 @@ namespace Game.Tests
                 Main.Instance.gameObject.SendMessage("OnApplicationFocus", false);
                 boot.Run(() => false, 0.5f);
                 Assert.Equal(0f, music.volume);
-                Assert.Equal(1282u, server.Read(out sent));
+                sent = boot.Expect(server, 1282u);   // past any request the connection set off
                 Assert.Equal(0u, sent.ReadUnsignedShort());
 
                 Main.Instance.gameObject.SendMessage("OnApplicationFocus", true);
                 boot.Run(() => false, 0.5f);
                 Assert.Equal(0.3f, music.volume, 3);
                 Assert.Equal(0f, SoundManager.Instance.UISoundVolume);
-                Assert.Equal(1282u, server.Read(out sent));
+                sent = boot.Expect(server, 1282u);
                 Assert.Equal(1u, sent.ReadUnsignedShort());
             }
         }
