@@ -228,11 +228,15 @@ ROWS.setdefault("npc", []).extend([
     dict(WORLD_NPC, ID=303003, name="追杀榜", camp=1, funcType=13),
     dict(WORLD_NPC, ID=303004, name="悬赏榜", camp=1, funcType=15),
     dict(WORLD_NPC, ID=303005, name="宴席总管", camp=1, funcType=16),
-    dict(WORLD_NPC, ID=304006, name="武林盟卫士", camp=2, funcType=6, actionId=2002),
-    dict(WORLD_NPC, ID=304007, name="武林盟护法", camp=2, funcType=6, actionId=2002),
+    dict(WORLD_NPC, ID=304006, name="武林盟卫士", camp=2, funcType=6, actionId=2002, fubenId=36001),
+    dict(WORLD_NPC, ID=304007, name="武林盟护法", camp=2, funcType=6, actionId=2002, fubenId=36002),
     dict(WORLD_NPC, ID=308001, name="世界BOSS", funcType=29),
     dict(WORLD_NPC, ID=307001, name="东瀛首领", funcType=22),
     dict(WORLD_NPC, ID=307002, name="东瀛精英", funcType=21)])
+# The other camp's NPCs' fights (one stage each, a chapter of their own; CampManager puts the server's figures on the
+# NPC's own row, the third digit of the id taking the level bracket).
+ROWS.setdefault("fuben", []).extend([dict(ID=i, Name="阵营挑战", GroupStr="340001,1", ChapterID=360, targetStr="340001",
+                                          BattleMapID=10000, LevelLimit=1) for i in (36001, 36002)])
 # The money tree on the city (type 6, the server opens index 0 of map 100) and camp 1's banquet table (type 7).
 ROWS.setdefault("build", []).extend([
     dict(id=10010001, name="摇钱树", resId=600001, type=6, interactiveDis=5, index=0),

@@ -63,10 +63,10 @@ namespace ProtoMsg
     [ProtoContract(Name = @"FuncTypeEnum")]
     public enum FuncTypeEnum
     {
-        [ProtoEnum(Name = @"ActivitySiegeBossMonster", Value = 1)]
-        ActivitySiegeBossMonster = 1,
-        [ProtoEnum(Name = @"ActivitySiegeBossHuman", Value = 2)]
-        ActivitySiegeBossHuman = 2
+        [ProtoEnum(Name = @"ActivitySiegeBossMonster", Value = 22)]
+        ActivitySiegeBossMonster = 22,
+        [ProtoEnum(Name = @"ActivitySiegeBossHuman", Value = 21)]
+        ActivitySiegeBossHuman = 21
     }
 
     [ProtoContract(Name = @"EJINBIAN")]
