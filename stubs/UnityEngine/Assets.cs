@@ -6,8 +6,10 @@
 // localPosition and localEulerAngles, "closed" makes Find of a child the table does not list give null (as in a real
 // prefab, for code that probes children until one is missing), "Class.field=VALUE" sets a field of the object's Class
 // as the editor does (VALUE: another object of the prefab by its path from the root, a blank asset's name for an asset
-// field, or a number or word), and "%20" in NAME/OBJECT stands for a space. Text assets are read from src/Resources;
-// textures, clips, materials… are blank objects named after the path. WWW reads files and loopback http only.
+// field, or a number or word; "x,y,z" a vector, "cx,cy,cz,sx,sy,sz" bounds), a line "NAME AssetType
+// AssetType.field=VALUE" sets that field of the blank asset NAME (a mesh's bounds), and "%20" in NAME/OBJECT stands for
+// a space. Text assets are read from src/Resources; textures, clips, materials… are blank objects named after the path.
+// WWW reads files and loopback http only.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -167,9 +169,18 @@ namespace UnityEngine
                     v = target == null ? null : ft == typeof(GameObject) ? target.m_go : ft == typeof(Transform) ? target : (object)target.m_go.GetComponent(ft);
                     if (v == null) Debug.LogError("prefab table: no object " + f.Value);
                 }
-                else v = ft.IsEnum ? Enum.Parse(ft, value) : Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture);
+                else v = Value(value, ft);
                 field.SetValue(c, v);
             }
+        }
+        /// <summary>A field's VALUE: an enum name, "x,y,z" for a Vector3, "cx,cy,cz,sx,sy,sz" (centre, size) for
+        /// Bounds, else a number or word.</summary>
+        static object Value(string value, Type ft)
+        {
+            if (ft.IsEnum) return Enum.Parse(ft, value);
+            if (ft == typeof(Vector3)) return Vec(value);
+            if (ft == typeof(Bounds)) { int i = value.IndexOf(',', value.IndexOf(',', value.IndexOf(',') + 1) + 1); return new Bounds(Vec(value.Substring(0, i)), Vec(value.Substring(i + 1))); }
+            return Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture);
         }
         static Vector3 Vec(string xyz)
         {
@@ -252,6 +263,15 @@ namespace UnityEngine
             if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
             Object o = (Object)Activator.CreateInstance(type, true);
             o.m_name = LastPart(path);
+            // a line naming the asset's type ("road Mesh Mesh.bounds=…") sets its fields
+            string line = TableKey(path);
+            if (line != null && table[line].Count > 0 && table[line][0] == type.Name)
+                foreach (string f in table[line])
+                    if (f.StartsWith(type.Name + ".") && f.IndexOf('=') > 0)
+                    {
+                        System.Reflection.FieldInfo field = type.GetField(f.Substring(type.Name.Length + 1, f.IndexOf('=') - type.Name.Length - 1));
+                        field.SetValue(o, Value(f.Substring(f.IndexOf('=') + 1), field.FieldType));
+                    }
             return o;
         }
 

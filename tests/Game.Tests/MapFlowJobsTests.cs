@@ -44,6 +44,29 @@ namespace Game.Tests
             }
         }
 
+        // Job 32's escort run (flow 5): the server moves the hero to the escort map, where he walks on along a road
+        // whose pieces (its collider's mesh wide) are laid ahead of him; the time the server gives ends in the result
+        // with the reward of the guild's level.
+        [Fact]
+        public void EscortRun_TheRoadIsLaidAheadOfTheWalkingHeroAndTheTimeEndsInTheGuildLevelsReward()
+        {
+            LoginManager.Account = string.Empty;
+            using (Boot boot = new Boot(true))
+            {
+                boot.Server.AddReply("6529 -> 6530 uint:8 uint:2 ubyte:1");   // 8 s left, 2 escorts
+                LoginToCityTests.ToCity(boot, "escort32", "escort32");
+                GangConvoyManager.Instance.GangLevel = 1;   // the guild's level, as the convoy screen got it
+                boot.Server.Push("stNotifyChangeScene_SC change_type=0 map_id=504");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_CONVOY_INFO_PANEL(Clone)/rightSprite/gangGoldTxt \"100\""), 10f), "no convoy");
+                LoginToCityTests.Do("wait 5");
+                float x = PlayerManager.Instance.Hero.transform.position.x;
+                Assert.True(x > 40f, "the hero stands at " + x);
+                Assert.Contains(UnityEngine.Object.FindObjectsOfType<MeshCollider>(), road => road.bounds.max.x > x + 10f);
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_CONVOY_RESULT_PANEL(Clone)/myGoldTxt \"2\""), 10f), "no result");
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
         private static List<string> Logged(Boot boot)
         {
             List<string> lines = new List<string>();
