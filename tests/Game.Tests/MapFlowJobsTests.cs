@@ -67,6 +67,69 @@ namespace Game.Tests
             }
         }
 
+        // Job 45: "回到阵营" on the camp screen loads the camp's home map (137 for camp 1), where a tap on a guard of
+        // the other camp challenges him, and the server's answer starts the fight.
+        [Fact]
+        public void CampHome_BackToCampLoadsTheHomeMapWhereATapChallengesTheOtherCampsGuard()
+        {
+            LoginManager.Account = string.Empty;
+            using (Boot boot = new Boot(true))
+            {
+                boot.Server.AddReply("stReqSceneUserInfo_CS -> stFunOpenList funcid=35");   // the camp button
+                boot.Server.AddReply("stReqCampMainInfo_CS -> stAckCampMainInfo_SC camp_id=1");
+                boot.Server.AddReply("stReqChallengeNpc_CS -> stAckChallengeNpc_SC npc_id=304006 npc_infos[0].npc_id=304006 npc_infos[0].pos=1 npc_infos[0].attr.Hp=700 npc_infos[0].attr.maxHp=900");
+                ByteArray heroes = new ByteArray();
+                heroes.WriteUnsignedInt(0u);
+                heroes.WriteUnsignedInt(1u);
+                Engine.Hero(heroes, 1, 2000, 10, 1, 1, 0, 0, 5000, 3000, 600001);
+                boot.Server.AddReply("5001 -> 5002 hex:" + Convert.ToHexString(heroes.ToArray()));
+                LoginToCityTests.ToCity(boot, "camp45", "camp45");
+                boot.Server.Push("stAckSelectCamp_SC res=0 camp_id=1");
+                Assert.True(boot.Run(() => Global.ActorInfo.campId == 1 && MainMenu.Instance.transform.Find("topParent/leftList/zhenyingBtn").gameObject.activeSelf, 5f), "no camp 1 button");
+                LoginToCityTests.Do("click UI_MainMenu(Clone)/topParent/leftList/zhenyingBtn");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("leftTitleName \"恶人谷（所属）\""), 5f), "no camp screen");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_CampPanel(Clone)/right/btnBackToCamp");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_ALERT(Clone)/okBtn");   // the PK warning
+                Assert.True(boot.Run(() => SceneManager.Instance.MapID == 137 && SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 10f), "not home");
+                LoginToCityTests.Do("wait 1");
+                List<string> sent = Logged(boot);
+                MoveHeroTo(boot, -20f);
+                LoginToCityTests.Do("click MainCamera");
+                Assert.True(boot.Run(() => Sent(sent, "stReqChallengeNpc_CS (4 bytes) npc_id=304006"), 5f), "no challenge");
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is BattleScene, 20f), "no fight");
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
+        // Job 51: the calendar's eastern invasion (activity 120) enters its map, where a tap on the boss opens his
+        // dialogue in the state the server gives him, and his fight button queues for him.
+        [Fact]
+        public void EasternInvasion_TheCalendarEntersTheMapWhereTheBossDialogueOffersTheFight()
+        {
+            LoginManager.Account = string.Empty;
+            using (Boot boot = new Boot(true))
+            {
+                boot.Server.AddReply("stReqSceneUserInfo_CS -> stFunOpenList funcid=80");   // the calendar's button
+                boot.Server.AddReply("stReqAllActivityInfo_CS -> stAckActivityInfo_SC liveness_index=1 baseInfo[0].act_id=120 baseInfo[0].isOpen=true baseInfo[0].total_cnt=1");
+                boot.Server.AddReply("stReqEnterDY_CS -> stAckEntryDY_SC res=0");
+                boot.Server.AddReply("stReqEnterDY_CS -> stAckDYSceneInfo_SC state=DongYingBattleState_Running");
+                boot.Server.AddReply("stReqDYBossInfo_CS -> stAckDYBossInfo_SC boss_info.bossid=307001 boss_info.boss_state=DongYingBossState_Idle");
+                LoginToCityTests.ToCity(boot, "invade51", "invade51");
+                List<string> sent = Logged(boot);
+                Assert.True(boot.Run(() => MainMenu.Instance.transform.Find("bottomParent/bottomList/wanfaBtn").gameObject.activeSelf, 5f), "no calendar button");
+                LoginToCityTests.Do("click UI_MainMenu(Clone)/bottomParent/bottomList/wanfaBtn");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("ActiveItem(Clone)/nameLabel \"东瀛入侵\""), 5f), "no calendar");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_ACTIVE(Clone)/scrollView/itemGrid/ActiveItem(Clone)/ParticipateBtn");
+                Assert.True(boot.Run(() => SceneManager.Instance.MapID == 503 && SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 10f), "not on map 503");
+                LoginToCityTests.Do("wait 1");
+                LoginToCityTests.Do("click MainCamera");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("contentTxt \"凭你也想战胜我？哼，自不量力。\""), 5f), "no boss dialogue");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_DONG_YING_DIALOG_PANEL(Clone)/right/fightBtn");
+                Assert.True(boot.Run(() => Sent(sent, "stReqRobDYBoss_CS (4 bytes) bossid=307001"), 2f), "no queue for the boss");
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
         private static List<string> Logged(Boot boot)
         {
             List<string> lines = new List<string>();
