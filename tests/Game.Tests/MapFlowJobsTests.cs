@@ -64,6 +64,8 @@ namespace Game.Tests
                 Assert.Contains(UnityEngine.Object.FindObjectsOfType<MeshCollider>(), road => road.bounds.max.x > x + 10f);
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_CONVOY_RESULT_PANEL(Clone)/myGoldTxt \"2\""), 10f), "no result");
                 LoginToCityTests.KickToLogin(boot);
+                GangConvoyManager.Instance.Clear();   // the escort's state outlives the kick
+                GangConvoyManager.Instance.GangLevel = 0;
             }
         }
 
