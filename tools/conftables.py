@@ -298,8 +298,8 @@ ROWS.setdefault("heroActionEffect", []).extend(
 # so that the line-up's pursuit filter (FormationXiakePage.UpdateXiakeList) has a hero to show.
 ROWS.setdefault("skill", []).append(dict(SKILL, ID=630001, Name="天罡掌", Type=1, SkillProcId=600001, ComboCount=1,
                                          PursueType=1))
-# A second combo skill (job 22), of heroes 3001 and 3002: attributes 1 and 2.
-ROWS.setdefault("reinforcement", []).append(dict(ID=2, attrs="1;2", heros="3001;3002", skills="25-610013"))
+# A second combo skill (job 22), of heroes 3001 and 3002: attributes 9 and 10 (暴伤, 控制; the screen shows 7-10).
+ROWS.setdefault("reinforcement", []).append(dict(ID=2, attrs="9;10", heros="3001;3002", skills="25-610013"))
 # The line-up tutorial's pages (job 21): type 0 the basic tab, 1 the advanced one; "heroId:slot;…" and
 # at least two skills "id:id".
 LAYOUTS["formationTutorial"] = "type:i name:s30 formationStr:s30 skillStr:s40 des:s900"
@@ -321,6 +321,10 @@ ROWS.setdefault("SecretBook", []).extend([
          cost_gold=1000, b_exp=10, icon=7001),
     dict(baseid=7002, name="洗髓经", quality=3, serialID=101, serialName="督脉", useLevel=10, b_hp=200, b_magicdmg=20,
          cost_gold=2000, b_exp=20, icon=7002)])
+# A stored book sells for its item row's Price, looked up by the book's baseid (SecretBookChildDetialInfo.onClickRightBtn).
+ROWS.setdefault("item", []).extend([
+    dict(ID=7001, Name="易筋经", Type=7001, MaxNum=1, IsForSell=1, Price=500, Quality=2, UseLevel=1, Icon=7001, Desc="秘籍"),
+    dict(ID=7002, Name="洗髓经", Type=7001, MaxNum=1, IsForSell=1, Price=800, Quality=3, UseLevel=10, Icon=7002, Desc="秘籍")])
 ROWS.setdefault("SecretBookAttribute", []).extend(
     [dict(quality=q, hp=100 * q, physicdmg=10 * q, maxlevel=10, addrate=10) for q in range(1, 10)])
 ROWS.setdefault("SecretBookExp", []).extend(

@@ -1,7 +1,8 @@
 // The engine's stand-in (UnityEngine): assets. Prefabs and levels are blank placeholders made from the prefab table
 // (Resources.PrefabTablePath, default src/Resources/prefabs.txt): a line "NAME Class [Class …]" gives the classes on the
 // placeholder named NAME, a line "NAME/OBJECT Class …" adds a named object to it; a line whose first class is an asset
-// type ("NAME Texture2D") makes an untyped Resources.Load of NAME give a blank asset of that type; "tag=TAG",
+// type ("NAME Texture2D") makes an untyped Resources.Load of NAME, or the main asset of a bundle file whose path ends
+// in NAME ("Hero/Normal/2002 Texture2D"), give a blank asset of that type; "tag=TAG",
 // "layer=NAME", "pos=X,Y,Z" and "rot=X,Y,Z" (Euler degrees) among the classes set the object's tag, layer,
 // localPosition and localEulerAngles, "closed" makes Find of a child the table does not list give null (as in a real
 // prefab, for code that probes children until one is missing), "Class.field=VALUE" sets a field of the object's Class
@@ -234,6 +235,21 @@ namespace UnityEngine
             return null;
         }
         /// <summary>An asset for a path: a TextAsset from a file, a GameObject placeholder, or a blank object of the type.</summary>
+        /// <summary>The asset type that a table line names for a bundle file (its path's trailing parts without the
+        /// extension, longest first: "Hero/Normal/2002 Texture2D" keeps an icon apart from the model bundle 2002), else null.</summary>
+        internal static Type BundleAssetType(string url)
+        {
+            ReadTable();
+            string p = (url ?? "").Replace('\\', '/');
+            p = p.Substring(0, p.Length - Path.GetExtension(p).Length);
+            for (int i = p.IndexOf('/'); i >= 0; i = p.IndexOf('/', i + 1))
+            {
+                List<string> cls;
+                Type t = table.TryGetValue(p.Substring(i + 1), out cls) && cls.Count > 0 ? EngineLoop.FindType(cls[0]) : null;
+                if (t != null && typeof(Object).IsAssignableFrom(t) && !typeof(Component).IsAssignableFrom(t) && t != typeof(GameObject)) return t;
+            }
+            return null;
+        }
         internal static Object MakeAsset(string path, Type type)
         {
             if (type == null) type = typeof(Object);
@@ -284,8 +300,9 @@ namespace UnityEngine
     {
         readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
         Object main;
+        string m_url;
         internal AssetBundle(string name) { m_name = name; }
-        public Object mainAsset { get { return main ?? (main = Resources.MakeAsset(m_name, typeof(Object))); } }
+        public Object mainAsset { get { return main ?? (main = Resources.MakeAsset(m_name, (m_url == null ? null : Resources.BundleAssetType(m_url)) ?? typeof(Object))); } }
         public Object Load(string name) { return Load(name, typeof(Object)); }
         public Object Load(string name, Type type)
         {
@@ -314,7 +331,7 @@ namespace UnityEngine
         public static AssetBundle LoadFromMemory(byte[] binary) { return new AssetBundle("bundle"); }
         public static AssetBundleCreateRequest CreateFromMemory(byte[] binary) { AssetBundleCreateRequest r = new AssetBundleCreateRequest { m_bundle = new AssetBundle("bundle") }; r.Complete(); return r; }
         public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary) { return CreateFromMemory(binary); }
-        internal static AssetBundle FromUrl(string url) { return new AssetBundle(NameOf(url)); }
+        internal static AssetBundle FromUrl(string url) { return new AssetBundle(NameOf(url)) { m_url = url }; }
     }
 
     public sealed class WWWForm
