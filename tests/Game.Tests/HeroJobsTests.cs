@@ -361,7 +361,9 @@ namespace Game.Tests
 
         // Job 19 (no opener in the code): the engraving screen asks for the heroes, then their
         // engravings (5051); a slot shows its level and the bonus that level gives the slot's
-        // attribute. Its engraving page loads the bag and turns down a start with no material.
+        // attribute, a slot above the hero's level its unlock level (Xml/sysMassive). Its engraving
+        // page loads the bag and turns down a start with no material; a chosen material adds its
+        // quality's experience and is sent (5053), and the server's new level (5054) is shown.
         [Fact]
         public void EngravingShowsEachSlotsLevelAndBonusAndWantsAMaterial()
         {
@@ -384,16 +386,34 @@ namespace Game.Tests
                     Assert.Equal("追击：+10", Label(panel, "item_1/label_2"));
                     Assert.Equal("暴击：+0", Label(panel, "item_2/label_2"));
                     Assert.Equal("暴伤：+10", Label(panel, "item_3/label_2"));
+                    Assert.Equal("20级解锁", Label(panel, "item_4/label_2"));
 
                     UICamera.Tap(panel.Find("item_1/icon").gameObject);
                     Assert.Equal(0u, boot.Expect(peer, 6150u).ReadUnsignedInt());
-                    peer.Send(6151u, Items(0));
+                    peer.Send(6151u, Items(0, 301, 110001, 5));
                     Transform main = ModuleManager.GetModuleByType(ModuleEnum.UI_HERO_ENGRAVE_MAIN).transform;
                     Assert.True(boot.Run(() => Label(main, "shuxing/label_2") == "追击：+10", 2f));
                     Click("UI_HERO_ENGRAVE_MAIN(Clone)/wupin/startButton");
                     Alarm alarm = UnityEngine.Object.FindObjectOfType<Alarm>();
                     Assert.Equal("未选择铭刻材料！", Label(alarm.transform, "label"));
                     UICamera.Tap(alarm.transform.Find("okBtn").gameObject);
+
+                    Click("UI_HERO_ENGRAVE_MAIN(Clone)/wupin/wupinPanel/wupinGrid/ItemGrid(Clone)");
+                    Assert.Equal("10/60", Label(main, "shuxing/expSlider/expLabel"));
+                    Click("UI_HERO_ENGRAVE_MAIN(Clone)/wupin/startButton");
+                    ByteArray sent = boot.Expect(peer, 5053u);
+                    Assert.Equal(1UL, sent.ReadUnsignedLong());
+                    Assert.Equal(1u, (uint)sent.ReadUnsignedShort());
+                    Assert.Equal(new uint[] { 1, 301, 1 }, new[] { sent.ReadUnsignedInt(), sent.ReadUnsignedInt(), sent.ReadUnsignedInt() });
+                    ByteArray done = new ByteArray();
+                    done.WriteUnsignedShort(0);
+                    done.WriteUnsignedLong(1);
+                    foreach (uint v in new uint[] { 1, 3 })   // slot, new level
+                        done.WriteUnsignedShort(v);
+                    done.WriteUnsignedInt(0);
+                    peer.Send(5054u, done);
+                    Assert.True(boot.Run(() => Label(main, "shuxing/label_1") == "Lv.3", 2f));
+                    Assert.Equal("追击：+15", Label(main, "shuxing/label_2"));
                 }
                 finally
                 {
