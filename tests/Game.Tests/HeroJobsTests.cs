@@ -749,7 +749,7 @@ namespace Game.Tests
 
         // Job 24: the secret-book screen asks for the stored books (type 2), then the installed
         // ones (type 1); its tabs follow the features open (understand 85 open, breakthrough 86 not).
-        // A stored book opens its detail, which installs it.
+        // A stored book opens its detail, which offers it for its item row's price and installs it.
         [Fact]
         public void SecretBooksAskForStoredThenInstalledBooksGateTheirTabsAndInstallOne()
         {
@@ -784,6 +784,10 @@ namespace Game.Tests
                     Transform detail = ModuleManager.GetModuleByType(ModuleEnum.UI_SecretBookDetialInfo).transform;
                     Assert.Equal("经脉：督脉", Label(detail, "leftPage/secretBookLevel"));
                     Assert.Equal("1/10", Label(detail, "leftPage/breakthroughLevel"));
+                    Click("UI_SecretBookDetialInfo(Clone)/leftPage/rightBtn");
+                    Alert sell = UnityEngine.Object.FindObjectOfType<Alert>();
+                    Assert.Equal("是否出售洗髓经换取800铜币", Label(sell.transform, "label"));
+                    UICamera.Tap(sell.transform.Find("cancelBtn").gameObject);
                     Click("UI_SecretBookDetialInfo(Clone)/leftPage/leftBtn");
                     Assert.Equal(12UL, boot.ExpectProto<stReqInstallBook_CS>(peer).bookid);
                 }
