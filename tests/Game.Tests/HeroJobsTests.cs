@@ -304,7 +304,8 @@ namespace Game.Tests
         }
 
         // Job 17: the hero screen lists the heroes once their shards arrive (6150 type 1); the
-        // advance page shows what the next quality asks for, and a locked tab names its level.
+        // advance page shows what the next quality asks for, a locked tab names its level, and the
+        // level-up page offers a missing experience pill for sale.
         [Fact]
         public void HeroScreenListsHeroesShowsTheAdvanceCostAndNamesTheLockedTabsLevel()
         {
@@ -348,10 +349,17 @@ namespace Game.Tests
 
                     Click("UI_HERO(Clone)/tagGroup/4");
                     Assert.Contains("ShowSimplePop 15级开启！", log);
+
+                    // Another hero levels up on experience pills; one the bag lacks offers itself at Xml/itemstore's price.
+                    UICamera.Tap(grids[1].gameObject);
+                    Click("UI_HERO(Clone)/tagGroup/0");
+                    UICamera.Tap(panel.Find("UI_HERO_shengji(Clone)/normalHero/foodGrid/food_2/ItemGrid(Clone)").gameObject);
+                    Assert.Equal("20", Label(ModuleManager.GetModuleByType(ModuleEnum.UI_Store_Buy).transform, "goldNum"));
                 }
                 finally
                 {
                     Application.logMessageReceived -= onLog;
+                    ModuleManager.Hide(ModuleEnum.UI_Store_Buy);
                     ModuleManager.Hide(ModuleEnum.UI_HERO);
                     Global.ActorHeroInfo = null;
                     AppOpenManager.Clear();
