@@ -304,7 +304,8 @@ namespace Game.Tests
         }
 
         // Job 17: the hero screen lists the heroes once their shards arrive (6150 type 1); the
-        // advance page shows what the next quality asks for, and a locked tab names its level.
+        // advance page shows what the next quality asks for, a locked tab names its level, and the
+        // level-up page offers a missing experience pill for sale.
         [Fact]
         public void HeroScreenListsHeroesShowsTheAdvanceCostAndNamesTheLockedTabsLevel()
         {
@@ -348,10 +349,17 @@ namespace Game.Tests
 
                     Click("UI_HERO(Clone)/tagGroup/4");
                     Assert.Contains("ShowSimplePop 15级开启！", log);
+
+                    // Another hero levels up on experience pills; one the bag lacks offers itself at Xml/itemstore's price.
+                    UICamera.Tap(grids[1].gameObject);
+                    Click("UI_HERO(Clone)/tagGroup/0");
+                    UICamera.Tap(panel.Find("UI_HERO_shengji(Clone)/normalHero/foodGrid/food_2/ItemGrid(Clone)").gameObject);
+                    Assert.Equal("20", Label(ModuleManager.GetModuleByType(ModuleEnum.UI_Store_Buy).transform, "goldNum"));
                 }
                 finally
                 {
                     Application.logMessageReceived -= onLog;
+                    ModuleManager.Hide(ModuleEnum.UI_Store_Buy);
                     ModuleManager.Hide(ModuleEnum.UI_HERO);
                     Global.ActorHeroInfo = null;
                     AppOpenManager.Clear();
@@ -361,7 +369,9 @@ namespace Game.Tests
 
         // Job 19 (no opener in the code): the engraving screen asks for the heroes, then their
         // engravings (5051); a slot shows its level and the bonus that level gives the slot's
-        // attribute. Its engraving page loads the bag and turns down a start with no material.
+        // attribute, a slot above the hero's level its unlock level (Xml/sysMassive). Its engraving
+        // page loads the bag and turns down a start with no material; a chosen material adds its
+        // quality's experience and is sent (5053), and the server's new level (5054) is shown.
         [Fact]
         public void EngravingShowsEachSlotsLevelAndBonusAndWantsAMaterial()
         {
@@ -384,16 +394,34 @@ namespace Game.Tests
                     Assert.Equal("追击：+10", Label(panel, "item_1/label_2"));
                     Assert.Equal("暴击：+0", Label(panel, "item_2/label_2"));
                     Assert.Equal("暴伤：+10", Label(panel, "item_3/label_2"));
+                    Assert.Equal("20级解锁", Label(panel, "item_4/label_2"));
 
                     UICamera.Tap(panel.Find("item_1/icon").gameObject);
                     Assert.Equal(0u, boot.Expect(peer, 6150u).ReadUnsignedInt());
-                    peer.Send(6151u, Items(0));
+                    peer.Send(6151u, Items(0, 301, 110001, 5));
                     Transform main = ModuleManager.GetModuleByType(ModuleEnum.UI_HERO_ENGRAVE_MAIN).transform;
                     Assert.True(boot.Run(() => Label(main, "shuxing/label_2") == "追击：+10", 2f));
                     Click("UI_HERO_ENGRAVE_MAIN(Clone)/wupin/startButton");
                     Alarm alarm = UnityEngine.Object.FindObjectOfType<Alarm>();
                     Assert.Equal("未选择铭刻材料！", Label(alarm.transform, "label"));
                     UICamera.Tap(alarm.transform.Find("okBtn").gameObject);
+
+                    Click("UI_HERO_ENGRAVE_MAIN(Clone)/wupin/wupinPanel/wupinGrid/ItemGrid(Clone)");
+                    Assert.Equal("10/60", Label(main, "shuxing/expSlider/expLabel"));
+                    Click("UI_HERO_ENGRAVE_MAIN(Clone)/wupin/startButton");
+                    ByteArray sent = boot.Expect(peer, 5053u);
+                    Assert.Equal(1UL, sent.ReadUnsignedLong());
+                    Assert.Equal(1u, (uint)sent.ReadUnsignedShort());
+                    Assert.Equal(new uint[] { 1, 301, 1 }, new[] { sent.ReadUnsignedInt(), sent.ReadUnsignedInt(), sent.ReadUnsignedInt() });
+                    ByteArray done = new ByteArray();
+                    done.WriteUnsignedShort(0);
+                    done.WriteUnsignedLong(1);
+                    foreach (uint v in new uint[] { 1, 3 })   // slot, new level
+                        done.WriteUnsignedShort(v);
+                    done.WriteUnsignedInt(0);
+                    peer.Send(5054u, done);
+                    Assert.True(boot.Run(() => Label(main, "shuxing/label_1") == "Lv.3", 2f));
+                    Assert.Equal("追击：+15", Label(main, "shuxing/label_2"));
                 }
                 finally
                 {
@@ -729,7 +757,7 @@ namespace Game.Tests
 
         // Job 24: the secret-book screen asks for the stored books (type 2), then the installed
         // ones (type 1); its tabs follow the features open (understand 85 open, breakthrough 86 not).
-        // A stored book opens its detail, which installs it.
+        // A stored book opens its detail, which offers it for its item row's price and installs it.
         [Fact]
         public void SecretBooksAskForStoredThenInstalledBooksGateTheirTabsAndInstallOne()
         {
@@ -764,6 +792,10 @@ namespace Game.Tests
                     Transform detail = ModuleManager.GetModuleByType(ModuleEnum.UI_SecretBookDetialInfo).transform;
                     Assert.Equal("经脉：督脉", Label(detail, "leftPage/secretBookLevel"));
                     Assert.Equal("1/10", Label(detail, "leftPage/breakthroughLevel"));
+                    Click("UI_SecretBookDetialInfo(Clone)/leftPage/rightBtn");
+                    Alert sell = UnityEngine.Object.FindObjectOfType<Alert>();
+                    Assert.Equal("是否出售洗髓经换取800铜币", Label(sell.transform, "label"));
+                    UICamera.Tap(sell.transform.Find("cancelBtn").gameObject);
                     Click("UI_SecretBookDetialInfo(Clone)/leftPage/leftBtn");
                     Assert.Equal(12UL, boot.ExpectProto<stReqInstallBook_CS>(peer).bookid);
                 }
