@@ -474,6 +474,11 @@ ROWS.setdefault("fuben", []).extend([
          BattleMapID=10000, LevelLimit=1) for t in (1, 2, 3, 4)])
 ROWS.setdefault("HappyForestReward", []).extend([
     dict(fubenID=21300 + t, type=t, hurt="1000/5000", rewardNum="1:1/2:2", icon="1001/1001") for t in (1, 2, 3, 4)])
+# The team dungeon's two stages (job 36, Xml/miss_team.xml), a chapter of their own against the guide battle's bandits;
+# bonus the items its reward preview draws from.
+ROWS.setdefault("fuben", []).extend([
+    dict(ID=70000 + k, Type=3, Name=n, ChapterID=701, GroupStr="340001,1|340002,2|340003,3|340004,4", targetStr="340004",
+         BattleMapID=10000, LevelLimit=1, bonus="1001:1|21001:1|21002:1") for k, n in ((1, "藏书阁上层"), (2, "藏书阁下层"))])
 
 # ---- guild, guide and tasks (issue 21) ----
 # The guild's gated activities (GangActiveGrid): 38 the trial (its tip names the level), 67 the turntable.

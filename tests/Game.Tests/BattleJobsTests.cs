@@ -138,7 +138,7 @@ namespace Game.Tests
                 Global.ActorInfo.Level = 30;
                 TeamFubenPanel panel = booted.Show<TeamFubenPanel>(ModuleEnum.UI_TEAM_FUBEN_PANEL);
                 Expect(peer, "ProtoMsg.stReqTMCountLeft_CS");
-                Assert.Equal(1, panel.transform.Find("listPanel/btnGrid").childCount);   // miss_team.xml: dungeon 10000
+                Assert.Equal(2, panel.transform.Find("listPanel/btnGrid").childCount);   // miss_team.xml: stages 70001, 70002
                 Assert.True(panel.transform.Find("bgTexture/bg13001").gameObject.activeSelf);
                 ProtoMsg.stRetTMCountLeft_SC left = new ProtoMsg.stRetTMCountLeft_SC();
                 left.left_count = 0;

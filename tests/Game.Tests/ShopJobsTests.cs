@@ -496,12 +496,12 @@ namespace Game.Tests
                 try
                 {
                     AppOpenManager.appList.Clear();
-                    AppOpenManager.appList.AddRange(new[] { 65, 88, 16, 80 });   // 88 the hub itself (kept while a child is open), 16 not an activity
+                    AppOpenManager.appList.AddRange(new[] { 65, 88, 16, 80, 83 });   // 88 the hub itself (kept while a child is open), 16 not an activity
                     // MainMenu's activityBtn.
                     ModuleManager.Show(ModuleEnum.UI_ACTIVITIES_PANEL);
                     AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_ACTIVITIES_PANEL);
                     Transform grid = panel.transform.Find("list/listPanel/listGrid");
-                    Pump(() => grid.childCount == 2);
+                    Pump(() => grid.childCount == 3);
 
                     Assert.Equal("消费返利", Label(grid.Find("1"), "nameTxt"));   // sortIndex 1
                     Assert.Equal("消费排行", Label(grid.Find("2"), "nameTxt"));
@@ -525,6 +525,9 @@ namespace Game.Tests
 
                     UICamera.Tap(grid.Find("2").gameObject);
                     boot.ExpectProto<stOpenConsume_CS>(server);   // the consumption ranking page
+                    Assert.Equal("元宝返利", Label(grid.Find("3"), "nameTxt"));
+                    UICamera.Tap(grid.Find("3").gameObject);
+                    boot.ExpectProto<stReqOSRechargeRebateMsg_CS>(server);   // 83, the ingot rebate: RechargeRebatePage
                     ModuleManager.Hide(ModuleEnum.UI_ACTIVITIES_PANEL);
                 }
                 finally
