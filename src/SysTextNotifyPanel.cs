@@ -28,21 +28,20 @@ public class SysTextNotifyPanel : AppModule
     {
         ActiveSysMsgConf conf = ConfigManager.Instance.GetSysNotifyConf((int)SysNotfyType.SYS_TXT);
         titleTxt.text = conf.title;
-        int i;
+        int i = 0;
         int listCount = conf.content.Count;
         foreach (string sLittleTitle in conf.littleTitle )
         {
             // Text is appended and never cleared, so showing the panel again repeats the text.
             contentTxt.text += sLittleTitle + "\n\r\n";
-            // The break means every heading is followed by content[0] only, and nothing is added
-            // when content is empty.
-            for (i = 0; i < listCount; i++)
+            // Each heading is followed by its own content section; nothing is added past the
+            // last section.
+            if (i < listCount)
             {
-                foreach (string sContent in conf.content[i])
+                foreach (string sContent in conf.content[i++])
                 {
                     contentTxt.text += sContent + "\n";
                 }
-                break;
             }
             contentTxt.text += "\r\n";
         }

@@ -737,9 +737,9 @@ namespace Game.Tests
                     LoginToCityTests.Do("click UI_LOGIN_FIRST(Clone)/loginBtn");
                     SysTextNotifyPanel notice = null;
                     Assert.True(boot.Run(() => (notice = UnityEngine.Object.FindObjectOfType<SysTextNotifyPanel>()) != null, 5f), "no notice");
-                    // ActiveNews type 1: each little title with the first content section's lines
+                    // ActiveNews type 1: each little title with its own content section's lines
                     Assert.Equal("停服维护公告", notice.transform.Find("Parent/scrollview/title").GetComponent<UILabel>().text);
-                    Assert.StartsWith("维护时间\n\r\n今日10:00至12:00停服维护\n请耐心等待\n\r\n维护内容",
+                    Assert.Equal("维护时间\n\r\n今日10:00至12:00停服维护\n请耐心等待\n\r\n维护内容\n\r\n修复已知问题\n\r\n",
                         notice.transform.Find("Parent/scrollview/content").GetComponent<UILabel>().text);
                     lock (sent)
                         Assert.DoesNotContain(sent, l => l.Contains("<<< 360 "));
