@@ -496,12 +496,12 @@ namespace Game.Tests
                 try
                 {
                     AppOpenManager.appList.Clear();
-                    AppOpenManager.appList.AddRange(new[] { 65, 88, 16, 80 });   // 88 the hub itself (kept while a child is open), 16 not an activity
+                    AppOpenManager.appList.AddRange(new[] { 65, 88, 16, 80, 83 });   // 88 the hub itself (kept while a child is open), 16 not an activity
                     // MainMenu's activityBtn.
                     ModuleManager.Show(ModuleEnum.UI_ACTIVITIES_PANEL);
                     AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_ACTIVITIES_PANEL);
                     Transform grid = panel.transform.Find("list/listPanel/listGrid");
-                    Pump(() => grid.childCount == 2);
+                    Pump(() => grid.childCount == 3);
 
                     Assert.Equal("消费返利", Label(grid.Find("1"), "nameTxt"));   // sortIndex 1
                     Assert.Equal("消费排行", Label(grid.Find("2"), "nameTxt"));
@@ -525,6 +525,9 @@ namespace Game.Tests
 
                     UICamera.Tap(grid.Find("2").gameObject);
                     boot.ExpectProto<stOpenConsume_CS>(server);   // the consumption ranking page
+                    Assert.Equal("元宝返利", Label(grid.Find("3"), "nameTxt"));
+                    UICamera.Tap(grid.Find("3").gameObject);
+                    boot.ExpectProto<stReqOSRechargeRebateMsg_CS>(server);   // 83, the ingot rebate: RechargeRebatePage
                     ModuleManager.Hide(ModuleEnum.UI_ACTIVITIES_PANEL);
                 }
                 finally
@@ -734,9 +737,9 @@ namespace Game.Tests
                     LoginToCityTests.Do("click UI_LOGIN_FIRST(Clone)/loginBtn");
                     SysTextNotifyPanel notice = null;
                     Assert.True(boot.Run(() => (notice = UnityEngine.Object.FindObjectOfType<SysTextNotifyPanel>()) != null, 5f), "no notice");
-                    // ActiveNews type 1: each little title with the first content section's lines
+                    // ActiveNews type 1: each little title with its own content section's lines
                     Assert.Equal("停服维护公告", notice.transform.Find("Parent/scrollview/title").GetComponent<UILabel>().text);
-                    Assert.StartsWith("维护时间\n\r\n今日10:00至12:00停服维护\n请耐心等待\n\r\n维护内容",
+                    Assert.Equal("维护时间\n\r\n今日10:00至12:00停服维护\n请耐心等待\n\r\n维护内容\n\r\n修复已知问题\n\r\n",
                         notice.transform.Find("Parent/scrollview/content").GetComponent<UILabel>().text);
                     lock (sent)
                         Assert.DoesNotContain(sent, l => l.Contains("<<< 360 "));
