@@ -320,15 +320,19 @@ namespace Game.Tests
                 open.funcid.Add(19);
                 peer.SendProto(open);
                 Assert.True(boot.Run(() => AppOpenManager.Contains(19), 2f));
+                ByteArray heroes = new ByteArray();
+                heroes.WriteUnsignedInt(0);
+                heroes.WriteUnsignedInt(2);
+                Engine.Hero(heroes, 1, 2000, 10, 1, 1);
+                Engine.Hero(heroes, 2, 3001, 8, 2, 0);
+                HeroManager.UpdateList();   // the heroes as the city has them before the screen opens
+                boot.Expect(peer, 5001u);
+                peer.Send(5002u, heroes);
+                Assert.True(boot.Run(() => HeroManager.GetList() != null, 2f));
                 ModuleManager.Show(ModuleEnum.UI_HERO);
                 try
                 {
                     boot.Expect(peer, 5001u);
-                    ByteArray heroes = new ByteArray();
-                    heroes.WriteUnsignedInt(0);
-                    heroes.WriteUnsignedInt(2);
-                    Engine.Hero(heroes, 1, 2000, 10, 1, 1);
-                    Engine.Hero(heroes, 2, 3001, 8, 2, 0);
                     peer.Send(5002u, heroes);
                     while (boot.Expect(peer, 6150u).ReadUnsignedInt() != 1)
                     {
