@@ -156,9 +156,7 @@ namespace UnityEngine
                 if (t == null || !typeof(Component).IsAssignableFrom(t)) { Debug.LogError("prefab table: no class " + f.Value); continue; }
                 Component c = f.Key.GetComponent(t) ?? f.Key.AddComponent(t);
                 string name = f.Value.Substring(dot + 1, eq - dot - 1), value = f.Value.Substring(eq + 1).Replace("%20", " ");
-                System.Reflection.FieldInfo field = null;
-                for (Type b = t; b != null && field == null; b = b.BaseType)
-                    field = b.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+                System.Reflection.FieldInfo field = FieldOf(t, name);
                 if (field == null) { Debug.LogError("prefab table: no field " + f.Value); continue; }
                 Type ft = field.FieldType;
                 object v;
@@ -173,6 +171,14 @@ namespace UnityEngine
                 else v = Value(value, ft);
                 field.SetValue(c, v);
             }
+        }
+        /// <summary>A field of t or of a class it derives from, public or not (as the editor sets them), or null.</summary>
+        static System.Reflection.FieldInfo FieldOf(Type t, string name)
+        {
+            System.Reflection.FieldInfo field = null;
+            for (Type b = t; b != null && field == null; b = b.BaseType)
+                field = b.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly);
+            return field;
         }
         /// <summary>A field's VALUE: an enum name, "x,y,z" for a Vector3, "cx,cy,cz,sx,sy,sz" (centre, size) for
         /// Bounds, else a number or word.</summary>
@@ -245,7 +251,6 @@ namespace UnityEngine
                 if (Path.GetFileNameWithoutExtension(f) == Path.GetFileName(full) && !f.EndsWith(".meta") && Path.GetFileName(f) != "prefabs.txt") return f;
             return null;
         }
-        /// <summary>An asset for a path: a TextAsset from a file, a GameObject placeholder, or a blank object of the type.</summary>
         /// <summary>The asset type that a table line names for a bundle file (its path's trailing parts without the
         /// extension, longest first: "Hero/Normal/2002 Texture2D" keeps an icon apart from the model bundle 2002), else null.</summary>
         internal static Type BundleAssetType(string url)
@@ -261,6 +266,7 @@ namespace UnityEngine
             }
             return null;
         }
+        /// <summary>An asset for a path: a TextAsset from a file, a GameObject placeholder, or a blank object of the type.</summary>
         internal static Object MakeAsset(string path, Type type)
         {
             if (type == null) type = typeof(Object);
@@ -285,7 +291,7 @@ namespace UnityEngine
                 foreach (string f in table[line])
                     if (f.StartsWith(type.Name + ".") && f.IndexOf('=') > 0)
                     {
-                        System.Reflection.FieldInfo field = type.GetField(f.Substring(type.Name.Length + 1, f.IndexOf('=') - type.Name.Length - 1));
+                        System.Reflection.FieldInfo field = FieldOf(type, f.Substring(type.Name.Length + 1, f.IndexOf('=') - type.Name.Length - 1));
                         field.SetValue(o, Value(f.Substring(f.IndexOf('=') + 1), field.FieldType));
                     }
             return o;
