@@ -381,6 +381,8 @@ ROWS.setdefault("item", []).extend([
     # two hero pieces for refining (ids of this part's own; the hero pieces of the heroes' chips are the heroes part's)
     dict(ITEM, ID=409001, Name="少侠碎片", Type=2001, Quality=3, Icon=2001, Desc="碎片", HeroId=2000),
     dict(ITEM, ID=409002, Name="女侠碎片", Type=2001, Quality=3, Icon=2002, Desc="碎片", HeroId=2001),
+    # a choose-one gift (UseType 14: the bag's use opens the choice screen, which asks the server for its rewards)
+    dict(ITEM, ID=1007, Name="自选礼包", Type=6005, Icon=1007, Desc="从几种奖励中任选其一", UseType=14),
 ])
 # An equipment's attribute, its advance to the next id and the materials ("itemId:count,…"; none at the top).
 ROWS.setdefault("equip", []).extend([

@@ -24,7 +24,8 @@ namespace Game.Tests
 
         // Job 28: the bag asks for its items (6150 type 0) and lists them by type, the first one
         // selected; a use the item's feature gate refuses says so; the "use" tab lists the
-        // consumables, whose use (6153) and sale of the chosen count (6152) come back as new counts (6154).
+        // consumables, whose use (6153) and sale of the chosen count (6152) come back as new counts (6154);
+        // a choose-one gift's use lists its rewards (stReqChooseItemList_CS) and sends the one picked.
         [Fact]
         public void BagListsTheItemsUsesOneAndSellsTheChosenCount()
         {
@@ -35,10 +36,10 @@ namespace Game.Tests
                 try
                 {
                     Assert.Equal(0u, boot.Expect(peer, 6150u).ReadUnsignedInt());
-                    peer.Send(6151u, HeroJobsTests.Items(0, 9004, 1004, 3, 9003, 1003, 2));
+                    peer.Send(6151u, HeroJobsTests.Items(0, 9004, 1004, 3, 9003, 1003, 2, 9007, 1007, 1));
                     Transform bag = ModuleManager.GetModuleByType(ModuleEnum.UI_ITEM_BAG).transform;
                     Transform grid = bag.Find("RightPanel/listPanel/Grid");
-                    Assert.True(boot.Run(() => grid.childCount == 2 && grid.GetChild(1).gameObject.activeSelf, 2f));
+                    Assert.True(boot.Run(() => grid.childCount == 3 && grid.GetChild(2).gameObject.activeSelf, 2f));
                     Assert.Equal("x2", Label(grid.GetChild(0), "count"));
                     Assert.Equal("x3", Label(grid.GetChild(1), "count"));
                     Assert.Equal("宝石合成所需", Label(bag, "LeftPanel/DesLabel"));
@@ -64,6 +65,25 @@ namespace Game.Tests
                     peer.Send(6154u, HeroJobsTests.Items(0, 9004, 1004, 1));
                     Assert.True(boot.Run(() => Label(bag, "LeftPanel/NumLabel") == "拥有 1 件", 2f));
                     Assert.False(ModuleManager.CheckModuleIsShow(ModuleEnum.UI_SELL_ITEM_PANEL));
+
+                    Click("UI_ITEM_BAG(Clone)/AllBtn");
+                    Assert.True(boot.Run(() => grid.GetChild(2).gameObject.activeSelf, 2f));
+                    Click("UI_ITEM_BAG(Clone)/RightPanel/listPanel/Grid/ItemGrid(Clone)[2]");
+                    Click("UI_ITEM_BAG(Clone)/LeftPanel/UseBtn");
+                    Assert.Equal(1007u, boot.ExpectProto<stReqChooseItemList_CS>(peer).item);
+                    stRetChooseItemList_SC choices = new stRetChooseItemList_SC();
+                    foreach (uint id in new uint[] { 1004, 1001 })
+                        choices.item_list.Add(new stItemBaseInfo { type_id = id, num = id - 1000 });
+                    peer.SendProto(choices);
+                    Transform choice = ModuleManager.GetModuleByType(ModuleEnum.UI_CHOICE_ITEM_PANEL).transform;
+                    Assert.True(boot.Run(() => Label(choice.Find("itemGrid").GetChild(1), "count") == "x1", 2f));
+                    Assert.Equal(new[] { "请选择一个奖励！" }, Pops(() => Click("UI_CHOICE_ITEM_PANEL(Clone)/confirmBtn")));
+                    Click("UI_CHOICE_ITEM_PANEL(Clone)/choiceGrid/1");
+                    Click("UI_CHOICE_ITEM_PANEL(Clone)/confirmBtn");
+                    stReqUseChooseItem_CS use = boot.ExpectProto<stReqUseChooseItem_CS>(peer);
+                    Assert.Equal(new[] { 1007u, 1001u }, new[] { use.use_item, use.choose_item });
+                    peer.SendProto(new stRetUseChooseItem_SC());
+                    Assert.True(boot.Run(() => !ModuleManager.CheckModuleIsShow(ModuleEnum.UI_CHOICE_ITEM_PANEL), 2f));
                 }
                 finally
                 {
