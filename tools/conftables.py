@@ -94,8 +94,9 @@ ROWS = {
     "title": [dict(id=1, name="天下第一", quality=3, showType=1, creatType=1, conditionStr="排行榜第一", limitStr="无"),
               dict(id=2, name="武林新秀", quality=1, showType=1, creatType=1, conditionStr="等级达到10", limitStr="无"),
               dict(id=3, name="侠义之士", quality=2, showType=1, creatType=2, conditionStr="完成活动", limitStr="无")],
+    # dropConf: where an item drops (ItemDropTips), "type[:value;value]|…": 2 a stage, 4 the mall.
     "item": [dict(ID=1001, Name="金疮药", Type=1, MaxNum=999, IsForSell=1, Price=10, Quality=1,
-                  UseLevel=1, Icon=1001, Desc="恢复气血", UseType=0, HeroId=0)],
+                  UseLevel=1, Icon=1001, Desc="恢复气血", UseType=0, HeroId=0, dropConf="2:20101|4")],
     # processType 0 is the city flow (MapProcess_0); resId names the map's bundle, kept apart from the
     # level names (100, 10000…) so that the bundle's placeholder does not take the level's components.
     "map": [dict(id=100, processType=0, resId=2000100, lightMapResId=2000100, mapName="主城", mapMusic=101002, backToCity=100,
