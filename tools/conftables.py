@@ -305,6 +305,13 @@ ROWS.setdefault("heroActionEffect", []).extend(
 # so that the line-up's pursuit filter (FormationXiakePage.UpdateXiakeList) has a hero to show.
 ROWS.setdefault("skill", []).append(dict(SKILL, ID=630001, Name="天罡掌", Type=1, SkillProcId=600001, ComboCount=1,
                                          PursueType=1))
+# The leader's own skills (job 23, Xml/userskill: row 1 normal attacks, row 2 uniques, rows 3-5 passives), one per
+# slot beside the normal attack 600001; they play the normal attack's presentation.
+ROWS.setdefault("skill", []).extend(
+    [dict(SKILL, ID=i, Name=n, Type=t, SkillProcId=600001, ComboCount=1) for i, n, t in (
+        (600002, "连环掌", 1), (600003, "旋风腿", 1), (620001, "破军刀", 2), (620002, "天雷斩", 2), (620003, "万剑归宗", 2),
+        (640001, "铁布衫", 4), (640002, "金钟罩", 4), (640003, "凌波微步", 4), (640004, "易筋锻骨", 4), (640005, "龟息功", 4),
+        (640006, "狮吼功", 4), (640007, "混元功", 4), (640008, "九阳神功", 4), (640009, "太极心法", 4))])
 # A second combo skill (job 22), of heroes 3001 and 3002: attributes 9 and 10 (暴伤, 控制; the screen shows 7-10).
 ROWS.setdefault("reinforcement", []).append(dict(ID=2, attrs="9;10", heros="3001;3002", skills="25-610013"))
 # The line-up tutorial's pages (job 21): type 0 the basic tab, 1 the advanced one; "heroId:slot;…" and

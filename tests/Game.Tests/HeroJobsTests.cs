@@ -478,7 +478,7 @@ namespace Game.Tests
             return info;
         }
 
-        // Job 23: the leader skills come from Xml/userskill; the worn one is marked, and clicking an
+        // Job 23: the leader skills come from Xml/userskill; the worn one's slot alone is marked, and clicking an
         // unlocked one that is not worn shows it and asks to wear it (5021: row, skill id).
         [Fact]
         public void LeaderSkillsMarkTheWornOneAndAskToWearAnUnlockedOne()
@@ -492,15 +492,20 @@ namespace Game.Tests
                 {
                     boot.Expect(peer, 5001u);
                     peer.Send(5002u, HeroList(Engine.Hero(new ByteArray(), 1, 2000, 20, 1, 1, skills: 600001)));
-                    Transform row = ModuleManager.GetModuleByType(ModuleEnum.UI_ACTOR_SKILL).transform.Find("list/row_1/skillGrid");
+                    Transform list = ModuleManager.GetModuleByType(ModuleEnum.UI_ACTOR_SKILL).transform.Find("list");
+                    Transform row = list.Find("row_1/skillGrid");
                     Assert.True(boot.Run(() => row.Find("1_1/selectSprite").gameObject.activeSelf, 2f));
-                    Assert.False(row.Find("1_2/selectSprite").gameObject.activeSelf);
+                    int marked = 0;
+                    for (int i = 1; i <= 5; i++)
+                        for (int j = 1; j <= 3; j++)
+                            marked += list.Find("row_" + i + "/skillGrid/" + i + "_" + j + "/selectSprite").gameObject.activeSelf ? 1 : 0;
+                    Assert.Equal(1, marked);
 
                     UICamera.Tap(row.Find("1_2").GetComponent<ActorSkillGrid>().Grid.gameObject);
                     ByteArray sent = boot.Expect(peer, 5021u);
                     Assert.Equal(1u, (uint)sent.ReadUnsignedShort());
-                    Assert.Equal(610013u, sent.ReadUnsignedInt());
-                    Assert.Equal("合体技", Label(ModuleManager.GetModuleByType(ModuleEnum.UI_ACTOR_SKILL).transform, "info/nameLabel"));
+                    Assert.Equal(600002u, sent.ReadUnsignedInt());
+                    Assert.Equal("连环掌", Label(ModuleManager.GetModuleByType(ModuleEnum.UI_ACTOR_SKILL).transform, "info/nameLabel"));
                 }
                 finally
                 {
