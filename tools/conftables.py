@@ -375,6 +375,8 @@ ROWS.setdefault("item", []).extend([
     dict(ITEM, ID=210000, Name="青铜护甲", Type=3002, MaxNum=1, Icon=210000, Desc="护甲"),
     dict(ITEM, ID=210001, Name="青铜头盔", Type=3002, MaxNum=1, Icon=210001, Desc="头盔"),
     dict(ITEM, ID=210003, Name="青铜长剑", Type=3002, MaxNum=1, Quality=3, Icon=210003, Desc="长剑"),
+    dict(ITEM, ID=220000, Name="白银护甲", Type=3002, MaxNum=1, Quality=3, Icon=220000, Desc="护甲"),
+    dict(ITEM, ID=220001, Name="白银头盔", Type=3002, MaxNum=1, Quality=3, Icon=220001, Desc="头盔"),
     dict(ITEM, ID=220003, Name="白银长剑", Type=3002, MaxNum=1, Quality=4, Icon=220003, Desc="长剑"),
     dict(ITEM, ID=301001, Name="红宝石1级", Type=4001, Icon=301001, Desc="宝石"),
     dict(ITEM, ID=301002, Name="红宝石2级", Type=4001, Quality=3, Icon=301002, Desc="宝石"),
@@ -387,11 +389,15 @@ ROWS.setdefault("equip", []).extend([
     dict(id=210000, name="青铜护甲", upgrade_level=1, attribute="3", id_next_level=220000, upgrade_material="1001:2"),
     dict(id=210001, name="青铜头盔", upgrade_level=1, attribute="4", id_next_level=220001, upgrade_material="1001:9"),
     dict(id=210003, name="青铜长剑", upgrade_level=1, attribute="5", id_next_level=220003, upgrade_material="1001:2"),
+    dict(id=220000, name="白银护甲", upgrade_level=2, attribute="6"),
+    dict(id=220001, name="白银头盔", upgrade_level=2, attribute="7"),
     dict(id=220003, name="白银长剑", upgrade_level=2, attribute="8")])
 ROWS.setdefault("equipUpgrade", []).extend([
     dict(id=210000, name="青铜护甲", upgrade_level=1, id_next_level=220000, upgrade_material="1001:2"),
     dict(id=210001, name="青铜头盔", upgrade_level=1, id_next_level=220001, upgrade_material="1001:9"),
     dict(id=210003, name="青铜长剑", upgrade_level=1, id_next_level=220003, upgrade_material="1001:2"),
+    dict(id=220000, name="白银护甲", upgrade_level=2),
+    dict(id=220001, name="白银头盔", upgrade_level=2),
     dict(id=220003, name="白银长剑", upgrade_level=2)])
 # Strengthen gold by level (a level's row holds from it up), recast, forge (level, cost "itemId:count", attributes),
 # smelt colours by rate.
