@@ -513,7 +513,8 @@ namespace Game.Tests
         // Job 26: the equipment screen greys the tabs of features not open (strengthen 14 open,
         // advance 15 not), loads heroes (5001), bag (6150 type 0) then the worn equipment (6177);
         // strengthening costs the table's gold (short of it nothing is sent), asks the server (6156)
-        // and shows the level and attribute of the piece it answers (6181).
+        // and shows the level and attribute of the piece it answers (6181). 换装 lists the other hero;
+        // picking it asks to wear its piece (6158 op 2) and the swap's answer (6181 1/2) shows it.
         [Fact]
         public void EquipmentScreenLoadsTheWornEquipmentAndStrengthensItForTheTablesGold()
         {
@@ -532,14 +533,14 @@ namespace Game.Tests
                     Assert.True(panel.Find("tagGroup/1").GetComponent<UIButton>().enabled);
                     Assert.False(panel.Find("tagGroup/2").GetComponent<UIButton>().enabled);
                     boot.Expect(peer, 5001u);
-                    peer.Send(5002u, HeroList(Engine.Hero(new ByteArray(), 1, 2000, 20, 1, 1)));
+                    peer.Send(5002u, HeroList(Engine.Hero(new ByteArray(), 1, 2000, 20, 1, 1), Engine.Hero(new ByteArray(), 2, 2001, 10, 1, 2)));
                     Assert.Equal(0u, boot.Expect(peer, 6150u).ReadUnsignedInt());
                     peer.Send(6151u, Items(0));
                     boot.Expect(peer, 6177u);
                     ByteArray equips = new ByteArray();
-                    foreach (uint v in new uint[] { 0, 0, 0, 2 })   // free strengthens, help count and time, two pieces
+                    foreach (uint v in new uint[] { 0, 0, 0, 3 })   // free strengthens, help count and time, three pieces
                         equips.WriteUnsignedInt(v);
-                    peer.Send(6178u, Equip(Equip(equips, 501, 210000, 0), 502, 210003, 0));
+                    peer.Send(6178u, Equip(Equip(Equip(equips, 501, 210000, 0), 502, 210003, 0), 503, 220000, 0, 2));
                     Assert.True(boot.Run(() => panel.Find("rightCon/chuanDai").gameObject.activeSelf, 2f));
                     Transform page = panel.Find("rightCon/qiangHua");
                     Click("UI_NEW_EQUIP(Clone)/tagGroup/1");
@@ -561,6 +562,19 @@ namespace Game.Tests
                     peer.Send(6181u, Equip(done, 501, 210000, 1));
                     Assert.True(boot.Run(() => Label(page, "detail/level/currentLevel") == "1", 2f));
                     Assert.Equal("54", Label(page, "detail/des0/currentNum"));
+
+                    Click("UI_NEW_EQUIP(Clone)/leftCon/btnChange");
+                    Assert.True(boot.Run(() => ModuleManager.GetModuleByType(ModuleEnum.UI_SelectEquip) != null, 2f));
+                    Click("UI_SelectEquip(Clone)/heroGrid/HeroGrid(Clone)");
+                    sent = boot.Expect(peer, 6158u);
+                    Assert.Equal(2u, sent.ReadUnsignedByte());
+                    Assert.Equal(503u, sent.ReadUnsignedInt());
+                    Assert.Equal(1UL, sent.ReadUnsignedLong());
+                    ByteArray swap = new ByteArray();
+                    swap.WriteUnsignedByte(1);   // worn, swapped
+                    swap.WriteUnsignedInt(2);
+                    peer.Send(6181u, Equip(Equip(swap, 503, 220000, 0), 501, 210000, 1, 2));
+                    Assert.True(boot.Run(() => Label(panel, "rightCon/chuanDai/equipInfoPage/upPart/name") == "白银护甲", 2f));
                 }
                 finally
                 {
@@ -864,13 +878,14 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>5002: the equipped combo skill (none), then the heroes (one record).</summary>
-        private static ByteArray HeroList(ByteArray hero)
+        /// <summary>5002: the equipped combo skill (none), then the heroes' records.</summary>
+        private static ByteArray HeroList(params ByteArray[] heroes)
         {
             ByteArray list = new ByteArray();
             list.WriteUnsignedInt(0);
-            list.WriteUnsignedInt(1);
-            list.WriteBytes(hero.ToArray());
+            list.WriteUnsignedInt((uint)heroes.Length);
+            foreach (ByteArray hero in heroes)
+                list.WriteBytes(hero.ToArray());
             return list;
         }
 
@@ -901,12 +916,12 @@ namespace Game.Tests
             return items;
         }
 
-        /// <summary>Appends an equipment record (EquipItemInfo) worn by hero 1: no gems, every action allowed.</summary>
-        internal static ByteArray Equip(ByteArray b, int serverID, int id, int strengthen)
+        /// <summary>Appends an equipment record (EquipItemInfo) worn by the hero (1 unless given): no gems, every action allowed.</summary>
+        internal static ByteArray Equip(ByteArray b, int serverID, int id, int strengthen, ulong hero = 1)
         {
             foreach (int v in new[] { serverID, id, 1, 0, strengthen, 1, 0, 0, 0, 0, 0 })
                 b.WriteUnsignedInt((uint)v);
-            b.WriteUnsignedLong(1);
+            b.WriteUnsignedLong(hero);
             b.WriteBytes(new byte[3]);
             return b;
         }
