@@ -11,7 +11,8 @@ public class DPActiveButtonManager
     byte curAdd;
     public DPActiveButtonManager(int stateCount)
     {
-        curStateId = DPStateEnum.EveryWeek;
+        // The first tab (EveryWeek): curStateId holds a tab's index into dpManger, as ChangeState sets it.
+        curStateId = 0;
         curAdd = 0;
         dpManger = new DPActiveButton[stateCount];
     }

@@ -103,6 +103,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Vip7_TheServersStatesMarkTheConfiguredRewardRowsAndAClaimableRowIsClaimed()
+        {
+            using (Peer server = new Peer())
+            {
+                // MainHeroHead's DPBtn, for a VIP 0 role.
+                ModuleManager.Show(ModuleEnum.UI_DISTINGSHUED_PRIVILEGE);
+                ReadProto<stReqVip7Info_CS>(server);
+                stRetVip7Info_SC info = new stRetVip7Info_SC();
+                stNormalVip7Info week = new stNormalVip7Info();
+                week.type = 10;   // the weekly gift of VIP 0, claimable
+                week.state = 1;
+                info.normal_list.Add(week);
+                server.SendProto(info);
+                Transform panel = ModuleManager.GetModuleByType(ModuleEnum.UI_DISTINGSHUED_PRIVILEGE).transform;
+                Transform grid = panel.Find("EveryWeek/scroll/grid");
+                Pump(() => grid.childCount == 2);   // vip7.xml: this level's weekly gift and the next level's
+                Transform row = grid.GetChild(0);
+                Assert.Equal("V0每周礼包", Label(row, "label"));
+                Assert.Equal(LanguageXml.GetLanguage("可领取"), Label(row, "receive/Label"));
+                Assert.Equal(5, row.Find("bouns").GetComponentInChildren<ItemGrid>().Info.Count);
+                Assert.Equal(LanguageXml.GetLanguage("未达成"), Label(panel, "MonthPresent/scroll/grid/DP_BounsReceive_Month(Clone)/receive/Label"));
+
+                UICamera.Tap(row.Find("receive").gameObject);
+                stReqVip7GetRew_CS get = ReadProto<stReqVip7GetRew_CS>(server);
+                Assert.Equal(10u, get.type);
+                Assert.Equal(0u, get.value);
+                ModuleManager.Hide(ModuleEnum.UI_DISTINGSHUED_PRIVILEGE);
+            }
+        }
+
+        [Fact]
         public void FirstRecharge_AClaimableDayShowsItsRewardsAndTheClaimAsksForThatDay()
         {
             using (Peer server = new Peer())
