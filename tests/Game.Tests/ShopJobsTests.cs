@@ -160,6 +160,15 @@ namespace Game.Tests
                 UICamera.Tap(claim);
                 Assert.Equal(1u, ReadProto<stReqGetDayRechargeRwd_CS>(server).id);
 
+                // The next day, not recharged yet: its own rewards (day 2: 10 of 1001, 2 of 21001) and the days left.
+                info.id = 2;
+                info.left = 1;
+                info.state = 0;
+                server.SendProto(info);
+                Pump(() => panel.Find("reward/rechargeBtn").gameObject.activeSelf);
+                Assert.Equal(new[] { "1001x10", "21001x2" }, Array.ConvertAll(panel.Find("itemGrid").GetComponentsInChildren<ItemGrid>(), g => g.Info.ID + "x" + g.Info.Count));
+                Assert.StartsWith(LanguageXml.GetLanguage("再首充") + 1, Label(panel, "tipTxt"));
+
                 // Everything claimed: the screen closes itself.
                 info.left = 0;
                 info.state = 2;
