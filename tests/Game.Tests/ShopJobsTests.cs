@@ -203,6 +203,17 @@ namespace Game.Tests
                 stRetGetOnlineRew_SC ret = new stRetGetOnlineRew_SC();
                 ret.ret = 0;
                 server.SendProto(ret);
+                // Gift 1 is not the last: the screen stays and counts down gift 2 with its rewards.
+                online.id = 2;
+                online.left_time = 1;
+                server.SendProto(online);
+                Pump(() => !claim.activeSelf);
+                Assert.Equal(new[] { "1001x6", "21001x1" }, Array.ConvertAll(panel.transform.Find("itemGrid").GetComponentsInChildren<ItemGrid>(), g => g.Info.ID + "x" + g.Info.Count));
+
+                Pump(() => claim.activeSelf);
+                UICamera.Tap(claim);
+                Assert.Equal(2u, ReadProto<stReqGetOnlineRew_CS>(server).id);
+                server.SendProto(ret);
                 Pump(() => panel.IsHide);
             }
         }
