@@ -489,6 +489,14 @@ ROWS.setdefault("HappyForestReward", []).extend([
 ROWS.setdefault("fuben", []).extend([
     dict(ID=70000 + k, Type=3, Name=n, ChapterID=701, GroupStr="340001,1|340002,2|340003,3|340004,4", targetStr="340004",
          BattleMapID=10000, LevelLimit=1, bonus="1001:1|21001:1|21002:1") for k, n in ((1, "藏书阁上层"), (2, "藏书阁下层"))])
+# The ranked duel's robots (job 40, QualifyingPanel.flushOther): a robot's rank falls in the bracket from its start up to
+# the next start ("fubenId,…", one picked at random); each is a fight of a type and chapter of its own against the guide
+# battle's bandits, whose name, target's level and sex (Xingbie) the opponent list shows.
+LAYOUTS["robitRank"] = "start:i funbenIdList:s64"
+ROWS.setdefault("robitRank", []).extend([dict(start=1, funbenIdList="80001"), dict(start=100, funbenIdList="80002")])
+ROWS.setdefault("fuben", []).extend([
+    dict(ID=80000 + k, Type=5, Name=n, ChapterID=801, GroupStr="340001,1|340002,2|340003,3", targetStr="340003",
+         BattleMapID=10000, LevelLimit=1, Xingbie=1) for k, n in ((1, "擂台高手"), (2, "擂台新秀"))])
 
 # ---- guild, guide and tasks (issue 21) ----
 # The guild's gated activities (GangActiveGrid): 38 the trial (its tip names the level), 67 the turntable.
