@@ -103,6 +103,37 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void Vip7_TheServersStatesMarkTheConfiguredRewardRowsAndAClaimableRowIsClaimed()
+        {
+            using (Peer server = new Peer())
+            {
+                // MainHeroHead's DPBtn, for a VIP 0 role.
+                ModuleManager.Show(ModuleEnum.UI_DISTINGSHUED_PRIVILEGE);
+                ReadProto<stReqVip7Info_CS>(server);
+                stRetVip7Info_SC info = new stRetVip7Info_SC();
+                stNormalVip7Info week = new stNormalVip7Info();
+                week.type = 10;   // the weekly gift of VIP 0, claimable
+                week.state = 1;
+                info.normal_list.Add(week);
+                server.SendProto(info);
+                Transform panel = ModuleManager.GetModuleByType(ModuleEnum.UI_DISTINGSHUED_PRIVILEGE).transform;
+                Transform grid = panel.Find("EveryWeek/scroll/grid");
+                Pump(() => grid.childCount == 2);   // vip7.xml: this level's weekly gift and the next level's
+                Transform row = grid.GetChild(0);
+                Assert.Equal("V0每周礼包", Label(row, "label"));
+                Assert.Equal(LanguageXml.GetLanguage("可领取"), Label(row, "receive/Label"));
+                Assert.Equal(5, row.Find("bouns").GetComponentInChildren<ItemGrid>().Info.Count);
+                Assert.Equal(LanguageXml.GetLanguage("未达成"), Label(panel, "MonthPresent/scroll/grid/DP_BounsReceive_Month(Clone)/receive/Label"));
+
+                UICamera.Tap(row.Find("receive").gameObject);
+                stReqVip7GetRew_CS get = ReadProto<stReqVip7GetRew_CS>(server);
+                Assert.Equal(10u, get.type);
+                Assert.Equal(0u, get.value);
+                ModuleManager.Hide(ModuleEnum.UI_DISTINGSHUED_PRIVILEGE);
+            }
+        }
+
+        [Fact]
         public void FirstRecharge_AClaimableDayShowsItsRewardsAndTheClaimAsksForThatDay()
         {
             using (Peer server = new Peer())
@@ -128,6 +159,15 @@ namespace Game.Tests
 
                 UICamera.Tap(claim);
                 Assert.Equal(1u, ReadProto<stReqGetDayRechargeRwd_CS>(server).id);
+
+                // The next day, not recharged yet: its own rewards (day 2: 10 of 1001, 2 of 21001) and the days left.
+                info.id = 2;
+                info.left = 1;
+                info.state = 0;
+                server.SendProto(info);
+                Pump(() => panel.Find("reward/rechargeBtn").gameObject.activeSelf);
+                Assert.Equal(new[] { "1001x10", "21001x2" }, Array.ConvertAll(panel.Find("itemGrid").GetComponentsInChildren<ItemGrid>(), g => g.Info.ID + "x" + g.Info.Count));
+                Assert.StartsWith(LanguageXml.GetLanguage("再首充") + 1, Label(panel, "tipTxt"));
 
                 // Everything claimed: the screen closes itself.
                 info.left = 0;
@@ -162,6 +202,17 @@ namespace Game.Tests
                 Assert.Equal(1u, ReadProto<stReqGetOnlineRew_CS>(server).id);
                 stRetGetOnlineRew_SC ret = new stRetGetOnlineRew_SC();
                 ret.ret = 0;
+                server.SendProto(ret);
+                // Gift 1 is not the last: the screen stays and counts down gift 2 with its rewards.
+                online.id = 2;
+                online.left_time = 1;
+                server.SendProto(online);
+                Pump(() => !claim.activeSelf);
+                Assert.Equal(new[] { "1001x6", "21001x1" }, Array.ConvertAll(panel.transform.Find("itemGrid").GetComponentsInChildren<ItemGrid>(), g => g.Info.ID + "x" + g.Info.Count));
+
+                Pump(() => claim.activeSelf);
+                UICamera.Tap(claim);
+                Assert.Equal(2u, ReadProto<stReqGetOnlineRew_CS>(server).id);
                 server.SendProto(ret);
                 Pump(() => panel.IsHide);
             }
