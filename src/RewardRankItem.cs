@@ -52,8 +52,7 @@ public class RewardRankItem : MonoBehaviour
 			
 			stReqXuanShangHunt_CS cs = new stReqXuanShangHunt_CS ();
 			cs.charid = info.charid;
-			// No reply listener is registered here, so onGetRewardPlayerPos is never reached from
-			// this class.
+			ProtoManager.AddMsgListener<stAckHuntPlayer_SC> (onGetRewardPlayerPos);
 			ProtoManager.Send (cs);
 		}
 	}
