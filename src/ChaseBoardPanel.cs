@@ -110,9 +110,6 @@ public class ChaseBoardPanel : AppModule
 
 	private void onChaseRankBack(BaseEvent e)
 	{
-		// The listener is dropped after the first ack; OnShow adds it again each time the panel
-		// opens.
-		ProtoManager.RemoveMsgListener<ProtoMsg.stAckZSBoard_SC>(onChaseRankBack);
         ProtoEvent msg = (ProtoEvent)e;
 		ProtoMsg.stAckZSBoard_SC ack = msg.GetData<ProtoMsg.stAckZSBoard_SC>();
 		infoList = ack.info;
