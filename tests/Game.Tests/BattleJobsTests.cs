@@ -326,7 +326,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ChaseBoard_ListsPlayersFromLevel25AndAFledTargetClearsTheChase()
+        public void ChaseBoard_ListsPlayersFromLevel25_ANewListReplacesThem_AFledTargetClearsTheChase()
         {
             using (Peer peer = new Peer())
             {
@@ -346,6 +346,13 @@ namespace Game.Tests
                 booted.Run(() => grid.childCount == 1);
                 Assert.Equal("凶25", grid.GetChild(0).Find("name").GetComponent<UILabel>().text);
                 Assert.False(panel.transform.Find("empty").gameObject.activeSelf);
+
+                // "换一拨": the server's new list replaces the rows.
+                UIEventListener.Get(panel.transform.Find("changeBtn").gameObject).onClick(null);
+                Expect(peer, "ProtoMsg.stReqFreshZSBoard_CS");
+                board.info[1].name = "凶新";
+                peer.SendProto(board);
+                booted.Run(() => grid.childCount == 1 && grid.GetChild(0).Find("name").GetComponent<UILabel>().text == "凶新");
 
                 ActiveManager.Instance.ChaseUserID = 7;
                 UIEventListener.Get(grid.GetChild(0).Find("chaseBtn").gameObject).onClick(null);

@@ -131,10 +131,10 @@ namespace Game.Tests
         /// <summary>
         /// The guild trial (job 56): closed, its row names the level it opens at (Conf/appOpen 38); open, the trial
         /// shows the server's score with the guild level's score rewards (Xml/guildTrail) and the stage's drops; a sweep
-        /// below VIP 4 shows the privilege instead of sweeping.
+        /// below VIP 4 shows the privilege instead of sweeping; the rule button shows the trial's rules (Xml/rule.xml).
         /// </summary>
         [Fact]
-        public void GuildTrial_ClosedNamesItsLevel_OpenShowsTheServersScoreAndTheLevelsRewards_ASweepNeedsVip4()
+        public void GuildTrial_ClosedNamesItsLevel_OpenShowsTheServersScoreAndTheLevelsRewards_ASweepNeedsVip4_TheRuleButtonShowsItsRules()
         {
             using (Boot boot = new Boot(true))
             {
@@ -158,6 +158,11 @@ namespace Game.Tests
                 Do("click GUIRoot/UILayer/UI_GANG_TRIAL_PANEL(Clone)/saoDangBtn");
                 Assert.Contains("UI_ALERT(Clone)/label \"此功能需达到V4后开启！\"", UIScreen.Describe());
                 Assert.Equal(0, Count(sent, "<<< 6554"));
+                Do("click GUIRoot/UILayer/UI_GANG_TRIAL_PANEL(Clone)/ruleBtn");
+                Transform rules = null;
+                Assert.True(boot.Run(() => (rules = Module(ModuleEnum.UI_RULE_PANEL)) != null, 5f), "no rules");
+                Assert.Equal("门派试炼规则", Text(rules, "UILabel_0"));
+                Assert.StartsWith("1.每天可挑战一次门派试炼", Text(rules, "UILabel_1"));
                 LoginToCityTests.KickToLogin(boot);
             }
         }

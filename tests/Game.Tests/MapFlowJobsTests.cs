@@ -103,6 +103,29 @@ namespace Game.Tests
             }
         }
 
+        // Job 46: a bounty's 缉凶 on the camp's bounty board sends the hunt, and the server's answer seeks the player on
+        // the map it names.
+        [Fact]
+        public void BountyBoard_AHuntTheServerAnswersSeeksThePlayerOnHisMap()
+        {
+            LoginManager.Account = string.Empty;
+            using (Boot boot = new Boot(true))
+            {
+                boot.Server.AddReply("stReqXuanShangHunt_CS -> stAckHuntPlayer_SC ret=0 mapid=136 posx=5 posy=0 posz=5");
+                LoginToCityTests.ToCity(boot, "bounty46", "bounty46");
+                uint other = Global.ActorInfo.campId == 1 ? 2u : 1u;
+                boot.Server.AddReply("stReqCampKillRank_CS -> stAckXSBoard_SC camp_id=" + other + " info[0].rank=1 info[0].camp_id=" + other
+                    + " info[0].charid=601 info[0].name=Wanted info[0].mapid=136 info[0].online=true");
+                ModuleManager.Show(ModuleEnum.UI_REWARD_RANK, Global.ActorInfo.campId == 1 ? CampRank.erengu : CampRank.wulinmeng);   // the NPC's rewardRank
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("RewardRankItem(Clone)/name \"Wanted\""), 5f), "no bounty board");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_REWARD_RANK(Clone)/ScrollView/grid/RewardRankItem(Clone)/chaseBtn");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_ALERT(Clone)/okBtn"), 5f), "no PK warning");   // the seek leaves the city for a camp map
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_ALERT(Clone)/okBtn");
+                Assert.True(boot.Run(() => SceneManager.Instance.MapID == 136 && SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 10f), "no seek to map 136");
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
         // Job 51: the calendar's eastern invasion (activity 120) enters its map, where a tap on the boss opens his
         // dialogue in the state the server gives him, and his fight button queues for him.
         [Fact]
