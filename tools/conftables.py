@@ -243,6 +243,12 @@ ROWS.setdefault("fuben", []).extend([dict(ID=i, Name="阵营挑战", GroupStr="3
 ROWS.setdefault("build", []).extend([
     dict(id=10010001, name="摇钱树", resId=600001, type=6, interactiveDis=5, index=0),
     dict(id=13710001, name="宴席", resId=600002, type=7, interactiveDis=5)])
+# The camp war's battlefield 500 (Xml/MapConfig.xml): its banner 50000001, which stays, and the two camps' gates,
+# which CampWarManager.HideBuild takes away when the war starts.
+ROWS.setdefault("build", []).extend([
+    dict(id=50000001, name="阵营战旗", resId=600003),
+    dict(id=50000002, name="恶人谷栅门", resId=600004),
+    dict(id=50000003, name="武林盟栅门", resId=600004)])
 # The leader hunt's reward (LeaderHuntPanel shows item 800000's icon).
 ROWS.setdefault("item", []).extend([dict(ID=800000, Name="首领令", Type=1, MaxNum=1, Quality=4, UseLevel=1, Icon=800000,
                                          Desc="阵营首领的信物")])
