@@ -454,7 +454,7 @@ public class CampTuiBattle : AppModule
         // against 10 gets fill 30 / 40 = 0.75, and the other side gets 0.25.
         float total = erg_score + wlm_score;
         float ratio = 0f;
-        if (Global.ActorInfo.campId == 1)
+        if (Global.ActorInfo.campId != 1)
         {
             label_ScoreLeft.text = wlm_score.ToString();
             label_ScoreRight.text = erg_score.ToString();
