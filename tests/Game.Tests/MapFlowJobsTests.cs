@@ -103,6 +103,71 @@ namespace Game.Tests
             }
         }
 
+        // Job 47: the server calls the camp-1 player into the camp war; its battlefield (map 500) shows the scores, the
+        // morale and the other camp's players; at the start the gates go and the banner stays.
+        [Fact]
+        public void CampWar_TheCallLoadsTheBattlefieldWhoseScreenShowsScoresAndPlayersAndTheStartTakesTheGates()
+        {
+            LoginManager.Account = string.Empty;
+            using (Boot boot = new Boot(true))
+            {
+                boot.Server.AddReply("stReqEnterCB_CSC -> stAckEnterCB_SC res=0 pos=1");
+                boot.Server.AddReply("stReqCBInfo_CS -> stAckCBInfo_SC erg_score=120 wlm_score=80 morale=3 score=15 win_match=2 status=3 left_time=20");
+                LoginToCityTests.ToCity(boot, "war47", "war47");
+                boot.Server.Push("stAckSelectCamp_SC res=0 camp_id=1");
+                Assert.True(boot.Run(() => Global.ActorInfo.campId == 1, 5f), "not camp 1");
+                boot.Server.Push("stReqEnterCB_CSC type=1");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_ALERT(Clone)/okBtn"), 5f), "no call");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_ALERT(Clone)/okBtn");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_CampPlayerList(Clone)/title/morale \"3\""), 15f), "no battlefield screen");
+                Assert.Equal(500, SceneManager.Instance.MapID);
+                Assert.Contains("UI_CampPlayerList(Clone)/title/erenguScore \"120\"", UIScreen.Describe());
+                boot.Server.Push("stRetSceneUserInfo_SC rtype=0 suinfo[0].charid=555 suinfo[0].name=foe suinfo[0].camp_id=2 suinfo[0].baseid=2000 suinfo[1].charid=556 suinfo[1].name=mate suinfo[1].camp_id=1 suinfo[1].baseid=2001");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("grid/CampPlayerName(Clone)/name \"foe\""), 5f), "no other camp's player");
+                Assert.DoesNotContain("\"mate\"", UIScreen.Describe());
+
+                Assert.NotNull(BuildManager.Instance.GetBuild(50000002).GameObject);   // the gates stand until the start
+                boot.Server.Push("stNtyCBChallengeBegin_SC");
+                Assert.True(boot.Run(() => BuildManager.Instance.GetBuild(50000002).GameObject == null, 5f), "the gate stands");
+                Assert.Null(BuildManager.Instance.GetBuild(50000003).GameObject);
+                Assert.NotNull(BuildManager.Instance.GetBuild(50000001).GameObject);
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
+        // Job 48: the battleground (open) joined from the camp screen: a camp-1 player's score is his camp's (erg) after
+        // the screen's own update; a death shows the revive countdown, whose button asks to revive.
+        [Fact]
+        public void Battleground_JoiningShowsTheOwnCampsScoreAndADeathsCountdownOffersTheRevive()
+        {
+            LoginManager.Account = string.Empty;
+            using (Boot boot = new Boot(true))
+            {
+                boot.Server.AddReply("stReqSceneUserInfo_CS -> stFunOpenList funcid=35,40");
+                boot.Server.AddReply("stReqCampMainInfo_CS -> stAckCampMainInfo_SC camp_id=1 is_campbattle_time=true");
+                boot.Server.AddReply("stReqRegCBRUIInfo_CS -> stAckRegCBRUIInfo_SC status=2 reg_status=1");
+                boot.Server.AddReply("stReqEnterCBR_CS -> stAckEnterCBRacing_SC res=0");
+                boot.Server.AddReply("stReqCBRInfo_CS -> stAckCBRInfo_SC erg_score=120 wlm_score=80 status=3 left_time=300 score=15 inspire_info.inspire_need_gold=1000");
+                LoginToCityTests.ToCity(boot, "race48", "race48");
+                boot.Server.Push("stAckSelectCamp_SC res=0 camp_id=1");
+                Assert.True(boot.Run(() => Global.ActorInfo.campId == 1 && MainMenu.Instance.transform.Find("topParent/leftList/zhenyingBtn").gameObject.activeSelf, 5f), "no camp 1 button");
+                LoginToCityTests.Do("click UI_MainMenu(Clone)/topParent/leftList/zhenyingBtn");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("campWar/btnGo"), 5f), "no camp screen");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_CampPanel(Clone)/right/scrollView/campWar/btnGo");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_CAMP_SIGNONUP(Clone)/Sprite_singUp"), 5f), "no sign-up screen");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_CAMP_SIGNONUP(Clone)/Sprite_singUp");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_CAMP_BATTLE(Clone)/top/label/MyScore "), 5f), "no battleground");
+                Assert.Contains("UI_CAMP_BATTLE(Clone)/top/label/MyScore \"120\"", UIScreen.Describe());
+
+                boot.Server.Push("stAckCBRDie_SC reborn_time_left=10");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_Behide/label_time \"00:00:08\""), 5f), "no revive countdown");
+                List<string> sent = Logged(boot);
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_CAMP_BATTLE(Clone)/UI_Behide/Button");
+                Assert.True(boot.Run(() => Sent(sent, "stReqCBRReborn_CS"), 5f), "no revive request");
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
         // Job 51: the calendar's eastern invasion (activity 120) enters its map, where a tap on the boss opens his
         // dialogue in the state the server gives him, and his fight button queues for him.
         [Fact]
