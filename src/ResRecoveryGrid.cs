@@ -201,7 +201,7 @@ public class ResRecoveryGrid : MonoBehaviour
 
     private void ReqRecovery(GameObject go)
     {
-        ModuleManager.Show(ModuleEnum.UI_RES_RECOVERY_ALERT_PANEL, resRecoveryModel);
+        ModuleManager.Show(ModuleEnum.UI_RES_RECOVERY_ALERT_PANEL, resRecoveryModel, false);
     }
 
     private void ShowItemTips(GameObject go, bool isPressed)

@@ -96,7 +96,7 @@ public class ResRecoveryPage : WelfareBasePage
 
         ResRecoveryModel model = WelfareProxy.Instance.oneKeyResRecoveryModelList[index - 1];
 
-        ModuleManager.Show(ModuleEnum.UI_RES_RECOVERY_ALERT_PANEL, model); ;
+        ModuleManager.Show(ModuleEnum.UI_RES_RECOVERY_ALERT_PANEL, model, false); ;
 
     }
 

@@ -489,6 +489,10 @@ ROWS.setdefault("HappyForestReward", []).extend([
 ROWS.setdefault("fuben", []).extend([
     dict(ID=70000 + k, Type=3, Name=n, ChapterID=701, GroupStr="340001,1|340002,2|340003,3|340004,4", targetStr="340004",
          BattleMapID=10000, LevelLimit=1, bonus="1001:1|21001:1|21002:1") for k, n in ((1, "藏书阁上层"), (2, "藏书阁下层"))])
+# What resource recovery gives (job 73, WelfareProxy.GetResItemId): experience 100003 and battle merit 100014.
+ROWS.setdefault("item", []).extend([
+    dict(ID=100003, Name="经验", Type=1, MaxNum=999999, Quality=2, Icon=100003),
+    dict(ID=100014, Name="战功", Type=1, MaxNum=999999, Quality=2, Icon=100014)])
 
 # ---- guild, guide and tasks (issue 21) ----
 # The guild's gated activities (GangActiveGrid): 38 the trial (its tip names the level), 67 the turntable.
