@@ -624,8 +624,10 @@ namespace Game.Tests
         // Job 29: the refining screen shows its empty refine page once the shards arrive (6150 type
         // 1); the add button lists the pieces that have a Conf/pieceSplit row, one a slot; a piece
         // and its count, once confirmed at the table's rate, are sent to be split (stReqPieceSplit_CS).
+        // The rebirth tab lists the trained heroes (5001) in its slots; the picked one is reborn
+        // (stReqHeroRelifeRew_CS) and the alert shows what it returns, items and ingots.
         [Fact]
-        public void RefiningListsThePiecesAndSplitsTheChosenCountAtTheTablesRate()
+        public void RefiningSplitsTheChosenCountAtTheTablesRateAndRebirthShowsWhatItReturns()
         {
             using (Peer peer = new Peer())
             {
@@ -656,9 +658,33 @@ namespace Game.Tests
                     stReqPieceSplit_CS split = boot.ExpectProto<stReqPieceSplit_CS>(peer);
                     Assert.Equal(409001u, split.piece_id);
                     Assert.Equal(2u, split.piece_count);
+
+                    Click("UI_LIANHUA(Clone)/switchTag/chongshengTag");
+                    Click("UI_LIANHUA(Clone)/chongshengPage/btnadd");
+                    boot.Expect(peer, 5001u);
+                    peer.Send(5002u, HeroList(Engine.Hero(new ByteArray(), 201, 3001, 5, 1, 0)));
+                    Assert.True(boot.Run(() => Label(page.parent, "chongshengSelectPage/chongshengGrid/slot0/level") == "5", 2f));
+                    Click("UI_LIANHUA(Clone)/chongshengSelectPage/chongshengGrid/slot0");
+                    Click("UI_LIANHUA(Clone)/chongshengPage/chongshengBtn");
+                    Assert.Equal(201ul, boot.ExpectProto<stReqHeroRelifeRew_CS>(peer).heroid);
+                    stRetHeroRelifeRew_SC reborn = new stRetHeroRelifeRew_SC();
+                    reborn.diamond = 20;
+                    reborn.item_list.Add(new stItemBaseInfo { type_id = 1001, num = 3 });
+                    peer.SendProto(reborn);
+                    Assert.True(boot.Run(() => ModuleManager.GetModuleByType(ModuleEnum.UI_RES_RECOVERY_ALERT_PANEL) != null, 2f));
+                    Transform alert = ModuleManager.GetModuleByType(ModuleEnum.UI_RES_RECOVERY_ALERT_PANEL).transform;
+                    Assert.Equal("萧远重生成功，返还以下资源", Label(alert, "desTxt"));
+                    Assert.Contains("金疮药", Label(alert, "itemGrid/ItemGrid(Clone)/name"));
+                    Assert.Equal("x3", Label(alert, "itemGrid/ItemGrid(Clone)/count"));
+                    Assert.True(alert.Find("ybIcon").gameObject.activeSelf);
+                    Assert.Equal("20", Label(alert, "moneyTxt"));
+                    Click("UI_RES_RECOVERY_ALERT_PANEL(Clone)/okBtn");
+                    Assert.True(boot.Run(() => ModuleManager.GetModuleByType(ModuleEnum.UI_RES_RECOVERY_ALERT_PANEL) == null, 1f));
+                    Assert.True(page.parent.Find("chongshengPage/btnadd").gameObject.activeSelf);
                 }
                 finally
                 {
+                    ModuleManager.Hide(ModuleEnum.UI_RES_RECOVERY_ALERT_PANEL);
                     ModuleManager.Hide(ModuleEnum.UI_LIANHUA);
                 }
             }

@@ -487,6 +487,69 @@ namespace Game.Tests
             }
         }
 
+        // Job 73, resource recovery: an entry's recover button shows what it gives (half, for coin) and
+        // costs; OK sends the entry (6832) and the server's new info (6831) shows it recovered. A one-key
+        // recovery the ingots do not cover is refused in the alert.
+        [Fact]
+        public void Welfare_RecoveryAlertShowsTheGainAndCostAndTheServersAnswerMarksTheEntryRecovered()
+        {
+            uint gold = Global.ActorInfo.Gold;
+            using (Peer server = new Peer())
+            {
+                try
+                {
+                    Global.ActorInfo.Gold = 5000;
+                    ModuleManager.Show(ModuleEnum.UI_WELFARE);
+                    AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_WELFARE);
+                    boot.Expect(server, 6830u);
+                    server.Send(6831u, RecoveryInfo(0));
+                    boot.Run(() => false, 0.2f);   // the sign-in page loads first
+                    UICamera.Tap(panel.transform.Find("tag/tagButton_5").gameObject);
+                    Pump(() => panel.GetComponentInChildren<ResRecoveryGrid>() != null);
+                    Transform row = panel.GetComponentInChildren<ResRecoveryGrid>().transform;
+                    Assert.Equal("日常任务", Label(row, "resTypeTxt"));   // resrecover.xml's entry 0
+
+                    UICamera.Tap(row.Find("reconveryBtn").gameObject);
+                    Transform alert = ModuleManager.GetModuleByType(ModuleEnum.UI_RES_RECOVERY_ALERT_PANEL).transform;
+                    Assert.Equal("铜币找回50%", Label(alert, "titleTxt"));
+                    Assert.Equal(new[] { 400, 10 }, Array.ConvertAll(alert.Find("itemGrid").GetComponentsInChildren<ItemGrid>(), g => g.Info.Count));
+                    Assert.True(alert.Find("coinIcon").gameObject.activeSelf);
+                    Assert.Equal("3000", Label(alert, "moneyTxt"));
+                    UICamera.Tap(alert.Find("okBtn").gameObject);
+                    ByteArray sent = boot.Expect(server, 6832u);
+                    Assert.Equal(new[] { 1u, 0u }, new[] { sent.ReadUnsignedInt(), sent.ReadUnsignedInt() });
+                    server.Send(6831u, RecoveryInfo(1));
+                    Pump(() => row.Find("noTxt").gameObject.activeSelf);
+                    Assert.False(row.Find("reconveryBtn").gameObject.activeSelf);
+
+                    UICamera.Tap(panel.transform.Find("WELFARE_RES_RECONVERY(Clone)/ReconveryBtnList/oneKeyBtn2").gameObject);
+                    alert = ModuleManager.GetModuleByType(ModuleEnum.UI_RES_RECOVERY_ALERT_PANEL).transform;
+                    Assert.Equal("50", Label(alert, "moneyTxt"));
+                    UICamera.Tap(alert.Find("okBtn").gameObject);
+                    Assert.NotNull(ModuleManager.GetModuleByType(ModuleEnum.UI_RES_RECOVERY_ALERT_PANEL));   // no ingots: it stays
+                }
+                finally
+                {
+                    ModuleManager.Hide(ModuleEnum.UI_RES_RECOVERY_ALERT_PANEL);
+                    ModuleManager.Hide(ModuleEnum.UI_WELFARE);
+                    Global.ActorInfo.Gold = gold;
+                }
+            }
+        }
+
+        /// <summary>6831: four one-key blocks (index, the eight amounts, the price: coin 3000, then 50 ingots, coin, ingots) and
+        /// entry 1, 800 experience and 20 merit for 3000 coin, recovered when flag is 1.</summary>
+        private static ByteArray RecoveryInfo(uint flag)
+        {
+            ByteArray info = new ByteArray();
+            for (uint i = 1; i <= 4; i++)
+                foreach (uint v in new uint[] { i, 800, 0, 0, 0, 0, 0, 0, 20, i == 1 ? 3000u : 50u })
+                    info.WriteUnsignedInt(v);
+            foreach (uint v in new uint[] { 1, 1, 1, 800, 20, 0, 3000, flag })
+                info.WriteUnsignedInt(v);
+            return info;
+        }
+
         [Fact]
         public void EventHub_TabsAreTheOpenActivityFeaturesInConfigOrderTheRebatePageListsItsRowsAndEachTabOpensItsPage()
         {
