@@ -519,6 +519,10 @@ ROWS.setdefault("robitRank", []).extend([dict(start=1, funbenIdList="80001"), di
 ROWS.setdefault("fuben", []).extend([
     dict(ID=80000 + k, Type=5, Name=n, ChapterID=801, GroupStr="340001,1|340002,2|340003,3", targetStr="340003",
          BattleMapID=10000, LevelLimit=1, Xingbie=1) for k, n in ((1, "擂台高手"), (2, "擂台新秀"))])
+# What resource recovery gives (job 73, WelfareProxy.GetResItemId): experience 100003 and battle merit 100014.
+ROWS.setdefault("item", []).extend([
+    dict(ID=100003, Name="经验", Type=1, MaxNum=999999, Quality=2, Icon=100003),
+    dict(ID=100014, Name="战功", Type=1, MaxNum=999999, Quality=2, Icon=100014)])
 
 # ---- guild, guide and tasks (issue 21) ----
 # The guild's gated activities (GangActiveGrid): 38 the trial (its tip names the level), 67 the turntable.
