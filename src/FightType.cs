@@ -3,5 +3,5 @@
 /// </summary>
 public class FightType
 {
-    public const int TEAM_FUBEN = 2;
+    public const int TEAM_FUBEN = 17;
 }
