@@ -185,6 +185,7 @@ ROWS.setdefault("fuben", []).extend([
     dict(STAGE, ID=10101, Type=1, Name="山道初战", ChapterID=1, ChapterName="初入江湖", NextFubenID=10102),
     dict(STAGE, ID=10102, Type=1, Name="山寨夜袭", ChapterID=1, ChapterName="初入江湖", NextFubenID=10103),
     dict(STAGE, ID=10103, Type=1, Name="寨主之战", ChapterID=1, ChapterName="初入江湖", LevelLimit=10),
+    dict(STAGE, ID=10104, Type=1, Name="山寨后山", ChapterID=1, ChapterName="初入江湖"),
     dict(STAGE, ID=20101, Type=2, Name="精英山道", ChapterID=101, ChapterName="精英初章", NextFubenID=20102, PassTime=3,
          fristBonus="51001-5"),
     dict(STAGE, ID=20102, Type=2, Name="精英山寨", ChapterID=101, ChapterName="精英初章", PassTime=3, fristBonus="51002-5"),
@@ -271,6 +272,12 @@ ROWS.setdefault("task", []).extend([
 ROWS.setdefault("taskDialog", []).extend([
     dict(taskID=1901, taskName="拜见村长", launchDialog="300001|1|$，你来了。#300001|1|江湖险恶，先去城里走走吧。",
          submitDialog="300001|1|不错，$，这是给你的。")])
+# The boss dungeon (job 32, map 106, flow 6): its monster stands for story stage 10104 (FubenEnterPanel walks to the
+# monster of an NPC row naming the stage as fubenId, on the map Xml/MapConfig.xml puts it on), and the revive pill
+# the death panel counts (BattleDieRebornPanel).
+ROWS.setdefault("npc", []).extend([dict(WORLD_NPC, ID=342001, name="山寨头目", funcType=6, fubenId=10104, actionId=2002)])
+ROWS.setdefault("item", []).extend([dict(ID=102001, Name="复活药", Type=1, MaxNum=999, Quality=2, UseLevel=1, Icon=102001,
+                                         Desc="副本中死亡后原地复活")])
 
 
 
