@@ -131,26 +131,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TeamDungeon_ListsTheConfiguredDungeonAndShowsNoTriesLeftInRed()
-        {
-            using (Peer peer = new Peer())
-            {
-                Engine.GivenActor("组队者", 9001);
-                Global.ActorInfo.Level = 30;
-                TeamFubenPanel panel = booted.Show<TeamFubenPanel>(ModuleEnum.UI_TEAM_FUBEN_PANEL);
-                Expect(peer, "ProtoMsg.stReqTMCountLeft_CS");
-                Assert.Equal(2, panel.transform.Find("listPanel/btnGrid").childCount);   // miss_team.xml: stages 70001, 70002
-                Assert.True(panel.transform.Find("bgTexture/bg13001").gameObject.activeSelf);
-                ProtoMsg.stRetTMCountLeft_SC left = new ProtoMsg.stRetTMCountLeft_SC();
-                left.left_count = 0;
-                peer.SendProto(left);
-                UILabel count = panel.transform.Find("fubenCountTxt").GetComponent<UILabel>();
-                booted.Run(() => count.text == "[FF0000]0[-]/5");
-                ModuleManager.Hide(ModuleEnum.UI_TEAM_FUBEN_PANEL);
-            }
-        }
-
-        [Fact]
         public void CriminalHunt_TargetFromServerIsKeptAndTheEndOfTheFightClearsIt()
         {
             using (Peer peer = new Peer())

@@ -62,10 +62,11 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A story stage from the city (MainMenu fubenBtn, the stage, 挑战: 6200, 6202 -> 6203 0) fights the
-        /// line-up from the server (5001 -> 5002) against the stage's bandits on level 10000, with both sides'
-        /// blood on the fight screen's top and the locked auto-fight button answering its tip; the AI's win
-        /// is reported (6204) and the server's result (6205) shown before the city comes back with the stage list.
+        /// A story stage from the city (MainMenu fubenBtn, where a chapter chest not yet claimable lists its items;
+        /// the stage, 挑战: 6200, 6202 -> 6203 0) fights the line-up from the server (5001 -> 5002) against the
+        /// stage's bandits on level 10000, with both sides' blood on the fight screen's top and the locked
+        /// auto-fight button answering its tip; the AI's win is reported (6204) and the server's result (6205)
+        /// shown before the city comes back with the stage list.
         /// </summary>
         [Fact]
         public void StoryStage_TheLineUpFightsToTheResultScreenWithBothSidesBloodAndReturnsToTheCity()
@@ -90,6 +91,14 @@ namespace Game.Tests
                 // the win: 3 stars, exp 77, actor exp 88, coin 99, no first elite pass, four hero flags, item 1001 x2
                 boot.Server.AddReply("6204 -> 6205 uint:10101 uint:3 uint:77 uint:88 uint:99 ubyte:0 ubyte:1 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:1001 uint:2");
 
+                Do("click UI_MainMenu(Clone)/bottomParent/bottomList/fubenBtn");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_PT_FUBEN(Clone)/Panel/nameLabel \"山道初战\""), 5f), "no story stage");
+                // a chapter chest not claimable yet (no chest states from 6209) lists its items (Conf/fubenReward chapter 1, box 2)
+                Do("click GUIRoot/UILayer/UI_FUBEN(Clone)/pt/ptRoot/UI_PT_CHAPTER(Clone)/bonus");
+                Do("click GUIRoot/UILayer/UI_FUBEN(Clone)/pt/ptBonus/rewardBox1");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_REWARD_LIST_PANEL(Clone)/itemGrid/ItemGrid(Clone)/count \"x5\""), 5f), "no chest list");
+                Do("click GUIRoot/UILayer/UI_REWARD_LIST_PANEL(Clone)/CloseButtonByAuto/button");
+                Do("wait 2");   // the menu's buttons rest 2 s after a tap
                 Do("click UI_MainMenu(Clone)/bottomParent/bottomList/fubenBtn");
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_PT_FUBEN(Clone)/Panel/nameLabel \"山道初战\""), 5f), "no story stage");
                 Do("click GUIRoot/UILayer/UI_FUBEN(Clone)/pt/ptRoot/UI_PT_FUBEN(Clone)");
@@ -122,6 +131,64 @@ namespace Game.Tests
                 Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene, 20f), "not back in the city");
                 // a stage fought before (a star) reopens the stage list once the city has loaded (FubenPanel)
                 Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_FUBEN), 10f), "no stage list");
+                KickToLogin(boot);
+            }
+        }
+
+        /// <summary>
+        /// The team dungeon from the city's calendar (activity 116): the stages of Xml/miss_team.xml, no tries left in
+        /// red with the code's refusal; with tries left 进入战斗 fights stage 70002 with the line-up, and the win sends
+        /// the team count (stReqAddTMCount_CS) before the finish (6204), shows the server's result (6205) and
+        /// returns to the team dungeon.
+        /// </summary>
+        [Fact]
+        public void TeamDungeon_ListsTheStagesRefusesWithNoTriesAndAWonFightSendsTheCountAndFinish()
+        {
+            LoginManager.Account = string.Empty;
+            GuideConfig.funcGuideIdList.Clear();
+            using (Boot boot = new Boot(true))
+            {
+                boot.Server.AddReply("stReqSceneUserInfo_CS -> stFunOpenList funcid=57,80");   // the team dungeon, the calendar
+                boot.Server.AddReply("stReqAllActivityInfo_CS -> stAckActivityInfo_SC liveness_index=1 baseInfo[0].act_id=116 baseInfo[0].isOpen=true baseInfo[0].total_cnt=5");
+                boot.Server.AddReply("stReqTMCountLeft_CS -> stRetTMCountLeft_SC left_count=0");
+                ByteArray heroes = new ByteArray();
+                heroes.WriteUnsignedInt(0u);   // no reinforcement skill
+                heroes.WriteUnsignedInt(2u);
+                Engine.Hero(heroes, 1, 2000, 10, 1, 1, 0, 0, 5000, 3000, 600001);
+                Engine.Hero(heroes, 2, 2001, 8, 1, 2, 0, 0, 4000, 2000, 600001);
+                boot.Server.AddReply("5001 -> 5002 hex:" + Convert.ToHexString(heroes.ToArray()));
+                // the win: 3 stars, exp 40, actor exp 50, coin 60, no first elite pass, four hero flags, item 1001 x3
+                boot.Server.AddReply("6204 -> 6205 uint:70002 uint:3 uint:40 uint:50 uint:60 ubyte:0 ubyte:1 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:1001 uint:3");
+                LoginToCityTests.ToCity(boot, "team36", "team36");
+                List<string> sent = Logged(boot);
+                Assert.True(boot.Run(() => MainMenu.Instance.transform.Find("bottomParent/bottomList/wanfaBtn").gameObject.activeSelf, 5f), "no calendar button");
+                Do("click UI_MainMenu(Clone)/bottomParent/bottomList/wanfaBtn");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("ActiveItem(Clone)/ParticipateBtn"), 5f), "no calendar");
+                Do("click GUIRoot/UILayer/UI_ACTIVE(Clone)/scrollView/itemGrid/ActiveItem(Clone)/ParticipateBtn");
+                TeamFubenPanel panel = null;
+                Assert.True(boot.Run(() => (panel = UnityEngine.Object.FindObjectOfType<TeamFubenPanel>()) != null && Label(panel, "fubenCountTxt") == "[FF0000]0[-]/5", 5f), "no team dungeon");
+                Assert.Equal(2, panel.transform.Find("listPanel/btnGrid").childCount);   // miss_team.xml: stages 70001, 70002
+                Assert.True(panel.transform.Find("bgTexture/bg13001").gameObject.activeSelf);
+                List<string> log = new List<string>();
+                Application.LogCallback onLog = (text, trace, type) => log.Add(text);
+                Application.logMessageReceived += onLog;
+                Do("click GUIRoot/UILayer/UI_TEAM_FUBEN_PANEL(Clone)/startBtn");
+                Application.logMessageReceived -= onLog;
+                Assert.Contains("ShowSimplePop 今日挑战次数已用完！", log);
+
+                boot.Server.Push("stRetTMCountLeft_SC left_count=2");
+                Assert.True(boot.Run(() => Label(panel, "fubenCountTxt") == "2/5", 5f), "no tries");
+                Do("click GUIRoot/UILayer/UI_TEAM_FUBEN_PANEL(Clone)/listPanel/btnGrid/2");
+                Do("click GUIRoot/UILayer/UI_TEAM_FUBEN_PANEL(Clone)/startBtn");
+                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_BATTLE_RESULT), 240f), "no result\n" + string.Join("\n", sent));
+                int count = sent.FindIndex(l => l.Contains("stReqAddTMCount_CS")), finish = sent.FindIndex(l => l.Contains("<<< 6204"));
+                Assert.True(count >= 0 && finish > count, "no count before the finish");
+                AppModule result = ModuleManager.GetModuleByType(ModuleEnum.UI_BATTLE_RESULT);
+                ItemGrid reward = null;
+                Assert.True(boot.Run(() => (reward = result.GetComponentInChildren<ItemGrid>()) != null, 5f), "no reward");
+                Assert.Equal(3, reward.Info.Count);
+                Assert.Equal("60", Label(result, "WinSprite/oldReward/num"));
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene && ModuleManager.CheckModuleIsShow(ModuleEnum.UI_TEAM_FUBEN_PANEL), 30f), "not back at the team dungeon");
                 KickToLogin(boot);
             }
         }

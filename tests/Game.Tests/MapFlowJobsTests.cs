@@ -21,11 +21,19 @@ namespace Game.Tests
             using (Boot boot = new Boot(true))
             {
                 boot.Server.AddReply("6300 -> 6301 ushort:0");   // no tasks: the main task is Conf/task's first, past the guide
+                boot.Server.AddReply("stReqSceneUserInfo_CS -> stFunOpenList funcid=52");   // the dungeon button shows
+                boot.Server.AddReply("6200 -> 6201 uint:1 uint:10104 uint:0 uint:5 uint:0");   // story stage 10104, 5 tries
+                boot.Server.AddReply("6200 -> 6209 uint:0");
                 LoginToCityTests.ToCity(boot, "fuben32", "fuben32");
 
-                // map 106 is a flow-6 map: entered alive; a battle lost there marks the hero not alive, and
-                // the way back (BackToCity returns to an unfinished dungeon) kills the hero and offers revival
-                SceneManager.Instance.Load(106);
+                // map 106 is a flow-6 map: the story stage whose monster stands there (Conf/npc 342001) leads there
+                // alive; a battle lost there marks the hero not alive, and the way back (BackToCity returns to an
+                // unfinished dungeon) kills the hero and offers revival
+                Assert.True(boot.Run(() => MainMenu.Instance.transform.Find("bottomParent/bottomList/fubenBtn").gameObject.activeSelf, 5f), "no dungeon button");
+                LoginToCityTests.Do("click UI_MainMenu(Clone)/bottomParent/bottomList/fubenBtn");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_PT_FUBEN(Clone)[3]/Panel/nameLabel \"山寨后山\""), 5f), "no stage");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_FUBEN(Clone)/pt/ptRoot/UI_PT_FUBEN(Clone)[3]");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_FUBEN_ENTER(Clone)/enterButton");
                 Assert.True(boot.Run(() => SceneManager.Instance.MapID == 106 && SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 10f), "not in the dungeon");
                 SceneManager.Instance.Load(10000, SceneEnum.BATTLE);
                 Assert.True(boot.Run(() => SceneManager.Instance.Scene is BattleScene, 10f), "no battle");
