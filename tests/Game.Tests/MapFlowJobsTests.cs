@@ -183,7 +183,7 @@ namespace Game.Tests
                 boot.Server.Push("stAckSelectCamp_SC res=0 camp_id=1");
                 Assert.True(boot.Run(() => Global.ActorInfo.campId == 1 && MainMenu.Instance.transform.Find("topParent/leftList/zhenyingBtn").gameObject.activeSelf, 5f), "no camp 1 button");
                 LoginToCityTests.Do("click UI_MainMenu(Clone)/topParent/leftList/zhenyingBtn");
-                Assert.True(boot.Run(() => UIScreen.Describe().Contains("campWar/btnGo"), 5f), "no camp screen");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("campWar/btnGo") && SingletonInstance<CampManager>.Instance.CampModel.isCamp, 5f), "no camp screen");   // the war's time is in the main info
                 LoginToCityTests.Do("click GUIRoot/UILayer/UI_CampPanel(Clone)/right/scrollView/campWar/btnGo");
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_CAMP_SIGNONUP(Clone)/Sprite_singUp"), 5f), "no sign-up screen");
                 LoginToCityTests.Do("click GUIRoot/UILayer/UI_CAMP_SIGNONUP(Clone)/Sprite_singUp");
