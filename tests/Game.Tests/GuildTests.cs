@@ -431,7 +431,7 @@ namespace Game.Tests
 
         private static bool Popped(string text)
         {
-            return UIScreen.Describe().Contains("PopGetItems(Clone)/txt \"" + text + "\"");
+            return System.Text.RegularExpressions.Regex.IsMatch(UIScreen.Describe(), @"PopGetItems\(Clone\)(\[\d+\])?/txt " + System.Text.RegularExpressions.Regex.Escape("\"" + text + "\""));   // an earlier pop may still show
         }
 
         /// <summary>The packets the server stand-in gets from now on, one log line each.</summary>
