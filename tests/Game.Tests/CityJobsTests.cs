@@ -310,14 +310,15 @@ namespace Game.Tests
         }
 
         /// <summary>The packets the server stand-in gets from now on, one log line each.</summary>
-        private static List<string> Logged(Boot boot)
+        internal static List<string> Logged(Boot boot)
         {
             List<string> lines = new List<string>();
             boot.Server.Logged += line => { lock (lines) lines.Add(line); };
             return lines;
         }
 
-        private static bool Has(List<string> lines, string part)
+        /// <summary>Whether the server stand-in logged a line holding part.</summary>
+        internal static bool Has(List<string> lines, string part)
         {
             lock (lines)
                 return lines.Exists(l => l.Contains(part));

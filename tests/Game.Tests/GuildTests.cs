@@ -69,7 +69,7 @@ namespace Game.Tests
                 Assert.True(boot.Run(() => Text(Row(panel, "home(Clone)", "门派转盘"), "titleTxt1") == "今日剩余：4/5", 5f), "no welfare rows");
                 Assert.Equal("学习上限：10级", Text(Row(panel, "home(Clone)", "门派技能"), "titleTxt1"));
 
-                List<string> sent = Logged(boot);
+                List<string> sent = CityJobsTests.Logged(boot);
                 boot.Server.Push("6155 uint:50000 uint:0 uint:0 uint:0 uint:0 uint:0");   // 50000 coins, no ingots
                 Do("click GUIRoot/UILayer/UI_GUILD_INFO(Clone)/btns/3");
                 Assert.True(boot.Run(() => Text(panel, "donate/goldContribute/countTxt") == "4/5" && Global.ActorInfo.Gold == 50000, 5f), "no donation page");
@@ -120,7 +120,7 @@ namespace Game.Tests
                 Assert.Equal("200", Text(grid.GetChild(0), "costContributeTxt"));   // level 2 of 3: the third's cost
                 Assert.Equal("(外攻上限+300)", Text(grid.GetChild(0), "propMaxTxt"));
                 Assert.Equal("10", Text(skills, "stduyMaxLvTxt"));
-                List<string> sent = Logged(boot);
+                List<string> sent = CityJobsTests.Logged(boot);
                 Do("click GUIRoot/UILayer/UI_GANG_SKILL_PANEL(Clone)/clearCdBtn");
                 Assert.Contains("UI_ALERT(Clone)/label \"元宝不足，是否前往充值？\"", UIScreen.Describe());
                 Assert.Equal(0, Count(sent, "stReqClearGuildSkillCd_CS"));
@@ -154,7 +154,7 @@ namespace Game.Tests
                 Transform scores = trial.Find("scoreGrid");
                 Assert.Equal(new[] { "100", "200", "300" }, new[] { 0, 1, 2 }.Select(i => Text(scores.GetChild(i), "itemNumTxt")));
                 Assert.Equal(3, trial.Find("itemGrid").childCount);
-                List<string> sent = Logged(boot);
+                List<string> sent = CityJobsTests.Logged(boot);
                 Do("click GUIRoot/UILayer/UI_GANG_TRIAL_PANEL(Clone)/saoDangBtn");
                 Assert.Contains("UI_ALERT(Clone)/label \"此功能需达到V4后开启！\"", UIScreen.Describe());
                 Assert.Equal(0, Count(sent, "<<< 6554"));
@@ -209,7 +209,7 @@ namespace Game.Tests
                 Assert.True(boot.Run(() => (battle = Module(ModuleEnum.UI_FACTION_BATTLE)) != null
                     && Text(battle, "SingUp/SignUp/Rule_SignUp/UILabel_Time").StartsWith("00:09:5"), 5f), "no guild battle");
                 const string join = "GUIRoot/UILayer/UI_FACTION_BATTLE(Clone)/SingUp/SignUp/button/Faction_SignUpJoin";
-                List<string> sent = Logged(boot);
+                List<string> sent = CityJobsTests.Logged(boot);
                 Do("click " + join);
                 boot.Server.Push("stRetGBReg_SC ret=9");
                 Assert.True(boot.Run(() => Popped("只有长老跟掌门才可以报名"), 5f), "no refusal");
@@ -432,14 +432,6 @@ namespace Game.Tests
         private static bool Popped(string text)
         {
             return System.Text.RegularExpressions.Regex.IsMatch(UIScreen.Describe(), @"PopGetItems\(Clone\)(\[\d+\])?/txt " + System.Text.RegularExpressions.Regex.Escape("\"" + text + "\""));   // an earlier pop may still show
-        }
-
-        /// <summary>The packets the server stand-in gets from now on, one log line each.</summary>
-        private static List<string> Logged(Boot boot)
-        {
-            List<string> lines = new List<string>();
-            boot.Server.Logged += line => { lock (lines) lines.Add(line); };
-            return lines;
         }
 
         private static int Count(List<string> lines, string part)

@@ -102,10 +102,10 @@ namespace Game.Tests
                 LoginToCityTests.Do("click GUIRoot/UILayer/UI_ALERT(Clone)/okBtn");   // the PK warning
                 Assert.True(boot.Run(() => SceneManager.Instance.MapID == 137 && SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 10f), "not home");
                 LoginToCityTests.Do("wait 1");
-                List<string> sent = Logged(boot);
+                List<string> sent = CityJobsTests.Logged(boot);
                 MoveHeroTo(boot, -20f);
                 LoginToCityTests.Do("click MainCamera");
-                Assert.True(boot.Run(() => Sent(sent, "stReqChallengeNpc_CS (4 bytes) npc_id=304006"), 5f), "no challenge");
+                Assert.True(boot.Run(() => CityJobsTests.Has(sent, "stReqChallengeNpc_CS (4 bytes) npc_id=304006"), 5f), "no challenge");
                 Assert.True(boot.Run(() => SceneManager.Instance.Scene is BattleScene, 20f), "no fight");
                 LoginToCityTests.KickToLogin(boot);
             }
@@ -192,9 +192,9 @@ namespace Game.Tests
 
                 boot.Server.Push("stAckCBRDie_SC reborn_time_left=10");
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_Behide/label_time \"00:00:08\""), 5f), "no revive countdown");
-                List<string> sent = Logged(boot);
+                List<string> sent = CityJobsTests.Logged(boot);
                 LoginToCityTests.Do("click GUIRoot/UILayer/UI_CAMP_BATTLE(Clone)/UI_Behide/Button");
-                Assert.True(boot.Run(() => Sent(sent, "stReqCBRReborn_CS"), 5f), "no revive request");
+                Assert.True(boot.Run(() => CityJobsTests.Has(sent, "stReqCBRReborn_CS"), 5f), "no revive request");
                 LoginToCityTests.KickToLogin(boot);
             }
         }
@@ -213,7 +213,7 @@ namespace Game.Tests
                 boot.Server.AddReply("stReqEnterDY_CS -> stAckDYSceneInfo_SC state=DongYingBattleState_Running");
                 boot.Server.AddReply("stReqDYBossInfo_CS -> stAckDYBossInfo_SC boss_info.bossid=307001 boss_info.boss_state=DongYingBossState_Idle");
                 LoginToCityTests.ToCity(boot, "invade51", "invade51");
-                List<string> sent = Logged(boot);
+                List<string> sent = CityJobsTests.Logged(boot);
                 Assert.True(boot.Run(() => MainMenu.Instance.transform.Find("bottomParent/bottomList/wanfaBtn").gameObject.activeSelf, 5f), "no calendar button");
                 LoginToCityTests.Do("click UI_MainMenu(Clone)/bottomParent/bottomList/wanfaBtn");
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("ActiveItem(Clone)/nameLabel \"东瀛入侵\""), 5f), "no calendar");
@@ -223,22 +223,9 @@ namespace Game.Tests
                 LoginToCityTests.Do("click MainCamera");
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("contentTxt \"凭你也想战胜我？哼，自不量力。\""), 5f), "no boss dialogue");
                 LoginToCityTests.Do("click GUIRoot/UILayer/UI_DONG_YING_DIALOG_PANEL(Clone)/right/fightBtn");
-                Assert.True(boot.Run(() => Sent(sent, "stReqRobDYBoss_CS (4 bytes) bossid=307001"), 2f), "no queue for the boss");
+                Assert.True(boot.Run(() => CityJobsTests.Has(sent, "stReqRobDYBoss_CS (4 bytes) bossid=307001"), 2f), "no queue for the boss");
                 LoginToCityTests.KickToLogin(boot);
             }
-        }
-
-        private static List<string> Logged(Boot boot)
-        {
-            List<string> lines = new List<string>();
-            boot.Server.Logged += line => { lock (lines) lines.Add(line); };
-            return lines;
-        }
-
-        private static bool Sent(List<string> lines, string part)
-        {
-            lock (lines)
-                return lines.Exists(l => l.Contains(part));
         }
 
         /// <summary>The server moves the hero to lane x of the map (in front of that lane's NPC).</summary>
@@ -260,7 +247,7 @@ namespace Game.Tests
                 boot.Server.AddReply("stReqSceneUserInfo_CS -> stRetSceneUserInfo_SC rtype=0 suinfo[0].charid=30002 suinfo[0].name=Bob suinfo[0].baseid=2000 suinfo[0].level=30 suinfo[0].online=1 suinfo[0].camp_id=2");
                 boot.Server.AddReply("stReqViewUserProfile_CS -> stRetViewUserProfile_SC ret=0 heros[0].baseid=2000 heros[0].name=BobHero heros[0].pos=1 heros[0].fpoint=5000 heros[0].level=30");
                 LoginToCityTests.ToCity(boot, "tap16", "tap16");
-                List<string> sent = Logged(boot);
+                List<string> sent = CityJobsTests.Logged(boot);
                 Assert.True(boot.Run(() => PlayerManager.Instance.GetPlayerBy(30002) != null && PlayerManager.Instance.GetPlayerBy(30002).GameObject != null, 5f), "Bob is not on the map");
                 LoginToCityTests.Do("wait 1");
                 boot.Server.Push("stSyncSceneUserMove_CSC charid=30002 destx=0 desty=0 destz=6.3");
@@ -270,7 +257,7 @@ namespace Game.Tests
                 Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_PLAYER_HANDLE_PANEL), 5f), "no player actions");
                 // the server answers the profile request (for Bob's id) with his heroes' power
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_PLAYER_HANDLE_PANEL(Clone)/bg/fightingTxt \"5000\""), 10f), "no profile");
-                Assert.True(Sent(sent, "vcharid=30002"));
+                Assert.True(CityJobsTests.Has(sent, "vcharid=30002"));
                 LoginToCityTests.KickToLogin(boot);
             }
         }
