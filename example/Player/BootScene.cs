@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Text.RegularExpressions;
 using System.Threading;
 using UnityEngine;
 
@@ -101,21 +100,12 @@ namespace PlayerHost
             return null;
         }
 
-        // the active objects among candidates that a path part names, in order
+        // the active objects among candidates that a path part names, in order: a plain NAME names
+        // each of that name, "NAME[k]" the one that UIScreen.NameOf prints so
         static List<Transform> Named(List<Transform> candidates, string part)
         {
-            List<Transform> named = candidates.FindAll(c => c.name == part && c.gameObject.activeSelf);
-            Match m = Regex.Match(part, @"^(.*)\[(\d+)\]$");
-            if (named.Count == 0 && m.Success)
-            {
-                int k = int.Parse(m.Groups[2].Value);
-                List<Transform> same = candidates.FindAll(c => c.name == m.Groups[1].Value && c.gameObject.activeSelf);
-                if (k < same.Count)
-                {
-                    named.Add(same[k]);
-                }
-            }
-            return named;
+            return candidates.FindAll(c => c.gameObject.activeSelf
+                && (c.name == part || (part.StartsWith(c.name + "[") && UIScreen.NameOf(c) == part)));
         }
 
         /// <summary>
