@@ -124,7 +124,7 @@ public class StoreItem : MonoBehaviour {
 	}
 	
 	void onClick(GameObject go){
-		ModuleManager.Show(ModuleEnum.UI_Store_Buy,_info);
+		ModuleManager.Show(ModuleEnum.UI_Store_Buy,_info, false);
 		
 	}
 	

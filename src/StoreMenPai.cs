@@ -266,7 +266,7 @@ public class StoreMenPai
         if (newList[index].buy_num <= 0)
         {
             TotalStoreBuyItemInfo itemInfo = new TotalStoreBuyItemInfo(itemsConf[index], index, TotalStoreXML.STORE_TYPE.menPai);
-            ModuleManager.Show(ModuleEnum.UI_TotalStoreBuyPanel, itemInfo);
+            ModuleManager.Show(ModuleEnum.UI_TotalStoreBuyPanel, itemInfo, false);
         }
         else
         {

@@ -470,7 +470,7 @@ public class StorePanel : AppModule
     {
         ModuleManager.AddEventListener("show", onGetStoreMysteryPanel);
 
-        ModuleManager.Show(ModuleEnum.UI_Store_Mystery, mysinfo);
+        ModuleManager.Show(ModuleEnum.UI_Store_Mystery, mysinfo, false);
     }
 
     void onGetStoreMysteryPanel(BaseEvent obj)

@@ -151,7 +151,7 @@ public class StoreRedPacketPage : BasePage
         // The current packet count goes with the info so the buy dialog can limit the quantity.
         item.Info.totalRedNum = currentRedPacket;
 
-        ModuleManager.Show(ModuleEnum.UI_RedStoreBuy, item.Info);
+        ModuleManager.Show(ModuleEnum.UI_RedStoreBuy, item.Info, false);
     }
 
     private void onBuyItemBack(BaseEvent e)

@@ -307,7 +307,7 @@ public class StoreShanZhuang
         if (pageInfo.list[buyIndex] == 0)
         {
             TotalStoreBuyItemInfo totalStoreBuyItemInfo = new TotalStoreBuyItemInfo(itemsConf[buyIndex], buyIndex, TotalStoreXML.STORE_TYPE.shanZhuang);
-            ModuleManager.Show(ModuleEnum.UI_TotalStoreBuyPanel, totalStoreBuyItemInfo);
+            ModuleManager.Show(ModuleEnum.UI_TotalStoreBuyPanel, totalStoreBuyItemInfo, false);
         }
         else
         {

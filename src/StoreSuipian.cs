@@ -367,7 +367,7 @@ public class StoreSuipian
         int buyIndex = suipianItemShopInfosList[currentIndexInList].conf.index;
         UnityEngine.Debug.Log("onClickBuy buyIndex " + buyIndex + " index " + currentIndexInList);
         TotalStoreBuyItemInfo totalStoreBuyItemInfo = new TotalStoreBuyItemInfo(suipianItemShopInfosList[currentIndexInList].conf, buyIndex, TotalStoreXML.STORE_TYPE.suipian);
-        ModuleManager.Show(ModuleEnum.UI_TotalStoreBuyPanel, totalStoreBuyItemInfo);
+        ModuleManager.Show(ModuleEnum.UI_TotalStoreBuyPanel, totalStoreBuyItemInfo, false);
     }
 }
 

@@ -754,7 +754,7 @@ public class StoreZhenYing
         if (!ackCampShopMainInfo.buy_st[index])
         {
             TotalStoreBuyItemInfo data = new TotalStoreBuyItemInfo(itemsConf[index], index, TotalStoreXML.STORE_TYPE.zhenYing);
-            ModuleManager.Show(ModuleEnum.UI_TotalStoreBuyPanel, data);
+            ModuleManager.Show(ModuleEnum.UI_TotalStoreBuyPanel, data, false);
         }
         else
         {
