@@ -16,10 +16,11 @@ public class ItemConf
 	public int UseType;
 	public List<ItemDropConf> DropConfList;
 	public int HeroId;
-	// Type and UseType values that the quick-use popup (ShortCutItem) tells apart. The table has
-	// no weapon kind or one-key use type, so those two match no item.
-	public enum ItemKind { WEAPON = -1, VIGORPOINT = (int)BagCategory.DROP }
-	public enum ItemUseType { ONEKEY = -1, CLICK = global::ItemUseType.SINGLE, CHOICE = global::ItemUseType.CHOICE_ITEM_PANEL }
+	// Type and UseType values that the quick-use popup (ShortCutItem) tells apart. WEAPON is the Type
+	// the equipment rows carry; ONEKEY, their one-key equip use type, is a value of its own past
+	// ItemUseType's last (the code fixes none: chosen here).
+	public enum ItemKind { WEAPON = 3002, VIGORPOINT = (int)BagCategory.DROP }
+	public enum ItemUseType { ONEKEY = 16, CLICK = global::ItemUseType.SINGLE, CHOICE = global::ItemUseType.CHOICE_ITEM_PANEL }
 	public ItemConf () {}
 
     public void Read(byte[] buf, BinayUtil binayUtil)

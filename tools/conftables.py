@@ -385,7 +385,7 @@ LAYOUTS["stone"] = "id:i name:s32 stoneLevel:i nextID:i stoneType:i addProperty:
 LAYOUTS["seal"] = "fengling_level:i fengling_item:s48 attr_add_6:i attr_add_7:i attr_add_8:i attr_add_9:i attr_add_10:i"
 LAYOUTS["pieceSplit"] = "id:i pieceName:s32 splitCount:i"
 # Items (Type / 1000 is the bag tab: 3 equipment, 4 gems, 6 materials; UseType 2 is used at once, 3 not at all, 6
-# opens the gem screen); equipment ids end in their slot (EquipManager.getEquipPos), a gem's in its level.
+# opens the gem screen, 16 the quick-use pop's one-key equip, ItemConf.ItemUseType.ONEKEY); equipment ids end in their slot (EquipManager.getEquipPos), a gem's in its level.
 ITEM = dict(MaxNum=999, Quality=2, UseLevel=1)
 ROWS.setdefault("item", []).extend([
     dict(ITEM, ID=1003, Name="合成符", Type=6001, Icon=1003, Desc="宝石合成所需", UseType=6),
@@ -393,12 +393,12 @@ ROWS.setdefault("item", []).extend([
     # the smelt stone (used: opens smelting, UseType 10) and the smelt's protection charm
     dict(ITEM, ID=1005, Name="熔炼石", Type=6003, Icon=1005, Desc="熔炼装备属性", UseType=10),
     dict(ITEM, ID=1006, Name="保护符", Type=6004, Icon=1006, Desc="熔炼时保护锁定属性", UseType=3),
-    dict(ITEM, ID=210000, Name="青铜护甲", Type=3002, MaxNum=1, Icon=210000, Desc="护甲"),
-    dict(ITEM, ID=210001, Name="青铜头盔", Type=3002, MaxNum=1, Icon=210001, Desc="头盔"),
-    dict(ITEM, ID=210003, Name="青铜长剑", Type=3002, MaxNum=1, Quality=3, Icon=210003, Desc="长剑"),
-    dict(ITEM, ID=220000, Name="白银护甲", Type=3002, MaxNum=1, Quality=3, Icon=220000, Desc="护甲"),
-    dict(ITEM, ID=220001, Name="白银头盔", Type=3002, MaxNum=1, Quality=3, Icon=220001, Desc="头盔"),
-    dict(ITEM, ID=220003, Name="白银长剑", Type=3002, MaxNum=1, Quality=4, Icon=220003, Desc="长剑"),
+    dict(ITEM, ID=210000, Name="青铜护甲", Type=3002, MaxNum=1, UseType=16, Icon=210000, Desc="护甲"),
+    dict(ITEM, ID=210001, Name="青铜头盔", Type=3002, MaxNum=1, UseType=16, Icon=210001, Desc="头盔"),
+    dict(ITEM, ID=210003, Name="青铜长剑", Type=3002, MaxNum=1, UseType=16, Quality=3, Icon=210003, Desc="长剑"),
+    dict(ITEM, ID=220000, Name="白银护甲", Type=3002, MaxNum=1, UseType=16, Quality=3, Icon=220000, Desc="护甲"),
+    dict(ITEM, ID=220001, Name="白银头盔", Type=3002, MaxNum=1, UseType=16, Quality=3, Icon=220001, Desc="头盔"),
+    dict(ITEM, ID=220003, Name="白银长剑", Type=3002, MaxNum=1, UseType=16, Quality=4, Icon=220003, Desc="长剑"),
     dict(ITEM, ID=301001, Name="红宝石1级", Type=4001, Icon=301001, Desc="宝石"),
     dict(ITEM, ID=301002, Name="红宝石2级", Type=4001, Quality=3, Icon=301002, Desc="宝石"),
     # two hero pieces for refining (ids of this part's own; the hero pieces of the heroes' chips are the heroes part's)
