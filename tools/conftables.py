@@ -406,6 +406,8 @@ ROWS.setdefault("item", []).extend([
     dict(ITEM, ID=409002, Name="女侠碎片", Type=2001, Quality=3, Icon=2002, Desc="碎片", HeroId=2001),
     # a choose-one gift (UseType 14: the bag's use opens the choice screen, which asks the server for its rewards)
     dict(ITEM, ID=1007, Name="自选礼包", Type=6005, Icon=1007, Desc="从几种奖励中任选其一", UseType=14),
+    # the rename card (ChangeNamePanel.changeNameNeedCardId; UseType 13: the bag's use opens the rename screen)
+    dict(ITEM, ID=602500, Name="改名卡", Type=6007, Icon=602500, Desc="修改角色名字", UseType=13),
     # a gift box (UseType 1: the bag's use opens UI_USE_ITEM_PANEL, which picks how many to open)
     dict(ITEM, ID=95001, Name="药品礼包", Type=6006, Icon=95001, Desc="打开可获得金疮药", UseType=1),
 ])
