@@ -25,7 +25,8 @@ namespace Game.Tests
         // Job 28: the bag asks for its items (6150 type 0) and lists them by type, the first one
         // selected; a use the item's feature gate refuses says so; the "use" tab lists the
         // consumables, whose use (6153) and sale of the chosen count (6152) come back as new counts (6154);
-        // a choose-one gift's use lists its rewards (stReqChooseItemList_CS) and sends the one picked.
+        // a choose-one gift's use lists its rewards (stReqChooseItemList_CS) and sends the one picked; a gift box's
+        // use opens the use panel, which sends the count picked and takes the new count as its most.
         [Fact]
         public void BagListsTheItemsUsesOneAndSellsTheChosenCount()
         {
@@ -36,10 +37,10 @@ namespace Game.Tests
                 try
                 {
                     Assert.Equal(0u, boot.Expect(peer, 6150u).ReadUnsignedInt());
-                    peer.Send(6151u, HeroJobsTests.Items(0, 9004, 1004, 3, 9003, 1003, 2, 9007, 1007, 1));
+                    peer.Send(6151u, HeroJobsTests.Items(0, 9004, 1004, 3, 9003, 1003, 2, 9007, 1007, 1, 9501, 95001, 3));
                     Transform bag = ModuleManager.GetModuleByType(ModuleEnum.UI_ITEM_BAG).transform;
                     Transform grid = bag.Find("RightPanel/listPanel/Grid");
-                    Assert.True(boot.Run(() => grid.childCount == 3 && grid.GetChild(2).gameObject.activeSelf, 2f));
+                    Assert.True(boot.Run(() => grid.childCount == 4 && grid.GetChild(3).gameObject.activeSelf, 2f));
                     Assert.Equal("x2", Label(grid.GetChild(0), "count"));
                     Assert.Equal("x3", Label(grid.GetChild(1), "count"));
                     Assert.Equal("宝石合成所需", Label(bag, "LeftPanel/DesLabel"));
@@ -84,9 +85,21 @@ namespace Game.Tests
                     Assert.Equal(new[] { 1007u, 1001u }, new[] { use.use_item, use.choose_item });
                     peer.SendProto(new stRetUseChooseItem_SC());
                     Assert.True(boot.Run(() => !ModuleManager.CheckModuleIsShow(ModuleEnum.UI_CHOICE_ITEM_PANEL), 2f));
+
+                    Click("UI_ITEM_BAG(Clone)/RightPanel/listPanel/Grid/ItemGrid(Clone)[3]");
+                    Click("UI_ITEM_BAG(Clone)/LeftPanel/UseBtn");
+                    Transform gift = ModuleManager.GetModuleByType(ModuleEnum.UI_USE_ITEM_PANEL).transform;
+                    Assert.Equal("拥有 3 件", Label(gift, "itemNumTxt"));
+                    Click("UI_USE_ITEM_PANEL(Clone)/numChangedBar/preBtn");
+                    Click("UI_USE_ITEM_PANEL(Clone)/useBtn");
+                    ByteArray opened = boot.Expect(peer, 6153u);
+                    Assert.Equal(new[] { 0, 9501, 2 }, new[] { opened.ReadInt(), opened.ReadInt(), opened.ReadInt() });
+                    peer.Send(6154u, HeroJobsTests.Items(0, 9501, 95001, 1));
+                    Assert.True(boot.Run(() => Label(gift, "numChangedBar/numTxtInput/numTxt") == "1", 2f));
                 }
                 finally
                 {
+                    ModuleManager.Hide(ModuleEnum.UI_USE_ITEM_PANEL);
                     ModuleManager.Hide(ModuleEnum.UI_ITEM_BAG);
                 }
             }

@@ -298,7 +298,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Mall_AfterTheBagTheFirstTabListsTheConfiguredGoodsAndAGoodIsBought()
+        public void Mall_AfterTheBagTheFirstTabListsTheConfiguredGoodsAndTheOpenMallTakesItsBuysAnswers()
         {
             uint diamand = Global.ActorInfo.Diamand;
             using (Peer server = new Peer())
@@ -316,14 +316,16 @@ namespace Game.Tests
                     server.Send(6151u, bag);
                     Pump(() => server.Available > 0);
                     ReadProto<stReqItemStoreList_CS>(server);
-                    server.SendProto(new stRetItemStoreList_SC());   // no specials on sale, no mystery merchant
+                    stRetItemStoreList_SC list = new stRetItemStoreList_SC();   // no specials on sale; a merchant for 600 s
+                    list.mysinfo = new stMysteryItemInfo { mysid = 21001, mystime = 600 };
+                    server.SendProto(list);
                     AppModule store = ModuleManager.GetModuleByType(ModuleEnum.UI_STORE);
                     Pump(() => store.GetComponentInChildren<StoreItem>() != null);
 
-                    // itemstore.xml's two normal goods under the first tab; the special one is not on sale.
+                    // itemstore.xml's three normal goods under the first tab; the special one is not on sale.
                     Assert.True(store.transform.Find("btns/1/select").gameObject.activeSelf);
                     StoreItem[] goods = store.GetComponentsInChildren<StoreItem>();
-                    Assert.Equal(new[] { 1001, 21001 }, Array.ConvertAll(goods, g => g.Info.ID));
+                    Assert.Equal(new[] { 1001, 21001, 602500 }, Array.ConvertAll(goods, g => g.Info.ID));
                     Assert.Equal("50", Label(goods[1].transform, "oldPriceTf/labelPrice"));
 
                     UICamera.Tap(goods[1].transform.Find("iconBg").GetComponentInChildren<ItemGrid>().gameObject);
@@ -332,6 +334,26 @@ namespace Game.Tests
                     stReqBuyStoreItem_CS req = ReadProto<stReqBuyStoreItem_CS>(server);
                     Assert.Equal(21001u, req.id);
                     Assert.Equal(1u, req.num);
+                    // The buy screen opens over the mall, which takes the answer: here the server's refusal.
+                    stRetBuyStoreItem_SC ret = new stRetBuyStoreItem_SC { id = 21001, num = 1, ret = (int)STORE_BUY_ERR.B_ERR_LACK_YB };
+                    server.SendProto(ret);
+                    Alert alert = null;
+                    Pump(() => (alert = UnityEngine.Object.FindObjectOfType<Alert>()) != null);
+                    Assert.Equal(LanguageXml.GetLanguage("元宝不足，是否前往充值？"), Label(alert.transform, "label"));
+                    UICamera.Tap(alert.transform.Find("cancelBtn").gameObject);
+
+                    // The merchant's buy: its success takes the merchant's badge away, the mall still open.
+                    GameObject badge = store.transform.Find("mystery/mystery").gameObject;
+                    Pump(() => badge.activeSelf);
+                    UICamera.Tap(badge);
+                    Pump(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_Store_Mystery));
+                    UICamera.Tap(ModuleManager.GetModuleByType(ModuleEnum.UI_Store_Mystery).transform.Find("btnBuy").gameObject);
+                    Assert.Equal(STORE_ITEM_TYPE.S_ITEM_MYSTERY, ReadProto<stReqBuyStoreItem_CS>(server).type);
+                    ret.ret = (int)STORE_BUY_ERR.B_ERR_SUC;
+                    ret.type = STORE_ITEM_TYPE.S_ITEM_MYSTERY;
+                    server.SendProto(ret);
+                    Pump(() => !badge.activeSelf);
+                    Assert.True(ModuleManager.CheckModuleIsShow(ModuleEnum.UI_STORE));
                     ModuleManager.Hide(ModuleEnum.UI_Store_Buy);
                     ModuleManager.Hide(ModuleEnum.UI_STORE);
                 }
@@ -788,7 +810,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void HelperTips_EachNamesItsFeatureATipOfAClosedFeatureIsLeftOutAndATapOpensTheTipsScreen()
+        public void HelperTips_EachNamesItsFeatureATipOfAClosedFeatureIsLeftOutATapOpensTheTipsScreenAndAnEquipmentsQuickUseEquipsIt()
         {
             uint level = Global.ActorInfo.Level;
             try
@@ -809,6 +831,14 @@ namespace Game.Tests
                 Assert.True(Has("stReqSingleActInfo_CS (2 bytes) act_id=111"));
                 Assert.Single(UnityEngine.Object.FindObjectsOfType<HelpItem>());
                 ModuleManager.HideAll();
+
+                // The server's quick-use pop (6196) of a shipped equipment: its 一键装备 sends the one-key equip (6183).
+                city.Boot.Server.Push("6196 uint:210003");
+                ShortCutItem pop = null;
+                Assert.True(city.Boot.Run(() => (pop = UnityEngine.Object.FindObjectOfType<ShortCutItem>()) != null, 5f), "no pop");
+                Assert.Equal("青铜长剑", Label(pop, "name"));
+                UICamera.Tap(pop.transform.Find("btn33").gameObject);
+                Assert.True(SpinUntil(() => Has("<<< 6183 ")));
             }
             finally
             {
