@@ -112,7 +112,7 @@ public class ScenePVPManager
         countDownItem = null;
     }
     /// <summary>
-    /// Reuses the existing countdown item when there is one. Otherwise it fetches one through
+    /// Stops the existing countdown item when there is one, then fetches a new one through
     /// CountDownItem.GetGrid and applies the settings in its callback. yPos sets only the vertical
     /// position; x and z stay 0.
     /// </summary>
@@ -141,7 +141,11 @@ public class ScenePVPManager
         else
         {
             stopCountDown();
-            showCountDownItem();
+            CountDownItem.GetGrid(isShowBtn, (cdi) =>
+            {
+                countDownItem = cdi;
+                showCountDownItem();
+            });
         }
     }
     public void showThreeTwoOne(System.Action callBack)

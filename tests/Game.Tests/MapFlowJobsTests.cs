@@ -135,7 +135,8 @@ namespace Game.Tests
         }
 
         // Job 47: the server calls the camp-1 player into the camp war; its battlefield (map 500) shows the scores, the
-        // morale and the other camp's players; at the start the gates go and the banner stays.
+        // morale and the other camp's players; at the start the gates go and the banner stays; a death then shows the revive
+        // countdown.
         [Fact]
         public void CampWar_TheCallLoadsTheBattlefieldWhoseScreenShowsScoresAndPlayersAndTheStartTakesTheGates()
         {
@@ -162,6 +163,15 @@ namespace Game.Tests
                 Assert.True(boot.Run(() => BuildManager.Instance.GetBuild(50000002).GameObject == null, 5f), "the gate stands");
                 Assert.Null(BuildManager.Instance.GetBuild(50000003).GameObject);
                 Assert.NotNull(BuildManager.Instance.GetBuild(50000001).GameObject);
+
+                // a death while the gates' countdown still shows: the revive countdown takes its place, its button asks
+                Assert.Contains("CountDownItem(Clone)/txt \"大战即将在：", UIScreen.Describe());
+                boot.Server.Push("stAckCBInfo_SC morale=2 status=5 play_st=3 reborn_time_left=10");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("CountDownItem(Clone)/txt \"00:00:08 后复活\""), 5f), "no revive countdown");
+                List<string> sent = CityJobsTests.Logged(boot);
+                LoginToCityTests.Do("click GUIRoot/UILayer/CountDownItem(Clone)/btnReborn");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_ALERT(Clone)/okBtn");
+                Assert.True(boot.Run(() => CityJobsTests.Has(sent, "stReqCBReborn_CS"), 5f), "no revive request");
                 LoginToCityTests.KickToLogin(boot);
             }
         }
