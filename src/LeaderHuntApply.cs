@@ -70,6 +70,7 @@ public class LeaderHuntApply : AppModule
 		this.leftTime = this.ackCLRegisInfo.time_left;
 		List<stCLPosInfo> pos_info = this.ackCLRegisInfo.pos_info;
 		Debug.Log(LanguageXml.GetLanguage("首领战卡牌显示数量是") + pos_info.Count);
+		this.PosInfoDict.Clear();
 		for (int i = 0; i < pos_info.Count; i++)
 		{
 			if (!this.PosInfoDict.ContainsKey(pos_info[i].no))
@@ -256,7 +257,6 @@ public class LeaderHuntApply : AppModule
 				base.InvokeRepeating("personalTime", 0f, 1f);
 			});
 		}
-		SingletonInstance<FightManager>.Instance.StartFight();
 	}
 
 	private void personalTime()

@@ -176,6 +176,41 @@ namespace Game.Tests
             }
         }
 
+        // Job 47: the leader hunt's sign-up (the server's seats open it in the city): a seat's challenge fights its holder on
+        // the battle map and returns to the city; the sign-up shown again gives the seat its new holder, the player, who is
+        // then refused a second seat.
+        [Fact]
+        public void LeaderHunt_ASeatChallengeFightsAndReturnsAndTheSignUpShownAgainGivesTheSeatItsNewHolder()
+        {
+            LoginManager.Account = string.Empty;
+            using (Boot boot = new Boot(true))
+            {
+                ByteArray heroes = new ByteArray();
+                heroes.WriteUnsignedInt(0u);
+                heroes.WriteUnsignedInt(1u);
+                Engine.Hero(heroes, 1, 2000, 10, 1, 1, 0, 0, 5000, 3000, 600001);
+                boot.Server.AddReply("5001 -> 5002 hex:" + Convert.ToHexString(heroes.ToArray()));
+                // seat 2's holder B (6785): one hero of 50 HP
+                boot.Server.AddReply("reqCLRegis_CS -> 6785 ulong:9002 uint:5 uint:2000 utf33:B ulong:0 utf33: uint:0 uint:0 uint:100 uint:1 ulong:90021 uint:2000 uint:5 uint:1 uint:1 uint:1 ulong:0 ulong:0 uint:100 uint:50 uint:50 uint:1 uint:1 uint:1 uint:1 uint:1 uint:0 uint:0 uint:0 uint:0 uint:1 uint:600001");
+                LoginToCityTests.ToCity(boot, "hunt47", "hunt47");
+                List<string> sent = CityJobsTests.Logged(boot);
+                string seats = "ackCLRegisInfo_SC time_left=120 pos_info[0].no=1 pos_info[0].name=A pos_info[0].st=1 pos_info[2].no=3 pos_info[1].no=2 pos_info[1].st=1 pos_info[1].name=";
+                boot.Server.Push(seats + "B");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_LeaderHuntApply(Clone)/head1/icon/name \"B\""), 5f), "no sign-up screen");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_LeaderHuntApply(Clone)/head1");
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is BattleScene, 10f), "no fight");
+                Assert.True(CityJobsTests.Has(sent, "charid=" + Global.ActorInfo.UserID + " result=0"), "no win reported");
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 30f), "no return");
+
+                boot.Server.Push(seats + "hunt47");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_LeaderHuntApply(Clone)/head1/icon/name \"hunt47\""), 5f), "the seat keeps its old holder");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_LeaderHuntApply(Clone)/head2");
+                Assert.Contains("PopGetItems(Clone)/txt \"已经占领8强位置\"", UIScreen.Describe());
+                Assert.False(CityJobsTests.Has(sent, "pos_chall=3"));
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
         // Job 48: the battleground (open) joined from the camp screen: a camp-1 player's score is his camp's (erg) after
         // the screen's own update; a death shows the revive countdown, whose button asks to revive.
         [Fact]
