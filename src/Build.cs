@@ -239,6 +239,7 @@ public class Build : BaseMapObject
             {
                 countDownTreePop = MoneyTreePop.GetMoneyTreePop();
             }
+            countDownTreePop.SetSimpleContent(LanguageXml.GetLanguage("[0bea00]剩余时间[-]") + CommonUtil.GetCoolingTime(MoneyTreeManager.Instance.stAckMoneyTreeFull_SC.leftcd) + LanguageXml.GetLanguage(" [0bea00]已激活 "));
         }else
         {
             if (countDownTreePop != null)

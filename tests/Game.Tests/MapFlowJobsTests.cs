@@ -336,7 +336,8 @@ namespace Game.Tests
         }
 
         // Job 50: the server opens the city's money tree (index 0 of map 100): the tree is placed beside the
-        // spawn and, the hero being in its range, its panel opens with the server's count.
+        // spawn and, the hero being in its range, its panel opens with the server's count; joined, the tree's pop
+        // counts the players still needed, and with the tree's aura the gold it gave.
         [Fact]
         public void MoneyTree_TheTreeTheServerOpensStandsBesideTheHeroAndOpensItsPanel()
         {
@@ -344,11 +345,21 @@ namespace Game.Tests
             using (Boot boot = new Boot(true))
             {
                 boot.Server.AddReply("stReqShakeMoneyInfo_CS -> stAckShakeMoneyInfo_SC leftcd=300 attend=false leftcnt=2 num=7 totalNum=20");
+                boot.Server.AddReply("stAttendShakeMoney_CS -> stAttendShakeMoney_SC ret=0 num=8 leftcnt=1");
                 LoginToCityTests.ToCity(boot, "tree50", "tree50");
                 Assert.Null(BuildManager.Instance.GetBuild(10010001));
                 boot.Server.Push("stAckShakeMoneyPos_SC state=true mapid=100 index=0");
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_MoneyTreePanel(Clone)/cishu \"2\""), 5f), "no money tree panel");
                 Assert.Equal(6, BuildManager.Instance.GetBuild(10010001).BuildConf.type);
+
+                List<string> sent = CityJobsTests.Logged(boot);
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_MoneyTreePanel(Clone)/participateBtn");
+                Assert.True(boot.Run(() => CityJobsTests.Has(sent, "stReqShakeMoneyInfo_CS"), 5f), "the joined tree asks no count");
+                boot.Server.Push("stAckShakeMoneyInfo_SC leftcd=290 attend=true leftcnt=1 num=8 totalNum=20");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("还差 12 人可激活"), 5f), "no count");
+                boot.Server.Push("stRetSceneUserInfo_SC rtype=3 suinfo[0].charid=" + Global.ActorInfo.UserID + " suinfo[0].name=tree50 suinfo[0].online=1 suinfo[0].aura_type=Aura_Money_Tree");
+                boot.Server.Push("stAckAddGoldOnMoney_SC cur_gold=500");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("MoneyTreePop(Clone)[1]/trans/contentTxt \"累积获得铜币 500\""), 5f), "no gold");
                 LoginToCityTests.KickToLogin(boot);
             }
         }
