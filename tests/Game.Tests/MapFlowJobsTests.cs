@@ -135,7 +135,8 @@ namespace Game.Tests
         }
 
         // Job 47: the server calls the camp-1 player into the camp war; its battlefield (map 500) shows the scores, the
-        // morale and the other camp's players; at the start the gates go and the banner stays.
+        // morale and the other camp's players; at the start the gates go and the banner stays; a death then shows the revive
+        // countdown.
         [Fact]
         public void CampWar_TheCallLoadsTheBattlefieldWhoseScreenShowsScoresAndPlayersAndTheStartTakesTheGates()
         {
@@ -162,6 +163,50 @@ namespace Game.Tests
                 Assert.True(boot.Run(() => BuildManager.Instance.GetBuild(50000002).GameObject == null, 5f), "the gate stands");
                 Assert.Null(BuildManager.Instance.GetBuild(50000003).GameObject);
                 Assert.NotNull(BuildManager.Instance.GetBuild(50000001).GameObject);
+
+                // a death while the gates' countdown still shows: the revive countdown takes its place, its button asks
+                Assert.Contains("CountDownItem(Clone)/txt \"大战即将在：", UIScreen.Describe());
+                boot.Server.Push("stAckCBInfo_SC morale=2 status=5 play_st=3 reborn_time_left=10");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("CountDownItem(Clone)/txt \"00:00:08 后复活\""), 5f), "no revive countdown");
+                List<string> sent = CityJobsTests.Logged(boot);
+                LoginToCityTests.Do("click GUIRoot/UILayer/CountDownItem(Clone)/btnReborn");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_ALERT(Clone)/okBtn");
+                Assert.True(boot.Run(() => CityJobsTests.Has(sent, "stReqCBReborn_CS"), 5f), "no revive request");
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
+        // Job 47: the leader hunt's sign-up (the server's seats open it in the city): a seat's challenge fights its holder on
+        // the battle map and returns to the city; the sign-up shown again gives the seat its new holder, the player, who is
+        // then refused a second seat.
+        [Fact]
+        public void LeaderHunt_ASeatChallengeFightsAndReturnsAndTheSignUpShownAgainGivesTheSeatItsNewHolder()
+        {
+            LoginManager.Account = string.Empty;
+            using (Boot boot = new Boot(true))
+            {
+                ByteArray heroes = new ByteArray();
+                heroes.WriteUnsignedInt(0u);
+                heroes.WriteUnsignedInt(1u);
+                Engine.Hero(heroes, 1, 2000, 10, 1, 1, 0, 0, 5000, 3000, 600001);
+                boot.Server.AddReply("5001 -> 5002 hex:" + Convert.ToHexString(heroes.ToArray()));
+                // seat 2's holder B (6785): one hero of 50 HP
+                boot.Server.AddReply("reqCLRegis_CS -> 6785 ulong:9002 uint:5 uint:2000 utf33:B ulong:0 utf33: uint:0 uint:0 uint:100 uint:1 ulong:90021 uint:2000 uint:5 uint:1 uint:1 uint:1 ulong:0 ulong:0 uint:100 uint:50 uint:50 uint:1 uint:1 uint:1 uint:1 uint:1 uint:0 uint:0 uint:0 uint:0 uint:1 uint:600001");
+                LoginToCityTests.ToCity(boot, "hunt47", "hunt47");
+                List<string> sent = CityJobsTests.Logged(boot);
+                string seats = "ackCLRegisInfo_SC time_left=120 pos_info[0].no=1 pos_info[0].name=A pos_info[0].st=1 pos_info[2].no=3 pos_info[1].no=2 pos_info[1].st=1 pos_info[1].name=";
+                boot.Server.Push(seats + "B");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_LeaderHuntApply(Clone)/head1/icon/name \"B\""), 5f), "no sign-up screen");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_LeaderHuntApply(Clone)/head1");
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is BattleScene, 10f), "no fight");
+                Assert.True(CityJobsTests.Has(sent, "charid=" + Global.ActorInfo.UserID + " result=0"), "no win reported");
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 30f), "no return");
+
+                boot.Server.Push(seats + "hunt47");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_LeaderHuntApply(Clone)/head1/icon/name \"hunt47\""), 5f), "the seat keeps its old holder");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_LeaderHuntApply(Clone)/head2");
+                Assert.Contains("PopGetItems(Clone)/txt \"已经占领8强位置\"", UIScreen.Describe());
+                Assert.False(CityJobsTests.Has(sent, "pos_chall=3"));
                 LoginToCityTests.KickToLogin(boot);
             }
         }
@@ -291,7 +336,8 @@ namespace Game.Tests
         }
 
         // Job 50: the server opens the city's money tree (index 0 of map 100): the tree is placed beside the
-        // spawn and, the hero being in its range, its panel opens with the server's count.
+        // spawn and, the hero being in its range, its panel opens with the server's count; joined, the tree's pop
+        // counts the players still needed, and with the tree's aura the gold it gave.
         [Fact]
         public void MoneyTree_TheTreeTheServerOpensStandsBesideTheHeroAndOpensItsPanel()
         {
@@ -299,11 +345,21 @@ namespace Game.Tests
             using (Boot boot = new Boot(true))
             {
                 boot.Server.AddReply("stReqShakeMoneyInfo_CS -> stAckShakeMoneyInfo_SC leftcd=300 attend=false leftcnt=2 num=7 totalNum=20");
+                boot.Server.AddReply("stAttendShakeMoney_CS -> stAttendShakeMoney_SC ret=0 num=8 leftcnt=1");
                 LoginToCityTests.ToCity(boot, "tree50", "tree50");
                 Assert.Null(BuildManager.Instance.GetBuild(10010001));
                 boot.Server.Push("stAckShakeMoneyPos_SC state=true mapid=100 index=0");
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_MoneyTreePanel(Clone)/cishu \"2\""), 5f), "no money tree panel");
                 Assert.Equal(6, BuildManager.Instance.GetBuild(10010001).BuildConf.type);
+
+                List<string> sent = CityJobsTests.Logged(boot);
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_MoneyTreePanel(Clone)/participateBtn");
+                Assert.True(boot.Run(() => CityJobsTests.Has(sent, "stReqShakeMoneyInfo_CS"), 5f), "the joined tree asks no count");
+                boot.Server.Push("stAckShakeMoneyInfo_SC leftcd=290 attend=true leftcnt=1 num=8 totalNum=20");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("还差 12 人可激活"), 5f), "no count");
+                boot.Server.Push("stRetSceneUserInfo_SC rtype=3 suinfo[0].charid=" + Global.ActorInfo.UserID + " suinfo[0].name=tree50 suinfo[0].online=1 suinfo[0].aura_type=Aura_Money_Tree");
+                boot.Server.Push("stAckAddGoldOnMoney_SC cur_gold=500");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("MoneyTreePop(Clone)[1]/trans/contentTxt \"累积获得铜币 500\""), 5f), "no gold");
                 LoginToCityTests.KickToLogin(boot);
             }
         }
