@@ -1247,7 +1247,7 @@ namespace ProtoMsg
     public class stRetAddBlack_SC : IExtensible
     {
         private int _ret;
-        private uint _charid;
+        private ulong _charid;
         private IExtension extensionObject;
 
         [ProtoMember(1, IsRequired = false, Name = @"ret", DataFormat = DataFormat.TwosComplement), DefaultValue(default(int))]
@@ -1257,8 +1257,8 @@ namespace ProtoMsg
             set { _ret = value; }
         }
 
-        [ProtoMember(2, IsRequired = false, Name = @"charid", DataFormat = DataFormat.TwosComplement), DefaultValue(default(uint))]
-        public uint charid
+        [ProtoMember(2, IsRequired = false, Name = @"charid", DataFormat = DataFormat.TwosComplement), DefaultValue(default(ulong))]
+        public ulong charid
         {
             get { return _charid; }
             set { _charid = value; }
@@ -1416,7 +1416,7 @@ namespace ProtoMsg
     public class stRetRemoveBlack_SC : IExtensible
     {
         private int _ret;
-        private uint _charid;
+        private ulong _charid;
         private IExtension extensionObject;
 
         [ProtoMember(1, IsRequired = false, Name = @"ret", DataFormat = DataFormat.TwosComplement), DefaultValue(default(int))]
@@ -1426,8 +1426,8 @@ namespace ProtoMsg
             set { _ret = value; }
         }
 
-        [ProtoMember(2, IsRequired = false, Name = @"charid", DataFormat = DataFormat.TwosComplement), DefaultValue(default(uint))]
-        public uint charid
+        [ProtoMember(2, IsRequired = false, Name = @"charid", DataFormat = DataFormat.TwosComplement), DefaultValue(default(ulong))]
+        public ulong charid
         {
             get { return _charid; }
             set { _charid = value; }
