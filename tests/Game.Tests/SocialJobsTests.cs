@@ -505,9 +505,10 @@ namespace Game.Tests
 
         // Job 60 (and 44's tab): MainMenu's jianghuBtn shows the friends screen, which asks for the lists (40002) and shows
         // the friends online first, then by level; accepting the applicant (40009) adds it once the server confirms (40003
-        // type 1); the third tab asks for the enemies.
+        // type 1); the third tab asks for the enemies; the blacklist tab's rows follow the answers to a removal and to an
+        // addition of a searched player.
         [Fact]
-        public void Friends_TheScreenListsOnlineFirstThenByLevel_AnAcceptedApplicantJoins_TheThirdTabAsksForTheEnemies()
+        public void Friends_TheScreenListsOnlineFirstThenByLevel_AnAcceptedApplicantJoins_TheThirdTabAsksForTheEnemies_TheBlacklistFollowsRemovalsAndAdditions()
         {
             Engine.GivenActor("me", 5);
             if (PlayerManager.Instance.GetPlayerList() == null)
@@ -549,9 +550,45 @@ namespace Game.Tests
 
                     UICamera.Tap(panel.Find("tagGroup/2").gameObject);
                     boot.ExpectProto<stReqEnemyList_CS>(peer);
+
+                    // The blacklist tab: each answer to a removal or an addition changes its rows.
+                    UICamera.Tap(panel.Find("tagGroup/1").gameObject);
+                    boot.ExpectProto<stReqBlackList_CS>(peer);
+                    peer.SendProto(BlackList(51, 52));
+                    Transform black = panel.Find("blackList/friend/friendPanel/friendGrid");
+                    Pump(() => black.childCount == 2);
+                    UICamera.Tap(black.GetChild(0).Find("deleteBtn").gameObject);
+                    Assert.Equal(51ul, boot.ExpectProto<stReqRemoveBlack_CS>(peer).charid);
+                    peer.SendProto(BlackList(52));
+                    stRetRemoveBlack_SC removed = new stRetRemoveBlack_SC();
+                    removed.charid = 51;
+                    peer.SendProto(removed);
+                    Pump(() => black.childCount == 1);
+                    Assert.Equal("名字：black52", Label(black.GetChild(0), "nameTxt"));
+
+                    UICamera.Tap(panel.Find("blackList/addSprite").gameObject);
+                    Transform search = ModuleManager.GetModuleByType(ModuleEnum.UI_FRIEND_ADD).transform;
+                    search.Find("searchLabel").GetComponent<UIInput>().value = "black61";
+                    UICamera.Tap(search.Find("searchButton").gameObject);
+                    boot.Expect(peer, 40008u);
+                    ByteArray found = new ByteArray();
+                    found.WriteUnsignedShort(3);
+                    found.WriteUnsignedInt(1);
+                    Friend(found, 61, "black61", 15, true);
+                    peer.Send(40003u, found);
+                    Pump(() => Child(search.Find("friendPanel/friendGrid"), "0") != null);
+                    UICamera.Tap(search.Find("friendPanel/friendGrid/0/addButton").gameObject);
+                    Assert.Equal(61ul, boot.ExpectProto<stReqAddBlack_CS>(peer).charid);
+                    peer.SendProto(BlackList(52, 61));
+                    stRetAddBlack_SC added61 = new stRetAddBlack_SC();
+                    added61.charid = 61;
+                    peer.SendProto(added61);
+                    Pump(() => black.childCount == 2);
+                    Assert.Equal("黑名单(1/2)", Label(panel, "blackList/applySprite/applyLabel"));
                 }
                 finally
                 {
+                    ModuleManager.Hide(ModuleEnum.UI_FRIEND_ADD);
                     ModuleManager.Hide(ModuleEnum.UI_FRIEND);
                 }
             }
@@ -875,6 +912,21 @@ namespace Game.Tests
             foreach (uint v in new uint[] { 1, level, 0, online ? 1u : 0u })   // sex, level, vip, online
                 b.WriteUnsignedShort(v);
             b.WriteBytes(new byte[24]);   // last offline, relation exp/max/level, icon
+        }
+
+        /// <summary>A blacklist (stRetBlackList_SC) of these ids, "blackID", online when odd.</summary>
+        private static stRetBlackList_SC BlackList(params ulong[] ids)
+        {
+            stRetBlackList_SC list = new stRetBlackList_SC();
+            foreach (ulong id in ids)
+            {
+                stBlackInfoMsg row = new stBlackInfoMsg();
+                row.charid = id;
+                row.name = "black" + id;
+                row.online = (int)(id % 2);
+                list.black_list.Add(row);
+            }
+            return list;
         }
 
         /// <summary>The child of that name, if there is one (Find on a placeholder makes a blank one).</summary>
