@@ -579,6 +579,14 @@ add_absent("fuben", "ID", [dict(ID=999998, Name="仇人刺杀", GroupStr="340001
 add_absent("item", "ID", [dict(ID=100010, Name="系统邮件", Type=1, MaxNum=1, Quality=1, Icon=100010)])
 
 
+# ---- social: flowers and bubbles (issues 33, 35) ----
+# The four flowers the flower screen gives (FlowerGridItem.Reset: types 1-4 are items 103201-103204) and their prices
+# in ingots (keyValue keys 41-44, the price of each flower the bag lacks).
+add_absent("item", "ID", [dict(ID=103200 + i, Name=n, Type=1, MaxNum=999, Quality=i, UseLevel=1, Icon=103200 + i,
+                                Desc="赠送好友，增加亲密度") for i, n in ((1, "鲜花"), (2, "玫瑰"), (3, "百合"), (4, "牡丹"))])
+LAYOUTS["keyValue"] = "key:i value:i"
+ROWS.setdefault("keyValue", []).extend([dict(key=40 + i, value=v) for i, v in ((1, 5), (2, 10), (3, 20), (4, 50))])
+
 # "grid WIDTH DEPTH NODESIZE ORIGINX ORIGINY ORIGINZ", every cell walkable.
 ASTAR_GRID = "grid 200 200 2 -200 0 -200\n"
 
