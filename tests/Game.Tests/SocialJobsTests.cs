@@ -691,11 +691,12 @@ namespace Game.Tests
             }
         }
 
-        // Job 14: the profile's message board (ActorInfoPanel's MesePanel asks for the own card): it lists the moods; a
-        // message left under one (an empty one is refused) goes out with the mood's date and shows once the server's
-        // refreshed card arrives; an own mood is deleted after the alert when the server confirms.
+        // Job 14: the profile's message board (ActorInfoPanel's MesePanel asks for the own card, pink by default): it lists
+        // the moods; a message left under one (an empty one is refused) goes out with the mood's date and shows once the
+        // server's refreshed card arrives; its menu deletes it, and an own mood is deleted after the alert, each when the
+        // server confirms.
         [Fact]
-        public void SocialCard_ListsTheMoods_LeavesAMessageUnderOne_DeletesAMood()
+        public void SocialCard_ListsTheMoods_LeavesAMessageUnderOne_DeletesTheMessageAndAMood()
         {
             Engine.GivenActor("me", 5);
             using (Peer peer = new Peer())
@@ -704,8 +705,8 @@ namespace Game.Tests
                 Assert.Equal(5ul, boot.ExpectProto<stReqGetTwExtraInfo_CS>(peer).charid);
                 stRetGetTwExtraInfo_SC card = Card(100, 200);
                 peer.SendProto(card);
-                Pump(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_Information_Blue));
-                Transform info = ModuleManager.GetModuleByType(ModuleEnum.UI_Information_Blue).transform.Find("Info");
+                Pump(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_Information_Pink));
+                Transform info = ModuleManager.GetModuleByType(ModuleEnum.UI_Information_Pink).transform.Find("Info");
                 Transform moods = info.Find("MessageScorllView/container");
                 try
                 {
@@ -730,6 +731,12 @@ namespace Game.Tests
                     peer.SendProto(card);
                     Pump(() => Child(Child(moods, "200"), "0") != null);
                     Assert.Equal("me:well said", Label(moods.Find("200"), "0"));
+                    UICamera.Tap(moods.Find("200/0").gameObject);
+                    UICamera.Tap(info.Find("MenuList/DelBtn").gameObject);
+                    UICamera.Tap(UnityEngine.Object.FindObjectOfType<Alert>().transform.Find("okBtn").gameObject);
+                    Assert.Equal(200u, boot.ExpectProto<stReqDelLevMessage_CS>(peer).date);
+                    peer.SendProto(new stRetDelLevMessage_SC());
+                    Pump(() => Child(Child(moods, "200"), "0") == null);
 
                     UICamera.Tap(moods.Find("100/content").gameObject);
                     UICamera.Tap(UnityEngine.Object.FindObjectOfType<Alert>().transform.Find("okBtn").gameObject);
@@ -946,13 +953,13 @@ namespace Game.Tests
             return b;
         }
 
-        /// <summary>The own card (charid 5, blue) with a mood of each date ("mood DATE").</summary>
+        /// <summary>The own card (charid 5, pink: the default colour) with a mood of each date ("mood DATE").</summary>
         private static stRetGetTwExtraInfo_SC Card(params uint[] dates)
         {
             stRetGetTwExtraInfo_SC card = new stRetGetTwExtraInfo_SC();
             card.charid = 5;
             card.name = "me";
-            card.color = (uint)SocialInfoManager.Skin.Blue;
+            card.color = (uint)SocialInfoManager.Skin.Pink;
             card.pos_id = 9999;
             foreach (uint date in dates)
             {
