@@ -112,6 +112,19 @@ public class ChatMessageManager
     {
         if (Toolbar.Instance != null && Toolbar.Instance.ChatInToolBar != null)
         {
+            // The bar's label (ChatInToolbarLabel.SetText) reads a voice line between VOICE_TAG and
+            // VOICE_END_TAG; a line as sent has no end tag, so the bar gets a copy that ends with it.
+            if (info.content.IndexOf(VoiceManager.VOICE_TAG) == 0)
+            {
+                ChatMessageInfo voice = new ChatMessageInfo();
+                voice.channel = info.channel;
+                voice.userID = info.userID;
+                voice.userName = info.userName;
+                voice.level = info.level;
+                voice.avatarID = info.avatarID;
+                voice.content = info.content + VoiceManager.VOICE_END_TAG;
+                info = voice;
+            }
             Toolbar.Instance.ChatInToolBar.UpdateChat(info);
         }
     }
