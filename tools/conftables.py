@@ -586,6 +586,20 @@ add_absent("item", "ID", [dict(ID=103200 + i, Name=n, Type=1, MaxNum=999, Qualit
                                 Desc="赠送好友，增加亲密度") for i, n in ((1, "鲜花"), (2, "玫瑰"), (3, "百合"), (4, "牡丹"))])
 LAYOUTS["keyValue"] = "key:i value:i"
 ROWS.setdefault("keyValue", []).extend([dict(key=40 + i, value=v) for i, v in ((1, 5), (2, 10), (3, 20), (4, 50))])
+# The other bubbles (job 62; each reads its row's quick replies, a system bubble its tips): 2 revenge; 4-8 the help
+# bubbles (PbActiveType: bounty refresh, strengthen, gems, materials, training); 10 the camp war's and 11 the
+# battlefield's system bubbles (SystemPaopaoTypeEnum), 13 the manor exploration (BasePaopao.HandlerTxtPaopao).
+add_absent("paopao", "type", [dict(type=t, text=n + "泡泡", tips=tip, sysCallTxt=r.split("|")[0], otherCallTxt=r,
+                                   myCallTxt=r.split("|")[0]) for t, n, tip, r in (
+    (2, "复仇", "有人向你寻仇", "放马过来|冤家宜解不宜结"),
+    (4, "悬赏", "有人请你帮忙刷新悬赏任务", "举手之劳|下次吧"),
+    (5, "强化", "有人请你帮忙强化装备", "举手之劳|下次吧"),
+    (6, "宝石", "有人请你帮忙镶嵌宝石", "举手之劳|下次吧"),
+    (7, "材料", "有人请你帮忙收集材料", "举手之劳|下次吧"),
+    (8, "修炼", "有人请你帮忙修炼", "举手之劳|下次吧"),
+    (10, "阵营战", "阵营战开始了，快去参战吧", "冲啊|稍后就到"),
+    (11, "战场", "战场开启了，快去参战吧", "冲啊|稍后就到"),
+    (13, "庄园探险", "庄园探险开始了", "出发|稍后就到"))])
 
 # "grid WIDTH DEPTH NODESIZE ORIGINX ORIGINY ORIGINZ", every cell walkable.
 ASTAR_GRID = "grid 200 200 2 -200 0 -200\n"
