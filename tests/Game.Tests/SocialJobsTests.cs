@@ -505,9 +505,10 @@ namespace Game.Tests
 
         // Job 60 (and 44's tab): MainMenu's jianghuBtn shows the friends screen, which asks for the lists (40002) and shows
         // the friends online first, then by level; accepting the applicant (40009) adds it once the server confirms (40003
-        // type 1); the third tab asks for the enemies.
+        // type 1); the third tab asks for the enemies; the blacklist tab's rows follow the answers to a removal and to an
+        // addition of a searched player.
         [Fact]
-        public void Friends_TheScreenListsOnlineFirstThenByLevel_AnAcceptedApplicantJoins_TheThirdTabAsksForTheEnemies()
+        public void Friends_TheScreenListsOnlineFirstThenByLevel_AnAcceptedApplicantJoins_TheThirdTabAsksForTheEnemies_TheBlacklistFollowsRemovalsAndAdditions()
         {
             Engine.GivenActor("me", 5);
             if (PlayerManager.Instance.GetPlayerList() == null)
@@ -549,9 +550,45 @@ namespace Game.Tests
 
                     UICamera.Tap(panel.Find("tagGroup/2").gameObject);
                     boot.ExpectProto<stReqEnemyList_CS>(peer);
+
+                    // The blacklist tab: each answer to a removal or an addition changes its rows.
+                    UICamera.Tap(panel.Find("tagGroup/1").gameObject);
+                    boot.ExpectProto<stReqBlackList_CS>(peer);
+                    peer.SendProto(BlackList(51, 52));
+                    Transform black = panel.Find("blackList/friend/friendPanel/friendGrid");
+                    Pump(() => black.childCount == 2);
+                    UICamera.Tap(black.GetChild(0).Find("deleteBtn").gameObject);
+                    Assert.Equal(51ul, boot.ExpectProto<stReqRemoveBlack_CS>(peer).charid);
+                    peer.SendProto(BlackList(52));
+                    stRetRemoveBlack_SC removed = new stRetRemoveBlack_SC();
+                    removed.charid = 51;
+                    peer.SendProto(removed);
+                    Pump(() => black.childCount == 1);
+                    Assert.Equal("名字：black52", Label(black.GetChild(0), "nameTxt"));
+
+                    UICamera.Tap(panel.Find("blackList/addSprite").gameObject);
+                    Transform search = ModuleManager.GetModuleByType(ModuleEnum.UI_FRIEND_ADD).transform;
+                    search.Find("searchLabel").GetComponent<UIInput>().value = "black61";
+                    UICamera.Tap(search.Find("searchButton").gameObject);
+                    boot.Expect(peer, 40008u);
+                    ByteArray found = new ByteArray();
+                    found.WriteUnsignedShort(3);
+                    found.WriteUnsignedInt(1);
+                    Friend(found, 61, "black61", 15, true);
+                    peer.Send(40003u, found);
+                    Pump(() => Child(search.Find("friendPanel/friendGrid"), "0") != null);
+                    UICamera.Tap(search.Find("friendPanel/friendGrid/0/addButton").gameObject);
+                    Assert.Equal(61ul, boot.ExpectProto<stReqAddBlack_CS>(peer).charid);
+                    peer.SendProto(BlackList(52, 61));
+                    stRetAddBlack_SC added61 = new stRetAddBlack_SC();
+                    added61.charid = 61;
+                    peer.SendProto(added61);
+                    Pump(() => black.childCount == 2);
+                    Assert.Equal("黑名单(1/2)", Label(panel, "blackList/applySprite/applyLabel"));
                 }
                 finally
                 {
+                    ModuleManager.Hide(ModuleEnum.UI_FRIEND_ADD);
                     ModuleManager.Hide(ModuleEnum.UI_FRIEND);
                 }
             }
@@ -654,11 +691,12 @@ namespace Game.Tests
             }
         }
 
-        // Job 14: the profile's message board (ActorInfoPanel's MesePanel asks for the own card): it lists the moods; a
-        // message left under one (an empty one is refused) goes out with the mood's date and shows once the server's
-        // refreshed card arrives; an own mood is deleted after the alert when the server confirms.
+        // Job 14: the profile's message board (ActorInfoPanel's MesePanel asks for the own card, pink by default): it lists
+        // the moods; a message left under one (an empty one is refused) goes out with the mood's date and shows once the
+        // server's refreshed card arrives; its menu deletes it, and an own mood is deleted after the alert, each when the
+        // server confirms.
         [Fact]
-        public void SocialCard_ListsTheMoods_LeavesAMessageUnderOne_DeletesAMood()
+        public void SocialCard_ListsTheMoods_LeavesAMessageUnderOne_DeletesTheMessageAndAMood()
         {
             Engine.GivenActor("me", 5);
             using (Peer peer = new Peer())
@@ -667,8 +705,8 @@ namespace Game.Tests
                 Assert.Equal(5ul, boot.ExpectProto<stReqGetTwExtraInfo_CS>(peer).charid);
                 stRetGetTwExtraInfo_SC card = Card(100, 200);
                 peer.SendProto(card);
-                Pump(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_Information_Blue));
-                Transform info = ModuleManager.GetModuleByType(ModuleEnum.UI_Information_Blue).transform.Find("Info");
+                Pump(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_Information_Pink));
+                Transform info = ModuleManager.GetModuleByType(ModuleEnum.UI_Information_Pink).transform.Find("Info");
                 Transform moods = info.Find("MessageScorllView/container");
                 try
                 {
@@ -693,6 +731,12 @@ namespace Game.Tests
                     peer.SendProto(card);
                     Pump(() => Child(Child(moods, "200"), "0") != null);
                     Assert.Equal("me:well said", Label(moods.Find("200"), "0"));
+                    UICamera.Tap(moods.Find("200/0").gameObject);
+                    UICamera.Tap(info.Find("MenuList/DelBtn").gameObject);
+                    UICamera.Tap(UnityEngine.Object.FindObjectOfType<Alert>().transform.Find("okBtn").gameObject);
+                    Assert.Equal(200u, boot.ExpectProto<stReqDelLevMessage_CS>(peer).date);
+                    peer.SendProto(new stRetDelLevMessage_SC());
+                    Pump(() => Child(Child(moods, "200"), "0") == null);
 
                     UICamera.Tap(moods.Find("100/content").gameObject);
                     UICamera.Tap(UnityEngine.Object.FindObjectOfType<Alert>().transform.Find("okBtn").gameObject);
@@ -877,6 +921,21 @@ namespace Game.Tests
             b.WriteBytes(new byte[24]);   // last offline, relation exp/max/level, icon
         }
 
+        /// <summary>A blacklist (stRetBlackList_SC) of these ids, "blackID", online when odd.</summary>
+        private static stRetBlackList_SC BlackList(params ulong[] ids)
+        {
+            stRetBlackList_SC list = new stRetBlackList_SC();
+            foreach (ulong id in ids)
+            {
+                stBlackInfoMsg row = new stBlackInfoMsg();
+                row.charid = id;
+                row.name = "black" + id;
+                row.online = (int)(id % 2);
+                list.black_list.Add(row);
+            }
+            return list;
+        }
+
         /// <summary>The child of that name, if there is one (Find on a placeholder makes a blank one).</summary>
         private static Transform Child(Transform t, string name)
         {
@@ -894,13 +953,13 @@ namespace Game.Tests
             return b;
         }
 
-        /// <summary>The own card (charid 5, blue) with a mood of each date ("mood DATE").</summary>
+        /// <summary>The own card (charid 5, pink: the default colour) with a mood of each date ("mood DATE").</summary>
         private static stRetGetTwExtraInfo_SC Card(params uint[] dates)
         {
             stRetGetTwExtraInfo_SC card = new stRetGetTwExtraInfo_SC();
             card.charid = 5;
             card.name = "me";
-            card.color = (uint)SocialInfoManager.Skin.Blue;
+            card.color = (uint)SocialInfoManager.Skin.Pink;
             card.pos_id = 9999;
             foreach (uint date in dates)
             {
