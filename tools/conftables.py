@@ -124,8 +124,10 @@ ROWS = {
               dict(SKILL, ID=610013, Name="合体技", Type=5, SkillProcId=610013, CostCombo=3, AttackArgs="10000|0",
                    skillTargetType=2007, TargetTeam=2, TargetNum=4)],
     # Each skill's presentation: one stage (id = SkillProcId, level digit 0, stage digit 1) for the NPCs' sex 0.
-    # The normal attack's stage again for the heroes' sex 1 (hero 2000 in a line-up, job 38).
-    "skillProc": [dict(PROC, id=60000101), dict(PROC, id=61001301, cameraPath="6100131"), dict(PROC, id=60000101, sex=1)],
+    # The normal attack's stage again for the heroes' sex 1 (hero 2000 in a line-up, job 38) and sex 2 (the heroines
+    # 2001, 3003, 3004, and a server fight's hero of sex 2, job 39).
+    "skillProc": [dict(PROC, id=60000101), dict(PROC, id=61001301, cameraPath="6100131"), dict(PROC, id=60000101, sex=1),
+                  dict(PROC, id=60000101, sex=2)],
     "npcOfFirstFight": [dict(FIRST_FIGHT, ID=i) for i in (341001, 341002, 341003, 340001, 340002, 340003, 340004)],
     # The guide battle's story lines (TaskManager.ShowGuideDialogue: 10000 begin/end in FightManager, 19997
     # after the combined skill, 19998 first pursuit, 19999 GuideDialogPanel): none, so the fight goes on at once.
@@ -577,6 +579,27 @@ add_absent("fuben", "ID", [dict(ID=999998, Name="仇人刺杀", GroupStr="340001
                                 BattleMapID=10000, LevelLimit=1)])
 # The icon a mail without attachments shows in the mail list (MailItemGrid: item 100010).
 add_absent("item", "ID", [dict(ID=100010, Name="系统邮件", Type=1, MaxNum=1, Quality=1, Icon=100010)])
+
+
+# ---- a server-run fight's buffs (issue 36) ----
+# Buffs a server's fight names (stBattleBuffEffectPKG_SC, stSyncBattleBuffList_SC; the code fixes no id): 920001 a burn
+# (its damage floats as HpDianran, character 1001), 920002 a stun (xuanyun: the hero's unique skill is blocked).
+LAYOUTS["buff"] = "ID:i name:s32 effectId:i effectPosType:i effectCharacterIds:s64 " + " ".join(f + ":i" for f in """
+    buffBeAttackCharacterId buffBeAttackEffect buffBeAttackEffectPosType probability round precondition cd repeatType
+    repeatCount isDebuff buffParam atk def magicAtk magicDef criticalRating criticalDamage speed Multiple buffProbalility
+    extraBlood hit Dodge criticalPercentAdd normalSkillDodge pursuePerAdd atkAdd defAdd magicAtkAdd magicDefAdd
+    criticalRatingAdd criticalDamageAdd speedAdd MultipleAdd buffProbalilityAdd percentReduce percentReback atkPercent
+    atkPercentDefender magicAtkPercent magicAtkPercentDefender normalPercent normalPercentDefender uniquePercent
+    uniquePercentDefender pursuePercent pursuePercentDefender vampirePercent curePercent curePercentDefender paramIndex
+    paramShield atkReduce atkReduceDefender magicAtkReduce magicAtkReduceDefender xuanyun dingshen jinmo mabi sleep
+    interrupt hunluan mianyiDebuff rebackDebuff chaofeng mianyichaofeng enemyNotDie notBeDied mark chakra
+    extraNormalSkill remainBloodRate remainBloodAddHurt debuffAddHurt remainBloodAddDef remainBloodPursue chakraAddHurt
+    chakraPursue notCostChakraNoCd pursueByChakra beAttackerBuff NoCD removeBuffState removeMarkState zhenfa pursueA
+    pursueB pursueC avoidPursue avoidHurt avoidMagicAtk avoidAtk bloodChangeParam addAttackerState buffType
+    roundEffectCount roundReborn probabilityReborn rebornParam buffEffectType removeType shineBuff""".split())
+ROWS.setdefault("buff", []).extend([
+    dict(ID=920001, name="燃烧", buffBeAttackCharacterId=1001, probability=1000, round=2, isDebuff=1, buffType=1),
+    dict(ID=920002, name="眩晕", probability=1000, round=1, isDebuff=1, xuanyun=1, buffType=2)])
 
 
 # "grid WIDTH DEPTH NODESIZE ORIGINX ORIGINY ORIGINZ", every cell walkable.

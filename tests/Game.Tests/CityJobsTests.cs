@@ -196,7 +196,8 @@ namespace Game.Tests
         /// <summary>
         /// A fight the server runs (stRetBattleAtk_SC pushed in the city) plays its round packages as they come:
         /// each fstate (HAND_IN, CHANGE_ROUND, ROUND) as the step that plays the list BattlePVPManager fills, the
-        /// top HP following each package, the round sync's number on screen, then its reward on the win screen.
+        /// top HP following each package, a buff's damage (Conf/buff), a heroine's attack (sex 2's skillProc), the round
+        /// sync's number on screen, a unique skill's button sending stReqBattleUseSkill_CS, then its reward on the win screen.
         /// </summary>
         [Fact]
         public void ServerFight_EachRoundPackagePlaysAndTheTopHpFollowsIt()
@@ -209,7 +210,8 @@ namespace Game.Tests
                 List<string> sent = Logged(boot);
                 // battle 77 (type 1 on stage 10101, base type 1): my 900/1000 and 500/600 against 700/800 and 650/700
                 string side = "btinfo[{0}].camp={1} btinfo[{0}].bthero[0].baseid=2000 btinfo[{0}].bthero[0].pos=1 btinfo[{0}].bthero[0].hp={2} "
-                    + "btinfo[{0}].bthero[0].maxhp={3} btinfo[{0}].bthero[1].baseid=2001 btinfo[{0}].bthero[1].pos=2 btinfo[{0}].bthero[1].hp={4} btinfo[{0}].bthero[1].maxhp={5} ";
+                    + "btinfo[{0}].bthero[0].maxhp={3} btinfo[{0}].bthero[1].baseid=2001 btinfo[{0}].bthero[1].pos=2 btinfo[{0}].bthero[1].hp={4} btinfo[{0}].bthero[1].maxhp={5} "
+                    + "btinfo[{0}].bthero[1].sex=2 ";
                 boot.Server.Push("stRetBattleAtk_SC ret=0 battletype=1 battleid=77 fbid=10101 selfcamp=1 round=1 base_type=1 wave_sum=1 btinfo[0].charid=10001 "
                     + string.Format(side, 0, 1, 900, 1000, 500, 600) + string.Format(side, 1, 2, 700, 800, 650, 700));
                 AppModule fight = null;
@@ -221,12 +223,19 @@ namespace Game.Tests
                     + "rdef[0].camp={4} rdef[0].pos={5} rdef[0].hp_type=1 rdef[0].change_hp={6} rdef[0].change_type=1 rdef[0].cur_hp={7} rdef[0].total_hp={8}";
                 boot.Server.Push(string.Format(hit, 1, BattleActionType.HAND_IN, 1, 1, 2, 1, 300, 400, 800));   // my hero hits theirs: 700 -> 400
                 Assert.True(boot.Run(() => Label(fight, "FightUI/Top/LeftBloodTxt") == "1050/1500", 10f), "round 1 not played: " + Label(fight, "FightUI/Top/LeftBloodTxt"));
-                boot.Server.Push("stSyncBattleRound_SC round=2 power=40");
+                boot.Server.Push("stBattleBuffEffectPKG_SC battletype=1 battleid=77 round=1 fstate=2 hbeffs[0].camp=2 hbeffs[0].pos=1 hbeffs[0].cur_hp=350 "
+                    + "hbeffs[0].total_hp=800 hbeffs[0].beffs[0].buffid=920001 hbeffs[0].beffs[0].hp_type=1 hbeffs[0].beffs[0].change_hp=50 hbeffs[0].beffs[0].cur_hp=350");   // a burn: 400 -> 350
+                Assert.True(boot.Run(() => Label(fight, "FightUI/Top/LeftBloodTxt") == "1000/1500", 10f), "the buff not played");
+                boot.Server.Push("stSyncBattleRound_SC round=2 power=40 skills[0].pos=1 skills[0].skillid=620001");   // hero 1's unique skill ready
                 boot.Server.Push(string.Format(hit, 2, BattleActionType.CHANGE_ROUND, 2, 2, 1, 2, 120, 380, 600));   // theirs hits mine: 500 -> 380
                 Assert.True(boot.Run(() => Label(fight, "FightUI/Top/RightBloodTxt") == "1280/1600", 10f), "round 2 not played");
                 Assert.Equal("2", Label(fight, "FightUI/Top/RoundTxt"));
+                boot.Server.AddReply("stReqBattleUseSkill_CS -> stRetBattleUseSkill_SC battletype=1 battleid=77 camp=1 pos=1 round_cd=3 cur_power=40");
+                Do("wait 2");
+                UICamera.Tap(fight.transform.Find("FightUI/Bottom1/Skill/Grid/Skill_0/Container").gameObject);
+                Assert.True(boot.Run(() => Has(sent, "stReqBattleUseSkill_CS"), 5f), "no unique skill request");
                 boot.Server.Push(string.Format(hit, 2, BattleActionType.ROUND, 1, 2, 2, 2, 50, 600, 700));   // a passive: 650 -> 600
-                Assert.True(boot.Run(() => Label(fight, "FightUI/Top/LeftBloodTxt") == "1000/1500", 10f), "the passive not played");
+                Assert.True(boot.Run(() => Label(fight, "FightUI/Top/LeftBloodTxt") == "950/1500", 10f), "the passive not played");
 
                 boot.Server.Push("stSendBattleReward_SC battle_type=1 rwds.rwd[0].itemid=1001 rwds.rwd[0].num=2");
                 boot.Server.Push("stBattleOver_SC reason=1 star=3 win_camp=1");
