@@ -16,8 +16,8 @@ public class SkillType
 
 	public const int NORMAL_PREV = 6;
 
-	// Battle-only types that the skill table (types 1–6 above) never holds: the combined (合体)
-	// skill and its hidden combined hero, and the arena and single-target checks.
+	// Types past 1–6: the combined entry (合体, a skill row of Type 7 whose skillProc row names its
+	// heroes) and its hidden combined hero, and the arena and single-target checks.
 	public const int HETI_OUT = 7;
 
 	public const int PURSUE_GANK = 8;

@@ -601,6 +601,11 @@ ROWS.setdefault("buff", []).extend([
     dict(ID=920001, name="燃烧", buffBeAttackCharacterId=1001, probability=1000, round=2, isDebuff=1, buffType=1),
     dict(ID=920002, name="眩晕", probability=1000, round=1, isDebuff=1, xuanyun=1, buffType=2)])
 
+# The combined entry (job 22): a skill of Type 7 (SkillType.HETI_OUT) whose stage names the heroes it joins (hetiId), shown
+# with UI_FIT_SKILL_PANEL when a fight casts it (the code fixes no id); its stage for the caster 2000's sex 1.
+ROWS.setdefault("skill", []).append(dict(SKILL, ID=920001, Name="双侠合璧", Type=7, SkillProcId=920001, ComboCount=1))
+ROWS.setdefault("skillProc", []).append(dict(PROC, id=92000101, sex=1, hetiId="2000,2001"))
+
 
 # "grid WIDTH DEPTH NODESIZE ORIGINX ORIGINY ORIGINZ", every cell walkable.
 ASTAR_GRID = "grid 200 200 2 -200 0 -200\n"

@@ -197,7 +197,8 @@ namespace Game.Tests
         /// A fight the server runs (stRetBattleAtk_SC pushed in the city) plays its round packages as they come:
         /// each fstate (HAND_IN, CHANGE_ROUND, ROUND) as the step that plays the list BattlePVPManager fills, the
         /// top HP following each package, a buff's damage (Conf/buff), a heroine's attack (sex 2's skillProc), the round
-        /// sync's number on screen, a unique skill's button sending stReqBattleUseSkill_CS, then its reward on the win screen.
+        /// sync's number on screen, a unique skill's button sending stReqBattleUseSkill_CS, a combined entry (a Type 7 skill) showing
+        /// UI_FIT_SKILL_PANEL, then its reward on the win screen.
         /// </summary>
         [Fact]
         public void ServerFight_EachRoundPackagePlaysAndTheTopHpFollowsIt()
@@ -211,7 +212,7 @@ namespace Game.Tests
                 // battle 77 (type 1 on stage 10101, base type 1): my 900/1000 and 500/600 against 700/800 and 650/700
                 string side = "btinfo[{0}].camp={1} btinfo[{0}].bthero[0].baseid=2000 btinfo[{0}].bthero[0].pos=1 btinfo[{0}].bthero[0].hp={2} "
                     + "btinfo[{0}].bthero[0].maxhp={3} btinfo[{0}].bthero[1].baseid=2001 btinfo[{0}].bthero[1].pos=2 btinfo[{0}].bthero[1].hp={4} btinfo[{0}].bthero[1].maxhp={5} "
-                    + "btinfo[{0}].bthero[1].sex=2 ";
+                    + "btinfo[{0}].bthero[0].sex=1 btinfo[{0}].bthero[1].sex=2 ";
                 boot.Server.Push("stRetBattleAtk_SC ret=0 battletype=1 battleid=77 fbid=10101 selfcamp=1 round=1 base_type=1 wave_sum=1 btinfo[0].charid=10001 "
                     + string.Format(side, 0, 1, 900, 1000, 500, 600) + string.Format(side, 1, 2, 700, 800, 650, 700));
                 AppModule fight = null;
@@ -236,6 +237,9 @@ namespace Game.Tests
                 Assert.True(boot.Run(() => Has(sent, "stReqBattleUseSkill_CS"), 5f), "no unique skill request");
                 boot.Server.Push(string.Format(hit, 2, BattleActionType.ROUND, 1, 2, 2, 2, 50, 600, 700));   // a passive: 650 -> 600
                 Assert.True(boot.Run(() => Label(fight, "FightUI/Top/LeftBloodTxt") == "950/1500", 10f), "the passive not played");
+                boot.Server.Push(string.Format(hit, 2, BattleActionType.HAND_IN, 1, 1, 2, 1, 350, 0, 800).Replace("600001", "920001"));   // the combined entry: 350 -> 0
+                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_FIT_SKILL_PANEL), 10f), "no combined entry's panel");
+                Assert.True(boot.Run(() => Label(fight, "FightUI/Top/LeftBloodTxt") == "600/1500", 10f), "the combined entry not played");
 
                 boot.Server.Push("stSendBattleReward_SC battle_type=1 rwds.rwd[0].itemid=1001 rwds.rwd[0].num=2");
                 boot.Server.Push("stBattleOver_SC reason=1 star=3 win_camp=1");
