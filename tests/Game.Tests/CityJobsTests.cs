@@ -251,6 +251,39 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// A lost fight's result screen (UI_BATTLE_RESULT's fail links): 强化装备 queues the equipment for the city, which
+        /// shows it once the map has its camera (a bundle, as the stage list); closed, the city walks on a tap.
+        /// </summary>
+        [Fact]
+        public void LostFight_StrengthenEquipmentOpensTheEquipmentInTheCityWhichThenWalksOnATap()
+        {
+            LoginManager.Account = string.Empty;
+            GuideConfig.funcGuideIdList.Clear();
+            using (Boot boot = new Boot(true))
+            {
+                LoginToCityTests.ToCity(boot, "lost38", "lost38");
+                List<string> sent = Logged(boot);
+                boot.Server.Push("stRetBattleAtk_SC ret=0 battletype=1 battleid=78 fbid=10101 selfcamp=1 round=1 base_type=1 wave_sum=1 btinfo[0].camp=1 "
+                    + "btinfo[0].bthero[0].baseid=2000 btinfo[0].bthero[0].pos=1 btinfo[0].bthero[0].hp=100 btinfo[0].bthero[0].maxhp=900 "
+                    + "btinfo[1].camp=2 btinfo[1].bthero[0].baseid=2000 btinfo[1].bthero[0].pos=1 btinfo[1].bthero[0].hp=900 btinfo[1].bthero[0].maxhp=900");
+                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_Fight), 15f), "no fight");
+                boot.Server.Push("stBattleOver_SC reason=1 win_camp=2");
+                AppModule result = null;
+                Assert.True(boot.Run(() => (result = ModuleManager.GetModuleByType(ModuleEnum.UI_BATTLE_RESULT)) != null
+                    && result.transform.Find("FailSprite").gameObject.activeInHierarchy, 15f), "no fail screen");
+                Do("click GUIRoot/UILayer/UI_BATTLE_RESULT(Clone)/FailSprite/icon1");
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene && ModuleManager.CheckModuleIsShow(ModuleEnum.UI_NEW_EQUIP)
+                    && ModuleManager.GetModuleByType(ModuleEnum.UI_NEW_EQUIP) != null, 20f), "no equipment in the city");
+                Assert.NotNull(SceneManager.Instance.MapScene.MapCameraController);
+                ModuleManager.Hide(ModuleEnum.UI_NEW_EQUIP);
+                Do("wait 1");
+                Do("click MainCamera");
+                Assert.True(boot.Run(() => Has(sent, "stSyncSceneUserMove_CSC"), 5f), "the city does not walk");
+                KickToLogin(boot);
+            }
+        }
+
+        /// <summary>
         /// The hero dungeon's challenge (HeroFubenPanel: 6402 -> 6403 0) starts a turn-based battle with the
         /// player's line-up (5001 -> 5002) against the stage's dungeon group (Conf/fuben 30001): level 10000,
         /// the fight screen, both camps on the field and the client AI fighting; a retreat reports the loss and

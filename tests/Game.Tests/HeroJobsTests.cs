@@ -534,7 +534,9 @@ namespace Game.Tests
                 ModuleManager.Show(ModuleEnum.UI_NEW_EQUIP);
                 try
                 {
-                    Transform panel = ModuleManager.GetModuleByType(ModuleEnum.UI_NEW_EQUIP).transform;
+                    AppModule equip = null;
+                    Assert.True(boot.Run(() => (equip = ModuleManager.GetModuleByType(ModuleEnum.UI_NEW_EQUIP)) != null, 2f));   // a bundle: shown once loaded
+                    Transform panel = equip.transform;
                     Assert.True(panel.Find("tagGroup/1").GetComponent<UIButton>().enabled);
                     Assert.False(panel.Find("tagGroup/2").GetComponent<UIButton>().enabled);
                     boot.Expect(peer, 5001u);
