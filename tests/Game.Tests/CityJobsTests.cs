@@ -65,8 +65,8 @@ namespace Game.Tests
         /// A story stage from the city (MainMenu fubenBtn, where a chapter chest not yet claimable lists its items;
         /// the stage, 挑战: 6200, 6202 -> 6203 0) fights the line-up from the server (5001 -> 5002) against the
         /// stage's bandits on level 10000, with both sides' blood on the fight screen's top and the locked
-        /// auto-fight button answering its tip; the AI's win is reported (6204) and the server's result (6205)
-        /// shown before the city comes back with the stage list.
+        /// auto-fight button answering its tip; the AI's win is reported (6204) and the server's result (6205, two items
+        /// and their names) shown before the city comes back with the stage list.
         /// </summary>
         [Fact]
         public void StoryStage_TheLineUpFightsToTheResultScreenWithBothSidesBloodAndReturnsToTheCity()
@@ -88,8 +88,8 @@ namespace Game.Tests
                 Engine.Hero(heroes, 2, 2001, 8, 1, 2, 0, 0, 4000, 2000, 600001);
                 boot.Server.AddReply("5001 -> 5002 hex:" + Convert.ToHexString(heroes.ToArray()));
                 boot.Server.AddReply("6202 -> 6203 ubyte:0 uint:10101");
-                // the win: 3 stars, exp 77, actor exp 88, coin 99, no first elite pass, four hero flags, item 1001 x2
-                boot.Server.AddReply("6204 -> 6205 uint:10101 uint:3 uint:77 uint:88 uint:99 ubyte:0 ubyte:1 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:1001 uint:2");
+                // the win: 3 stars, exp 77, actor exp 88, coin 99, no first elite pass, four hero flags, items 1001 x2 and 21001 x1
+                boot.Server.AddReply("6204 -> 6205 uint:10101 uint:3 uint:77 uint:88 uint:99 ubyte:0 ubyte:2 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:1001 uint:2 uint:21001 uint:1");
 
                 Do("click UI_MainMenu(Clone)/bottomParent/bottomList/fubenBtn");
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_PT_FUBEN(Clone)/Panel/nameLabel \"山道初战\""), 5f), "no story stage");
@@ -128,6 +128,9 @@ namespace Game.Tests
                 Assert.True(boot.Run(() => (reward = result.GetComponentInChildren<ItemGrid>()) != null, 5f), "no reward");
                 Assert.Equal(2, reward.Info.Count);
                 Assert.Equal("99", Label(result, "WinSprite/oldReward/num"));
+                Assert.True(boot.Run(() => result.transform.Find("WinSprite/itemNameGrid/Label_1").gameObject.activeInHierarchy, 5f), "no second item's name");
+                Assert.Contains("金疮药", Label(result, "WinSprite/itemNameGrid/Label_0"));
+                Assert.Contains("大还丹", Label(result, "WinSprite/itemNameGrid/Label_1"));
                 Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene, 20f), "not back in the city");
                 // a stage fought before (a star) reopens the stage list once the city has loaded (FubenPanel)
                 Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_FUBEN), 10f), "no stage list");
