@@ -188,7 +188,7 @@ ROWS.setdefault("fuben", []).extend([
     dict(STAGE, ID=10101, Type=1, Name="山道初战", ChapterID=1, ChapterName="初入江湖", NextFubenID=10102),
     dict(STAGE, ID=10102, Type=1, Name="山寨夜袭", ChapterID=1, ChapterName="初入江湖", NextFubenID=10103),
     dict(STAGE, ID=10103, Type=1, Name="寨主之战", ChapterID=1, ChapterName="初入江湖", LevelLimit=10),
-    dict(STAGE, ID=10104, Type=1, Name="山寨后山", ChapterID=1, ChapterName="初入江湖"),
+    dict(STAGE, ID=10104, Type=1, Name="山寨后山", ChapterID=1, ChapterName="初入江湖", BossType=1),
     dict(STAGE, ID=20101, Type=2, Name="精英山道", ChapterID=101, ChapterName="精英初章", NextFubenID=20102, PassTime=3,
          fristBonus="51001-5"),
     dict(STAGE, ID=20102, Type=2, Name="精英山寨", ChapterID=101, ChapterName="精英初章", PassTime=3, fristBonus="51002-5"),
@@ -287,6 +287,10 @@ ROWS.setdefault("taskDialog", []).extend([
 ROWS.setdefault("npc", []).extend([dict(WORLD_NPC, ID=342001, name="山寨头目", funcType=6, fubenId=10104, actionId=2002)])
 ROWS.setdefault("item", []).extend([dict(ID=102001, Name="复活药", Type=1, MaxNum=999, Quality=2, UseLevel=1, Icon=102001,
                                          Desc="副本中死亡后原地复活")])
+# Its trap box (job 31): a building of type 4 (BuildType.baoXiang) placed on map 106 (Xml/MapConfig.xml), opened with
+# stReqOpenTrapBox_CS; the stage is a boss stage (BossType 1 above), whose finish asks for the boxes' reward
+# (stReqTrapBoxReward_CS) before 6204. The code fixes no build id; the model is bundle 920001.
+ROWS.setdefault("build", []).extend([dict(id=920001, name="宝箱", resId=920001, type=4, interactiveDis=3)])
 
 
 

@@ -63,8 +63,8 @@ namespace Game.Tests
 
         /// <summary>
         /// A story stage from the city (MainMenu fubenBtn, where a chapter chest not yet claimable lists its items;
-        /// the stage, 挑战: 6200, 6202 -> 6203 0) fights the line-up from the server (5001 -> 5002) against the
-        /// stage's bandits on level 10000, with both sides' blood on the fight screen's top and the locked
+        /// the stage with no tries left reset (6212 -> 6213), 挑战: 6200, 6202 -> 6203 0) fights the line-up from the
+        /// server (5001 -> 5002) against the stage's bandits on level 10000, with both sides' blood on the fight screen's top and the locked
         /// auto-fight button answering its tip; the AI's win is reported (6204) and the server's result (6205, two items
         /// and their names) shown before the city comes back with the stage list.
         /// </summary>
@@ -79,7 +79,8 @@ namespace Game.Tests
                 LoginToCityTests.ToCity(boot, "story31", "story31");
                 Assert.True(boot.Run(() => MainMenu.Instance.transform.Find("bottomParent/bottomList/fubenBtn").gameObject.activeSelf, 5f), "no dungeon button");
                 List<string> sent = Logged(boot);
-                boot.Server.AddReply("6200 -> 6201 uint:1 uint:10101 uint:1 uint:5 uint:0");   // stage 10101: one star, 5 tries
+                boot.Server.AddReply("6200 -> 6201 uint:1 uint:10101 uint:1 uint:0 uint:0");   // stage 10101: one star, no tries left
+                boot.Server.AddReply("6212 -> 6213 uint:10101 uint:1 uint:5 uint:1 ubyte:0");   // reset: 5 tries, one reset used
                 boot.Server.AddReply("6200 -> 6209 uint:0");
                 ByteArray heroes = new ByteArray();
                 heroes.WriteUnsignedInt(0u);   // no reinforcement skill
@@ -103,6 +104,13 @@ namespace Game.Tests
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_PT_FUBEN(Clone)/Panel/nameLabel \"山道初战\""), 5f), "no story stage");
                 Do("click GUIRoot/UILayer/UI_FUBEN(Clone)/pt/ptRoot/UI_PT_FUBEN(Clone)");
                 Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_FUBEN_ENTER), 5f), "no stage screen");
+                // a V2 role resets the stage's tries (Conf/vip: 2 resets; Xml/sysMassive reset_elite_fb: 20 the first)
+                Global.ActorInfo.VipLevel = 2;
+                Global.ActorInfo.Diamand = 100;
+                Do("click GUIRoot/UILayer/UI_FUBEN_ENTER(Clone)/chongzhiButton");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("是否花费20元宝"), 5f), "no reset's cost");
+                Do("click GUIRoot/UILayer/UI_ALERT_1(Clone)/okBtn");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("剩余次数：5/5"), 5f), "no reset");
                 Do("click GUIRoot/UILayer/UI_FUBEN_ENTER(Clone)/enterButton");
                 AppModule fight = null;
                 Assert.True(boot.Run(() => (fight = ModuleManager.GetModuleByType(ModuleEnum.UI_Fight)) != null
