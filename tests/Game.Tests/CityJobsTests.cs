@@ -64,9 +64,9 @@ namespace Game.Tests
         /// <summary>
         /// A story stage from the city (MainMenu fubenBtn, where a chapter chest not yet claimable lists its items;
         /// the stage with no tries left reset (6212 -> 6213), 挑战: 6200, 6202 -> 6203 0) fights the line-up from the
-        /// server (5001 -> 5002) against the stage's bandits on level 10000, with both sides' blood on the fight screen's top and the locked
-        /// auto-fight button answering its tip; the AI's win is reported (6204) and the server's result (6205, two items
-        /// and their names) shown before the city comes back with the stage list.
+        /// server (5001 -> 5002) against the stage's bandits on level 10000, with both sides' blood on the fight
+        /// screen's top and the locked auto-fight button answering its tip; the AI's win is reported (6204) and the
+        /// server's result (6205, two items and their names) shown before the city comes back with the stage list.
         /// </summary>
         [Fact]
         public void StoryStage_TheLineUpFightsToTheResultScreenWithBothSidesBloodAndReturnsToTheCity()
