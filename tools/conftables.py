@@ -610,6 +610,13 @@ ROWS.setdefault("buff", []).extend([
 ROWS.setdefault("skill", []).append(dict(SKILL, ID=920001, Name="双侠合璧", Type=7, SkillProcId=920001, ComboCount=1))
 ROWS.setdefault("skillProc", []).append(dict(PROC, id=92000101, sex=1, hetiId="2000,2001"))
 
+# The ghost villa's stages (job 34, YouLingMainPanel's 15 nodes): each stage's chest, ghost coins and items "itemId:count,…"
+# (ExploreRewardOncePanel previews a stage not yet won with its coins and items 100006 and 100010); 100006 the
+# cultivation points (修炼点, WelfareProxy.GetResItemId's xiuliandian).
+LAYOUTS["toysRewards"] = "guanka_no:i ghost_coin:i item1:s256"
+ROWS.setdefault("toysRewards", []).extend([dict(guanka_no=n, ghost_coin=10 * n, item1="100006:%d" % (5 * n)) for n in range(1, 16)])
+add_absent("item", "ID", [dict(ID=100006, Name="修炼点", Type=1, MaxNum=999999, Quality=2, Icon=100006)])
+
 
 # "grid WIDTH DEPTH NODESIZE ORIGINX ORIGINY ORIGINZ", every cell walkable.
 ASTAR_GRID = "grid 200 200 2 -200 0 -200\n"
