@@ -617,6 +617,15 @@ LAYOUTS["toysRewards"] = "guanka_no:i ghost_coin:i item1:s256"
 ROWS.setdefault("toysRewards", []).extend([dict(guanka_no=n, ghost_coin=10 * n, item1="100006:%d" % (5 * n)) for n in range(1, 16)])
 add_absent("item", "ID", [dict(ID=100006, Name="修炼点", Type=1, MaxNum=999999, Quality=2, Icon=100006)])
 
+# The trial NPC's fights (job 37, TestNpcDialogPanel: ConfigManager.testSingleMap / testTeamMap by the role's level): one
+# stage of Type 19 (one opponent) and one of Type 20 (a team) for each level up to 100 (TeamManager.MAX_LEVEL), each
+# a chapter of its own against the guide battle's bandits (the code fixes no id: 921000 + level, 922000 + level).
+ROWS.setdefault("fuben", []).extend(
+    [dict(ID=921000 + lv, Type=19, Name="单人试炼", ChapterID=921, GroupStr="340001,1", targetStr="340001", BattleMapID=10000,
+          LevelLimit=lv) for lv in range(1, 101)]
+    + [dict(ID=922000 + lv, Type=20, Name="组队试炼", ChapterID=922, GroupStr="340001,1|340002,2|340003,3|340004,4",
+            targetStr="340004", BattleMapID=10000, LevelLimit=lv) for lv in range(1, 101)])
+
 
 # "grid WIDTH DEPTH NODESIZE ORIGINX ORIGINY ORIGINZ", every cell walkable.
 ASTAR_GRID = "grid 200 200 2 -200 0 -200\n"
