@@ -124,8 +124,10 @@ ROWS = {
               dict(SKILL, ID=610013, Name="合体技", Type=5, SkillProcId=610013, CostCombo=3, AttackArgs="10000|0",
                    skillTargetType=2007, TargetTeam=2, TargetNum=4)],
     # Each skill's presentation: one stage (id = SkillProcId, level digit 0, stage digit 1) for the NPCs' sex 0.
-    # The normal attack's stage again for the heroes' sex 1 (hero 2000 in a line-up, job 38).
-    "skillProc": [dict(PROC, id=60000101), dict(PROC, id=61001301, cameraPath="6100131"), dict(PROC, id=60000101, sex=1)],
+    # The normal attack's stage again for the heroes' sex 1 (hero 2000 in a line-up, job 38) and sex 2 (the heroines
+    # 2001, 3003, 3004, and a server fight's hero of sex 2, job 39).
+    "skillProc": [dict(PROC, id=60000101), dict(PROC, id=61001301, cameraPath="6100131"), dict(PROC, id=60000101, sex=1),
+                  dict(PROC, id=60000101, sex=2)],
     "npcOfFirstFight": [dict(FIRST_FIGHT, ID=i) for i in (341001, 341002, 341003, 340001, 340002, 340003, 340004)],
     # The guide battle's story lines (TaskManager.ShowGuideDialogue: 10000 begin/end in FightManager, 19997
     # after the combined skill, 19998 first pursuit, 19999 GuideDialogPanel): none, so the fight goes on at once.
@@ -186,7 +188,7 @@ ROWS.setdefault("fuben", []).extend([
     dict(STAGE, ID=10101, Type=1, Name="山道初战", ChapterID=1, ChapterName="初入江湖", NextFubenID=10102),
     dict(STAGE, ID=10102, Type=1, Name="山寨夜袭", ChapterID=1, ChapterName="初入江湖", NextFubenID=10103),
     dict(STAGE, ID=10103, Type=1, Name="寨主之战", ChapterID=1, ChapterName="初入江湖", LevelLimit=10),
-    dict(STAGE, ID=10104, Type=1, Name="山寨后山", ChapterID=1, ChapterName="初入江湖"),
+    dict(STAGE, ID=10104, Type=1, Name="山寨后山", ChapterID=1, ChapterName="初入江湖", BossType=1),
     dict(STAGE, ID=20101, Type=2, Name="精英山道", ChapterID=101, ChapterName="精英初章", NextFubenID=20102, PassTime=3,
          fristBonus="51001-5"),
     dict(STAGE, ID=20102, Type=2, Name="精英山寨", ChapterID=101, ChapterName="精英初章", PassTime=3, fristBonus="51002-5"),
@@ -285,6 +287,10 @@ ROWS.setdefault("taskDialog", []).extend([
 ROWS.setdefault("npc", []).extend([dict(WORLD_NPC, ID=342001, name="山寨头目", funcType=6, fubenId=10104, actionId=2002)])
 ROWS.setdefault("item", []).extend([dict(ID=102001, Name="复活药", Type=1, MaxNum=999, Quality=2, UseLevel=1, Icon=102001,
                                          Desc="副本中死亡后原地复活")])
+# Its trap box (job 31): a building of type 4 (BuildType.baoXiang) placed on map 106 (Xml/MapConfig.xml), opened with
+# stReqOpenTrapBox_CS; the stage is a boss stage (BossType 1 above), whose finish asks for the boxes' reward
+# (stReqTrapBoxReward_CS) before 6204. The code fixes no build id; the model is bundle 920001.
+ROWS.setdefault("build", []).extend([dict(id=920001, name="宝箱", resId=920001, type=4, interactiveDis=3)])
 
 
 
@@ -604,6 +610,48 @@ add_absent("paopao", "type", [dict(type=t, text=n + "泡泡", tips=tip, sysCallT
     (10, "阵营战", "阵营战开始了，快去参战吧", "冲啊|稍后就到"),
     (11, "战场", "战场开启了，快去参战吧", "冲啊|稍后就到"),
     (13, "庄园探险", "庄园探险开始了", "出发|稍后就到"))])
+
+# ---- a server-run fight's buffs (issue 36) ----
+# Buffs a server's fight names (stBattleBuffEffectPKG_SC, stSyncBattleBuffList_SC; the code fixes no id): 920001 a burn
+# (its damage floats as HpDianran, character 1001), 920002 a stun (xuanyun: the hero's unique skill is blocked).
+LAYOUTS["buff"] = "ID:i name:s32 effectId:i effectPosType:i effectCharacterIds:s64 " + " ".join(f + ":i" for f in """
+    buffBeAttackCharacterId buffBeAttackEffect buffBeAttackEffectPosType probability round precondition cd repeatType
+    repeatCount isDebuff buffParam atk def magicAtk magicDef criticalRating criticalDamage speed Multiple buffProbalility
+    extraBlood hit Dodge criticalPercentAdd normalSkillDodge pursuePerAdd atkAdd defAdd magicAtkAdd magicDefAdd
+    criticalRatingAdd criticalDamageAdd speedAdd MultipleAdd buffProbalilityAdd percentReduce percentReback atkPercent
+    atkPercentDefender magicAtkPercent magicAtkPercentDefender normalPercent normalPercentDefender uniquePercent
+    uniquePercentDefender pursuePercent pursuePercentDefender vampirePercent curePercent curePercentDefender paramIndex
+    paramShield atkReduce atkReduceDefender magicAtkReduce magicAtkReduceDefender xuanyun dingshen jinmo mabi sleep
+    interrupt hunluan mianyiDebuff rebackDebuff chaofeng mianyichaofeng enemyNotDie notBeDied mark chakra
+    extraNormalSkill remainBloodRate remainBloodAddHurt debuffAddHurt remainBloodAddDef remainBloodPursue chakraAddHurt
+    chakraPursue notCostChakraNoCd pursueByChakra beAttackerBuff NoCD removeBuffState removeMarkState zhenfa pursueA
+    pursueB pursueC avoidPursue avoidHurt avoidMagicAtk avoidAtk bloodChangeParam addAttackerState buffType
+    roundEffectCount roundReborn probabilityReborn rebornParam buffEffectType removeType shineBuff""".split())
+ROWS.setdefault("buff", []).extend([
+    dict(ID=920001, name="燃烧", buffBeAttackCharacterId=1001, probability=1000, round=2, isDebuff=1, buffType=1),
+    dict(ID=920002, name="眩晕", probability=1000, round=1, isDebuff=1, xuanyun=1, buffType=2)])
+
+# The combined entry (job 22): a skill of Type 7 (SkillType.HETI_OUT) whose stage names the heroes it joins (hetiId), shown
+# with UI_FIT_SKILL_PANEL when a fight casts it (the code fixes no id); its stage for the caster 2000's sex 1.
+ROWS.setdefault("skill", []).append(dict(SKILL, ID=920001, Name="双侠合璧", Type=7, SkillProcId=920001, ComboCount=1))
+ROWS.setdefault("skillProc", []).append(dict(PROC, id=92000101, sex=1, hetiId="2000,2001"))
+
+# The ghost villa's stages (job 34, YouLingMainPanel's 15 nodes): each stage's chest, ghost coins and items "itemId:count,…"
+# (ExploreRewardOncePanel previews a stage not yet won with its coins and items 100006 and 100010); 100006 the
+# cultivation points (修炼点, WelfareProxy.GetResItemId's xiuliandian).
+LAYOUTS["toysRewards"] = "guanka_no:i ghost_coin:i item1:s256"
+ROWS.setdefault("toysRewards", []).extend([dict(guanka_no=n, ghost_coin=10 * n, item1="100006:%d" % (5 * n)) for n in range(1, 16)])
+add_absent("item", "ID", [dict(ID=100006, Name="修炼点", Type=1, MaxNum=999999, Quality=2, Icon=100006)])
+
+# The trial NPC's fights (job 37, TestNpcDialogPanel: ConfigManager.testSingleMap / testTeamMap by the role's level): one
+# stage of Type 19 (one opponent) and one of Type 20 (a team) for each level up to 100 (TeamManager.MAX_LEVEL), each
+# a chapter of its own against the guide battle's bandits (the code fixes no id: 921000 + level, 922000 + level).
+ROWS.setdefault("fuben", []).extend(
+    [dict(ID=921000 + lv, Type=19, Name="单人试炼", ChapterID=921, GroupStr="340001,1", targetStr="340001", BattleMapID=10000,
+          LevelLimit=lv) for lv in range(1, 101)]
+    + [dict(ID=922000 + lv, Type=20, Name="组队试炼", ChapterID=922, GroupStr="340001,1|340002,2|340003,3|340004,4",
+            targetStr="340004", BattleMapID=10000, LevelLimit=lv) for lv in range(1, 101)])
+
 
 # "grid WIDTH DEPTH NODESIZE ORIGINX ORIGINY ORIGINZ", every cell walkable.
 ASTAR_GRID = "grid 200 200 2 -200 0 -200\n"

@@ -63,10 +63,10 @@ namespace Game.Tests
 
         /// <summary>
         /// A story stage from the city (MainMenu fubenBtn, where a chapter chest not yet claimable lists its items;
-        /// the stage, 挑战: 6200, 6202 -> 6203 0) fights the line-up from the server (5001 -> 5002) against the
-        /// stage's bandits on level 10000, with both sides' blood on the fight screen's top and the locked
-        /// auto-fight button answering its tip; the AI's win is reported (6204) and the server's result (6205)
-        /// shown before the city comes back with the stage list.
+        /// the stage with no tries left reset (6212 -> 6213), 挑战: 6200, 6202 -> 6203 0) fights the line-up from the
+        /// server (5001 -> 5002) against the stage's bandits on level 10000, with both sides' blood on the fight
+        /// screen's top and the locked auto-fight button answering its tip; the AI's win is reported (6204) and the
+        /// server's result (6205, two items and their names) shown before the city comes back with the stage list.
         /// </summary>
         [Fact]
         public void StoryStage_TheLineUpFightsToTheResultScreenWithBothSidesBloodAndReturnsToTheCity()
@@ -79,7 +79,8 @@ namespace Game.Tests
                 LoginToCityTests.ToCity(boot, "story31", "story31");
                 Assert.True(boot.Run(() => MainMenu.Instance.transform.Find("bottomParent/bottomList/fubenBtn").gameObject.activeSelf, 5f), "no dungeon button");
                 List<string> sent = Logged(boot);
-                boot.Server.AddReply("6200 -> 6201 uint:1 uint:10101 uint:1 uint:5 uint:0");   // stage 10101: one star, 5 tries
+                boot.Server.AddReply("6200 -> 6201 uint:1 uint:10101 uint:1 uint:0 uint:0");   // stage 10101: one star, no tries left
+                boot.Server.AddReply("6212 -> 6213 uint:10101 uint:1 uint:5 uint:1 ubyte:0");   // reset: 5 tries, one reset used
                 boot.Server.AddReply("6200 -> 6209 uint:0");
                 ByteArray heroes = new ByteArray();
                 heroes.WriteUnsignedInt(0u);   // no reinforcement skill
@@ -88,8 +89,8 @@ namespace Game.Tests
                 Engine.Hero(heroes, 2, 2001, 8, 1, 2, 0, 0, 4000, 2000, 600001);
                 boot.Server.AddReply("5001 -> 5002 hex:" + Convert.ToHexString(heroes.ToArray()));
                 boot.Server.AddReply("6202 -> 6203 ubyte:0 uint:10101");
-                // the win: 3 stars, exp 77, actor exp 88, coin 99, no first elite pass, four hero flags, item 1001 x2
-                boot.Server.AddReply("6204 -> 6205 uint:10101 uint:3 uint:77 uint:88 uint:99 ubyte:0 ubyte:1 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:1001 uint:2");
+                // the win: 3 stars, exp 77, actor exp 88, coin 99, no first elite pass, four hero flags, items 1001 x2 and 21001 x1
+                boot.Server.AddReply("6204 -> 6205 uint:10101 uint:3 uint:77 uint:88 uint:99 ubyte:0 ubyte:2 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:1001 uint:2 uint:21001 uint:1");
 
                 Do("click UI_MainMenu(Clone)/bottomParent/bottomList/fubenBtn");
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_PT_FUBEN(Clone)/Panel/nameLabel \"山道初战\""), 5f), "no story stage");
@@ -103,6 +104,13 @@ namespace Game.Tests
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_PT_FUBEN(Clone)/Panel/nameLabel \"山道初战\""), 5f), "no story stage");
                 Do("click GUIRoot/UILayer/UI_FUBEN(Clone)/pt/ptRoot/UI_PT_FUBEN(Clone)");
                 Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_FUBEN_ENTER), 5f), "no stage screen");
+                // a V2 role resets the stage's tries (Conf/vip: 2 resets; Xml/sysMassive reset_elite_fb: 20 the first)
+                Global.ActorInfo.VipLevel = 2;
+                Global.ActorInfo.Diamand = 100;
+                Do("click GUIRoot/UILayer/UI_FUBEN_ENTER(Clone)/chongzhiButton");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("是否花费20元宝"), 5f), "no reset's cost");
+                Do("click GUIRoot/UILayer/UI_ALERT_1(Clone)/okBtn");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("剩余次数：5/5"), 5f), "no reset");
                 Do("click GUIRoot/UILayer/UI_FUBEN_ENTER(Clone)/enterButton");
                 AppModule fight = null;
                 Assert.True(boot.Run(() => (fight = ModuleManager.GetModuleByType(ModuleEnum.UI_Fight)) != null
@@ -128,6 +136,9 @@ namespace Game.Tests
                 Assert.True(boot.Run(() => (reward = result.GetComponentInChildren<ItemGrid>()) != null, 5f), "no reward");
                 Assert.Equal(2, reward.Info.Count);
                 Assert.Equal("99", Label(result, "WinSprite/oldReward/num"));
+                Assert.True(boot.Run(() => result.transform.Find("WinSprite/itemNameGrid/Label_1").gameObject.activeInHierarchy, 5f), "no second item's name");
+                Assert.Contains("金疮药", Label(result, "WinSprite/itemNameGrid/Label_0"));
+                Assert.Contains("大还丹", Label(result, "WinSprite/itemNameGrid/Label_1"));
                 Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene, 20f), "not back in the city");
                 // a stage fought before (a star) reopens the stage list once the city has loaded (FubenPanel)
                 Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_FUBEN), 10f), "no stage list");
@@ -196,7 +207,9 @@ namespace Game.Tests
         /// <summary>
         /// A fight the server runs (stRetBattleAtk_SC pushed in the city) plays its round packages as they come:
         /// each fstate (HAND_IN, CHANGE_ROUND, ROUND) as the step that plays the list BattlePVPManager fills, the
-        /// top HP following each package, the round sync's number on screen, then its reward on the win screen.
+        /// top HP following each package, a buff's damage (Conf/buff), a heroine's attack (sex 2's skillProc), the round
+        /// sync's number on screen, a unique skill's button sending stReqBattleUseSkill_CS, a combined entry (a Type 7 skill) showing
+        /// UI_FIT_SKILL_PANEL, then its reward on the win screen.
         /// </summary>
         [Fact]
         public void ServerFight_EachRoundPackagePlaysAndTheTopHpFollowsIt()
@@ -209,7 +222,8 @@ namespace Game.Tests
                 List<string> sent = Logged(boot);
                 // battle 77 (type 1 on stage 10101, base type 1): my 900/1000 and 500/600 against 700/800 and 650/700
                 string side = "btinfo[{0}].camp={1} btinfo[{0}].bthero[0].baseid=2000 btinfo[{0}].bthero[0].pos=1 btinfo[{0}].bthero[0].hp={2} "
-                    + "btinfo[{0}].bthero[0].maxhp={3} btinfo[{0}].bthero[1].baseid=2001 btinfo[{0}].bthero[1].pos=2 btinfo[{0}].bthero[1].hp={4} btinfo[{0}].bthero[1].maxhp={5} ";
+                    + "btinfo[{0}].bthero[0].maxhp={3} btinfo[{0}].bthero[1].baseid=2001 btinfo[{0}].bthero[1].pos=2 btinfo[{0}].bthero[1].hp={4} btinfo[{0}].bthero[1].maxhp={5} "
+                    + "btinfo[{0}].bthero[0].sex=1 btinfo[{0}].bthero[1].sex=2 ";
                 boot.Server.Push("stRetBattleAtk_SC ret=0 battletype=1 battleid=77 fbid=10101 selfcamp=1 round=1 base_type=1 wave_sum=1 btinfo[0].charid=10001 "
                     + string.Format(side, 0, 1, 900, 1000, 500, 600) + string.Format(side, 1, 2, 700, 800, 650, 700));
                 AppModule fight = null;
@@ -221,18 +235,61 @@ namespace Game.Tests
                     + "rdef[0].camp={4} rdef[0].pos={5} rdef[0].hp_type=1 rdef[0].change_hp={6} rdef[0].change_type=1 rdef[0].cur_hp={7} rdef[0].total_hp={8}";
                 boot.Server.Push(string.Format(hit, 1, BattleActionType.HAND_IN, 1, 1, 2, 1, 300, 400, 800));   // my hero hits theirs: 700 -> 400
                 Assert.True(boot.Run(() => Label(fight, "FightUI/Top/LeftBloodTxt") == "1050/1500", 10f), "round 1 not played: " + Label(fight, "FightUI/Top/LeftBloodTxt"));
-                boot.Server.Push("stSyncBattleRound_SC round=2 power=40");
+                boot.Server.Push("stBattleBuffEffectPKG_SC battletype=1 battleid=77 round=1 fstate=2 hbeffs[0].camp=2 hbeffs[0].pos=1 hbeffs[0].cur_hp=350 "
+                    + "hbeffs[0].total_hp=800 hbeffs[0].beffs[0].buffid=920001 hbeffs[0].beffs[0].hp_type=1 hbeffs[0].beffs[0].change_hp=50 hbeffs[0].beffs[0].cur_hp=350");   // a burn: 400 -> 350
+                Assert.True(boot.Run(() => Label(fight, "FightUI/Top/LeftBloodTxt") == "1000/1500", 10f), "the buff not played");
+                boot.Server.Push("stSyncBattleRound_SC round=2 power=40 skills[0].pos=1 skills[0].skillid=620001");   // hero 1's unique skill ready
                 boot.Server.Push(string.Format(hit, 2, BattleActionType.CHANGE_ROUND, 2, 2, 1, 2, 120, 380, 600));   // theirs hits mine: 500 -> 380
                 Assert.True(boot.Run(() => Label(fight, "FightUI/Top/RightBloodTxt") == "1280/1600", 10f), "round 2 not played");
                 Assert.Equal("2", Label(fight, "FightUI/Top/RoundTxt"));
+                boot.Server.AddReply("stReqBattleUseSkill_CS -> stRetBattleUseSkill_SC battletype=1 battleid=77 camp=1 pos=1 round_cd=3 cur_power=40");
+                Do("wait 2");
+                UICamera.Tap(fight.transform.Find("FightUI/Bottom1/Skill/Grid/Skill_0/Container").gameObject);
+                Assert.True(boot.Run(() => Has(sent, "stReqBattleUseSkill_CS"), 5f), "no unique skill request");
                 boot.Server.Push(string.Format(hit, 2, BattleActionType.ROUND, 1, 2, 2, 2, 50, 600, 700));   // a passive: 650 -> 600
-                Assert.True(boot.Run(() => Label(fight, "FightUI/Top/LeftBloodTxt") == "1000/1500", 10f), "the passive not played");
+                Assert.True(boot.Run(() => Label(fight, "FightUI/Top/LeftBloodTxt") == "950/1500", 10f), "the passive not played");
+                boot.Server.Push(string.Format(hit, 2, BattleActionType.HAND_IN, 1, 1, 2, 1, 350, 0, 800).Replace("600001", "920001"));   // the combined entry: 350 -> 0
+                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_FIT_SKILL_PANEL), 10f), "no combined entry's panel");
+                Assert.True(boot.Run(() => Label(fight, "FightUI/Top/LeftBloodTxt") == "600/1500", 10f), "the combined entry not played");
 
                 boot.Server.Push("stSendBattleReward_SC battle_type=1 rwds.rwd[0].itemid=1001 rwds.rwd[0].num=2");
                 boot.Server.Push("stBattleOver_SC reason=1 star=3 win_camp=1");
                 Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_TEAM_FUBEN_WIN_PANEL), 15f), "no win screen");
                 Assert.Equal("x2", Label(ModuleManager.GetModuleByType(ModuleEnum.UI_TEAM_FUBEN_WIN_PANEL), "rewardGrid/ItemGrid(Clone)/count"));
                 Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene, 20f), "not back in the city");
+                KickToLogin(boot);
+            }
+        }
+
+        /// <summary>
+        /// A lost fight's result screen (UI_BATTLE_RESULT's fail links): 强化装备 queues the equipment for the city, which
+        /// shows it once the map has its camera (a bundle, as the stage list); closed, the city walks on a tap.
+        /// </summary>
+        [Fact]
+        public void LostFight_StrengthenEquipmentOpensTheEquipmentInTheCityWhichThenWalksOnATap()
+        {
+            LoginManager.Account = string.Empty;
+            GuideConfig.funcGuideIdList.Clear();
+            using (Boot boot = new Boot(true))
+            {
+                LoginToCityTests.ToCity(boot, "lost38", "lost38");
+                List<string> sent = Logged(boot);
+                boot.Server.Push("stRetBattleAtk_SC ret=0 battletype=1 battleid=78 fbid=10101 selfcamp=1 round=1 base_type=1 wave_sum=1 btinfo[0].camp=1 "
+                    + "btinfo[0].bthero[0].baseid=2000 btinfo[0].bthero[0].pos=1 btinfo[0].bthero[0].hp=100 btinfo[0].bthero[0].maxhp=900 "
+                    + "btinfo[1].camp=2 btinfo[1].bthero[0].baseid=2000 btinfo[1].bthero[0].pos=1 btinfo[1].bthero[0].hp=900 btinfo[1].bthero[0].maxhp=900");
+                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_Fight), 15f), "no fight");
+                boot.Server.Push("stBattleOver_SC reason=1 win_camp=2");
+                AppModule result = null;
+                Assert.True(boot.Run(() => (result = ModuleManager.GetModuleByType(ModuleEnum.UI_BATTLE_RESULT)) != null
+                    && result.transform.Find("FailSprite").gameObject.activeInHierarchy, 15f), "no fail screen");
+                Do("click GUIRoot/UILayer/UI_BATTLE_RESULT(Clone)/FailSprite/icon1");
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene && ModuleManager.CheckModuleIsShow(ModuleEnum.UI_NEW_EQUIP)
+                    && ModuleManager.GetModuleByType(ModuleEnum.UI_NEW_EQUIP) != null, 20f), "no equipment in the city");
+                Assert.NotNull(SceneManager.Instance.MapScene.MapCameraController);
+                ModuleManager.Hide(ModuleEnum.UI_NEW_EQUIP);
+                Do("wait 1");
+                Do("click MainCamera");
+                Assert.True(boot.Run(() => Has(sent, "stSyncSceneUserMove_CSC"), 5f), "the city does not walk");
                 KickToLogin(boot);
             }
         }
