@@ -4,13 +4,13 @@ using System.Collections.Generic;
 /// <summary>
 /// The player's heroes. UpdateList asks the server (5001); the list and the equipped
 /// reinforcement skill come back in 5002, and changed or new heroes in 5004; each dispatches
-/// HeroEvent.UPDATE ("update"). GetList is null until the first list arrived.
+/// HeroEvent.UPDATE ("update"). GetList is empty until the first list arrives, and Clear empties it.
 /// </summary>
 public class HeroManager
 {
     static private EventDispatcher _eventDispatcher = new EventDispatcher();
 
-    static private List<HeroInfo> heroList = null;
+    static private List<HeroInfo> heroList = new List<HeroInfo>();
 
     static private bool hasListen = false;
 
@@ -161,6 +161,6 @@ public class HeroManager
 
     static public void Clear()
     {
-        heroList = null;
+        heroList = new List<HeroInfo>();
     }
 }

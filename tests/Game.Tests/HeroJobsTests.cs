@@ -303,7 +303,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 17: the hero screen lists the heroes once their shards arrive (6150 type 1); the
+        // Job 17: the hero screen, opened after the line-up was closed, lists the heroes once their shards arrive (6150 type 1); the
         // advance page shows what the next quality asks for, a locked tab names its level, and the
         // level-up page offers a missing experience pill for sale.
         [Fact]
@@ -325,10 +325,15 @@ namespace Game.Tests
                 heroes.WriteUnsignedInt(2);
                 Engine.Hero(heroes, 1, 2000, 10, 1, 1);
                 Engine.Hero(heroes, 2, 3001, 8, 2, 0);
-                HeroManager.UpdateList();   // the heroes as the city has them before the screen opens
+                // From the city after the line-up: its close empties the hero list, and the screen opens on that.
+                ModuleManager.Show(ModuleEnum.UI_FORMATION);
+                boot.Expect(peer, 5016u);
+                peer.Send(5017u, Formation(1, 0, 5));
                 boot.Expect(peer, 5001u);
                 peer.Send(5002u, heroes);
-                Assert.True(boot.Run(() => HeroManager.GetList() != null, 2f));
+                Assert.True(boot.Run(() => HeroManager.GetList().Count == 2, 2f));
+                ModuleManager.Hide(ModuleEnum.UI_FORMATION);
+                Assert.Empty(HeroManager.GetList());
                 ModuleManager.Show(ModuleEnum.UI_HERO);
                 try
                 {
