@@ -1,9 +1,9 @@
 /// <summary>
-/// Face-change request kinds: change the face, show it, hide it.
+/// Face-change request kinds (6286), as ChangeFace sends them: change the face (1, a card), show it (3), hide it (2).
 /// </summary>
 public enum ChangeHeroFaceEnum
 {
-    CHANGE = 0,
-    SHOW_FACE = 1,
+    CHANGE = 1,
+    SHOW_FACE = 3,
     HIDE_FACE = 2,
 }

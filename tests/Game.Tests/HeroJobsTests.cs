@@ -264,7 +264,7 @@ namespace Game.Tests
         // Job 18: the handbook loads the heroes (5001) then the shards (6150 type 1), lists every
         // open hero of the config (the other sex's actor left out), counts the owned ones and shows
         // each hero's shards, which the server sends under ids of its own; the star panel shows the
-        // bonus of the star tapped.
+        // bonus of the star tapped; 易容 of the disguise's hero shows it again.
         [Fact]
         public void HandbookCountsOwnedHeroesShowsTheirShardsAndTheStarBonus()
         {
@@ -294,9 +294,21 @@ namespace Game.Tests
                     Assert.Equal("全属性提高0%", Label(stars, "addProTxt"));
                     UICamera.Tap(stars.Find("3").gameObject);
                     Assert.Equal("全属性提高20%", Label(stars, "addProTxt"));
+
+                    // The hero the actor is disguised as: 易容 shows the hidden disguise again (6286 kind 3, as ChangeFace sends it).
+                    Global.ActorInfo.HeroChangeFaceId = 3003;
+                    Global.ActorInfo.IsShowFace = true;
+                    Global.ActorHeroInfo = HeroManager.GetInfo(2000);
+                    ModuleManager.Show(ModuleEnum.UI_HERO_INFO_PANEL, shown.Find(h => h.HeroInfoes.HeroID == 3003), false);
+                    Click("UI_HERO_INFO_PANEL(Clone)/rightSprite/changeFaceBtn");
+                    ByteArray face = boot.Expect(peer, 6286u);
+                    Assert.Equal(new[] { 3003, 3 }, new[] { face.ReadInt(), face.ReadInt() });
                 }
                 finally
                 {
+                    Global.ActorInfo.HeroChangeFaceId = 0;
+                    Global.ActorHeroInfo = null;
+                    ModuleManager.Hide(ModuleEnum.UI_HERO_INFO_PANEL);
                     ModuleManager.Hide(ModuleEnum.UI_HERO_ALL_STAR_INFO_PANEL);
                     ModuleManager.Hide(ModuleEnum.UI_HERO_HANDBOOK_PANEL);
                 }
