@@ -353,7 +353,7 @@ ROWS.setdefault("item", []).extend([
     dict(ID=7001, Name="易筋经", Type=7001, MaxNum=1, IsForSell=1, Price=500, Quality=2, UseLevel=1, Icon=7001, Desc="秘籍"),
     dict(ID=7002, Name="洗髓经", Type=7001, MaxNum=1, IsForSell=1, Price=800, Quality=3, UseLevel=10, Icon=7002, Desc="秘籍")])
 ROWS.setdefault("SecretBookAttribute", []).extend(
-    [dict(quality=q, hp=100 * q, physicdmg=10 * q, maxlevel=10, addrate=10) for q in range(1, 10)])
+    [dict(quality=q, hp=100 * q, magicdmg=10 * q, physicdmg=10 * q, maxlevel=10, addrate=10) for q in range(1, 10)])
 ROWS.setdefault("SecretBookExp", []).extend(
     [dict(breakthroughLevel=lv, **{"quality_%d" % q: 10 * lv * q for q in range(1, 10)}) for lv in range(0, 12)])
 ROWS.setdefault("SecretBookColor", []).extend(

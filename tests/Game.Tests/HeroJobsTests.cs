@@ -823,7 +823,8 @@ namespace Game.Tests
 
         // Job 24: the secret-book screen asks for the stored books (type 2), then the installed
         // ones (type 1); its tabs follow the features open (understand 85 open, breakthrough 86 not).
-        // A stored book opens its detail, which offers it for its item row's price and installs it.
+        // A stored book opens its detail, which offers it for its item row's price and installs it; the
+        // installed book's breakthrough previews its attributes with a stored book as material.
         [Fact]
         public void SecretBooksAskForStoredThenInstalledBooksGateTheirTabsAndInstallOne()
         {
@@ -839,6 +840,7 @@ namespace Game.Tests
                 {
                     Assert.Equal(2u, boot.ExpectProto<stReqBookList_CS>(peer).type);
                     Assert.Equal(1u, boot.ExpectProto<stReqBookList_CS>(peer).type);
+                    peer.SendProto(new stAckInstalledBook_SC());
                     List<NavigateItem> tabs = ModuleManager.GetModuleByType(ModuleEnum.UI_SecretBook).transform.Find("navigateGroup").GetComponent<NavigateGroup>().ItemList;
                     Assert.True(tabs[(int)SecretBookShowPage.UNDERSTAND].GetComponent<UIButton>().enabled);
                     Assert.False(tabs[(int)SecretBookShowPage.BREAKTHROUGH].GetComponent<UIButton>().enabled);
@@ -864,6 +866,38 @@ namespace Game.Tests
                     UICamera.Tap(sell.transform.Find("cancelBtn").gameObject);
                     Click("UI_SecretBookDetialInfo(Clone)/leftPage/leftBtn");
                     Assert.Equal(12UL, boot.ExpectProto<stReqInstallBook_CS>(peer).bookid);
+
+                    // Once installed, with breakthrough open, a stored book added as material previews each base
+                    // attribute (洗髓经: life, internal attack) at the next level, by its quality's gain a level.
+                    foreach (uint[] a in new[] { new uint[] { 5, 200 }, new uint[] { 2, 20 } })
+                    {
+                        bookAttr attr = new bookAttr();
+                        attr.att_type = a[0];
+                        attr.att_value = a[1];
+                        book.baseAttr.Add(attr);
+                    }
+                    stAckUpdateSlotBook_SC installed = new stAckUpdateSlotBook_SC();
+                    installed.type = 1;
+                    installed.bookinfo = book;
+                    peer.SendProto(installed);
+                    bookInfo material = new bookInfo();
+                    material.bookid = 11;
+                    material.baseid = 7001;
+                    material.quality = 2;
+                    material.level = 1;
+                    material.exp = 60;
+                    store.bookinfo[0] = material;
+                    peer.SendProto(store);
+                    list.funcid.Add(86);
+                    peer.SendProto(list);
+                    Assert.True(boot.Run(() => AppOpenManager.Contains(86), 2f));
+                    Click("UI_SecretBook(Clone)/navigateGroup/1");
+                    SecretBookBreakthrough breakthrough = null;
+                    Assert.True(boot.Run(() => (breakthrough = grid.root.GetComponentInChildren<SecretBookBreakthrough>()) != null, 2f));
+                    Transform page = breakthrough.transform;
+                    UICamera.Tap(page.Find("btnAutoAdd").gameObject);
+                    Assert.Equal("Lv2", Label(page, "breakthroughLevel/nextLevel"));
+                    Assert.Equal(new[] { "生命", "500", "内攻", "50" }, new[] { Label(page, "attri_0"), Label(page, "attri_0/nextNum"), Label(page, "attri_1"), Label(page, "attri_1/nextNum") });
                 }
                 finally
                 {
