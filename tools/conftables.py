@@ -427,8 +427,10 @@ ROWS.setdefault("equipUpgrade", []).extend([
 ROWS.setdefault("equipStrengthen", []).extend([dict(strengthen_level=0, gold=100), dict(strengthen_level=10, gold=500)])
 ROWS.setdefault("equipChongZhu", []).extend([
     dict(strengthen_level=0, gold=200, crit="1,2", crit_def="1,2", combo="1,2", atk_speed="1,2", crit_add="1,2")])
+# The top forge level carries no cost: the max level's mark (EquipRefiningPage.OnRetEquipRefiningInfo).
 ROWS.setdefault("refining", []).extend([
-    dict(level=i, costItemStr="1001:1", firstAttactk=i, crit=i, critDamage=i, batter=i, control=i) for i in (1, 2, 3)])
+    dict(level=i, costItemStr="1001:1" if i < 3 else "", firstAttactk=i, crit=i, critDamage=i, batter=i, control=i)
+    for i in (1, 2, 3)])
 ROWS.setdefault("purification", []).extend([dict(colorType=i, rate=10 * i) for i in range(1, 6)])
 # Gems (stoneType 3 adds outer defence, as equipment of slot 0) and the seal levels' materials and bonuses.
 ROWS.setdefault("stone", []).extend([
