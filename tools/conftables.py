@@ -450,7 +450,12 @@ ROWS.setdefault("TargetLvel", []).extend([
     dict(Id=1, name="初出茅庐", OpenLevel=1, OpenType=1, RoleShow=2000, RoleFormation="0", RoleSkill="0", Image="0",
          Bouns="1001:2", levelIcon=2001, dec="少侠初入江湖"),
     dict(Id=2, name="小有名气", OpenLevel=10, OpenType=1, RoleShow=2001, RoleFormation="0", RoleSkill="0", Image="0",
-         Bouns="1001:5", levelIcon=2002, dec="女侠名动一方")])
+         Bouns="1001:5", levelIcon=2002, dec="女侠名动一方"),
+    # A line-up goal (OpenType 2): its heroes "heroId:pos" (2000 the actor), its leader skills "row:skillId:level";
+    # 装备阵容 sends them (stReplaceFmtHeros_CS).
+    dict(Id=3, name="阵容初成", OpenLevel=15, OpenType=2, RoleShow=2000, RoleFormation="2000:5|3001:4|3002:6",
+         RoleSkill="1:600001:1|2:620001:10", Image="0", Bouns="1001:3", levelIcon=2001, formationNmae="新手速成流",
+         dec="三人成阵，攻守兼备")])
 # Feature gates of the equipment tabs (strengthen, advance, forge, smelt) and the gem screen.
 ROWS.setdefault("appOpen", []).extend([dict(id=i, condition="1-%d" % lv, name=n) for i, lv, n in
                                        ((14, 5, "强化"), (15, 10, "进阶"), (49, 20, "锻造"), (50, 25, "熔炼"),

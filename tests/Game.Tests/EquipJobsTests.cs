@@ -94,7 +94,8 @@ namespace Game.Tests
 
         // Job 30's level goals: the head bar's goal icon shows the goal the server names; it opens the
         // goal list (stReqGogalGuidanceInfo_CS), whose goals above the player's level are locked with
-        // their Conf/TargetLvel level, the current one showing its hero and reward; a claim is marked done.
+        // their Conf/TargetLvel level, the current one showing its hero and reward; a claim is marked done;
+        // the line-up goal equips its heroes.
         [Fact]
         public void LevelGoalsListTheGoalsLockTheHigherOnesAndClaimTheCurrentOne()
         {
@@ -112,17 +113,17 @@ namespace Game.Tests
                 {
                     boot.ExpectProto<stReqGogalGuidanceInfo_CS>(peer);
                     stRetGogalGuidanceInfo_SC goals = new stRetGogalGuidanceInfo_SC();
-                    foreach (int id in new[] { 1, 2 })
+                    foreach (int id in new[] { 1, 2, 3 })
                     {
                         stGogalEntry entry = new stGogalEntry();
                         entry.id = id;
-                        entry.state = (uint)(2 - id);
+                        entry.state = (uint)(id == 1 ? 1 : 0);
                         goals.entries.Add(entry);
                     }
                     peer.SendProto(goals);
                     Transform panel = ModuleManager.GetModuleByType(ModuleEnum.UI_TARGETLEVEL).transform;
                     Transform list = panel.Find("BG/UIScrollView/grid");
-                    Assert.True(boot.Run(() => list.childCount == 2, 2f));
+                    Assert.True(boot.Run(() => list.childCount == 3, 2f));
                     Assert.Equal("初出茅庐", Label(list, "targetLevel0/Sprite_kaiqi/Label"));
                     Assert.Equal("等级10开启", Label(list, "targetLevel1/Sprite_weikaiqi/Label_term2"));
                     Assert.True(boot.Run(() => Label(panel, "Page/page1/Sprite_ditu/Label") == "少侠", 2f));
@@ -133,6 +134,19 @@ namespace Game.Tests
                     stGetGogalGuidanceRwd_SC claimed = new stGetGogalGuidanceRwd_SC();
                     peer.SendProto(claimed);
                     Assert.True(boot.Run(() => Label(panel, "Page/page1/lingqu/Label") == "已领取", 2f));
+
+                    // The line-up goal shows its heroes in their places; 装备阵容 sends them (the actor's hero for 2000)
+                    // with the leader skills the player's level has opened.
+                    Global.ActorInfo.Sex = 1;
+                    peer.Send(5002u, HeroJobsTests.HeroList(Engine.Hero(new ByteArray(), 1, 2000, 5, 1, 1),
+                        Engine.Hero(new ByteArray(), 2, 3001, 5, 1, 0), Engine.Hero(new ByteArray(), 3, 3002, 5, 1, 0)));
+                    Assert.True(boot.Run(() => HeroManager.GetList().Count == 3, 2f));
+                    Click("UI_TARGETLEVEL(Clone)/BG/UIScrollView/grid/targetLevel2");
+                    Assert.True(boot.Run(() => Label(panel, "Page/page2/Formation/pos6/Sprite/Label").Contains("林岳"), 2f));
+                    Click("UI_TARGETLEVEL(Clone)/Page/page2/zhuangbei");
+                    stReplaceFmtHeros_CS lineUp = boot.ExpectProto<stReplaceFmtHeros_CS>(peer);
+                    Assert.Equal(new[] { "1:5", "2:4", "3:6" }, lineUp.fhs.ConvertAll(f => f.heroid + ":" + f.pos));
+                    Assert.Equal(new uint[] { 600001 }, lineUp.usk.ConvertAll(k => k.skillid));
                 }
                 finally
                 {

@@ -961,7 +961,7 @@ namespace Game.Tests
         }
 
         /// <summary>5002: the equipped combo skill (none), then the heroes' records.</summary>
-        private static ByteArray HeroList(params ByteArray[] heroes)
+        internal static ByteArray HeroList(params ByteArray[] heroes)
         {
             ByteArray list = new ByteArray();
             list.WriteUnsignedInt(0);
