@@ -211,6 +211,11 @@ WORLD_MAP = dict(resId=2000100, lightMapResId=2000100, mapMusic=101002, backToCi
 ROWS.setdefault("map", []).extend([
     dict(WORLD_MAP, id=136, processType=2, mapName="武林盟"),
     dict(WORLD_MAP, id=137, processType=1, mapName="恶人谷"),
+    # The world map's other entries (WorldMapPanel's list, MapIDEnum's names): two field maps and the camp PK map
+    # (processType 3, TaskPanel's camp map).
+    dict(WORLD_MAP, id=130, processType=0, mapName="南海"),
+    dict(WORLD_MAP, id=133, processType=0, mapName="龟兹"),
+    dict(WORLD_MAP, id=138, processType=3, mapName="苍龙岭"),
     dict(WORLD_MAP, id=500, processType=4, mapName="阵营战场"),
     dict(WORLD_MAP, id=501, processType=4, mapName="阵营战场"),
     dict(WORLD_MAP, id=502, processType=8, mapName="世界BOSS"),

@@ -296,7 +296,8 @@ namespace UnityEngine
         public int sortingOrder, sortingLayerID, lightmapIndex = -1;
         public string sortingLayerName = "Default";
         public Material[] sharedMaterials = new Material[0];
-        public Bounds bounds;
+        /// <summary>The renderer's box in the world: with no mesh drawn, an empty box at the object's position.</summary>
+        public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
         public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
         public Material sharedMaterial { get { return sharedMaterials.Length > 0 ? sharedMaterials[0] : null; } set { if (sharedMaterials.Length == 0) sharedMaterials = new Material[1]; sharedMaterials[0] = value; } }
         public Material material

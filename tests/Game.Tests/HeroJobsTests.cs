@@ -250,7 +250,8 @@ namespace Game.Tests
                 Transform panel = ModuleManager.GetModuleByType(ModuleEnum.UI_WORLD_MAP_PANEL).transform;
                 Assert.Equal("主城", Label(panel, "Panel/100/nameTxt"));
                 Assert.Equal("武林盟", Label(panel, "Panel/136/nameTxt"));
-                Assert.Equal("未开放", Label(panel, "Panel/138/nameTxt"));
+                Assert.Equal("苍龙岭", Label(panel, "Panel/138/nameTxt"));
+                Assert.Equal("未开放", Label(panel, "Panel/120/nameTxt"));
                 Click("UI_WORLD_MAP_PANEL(Clone)/Panel/120");
                 Assert.True(ModuleManager.CheckModuleIsShow(ModuleEnum.UI_WORLD_MAP_PANEL));
             }

@@ -332,7 +332,7 @@ namespace Game.Tests
         }
 
         // Job 15: the world map's entry of the camp map 136 walks the hero to the city's portal to it, which
-        // (after the PK warning) loads the map.
+        // (after the PK warning) loads the map; from there the entry 130 goes by the city to the map with a jump point.
         [Fact]
         public void WorldMap_TravelWalksToTheCitysPortalWhichLoadsTheMap()
         {
@@ -349,6 +349,18 @@ namespace Game.Tests
                 LoginToCityTests.Do("click GUIRoot/UILayer/UI_ALERT(Clone)/okBtn");
                 Assert.True(boot.Run(() => SceneManager.Instance.MapID == 136 && SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 10f), "map 136 not loaded");
                 Assert.Contains("mapAddress \"武林盟\"", UIScreen.Describe());
+
+                // The entry 130 walks back through the city to its portal; there a tap walks the hero onto the
+                // jump point, which carries it to the far end.
+                LoginToCityTests.Do("click UI_MainHeroHead(Clone)/topParent/worldMapBtn");
+                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_WORLD_MAP_PANEL), 5f), "no world map");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_WORLD_MAP_PANEL(Clone)/Panel/130");
+                Assert.True(boot.Run(() => SceneManager.Instance.MapID == 130 && SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 30f), "map 130 not loaded");
+                boot.Run(() => false, 3f);
+                LoginToCityTests.Do("click MainCamera");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("QTETips(Clone)/Label \"进入轻功模式\""), 5f), "no jump");
+                Transform hero = PlayerManager.Instance.Hero.transform;
+                Assert.True(boot.Run(() => Vector3.Distance(hero.position, new Vector3(-6f, hero.position.y, 10f)) < 0.5f, 10f), "not at the far end");
                 LoginToCityTests.KickToLogin(boot);
             }
         }
