@@ -213,6 +213,11 @@ WORLD_MAP = dict(resId=2000100, lightMapResId=2000100, mapMusic=101002, backToCi
 ROWS.setdefault("map", []).extend([
     dict(WORLD_MAP, id=136, processType=2, mapName="武林盟"),
     dict(WORLD_MAP, id=137, processType=1, mapName="恶人谷"),
+    # The world map's other entries (WorldMapPanel's list, MapIDEnum's names): two field maps and the camp PK map
+    # (processType 3, TaskPanel's camp map).
+    dict(WORLD_MAP, id=130, processType=0, mapName="南海"),
+    dict(WORLD_MAP, id=133, processType=0, mapName="龟兹"),
+    dict(WORLD_MAP, id=138, processType=3, mapName="苍龙岭"),
     dict(WORLD_MAP, id=500, processType=4, mapName="阵营战场"),
     dict(WORLD_MAP, id=501, processType=4, mapName="阵营战场"),
     dict(WORLD_MAP, id=502, processType=8, mapName="世界BOSS"),
@@ -359,7 +364,7 @@ ROWS.setdefault("item", []).extend([
     dict(ID=7001, Name="易筋经", Type=7001, MaxNum=1, IsForSell=1, Price=500, Quality=2, UseLevel=1, Icon=7001, Desc="秘籍"),
     dict(ID=7002, Name="洗髓经", Type=7001, MaxNum=1, IsForSell=1, Price=800, Quality=3, UseLevel=10, Icon=7002, Desc="秘籍")])
 ROWS.setdefault("SecretBookAttribute", []).extend(
-    [dict(quality=q, hp=100 * q, physicdmg=10 * q, maxlevel=10, addrate=10) for q in range(1, 10)])
+    [dict(quality=q, hp=100 * q, magicdmg=10 * q, physicdmg=10 * q, maxlevel=10, addrate=10) for q in range(1, 10)])
 ROWS.setdefault("SecretBookExp", []).extend(
     [dict(breakthroughLevel=lv, **{"quality_%d" % q: 10 * lv * q for q in range(1, 10)}) for lv in range(0, 12)])
 ROWS.setdefault("SecretBookColor", []).extend(
@@ -437,8 +442,10 @@ ROWS.setdefault("equipUpgrade", []).extend([
 ROWS.setdefault("equipStrengthen", []).extend([dict(strengthen_level=0, gold=100), dict(strengthen_level=10, gold=500)])
 ROWS.setdefault("equipChongZhu", []).extend([
     dict(strengthen_level=0, gold=200, crit="1,2", crit_def="1,2", combo="1,2", atk_speed="1,2", crit_add="1,2")])
+# The top forge level carries no cost: the max level's mark (EquipRefiningPage.OnRetEquipRefiningInfo).
 ROWS.setdefault("refining", []).extend([
-    dict(level=i, costItemStr="1001:1", firstAttactk=i, crit=i, critDamage=i, batter=i, control=i) for i in (1, 2, 3)])
+    dict(level=i, costItemStr="1001:1" if i < 3 else "", firstAttactk=i, crit=i, critDamage=i, batter=i, control=i)
+    for i in (1, 2, 3)])
 ROWS.setdefault("purification", []).extend([dict(colorType=i, rate=10 * i) for i in range(1, 6)])
 # Gems (stoneType 3 adds outer defence, as equipment of slot 0) and the seal levels' materials and bonuses.
 ROWS.setdefault("stone", []).extend([
@@ -458,7 +465,12 @@ ROWS.setdefault("TargetLvel", []).extend([
     dict(Id=1, name="初出茅庐", OpenLevel=1, OpenType=1, RoleShow=2000, RoleFormation="0", RoleSkill="0", Image="0",
          Bouns="1001:2", levelIcon=2001, dec="少侠初入江湖"),
     dict(Id=2, name="小有名气", OpenLevel=10, OpenType=1, RoleShow=2001, RoleFormation="0", RoleSkill="0", Image="0",
-         Bouns="1001:5", levelIcon=2002, dec="女侠名动一方")])
+         Bouns="1001:5", levelIcon=2002, dec="女侠名动一方"),
+    # A line-up goal (OpenType 2): its heroes "heroId:pos" (2000 the actor), its leader skills "row:skillId:level";
+    # 装备阵容 sends them (stReplaceFmtHeros_CS).
+    dict(Id=3, name="阵容初成", OpenLevel=15, OpenType=2, RoleShow=2000, RoleFormation="2000:5|3001:4|3002:6",
+         RoleSkill="1:600001:1|2:620001:10", Image="0", Bouns="1001:3", levelIcon=2001, formationNmae="新手速成流",
+         dec="三人成阵，攻守兼备")])
 # Feature gates of the equipment tabs (strengthen, advance, forge, smelt) and the gem screen.
 ROWS.setdefault("appOpen", []).extend([dict(id=i, condition="1-%d" % lv, name=n) for i, lv, n in
                                        ((14, 5, "强化"), (15, 10, "进阶"), (49, 20, "锻造"), (50, 25, "熔炼"),

@@ -250,7 +250,8 @@ namespace Game.Tests
                 Transform panel = ModuleManager.GetModuleByType(ModuleEnum.UI_WORLD_MAP_PANEL).transform;
                 Assert.Equal("主城", Label(panel, "Panel/100/nameTxt"));
                 Assert.Equal("武林盟", Label(panel, "Panel/136/nameTxt"));
-                Assert.Equal("未开放", Label(panel, "Panel/138/nameTxt"));
+                Assert.Equal("苍龙岭", Label(panel, "Panel/138/nameTxt"));
+                Assert.Equal("未开放", Label(panel, "Panel/120/nameTxt"));
                 Click("UI_WORLD_MAP_PANEL(Clone)/Panel/120");
                 Assert.True(ModuleManager.CheckModuleIsShow(ModuleEnum.UI_WORLD_MAP_PANEL));
             }
@@ -264,7 +265,7 @@ namespace Game.Tests
         // Job 18: the handbook loads the heroes (5001) then the shards (6150 type 1), lists every
         // open hero of the config (the other sex's actor left out), counts the owned ones and shows
         // each hero's shards, which the server sends under ids of its own; the star panel shows the
-        // bonus of the star tapped.
+        // bonus of the star tapped; 易容 of the disguise's hero shows it again.
         [Fact]
         public void HandbookCountsOwnedHeroesShowsTheirShardsAndTheStarBonus()
         {
@@ -294,16 +295,28 @@ namespace Game.Tests
                     Assert.Equal("全属性提高0%", Label(stars, "addProTxt"));
                     UICamera.Tap(stars.Find("3").gameObject);
                     Assert.Equal("全属性提高20%", Label(stars, "addProTxt"));
+
+                    // The hero the actor is disguised as: 易容 shows the hidden disguise again (6286 kind 3, as ChangeFace sends it).
+                    Global.ActorInfo.HeroChangeFaceId = 3003;
+                    Global.ActorInfo.IsShowFace = true;
+                    Global.ActorHeroInfo = HeroManager.GetInfo(2000);
+                    ModuleManager.Show(ModuleEnum.UI_HERO_INFO_PANEL, shown.Find(h => h.HeroInfoes.HeroID == 3003), false);
+                    Click("UI_HERO_INFO_PANEL(Clone)/rightSprite/changeFaceBtn");
+                    ByteArray face = boot.Expect(peer, 6286u);
+                    Assert.Equal(new[] { 3003, 3 }, new[] { face.ReadInt(), face.ReadInt() });
                 }
                 finally
                 {
+                    Global.ActorInfo.HeroChangeFaceId = 0;
+                    Global.ActorHeroInfo = null;
+                    ModuleManager.Hide(ModuleEnum.UI_HERO_INFO_PANEL);
                     ModuleManager.Hide(ModuleEnum.UI_HERO_ALL_STAR_INFO_PANEL);
                     ModuleManager.Hide(ModuleEnum.UI_HERO_HANDBOOK_PANEL);
                 }
             }
         }
 
-        // Job 17: the hero screen lists the heroes once their shards arrive (6150 type 1); the
+        // Job 17: the hero screen, opened after the line-up was closed, lists the heroes once their shards arrive (6150 type 1); the
         // advance page shows what the next quality asks for, a locked tab names its level, and the
         // level-up page offers a missing experience pill for sale.
         [Fact]
@@ -325,10 +338,15 @@ namespace Game.Tests
                 heroes.WriteUnsignedInt(2);
                 Engine.Hero(heroes, 1, 2000, 10, 1, 1);
                 Engine.Hero(heroes, 2, 3001, 8, 2, 0);
-                HeroManager.UpdateList();   // the heroes as the city has them before the screen opens
+                // From the city after the line-up: its close empties the hero list, and the screen opens on that.
+                ModuleManager.Show(ModuleEnum.UI_FORMATION);
+                boot.Expect(peer, 5016u);
+                peer.Send(5017u, Formation(1, 0, 5));
                 boot.Expect(peer, 5001u);
                 peer.Send(5002u, heroes);
-                Assert.True(boot.Run(() => HeroManager.GetList() != null, 2f));
+                Assert.True(boot.Run(() => HeroManager.GetList().Count == 2, 2f));
+                ModuleManager.Hide(ModuleEnum.UI_FORMATION);
+                Assert.Empty(HeroManager.GetList());
                 ModuleManager.Show(ModuleEnum.UI_HERO);
                 try
                 {
@@ -808,7 +826,8 @@ namespace Game.Tests
 
         // Job 24: the secret-book screen asks for the stored books (type 2), then the installed
         // ones (type 1); its tabs follow the features open (understand 85 open, breakthrough 86 not).
-        // A stored book opens its detail, which offers it for its item row's price and installs it.
+        // A stored book opens its detail, which offers it for its item row's price and installs it; the
+        // installed book's breakthrough previews its attributes with a stored book as material.
         [Fact]
         public void SecretBooksAskForStoredThenInstalledBooksGateTheirTabsAndInstallOne()
         {
@@ -824,6 +843,7 @@ namespace Game.Tests
                 {
                     Assert.Equal(2u, boot.ExpectProto<stReqBookList_CS>(peer).type);
                     Assert.Equal(1u, boot.ExpectProto<stReqBookList_CS>(peer).type);
+                    peer.SendProto(new stAckInstalledBook_SC());
                     List<NavigateItem> tabs = ModuleManager.GetModuleByType(ModuleEnum.UI_SecretBook).transform.Find("navigateGroup").GetComponent<NavigateGroup>().ItemList;
                     Assert.True(tabs[(int)SecretBookShowPage.UNDERSTAND].GetComponent<UIButton>().enabled);
                     Assert.False(tabs[(int)SecretBookShowPage.BREAKTHROUGH].GetComponent<UIButton>().enabled);
@@ -849,6 +869,38 @@ namespace Game.Tests
                     UICamera.Tap(sell.transform.Find("cancelBtn").gameObject);
                     Click("UI_SecretBookDetialInfo(Clone)/leftPage/leftBtn");
                     Assert.Equal(12UL, boot.ExpectProto<stReqInstallBook_CS>(peer).bookid);
+
+                    // Once installed, with breakthrough open, a stored book added as material previews each base
+                    // attribute (洗髓经: life, internal attack) at the next level, by its quality's gain a level.
+                    foreach (uint[] a in new[] { new uint[] { 5, 200 }, new uint[] { 2, 20 } })
+                    {
+                        bookAttr attr = new bookAttr();
+                        attr.att_type = a[0];
+                        attr.att_value = a[1];
+                        book.baseAttr.Add(attr);
+                    }
+                    stAckUpdateSlotBook_SC installed = new stAckUpdateSlotBook_SC();
+                    installed.type = 1;
+                    installed.bookinfo = book;
+                    peer.SendProto(installed);
+                    bookInfo material = new bookInfo();
+                    material.bookid = 11;
+                    material.baseid = 7001;
+                    material.quality = 2;
+                    material.level = 1;
+                    material.exp = 60;
+                    store.bookinfo[0] = material;
+                    peer.SendProto(store);
+                    list.funcid.Add(86);
+                    peer.SendProto(list);
+                    Assert.True(boot.Run(() => AppOpenManager.Contains(86), 2f));
+                    Click("UI_SecretBook(Clone)/navigateGroup/1");
+                    SecretBookBreakthrough breakthrough = null;
+                    Assert.True(boot.Run(() => (breakthrough = grid.root.GetComponentInChildren<SecretBookBreakthrough>()) != null, 2f));
+                    Transform page = breakthrough.transform;
+                    UICamera.Tap(page.Find("btnAutoAdd").gameObject);
+                    Assert.Equal("Lv2", Label(page, "breakthroughLevel/nextLevel"));
+                    Assert.Equal(new[] { "生命", "500", "内攻", "50" }, new[] { Label(page, "attri_0"), Label(page, "attri_0/nextNum"), Label(page, "attri_1"), Label(page, "attri_1/nextNum") });
                 }
                 finally
                 {
@@ -912,7 +964,7 @@ namespace Game.Tests
         }
 
         /// <summary>5002: the equipped combo skill (none), then the heroes' records.</summary>
-        private static ByteArray HeroList(params ByteArray[] heroes)
+        internal static ByteArray HeroList(params ByteArray[] heroes)
         {
             ByteArray list = new ByteArray();
             list.WriteUnsignedInt(0);
