@@ -79,6 +79,12 @@ public class FactionSignUp : AppModule
         UIEventListener.Get(transform.Find("SingUp/Finals/button_Join").gameObject).onClick = FactionBattleManager.Instance.stRetGBPreEnter_CS;
         UIEventListener.Get(transform.Find("SingUp/Preliminaries/button_Join").gameObject).onClick = FactionBattleManager.Instance.stRetGBPreEnter_CS;
         UIEventListener.Get(transform.Find("SingUp/cheer/button_cheer").gameObject).onClick = FactionBattleManager.Instance.stReqGBCheer_CS;
+        // The phase tabs: sign-up and rules show their page here, the others ask the server, whose answer shows it.
+        UIEventListener.Get(transform.Find("tag/tagButton_0").gameObject).onClick = delegate { ShowInterface(FactionType.SINGUP); };
+        UIEventListener.Get(transform.Find("tag/tagButton_1").gameObject).onClick = FactionBattleManager.Instance.stReqGBPreRank_CS;
+        UIEventListener.Get(transform.Find("tag/tagButton_2").gameObject).onClick = FactionBattleManager.Instance.stReqGBRepeat_CS;
+        UIEventListener.Get(transform.Find("tag/tagButton_3").gameObject).onClick = FactionBattleManager.Instance.stRetGBFinal_CS;
+        UIEventListener.Get(transform.Find("tag/tagButton_4").gameObject).onClick = delegate { ShowInterface(FactionType.RULE); };
         isStopTracking = true;
 
         CloseButton.AddCloseButton(transform, Hide);

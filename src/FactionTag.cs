@@ -24,10 +24,11 @@ public class FactionTag
 
     public void SetGrey(stRetGuildBattle_SC msg)
     {
-        // Phases 0..3 are sign-up, preliminaries, second round and finals; the rule tab stays.
+        // Phases 0..3 are sign-up, preliminaries, second round and finals, as the battle's state counts them (its
+        // battle_state is the round's own state); a phase the battle has not reached is grey; the rule tab stays.
         for (int i = 0; i < root.childCount && i <= (int)FactionType.FINALS; i++)
         {
-            NguiUtil.SetGrey(root.GetChild(i).gameObject, i > msg.battle_state);
+            NguiUtil.SetGrey(root.GetChild(i).gameObject, i > msg.state);
         }
     }
 }

@@ -204,15 +204,16 @@ LAYOUTS["build"] = "id:i name:s32 resId:i type:i interactiveDis:i des:s128 inter
 LAYOUTS["battleField"] = ("name:s32 grade:i belowLevel:i upLevel:i reward:s64 draw_reward:s64 winReward:s64 mapID:i "
                           "rewardFirst:s64 rewardSecond:s64 rewardThird:s64")
 # Maps on the city's bundle, each with the city's music: the camp homes (ConfigManager.GetCampMap: processType =
-# camp; camp 1 home 137, camp 2 home 136, SceneManager.IsInSelfCampMap), the camp war's battlefields (flow 4, one
-# per battleField level bracket), the world boss (flow 8) and the eastern invasion (flow 9); the escort run (flow 5)
-# on its own road bundle (MapProcess_5 measures the road by its MeshCollider's mesh).
+# camp; camp 1 home 137, camp 2 home 136, SceneManager.IsInSelfCampMap), the camp war's battlefield (flow 4, 500 as
+# SceneManager's campWarMapId, for every battleField level bracket), the guild battle's map (flow 7, 501 as
+# MapIDEnum.menPaiZhan, which FactionBattleManager loads), the world boss (flow 8) and the eastern invasion (flow 9);
+# the escort run (flow 5) on its own road bundle (MapProcess_5 measures the road by its MeshCollider's mesh).
 WORLD_MAP = dict(resId=2000100, lightMapResId=2000100, mapMusic=101002, backToCity=100)
 ROWS.setdefault("map", []).extend([
     dict(WORLD_MAP, id=136, processType=2, mapName="武林盟"),
     dict(WORLD_MAP, id=137, processType=1, mapName="恶人谷"),
     dict(WORLD_MAP, id=500, processType=4, mapName="阵营战场"),
-    dict(WORLD_MAP, id=501, processType=4, mapName="阵营战场"),
+    dict(WORLD_MAP, id=501, processType=7, mapName="门派战"),
     dict(WORLD_MAP, id=502, processType=8, mapName="世界BOSS"),
     dict(WORLD_MAP, id=503, processType=9, mapName="东瀛入侵"),
     dict(WORLD_MAP, id=504, processType=5, mapName="押镖", resId=2000504, lightMapResId=2000504)])
@@ -259,7 +260,7 @@ ROWS.setdefault("battleField", []).extend([
     dict(name="初级战场", grade=1, belowLevel=1, upLevel=29, reward="1001:10", draw_reward="1001:20",
          winReward="1001:50", mapID=500),
     dict(name="高级战场", grade=2, belowLevel=30, upLevel=100, reward="1001:20", draw_reward="1001:40",
-         winReward="1001:100", mapID=501)])
+         winReward="1001:100", mapID=500)])
 # The calendar's world boss (119) and eastern invasion (120) (ActiveItem: enter requests), of the activity tab; and
 # the wanted posters (104: the wanted-poster NPC's dialogue shows its rewards "itemId-count;…").
 ROWS.setdefault("ActiveTotal", []).extend([

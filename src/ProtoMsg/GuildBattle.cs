@@ -972,7 +972,7 @@ namespace ProtoMsg
     public class stRetGBRepeat_SC : IExtensible
     {
         private uint _ret;
-        private uint _tree_info;
+        private readonly List<stGBTreeInfo> _tree_info = new List<stGBTreeInfo>();
         private IExtension extensionObject;
 
         [ProtoMember(1, IsRequired = false, Name = @"ret", DataFormat = DataFormat.TwosComplement), DefaultValue(default(uint))]
@@ -982,11 +982,11 @@ namespace ProtoMsg
             set { _ret = value; }
         }
 
-        [ProtoMember(2, IsRequired = false, Name = @"tree_info", DataFormat = DataFormat.TwosComplement), DefaultValue(default(uint))]
-        public uint tree_info
+        // The rematch's brackets, as the final's (GangRematchWarPage reads them as a list of stGBTreeInfo).
+        [ProtoMember(2, Name = @"tree_info", DataFormat = DataFormat.Default)]
+        public List<stGBTreeInfo> tree_info
         {
             get { return _tree_info; }
-            set { _tree_info = value; }
         }
 
         IExtension IExtensible.GetExtensionObject(bool createIfMissing)

@@ -195,10 +195,12 @@ namespace Game.Tests
 
         /// <summary>
         /// The guild battle (job 58): the server's sign-up stage opens its screen with the time left; a sign-up the
-        /// server refuses shows its reason and leaves the button, an accepted one marks the guild signed up.
+        /// server refuses shows its reason and leaves the button, an accepted one marks the guild signed up. A phase not
+        /// reached has its tab grey, which says when it opens and asks nothing; once the week is over, each phase's tab
+        /// shows its page from the server's answer: the prelims' rank, the rematch's and the final's brackets, the rules.
         /// </summary>
         [Fact]
-        public void GuildBattle_TheServersSignUpStageOpensIt_ARefusedSignUpShowsTheReason_AnAcceptedOneIsMarked()
+        public void GuildBattle_TheServersSignUpStageOpensIt_ARefusedSignUpShowsTheReason_AnAcceptedOneIsMarked_EachPhaseTabShowsItsPage()
         {
             using (Boot boot = new Boot(true))
             {
@@ -218,6 +220,77 @@ namespace Game.Tests
                 boot.Server.Push("stRetGBReg_SC ret=0");
                 Assert.True(boot.Run(() => Text(battle, "SingUp/SignUp/button/Faction_SignUpJoin/UILabel_5") == "已报名", 5f), "not signed up");
                 Assert.Equal(2, Count(sent, "stReqGBReg_CS"));
+
+                const string tab = "GUIRoot/UILayer/UI_FACTION_BATTLE(Clone)/tag/tagButton_";
+                Do("click " + tab + "1");
+                Assert.True(Popped("预赛第一轮结束即可查看"));
+                Assert.Equal(0, Count(sent, "stReqGBPreRank_CS"));
+                boot.Server.AddReply("stReqGBPreRank_CS -> stRetGBPreRank_SC ret=0 rank_list[0].name=Mine rank_list[0].ft=9000 rank_list[1].name=Rival rank_list[1].ft=7000");
+                boot.Server.AddReply("stReqGBRepeat_CS -> stRetGBRepeat_SC ret=0 tree_info[0].root=4 tree_info[0].left_group_list[0].group=1 " +
+                    "tree_info[0].left_group_list[0].guild_list[0].name=Mine tree_info[0].left_group_list[0].guild_list[1].name=Emei");
+                boot.Server.AddReply("stReqGBFinal_CS -> stRetGBFinal_SC ret=0 tree_info[0].root=3 tree_info[0].left_group_list[0].group=1 " +
+                    "tree_info[0].left_group_list[0].guild_list[0].name=Mine tree_info[0].left_group_list[0].guild_list[1].name=Wudang");
+                boot.Server.Push("stRetGuildBattle_SC battle_state=3 state=3 round=2 reg=1 rhs_name=Rival");
+                Assert.True(boot.Run(() => Text(battle = FactionBattleManager.signUp.transform, "SingUp/Finals/Rule_Finals/UILabel_kaichang") == "本周门派战已全部结束", 5f),
+                    "the week goes on");   // the screen shown anew (the one before, destroyed, takes the module's entry with it)
+                Func<string, bool> shows = line => boot.Run(() => UIScreen.Describe().Contains("UI_FACTION_BATTLE(Clone)/" + line), 5f);
+                Do("click " + tab + "1");
+                Assert.True(shows("ScoreRank/UI_FACTION_SCORE(Clone)/scroll/grid/ScoreRank(Clone)[1]/nameLabel \"Rival\""), "no prelims' rank");
+                Assert.True(shows("ScoreRank/UI_FACTION_SCORE(Clone)/scroll/grid/ScoreRank(Clone)/scoreLabel \"9000\""));
+                Do("click " + tab + "2");
+                Assert.True(shows("GangRematchWarPage(Clone)/left1/group1/vsInfoSprite1/nameTxt \"Emei\""), "no rematch");
+                Assert.DoesNotContain("ScoreRank(Clone)", UIScreen.Describe());
+                Do("click " + tab + "3");
+                Assert.True(shows("GangFinalWarPage(Clone)/left2/group1/vsInfoSprite1/nameTxt \"Wudang\""), "no final");
+                Assert.DoesNotContain("GangRematchWarPage", UIScreen.Describe());
+                Do("click " + tab + "4");
+                Assert.True(battle.Find("SignUpRule").gameObject.activeSelf);
+                Assert.StartsWith("报名规则", Text(battle, "SignUpRule/scroll/grid/UILabel_0"));
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
+        /// <summary>
+        /// The guild battle's prelims (job 58): joining shows the line-up's five groups with the server's members; the
+        /// server's call into the war takes the role to the guild battle's map (501, flow 7), whose screen shows both
+        /// guilds' scores, the role's own figures and the other guild's players there.
+        /// </summary>
+        [Fact]
+        public void GuildBattle_JoiningThePrelimsShowsTheGroups_TheWarMapShowsBothGuildsAndTheFoes()
+        {
+            using (Boot boot = new Boot(true))
+            {
+                LoginManager.Account = string.Empty;
+                LoginToCityTests.ToCity(boot, "guild58b", "guild58b");
+                const string g = " ui_info.group_list";   // the five groups; Me and Ally in group 0, Bravo in group 1
+                boot.Server.AddReply("stReqGBPreEnter_CS -> stRetGBPreEnter_SC ret=0 ui_info.round=1" + string.Concat(Enumerable.Range(0, 5).Select(i => g + "[" + i + "].group=" + i))
+                    + g + "[0].user_list[0].charid=10001" + g + "[0].user_list[0].name=Me" + g + "[0].user_list[1].charid=10002" + g + "[0].user_list[1].name=Ally"
+                    + g + "[1].user_list[0].charid=10003" + g + "[1].user_list[0].name=Bravo");
+                boot.Server.AddReply("stReqGBPreEnter_CS -> stReqEnterGB_CSC");
+                boot.Server.AddReply("stReqEnterGB_CSC -> stRetEnterGB_SC res=0 pos=2");
+                boot.Server.AddReply("stReqGBInfo_CS -> stAckGBInfo_SC status=1 left_time=300 lhs_score=310 rhs_score=90 score=25 win_match=2 morale=75 " +
+                    "lhs_name=Iron rhs_name=Mine lhs_guild=92 rhs_guild=90");
+                boot.Server.AddReply("stReqSceneUserInfo_CS -> stRetSceneUserInfo_SC suinfo[0].charid=10006 suinfo[0].name=Foe suinfo[0].baseid=2000 " +
+                    "suinfo[0].level=30 suinfo[0].guild_id=92 suinfo[0].online=1");
+                Global.ActorInfo.GuildID = 90;
+                boot.Server.Push("stRetGuildBattle_SC battle_state=0 left_time=300 state=1 round=1 reg=1 rhs_name=Iron");
+                Assert.True(boot.Run(() => Module(ModuleEnum.UI_FACTION_BATTLE) != null, 5f), "no guild battle");
+                Do("click GUIRoot/UILayer/UI_FACTION_BATTLE(Clone)/SingUp/Preliminaries/button_Join");
+                Transform lineup = null;
+                string slot = "BattleField/battleField{0}/player/player{1}/Player/Label_Name";
+                Assert.True(boot.Run(() => (lineup = Module(ModuleEnum.UI_FACTION_PRELIMINARIES)) != null
+                    && Text(lineup, string.Format(slot, 1, 2)) == "Ally", 5f), "no line-up");
+                Assert.Equal("Me", Text(lineup, string.Format(slot, 1, 1)));
+                Assert.Equal("Bravo", Text(lineup, string.Format(slot, 2, 1)));
+                Assert.Equal("麒麟", Text(lineup, "BattleField/battleField5/Sprite_color/Label_Name"));
+
+                Transform war = null;
+                Assert.True(boot.Run(() => (war = Module(ModuleEnum.UI_GangWars)) != null
+                    && UIScreen.Describe().Contains("UI_GangWars(Clone)/rightParent/extend/ScrollView/nameGrid/GangWarsPlayer(Clone)/name \"Foe\""), 15f), "no guild war map");
+                Assert.Equal(501, SceneManager.Instance.MapID);
+                Assert.Equal(7, SceneManager.Instance.ProcessType);
+                Assert.Equal(new[] { "Iron", "310", "Mine", "90", "25", "75" }, new[] { "leftGangName", "leftGangScore", "rightGangName",
+                    "rightGangScore", "personalScore", "morale" }.Select(l => Text(war, "topParent/title/" + l)));
                 LoginToCityTests.KickToLogin(boot);
             }
         }
