@@ -86,7 +86,10 @@ FIRST_FIGHT = dict(atk=100, magicAtk=100, def_=50, magicDef=50, blood=1000, spee
                    bloodCurrent=1000)
 
 ROWS = {
-    "FactionCombatRule": [dict(ID=1, TitleWords="规则", BtnWords="确定", RuleWords="")],
+    # The new guild battle's rules (job 59): one line a piece, "/" (Split.SPLIT_7) between them.
+    "FactionCombatRule": [dict(ID=1, TitleWords="规则", BtnWords="确定",
+                               RuleWords="1.准备日：掌门和长老布置正殿防守，门人在己方偏殿备战/2.战斗日：进攻对方的正殿和偏殿，击败全部防守者即占领该殿"
+                                         "/3.占领一殿获得该殿积分，战斗日结束时积分高的门派获胜/4.赛季结束时按赛季积分排名发放奖励")],
     "name": [dict(BoyName_1="云", BoyName_2="飞", GrilName_1="雪", GrilName_2="儿", nickName="小"),
              dict(BoyName_1="天", BoyName_2="行", GrilName_1="月", GrilName_2="灵", nickName="阿")],
     "loadingTips": [dict(id=1, tips="加载中，请稍候")],
@@ -113,8 +116,8 @@ ROWS = {
     # The event hub's tabs (job 75): children of ACTIVITIES (88), ordered by sortIndex.
              + [dict(id=65, condition="1-1", parentID=88, name="消费排行", sortIndex=2),
                 dict(id=80, condition="1-1", parentID=88, name="消费返利", sortIndex=1)],
-    "hero": [dict(HERO, id=2000, name="少侠", actionResId=2001, sex=1),
-             dict(HERO, id=2001, name="女侠", actionResId=2002, sex=2)],
+    "hero": [dict(HERO, id=2000, name="少侠", actionResId=2001, sex=1, type=1),
+             dict(HERO, id=2001, name="女侠", actionResId=2002, sex=2, type=1)],
     "npc": [dict(NPC, ID=i, name="侠客", actionId=2001, skillInfoStr="600001") for i in (341001, 341002, 341003)]
          + [dict(NPC, ID=i, name="山贼", actionId=2002, skillInfoStr="600001") for i in (340001, 340002, 340003, 340004)],
     # 600001 the guide NPCs' normal attack (Type 1, one combo point a hit), 610013 the guide hero's combined

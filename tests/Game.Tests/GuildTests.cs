@@ -298,10 +298,11 @@ namespace Game.Tests
         /// <summary>
         /// The new guild battle (job 59): the guild home's war row asks for the battle and its area shows both guilds,
         /// the phase and time left, and each side's rooms by the server's room ids (Xml/newguildbattle); in the
-        /// preparation phase the battle info says there is none yet.
+        /// preparation phase the battle info says there is none yet; an own room shows each defender's cell, one with a
+        /// role's own hero too; the rule button shows the rules (Conf/FactionCombatRule).
         /// </summary>
         [Fact]
-        public void NewGuildBattle_TheWarRowOpensTheAreaWithEachSidesRooms_NoBattleInfoWhilePreparing()
+        public void NewGuildBattle_TheWarRowOpensTheAreaWithEachSidesRooms_NoBattleInfoWhilePreparing_ARoomShowsItsDefenders_TheRules()
         {
             using (Boot boot = new Boot(true))
             {
@@ -320,6 +321,24 @@ namespace Game.Tests
                 Do("click GUIRoot/UILayer/UI_FACTION_COMBATAREA(Clone)/Btn3");
                 Assert.True(Popped("当前为准备日阶段，无任何对战信息"));
                 Assert.Null(Module(ModuleEnum.UI_FACTION_COMBATINFO));
+
+                // the own main hall's defenders: the first holds a role's own hero (Conf/hero 2000), the second a hero
+                const string user = " user_list[{0}].charid={1} user_list[{0}].user_name={2} user_list[{0}].pos={3} user_list[{0}].hero_list[0].baseid={4} " +
+                    "user_list[{0}].hero_list[0].pos=1 user_list[{0}].hero_list[0].name={2}Hero user_list[{0}].hero_list[0].attr.qua=3";
+                boot.Server.AddReply("stReqNewGBRoom_CS -> stRetNewGBRoom_SC ret=0 room=1 flag=0" + string.Format(user, 0, 10002, "Ally", 1, 2000)
+                    + string.Format(user, 1, 10003, "Bravo", 2, 3001));
+                Do("click GUIRoot/UILayer/UI_FACTION_COMBATAREA(Clone)/Btn6");
+                Do("click GUIRoot/UILayer/UI_FACTION_COMBATAREA(Clone)/Field/FieldPrimary1");
+                const string cell = "UI_FACTION_COMBATDEFENCE(Clone)/Cell{0}/NotEmpty/";
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains(string.Format(cell, 2) + "DefenceInfo/PlayerName \"Bravo\""), 5f), "the defenders stop");
+                Assert.Contains(string.Format(cell, 1) + "Team/Character1/Icon/NameBg/CharacterName \"AllyHero\"", UIScreen.Describe());
+                Assert.Contains(string.Format(cell, 1) + "Team/Character1/Icon/Type sprite=attack", UIScreen.Describe());
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_FACTION_COMBATDEFENCE(Clone)/CloseButtonByAuto/button [click]"), 5f), "no close button");
+                Do("click GUIRoot/UILayer/UI_FACTION_COMBATDEFENCE(Clone)/CloseButtonByAuto/button");
+                Assert.True(boot.Run(() => Module(ModuleEnum.UI_FACTION_COMBATAREA) != null, 5f), "no battle area");
+                Do("click GUIRoot/UILayer/UI_FACTION_COMBATAREA(Clone)/Btn1");
+                Assert.True(boot.Run(() => Module(ModuleEnum.UI_FACTION_COMBATRULE) != null, 5f), "no rules");
+                Assert.StartsWith("1.准备日", Text(Module(ModuleEnum.UI_FACTION_COMBATRULE), "BG/ScrollView/Label"));
                 LoginToCityTests.KickToLogin(boot);
             }
         }
