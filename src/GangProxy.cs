@@ -25,6 +25,7 @@ public class GangProxy : EventDispatcher
 		SocketManager.AddCmdListener (6553u, OnTrialInfo);
 		SocketManager.AddCmdListener (6551u, OnTrialReward);
 		SocketManager.AddCmdListener (40659u, OnDistributionReward);
+		SocketManager.AddCmdListener (6544u, OnSaodang);
 
 		ProtoManager.AddMsgListener<ProtoMsg.slItemList> (OnTrialContributionInfo);
 	}
@@ -35,6 +36,7 @@ public class GangProxy : EventDispatcher
 		SocketManager.RemoveCmdListener (6553u, OnTrialInfo);
 		SocketManager.RemoveCmdListener (6551u, OnTrialReward);
 		SocketManager.RemoveCmdListener (40659u, OnDistributionReward);
+		SocketManager.RemoveCmdListener (6544u, OnSaodang);
 
 		ProtoManager.RemoveMsgListener<ProtoMsg.slItemList> (OnTrialContributionInfo);
 	}
@@ -161,6 +163,12 @@ public class GangProxy : EventDispatcher
 			DispatchEvent (new GangEvent ("BACK_TRIAL_DISTRIBUTION_REWARD", model));
 		else
 			PopGetItem.ShowSimplePop (LanguageXml.GetLanguage ("分配失败！"), 1.5f);
+	}
+	
+
+	private void OnSaodang (BaseEvent be)
+	{
+		ModuleManager.Show (ModuleEnum.UI_GANG_TRIAL_RAIDS_RESULT_PANEL, new Cmd_6544 (((SocketEvent)be).Data), false);
 	}
 	
 	#endregion

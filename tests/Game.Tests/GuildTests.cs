@@ -131,14 +131,16 @@ namespace Game.Tests
         /// <summary>
         /// The guild trial (job 56): closed, its row names the level it opens at (Conf/appOpen 38); open, the trial
         /// shows the server's score with the guild level's score rewards (Xml/guildTrail) and the stage's drops; a sweep
-        /// below VIP 4 shows the privilege instead of sweeping; the rule button shows the trial's rules (Xml/rule.xml).
+        /// below VIP 4 shows the privilege instead of sweeping, at VIP 4 the server's sweep shows each floor's items;
+        /// the rule button shows the trial's rules (Xml/rule.xml).
         /// </summary>
         [Fact]
-        public void GuildTrial_ClosedNamesItsLevel_OpenShowsTheServersScoreAndTheLevelsRewards_ASweepNeedsVip4_TheRuleButtonShowsItsRules()
+        public void GuildTrial_ClosedNamesItsLevel_OpenShowsTheServersScoreAndTheLevelsRewards_ASweepNeedsVip4AndShowsItsFloors_TheRuleButtonShowsItsRules()
         {
             using (Boot boot = new Boot(true))
             {
-                Transform panel = GuildHome(boot, "guild56", "6552 -> 6553 uint:150 uint:1 uint:1 ubyte:0 uint:0");
+                Transform panel = GuildHome(boot, "guild56", "6552 -> 6553 uint:150 uint:1 uint:1 ubyte:0 uint:0",
+                    "6554 -> 6544 uint:3 uint:1001 uint:4 ushort:1 uint:1001 uint:2 ushort:2 uint:51001 uint:1 ushort:2");   // (item, count, floor) x3
                 boot.Server.Push("stFunOpenList funcid=67");
                 Assert.True(boot.Run(() => !AppOpenManager.Contains(38), 5f), "no open list");
                 UICamera.Tap(Row(panel, "home", "门派试炼").Find("goBtn").gameObject);
@@ -158,6 +160,17 @@ namespace Game.Tests
                 Do("click GUIRoot/UILayer/UI_GANG_TRIAL_PANEL(Clone)/saoDangBtn");
                 Assert.Contains("UI_ALERT(Clone)/label \"此功能需达到V4后开启！\"", UIScreen.Describe());
                 Assert.Equal(0, Count(sent, "<<< 6554"));
+                boot.Server.Push("6155 uint:50000 uint:0 uint:0 uint:0 uint:4 uint:0");   // VIP 4
+                Assert.True(boot.Run(() => Global.ActorInfo.VipLevel == 4, 5f), "not VIP 4");
+                Do("click GUIRoot/UILayer/UI_GANG_TRIAL_PANEL(Clone)/saoDangBtn");
+                Transform floors = null;
+                Assert.True(boot.Run(() => (floors = Module(ModuleEnum.UI_GANG_TRIAL_RAIDS_RESULT_PANEL)) != null
+                    && floors.Find("list/listPanel/listGrid").childCount == 2, 5f), "no sweep result");
+                Transform floor2 = floors.Find("list/listPanel/listGrid").GetChild(1);
+                Assert.Equal("第1关扫荡", Text(floors.Find("list/listPanel/listGrid").GetChild(0), "titleTxt"));
+                Assert.Equal("第2关扫荡", Text(floor2, "titleTxt"));
+                Assert.Equal(new[] { 1001, 51001 }, floor2.GetComponentsInChildren<ItemGrid>().Select(g => g.ItemID));
+                Do("click GUIRoot/UILayer/UI_GANG_TRIAL_RAIDS_RESULT_PANEL(Clone)/mask");
                 Do("click GUIRoot/UILayer/UI_GANG_TRIAL_PANEL(Clone)/ruleBtn");
                 Transform rules = null;
                 Assert.True(boot.Run(() => (rules = Module(ModuleEnum.UI_RULE_PANEL)) != null, 5f), "no rules");
