@@ -158,11 +158,13 @@ ROWS = {
     "battleScoreLevel": [dict(level=1, score_range=0, levelDesc="士兵"), dict(level=2, score_range=1000, levelDesc="校尉")],
     # A combo skill of the two guide heroes (job 22): attributes 7 and 8, skill 610013 up to quality 25.
     "reinforcement": [dict(ID=1, attrs="7;8", heros="2000;2001", skills="25-610013")],
-    # Get-stronger rows (job 30): two of the equipment tab (type 1), one of the hero tab (type 2); the index picks the
-    # screen its jump opens (changeStrongItem.onClickGoBtn: 101 strengthen, 103 gems, 202 hero level-up).
+    # Get-stronger rows (job 30): two of the equipment tab (type 1), one of the hero tab (type 2), one of the training tab
+    # (type 3); the index picks the screen its jump opens (changeStrongItem.onClickGoBtn: 101 strengthen, 103 gems,
+    # 202 hero level-up, 301 guild skills).
     "Stronger": [dict(index=101, type=1, name="强化装备", tips="装备越强越好", intr="可强化$次"),
                  dict(index=103, type=1, name="镶嵌宝石", tips="宝石越多越好", intr="可镶嵌$颗"),
-                 dict(index=202, type=2, name="侠客升级", tips="侠客越强越好", intr="可升级$次")],
+                 dict(index=202, type=2, name="侠客升级", tips="侠客越强越好", intr="可升级$次"),
+                 dict(index=301, type=3, name="门派技能", tips="门派技能越高越强", intr="可学习$次")],
     # Tasks (job 66): the first main task, and an achievement (sub task) to reach level 10; taskGrade "0" = no graded rewards.
     "task": [dict(taskID=1001, taskName="初入江湖", taskType=1, nextTaskID=1002, limitLevel=1, stepType=7, stepParameter="1",
                   rewardItem="1001:1", iconID=1, taskDesition="主线", taskGrade="0"),
