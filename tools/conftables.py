@@ -86,7 +86,10 @@ FIRST_FIGHT = dict(atk=100, magicAtk=100, def_=50, magicDef=50, blood=1000, spee
                    bloodCurrent=1000)
 
 ROWS = {
-    "FactionCombatRule": [dict(ID=1, TitleWords="规则", BtnWords="确定", RuleWords="")],
+    # The new guild battle's rules (job 59): one line a piece, "/" (Split.SPLIT_7) between them.
+    "FactionCombatRule": [dict(ID=1, TitleWords="规则", BtnWords="确定",
+                               RuleWords="1.准备日：掌门和长老布置正殿防守，门人在己方偏殿备战/2.战斗日：进攻对方的正殿和偏殿，击败全部防守者即占领该殿"
+                                         "/3.占领一殿获得该殿积分，战斗日结束时积分高的门派获胜/4.赛季结束时按赛季积分排名发放奖励")],
     "name": [dict(BoyName_1="云", BoyName_2="飞", GrilName_1="雪", GrilName_2="儿", nickName="小"),
              dict(BoyName_1="天", BoyName_2="行", GrilName_1="月", GrilName_2="灵", nickName="阿")],
     "loadingTips": [dict(id=1, tips="加载中，请稍候")],
@@ -113,8 +116,8 @@ ROWS = {
     # The event hub's tabs (job 75): children of ACTIVITIES (88), ordered by sortIndex.
              + [dict(id=65, condition="1-1", parentID=88, name="消费排行", sortIndex=2),
                 dict(id=80, condition="1-1", parentID=88, name="消费返利", sortIndex=1)],
-    "hero": [dict(HERO, id=2000, name="少侠", actionResId=2001, sex=1),
-             dict(HERO, id=2001, name="女侠", actionResId=2002, sex=2)],
+    "hero": [dict(HERO, id=2000, name="少侠", actionResId=2001, sex=1, type=1),
+             dict(HERO, id=2001, name="女侠", actionResId=2002, sex=2, type=1)],
     "npc": [dict(NPC, ID=i, name="侠客", actionId=2001, skillInfoStr="600001") for i in (341001, 341002, 341003)]
          + [dict(NPC, ID=i, name="山贼", actionId=2002, skillInfoStr="600001") for i in (340001, 340002, 340003, 340004)],
     # 600001 the guide NPCs' normal attack (Type 1, one combo point a hit), 610013 the guide hero's combined
@@ -157,11 +160,13 @@ ROWS = {
     "battleScoreLevel": [dict(level=1, score_range=0, levelDesc="士兵"), dict(level=2, score_range=1000, levelDesc="校尉")],
     # A combo skill of the two guide heroes (job 22): attributes 7 and 8, skill 610013 up to quality 25.
     "reinforcement": [dict(ID=1, attrs="7;8", heros="2000;2001", skills="25-610013")],
-    # Get-stronger rows (job 30): two of the equipment tab (type 1), one of the hero tab (type 2); the index picks the
-    # screen its jump opens (changeStrongItem.onClickGoBtn: 101 strengthen, 103 gems, 202 hero level-up).
+    # Get-stronger rows (job 30): two of the equipment tab (type 1), one of the hero tab (type 2), one of the training tab
+    # (type 3); the index picks the screen its jump opens (changeStrongItem.onClickGoBtn: 101 strengthen, 103 gems,
+    # 202 hero level-up, 301 guild skills).
     "Stronger": [dict(index=101, type=1, name="强化装备", tips="装备越强越好", intr="可强化$次"),
                  dict(index=103, type=1, name="镶嵌宝石", tips="宝石越多越好", intr="可镶嵌$颗"),
-                 dict(index=202, type=2, name="侠客升级", tips="侠客越强越好", intr="可升级$次")],
+                 dict(index=202, type=2, name="侠客升级", tips="侠客越强越好", intr="可升级$次"),
+                 dict(index=301, type=3, name="门派技能", tips="门派技能越高越强", intr="可学习$次")],
     # Tasks (job 66): the first main task, and an achievement (sub task) to reach level 10; taskGrade "0" = no graded rewards.
     "task": [dict(taskID=1001, taskName="初入江湖", taskType=1, nextTaskID=1002, limitLevel=1, stepType=7, stepParameter="1",
                   rewardItem="1001:1", iconID=1, taskDesition="主线", taskGrade="0"),
@@ -206,9 +211,10 @@ LAYOUTS["build"] = "id:i name:s32 resId:i type:i interactiveDis:i des:s128 inter
 LAYOUTS["battleField"] = ("name:s32 grade:i belowLevel:i upLevel:i reward:s64 draw_reward:s64 winReward:s64 mapID:i "
                           "rewardFirst:s64 rewardSecond:s64 rewardThird:s64")
 # Maps on the city's bundle, each with the city's music: the camp homes (ConfigManager.GetCampMap: processType =
-# camp; camp 1 home 137, camp 2 home 136, SceneManager.IsInSelfCampMap), the camp war's battlefields (flow 4, one
-# per battleField level bracket), the world boss (flow 8) and the eastern invasion (flow 9); the escort run (flow 5)
-# on its own road bundle (MapProcess_5 measures the road by its MeshCollider's mesh).
+# camp; camp 1 home 137, camp 2 home 136, SceneManager.IsInSelfCampMap), the camp war's battlefield (flow 4, 500 as
+# SceneManager's campWarMapId, for every battleField level bracket), the guild battle's map (flow 7, 501 as
+# MapIDEnum.menPaiZhan, which FactionBattleManager loads), the world boss (flow 8) and the eastern invasion (flow 9);
+# the escort run (flow 5) on its own road bundle (MapProcess_5 measures the road by its MeshCollider's mesh).
 WORLD_MAP = dict(resId=2000100, lightMapResId=2000100, mapMusic=101002, backToCity=100)
 ROWS.setdefault("map", []).extend([
     dict(WORLD_MAP, id=136, processType=2, mapName="武林盟"),
@@ -219,7 +225,7 @@ ROWS.setdefault("map", []).extend([
     dict(WORLD_MAP, id=133, processType=0, mapName="龟兹"),
     dict(WORLD_MAP, id=138, processType=3, mapName="苍龙岭"),
     dict(WORLD_MAP, id=500, processType=4, mapName="阵营战场"),
-    dict(WORLD_MAP, id=501, processType=4, mapName="阵营战场"),
+    dict(WORLD_MAP, id=501, processType=7, mapName="门派战"),
     dict(WORLD_MAP, id=502, processType=8, mapName="世界BOSS"),
     dict(WORLD_MAP, id=503, processType=9, mapName="东瀛入侵"),
     dict(WORLD_MAP, id=504, processType=5, mapName="押镖", resId=2000504, lightMapResId=2000504)])
@@ -266,7 +272,7 @@ ROWS.setdefault("battleField", []).extend([
     dict(name="初级战场", grade=1, belowLevel=1, upLevel=29, reward="1001:10", draw_reward="1001:20",
          winReward="1001:50", mapID=500),
     dict(name="高级战场", grade=2, belowLevel=30, upLevel=100, reward="1001:20", draw_reward="1001:40",
-         winReward="1001:100", mapID=501)])
+         winReward="1001:100", mapID=500)])
 # The calendar's world boss (119) and eastern invasion (120) (ActiveItem: enter requests), of the activity tab; and
 # the wanted posters (104: the wanted-poster NPC's dialogue shows its rewards "itemId-count;…").
 ROWS.setdefault("ActiveTotal", []).extend([

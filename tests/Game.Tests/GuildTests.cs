@@ -131,14 +131,16 @@ namespace Game.Tests
         /// <summary>
         /// The guild trial (job 56): closed, its row names the level it opens at (Conf/appOpen 38); open, the trial
         /// shows the server's score with the guild level's score rewards (Xml/guildTrail) and the stage's drops; a sweep
-        /// below VIP 4 shows the privilege instead of sweeping; the rule button shows the trial's rules (Xml/rule.xml).
+        /// below VIP 4 shows the privilege instead of sweeping, at VIP 4 the server's sweep shows each floor's items;
+        /// the rule button shows the trial's rules (Xml/rule.xml).
         /// </summary>
         [Fact]
-        public void GuildTrial_ClosedNamesItsLevel_OpenShowsTheServersScoreAndTheLevelsRewards_ASweepNeedsVip4_TheRuleButtonShowsItsRules()
+        public void GuildTrial_ClosedNamesItsLevel_OpenShowsTheServersScoreAndTheLevelsRewards_ASweepNeedsVip4AndShowsItsFloors_TheRuleButtonShowsItsRules()
         {
             using (Boot boot = new Boot(true))
             {
-                Transform panel = GuildHome(boot, "guild56", "6552 -> 6553 uint:150 uint:1 uint:1 ubyte:0 uint:0");
+                Transform panel = GuildHome(boot, "guild56", "6552 -> 6553 uint:150 uint:1 uint:1 ubyte:0 uint:0",
+                    "6554 -> 6544 uint:3 uint:1001 uint:4 ushort:1 uint:1001 uint:2 ushort:2 uint:51001 uint:1 ushort:2");   // (item, count, floor) x3
                 boot.Server.Push("stFunOpenList funcid=67");
                 Assert.True(boot.Run(() => !AppOpenManager.Contains(38), 5f), "no open list");
                 UICamera.Tap(Row(panel, "home", "门派试炼").Find("goBtn").gameObject);
@@ -158,6 +160,17 @@ namespace Game.Tests
                 Do("click GUIRoot/UILayer/UI_GANG_TRIAL_PANEL(Clone)/saoDangBtn");
                 Assert.Contains("UI_ALERT(Clone)/label \"此功能需达到V4后开启！\"", UIScreen.Describe());
                 Assert.Equal(0, Count(sent, "<<< 6554"));
+                boot.Server.Push("6155 uint:50000 uint:0 uint:0 uint:0 uint:4 uint:0");   // VIP 4
+                Assert.True(boot.Run(() => Global.ActorInfo.VipLevel == 4, 5f), "not VIP 4");
+                Do("click GUIRoot/UILayer/UI_GANG_TRIAL_PANEL(Clone)/saoDangBtn");
+                Transform floors = null;
+                Assert.True(boot.Run(() => (floors = Module(ModuleEnum.UI_GANG_TRIAL_RAIDS_RESULT_PANEL)) != null
+                    && floors.Find("list/listPanel/listGrid").childCount == 2, 5f), "no sweep result");
+                Transform floor2 = floors.Find("list/listPanel/listGrid").GetChild(1);
+                Assert.Equal("第1关扫荡", Text(floors.Find("list/listPanel/listGrid").GetChild(0), "titleTxt"));
+                Assert.Equal("第2关扫荡", Text(floor2, "titleTxt"));
+                Assert.Equal(new[] { 1001, 51001 }, floor2.GetComponentsInChildren<ItemGrid>().Select(g => g.ItemID));
+                Do("click GUIRoot/UILayer/UI_GANG_TRIAL_RAIDS_RESULT_PANEL(Clone)/mask");
                 Do("click GUIRoot/UILayer/UI_GANG_TRIAL_PANEL(Clone)/ruleBtn");
                 Transform rules = null;
                 Assert.True(boot.Run(() => (rules = Module(ModuleEnum.UI_RULE_PANEL)) != null, 5f), "no rules");
@@ -195,10 +208,12 @@ namespace Game.Tests
 
         /// <summary>
         /// The guild battle (job 58): the server's sign-up stage opens its screen with the time left; a sign-up the
-        /// server refuses shows its reason and leaves the button, an accepted one marks the guild signed up.
+        /// server refuses shows its reason and leaves the button, an accepted one marks the guild signed up. A phase not
+        /// reached has its tab grey, which says when it opens and asks nothing; once the week is over, each phase's tab
+        /// shows its page from the server's answer: the prelims' rank, the rematch's and the final's brackets, the rules.
         /// </summary>
         [Fact]
-        public void GuildBattle_TheServersSignUpStageOpensIt_ARefusedSignUpShowsTheReason_AnAcceptedOneIsMarked()
+        public void GuildBattle_TheServersSignUpStageOpensIt_ARefusedSignUpShowsTheReason_AnAcceptedOneIsMarked_EachPhaseTabShowsItsPage()
         {
             using (Boot boot = new Boot(true))
             {
@@ -218,6 +233,77 @@ namespace Game.Tests
                 boot.Server.Push("stRetGBReg_SC ret=0");
                 Assert.True(boot.Run(() => Text(battle, "SingUp/SignUp/button/Faction_SignUpJoin/UILabel_5") == "已报名", 5f), "not signed up");
                 Assert.Equal(2, Count(sent, "stReqGBReg_CS"));
+
+                const string tab = "GUIRoot/UILayer/UI_FACTION_BATTLE(Clone)/tag/tagButton_";
+                Do("click " + tab + "1");
+                Assert.True(Popped("预赛第一轮结束即可查看"));
+                Assert.Equal(0, Count(sent, "stReqGBPreRank_CS"));
+                boot.Server.AddReply("stReqGBPreRank_CS -> stRetGBPreRank_SC ret=0 rank_list[0].name=Mine rank_list[0].ft=9000 rank_list[1].name=Rival rank_list[1].ft=7000");
+                boot.Server.AddReply("stReqGBRepeat_CS -> stRetGBRepeat_SC ret=0 tree_info[0].root=4 tree_info[0].left_group_list[0].group=1 " +
+                    "tree_info[0].left_group_list[0].guild_list[0].name=Mine tree_info[0].left_group_list[0].guild_list[1].name=Emei");
+                boot.Server.AddReply("stReqGBFinal_CS -> stRetGBFinal_SC ret=0 tree_info[0].root=3 tree_info[0].left_group_list[0].group=1 " +
+                    "tree_info[0].left_group_list[0].guild_list[0].name=Mine tree_info[0].left_group_list[0].guild_list[1].name=Wudang");
+                boot.Server.Push("stRetGuildBattle_SC battle_state=3 state=3 round=2 reg=1 rhs_name=Rival");
+                Assert.True(boot.Run(() => Text(battle = FactionBattleManager.signUp.transform, "SingUp/Finals/Rule_Finals/UILabel_kaichang") == "本周门派战已全部结束", 5f),
+                    "the week goes on");   // the screen shown anew (the one before, destroyed, takes the module's entry with it)
+                Func<string, bool> shows = line => boot.Run(() => UIScreen.Describe().Contains("UI_FACTION_BATTLE(Clone)/" + line), 5f);
+                Do("click " + tab + "1");
+                Assert.True(shows("ScoreRank/UI_FACTION_SCORE(Clone)/scroll/grid/ScoreRank(Clone)[1]/nameLabel \"Rival\""), "no prelims' rank");
+                Assert.True(shows("ScoreRank/UI_FACTION_SCORE(Clone)/scroll/grid/ScoreRank(Clone)/scoreLabel \"9000\""));
+                Do("click " + tab + "2");
+                Assert.True(shows("GangRematchWarPage(Clone)/left1/group1/vsInfoSprite1/nameTxt \"Emei\""), "no rematch");
+                Assert.DoesNotContain("ScoreRank(Clone)", UIScreen.Describe());
+                Do("click " + tab + "3");
+                Assert.True(shows("GangFinalWarPage(Clone)/left2/group1/vsInfoSprite1/nameTxt \"Wudang\""), "no final");
+                Assert.DoesNotContain("GangRematchWarPage", UIScreen.Describe());
+                Do("click " + tab + "4");
+                Assert.True(battle.Find("SignUpRule").gameObject.activeSelf);
+                Assert.StartsWith("报名规则", Text(battle, "SignUpRule/scroll/grid/UILabel_0"));
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
+
+        /// <summary>
+        /// The guild battle's prelims (job 58): joining shows the line-up's five groups with the server's members; the
+        /// server's call into the war takes the role to the guild battle's map (501, flow 7), whose screen shows both
+        /// guilds' scores, the role's own figures and the other guild's players there.
+        /// </summary>
+        [Fact]
+        public void GuildBattle_JoiningThePrelimsShowsTheGroups_TheWarMapShowsBothGuildsAndTheFoes()
+        {
+            using (Boot boot = new Boot(true))
+            {
+                LoginManager.Account = string.Empty;
+                LoginToCityTests.ToCity(boot, "guild58b", "guild58b");
+                const string g = " ui_info.group_list";   // the five groups; Me and Ally in group 0, Bravo in group 1
+                boot.Server.AddReply("stReqGBPreEnter_CS -> stRetGBPreEnter_SC ret=0 ui_info.round=1" + string.Concat(Enumerable.Range(0, 5).Select(i => g + "[" + i + "].group=" + i))
+                    + g + "[0].user_list[0].charid=10001" + g + "[0].user_list[0].name=Me" + g + "[0].user_list[1].charid=10002" + g + "[0].user_list[1].name=Ally"
+                    + g + "[1].user_list[0].charid=10003" + g + "[1].user_list[0].name=Bravo");
+                boot.Server.AddReply("stReqGBPreEnter_CS -> stReqEnterGB_CSC");
+                boot.Server.AddReply("stReqEnterGB_CSC -> stRetEnterGB_SC res=0 pos=2");
+                boot.Server.AddReply("stReqGBInfo_CS -> stAckGBInfo_SC status=1 left_time=300 lhs_score=310 rhs_score=90 score=25 win_match=2 morale=75 " +
+                    "lhs_name=Iron rhs_name=Mine lhs_guild=92 rhs_guild=90");
+                boot.Server.AddReply("stReqSceneUserInfo_CS -> stRetSceneUserInfo_SC suinfo[0].charid=10006 suinfo[0].name=Foe suinfo[0].baseid=2000 " +
+                    "suinfo[0].level=30 suinfo[0].guild_id=92 suinfo[0].online=1");
+                Global.ActorInfo.GuildID = 90;
+                boot.Server.Push("stRetGuildBattle_SC battle_state=0 left_time=300 state=1 round=1 reg=1 rhs_name=Iron");
+                Assert.True(boot.Run(() => Module(ModuleEnum.UI_FACTION_BATTLE) != null, 5f), "no guild battle");
+                Do("click GUIRoot/UILayer/UI_FACTION_BATTLE(Clone)/SingUp/Preliminaries/button_Join");
+                Transform lineup = null;
+                string slot = "BattleField/battleField{0}/player/player{1}/Player/Label_Name";
+                Assert.True(boot.Run(() => (lineup = Module(ModuleEnum.UI_FACTION_PRELIMINARIES)) != null
+                    && Text(lineup, string.Format(slot, 1, 2)) == "Ally", 5f), "no line-up");
+                Assert.Equal("Me", Text(lineup, string.Format(slot, 1, 1)));
+                Assert.Equal("Bravo", Text(lineup, string.Format(slot, 2, 1)));
+                Assert.Equal("麒麟", Text(lineup, "BattleField/battleField5/Sprite_color/Label_Name"));
+
+                Transform war = null;
+                Assert.True(boot.Run(() => (war = Module(ModuleEnum.UI_GangWars)) != null
+                    && UIScreen.Describe().Contains("UI_GangWars(Clone)/rightParent/extend/ScrollView/nameGrid/GangWarsPlayer(Clone)/name \"Foe\""), 15f), "no guild war map");
+                Assert.Equal(501, SceneManager.Instance.MapID);
+                Assert.Equal(7, SceneManager.Instance.ProcessType);
+                Assert.Equal(new[] { "Iron", "310", "Mine", "90", "25", "75" }, new[] { "leftGangName", "leftGangScore", "rightGangName",
+                    "rightGangScore", "personalScore", "morale" }.Select(l => Text(war, "topParent/title/" + l)));
                 LoginToCityTests.KickToLogin(boot);
             }
         }
@@ -225,10 +311,11 @@ namespace Game.Tests
         /// <summary>
         /// The new guild battle (job 59): the guild home's war row asks for the battle and its area shows both guilds,
         /// the phase and time left, and each side's rooms by the server's room ids (Xml/newguildbattle); in the
-        /// preparation phase the battle info says there is none yet.
+        /// preparation phase the battle info says there is none yet; an own room shows each defender's cell, one with a
+        /// role's own hero too; the rule button shows the rules (Conf/FactionCombatRule).
         /// </summary>
         [Fact]
-        public void NewGuildBattle_TheWarRowOpensTheAreaWithEachSidesRooms_NoBattleInfoWhilePreparing()
+        public void NewGuildBattle_TheWarRowOpensTheAreaWithEachSidesRooms_NoBattleInfoWhilePreparing_ARoomShowsItsDefenders_TheRules()
         {
             using (Boot boot = new Boot(true))
             {
@@ -247,6 +334,24 @@ namespace Game.Tests
                 Do("click GUIRoot/UILayer/UI_FACTION_COMBATAREA(Clone)/Btn3");
                 Assert.True(Popped("当前为准备日阶段，无任何对战信息"));
                 Assert.Null(Module(ModuleEnum.UI_FACTION_COMBATINFO));
+
+                // the own main hall's defenders: the first holds a role's own hero (Conf/hero 2000), the second a hero
+                const string user = " user_list[{0}].charid={1} user_list[{0}].user_name={2} user_list[{0}].pos={3} user_list[{0}].hero_list[0].baseid={4} " +
+                    "user_list[{0}].hero_list[0].pos=1 user_list[{0}].hero_list[0].name={2}Hero user_list[{0}].hero_list[0].attr.qua=3";
+                boot.Server.AddReply("stReqNewGBRoom_CS -> stRetNewGBRoom_SC ret=0 room=1 flag=0" + string.Format(user, 0, 10002, "Ally", 1, 2000)
+                    + string.Format(user, 1, 10003, "Bravo", 2, 3001));
+                Do("click GUIRoot/UILayer/UI_FACTION_COMBATAREA(Clone)/Btn6");
+                Do("click GUIRoot/UILayer/UI_FACTION_COMBATAREA(Clone)/Field/FieldPrimary1");
+                const string cell = "UI_FACTION_COMBATDEFENCE(Clone)/Cell{0}/NotEmpty/";
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains(string.Format(cell, 2) + "DefenceInfo/PlayerName \"Bravo\""), 5f), "the defenders stop");
+                Assert.Contains(string.Format(cell, 1) + "Team/Character1/Icon/NameBg/CharacterName \"AllyHero\"", UIScreen.Describe());
+                Assert.Contains(string.Format(cell, 1) + "Team/Character1/Icon/Type sprite=attack", UIScreen.Describe());
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_FACTION_COMBATDEFENCE(Clone)/CloseButtonByAuto/button [click]"), 5f), "no close button");
+                Do("click GUIRoot/UILayer/UI_FACTION_COMBATDEFENCE(Clone)/CloseButtonByAuto/button");
+                Assert.True(boot.Run(() => Module(ModuleEnum.UI_FACTION_COMBATAREA) != null, 5f), "no battle area");
+                Do("click GUIRoot/UILayer/UI_FACTION_COMBATAREA(Clone)/Btn1");
+                Assert.True(boot.Run(() => Module(ModuleEnum.UI_FACTION_COMBATRULE) != null, 5f), "no rules");
+                Assert.StartsWith("1.准备日", Text(Module(ModuleEnum.UI_FACTION_COMBATRULE), "BG/ScrollView/Label"));
                 LoginToCityTests.KickToLogin(boot);
             }
         }
