@@ -270,7 +270,11 @@ ROWS.setdefault("ActiveTotal", []).extend([
     dict(act_id=120, name="东瀛入侵", funOpen=0, icon=1, act_type=1, constraint="1-0", open_way="2", open_time="0",
          timedesc="全天", num=1, rewardIntr="铜币", activeness=10)])
 # The wanted-poster NPC's feature (AppType.TJ_TASK: its refusal names the level it opens at).
-ROWS.setdefault("appOpen", []).extend([dict(id=42, condition="1-10", name="通缉令")])
+# The team screen's activities (teamType n is bit n-1 of a team's team_type; the list's tabs after "all" follow the
+# table's order and create a team with bits 0, 1, …, so the rows go in teamType order): 1 the team dungeon
+# (TeamFubenCreatePanel's TEATE_TYPE_Specail), 2 the wanted posters (TeamManager's ReqCreateTeam(2)).
+ROWS.setdefault("appOpen", []).extend([dict(id=57, condition="1-1", name="组队副本", teamType=1),
+                                       dict(id=42, condition="1-10", name="通缉令", teamType=2)])
 # Job 66: a main task of talking to the city's old village head (taken from him, handed in to him), and its lines
 # (NpcLogPanel: "speaker npc|show|text", "#" between lines, "$" the role's name).
 ROWS.setdefault("task", []).extend([
