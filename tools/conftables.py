@@ -472,7 +472,8 @@ ROWS.setdefault("ActiveTotal", []).extend([
     # the inn's stamina at lunch and dinner (GetPowerPanel shows the windows)
     + [dict(act_id=111, name="悦来客栈", funOpen=0, icon=1, act_type=1, constraint="1-0", open_way="1",
             open_time="12:00-14:00;18:00-20:00", timedesc="12:00-14:00 18:00-20:00", num=2, rewardIntr="体力", activeness=5)])
-# VIP levels (VipConf.Read); ConfigManager keeps a level only when powerBuyTime > 0. Free and sale packs "id:count|…".
+# VIP levels (VipConf.Read), V0-V15 as the VIP screen pages them (its backgrounds Texture1-15); ConfigManager keeps a
+# level only when powerBuyTime > 0. Free and sale packs "id:count|…".
 LAYOUTS["vip"] = ("level:i money:i dayBonus:s256 exchangeGold_count:i powerBuyTime:i fubenResetTime:i paiweiBuyTime:i "
                   "vip_fbexp:i vip_ylgold:i vip_ylcount:i vip_ZiJinCount:i vip_happyforest:i buqianTime:i bloodNum:i "
                   "atkNum:i magicAtkNum:i powerMaxNum:i shopDiscount:i freeItems:s256 peckOldPrice:i peckNewPrice:i "
@@ -482,7 +483,8 @@ ROWS.setdefault("vip", []).extend([
          vip_ylcount=3 + v, vip_ZiJinCount=5 + v, vip_happyforest=3, buqianTime=v, powerMaxNum=100, shopDiscount=100,
          freeItems="1001:%d" % (v + 1), peckOldPrice=100 * v, peckNewPrice=50 * v, saleItems="1001:%d" % (2 * v),
          privilegeDes="V%d特权：每日可购买体力%d次" % (v, 2 + v))
-    for v, m in ((0, 0), (1, 60), (2, 300))])
+    for v, m in ((0, 0), (1, 60), (2, 300), (3, 1000), (4, 2000), (5, 5000), (6, 10000), (7, 20000), (8, 30000), (9, 50000),
+                 (10, 80000), (11, 120000), (12, 200000), (13, 300000), (14, 500000), (15, 1000000))])
 # The event hub (ActivitiesPanel, job 75): ACTIVITIES itself (88, kept in the open list while a child is open) and
 # its pages by feature id (ActivitiesPanel.OnSelect), children of 88 in sortIndex order (65 and 80 are above).
 ROWS.setdefault("appOpen", []).extend(
