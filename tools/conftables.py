@@ -547,14 +547,16 @@ ROWS.setdefault("fuben", []).extend([
     dict(ID=60001, Type=4, Name="门派试炼", ChapterID=601, GroupStr="340001,1|340002,2|340003,3|340004,4",
          targetStr="340004", BattleMapID=10000, LevelLimit=1, bonus="1001:1|1001:2|1001:3")])
 # Daily tasks (taskType 3) whose "go" opens their screen (TaskPanel.executeDialory by stepType): 41 the bubble
-# box (job 62), 42 the guild turntable, 43 the guild trial.
+# box (job 62), 42 the guild turntable, 43 the guild trial, 34 the activity calendar's PvP tab (job 68).
 ROWS.setdefault("task", []).extend([
     dict(taskID=3001, taskName="泡泡传情", taskType=3, limitLevel=1, stepType=41, stepParameter="1", rewardItem="1001:1",
          iconID=1, taskDesition="日常", taskDescripe="打开泡泡盒子，回应一个泡泡", taskGrade="0"),
     dict(taskID=3002, taskName="门派转盘", taskType=3, limitLevel=1, stepType=42, stepParameter="1", rewardItem="1001:1",
          iconID=1, taskDesition="日常", taskDescripe="转动一次门派转盘", taskGrade="0"),
     dict(taskID=3003, taskName="门派试炼", taskType=3, limitLevel=1, stepType=43, stepParameter="1", rewardItem="1001:2",
-         iconID=1, taskDesition="日常", taskDescripe="挑战一次门派试炼", taskGrade="0")])
+         iconID=1, taskDesition="日常", taskDescripe="挑战一次门派试炼", taskGrade="0"),
+    dict(taskID=3004, taskName="竞技切磋", taskType=3, limitLevel=1, stepType=34, stepParameter="1", rewardItem="1001:2",
+         iconID=1, taskDesition="日常", taskDescripe="参加一次竞技玩法", taskGrade="0")])
 # Bounty (taskType 4), camp (7) and team-wanted (8) tasks (job 66). A graded task's rewardItem holds one "#" group per
 # taskGrade letter (the server's task_grade 1-5 picks S-D); stepType 30 fights the NPC that stepParameter "npc#count" names (the
 # team-wanted tracker names it: MainTaskAndTeam reads monsterID), 9 opens the hero dungeon, 47 the camp screen.
