@@ -511,6 +511,12 @@ ROWS.setdefault("ActiveNews", []).extend([
 # The heroes the 7-day gift shows (SevenGiftPanel: 1003 until the second day is claimed, then 1013), not in the handbook.
 ROWS.setdefault("hero", []).extend([dict(HERO, id=1003, name="燕青", actionResId=2001, sex=1, isOpen=0),
                                     dict(HERO, id=1013, name="花荣", actionResId=2001, sex=1, isOpen=0)])
+# The hero the daily first recharge previews (FirstRechargePanel: a day's reward item with a HeroId shows that hero and
+# its skills at the day's star in the five skill slots), not in the handbook, and its shard (Type 2001, the hero piece).
+ROWS.setdefault("hero", []).append(dict(HERO, id=97001, name="花无缺", actionResId=2001, sex=1, isOpen=0, chipId=970002,
+                                        skillIds=";".join("%d:600002-620001-630001-640001-640002" % s for s in range(1, 6))))
+ROWS.setdefault("item", []).append(dict(ID=970002, Name="花无缺碎片", Type=2001, MaxNum=999, Quality=4, UseLevel=1, Icon=2001,
+                                        Desc="侠客碎片", HeroId=97001))
 # Endless joy's stages (job 35, Xml/happy_forest.xml): their fights (fuben type 6, a chapter of their own), and the
 # damage tiers, the reward of each "tier:count" and its icon; type 3 (the coin envoy) shows coins only.
 LAYOUTS["HappyForestReward"] = "fubenID:i type:i hurt:s128 rewardNum:s128 icon:s128"
@@ -555,28 +561,28 @@ ROWS.setdefault("task", []).extend([
          iconID=1, taskDesition="日常", taskDescripe="转动一次门派转盘", taskGrade="0"),
     dict(taskID=3003, taskName="门派试炼", taskType=3, limitLevel=1, stepType=43, stepParameter="1", rewardItem="1001:2",
          iconID=1, taskDesition="日常", taskDescripe="挑战一次门派试炼", taskGrade="0"),
-    dict(taskID=3004, taskName="竞技切磋", taskType=3, limitLevel=1, stepType=34, stepParameter="1", rewardItem="1001:2",
+    dict(taskID=97006, taskName="竞技切磋", taskType=3, limitLevel=1, stepType=34, stepParameter="1", rewardItem="1001:2",
          iconID=1, taskDesition="日常", taskDescripe="参加一次竞技玩法", taskGrade="0")])
 # Bounty (taskType 4), camp (7) and team-wanted (8) tasks (job 66). A graded task's rewardItem holds one "#" group per
 # taskGrade letter (the server's task_grade 1-5 picks S-D); stepType 30 fights the NPC that stepParameter "npc#count" names (the
 # team-wanted tracker names it: MainTaskAndTeam reads monsterID), 9 opens the hero dungeon, 47 the camp screen.
 GRADED = dict(limitLevel=1, iconID=1, taskGrade="S/A/B/C/D", rewardItem="1001:10#1001:8#1001:6#1001:4#1001:2")
 ROWS.setdefault("task", []).extend([
-    dict(GRADED, taskID=4001, taskName="缉拿江洋大盗", taskType=4, stepType=30, stepParameter="380001#1", taskDesition="悬赏",
+    dict(GRADED, taskID=97001, taskName="缉拿江洋大盗", taskType=4, stepType=30, stepParameter="380001#1", taskDesition="悬赏",
          taskDescripe="击败城外的江洋大盗"),
-    dict(GRADED, taskID=4002, taskName="英雄试炼", taskType=4, stepType=9, stepParameter="1", taskDesition="悬赏",
+    dict(GRADED, taskID=97002, taskName="英雄试炼", taskType=4, stepType=9, stepParameter="1", taskDesition="悬赏",
          taskDescripe="挑战一次英雄副本"),
-    dict(GRADED, taskID=7001, taskName="切磋武林盟卫士", taskType=7, stepType=30, stepParameter="304006#1", taskDesition="阵营",
+    dict(GRADED, taskID=97003, taskName="切磋武林盟卫士", taskType=7, stepType=30, stepParameter="304006#1", taskDesition="阵营",
          taskDescripe="击败敌对阵营的卫士"),
-    dict(GRADED, taskID=7002, taskName="阵营巡视", taskType=7, stepType=47, stepParameter="1", taskDesition="阵营",
+    dict(GRADED, taskID=97004, taskName="阵营巡视", taskType=7, stepType=47, stepParameter="1", taskDesition="阵营",
          taskDescripe="查看一次阵营"),
-    dict(taskID=8001, taskName="通缉江洋大盗", taskType=8, limitLevel=1, stepType=30, stepParameter="380001#1",
+    dict(taskID=97005, taskName="通缉江洋大盗", taskType=8, limitLevel=1, stepType=30, stepParameter="380001#1",
          rewardItem="1001:5", iconID=1, taskDesition="通缉", taskDescripe="组队抓捕江洋大盗", taskGrade="0", loopId=1)])
 # A treasure map (Type 6010: CangBaotuManager seeks building 1400000 + the id's last digit) and that building on the
 # city (Xml/MapConfig.xml), of type 1: reaching it asks the server for the map's reward (6697).
-ROWS.setdefault("item", []).extend([dict(ID=60101, Name="潜龙图", Type=6010, MaxNum=99, Quality=3, UseLevel=1, Icon=60101,
+ROWS.setdefault("item", []).extend([dict(ID=970001, Name="潜龙图", Type=6010, MaxNum=99, Quality=3, UseLevel=1, Icon=970001,
                                          Desc="标记着宝藏的位置")])
-ROWS.setdefault("build", []).extend([dict(id=1400001, name="藏宝机关", resId=600005, type=1, interactiveDis=5)])
+ROWS.setdefault("build", []).extend([dict(id=1400001, name="藏宝机关", resId=970001, type=1, interactiveDis=5)])
 
 
 # ---- HUD, social and login screens (issue 18) ----
