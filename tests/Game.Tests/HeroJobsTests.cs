@@ -358,6 +358,7 @@ namespace Game.Tests
                     UICamera.Tap(grids[1].gameObject);
                     Click("UI_HERO(Clone)/tagGroup/0");
                     UICamera.Tap(panel.Find("UI_HERO_shengji(Clone)/normalHero/foodGrid/food_2/ItemGrid(Clone)").gameObject);
+                    Assert.True(boot.Run(() => ModuleManager.GetModuleByType(ModuleEnum.UI_Store_Buy) != null, 2f));   // a bundle: it loads
                     Assert.Equal("20", Label(ModuleManager.GetModuleByType(ModuleEnum.UI_Store_Buy).transform, "goldNum"));
                 }
                 finally

@@ -152,21 +152,32 @@ namespace Game.Tests
                 Pump(() => claim.activeSelf);
 
                 Assert.False(panel.Find("reward/rechargeBtn").gameObject.activeSelf);
-                List<ItemGrid> items = new List<ItemGrid>(panel.Find("itemGrid").GetComponentsInChildren<ItemGrid>());
-                Assert.Single(items);   // dayfirstrecharge.xml, day 1: 10 of item 1001
-                Assert.Equal(1001, items[0].Info.ID);
-                Assert.Equal(10, items[0].Info.Count);
+                // dayfirstrecharge.xml, day 1: 10 shards of 花无缺 (97001) and 10 of item 1001; the shard's hero shows its five
+                // skills at the day's star, and a skill's tap shows that skill.
+                Assert.Equal(new[] { "970002x10", "1001x10" }, Array.ConvertAll(panel.Find("itemGrid").GetComponentsInChildren<ItemGrid>(), g => g.Info.ID + "x" + g.Info.Count));
+                SkillGrid[] skills = panel.Find("reward/skillGrid").GetComponentsInChildren<SkillGrid>();
+                Assert.Equal(new[] { 600002, 620001, 630001, 640001, 640002 }, Array.ConvertAll(skills, g => g.SkillID));
+                UICamera.Tap(skills[1].gameObject);
+                Assert.StartsWith("破军刀", Label(ModuleManager.GetModuleByType(ModuleEnum.UI_SKILL_INFO_PANEL).transform, "nameTxt"));
+                ModuleManager.Hide(ModuleEnum.UI_SKILL_INFO_PANEL);
+                ModuleManager.Show(ModuleEnum.UI_FIRST_RECHARGE_PANEL);   // the tip hid the screen
+                ReadProto<stReqDayRechargeInfo_CS>(server);
+                server.SendProto(info);
+                screen = ModuleManager.GetModuleByType(ModuleEnum.UI_FIRST_RECHARGE_PANEL);
+                panel = screen.transform;
+                claim = panel.Find("reward/getRewardBtn").gameObject;
+                Pump(() => claim.activeSelf);
 
                 UICamera.Tap(claim);
                 Assert.Equal(1u, ReadProto<stReqGetDayRechargeRwd_CS>(server).id);
 
-                // The next day, not recharged yet: its own rewards (day 2: 10 of 1001, 2 of 21001) and the days left.
+                // The next day, not recharged yet: its own rewards (day 2: the shards, 10 of 1001, 2 of 21001) and the days left.
                 info.id = 2;
                 info.left = 1;
                 info.state = 0;
                 server.SendProto(info);
                 Pump(() => panel.Find("reward/rechargeBtn").gameObject.activeSelf);
-                Assert.Equal(new[] { "1001x10", "21001x2" }, Array.ConvertAll(panel.Find("itemGrid").GetComponentsInChildren<ItemGrid>(), g => g.Info.ID + "x" + g.Info.Count));
+                Assert.Equal(new[] { "970002x10", "1001x10", "21001x2" }, Array.ConvertAll(panel.Find("itemGrid").GetComponentsInChildren<ItemGrid>(), g => g.Info.ID + "x" + g.Info.Count));
                 Assert.StartsWith(LanguageXml.GetLanguage("再首充") + 1, Label(panel, "tipTxt"));
 
                 // Everything claimed: the screen closes itself.
@@ -327,7 +338,7 @@ namespace Game.Tests
                     Assert.Equal("50", Label(goods[1].transform, "oldPriceTf/labelPrice"));
 
                     UICamera.Tap(goods[1].transform.Find("iconBg").GetComponentInChildren<ItemGrid>().gameObject);
-                    Pump(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_Store_Buy));
+                    Pump(() => ModuleManager.GetModuleByType(ModuleEnum.UI_Store_Buy) != null);   // a bundle: it loads
                     UICamera.Tap(ModuleManager.GetModuleByType(ModuleEnum.UI_Store_Buy).transform.Find("btnBuy").gameObject);
                     stReqBuyStoreItem_CS req = ReadProto<stReqBuyStoreItem_CS>(server);
                     Assert.Equal(21001u, req.id);
@@ -497,7 +508,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Welfare_TheLevelGiftTabShowsEachConfiguredLevelAndClaimsAReachedOne()
+        public void Welfare_TheLevelAndPowerGiftTabsShowEachConfiguredGiftAndClaimAReachedOneAndTheMonthCardClaimsToday()
         {
             uint level = Global.ActorInfo.Level;
             using (Peer server = new Peer())
@@ -529,6 +540,24 @@ namespace Game.Tests
 
                     UICamera.Tap(rows[1].transform.Find("btn").gameObject);
                     Assert.Equal(10u, boot.Expect(server, 6868u).ReadUnsignedInt());
+
+                    // The power gifts (tab 4) and the month card (tab 2), pages of their own bundles, show the server's lists.
+                    stRetFtGift_SC power = new stRetFtGift_SC();
+                    power.gift.Add(new stFtGift { ft = 5000, flag = 0 });   // reached, not claimed
+                    server.SendProto(power);
+                    UICamera.Tap(panel.transform.Find("tag/tagButton_4").gameObject);
+                    Pump(() => panel.GetComponentInChildren<WelfareZhandouliGrid>() != null);
+                    Transform gift = panel.GetComponentInChildren<WelfareZhandouliGrid>().transform;
+                    Assert.Equal("5000", Label(gift, "numLabel"));   // welf.xml's power gift
+                    UICamera.Tap(gift.Find("btn").gameObject);
+                    Assert.Equal(5000u, boot.Expect(server, 6872u).ReadUnsignedInt());
+                    server.SendProto(new stAckTaoCanCardInfo_SC { leftDay = 23, type = 201, status = 0, diamond = 100 });
+                    UICamera.Tap(panel.transform.Find("tag/tagButton_2").gameObject);
+                    Pump(() => UIScreen.Describe().Contains("WELFARE_MONTH_VIP(Clone)/timeTxt \"23天\""));   // loaded
+                    Transform card = panel.transform.Find("WELFARE_MONTH_VIP(Clone)");
+                    Assert.Equal("100", Label(card, "ybTxt"));
+                    UICamera.Tap(card.Find("getBtn").gameObject);
+                    Assert.Equal(201u, boot.Expect(server, 6818u).ReadUnsignedByte());   // today's claim of the month card
                     ModuleManager.Hide(ModuleEnum.UI_WELFARE);
                 }
                 finally
@@ -646,6 +675,72 @@ namespace Game.Tests
                 }
                 finally
                 {
+                    AppOpenManager.appList.Clear();
+                    AppOpenManager.appList.AddRange(open);
+                }
+            }
+        }
+
+        // Job 75, the pages that read their shipped rows by the server's states: the fund's rows by position from 0,
+        // thanksgiving's tab k as sub_type k-1 (huikui.xml's act_type k-1), the holiday's seven online days, and the merge
+        // sale's buy screen (a bundle) that buys the sale's item.
+        [Fact]
+        public void EventHub_TheFundThanksgivingHolidayAndMergeSalePagesShowTheServersStatesOnTheirRows()
+        {
+            List<int> open = new List<int>(AppOpenManager.appList);
+            uint diamand = Global.ActorInfo.Diamand;
+            using (Peer server = new Peer())
+            {
+                try
+                {
+                    Global.ActorInfo.Diamand = 500;
+                    AppOpenManager.appList.Clear();
+                    AppOpenManager.appList.AddRange(new[] { 88, 90, 73, 104, 108 });
+                    ModuleManager.Show(ModuleEnum.UI_ACTIVITIES_PANEL);
+                    AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_ACTIVITIES_PANEL);
+                    Transform grid = panel.transform.Find("list/listPanel/listGrid");
+                    Pump(() => grid.childCount == 4);
+                    boot.ExpectProto<stReqInvestInfo_CS>(server);   // the fund, first
+                    stAckInvestInfo_SC fund = new stAckInvestInfo_SC { have_buyed = true };
+                    fund.invest_reward_state.AddRange(new uint[] { 1, 0 });   // the first reached
+                    server.SendProto(fund);
+                    Pump(() => panel.GetComponentsInChildren<OpenServerFundGrid>().Length == 2);
+                    Transform row = panel.GetComponentsInChildren<OpenServerFundGrid>()[0].transform;
+                    Assert.Equal("等级达到10级", Label(row, "nameTxt"));
+                    UICamera.Tap(row.Find("getBtn").gameObject);
+                    Assert.Equal(0u, boot.ExpectProto<stReqGetInvestReward_CS>(server).index);
+
+                    UICamera.Tap(grid.Find("2").gameObject);
+                    boot.Expect(server, 6260u);
+                    stHkContentList hk = new stHkContentList { type_class = 1 };
+                    hk.st.Add(new stHkContent { sub_type = 0, act_type = 1, act_index = 0, status = 1, value = 150 });
+                    hk.st.Add(new stHkContent { sub_type = 1, act_type = 2, act_index = 0, status = 0, value = 20 });
+                    server.SendProto(hk);
+                    Pump(() => panel.GetComponentInChildren<ThanksgivingActivityGrid>() != null);
+                    Assert.Contains("累计充值100元宝", Label(panel.GetComponentInChildren<ThanksgivingActivityGrid>().transform, "nameTxt"));
+                    Assert.Contains("btns/2/normal/Label \"累计消费\"", UIScreen.Describe());
+
+                    UICamera.Tap(grid.Find("3").gameObject);
+                    boot.ExpectProto<stReqHolidayAct_CS>(server);
+                    stRetHolidayAct_SC days = new stRetHolidayAct_SC { day = 2 };
+                    days.state_list.AddRange(new uint[] { 2, 1, 0, 0, 0, 0, 0 });
+                    server.SendProto(days);
+                    Pump(() => panel.GetComponentsInChildren<DailyOnlineGiftGrid>().Length == 7);
+
+                    UICamera.Tap(grid.Find("4").gameObject);
+                    boot.ExpectProto<stReqMergeServerItemUI_CS>(server);
+                    server.SendProto(new stRetMergeServerItemUI_SC { left_count = 4 });
+                    Pump(() => UIScreen.Describe().Contains("剩余数量：4"));
+                    UICamera.Tap(panel.transform.Find("SERVICE_COMBINE_ACTIVITY_PAGE3(Clone)/TRoot/Rule2/BtnBuy").gameObject);
+                    SpecialBuyPanel buy = null;
+                    Pump(() => (buy = UnityEngine.Object.FindObjectOfType<SpecialBuyPanel>()) != null);
+                    UICamera.Tap(buy.transform.Find("btnBuy").gameObject);
+                    Assert.Equal(21002u, boot.ExpectProto<stReqBuyMergeServerItem_CS>(server).item);   // merge_server_act.xml's item
+                    ModuleManager.Hide(ModuleEnum.UI_ACTIVITIES_PANEL);
+                }
+                finally
+                {
+                    Global.ActorInfo.Diamand = diamand;
                     AppOpenManager.appList.Clear();
                     AppOpenManager.appList.AddRange(open);
                 }
