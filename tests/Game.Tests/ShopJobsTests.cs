@@ -386,7 +386,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Tasks_TheAchievementTabListsTheServersSubTaskAndItsClaimAsksForThatTask()
+        public void Tasks_TheAchievementAndBountyTabsListTheServersTasksAndAClaimAsksForThatTask()
         {
             uint level = Global.ActorInfo.Level;
             using (Peer server = new Peer())
@@ -415,6 +415,29 @@ namespace Game.Tests
 
                     UICamera.Tap(row.transform.Find("0").gameObject);
                     Assert.Equal(2001u, boot.Expect(server, CmdConfig.CL_CS_TASK_REWARD).ReadUnsignedInt());
+
+                    // The bounty tab lists the server's bounties (Conf/task type 4), each with its grade's reward (a "#" group
+                    // per taskGrade letter); a reached one's claim asks for it.
+                    UICamera.Tap(panel.transform.Find("btnList/ToggleAward").gameObject);
+                    boot.Expect(server, 6312u);
+                    ByteArray bounty = new ByteArray();
+                    foreach (uint v in new uint[] { 3600, 5, 20, 1, 2, 3, 0 })   // time to refresh, finishes left, refresh price, …
+                        bounty.WriteUnsignedInt(v);
+                    bounty.WriteUnsignedByte(2u);
+                    foreach (uint[] t in new[] { new uint[] { 97001, 3, 2, 1 }, new uint[] { 97002, 5, 0, 0 } })   // id, grade B/D, state, progress
+                    {
+                        bounty.WriteUnsignedInt(t[0]);
+                        bounty.WriteUnsignedInt(t[1]);
+                        bounty.WriteUnsignedByte(t[2]);
+                        bounty.WriteUnsignedInt(t[3]);
+                    }
+                    server.Send(6313u, bounty);
+                    Pump(() => UIScreen.Describe().Contains("(Clone)[1]/grid/TaskpopRewardItem(Clone)/num \"X 2\""));
+                    TaskTemplate[] rows = panel.GetComponentsInChildren<TaskTemplate>();
+                    Assert.Equal("缉拿江洋大盗", Label(rows[0].transform, "taskName"));
+                    Assert.Equal("X 6", Label(rows[0].transform, "grid/TaskpopRewardItem(Clone)/num"));
+                    UICamera.Tap(rows[0].transform.Find("0").gameObject);
+                    Assert.Equal(97001u, boot.Expect(server, CmdConfig.CL_CS_TASK_REWARD).ReadUnsignedInt());
                     ModuleManager.Hide(ModuleEnum.UI_TASK);
                 }
                 finally
@@ -467,11 +490,13 @@ namespace Game.Tests
         public void ShakeForCoins_ShowsTodaysShakesAndCostAndAShakeThatLeavesTooFewIngotsGreysTheButton()
         {
             uint diamand = Global.ActorInfo.Diamand;
+            uint vip = Global.ActorInfo.VipLevel;
             using (Peer server = new Peer())
             {
                 try
                 {
                     Global.ActorInfo.Diamand = 5;
+                    Global.ActorInfo.VipLevel = 1;
                     // "Not enough coins" prompts and activity 112 open the shake screen.
                     ModuleManager.Show(ModuleEnum.UI_YAOYIYAO);
                     boot.Expect(server, 6690u);
@@ -482,7 +507,7 @@ namespace Game.Tests
                         state.WriteUnsignedInt(v);
                     server.Send(6691u, state);
                     AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_YAOYIYAO);
-                    Pump(() => Label(panel.transform, "times") == "0/3");   // ybToGold: VIP 0 shakes 3 a day
+                    Pump(() => Label(panel.transform, "times") == "0/4");   // ybToGold: VIP 1 shakes 4 a day
 
                     Assert.Equal("0", Label(panel.transform, "goldNum"));   // the first shake is free
                     Assert.Single(panel.GetComponentsInChildren<ExchangeGoldGrid>());
@@ -494,7 +519,7 @@ namespace Game.Tests
                     foreach (uint v in new uint[] { 1, 1, 2000 })   // used, multiple, coins
                         shaken.WriteUnsignedInt(v);
                     server.Send(6693u, shaken);
-                    Pump(() => Label(panel.transform, "times") == "1/3");
+                    Pump(() => Label(panel.transform, "times") == "1/4");
                     Assert.Contains("10", Label(panel.transform, "goldNum"));   // the next costs 10, more than the 5 held
                     Assert.False(shake.GetComponent<BoxCollider>().enabled);
                     Assert.Equal(2, panel.GetComponentsInChildren<ExchangeGoldGrid>().Length);
@@ -503,6 +528,7 @@ namespace Game.Tests
                 finally
                 {
                     Global.ActorInfo.Diamand = diamand;
+                    Global.ActorInfo.VipLevel = vip;
                 }
             }
         }
@@ -849,17 +875,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EndlessJoy_JoinedFromTheCalendarShowsTheEnvoysTriesAndRewardsAndASweepBelowV4AsksForVip()
+        public void EndlessJoy_JoinedFromTheCalendarShowsTheEnvoysTriesAndRewardsAndASweepBelowV4AsksForVipAtV4ForTheServer()
         {
             city.Boot.Server.AddReply("stReqAllActivityInfo_CS -> stAckActivityInfo_SC liveness_index=1 liveness_state=0,0,0,0 "
-                + "baseInfo[0].act_id=113 baseInfo[0].isOpen=true baseInfo[0].total_cnt=3 baseInfo[0].finish_cnt=2");
+                + "baseInfo[0].act_id=113 baseInfo[0].isOpen=true baseInfo[0].total_cnt=3 baseInfo[0].finish_cnt=2 "
+                + "baseInfo[1].act_id=102 baseInfo[1].isOpen=true baseInfo[1].total_cnt=5 baseInfo[1].finish_cnt=1");   // and the villa
             string envoys = "stReqHappyForestInfo_CS -> stAckHappyForestInfo_SC circle=1";
             for (int i = 0; i < 4; i++)   // the first envoy with 2 tries left; its rewards claimed and claimable
                 envoys += string.Format(" info[{0}].type={1} info[{0}].leftCnt={2} info[{0}].totalHurt=3200 info[{0}].extraReward=2,1", i, i + 1, i == 0 ? 2 : 0);
             city.Boot.Server.AddReply(envoys);
             LoginToCityTests.Do("click UI_MainMenu(Clone)/bottomParent/bottomList/wanfaBtn");
             ActiveItem item = null;
-            Assert.True(city.Boot.Run(() => (item = UnityEngine.Object.FindObjectOfType<ActiveItem>()) != null, 5f), "no calendar");
+            Func<ActiveItem> joy = () => Array.Find(UnityEngine.Object.FindObjectsOfType<ActiveItem>(), a => Label(a, "nameLabel") == "无尽之乐");
+            Assert.True(city.Boot.Run(() => (item = joy()) != null, 5f), "no calendar");
             Assert.Equal("无尽之乐", Label(item, "nameLabel"));   // ActiveTotal 113
 
             UICamera.Tap(item.transform.Find("ParticipateBtn").gameObject);
@@ -880,6 +908,58 @@ namespace Game.Tests
             UICamera.Tap(panel.transform.Find("levelUI/saoDangBtn").gameObject);
             Assert.Contains("V4", Label(UnityEngine.Object.FindObjectOfType<Alert>(), "label"));
             ModuleManager.HideAll();
+
+            // A VIP-4 role (Conf/vip's row: the villa's tries) has the calendar too, and its sweep asks the server.
+            uint vip = Global.ActorInfo.VipLevel;
+            try
+            {
+                Global.ActorInfo.VipLevel = 4;
+                ModuleManager.Show(ModuleEnum.UI_ACTIVE);   // wanfaBtn
+                Assert.True(city.Boot.Run(() => (item = joy()) != null, 5f), "no calendar at V4");
+                UICamera.Tap(item.transform.Find("ParticipateBtn").gameObject);
+                Assert.True(city.Boot.Run(() => (panel = UnityEngine.Object.FindObjectOfType<HappyForestPanel>()) != null && Label(panel, "levelUI/num") == "2/3", 5f),
+                    "no envoys at V4");
+                UICamera.Tap(panel.transform.Find("levelUI/saoDangBtn").gameObject);
+                Assert.True(SpinUntil(() => Has("<<< 6674 (22 bytes)")));
+            }
+            finally
+            {
+                Global.ActorInfo.VipLevel = vip;
+                ModuleManager.HideAll();
+            }
+        }
+
+        // Job 68: the task screen's daily task of stepType 34 (Conf/task 97006) goes to the calendar's PvP tab.
+        [Fact]
+        public void ActivityCalendar_TheTaskScreensDailyTaskOfStepType34OpensThePvpTab()
+        {
+            city.Boot.Server.AddReply("6310 -> 6311 ubyte:1 uint:97006 uint:0 ubyte:0");   // not done yet
+            city.Boot.Server.AddReply("stReqAllActivityInfo_CS -> stAckActivityInfo_SC liveness_index=1 liveness_state=0,0,0,0 "
+                + "baseInfo[0].act_id=105 baseInfo[0].isOpen=true baseInfo[0].total_cnt=5 baseInfo[0].finish_cnt=2");
+            ModuleManager.Show(ModuleEnum.UI_TASK);
+            UICamera.Tap(ModuleManager.GetModuleByType(ModuleEnum.UI_TASK).transform.Find("btnList/ToggleDialy").gameObject);
+            TaskTemplate row = null;
+            Assert.True(city.Boot.Run(() => (row = UnityEngine.Object.FindObjectOfType<TaskTemplate>()) != null && Label(row, "taskName") == "竞技切磋", 5f), "no daily task");
+            UICamera.Tap(row.transform.Find("0").gameObject);
+            ActivePanel calendar = null;
+            Assert.True(city.Boot.Run(() => (calendar = ModuleManager.GetModuleByType(ModuleEnum.UI_ACTIVE) as ActivePanel) != null
+                && calendar.CurrentPage == ActivePanel.ActiveType.JingJi, 5f), "not on the PvP tab");   // set once the list comes
+            ModuleManager.HideAll();
+        }
+
+        // Job 66: the tracker's treasure-map row (the server names the map item, Type 6010) walks the hero to the building
+        // the item's last digit names (1400001, on the city), which asks the server for the map's reward.
+        [Fact]
+        public void Tasks_TheTreasureMapRowWalksToItsBuildingWhichAsksForTheReward()
+        {
+            city.Boot.Server.Push("stFunOpenList funcid=89");
+            city.Boot.Server.Push("6331 uint:2 uint:970001");
+            TaskUIItem row = null;
+            Assert.True(city.Boot.Run(() => UIScreen.Describe().Contains("desc \"拥有藏宝图数量：2\"") && (row = Array.Find(UnityEngine.Object.FindObjectsOfType<TaskUIItem>(),
+                t => t.gameObject.activeInHierarchy && t.Info != null && t.Info.TaskUIType == TaskUIItemInfo.TASK_UI_TYPE.TASK_CangBao)) != null, 5f), "no treasure map row");
+            TaskUIItem.lastFrameTime = 0f;   // the rows' tap cooldown is static: an earlier boot's clock may have set it ahead of this one's
+            UICamera.Tap(row.gameObject);
+            Assert.True(city.Boot.Run(() => Has("<<< 6697 (4 bytes)"), 20f) || SpinUntil(() => Has("<<< 6697 (4 bytes)")), "no reward asked");
         }
 
         [Fact]

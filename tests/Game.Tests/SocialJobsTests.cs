@@ -558,7 +558,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Team_ListKeepsTeamsWithDungeonTypesAndOwnTeamTellsLeaderFromMember()
+        public void Team_ListKeepsTeamsWithDungeonTypesTheScreenNamesTheirActivitiesAndOwnTeamTellsLeaderFromMember()
         {
             Engine.GivenActor("me", 5);
             TeamManager team = TeamManager.Instance;
@@ -588,11 +588,28 @@ namespace Game.Tests
                     Assert.Single(team.AllTeamList);
                     Assert.Equal(new List<int> { 1, 3 }, team.AllTeamList[0].TeamTypeList);
 
+                    // The team screen asks again; a team's activities are named by the appOpen rows with its teamTypes (1 the
+                    // team dungeon, 2 the wanted posters), and a team made on the wanted posters' tab asks for that type only.
+                    ModuleManager.Show(ModuleEnum.UI_TEAM_PANEL);
+                    while (peer.Read(out sent) != 40506u) { }
+                    list.team_list.RemoveAt(1);
+                    list.team_list[0].team_type = 3;
+                    peer.SendProto(list);
+                    Transform screen = ModuleManager.GetModuleByType(ModuleEnum.UI_TEAM_PANEL).transform;
+                    Assert.True(boot.Run(() => screen.GetComponentInChildren<TeamInfoGrid>() != null, 5f));
+                    Assert.Equal("组队副本、通缉令", Label(screen.GetComponentInChildren<TeamInfoGrid>().transform, "activeNameTxt"));
+                    Assert.Equal("通缉令", Label(screen, "teamList/btnSprite/btnPanel/3/nameTxt"));
+                    UICamera.Tap(screen.Find("teamList/btnSprite/btnPanel/3").gameObject);
+                    UICamera.Tap(screen.Find("btn").gameObject);
+                    while (peer.Read(out sent) != 6745u) { }
+                    Assert.Equal(2u, sent.ReadUnsignedInt());   // bit 1: teamType 2
+                    ModuleManager.Hide(ModuleEnum.UI_TEAM_PANEL);
+
                     stTeamInfo mine = new stTeamInfo();
                     mine.member_list.Add(Member(9, "lead"));
                     mine.member_list.Add(Member(5, "me"));
                     peer.SendProto(mine);
-                    Peer.Pump(() => events == 2);
+                    Peer.Pump(() => events == 3);
                     Assert.True(team.IsTeamMember);
                     Assert.False(team.IsTeamLeader);
                 }
