@@ -283,7 +283,11 @@ ROWS.setdefault("ActiveTotal", []).extend([
     dict(act_id=120, name="东瀛入侵", funOpen=0, icon=1, act_type=1, constraint="1-0", open_way="2", open_time="0",
          timedesc="全天", num=1, rewardIntr="铜币", activeness=10)])
 # The wanted-poster NPC's feature (AppType.TJ_TASK: its refusal names the level it opens at).
-ROWS.setdefault("appOpen", []).extend([dict(id=42, condition="1-10", name="通缉令")])
+# The team screen's activities (teamType n is bit n-1 of a team's team_type; the list's tabs after "all" follow the
+# table's order and create a team with bits 0, 1, …, so the rows go in teamType order): 1 the team dungeon
+# (TeamFubenCreatePanel's TEATE_TYPE_Specail), 2 the wanted posters (TeamManager's ReqCreateTeam(2)).
+ROWS.setdefault("appOpen", []).extend([dict(id=57, condition="1-1", name="组队副本", teamType=1),
+                                       dict(id=42, condition="1-10", name="通缉令", teamType=2)])
 # Job 66: a main task of talking to the city's old village head (taken from him, handed in to him), and its lines
 # (NpcLogPanel: "speaker npc|show|text", "#" between lines, "$" the role's name).
 ROWS.setdefault("task", []).extend([
@@ -496,7 +500,8 @@ ROWS.setdefault("ActiveTotal", []).extend([
     # the inn's stamina at lunch and dinner (GetPowerPanel shows the windows)
     + [dict(act_id=111, name="悦来客栈", funOpen=0, icon=1, act_type=1, constraint="1-0", open_way="1",
             open_time="12:00-14:00;18:00-20:00", timedesc="12:00-14:00 18:00-20:00", num=2, rewardIntr="体力", activeness=5)])
-# VIP levels (VipConf.Read); ConfigManager keeps a level only when powerBuyTime > 0. Free and sale packs "id:count|…".
+# VIP levels (VipConf.Read), V0-V15 as the VIP screen pages them (its backgrounds Texture1-15); ConfigManager keeps a
+# level only when powerBuyTime > 0. Free and sale packs "id:count|…".
 LAYOUTS["vip"] = ("level:i money:i dayBonus:s256 exchangeGold_count:i powerBuyTime:i fubenResetTime:i paiweiBuyTime:i "
                   "vip_fbexp:i vip_ylgold:i vip_ylcount:i vip_ZiJinCount:i vip_happyforest:i buqianTime:i bloodNum:i "
                   "atkNum:i magicAtkNum:i powerMaxNum:i shopDiscount:i freeItems:s256 peckOldPrice:i peckNewPrice:i "
@@ -506,7 +511,8 @@ ROWS.setdefault("vip", []).extend([
          vip_ylcount=3 + v, vip_ZiJinCount=5 + v, vip_happyforest=3, buqianTime=v, powerMaxNum=100, shopDiscount=100,
          freeItems="1001:%d" % (v + 1), peckOldPrice=100 * v, peckNewPrice=50 * v, saleItems="1001:%d" % (2 * v),
          privilegeDes="V%d特权：每日可购买体力%d次" % (v, 2 + v))
-    for v, m in ((0, 0), (1, 60), (2, 300))])
+    for v, m in ((0, 0), (1, 60), (2, 300), (3, 1000), (4, 2000), (5, 5000), (6, 10000), (7, 20000), (8, 30000), (9, 50000),
+                 (10, 80000), (11, 120000), (12, 200000), (13, 300000), (14, 500000), (15, 1000000))])
 # The event hub (ActivitiesPanel, job 75): ACTIVITIES itself (88, kept in the open list while a child is open) and
 # its pages by feature id (ActivitiesPanel.OnSelect), children of 88 in sortIndex order (65 and 80 are above).
 ROWS.setdefault("appOpen", []).extend(
@@ -533,6 +539,12 @@ ROWS.setdefault("ActiveNews", []).extend([
 # The heroes the 7-day gift shows (SevenGiftPanel: 1003 until the second day is claimed, then 1013), not in the handbook.
 ROWS.setdefault("hero", []).extend([dict(HERO, id=1003, name="燕青", actionResId=2001, sex=1, isOpen=0),
                                     dict(HERO, id=1013, name="花荣", actionResId=2001, sex=1, isOpen=0)])
+# The hero the daily first recharge previews (FirstRechargePanel: a day's reward item with a HeroId shows that hero and
+# its skills at the day's star in the five skill slots), not in the handbook, and its shard (Type 2001, the hero piece).
+ROWS.setdefault("hero", []).append(dict(HERO, id=97001, name="花无缺", actionResId=2001, sex=1, isOpen=0, chipId=970002,
+                                        skillIds=";".join("%d:600002-620001-630001-640001-640002" % s for s in range(1, 6))))
+ROWS.setdefault("item", []).append(dict(ID=970002, Name="花无缺碎片", Type=2001, MaxNum=999, Quality=4, UseLevel=1, Icon=2001,
+                                        Desc="侠客碎片", HeroId=97001))
 # Endless joy's stages (job 35, Xml/happy_forest.xml): their fights (fuben type 6, a chapter of their own), and the
 # damage tiers, the reward of each "tier:count" and its icon; type 3 (the coin envoy) shows coins only.
 LAYOUTS["HappyForestReward"] = "fubenID:i type:i hurt:s128 rewardNum:s128 icon:s128"
@@ -569,14 +581,36 @@ ROWS.setdefault("fuben", []).extend([
     dict(ID=60001, Type=4, Name="门派试炼", ChapterID=601, GroupStr="340001,1|340002,2|340003,3|340004,4",
          targetStr="340004", BattleMapID=10000, LevelLimit=1, bonus="1001:1|1001:2|1001:3")])
 # Daily tasks (taskType 3) whose "go" opens their screen (TaskPanel.executeDialory by stepType): 41 the bubble
-# box (job 62), 42 the guild turntable, 43 the guild trial.
+# box (job 62), 42 the guild turntable, 43 the guild trial, 34 the activity calendar's PvP tab (job 68).
 ROWS.setdefault("task", []).extend([
     dict(taskID=3001, taskName="泡泡传情", taskType=3, limitLevel=1, stepType=41, stepParameter="1", rewardItem="1001:1",
          iconID=1, taskDesition="日常", taskDescripe="打开泡泡盒子，回应一个泡泡", taskGrade="0"),
     dict(taskID=3002, taskName="门派转盘", taskType=3, limitLevel=1, stepType=42, stepParameter="1", rewardItem="1001:1",
          iconID=1, taskDesition="日常", taskDescripe="转动一次门派转盘", taskGrade="0"),
     dict(taskID=3003, taskName="门派试炼", taskType=3, limitLevel=1, stepType=43, stepParameter="1", rewardItem="1001:2",
-         iconID=1, taskDesition="日常", taskDescripe="挑战一次门派试炼", taskGrade="0")])
+         iconID=1, taskDesition="日常", taskDescripe="挑战一次门派试炼", taskGrade="0"),
+    dict(taskID=97006, taskName="竞技切磋", taskType=3, limitLevel=1, stepType=34, stepParameter="1", rewardItem="1001:2",
+         iconID=1, taskDesition="日常", taskDescripe="参加一次竞技玩法", taskGrade="0")])
+# Bounty (taskType 4), camp (7) and team-wanted (8) tasks (job 66). A graded task's rewardItem holds one "#" group per
+# taskGrade letter (the server's task_grade 1-5 picks S-D); stepType 30 fights the NPC that stepParameter "npc#count" names (the
+# team-wanted tracker names it: MainTaskAndTeam reads monsterID), 9 opens the hero dungeon, 47 the camp screen.
+GRADED = dict(limitLevel=1, iconID=1, taskGrade="S/A/B/C/D", rewardItem="1001:10#1001:8#1001:6#1001:4#1001:2")
+ROWS.setdefault("task", []).extend([
+    dict(GRADED, taskID=97001, taskName="缉拿江洋大盗", taskType=4, stepType=30, stepParameter="380001#1", taskDesition="悬赏",
+         taskDescripe="击败城外的江洋大盗"),
+    dict(GRADED, taskID=97002, taskName="英雄试炼", taskType=4, stepType=9, stepParameter="1", taskDesition="悬赏",
+         taskDescripe="挑战一次英雄副本"),
+    dict(GRADED, taskID=97003, taskName="切磋武林盟卫士", taskType=7, stepType=30, stepParameter="304006#1", taskDesition="阵营",
+         taskDescripe="击败敌对阵营的卫士"),
+    dict(GRADED, taskID=97004, taskName="阵营巡视", taskType=7, stepType=47, stepParameter="1", taskDesition="阵营",
+         taskDescripe="查看一次阵营"),
+    dict(taskID=97005, taskName="通缉江洋大盗", taskType=8, limitLevel=1, stepType=30, stepParameter="380001#1",
+         rewardItem="1001:5", iconID=1, taskDesition="通缉", taskDescripe="组队抓捕江洋大盗", taskGrade="0", loopId=1)])
+# A treasure map (Type 6010: CangBaotuManager seeks building 1400000 + the id's last digit) and that building on the
+# city (Xml/MapConfig.xml), of type 1: reaching it asks the server for the map's reward (6697).
+ROWS.setdefault("item", []).extend([dict(ID=970001, Name="潜龙图", Type=6010, MaxNum=99, Quality=3, UseLevel=1, Icon=970001,
+                                         Desc="标记着宝藏的位置")])
+ROWS.setdefault("build", []).extend([dict(id=1400001, name="藏宝机关", resId=970001, type=1, interactiveDis=5)])
 
 
 # ---- HUD, social and login screens (issue 18) ----

@@ -152,21 +152,32 @@ namespace Game.Tests
                 Pump(() => claim.activeSelf);
 
                 Assert.False(panel.Find("reward/rechargeBtn").gameObject.activeSelf);
-                List<ItemGrid> items = new List<ItemGrid>(panel.Find("itemGrid").GetComponentsInChildren<ItemGrid>());
-                Assert.Single(items);   // dayfirstrecharge.xml, day 1: 10 of item 1001
-                Assert.Equal(1001, items[0].Info.ID);
-                Assert.Equal(10, items[0].Info.Count);
+                // dayfirstrecharge.xml, day 1: 10 shards of 花无缺 (97001) and 10 of item 1001; the shard's hero shows its five
+                // skills at the day's star, and a skill's tap shows that skill.
+                Assert.Equal(new[] { "970002x10", "1001x10" }, Array.ConvertAll(panel.Find("itemGrid").GetComponentsInChildren<ItemGrid>(), g => g.Info.ID + "x" + g.Info.Count));
+                SkillGrid[] skills = panel.Find("reward/skillGrid").GetComponentsInChildren<SkillGrid>();
+                Assert.Equal(new[] { 600002, 620001, 630001, 640001, 640002 }, Array.ConvertAll(skills, g => g.SkillID));
+                UICamera.Tap(skills[1].gameObject);
+                Assert.StartsWith("破军刀", Label(ModuleManager.GetModuleByType(ModuleEnum.UI_SKILL_INFO_PANEL).transform, "nameTxt"));
+                ModuleManager.Hide(ModuleEnum.UI_SKILL_INFO_PANEL);
+                ModuleManager.Show(ModuleEnum.UI_FIRST_RECHARGE_PANEL);   // the tip hid the screen
+                ReadProto<stReqDayRechargeInfo_CS>(server);
+                server.SendProto(info);
+                screen = ModuleManager.GetModuleByType(ModuleEnum.UI_FIRST_RECHARGE_PANEL);
+                panel = screen.transform;
+                claim = panel.Find("reward/getRewardBtn").gameObject;
+                Pump(() => claim.activeSelf);
 
                 UICamera.Tap(claim);
                 Assert.Equal(1u, ReadProto<stReqGetDayRechargeRwd_CS>(server).id);
 
-                // The next day, not recharged yet: its own rewards (day 2: 10 of 1001, 2 of 21001) and the days left.
+                // The next day, not recharged yet: its own rewards (day 2: the shards, 10 of 1001, 2 of 21001) and the days left.
                 info.id = 2;
                 info.left = 1;
                 info.state = 0;
                 server.SendProto(info);
                 Pump(() => panel.Find("reward/rechargeBtn").gameObject.activeSelf);
-                Assert.Equal(new[] { "1001x10", "21001x2" }, Array.ConvertAll(panel.Find("itemGrid").GetComponentsInChildren<ItemGrid>(), g => g.Info.ID + "x" + g.Info.Count));
+                Assert.Equal(new[] { "970002x10", "1001x10", "21001x2" }, Array.ConvertAll(panel.Find("itemGrid").GetComponentsInChildren<ItemGrid>(), g => g.Info.ID + "x" + g.Info.Count));
                 Assert.StartsWith(LanguageXml.GetLanguage("再首充") + 1, Label(panel, "tipTxt"));
 
                 // Everything claimed: the screen closes itself.
@@ -329,7 +340,7 @@ namespace Game.Tests
                     Assert.Equal("50", Label(goods[1].transform, "oldPriceTf/labelPrice"));
 
                     UICamera.Tap(goods[1].transform.Find("iconBg").GetComponentInChildren<ItemGrid>().gameObject);
-                    Pump(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_Store_Buy));
+                    Pump(() => ModuleManager.GetModuleByType(ModuleEnum.UI_Store_Buy) != null);   // a bundle: it loads
                     UICamera.Tap(ModuleManager.GetModuleByType(ModuleEnum.UI_Store_Buy).transform.Find("btnBuy").gameObject);
                     stReqBuyStoreItem_CS req = ReadProto<stReqBuyStoreItem_CS>(server);
                     Assert.Equal(21001u, req.id);
@@ -397,7 +408,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Tasks_TheAchievementTabListsTheServersSubTaskAndItsClaimAsksForThatTask()
+        public void Tasks_TheAchievementAndBountyTabsListTheServersTasksAndAClaimAsksForThatTask()
         {
             uint level = Global.ActorInfo.Level;
             using (Peer server = new Peer())
@@ -426,6 +437,29 @@ namespace Game.Tests
 
                     UICamera.Tap(row.transform.Find("0").gameObject);
                     Assert.Equal(2001u, boot.Expect(server, CmdConfig.CL_CS_TASK_REWARD).ReadUnsignedInt());
+
+                    // The bounty tab lists the server's bounties (Conf/task type 4), each with its grade's reward (a "#" group
+                    // per taskGrade letter); a reached one's claim asks for it.
+                    UICamera.Tap(panel.transform.Find("btnList/ToggleAward").gameObject);
+                    boot.Expect(server, 6312u);
+                    ByteArray bounty = new ByteArray();
+                    foreach (uint v in new uint[] { 3600, 5, 20, 1, 2, 3, 0 })   // time to refresh, finishes left, refresh price, …
+                        bounty.WriteUnsignedInt(v);
+                    bounty.WriteUnsignedByte(2u);
+                    foreach (uint[] t in new[] { new uint[] { 97001, 3, 2, 1 }, new uint[] { 97002, 5, 0, 0 } })   // id, grade B/D, state, progress
+                    {
+                        bounty.WriteUnsignedInt(t[0]);
+                        bounty.WriteUnsignedInt(t[1]);
+                        bounty.WriteUnsignedByte(t[2]);
+                        bounty.WriteUnsignedInt(t[3]);
+                    }
+                    server.Send(6313u, bounty);
+                    Pump(() => UIScreen.Describe().Contains("(Clone)[1]/grid/TaskpopRewardItem(Clone)/num \"X 2\""));
+                    TaskTemplate[] rows = panel.GetComponentsInChildren<TaskTemplate>();
+                    Assert.Equal("缉拿江洋大盗", Label(rows[0].transform, "taskName"));
+                    Assert.Equal("X 6", Label(rows[0].transform, "grid/TaskpopRewardItem(Clone)/num"));
+                    UICamera.Tap(rows[0].transform.Find("0").gameObject);
+                    Assert.Equal(97001u, boot.Expect(server, CmdConfig.CL_CS_TASK_REWARD).ReadUnsignedInt());
                     ModuleManager.Hide(ModuleEnum.UI_TASK);
                 }
                 finally
@@ -478,11 +512,13 @@ namespace Game.Tests
         public void ShakeForCoins_ShowsTodaysShakesAndCostAndAShakeThatLeavesTooFewIngotsGreysTheButton()
         {
             uint diamand = Global.ActorInfo.Diamand;
+            uint vip = Global.ActorInfo.VipLevel;
             using (Peer server = new Peer())
             {
                 try
                 {
                     Global.ActorInfo.Diamand = 5;
+                    Global.ActorInfo.VipLevel = 1;
                     // "Not enough coins" prompts and activity 112 open the shake screen.
                     ModuleManager.Show(ModuleEnum.UI_YAOYIYAO);
                     boot.Expect(server, 6690u);
@@ -493,7 +529,7 @@ namespace Game.Tests
                         state.WriteUnsignedInt(v);
                     server.Send(6691u, state);
                     AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_YAOYIYAO);
-                    Pump(() => Label(panel.transform, "times") == "0/3");   // ybToGold: VIP 0 shakes 3 a day
+                    Pump(() => Label(panel.transform, "times") == "0/4");   // ybToGold: VIP 1 shakes 4 a day
 
                     Assert.Equal("0", Label(panel.transform, "goldNum"));   // the first shake is free
                     Assert.Single(panel.GetComponentsInChildren<ExchangeGoldGrid>());
@@ -505,7 +541,7 @@ namespace Game.Tests
                     foreach (uint v in new uint[] { 1, 1, 2000 })   // used, multiple, coins
                         shaken.WriteUnsignedInt(v);
                     server.Send(6693u, shaken);
-                    Pump(() => Label(panel.transform, "times") == "1/3");
+                    Pump(() => Label(panel.transform, "times") == "1/4");
                     Assert.Contains("10", Label(panel.transform, "goldNum"));   // the next costs 10, more than the 5 held
                     Assert.False(shake.GetComponent<BoxCollider>().enabled);
                     Assert.Equal(2, panel.GetComponentsInChildren<ExchangeGoldGrid>().Length);
@@ -514,12 +550,13 @@ namespace Game.Tests
                 finally
                 {
                     Global.ActorInfo.Diamand = diamand;
+                    Global.ActorInfo.VipLevel = vip;
                 }
             }
         }
 
         [Fact]
-        public void Welfare_TheLevelGiftTabShowsEachConfiguredLevelAndClaimsAReachedOne()
+        public void Welfare_TheLevelAndPowerGiftTabsShowEachConfiguredGiftAndClaimAReachedOneAndTheMonthCardClaimsToday()
         {
             uint level = Global.ActorInfo.Level;
             using (Peer server = new Peer())
@@ -551,6 +588,24 @@ namespace Game.Tests
 
                     UICamera.Tap(rows[1].transform.Find("btn").gameObject);
                     Assert.Equal(10u, boot.Expect(server, 6868u).ReadUnsignedInt());
+
+                    // The power gifts (tab 4) and the month card (tab 2), pages of their own bundles, show the server's lists.
+                    stRetFtGift_SC power = new stRetFtGift_SC();
+                    power.gift.Add(new stFtGift { ft = 5000, flag = 0 });   // reached, not claimed
+                    server.SendProto(power);
+                    UICamera.Tap(panel.transform.Find("tag/tagButton_4").gameObject);
+                    Pump(() => panel.GetComponentInChildren<WelfareZhandouliGrid>() != null);
+                    Transform gift = panel.GetComponentInChildren<WelfareZhandouliGrid>().transform;
+                    Assert.Equal("5000", Label(gift, "numLabel"));   // welf.xml's power gift
+                    UICamera.Tap(gift.Find("btn").gameObject);
+                    Assert.Equal(5000u, boot.Expect(server, 6872u).ReadUnsignedInt());
+                    server.SendProto(new stAckTaoCanCardInfo_SC { leftDay = 23, type = 201, status = 0, diamond = 100 });
+                    UICamera.Tap(panel.transform.Find("tag/tagButton_2").gameObject);
+                    Pump(() => UIScreen.Describe().Contains("WELFARE_MONTH_VIP(Clone)/timeTxt \"23天\""));   // loaded
+                    Transform card = panel.transform.Find("WELFARE_MONTH_VIP(Clone)");
+                    Assert.Equal("100", Label(card, "ybTxt"));
+                    UICamera.Tap(card.Find("getBtn").gameObject);
+                    Assert.Equal(201u, boot.Expect(server, 6818u).ReadUnsignedByte());   // today's claim of the month card
                     ModuleManager.Hide(ModuleEnum.UI_WELFARE);
                 }
                 finally
@@ -674,6 +729,72 @@ namespace Game.Tests
             }
         }
 
+        // Job 75, the pages that read their shipped rows by the server's states: the fund's rows by position from 0,
+        // thanksgiving's tab k as sub_type k-1 (huikui.xml's act_type k-1), the holiday's seven online days, and the merge
+        // sale's buy screen (a bundle) that buys the sale's item.
+        [Fact]
+        public void EventHub_TheFundThanksgivingHolidayAndMergeSalePagesShowTheServersStatesOnTheirRows()
+        {
+            List<int> open = new List<int>(AppOpenManager.appList);
+            uint diamand = Global.ActorInfo.Diamand;
+            using (Peer server = new Peer())
+            {
+                try
+                {
+                    Global.ActorInfo.Diamand = 500;
+                    AppOpenManager.appList.Clear();
+                    AppOpenManager.appList.AddRange(new[] { 88, 90, 73, 104, 108 });
+                    ModuleManager.Show(ModuleEnum.UI_ACTIVITIES_PANEL);
+                    AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_ACTIVITIES_PANEL);
+                    Transform grid = panel.transform.Find("list/listPanel/listGrid");
+                    Pump(() => grid.childCount == 4);
+                    boot.ExpectProto<stReqInvestInfo_CS>(server);   // the fund, first
+                    stAckInvestInfo_SC fund = new stAckInvestInfo_SC { have_buyed = true };
+                    fund.invest_reward_state.AddRange(new uint[] { 1, 0 });   // the first reached
+                    server.SendProto(fund);
+                    Pump(() => panel.GetComponentsInChildren<OpenServerFundGrid>().Length == 2);
+                    Transform row = panel.GetComponentsInChildren<OpenServerFundGrid>()[0].transform;
+                    Assert.Equal("等级达到10级", Label(row, "nameTxt"));
+                    UICamera.Tap(row.Find("getBtn").gameObject);
+                    Assert.Equal(0u, boot.ExpectProto<stReqGetInvestReward_CS>(server).index);
+
+                    UICamera.Tap(grid.Find("2").gameObject);
+                    boot.Expect(server, 6260u);
+                    stHkContentList hk = new stHkContentList { type_class = 1 };
+                    hk.st.Add(new stHkContent { sub_type = 0, act_type = 1, act_index = 0, status = 1, value = 150 });
+                    hk.st.Add(new stHkContent { sub_type = 1, act_type = 2, act_index = 0, status = 0, value = 20 });
+                    server.SendProto(hk);
+                    Pump(() => panel.GetComponentInChildren<ThanksgivingActivityGrid>() != null);
+                    Assert.Contains("累计充值100元宝", Label(panel.GetComponentInChildren<ThanksgivingActivityGrid>().transform, "nameTxt"));
+                    Assert.Contains("btns/2/normal/Label \"累计消费\"", UIScreen.Describe());
+
+                    UICamera.Tap(grid.Find("3").gameObject);
+                    boot.ExpectProto<stReqHolidayAct_CS>(server);
+                    stRetHolidayAct_SC days = new stRetHolidayAct_SC { day = 2 };
+                    days.state_list.AddRange(new uint[] { 2, 1, 0, 0, 0, 0, 0 });
+                    server.SendProto(days);
+                    Pump(() => panel.GetComponentsInChildren<DailyOnlineGiftGrid>().Length == 7);
+
+                    UICamera.Tap(grid.Find("4").gameObject);
+                    boot.ExpectProto<stReqMergeServerItemUI_CS>(server);
+                    server.SendProto(new stRetMergeServerItemUI_SC { left_count = 4 });
+                    Pump(() => UIScreen.Describe().Contains("剩余数量：4"));
+                    UICamera.Tap(panel.transform.Find("SERVICE_COMBINE_ACTIVITY_PAGE3(Clone)/TRoot/Rule2/BtnBuy").gameObject);
+                    SpecialBuyPanel buy = null;
+                    Pump(() => (buy = UnityEngine.Object.FindObjectOfType<SpecialBuyPanel>()) != null);
+                    UICamera.Tap(buy.transform.Find("btnBuy").gameObject);
+                    Assert.Equal(21002u, boot.ExpectProto<stReqBuyMergeServerItem_CS>(server).item);   // merge_server_act.xml's item
+                    ModuleManager.Hide(ModuleEnum.UI_ACTIVITIES_PANEL);
+                }
+                finally
+                {
+                    Global.ActorInfo.Diamand = diamand;
+                    AppOpenManager.appList.Clear();
+                    AppOpenManager.appList.AddRange(open);
+                }
+            }
+        }
+
         [Fact]
         public void CdKey_AnIllegalCodeIsRefusedAndALongOneIsCutTo32BeforeItIsSent()
         {
@@ -776,17 +897,19 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EndlessJoy_JoinedFromTheCalendarShowsTheEnvoysTriesAndRewardsAndASweepBelowV4AsksForVip()
+        public void EndlessJoy_JoinedFromTheCalendarShowsTheEnvoysTriesAndRewardsAndASweepBelowV4AsksForVipAtV4ForTheServer()
         {
             city.Boot.Server.AddReply("stReqAllActivityInfo_CS -> stAckActivityInfo_SC liveness_index=1 liveness_state=0,0,0,0 "
-                + "baseInfo[0].act_id=113 baseInfo[0].isOpen=true baseInfo[0].total_cnt=3 baseInfo[0].finish_cnt=2");
+                + "baseInfo[0].act_id=113 baseInfo[0].isOpen=true baseInfo[0].total_cnt=3 baseInfo[0].finish_cnt=2 "
+                + "baseInfo[1].act_id=102 baseInfo[1].isOpen=true baseInfo[1].total_cnt=5 baseInfo[1].finish_cnt=1");   // and the villa
             string envoys = "stReqHappyForestInfo_CS -> stAckHappyForestInfo_SC circle=1";
             for (int i = 0; i < 4; i++)   // the first envoy with 2 tries left; its rewards claimed and claimable
                 envoys += string.Format(" info[{0}].type={1} info[{0}].leftCnt={2} info[{0}].totalHurt=3200 info[{0}].extraReward=2,1", i, i + 1, i == 0 ? 2 : 0);
             city.Boot.Server.AddReply(envoys);
             LoginToCityTests.Do("click UI_MainMenu(Clone)/bottomParent/bottomList/wanfaBtn");
             ActiveItem item = null;
-            Assert.True(city.Boot.Run(() => (item = UnityEngine.Object.FindObjectOfType<ActiveItem>()) != null, 5f), "no calendar");
+            Func<ActiveItem> joy = () => Array.Find(UnityEngine.Object.FindObjectsOfType<ActiveItem>(), a => Label(a, "nameLabel") == "无尽之乐");
+            Assert.True(city.Boot.Run(() => (item = joy()) != null, 5f), "no calendar");
             Assert.Equal("无尽之乐", Label(item, "nameLabel"));   // ActiveTotal 113
 
             UICamera.Tap(item.transform.Find("ParticipateBtn").gameObject);
@@ -807,6 +930,58 @@ namespace Game.Tests
             UICamera.Tap(panel.transform.Find("levelUI/saoDangBtn").gameObject);
             Assert.Contains("V4", Label(UnityEngine.Object.FindObjectOfType<Alert>(), "label"));
             ModuleManager.HideAll();
+
+            // A VIP-4 role (Conf/vip's row: the villa's tries) has the calendar too, and its sweep asks the server.
+            uint vip = Global.ActorInfo.VipLevel;
+            try
+            {
+                Global.ActorInfo.VipLevel = 4;
+                ModuleManager.Show(ModuleEnum.UI_ACTIVE);   // wanfaBtn
+                Assert.True(city.Boot.Run(() => (item = joy()) != null, 5f), "no calendar at V4");
+                UICamera.Tap(item.transform.Find("ParticipateBtn").gameObject);
+                Assert.True(city.Boot.Run(() => (panel = UnityEngine.Object.FindObjectOfType<HappyForestPanel>()) != null && Label(panel, "levelUI/num") == "2/3", 5f),
+                    "no envoys at V4");
+                UICamera.Tap(panel.transform.Find("levelUI/saoDangBtn").gameObject);
+                Assert.True(SpinUntil(() => Has("<<< 6674 (22 bytes)")));
+            }
+            finally
+            {
+                Global.ActorInfo.VipLevel = vip;
+                ModuleManager.HideAll();
+            }
+        }
+
+        // Job 68: the task screen's daily task of stepType 34 (Conf/task 97006) goes to the calendar's PvP tab.
+        [Fact]
+        public void ActivityCalendar_TheTaskScreensDailyTaskOfStepType34OpensThePvpTab()
+        {
+            city.Boot.Server.AddReply("6310 -> 6311 ubyte:1 uint:97006 uint:0 ubyte:0");   // not done yet
+            city.Boot.Server.AddReply("stReqAllActivityInfo_CS -> stAckActivityInfo_SC liveness_index=1 liveness_state=0,0,0,0 "
+                + "baseInfo[0].act_id=105 baseInfo[0].isOpen=true baseInfo[0].total_cnt=5 baseInfo[0].finish_cnt=2");
+            ModuleManager.Show(ModuleEnum.UI_TASK);
+            UICamera.Tap(ModuleManager.GetModuleByType(ModuleEnum.UI_TASK).transform.Find("btnList/ToggleDialy").gameObject);
+            TaskTemplate row = null;
+            Assert.True(city.Boot.Run(() => (row = UnityEngine.Object.FindObjectOfType<TaskTemplate>()) != null && Label(row, "taskName") == "竞技切磋", 5f), "no daily task");
+            UICamera.Tap(row.transform.Find("0").gameObject);
+            ActivePanel calendar = null;
+            Assert.True(city.Boot.Run(() => (calendar = ModuleManager.GetModuleByType(ModuleEnum.UI_ACTIVE) as ActivePanel) != null
+                && calendar.CurrentPage == ActivePanel.ActiveType.JingJi, 5f), "not on the PvP tab");   // set once the list comes
+            ModuleManager.HideAll();
+        }
+
+        // Job 66: the tracker's treasure-map row (the server names the map item, Type 6010) walks the hero to the building
+        // the item's last digit names (1400001, on the city), which asks the server for the map's reward.
+        [Fact]
+        public void Tasks_TheTreasureMapRowWalksToItsBuildingWhichAsksForTheReward()
+        {
+            city.Boot.Server.Push("stFunOpenList funcid=89");
+            city.Boot.Server.Push("6331 uint:2 uint:970001");
+            TaskUIItem row = null;
+            Assert.True(city.Boot.Run(() => UIScreen.Describe().Contains("desc \"拥有藏宝图数量：2\"") && (row = Array.Find(UnityEngine.Object.FindObjectsOfType<TaskUIItem>(),
+                t => t.gameObject.activeInHierarchy && t.Info != null && t.Info.TaskUIType == TaskUIItemInfo.TASK_UI_TYPE.TASK_CangBao)) != null, 5f), "no treasure map row");
+            TaskUIItem.lastFrameTime = 0f;   // the rows' tap cooldown is static: an earlier boot's clock may have set it ahead of this one's
+            UICamera.Tap(row.gameObject);
+            Assert.True(city.Boot.Run(() => Has("<<< 6697 (4 bytes)"), 20f) || SpinUntil(() => Has("<<< 6697 (4 bytes)")), "no reward asked");
         }
 
         [Fact]
