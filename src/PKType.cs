@@ -1,8 +1,9 @@
 /// <summary>
-/// Enemy types of a battle started at an NPC: alone, or with the team.
+/// Enemy types of a battle started at an NPC: a stage's own fight, or a boss-dungeon map's other
+/// monsters, fought as wild monsters (BattleEnemyType.WILD_MONSTER).
 /// </summary>
 public class PKType
 {
     public const int PVE = 1;
-    public const int PVEN = 4;
+    public const int PVEN = 9;
 }

@@ -226,7 +226,7 @@ ROWS.setdefault("npc", []).extend([
     dict(WORLD_NPC, ID=305001, name="捕头", funcType=25),
     dict(WORLD_NPC, ID=305002, name="试炼官", funcType=17),
     dict(WORLD_NPC, ID=305003, name="讨伐使", funcType=18),
-    dict(WORLD_NPC, ID=380001, name="江洋大盗", funcType=10, fubenId=10000, actionId=2002),
+    dict(WORLD_NPC, ID=380001, name="江洋大盗", funcType=10, fubenId=91002, actionId=2002),
     dict(WORLD_NPC, ID=303002, name="谷主", camp=1, funcType=9),
     dict(WORLD_NPC, ID=304002, name="盟主", camp=2, funcType=9),
     dict(WORLD_NPC, ID=303003, name="追杀榜", camp=1, funcType=13),
@@ -237,6 +237,9 @@ ROWS.setdefault("npc", []).extend([
     dict(WORLD_NPC, ID=308001, name="世界BOSS", funcType=29),
     dict(WORLD_NPC, ID=307001, name="东瀛首领", funcType=22),
     dict(WORLD_NPC, ID=307002, name="东瀛精英", funcType=21)])
+# The criminal's fight (Npc.setCurrentLevelFuben puts the level band in its id's third digit: 0 below level 20), not the
+# guide battle's stage (10000), whose fight takes the guide's own team.
+ROWS.setdefault("fuben", []).extend([dict(STAGE, ID=91002, Name="江洋大盗", ChapterID=9102)])
 # The other camp's NPCs' fights (one stage each, a chapter of their own; CampManager puts the server's figures on the
 # NPC's own row, the third digit of the id taking the level bracket).
 ROWS.setdefault("fuben", []).extend([dict(ID=i, Name="阵营挑战", GroupStr="340001,1", ChapterID=360, targetStr="340001",
@@ -281,8 +284,12 @@ ROWS.setdefault("taskDialog", []).extend([
          submitDialog="300001|1|不错，$，这是给你的。")])
 # The boss dungeon (job 32, map 106, flow 6): its monster stands for story stage 10104 (FubenEnterPanel walks to the
 # monster of an NPC row naming the stage as fubenId, on the map Xml/MapConfig.xml puts it on), and the revive pill
-# the death panel counts (BattleDieRebornPanel).
-ROWS.setdefault("npc", []).extend([dict(WORLD_NPC, ID=342001, name="山寨头目", funcType=6, fubenId=10104, actionId=2002)])
+# the death panel counts (BattleDieRebornPanel). The stage is fought and finished (6202, 6204) at its boss, a world-boss
+# monster (NpcFuncType.worldBossMonster, 20); the monster before him is fought as a wild one (PKType.PVEN), a fight of
+# its own (one NPC to a fight: ConfigManager.ParseNpcConf).
+ROWS.setdefault("npc", []).extend([dict(WORLD_NPC, ID=342001, name="山寨头目", funcType=6, fubenId=91001, actionId=2002),
+                                   dict(WORLD_NPC, ID=910001, name="山寨寨主", funcType=20, fubenId=10104, actionId=2002)])
+ROWS.setdefault("fuben", []).extend([dict(STAGE, ID=91001, Name="山寨头目", ChapterID=9101)])
 ROWS.setdefault("item", []).extend([dict(ID=102001, Name="复活药", Type=1, MaxNum=999, Quality=2, UseLevel=1, Icon=102001,
                                          Desc="副本中死亡后原地复活")])
 

@@ -17,8 +17,8 @@ namespace ProtoMsg
     {
         [ProtoEnum(Name = @"CampCreep_Type", Value = 8)]
         CampCreep_Type = 8,
-        [ProtoEnum(Name = @"CampNpc_Type", Value = 10)]
-        CampNpc_Type = 10
+        [ProtoEnum(Name = @"CampNpc_Type", Value = 20)]
+        CampNpc_Type = 20
     }
 
     [ProtoContract(Name = @"StatisticsType")]
