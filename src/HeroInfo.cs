@@ -129,8 +129,8 @@ public class HeroInfo
     }
 
     /// <summary>
-    /// The name set on this hero; otherwise the actor's role name for the actor, or the hero
-    /// table's name.
+    /// The name set on this hero; otherwise the role name for the player's own actor hero
+    /// (Global.ActorHeroInfo), or the hero table's name.
     /// </summary>
     public string Name
     {
@@ -138,7 +138,7 @@ public class HeroInfo
         {
             if (!string.IsNullOrEmpty(name))
                 return name;
-            if (IsActor(HeroID) && Global.ActorInfo != null)
+            if (IsActor(HeroID) && Global.ActorInfo != null && Global.ActorHeroInfo != null && ID == Global.ActorHeroInfo.ID)
                 return Global.ActorInfo.UserName;
             ConfigManager conf = SingletonInstance<ConfigManager>.Instance;
             if (conf.heroConfMap != null && conf.heroConfMap.ContainsKey(HeroID))
