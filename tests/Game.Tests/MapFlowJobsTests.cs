@@ -14,8 +14,12 @@ namespace Game.Tests
     /// </summary>
     public class MapFlowJobsTests
     {
+        // Job 32: map 106 is a flow-6 map, entered from its story stage 10104 (the stage of its boss, Conf/npc 910001). Its
+        // monster (342001) is fought as a wild one: a loss marks the hero not alive (the server answers the mark), so he
+        // comes back dead and is offered revival; revived, the monster fights him again, and a win takes it off the map.
+        // The boss's fight is the stage's own: its win is reported (6204) and the server's result shown.
         [Fact]
-        public void BossDungeon_EnteringDeadShowsTheRevivePanelAndAnAcceptedReviveRaisesTheHero()
+        public void BossDungeon_TheMonstersLossRevivesAndItsWinClearsTheWayToTheBossWhoseWinFinishesTheStage()
         {
             LoginManager.Account = string.Empty;
             using (Boot boot = new Boot(true))
@@ -24,32 +28,63 @@ namespace Game.Tests
                 boot.Server.AddReply("stReqSceneUserInfo_CS -> stFunOpenList funcid=52");   // the dungeon button shows
                 boot.Server.AddReply("6200 -> 6201 uint:1 uint:10104 uint:0 uint:5 uint:0");   // story stage 10104, 5 tries
                 boot.Server.AddReply("6200 -> 6209 uint:0");
+                boot.Server.AddReply("6202 -> 6203 ubyte:0 uint:10104");
+                boot.Server.AddReply("6204 -> 6205 uint:10104 uint:2 uint:70 uint:80 uint:90 ubyte:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0");
                 LoginToCityTests.ToCity(boot, "fuben32", "fuben32");
-
-                // map 106 is a flow-6 map: the story stage whose monster stands there (Conf/npc 342001) leads there
-                // alive; a battle lost there marks the hero not alive, and the way back (BackToCity returns to an
-                // unfinished dungeon) kills the hero and offers revival
+                List<string> sent = CityJobsTests.Logged(boot);
                 Assert.True(boot.Run(() => MainMenu.Instance.transform.Find("bottomParent/bottomList/fubenBtn").gameObject.activeSelf, 5f), "no dungeon button");
                 LoginToCityTests.Do("click UI_MainMenu(Clone)/bottomParent/bottomList/fubenBtn");
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_PT_FUBEN(Clone)[3]/Panel/nameLabel \"山寨后山\""), 5f), "no stage");
                 LoginToCityTests.Do("click GUIRoot/UILayer/UI_FUBEN(Clone)/pt/ptRoot/UI_PT_FUBEN(Clone)[3]");
                 LoginToCityTests.Do("click GUIRoot/UILayer/UI_FUBEN_ENTER(Clone)/enterButton");
                 Assert.True(boot.Run(() => SceneManager.Instance.MapID == 106 && SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 10f), "not in the dungeon");
-                SceneManager.Instance.Load(10000, SceneEnum.BATTLE);
-                Assert.True(boot.Run(() => SceneManager.Instance.Scene is BattleScene, 10f), "no battle");
-                boot.Server.Push("6782 uint:" + (int)BufferEnum.IS_PLAYER_NOT_ALIVE + " bool:true");   // the server marks the loss
-                Assert.True(boot.Run(() => BufferManager.GetBuffer(BufferEnum.IS_PLAYER_NOT_ALIVE), 5f), "no mark");
-                SceneManager.Instance.BackToCity();
-                Assert.True(boot.Run(() => SceneManager.Instance.MapID == 106 && ModuleManager.CheckModuleIsShow(ModuleEnum.UI_BattleDieReborn), 10f), "no revive panel");
-                Assert.True(PlayerManager.Instance.HeroPlayer.IsDead());
 
-                // revive: the server answers 6214 with 6215 result 0
+                // the monster, 7.32 ahead, against a line-up of 30 blood: lost
+                LoginToCityTests.Do("wait 1");
+                LoginToCityTests.Do("click MainCamera");
+                LineUp(boot, sent, 1, 30);
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is BattleScene, 20f), "no fight");
+                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_MonsterBattleResult), 60f), "no result of the lost fight");
+                boot.Server.Push("6782 uint:" + (int)BufferEnum.IS_PLAYER_NOT_ALIVE + " bool:true");   // the server takes the mark (6783)
+                Assert.True(boot.Run(() => SceneManager.Instance.MapID == 106 && ModuleManager.CheckModuleIsShow(ModuleEnum.UI_BattleDieReborn), 20f), "no revive panel");
+                Assert.True(PlayerManager.Instance.HeroPlayer.IsDead());
                 boot.Server.AddReply("6214 -> 6215 uint:0 uint:0");
+                boot.Server.AddReply("6214 -> 6782 uint:" + (int)BufferEnum.IS_PLAYER_NOT_ALIVE + " bool:false");   // and clears the mark
                 LoginToCityTests.Do("click GUIRoot/UILayer/UI_BattleDieReborn(Clone)/rebornBtn");
                 Assert.True(boot.Run(() => !ModuleManager.CheckModuleIsShow(ModuleEnum.UI_BattleDieReborn), 5f), "revive panel still up");
                 Assert.False(PlayerManager.Instance.HeroPlayer.IsDead());
+
+                // revived at the spawn, a tap on the monster fights it again, now with 900 blood each: won, it is gone from the map
+                LoginToCityTests.Do("click MainCamera");
+                LineUp(boot, sent, 2, 900);
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is BattleScene, 20f), "no fight");
+                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_MonsterBattleResult), 150f), "no result of the won fight");
+                Assert.True(boot.Run(() => SceneManager.Instance.MapID == 106 && SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 20f), "not back");
+                LoginToCityTests.Do("wait 1");
+                Assert.Null(NpcManager.Instance.GetNpc(342001));
+
+                // a step on, a tap on the boss behind it: the stage's fight, reported and its result shown
+                LoginToCityTests.Do("click MainCamera");
+                LoginToCityTests.Do("wait 3");
+                LoginToCityTests.Do("click MainCamera");
+                LineUp(boot, sent, 3, 900);
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is BattleScene, 20f), "no fight");
+                Assert.True(boot.Run(() => CityJobsTests.Has(sent, "<<< 6204"), 150f), "no finish");
+                LineUp(boot, sent, 4, 900);
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_BATTLE_RESULT(Clone)/WinSprite/oldReward/num \"90\""), 10f), "no stage result");
+                LoginToCityTests.Do("click GUIRoot/UILayer/UI_BATTLE_RESULT(Clone)/Bg1");
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 20f), "no way back");
                 LoginToCityTests.KickToLogin(boot);
             }
+        }
+
+        /// <summary>The nth request for the line-up (5001, before each fight and by the result screen) is answered with two heroes of that blood.</summary>
+        private static void LineUp(Boot boot, List<string> sent, int nth, int blood)
+        {
+            Assert.True(boot.Run(() => { lock (sent) return sent.FindAll(l => l.Contains("<<< 5001")).Count == nth; }, 10f), "no line-up request " + nth);
+            string hero = " uint:2000 uint:10 uint:1 uint:7 uint:1 ulong:0 ulong:0 uint:5000 uint:" + blood + " uint:" + blood
+                + " uint:3000 uint:10 uint:11 uint:12 uint:13 uint:14 uint:15 uint:16 uint:17 uint:1 uint:600001";
+            boot.Server.Push("5002 uint:0 uint:2 ulong:1" + hero + " ulong:2" + hero.Replace("uint:2000 uint:10 uint:1 uint:7 uint:1 ", "uint:2001 uint:8 uint:1 uint:7 uint:2 "));
         }
 
         // Job 32's escort run (flow 5): the server moves the hero to the escort map, where he walks on along a road
