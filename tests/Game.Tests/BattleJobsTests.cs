@@ -194,44 +194,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SkillArena_OwnRankFromServerFillsTheInfoAndAsksForOpponents()
-        {
-            using (Peer peer = new Peer())
-            {
-                Engine.GivenActor("竞技者", 9002);
-                QualifyingPanel panel = booted.Show<QualifyingPanel>(ModuleEnum.UI_Qualifying);
-                Expect(peer, "6220");
-                ByteArray mine = new ByteArray();
-                foreach (uint v in new uint[] { 12, 300, 0, 0, 4, 5000, 0 })   // rank, score, cost, diamond, tries left, power, bought
-                    mine.WriteUnsignedInt(v);
-                mine.WriteUnsignedByte(0u);   // score reward not taken
-                mine.WriteUnsignedInt(0u);
-                peer.Send(6221u, mine);
-                Transform info = panel.transform.Find("Layer/info/0");
-                booted.Run(() => info.Find("rank").GetComponent<UILabel>().text == "12");
-                Expect(peer, "6224");   // the opponents follow the own rank
-                Assert.Equal("5000", info.Find("force").GetComponent<UILabel>().text);
-                Assert.Equal("竞技者", info.Find("name").GetComponent<UILabel>().text);
-                Assert.Equal("剩余次数:4", panel.transform.Find("Layer/topContainer/shengyucishu/UILabel_39").GetComponent<UILabel>().text);
-
-                // A young server's opponents, three robots (type 0): each shows its rank bracket's fight (Conf/robitRank).
-                ByteArray robots = Bytes(0, 0, 3);
-                foreach (uint rank in new uint[] { 15, 60, 150 })
-                {
-                    robots.WriteUnsignedByte(0u);
-                    robots.WriteUnsignedInt(rank);
-                    robots.WriteUnsignedLong(0ul);
-                }
-                peer.Send(6225u, robots);
-                Transform third = panel.transform.Find("Layer/info/3");
-                booted.Run(() => third.Find("rank").GetComponent<UILabel>().text == "150");
-                Assert.Equal(new[] { "擂台高手", "擂台高手", "擂台新秀" }, new[] { 1, 2, 3 }.Select(i => panel.transform.Find("Layer/info/" + i + "/name").GetComponent<UILabel>().text));
-                Assert.Equal("1650", third.Find("force").GetComponent<UILabel>().text);   // three bandits' stats by sysMassive's fight_point_coe
-                ModuleManager.Hide(ModuleEnum.UI_Qualifying);
-            }
-        }
-
-        [Fact]
         public void MatchBattle_TheThreeRepliesFillTheWeekAndBadgeAndShowTheMatchButton()
         {
             using (Peer peer = new Peer())

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -189,6 +190,64 @@ namespace Game.Tests
                 Assert.Equal(3, reward.Info.Count);
                 Assert.Equal("60", Label(result, "WinSprite/oldReward/num"));
                 Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene && ModuleManager.CheckModuleIsShow(ModuleEnum.UI_TEAM_FUBEN_PANEL), 30f), "not back at the team dungeon");
+                KickToLogin(boot);
+            }
+        }
+
+        /// <summary>
+        /// The ranked duel (job 40) from the calendar's 技巧竞技: the own rank from the server (6221) and the robots the
+        /// server names (6225, type 0: each shows its rank bracket's fight, Conf/robitRank, its power by sysMassive's
+        /// fight_point_coe); a robot challenged (6226 -> 6227) is fought on its fight (enemy type 4), and the win shows
+        /// the duel's result, asks the server for it (6236) and shows the rank change it answers (6237).
+        /// </summary>
+        [Fact]
+        public void SkillArena_TheRankAndTheRobotsFromTheServerAndAWonDuelShowsTheRankChangeItReports()
+        {
+            LoginManager.Account = string.Empty;
+            GuideConfig.funcGuideIdList.Clear();
+            using (Boot boot = new Boot(true))
+            {
+                boot.Server.AddReply("stReqSceneUserInfo_CS -> stFunOpenList funcid=80");   // the calendar
+                boot.Server.AddReply("stReqAllActivityInfo_CS -> stAckActivityInfo_SC liveness_index=1 baseInfo[0].act_id=105 baseInfo[0].isOpen=true baseInfo[0].total_cnt=5");
+                ByteArray heroes = new ByteArray();
+                heroes.WriteUnsignedInt(0u);
+                heroes.WriteUnsignedInt(2u);
+                Engine.Hero(heroes, 1, 2000, 10, 1, 1, 0, 0, 5000, 3000, 600001);
+                Engine.Hero(heroes, 2, 2001, 8, 1, 2, 0, 0, 4000, 2000, 600001);
+                boot.Server.AddReply("5001 -> 5002 hex:" + Convert.ToHexString(heroes.ToArray()));
+                boot.Server.AddReply("5018 -> 5019 uint:1 ushort:1 hex:" + Convert.ToHexString(heroes.ToArray()[4..]));   // the attack line-up
+                boot.Server.AddReply("5016 -> 5017 ushort:2 uint:0 ulong:1 ulong:2" + string.Concat(Enumerable.Repeat(" ulong:0", 11)) + " uint:5000");
+                boot.Server.AddReply("stReqCompSkillList_CS -> stRetCompSkillList_SC");
+                // rank 12, score 300, cost 0, diamond 0, 4 tries left, power 5000, bought 0, score reward not taken
+                boot.Server.AddReply("6220 -> 6221 uint:12 uint:300 uint:0 uint:0 uint:4 uint:5000 uint:0 ubyte:0 uint:0");
+                boot.Server.AddReply("6224 -> 6225 ubyte:0 ubyte:0 ubyte:3 ubyte:0 uint:15 ulong:0 ubyte:0 uint:60 ulong:0 ubyte:0 uint:150 ulong:0");
+                boot.Server.AddReply("6226 -> 6227 ubyte:0");
+                // the win's result: ranks 12 -> 5, exp 100, gold 200, gem 30, top 5, up 7, the names, a robot
+                boot.Server.AddReply("6236 -> 6237 ubyte:0 uint:12 uint:5 uint:100 uint:200 uint:30 uint:5 uint:7 utf33:me utf33:%E6%93%82%E5%8F%B0%E9%AB%98%E6%89%8B ubyte:1 ubyte:0");
+                LoginToCityTests.ToCity(boot, "duel40", "duel40");
+                List<string> sent = Logged(boot);
+                Assert.True(boot.Run(() => MainMenu.Instance.transform.Find("bottomParent/bottomList/wanfaBtn").gameObject.activeSelf, 5f), "no calendar button");
+                Do("click UI_MainMenu(Clone)/bottomParent/bottomList/wanfaBtn");
+                Assert.True(boot.Run(() => Has(sent, "stReqAllActivityInfo_CS"), 5f), "no calendar");
+                Do("wait 1");
+                Do("click GUIRoot/UILayer/UI_ACTIVE(Clone)/top/jingjiBtn");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("ActiveItem(Clone)/ParticipateBtn"), 5f), "no PvP tab");
+                Do("click GUIRoot/UILayer/UI_ACTIVE(Clone)/scrollView/itemGrid/ActiveItem(Clone)/ParticipateBtn");
+                QualifyingPanel panel = null;
+                Assert.True(boot.Run(() => (panel = UnityEngine.Object.FindObjectOfType<QualifyingPanel>()) != null && Label(panel, "Layer/info/3/rank") == "150", 5f), "no opponents");
+                Assert.Equal("12", Label(panel, "Layer/info/0/rank"));
+                Assert.Equal("剩余次数:4", Label(panel, "Layer/topContainer/shengyucishu/UILabel_39"));
+                Assert.Equal(new[] { "擂台高手", "擂台高手", "擂台新秀" }, new[] { 1, 2, 3 }.Select(i => Label(panel, "Layer/info/" + i + "/name")));
+                Assert.Equal("1650", Label(panel, "Layer/info/3/force"));   // three bandits' stats by sysMassive's fight_point_coe
+
+                Do("click GUIRoot/UILayer/UI_Qualifying(Clone)/Layer/btns/1");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_FORMATION_COMPARE(Clone)/fightSprite"), 5f), "no line-ups");
+                Do("click GUIRoot/UILayer/UI_FORMATION_COMPARE(Clone)/fightSprite");
+                Do("click GUIRoot/UILayer/UI_ALERT(Clone)/cancelBtn");   // "上阵人数不足4人是否继续？": 战斗
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is BattleScene, 20f), "no duel");
+                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_Qualifying_success), 150f), "no duel result");
+                Assert.True(boot.Run(() => Has(sent, "<<< 6236") && UIScreen.Describe().Contains("success1/down/UILabel_13 \"12\""), 5f), "no rank change");
+                Assert.Contains("UI_Qualifying_success(Clone)/Layer6/success1/up/UILabel_12 \"5\"", UIScreen.Describe());
                 KickToLogin(boot);
             }
         }
