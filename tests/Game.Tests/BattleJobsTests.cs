@@ -224,6 +224,16 @@ namespace Game.Tests
                 Assert.False(panel.transform.Find("level/Sprite_2").gameObject.activeSelf);
                 Assert.True(panel.transform.Find("pipeiSprite").gameObject.activeSelf);
                 Assert.False(panel.transform.Find("cdSprite").gameObject.activeSelf);
+                // Xml/match.xml: the first win's items, and the badge screen's daily and monthly rewards of the own badge
+                // (server level 2 is the table's 3); the daily one, taken, can't be claimed again.
+                Assert.Equal(new[] { 2, 1 }, Counts(panel.transform.Find("dayOne/bonusGrid")));
+                UIEventListener.Get(panel.transform.Find("jiangliSprite").gameObject).onClick(null);
+                PipeisaiLevelPanel badges = null;
+                booted.Run(() => (badges = UnityEngine.Object.FindObjectOfType<PipeisaiLevelPanel>()) != null && badges.gameObject.activeInHierarchy);
+                Assert.Equal(new[] { 3, 1 }, Counts(badges.transform.Find("dayGrid")));
+                Assert.Equal(new[] { 15, 3 }, Counts(badges.transform.Find("weekGrid")));
+                Assert.False(badges.transform.Find("daySprite").GetComponent<BoxCollider>().enabled);
+                ModuleManager.Hide(ModuleEnum.UI_PIPEI_LEVEL);
                 ModuleManager.Hide(ModuleEnum.UI_PIPEI_FIRST);
             }
         }
@@ -382,6 +392,12 @@ namespace Game.Tests
             }
             Assert.Fail(request + " was not sent");
             return null;
+        }
+
+        /// <summary>The counts of a grid's shown items.</summary>
+        private static int[] Counts(Transform grid)
+        {
+            return grid.GetComponentsInChildren<ItemGrid>().Where(g => g.gameObject.activeSelf).Select(g => g.Info.Count).ToArray();
         }
 
         private static T Proto<T>(ByteArray body)

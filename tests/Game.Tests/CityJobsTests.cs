@@ -253,6 +253,75 @@ namespace Game.Tests
         }
 
         /// <summary>
+        /// The match battle (job 41) queued alone: the server's bot match (40671) picks by turns (the own by 随机选择), the
+        /// server's line-ups (6737) and the formation lead to the versus screen, which names the bot by its actor hero
+        /// (the hero table's 女侠; only the player's own actor, 5010, takes the role name); the fight that follows is the
+        /// match's (enemy type 14): its win is reported (6738) and the server's result (6741) shown.
+        /// </summary>
+        [Fact]
+        public void MatchBattle_QueuedAloneTheVersusScreenNamesTheBotAndTheWonFightShowsTheMatchResult()
+        {
+            LoginManager.Account = string.Empty;
+            GuideConfig.funcGuideIdList.Clear();
+            using (Boot boot = new Boot(true))
+            {
+                boot.Server.AddReply("stReqSceneUserInfo_CS -> stFunOpenList funcid=80");   // the calendar
+                boot.Server.AddReply("stReqAllActivityInfo_CS -> stAckActivityInfo_SC liveness_index=1 baseInfo[0].act_id=106 baseInfo[0].isOpen=true baseInfo[0].total_cnt=5");
+                boot.Server.AddReply("6710 -> 6711 uint:2 ubyte:0 uint:4 uint:7 ubyte:0 uint:0 ubyte:5 ubyte:10");
+                boot.Server.AddReply("6710 -> 6712 ubyte:2 uint:91");
+                boot.Server.AddReply("6710 -> 6713 uint:2 uint:3001 uint:3003");   // this week's free heroes: four to pick from
+                ByteArray heroes = new ByteArray();
+                heroes.WriteUnsignedInt(0u);
+                heroes.WriteUnsignedInt(3u);
+                foreach (int h in new[] { 2000, 3002, 3004 })
+                    Engine.Hero(heroes, (ulong)h, h, 30, 1, h == 2000 ? 1 : 0, 0, 0, 5000, 3000, 600001);
+                boot.Server.AddReply("5001 -> 5002 hex:" + Convert.ToHexString(heroes.ToArray()));
+                ByteArray sides = new ByteArray();   // the bot's four (its actor 2001 first), then the own four
+                sides.WriteUnsignedByte(4u);
+                sides.WriteUnsignedByte(4u);
+                foreach (int h in new[] { 2001, 3001, 3002, 3004 })
+                    Engine.Hero(sides, (ulong)(900 + h), h, 30, 1, 1, 0, 0, 3000, 100, 600001);
+                foreach (int h in new[] { 2000, 3001, 3002, 3003 })
+                    Engine.Hero(sides, (ulong)h, h, 30, 1, 1, 0, 0, 5000, 3000, 600001);
+                boot.Server.AddReply("6740 -> 6737 hex:" + Convert.ToHexString(sides.ToArray()));
+                boot.Server.AddReply("6742 -> 6739 ubyte:3 uint:3001 ulong:3001 uint:3002 ulong:3002 uint:3003 ulong:3003");
+                boot.Server.AddReply("stReqCompSkillList_CS -> stRetCompSkillList_SC");
+                boot.Server.AddReply("5016 -> 5017 ushort:5 uint:0 ulong:2000 ulong:3001 ulong:3002 ulong:3003" + string.Concat(Enumerable.Repeat(" ulong:0", 9)) + " uint:9000");
+                boot.Server.AddReply("6738 -> 6741 utf33:match41 uint:10 ubyte:1 utf33:bot uint:10 ubyte:0 ubyte:2 ubyte:9");
+                LoginToCityTests.ToCity(boot, "match41", "match41");
+                List<string> sent = Logged(boot);
+                ByteArray actor = new ByteArray();
+                actor.WriteUnsignedShort(0);
+                boot.Server.Push("5010 hex:" + Convert.ToHexString(Engine.Hero(actor, 2000, 2000, 30, 1, 1, 0, 1000, 5000, 3000, 600001).ToArray()));
+                Assert.True(boot.Run(() => Global.ActorHeroInfo != null && MainMenu.Instance.transform.Find("bottomParent/bottomList/wanfaBtn").gameObject.activeSelf, 5f), "no calendar button");
+                Do("click UI_MainMenu(Clone)/bottomParent/bottomList/wanfaBtn");
+                Assert.True(boot.Run(() => Has(sent, "stReqAllActivityInfo_CS"), 5f), "no calendar");
+                Do("wait 1");
+                Do("click GUIRoot/UILayer/UI_ACTIVE(Clone)/top/jingjiBtn");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("ActiveItem(Clone)/ParticipateBtn"), 5f), "no PvP tab");
+                Do("click GUIRoot/UILayer/UI_ACTIVE(Clone)/scrollView/itemGrid/ActiveItem(Clone)/ParticipateBtn");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_PIPEI_FIRST(Clone)/pipeiSprite"), 5f), "no match screen");
+                Do("click GUIRoot/UILayer/UI_PIPEI_FIRST(Clone)/pipeiSprite");
+                Assert.True(boot.Run(() => Has(sent, "<<< 40670"), 5f), "not queued");
+                boot.Server.Push("40671");   // matched with a bot
+                for (int turn = 0; turn < 2; turn++)
+                {
+                    Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_PIPEI_SELECT_PVE(Clone)/okSprite"), 30f), "no own pick");
+                    Do("click GUIRoot/UILayer/UI_PIPEI_SELECT_PVE(Clone)/randomSprite");
+                    Do("click GUIRoot/UILayer/UI_PIPEI_SELECT_PVE(Clone)/okSprite");
+                }
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_PIPEI_FORMATION(Clone)/okSprite") && Has(sent, "<<< 5016"), 30f), "no formation");
+                Do("click GUIRoot/UILayer/UI_PIPEI_FORMATION(Clone)/okSprite");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_PIPEI_ENTER(Clone)/enemyLabel"), 5f), "no versus screen");
+                Assert.Contains("UI_PIPEI_ENTER(Clone)/enemyLabel \"女侠\"", UIScreen.Describe());
+                Assert.Contains("UI_PIPEI_ENTER(Clone)/self/hero_0/nameLabel \"match41\"", UIScreen.Describe());
+                Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_BATTLE_RESULT_PIPEISAI), 150f), "no match result");
+                Assert.True(Has(sent, "<<< 6738"));
+                KickToLogin(boot);
+            }
+        }
+
+        /// <summary>
         /// A fight the server runs (stRetBattleAtk_SC pushed in the city) plays its round packages as they come:
         /// each fstate (HAND_IN, CHANGE_ROUND, ROUND) as the step that plays the list BattlePVPManager fills, the
         /// top HP following each package, the round sync's number on screen, then its reward on the win screen.
