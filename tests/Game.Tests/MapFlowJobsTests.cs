@@ -298,7 +298,8 @@ namespace Game.Tests
         }
 
         // Job 37: with the wanted posters open (feature 42), the poster NPC's dialogue takes a hunt; the
-        // server names the criminal, whom "立即前往" walks to and fights (an enemy type 10 battle).
+        // server names the criminal, whom "立即前往" walks to and fights (an enemy type 10 battle, on the criminal's
+        // own stage); its win ends the hunt (stReqCriminalActEnd_CS).
         [Fact]
         public void NpcEvents_TheWantedPosterNpcHandsOutACriminalWhomTheHeroWalksToAndFights()
         {
@@ -308,6 +309,7 @@ namespace Game.Tests
             {
                 boot.Server.AddReply("stReqCriminalActStart_CS -> stAckCriminalActStart_SC act_id=104 criminal_id=380001");
                 LoginToCityTests.ToCity(boot, "wanted37", "wanted37");
+                List<string> sent = CityJobsTests.Logged(boot);
                 boot.Server.Push("stFunOpenList funcid=42");
                 Assert.True(boot.Run(() => AppOpenManager.Contains(42), 5f), "feature 42 not open");
                 MoveHeroTo(boot, 10f);
@@ -320,7 +322,10 @@ namespace Game.Tests
                 Assert.True(boot.Run(() => ActiveManager.Instance.CriminalID == 380001, 5f), "no criminal named");
                 LoginToCityTests.Do("click GUIRoot/UILayer/UI_FUNCTION_NPC_DIALOG_PANEL(Clone)/fullScreenClick");
                 LoginToCityTests.Do("click GUIRoot/UILayer/UI_FUNCTION_NPC_DIALOG_PANEL(Clone)/select/btnActive");
+                LineUp(boot, sent, 1, 900);
                 Assert.True(boot.Run(() => SceneManager.Instance.Scene is BattleScene, 20f), "no fight with the criminal");
+                Assert.True(boot.Run(() => CityJobsTests.Has(sent, "stReqCriminalActEnd_CS (2 bytes) act_id=104"), 150f), "the hunt was not ended");
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 20f), "no way back");
                 LoginToCityTests.KickToLogin(boot);
             }
         }
