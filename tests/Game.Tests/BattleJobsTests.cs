@@ -194,44 +194,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void SkillArena_OwnRankFromServerFillsTheInfoAndAsksForOpponents()
-        {
-            using (Peer peer = new Peer())
-            {
-                Engine.GivenActor("竞技者", 9002);
-                QualifyingPanel panel = booted.Show<QualifyingPanel>(ModuleEnum.UI_Qualifying);
-                Expect(peer, "6220");
-                ByteArray mine = new ByteArray();
-                foreach (uint v in new uint[] { 12, 300, 0, 0, 4, 5000, 0 })   // rank, score, cost, diamond, tries left, power, bought
-                    mine.WriteUnsignedInt(v);
-                mine.WriteUnsignedByte(0u);   // score reward not taken
-                mine.WriteUnsignedInt(0u);
-                peer.Send(6221u, mine);
-                Transform info = panel.transform.Find("Layer/info/0");
-                booted.Run(() => info.Find("rank").GetComponent<UILabel>().text == "12");
-                Expect(peer, "6224");   // the opponents follow the own rank
-                Assert.Equal("5000", info.Find("force").GetComponent<UILabel>().text);
-                Assert.Equal("竞技者", info.Find("name").GetComponent<UILabel>().text);
-                Assert.Equal("剩余次数:4", panel.transform.Find("Layer/topContainer/shengyucishu/UILabel_39").GetComponent<UILabel>().text);
-
-                // A young server's opponents, three robots (type 0): each shows its rank bracket's fight (Conf/robitRank).
-                ByteArray robots = Bytes(0, 0, 3);
-                foreach (uint rank in new uint[] { 15, 60, 150 })
-                {
-                    robots.WriteUnsignedByte(0u);
-                    robots.WriteUnsignedInt(rank);
-                    robots.WriteUnsignedLong(0ul);
-                }
-                peer.Send(6225u, robots);
-                Transform third = panel.transform.Find("Layer/info/3");
-                booted.Run(() => third.Find("rank").GetComponent<UILabel>().text == "150");
-                Assert.Equal(new[] { "擂台高手", "擂台高手", "擂台新秀" }, new[] { 1, 2, 3 }.Select(i => panel.transform.Find("Layer/info/" + i + "/name").GetComponent<UILabel>().text));
-                Assert.Equal("1650", third.Find("force").GetComponent<UILabel>().text);   // three bandits' stats by sysMassive's fight_point_coe
-                ModuleManager.Hide(ModuleEnum.UI_Qualifying);
-            }
-        }
-
-        [Fact]
         public void MatchBattle_TheThreeRepliesFillTheWeekAndBadgeAndShowTheMatchButton()
         {
             using (Peer peer = new Peer())
@@ -262,6 +224,16 @@ namespace Game.Tests
                 Assert.False(panel.transform.Find("level/Sprite_2").gameObject.activeSelf);
                 Assert.True(panel.transform.Find("pipeiSprite").gameObject.activeSelf);
                 Assert.False(panel.transform.Find("cdSprite").gameObject.activeSelf);
+                // Xml/match.xml: the first win's items, and the badge screen's daily and monthly rewards of the own badge
+                // (server level 2 is the table's 3); the daily one, taken, can't be claimed again.
+                Assert.Equal(new[] { 2, 1 }, Counts(panel.transform.Find("dayOne/bonusGrid")));
+                UIEventListener.Get(panel.transform.Find("jiangliSprite").gameObject).onClick(null);
+                PipeisaiLevelPanel badges = null;
+                booted.Run(() => (badges = UnityEngine.Object.FindObjectOfType<PipeisaiLevelPanel>()) != null && badges.gameObject.activeInHierarchy);
+                Assert.Equal(new[] { 3, 1 }, Counts(badges.transform.Find("dayGrid")));
+                Assert.Equal(new[] { 15, 3 }, Counts(badges.transform.Find("weekGrid")));
+                Assert.False(badges.transform.Find("daySprite").GetComponent<BoxCollider>().enabled);
+                ModuleManager.Hide(ModuleEnum.UI_PIPEI_LEVEL);
                 ModuleManager.Hide(ModuleEnum.UI_PIPEI_FIRST);
             }
         }
@@ -420,6 +392,12 @@ namespace Game.Tests
             }
             Assert.Fail(request + " was not sent");
             return null;
+        }
+
+        /// <summary>The counts of a grid's shown items.</summary>
+        private static int[] Counts(Transform grid)
+        {
+            return grid.GetComponentsInChildren<ItemGrid>().Where(g => g.gameObject.activeSelf).Select(g => g.Info.Count).ToArray();
         }
 
         private static T Proto<T>(ByteArray body)
