@@ -29,6 +29,7 @@ namespace Game.Tests
                 boot.Server.AddReply("6200 -> 6201 uint:1 uint:10104 uint:0 uint:5 uint:0");   // story stage 10104, 5 tries
                 boot.Server.AddReply("6200 -> 6209 uint:0");
                 boot.Server.AddReply("6202 -> 6203 ubyte:0 uint:10104");
+                boot.Server.AddReply("stReqTrapBoxReward_CS -> stAckTrapBoxReward_SC boxnum=0");   // a boss stage asks for its boxes first
                 boot.Server.AddReply("6204 -> 6205 uint:10104 uint:2 uint:70 uint:80 uint:90 ubyte:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0");
                 LoginToCityTests.ToCity(boot, "fuben32", "fuben32");
                 List<string> sent = CityJobsTests.Logged(boot);
