@@ -376,6 +376,24 @@ namespace Game.Tests
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("grid/40000003(Clone)/taskName \"泡泡传情\""), 5f), "no daily task");
                 Do("click GUIRoot/UILayer/UI_TASK(Clone)/scrollSprite/scrollView/grid/40000003(Clone)/0");
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_PAOPAO_BOX(Clone)/UI_Paopao_gold(Clone)/Label \"Giver\""), 5f), "no bubble box");
+
+                // Bubbles pushed to the main screen (conf paopao): a system one (13) pops its text; a revenge
+                // one (2) sends the quick reply picked, its send button showing only once one is picked.
+                Do("click GUIRoot/UILayer/UI_PAOPAO_BOX(Clone)/CloseButtonByAuto/button");
+                boot.Server.AddReply("stReqOptBubble_CS -> stRetOptBubble_SC bid=601");
+                List<string> sent = CityJobsTests.Logged(boot);
+                boot.Server.Push("stNotifyBubble_SC bid=603 main_type=1 bubble_type=13 charid=0 name=System str_data= miss_time=90");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("庄园探险开始了"), 3f), "no system bubble's pop");
+                boot.Server.Push("stNotifyBubble_SC bid=601 main_type=2 bubble_type=2 charid=41 name=Foe str_data= miss_time=90");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("PaopaoObj/UI_Paopao_friend(Clone)/bgContainer"), 5f), "no revenge bubble");
+                string bubble = "PaopaoObj/UI_Paopao_friend(Clone)/";
+                Do("click " + bubble + "bgContainer");
+                Do("click " + bubble + "Content/user/txt_btn");
+                Assert.DoesNotContain(bubble + "Content/user/send_btn", UIScreen.Describe());
+                Do("click " + bubble + "TxtContent/scrollView/TxtGrid/1");
+                Do("click " + bubble + "Content/user/send_btn");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("泡泡已发送，请耐心等待对方回应"), 3f), "not sent");
+                Assert.True(CityJobsTests.Has(sent, "str_data=[TXT]冤家宜解不宜结"), "not the reply picked");
                 LoginToCityTests.KickToLogin(boot);
             }
         }

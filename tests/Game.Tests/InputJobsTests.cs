@@ -107,7 +107,19 @@ namespace Game.Tests
                     Assert.Equal(7u, body.ReadUnsignedInt());
                     voice = body.ReadUTFBytes(body.BytesAvailable);
                 }
-                Assert.InRange(float.Parse(voice.Substring(voice.IndexOf("||") + 2), System.Globalization.CultureInfo.InvariantCulture), 2.5f, 2.7f);   // held 2 s and the half second of Drain
+                string time = voice.Substring(voice.IndexOf("||") + 2);
+                Assert.InRange(float.Parse(time, System.Globalization.CultureInfo.InvariantCulture), 2.5f, 2.7f);   // held 2 s and the half second of Drain
+
+                // The server's echo of the line (6102) shows on the chat bar as a play icon with its length.
+                ByteArray line = new ByteArray();
+                line.WriteUnsignedInt(7);
+                line.WriteUnsignedLong(20002);
+                line.WriteUTFBytes("echo", 33);
+                line.WriteBytes(new byte[8]);
+                line.WriteUTFBytes(voice, 101);
+                line.WriteBytes(new byte[24]);
+                peer.Send(6102u, line);
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_SIMPLE_VOICE_ITEM(Clone)/timeLabel \"" + time + "s\""), 3f), "no play icon");
             }
         }
 
