@@ -108,7 +108,7 @@ namespace Game.Tests
         // Job 30's level goals: the head bar's goal icon shows the goal the server names; it opens the
         // goal list (stReqGogalGuidanceInfo_CS), whose goals above the player's level are locked with
         // their Conf/TargetLvel level, the current one showing its hero and reward; a claim is marked done;
-        // the line-up goal equips its heroes.
+        // another goal shows its own reward alone; the line-up goal equips its heroes.
         [Fact]
         public void LevelGoalsListTheGoalsLockTheHigherOnesAndClaimTheCurrentOne()
         {
@@ -147,6 +147,10 @@ namespace Game.Tests
                     stGetGogalGuidanceRwd_SC claimed = new stGetGogalGuidanceRwd_SC();
                     peer.SendProto(claimed);
                     Assert.True(boot.Run(() => Label(panel, "Page/page1/lingqu/Label") == "已领取", 2f));
+                    // Another goal shows its own reward alone: the last goal's are taken off.
+                    Transform bouns = panel.Find("Page/page1/Bouns");
+                    Click("UI_TARGETLEVEL(Clone)/BG/UIScrollView/grid/targetLevel1");
+                    Assert.True(boot.Run(() => bouns.childCount == 1 && Label(bouns, "ItemGrid(Clone)/count") == "x5", 2f));
 
                     // The line-up goal shows its heroes in their places; 装备阵容 sends them (the actor's hero for 2000)
                     // with the leader skills the player's level has opened.
@@ -160,6 +164,11 @@ namespace Game.Tests
                     stReplaceFmtHeros_CS lineUp = boot.ExpectProto<stReplaceFmtHeros_CS>(peer);
                     Assert.Equal(new[] { "1:5", "2:4", "3:6" }, lineUp.fhs.ConvertAll(f => f.heroid + ":" + f.pos));
                     Assert.Equal(new uint[] { 600001 }, lineUp.usk.ConvertAll(k => k.skillid));
+                    Click("UI_TARGETLEVEL(Clone)/BG/UIScrollView/grid/targetLevel0");
+                    Assert.True(boot.Run(() => bouns.childCount == 1 && Label(bouns, "ItemGrid(Clone)/count") == "x2", 2f));
+                    Click("UI_TARGETLEVEL(Clone)/BG/UIScrollView/grid/targetLevel2");
+                    Transform lineUpBouns = panel.Find("Page/page2/Bouns");
+                    Assert.True(boot.Run(() => lineUpBouns.childCount == 1 && Label(lineUpBouns, "ItemGrid(Clone)/count") == "x3", 2f));
                 }
                 finally
                 {
