@@ -611,8 +611,17 @@ ROWS.setdefault("task", []).extend([
          taskDescripe="击败敌对阵营的卫士"),
     dict(GRADED, taskID=97004, taskName="阵营巡视", taskType=7, stepType=47, stepParameter="1", taskDesition="阵营",
          taskDescripe="查看一次阵营"),
-    dict(taskID=97005, taskName="通缉江洋大盗", taskType=8, limitLevel=1, stepType=30, stepParameter="380001#1",
+    dict(taskID=97005, taskName="通缉江洋大盗", taskType=8, limitLevel=1, stepType=30, stepParameter="390001#1",
          rewardItem="1001:5", iconID=1, taskDesition="通缉", taskDescripe="组队抓捕江洋大盗", taskGrade="0", loopId=1)])
+# The team-wanted task's monster (NpcFuncType.teamWantedMonster, 19; the task names 390001): a family, one NPC a level
+# bracket (Cmd_6327 reads the stage of the NPC whose id's third digit is the team's average level / 10 - 1, up to
+# TeamManager.MAX_LEVEL 100), each with its team stage (fubenId; the leader's tap sends it, 6329), on the city
+# (Xml/MapConfig.xml). The stages are team fights (Type 3, as the team dungeon's), a chapter of their own.
+ROWS.setdefault("npc", []).extend([dict(WORLD_NPC, ID=390001 + 1000 * b, name="江洋大盗", funcType=19, fubenId=91101 + b,
+                                        actionId=2002, level=10 * (b + 1), battle_level=10 * (b + 1)) for b in range(10)])
+ROWS.setdefault("fuben", []).extend([
+    dict(ID=91101 + b, Type=3, Name="通缉江洋大盗", ChapterID=911, GroupStr="340001,1|340002,2|340003,3|340004,4",
+         targetStr="340004", BattleMapID=10000, LevelLimit=10 * (b + 1)) for b in range(10)])
 # A treasure map (Type 6010: CangBaotuManager seeks building 1400000 + the id's last digit) and that building on the
 # city (Xml/MapConfig.xml), of type 1: reaching it asks the server for the map's reward (6697).
 ROWS.setdefault("item", []).extend([dict(ID=970001, Name="潜龙图", Type=6010, MaxNum=99, Quality=3, UseLevel=1, Icon=970001,

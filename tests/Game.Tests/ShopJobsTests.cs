@@ -984,6 +984,36 @@ namespace Game.Tests
             Assert.True(city.Boot.Run(() => Has("<<< 6697 (4 bytes)"), 20f) || SpinUntil(() => Has("<<< 6697 (4 bytes)")), "no reward asked");
         }
 
+        // Job 66: a team leader's team-wanted row (Conf/task 97005) walks to the task's monster on the city (NPC 390001,
+        // NpcFuncType.teamWantedMonster), whose tap asks for the fight (6329) on the stage of the team's level bracket: for
+        // a level-30 team the stage of NPC 392001 (Cmd_6327), 91103.
+        [Fact]
+        public void Tasks_TheTeamWantedRowWalksTheLeaderToTheMonsterWhichAsksForTheStageOfTheTeamsBracket()
+        {
+            city.Boot.Server.Push("stFunOpenList funcid=89");
+            city.Boot.Server.Push("stTeamInfo member_list[0].userid=" + Global.ActorInfo.UserID + " member_list[0].level=30");
+            city.Boot.Server.Push("6327 uint:97005 uint:1 uint:10");
+            TaskUIItem row = null;
+            Assert.True(city.Boot.Run(() => PlayerManager.Instance.HeroModel.IsTeamLeader && (row = Array.Find(UnityEngine.Object.FindObjectsOfType<TaskUIItem>(), t => t.gameObject.activeInHierarchy
+                && t.Info != null && t.Info.TaskUIType == TaskUIItemInfo.TASK_UI_TYPE.TASK_TEAM_WANTED && t.Info.taskConf != null)) != null, 5f), "no team-wanted row");
+            List<string> log = new List<string>();
+            Application.LogCallback onLog = (text, trace, type) => log.Add(text);
+            Application.logMessageReceived += onLog;
+            try
+            {
+                TaskUIItem.lastFrameTime = 0f;
+                UICamera.Tap(row.gameObject);
+                Assert.True(city.Boot.Run(() => Has("<<< 6329 (4 bytes)"), 20f) || SpinUntil(() => Has("<<< 6329 (4 bytes)")), "no fight asked");
+                Assert.Contains("进入战斗91103", log);   // ReqEnterTeamWantedFuben logs the stage it sends
+            }
+            finally
+            {
+                Application.logMessageReceived -= onLog;
+                city.Boot.Server.Push("stTeamInfo");   // out of the team again, for the other tests
+                city.Boot.Run(() => !PlayerManager.Instance.HeroModel.IsInTeam, 5f);
+            }
+        }
+
         [Fact]
         public void HelperTips_EachNamesItsFeatureATipOfAClosedFeatureIsLeftOutATapOpensTheTipsScreenAndAnEquipmentsQuickUseEquipsIt()
         {
