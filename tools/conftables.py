@@ -69,10 +69,12 @@ LAYOUTS = {
 }
 
 # The hero growth strings are parsed as numbers for every row with an id, mingke as "slot-attribute" for
-# the four engraving slots (HeroEngravePanel: attributes 7-10, HeroMingkeConf).
+# the four engraving slots (HeroEngravePanel: attributes 7-10, HeroMingkeConf); the skills at each star
+# "star:id-id", a normal attack and the combined skill (a fight built from the table, as the line-up tutorial's,
+# attacks with the first).
 HERO = dict(baseStar=1, baseQuality=1, growth="1", qualityAdd="0", bloodGrowth="1", atkGrowth="1",
             defGrowth="1", magicAtkGrowth="1", magicDefGrowth="1", mingke="1-7;2-8;3-9;4-10", isOpen=1,
-            showQuality=1, skillIds="1:610013;2:610013;3:610013;4:610013;5:610013")
+            showQuality=1, skillIds=";".join("%d:600001-610013" % s for s in range(1, 6)))
 NPC = dict(camp=0, level=1, battle_level=1)
 # A plain damage skill (AttackType 1, 100% of physical attack: AttackArgs "physical|magic" percent) on one
 # target of the other team (AISkillTarget: 2001 the facing hero of the team TargetTeam names, 2 = ENEMY_TEAM;
@@ -363,6 +365,20 @@ ROWS.setdefault("formationTutorial", []).extend([
     dict(type=0, name="快攻", formationStr="2000:5;3001:4;3004:6", skillStr="600001:610013", des="先手压制"),
     dict(type=1, name="铁桶阵", formationStr="2000:5;3001:2;3002:4;3003:6", skillStr="600001:610013:600001",
          des="层层防守")])
+# The pages' trial fight (阵容试用, FormationTutorialPanel.MatchingClick): each hero a page names fights with its row's
+# name and figures as the panel reads them (hp the blood, physicdmg the attack and the defence, magicdmg, magicdef) and
+# with the skills Conf/hero gives it at the row's star; the actor takes the page's skills.
+LAYOUTS["MatchingLineUp"] = ("id:i name:s32 star:i hp:i physicdmg:i physicdef:i magicdmg:i magicdef:i crit:i critadd:i "
+                             "chase:i captive:i atkspeed:i")
+ROWS.setdefault("MatchingLineUp", []).extend([dict(id=i, name=n, star=1, hp=hp, physicdmg=atk, physicdef=50, magicdef=50)
+                                              for i, n, hp, atk in ((2000, "少侠", 1200, 150), (3001, "萧远", 1000, 180),
+                                                                    (3002, "林岳", 1500, 100), (3003, "苏晴", 900, 120),
+                                                                    (3004, "叶青", 900, 160))])
+# Its opponent, stage 71201 (the number the panel fights): three sparring NPCs (the code fixes no id), whose figures the
+# server gives (stReqNpcConf_CS), on battle map 10000.
+ROWS.setdefault("npc", []).extend([dict(WORLD_NPC, ID=912000 + k, name="陪练侠客", actionId=2002) for k in (1, 2, 3)])
+ROWS.setdefault("fuben", []).extend([dict(ID=71201, Name="阵容试用", GroupStr="912001,1|912002,2|912003,3", ChapterID=712,
+                                          targetStr="912003", BattleMapID=10000, LevelLimit=1)])
 # Secret books (job 24): two books of the first two meridians (SecretBookOpen serials 100, 101); per quality
 # (1-9) the base stats and the breakthrough cap; the exp a level needs per quality; per attribute
 # (SecretBookAttribute 1-12) the value ranges "low|high" that colour it by quality.

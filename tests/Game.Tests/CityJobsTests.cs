@@ -494,6 +494,56 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// Job 21: the line-up tutorial's 阵容试用 fights its page's heroes (Conf/MatchingLineUp) against stage 71201's
+        /// sparring NPCs, whose figures the server gives (stReqNpcConf_CS); a win, and after stronger figures a loss, each
+        /// end back in the city on the tutorial.
+        /// </summary>
+        [Fact]
+        public void LineUpTutorial_EachPagesTrialFightsItsHeroesAndAWinAndALossEndOnTheTutorial()
+        {
+            LoginManager.Account = string.Empty;
+            GuideConfig.funcGuideIdList.Clear();
+            using (Boot boot = new Boot(true))
+            {
+                string figures = "stRetNpcConf_SC" + string.Concat(new[] { 1, 2, 3 }.Select(k => string.Format(
+                    " npc_list[{0}].npc=91200{1} npc_list[{0}].atk={{0}} npc_list[{0}].def=20 npc_list[{0}].blood={{1}} npc_list[{0}].blood_current={{1}} npc_list[{0}].speed={{2}}", k - 1, k)));
+                boot.Server.AddReply("stReqNpcConf_CS -> " + string.Format(figures, 10, 100, 0));   // weak sparring partners
+                LoginToCityTests.ToCity(boot, "tutor21", "tutor21");
+                ByteArray actor = new ByteArray();
+                actor.WriteUnsignedShort(0);
+                boot.Server.Push("5010 hex:" + Convert.ToHexString(Engine.Hero(actor, 1, 2000, 20, 1, 5, 0, 0, 5000, 3000, 600001).ToArray()));   // level 20: past the trial's level 10
+                Assert.True(boot.Run(() => Global.ActorInfo.Level == 20, 5f), "no actor");
+                Do("click UI_MainMenu(Clone)/bottomParent/bottomList/zhenxingBtn");
+                Assert.True(boot.Run(() => ModuleManager.GetModuleByType(ModuleEnum.UI_FORMATION) != null, 5f), "no line-up");
+                Do("click GUIRoot/UILayer/UI_FORMATION(Clone)/formationTutorialBtn");
+                foreach (int[] page in new[] { new[] { 2000, 3002, 3003 }, new[] { 2000, 3001, 3004 } })
+                {
+                    bool won = page[1] == 3002;
+                    if (!won)
+                    {
+                        boot.Server.Push(string.Format(figures, 9000, 5000, 100));   // now they outmatch the line-up
+                        Do("click GUIRoot/UILayer/UI_FORMATION_TUTORIAL_PANEL(Clone)/nextBtn");
+                    }
+                    Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_FORMATION_TUTORIAL_PANEL(Clone)/titleTxt \"" + (won ? "攻守兼备" : "快攻") + "\""), 5f), "no page");
+                    string end = null;
+                    Action<BaseEvent> onEnd = e => end = e.Type;
+                    FightManager.AddEventListener(FightResultEvent.Win, onEnd);
+                    FightManager.AddEventListener(FightResultEvent.Fail, onEnd);
+                    Do("click GUIRoot/UILayer/UI_FORMATION_TUTORIAL_PANEL(Clone)/MatchingBtn");
+                    Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_Fight)
+                        && FightManager.Instance.GetHeroActionList(HeroCampType.self).Count == 3, 20f), "no fight");
+                    Assert.Equal(page, FightManager.Instance.GetHeroActionList(HeroCampType.self).Select(a => a.HeroId).OrderBy(h => h));
+                    Assert.True(boot.Run(() => end != null && SceneManager.Instance.Scene is MapScene
+                        && ModuleManager.GetModuleByType(ModuleEnum.UI_FORMATION_TUTORIAL_PANEL) != null, 120f), "not back on the tutorial");
+                    FightManager.RemoveEventListener(FightResultEvent.Win, onEnd);
+                    FightManager.RemoveEventListener(FightResultEvent.Fail, onEnd);
+                    Assert.Equal(won ? FightResultEvent.Win : FightResultEvent.Fail, end);
+                }
+                KickToLogin(boot);
+            }
+        }
+
         /// <summary>The packets the server stand-in gets from now on, one log line each.</summary>
         internal static List<string> Logged(Boot boot)
         {
