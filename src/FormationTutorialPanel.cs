@@ -243,7 +243,7 @@ public class FormationTutorialPanel : AppModule
                 aiHeroInfo.HeroID = heroIdList[i];
                 aiHeroInfo.Atk = matchingConf.physicdmg;
                 aiHeroInfo.MagicAtk = matchingConf.magicdmg;
-                aiHeroInfo.Def = matchingConf.physicdmg;
+                aiHeroInfo.Def = matchingConf.physicdef;
                 aiHeroInfo.MagicDef = matchingConf.magicdef;
                 aiHeroInfo.Blood = matchingConf.hp;
                 aiHeroInfo.Speed = 0;

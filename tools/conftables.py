@@ -366,7 +366,7 @@ ROWS.setdefault("formationTutorial", []).extend([
     dict(type=1, name="铁桶阵", formationStr="2000:5;3001:2;3002:4;3003:6", skillStr="600001:610013:600001",
          des="层层防守")])
 # The pages' trial fight (阵容试用, FormationTutorialPanel.MatchingClick): each hero a page names fights with its row's
-# name and figures as the panel reads them (hp the blood, physicdmg the attack and the defence, magicdmg, magicdef) and
+# name and figures as the panel reads them (hp the blood, physicdmg the attack, physicdef the defence, magicdmg, magicdef) and
 # with the skills Conf/hero gives it at the row's star; the actor takes the page's skills.
 LAYOUTS["MatchingLineUp"] = ("id:i name:s32 star:i hp:i physicdmg:i physicdef:i magicdmg:i magicdef:i crit:i critadd:i "
                              "chase:i captive:i atkspeed:i")
