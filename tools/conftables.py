@@ -257,6 +257,13 @@ ROWS.setdefault("fuben", []).extend([dict(STAGE, ID=91002, Name="江洋大盗", 
 # NPC's own row, the third digit of the id taking the level bracket).
 ROWS.setdefault("fuben", []).extend([dict(ID=i, Name="阵营挑战", GroupStr="340001,1", ChapterID=360, targetStr="340001",
                                           BattleMapID=10000, LevelLimit=1) for i in (36001, 36002)])
+# Job 45's camp creep: an NPC of camp 3 (Npc.BattleStart challenges it as a creep, stReqChallengeCreep_CS, whatever the
+# player's camp), a monster (funcType 6) on both camp homes (Xml/MapConfig.xml 136 and 137, away from the other NPCs, as
+# Npc.InitAI lets camp 3 roam); the server's answer starts its stage as it stands (battle_level 0): one bandit.
+ROWS.setdefault("npc", []).append(dict(WORLD_NPC, ID=930001, name="山林猛虎", camp=3, funcType=6, actionId=2002,
+                                       fubenId=93001, battle_level=0))
+ROWS.setdefault("fuben", []).append(dict(ID=93001, Name="阵营野怪", GroupStr="340001,1", ChapterID=930, targetStr="340001",
+                                         BattleMapID=10000, LevelLimit=1))
 # The money tree on the city (type 6, the server opens index 0 of map 100) and camp 1's banquet table (type 7).
 ROWS.setdefault("build", []).extend([
     dict(id=10010001, name="摇钱树", resId=600001, type=6, interactiveDis=5, index=0),

@@ -113,16 +113,19 @@ namespace Game.Tests
             }
         }
 
-        // Job 45: "回到阵营" on the camp screen loads the camp's home map (137 for camp 1), where a tap on a guard of
+        // Job 45: "回到阵营" on the camp screen loads the camp's home map (137 for camp 1), where a tap on the camp creep
+        // challenges it: the server's answer starts its fight, whose win is reported and shown; then a tap on a guard of
         // the other camp challenges him, and the server's answer starts the fight.
         [Fact]
-        public void CampHome_BackToCampLoadsTheHomeMapWhereATapChallengesTheOtherCampsGuard()
+        public void CampHome_BackToCampLoadsTheHomeMapWhereTheCreepAndTheOtherCampsGuardAreChallenged()
         {
             LoginManager.Account = string.Empty;
             using (Boot boot = new Boot(true))
             {
                 boot.Server.AddReply("stReqSceneUserInfo_CS -> stFunOpenList funcid=35");   // the camp button
                 boot.Server.AddReply("stReqCampMainInfo_CS -> stAckCampMainInfo_SC camp_id=1");
+                boot.Server.AddReply("stReqChallengeCreep_CS -> stAckChallengeCreep_SC creep_id=930001");
+                boot.Server.AddReply("stChallengeCreepRes_CS -> stAckChallengeRes_SC");
                 boot.Server.AddReply("stReqChallengeNpc_CS -> stAckChallengeNpc_SC npc_id=304006 npc_infos[0].npc_id=304006 npc_infos[0].pos=1 npc_infos[0].attr.Hp=700 npc_infos[0].attr.maxHp=900");
                 ByteArray heroes = new ByteArray();
                 heroes.WriteUnsignedInt(0u);
@@ -139,6 +142,21 @@ namespace Game.Tests
                 Assert.True(boot.Run(() => SceneManager.Instance.MapID == 137 && SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 10f), "not home");
                 LoginToCityTests.Do("wait 1");
                 List<string> sent = CityJobsTests.Logged(boot);
+                Npc creep = NpcManager.Instance.GetNpc(930001);   // it roams: the hero steps in front of where it stands
+                string challenge = "stReqChallengeCreep_CS (4 bytes) creep_id=930001";
+                for (int i = 0; i < 5 && !CityJobsTests.Has(sent, challenge); i++)
+                {
+                    Assert.True(boot.Run(() => !creep.IsWalking, 10f), "the creep roams on");
+                    MoveHeroTo(boot, creep.GameObject.transform.position.x, creep.GameObject.transform.position.z - 7.32f);
+                    LoginToCityTests.Do("click MainCamera");
+                    boot.Run(() => CityJobsTests.Has(sent, challenge), 3f);
+                }
+                Assert.True(CityJobsTests.Has(sent, challenge), "no creep challenge");
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is BattleScene, 20f), "no creep fight");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_MonsterBattleResult(Clone)/win"), 60f), "no win banner");
+                Assert.True(CityJobsTests.Has(sent, "stChallengeCreepRes_CS"), "the win went unreported");
+                Assert.True(boot.Run(() => SceneManager.Instance.MapID == 137 && SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 20f), "not back home");
+                LoginToCityTests.Do("wait 1");
                 MoveHeroTo(boot, -20f);
                 LoginToCityTests.Do("click MainCamera");
                 Assert.True(boot.Run(() => CityJobsTests.Has(sent, "stReqChallengeNpc_CS (4 bytes) npc_id=304006"), 5f), "no challenge");
@@ -309,11 +327,11 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>The server moves the hero to lane x of the map (in front of that lane's NPC).</summary>
-        private static void MoveHeroTo(Boot boot, float x)
+        /// <summary>The server moves the hero to lane x of the map (in front of that lane's NPC), or to (x, z).</summary>
+        private static void MoveHeroTo(Boot boot, float x, float z = 0f)
         {
-            boot.Server.Push("stSyncSceneUserMove_CSC charid=" + Global.ActorInfo.UserID + " destx=" + x + " desty=0 destz=0");
-            Assert.True(boot.Run(() => Mathf.Abs(PlayerManager.Instance.Hero.transform.position.x - x) < 0.1f && !PlayerManager.Instance.HeroPlayer.IsWalking, 5f), "the hero did not reach lane " + x);
+            boot.Server.Push("stSyncSceneUserMove_CSC charid=" + Global.ActorInfo.UserID + " destx=" + x + " desty=0 destz=" + z);
+            Assert.True(boot.Run(() => Mathf.Abs(PlayerManager.Instance.Hero.transform.position.x - x) < 0.1f && Mathf.Abs(PlayerManager.Instance.Hero.transform.position.z - z) < 0.1f && !PlayerManager.Instance.HeroPlayer.IsWalking, 5f), "the hero did not reach lane " + x);
         }
 
         // Job 16 (and 13's way in): another player of the map, moved by the server between the hero and
