@@ -239,8 +239,7 @@ namespace Game.Tests
                 List<string> sent = Logged(boot);
                 Assert.True(boot.Run(() => MainMenu.Instance.transform.Find("bottomParent/bottomList/wanfaBtn").gameObject.activeSelf, 5f), "no calendar button");
                 Do("click UI_MainMenu(Clone)/bottomParent/bottomList/wanfaBtn");
-                Assert.True(boot.Run(() => Has(sent, "stReqAllActivityInfo_CS"), 5f), "no calendar");
-                Do("wait 1");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_ACTIVE(Clone)/bottom/currentActiveNum \"0\""), 5f), "no calendar with the server's activities");
                 Do("click GUIRoot/UILayer/UI_ACTIVE(Clone)/top/jingjiBtn");
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("ActiveItem(Clone)/ParticipateBtn"), 5f), "no PvP tab");
                 Do("click GUIRoot/UILayer/UI_ACTIVE(Clone)/scrollView/itemGrid/ActiveItem(Clone)/ParticipateBtn");
@@ -254,6 +253,7 @@ namespace Game.Tests
                 Do("click GUIRoot/UILayer/UI_Qualifying(Clone)/Layer/btns/1");
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_FORMATION_COMPARE(Clone)/fightSprite"), 5f), "no line-ups");
                 Do("click GUIRoot/UILayer/UI_FORMATION_COMPARE(Clone)/fightSprite");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_ALERT(Clone)/cancelBtn"), 5f), "no alert on the line-up's count (5019)");
                 Do("click GUIRoot/UILayer/UI_ALERT(Clone)/cancelBtn");   // "上阵人数不足4人是否继续？": 战斗
                 Assert.True(boot.Run(() => SceneManager.Instance.Scene is BattleScene, 20f), "no duel");
                 Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_Qualifying_success), 150f), "no duel result");
@@ -306,8 +306,7 @@ namespace Game.Tests
                 boot.Server.Push("5010 hex:" + Convert.ToHexString(Engine.Hero(actor, 2000, 2000, 30, 1, 1, 0, 1000, 5000, 3000, 600001).ToArray()));
                 Assert.True(boot.Run(() => Global.ActorHeroInfo != null && MainMenu.Instance.transform.Find("bottomParent/bottomList/wanfaBtn").gameObject.activeSelf, 5f), "no calendar button");
                 Do("click UI_MainMenu(Clone)/bottomParent/bottomList/wanfaBtn");
-                Assert.True(boot.Run(() => Has(sent, "stReqAllActivityInfo_CS"), 5f), "no calendar");
-                Do("wait 1");
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_ACTIVE(Clone)/bottom/currentActiveNum \"0\""), 5f), "no calendar with the server's activities");
                 Do("click GUIRoot/UILayer/UI_ACTIVE(Clone)/top/jingjiBtn");
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("ActiveItem(Clone)/ParticipateBtn"), 5f), "no PvP tab");
                 Do("click GUIRoot/UILayer/UI_ACTIVE(Clone)/scrollView/itemGrid/ActiveItem(Clone)/ParticipateBtn");
@@ -453,7 +452,8 @@ namespace Game.Tests
                 boot.Server.AddReply("5001 -> 5002 hex:" + Convert.ToHexString(heroes.ToArray()));
                 HeroFubenPanel panel = null;
                 ModuleManager.Show(ModuleEnum.UI_HERO_FUBEN);
-                Assert.True(boot.Run(() => (panel = UnityEngine.Object.FindObjectOfType<HeroFubenPanel>()) != null && Has(sent, "<<< 6410"), 5f), "no hero dungeon");
+                Assert.True(boot.Run(() => (panel = UnityEngine.Object.FindObjectOfType<HeroFubenPanel>()) != null && Has(sent, "<<< 6410")
+                    && Label(panel, "bottom/countTxt") == "1", 5f), "no hero dungeon with the server's stage (6401)");
                 Do("wait 0.5");
 
                 UICamera.Tap(panel.transform.Find("bottom/tiaozhanBtn").gameObject);
@@ -478,7 +478,7 @@ namespace Game.Tests
                 bool won = false;
                 Action<BaseEvent> onWin = e => won = true;
                 FightManager.AddEventListener(FightResultEvent.Win, onWin);
-                Assert.True(boot.Run(() => (panel = UnityEngine.Object.FindObjectOfType<HeroFubenPanel>()) != null, 5f), "no hero dungeon");
+                Assert.True(boot.Run(() => (panel = UnityEngine.Object.FindObjectOfType<HeroFubenPanel>()) != null && Label(panel, "bottom/countTxt") == "1", 5f), "no hero dungeon");
                 Do("wait 0.5");
                 UICamera.Tap(panel.transform.Find("bottom/tiaozhanBtn").gameObject);
                 Assert.True(boot.Run(() => AIManager.IsFighting && ModuleManager.CheckModuleIsShow(ModuleEnum.UI_Fight), 10f), "no second battle");
@@ -510,7 +510,7 @@ namespace Game.Tests
         }
 
         /// <summary>Waits (real time, no frames) up to 2 s for what the server's thread logs.</summary>
-        private static bool SpinUntil(Func<bool> done)
+        internal static bool SpinUntil(Func<bool> done)
         {
             return System.Threading.SpinWait.SpinUntil(done, 2000);
         }

@@ -153,7 +153,7 @@ namespace Game.Tests
                     Global.ActorInfo.Sex = 1;
                     peer.Send(5002u, HeroJobsTests.HeroList(Engine.Hero(new ByteArray(), 1, 2000, 5, 1, 1),
                         Engine.Hero(new ByteArray(), 2, 3001, 5, 1, 0), Engine.Hero(new ByteArray(), 3, 3002, 5, 1, 0)));
-                    Assert.True(boot.Run(() => HeroManager.GetList().Count == 3, 2f));
+                    Assert.True(boot.Run(() => HeroManager.GetList().Count == 3 && HeroManager.GetInfo(3001) != null, 2f), "no heroes");   // these, not an earlier test's three
                     Click("UI_TARGETLEVEL(Clone)/BG/UIScrollView/grid/targetLevel2");
                     Assert.True(boot.Run(() => Label(panel, "Page/page2/Formation/pos6/Sprite/Label").Contains("林岳"), 2f));
                     Click("UI_TARGETLEVEL(Clone)/Page/page2/zhuangbei");

@@ -112,6 +112,7 @@ namespace Game.Tests
 
                 panel = HomeShown(boot);
                 Do("click GUIRoot/UILayer/UI_GUILD_INFO(Clone)/btns/5");
+                Assert.True(boot.Run(() => Text(Row(panel, "home(Clone)", "门派技能"), "titleTxt1") == "学习上限：10级", 5f), "no skill level cap (6518)");
                 UICamera.Tap(Row(panel, "home(Clone)", "门派技能").Find("goBtn").gameObject);
                 Transform skills = null;
                 Assert.True(boot.Run(() => (skills = Module(ModuleEnum.UI_GANG_SKILL_PANEL)) != null && Text(skills, "curContributeTxt") == "1234", 5f), "no skills");
@@ -142,7 +143,7 @@ namespace Game.Tests
                 Transform panel = GuildHome(boot, "guild56", "6552 -> 6553 uint:150 uint:1 uint:1 ubyte:0 uint:0",
                     "6554 -> 6544 uint:3 uint:1001 uint:4 ushort:1 uint:1001 uint:2 ushort:2 uint:51001 uint:1 ushort:2");   // (item, count, floor) x3
                 boot.Server.Push("stFunOpenList funcid=67");
-                Assert.True(boot.Run(() => !AppOpenManager.Contains(38), 5f), "no open list");
+                Assert.True(boot.Run(() => AppOpenManager.Contains(67) && !AppOpenManager.Contains(38), 5f), "no open list");
                 UICamera.Tap(Row(panel, "home", "门派试炼").Find("goBtn").gameObject);
                 Assert.True(Popped("30级开启！"));
                 Assert.Null(Module(ModuleEnum.UI_GANG_TRIAL_PANEL));
@@ -232,7 +233,7 @@ namespace Game.Tests
                 Do("click " + join);
                 boot.Server.Push("stRetGBReg_SC ret=0");
                 Assert.True(boot.Run(() => Text(battle, "SingUp/SignUp/button/Faction_SignUpJoin/UILabel_5") == "已报名", 5f), "not signed up");
-                Assert.Equal(2, Count(sent, "stReqGBReg_CS"));
+                Assert.True(CityJobsTests.SpinUntil(() => Count(sent, "stReqGBReg_CS") == 2), "not two sign-ups sent");
 
                 const string tab = "GUIRoot/UILayer/UI_FACTION_BATTLE(Clone)/tag/tagButton_";
                 Do("click " + tab + "1");
@@ -299,7 +300,8 @@ namespace Game.Tests
 
                 Transform war = null;
                 Assert.True(boot.Run(() => (war = Module(ModuleEnum.UI_GangWars)) != null
-                    && UIScreen.Describe().Contains("UI_GangWars(Clone)/rightParent/extend/ScrollView/nameGrid/GangWarsPlayer(Clone)/name \"Foe\""), 15f), "no guild war map");
+                    && UIScreen.Describe().Contains("UI_GangWars(Clone)/rightParent/extend/ScrollView/nameGrid/GangWarsPlayer(Clone)/name \"Foe\"")
+                    && Text(war, "topParent/title/leftGangName") == "Iron", 15f), "no guild war map with its scores (stAckGBInfo_SC)");
                 Assert.Equal(501, SceneManager.Instance.MapID);
                 Assert.Equal(7, SceneManager.Instance.ProcessType);
                 Assert.Equal(new[] { "Iron", "310", "Mine", "90", "25", "75" }, new[] { "leftGangName", "leftGangScore", "rightGangName",

@@ -344,7 +344,7 @@ namespace Game.Tests
                 peer.Send(5017u, Formation(1, 0, 5));
                 boot.Expect(peer, 5001u);
                 peer.Send(5002u, heroes);
-                Assert.True(boot.Run(() => HeroManager.GetList().Count == 2, 2f));
+                Assert.True(boot.Run(() => HeroManager.GetList().Count == 2 && HeroManager.GetInfo(3001) != null, 2f), "no heroes");   // these, not an earlier test's two
                 ModuleManager.Hide(ModuleEnum.UI_FORMATION);
                 Assert.Empty(HeroManager.GetList());
                 ModuleManager.Show(ModuleEnum.UI_HERO);

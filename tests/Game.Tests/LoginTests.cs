@@ -124,8 +124,9 @@ namespace Game.Tests
         internal static void KickToLogin(Boot boot)
         {
             boot.Server.Push("3010");
-            Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_ALARM(Clone)/okBtn"), 5f), "no kick alarm");
-            Do("click GUIRoot/UILayer/UI_ALARM(Clone)/okBtn");
+            string ok = null;   // under the scene's UI layer, or a root of its own when the kick comes while the scene has none
+            Assert.True(boot.Run(() => (ok = Array.Find(UIScreen.Describe().Split('\n'), l => l.EndsWith("UI_ALARM(Clone)/okBtn [click]"))) != null, 5f), "no kick alarm");
+            Do("click " + ok.Replace(" [click]", ""));
             boot.ToLogin(10f);
         }
 

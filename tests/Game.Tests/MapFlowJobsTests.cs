@@ -31,8 +31,8 @@ namespace Game.Tests
                 boot.Server.AddReply("6202 -> 6203 ubyte:0 uint:10104");
                 boot.Server.AddReply("stReqTrapBoxReward_CS -> stAckTrapBoxReward_SC boxnum=0");   // a boss stage asks for its boxes first
                 boot.Server.AddReply("6204 -> 6205 uint:10104 uint:2 uint:70 uint:80 uint:90 ubyte:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0 uint:0 ubyte:0");
+                List<string> sent = CityJobsTests.Logged(boot);   // from the login on: its line-up request is counted whenever it is logged
                 LoginToCityTests.ToCity(boot, "fuben32", "fuben32");
-                List<string> sent = CityJobsTests.Logged(boot);
                 Assert.True(boot.Run(() => MainMenu.Instance.transform.Find("bottomParent/bottomList/fubenBtn").gameObject.activeSelf, 5f), "no dungeon button");
                 LoginToCityTests.Do("click UI_MainMenu(Clone)/bottomParent/bottomList/fubenBtn");
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_PT_FUBEN(Clone)[3]/Panel/nameLabel \"山寨后山\""), 5f), "no stage");
@@ -79,10 +79,10 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>The nth request for the line-up (5001, before each fight and by the result screen) is answered with two heroes of that blood.</summary>
+        /// <summary>The nth request for the line-up after the login's own (5001, before each fight and by the result screen) is answered with two heroes of that blood.</summary>
         private static void LineUp(Boot boot, List<string> sent, int nth, int blood)
         {
-            Assert.True(boot.Run(() => { lock (sent) return sent.FindAll(l => l.Contains("<<< 5001")).Count == nth; }, 10f), "no line-up request " + nth);
+            Assert.True(boot.Run(() => { lock (sent) return sent.FindAll(l => l.Contains("<<< 5001")).Count == nth + 1; }, 10f), "no line-up request " + nth);
             string hero = " uint:2000 uint:10 uint:1 uint:7 uint:1 ulong:0 ulong:0 uint:5000 uint:" + blood + " uint:" + blood
                 + " uint:3000 uint:10 uint:11 uint:12 uint:13 uint:14 uint:15 uint:16 uint:17 uint:1 uint:600001";
             boot.Server.Push("5002 uint:0 uint:2 ulong:1" + hero + " ulong:2" + hero.Replace("uint:2000 uint:10 uint:1 uint:7 uint:1 ", "uint:2001 uint:8 uint:1 uint:7 uint:2 "));
@@ -235,7 +235,7 @@ namespace Game.Tests
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_LeaderHuntApply(Clone)/head1/icon/name \"B\""), 5f), "no sign-up screen");
                 LoginToCityTests.Do("click GUIRoot/UILayer/UI_LeaderHuntApply(Clone)/head1");
                 Assert.True(boot.Run(() => SceneManager.Instance.Scene is BattleScene, 10f), "no fight");
-                Assert.True(CityJobsTests.Has(sent, "charid=" + Global.ActorInfo.UserID + " result=0"), "no win reported");
+                Assert.True(CityJobsTests.SpinUntil(() => CityJobsTests.Has(sent, "charid=" + Global.ActorInfo.UserID + " result=0")), "no win reported");
                 Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 30f), "no return");
 
                 boot.Server.Push(seats + "hunt47");
@@ -354,8 +354,8 @@ namespace Game.Tests
             using (Boot boot = new Boot(true))
             {
                 boot.Server.AddReply("stReqCriminalActStart_CS -> stAckCriminalActStart_SC act_id=104 criminal_id=380001");
+                List<string> sent = CityJobsTests.Logged(boot);   // from the login on, as LineUp counts
                 LoginToCityTests.ToCity(boot, "wanted37", "wanted37");
-                List<string> sent = CityJobsTests.Logged(boot);
                 boot.Server.Push("stFunOpenList funcid=42");
                 Assert.True(boot.Run(() => AppOpenManager.Contains(42), 5f), "feature 42 not open");
                 MoveHeroTo(boot, 10f);
@@ -385,17 +385,24 @@ namespace Game.Tests
             LoginManager.Account = string.Empty;
             using (Boot boot = new Boot(true))
             {
-                boot.Server.AddReply("stReqShakeMoneyInfo_CS -> stAckShakeMoneyInfo_SC leftcd=300 attend=false leftcnt=2 num=7 totalNum=20");
+                string count = "stAckShakeMoneyInfo_SC leftcd=300 attend=false leftcnt=2 num=7 totalNum=20";
+                boot.Server.AddReply("stReqShakeMoneyInfo_CS -> " + count);
                 boot.Server.AddReply("stAttendShakeMoney_CS -> stAttendShakeMoney_SC ret=0 num=8 leftcnt=1");
                 LoginToCityTests.ToCity(boot, "tree50", "tree50");
                 Assert.Null(BuildManager.Instance.GetBuild(10010001));
+                // the tree looks for the hero ten frames after it stands (a third of a second in the game, milliseconds
+                // here) and wants the count it asks for by then: the server's count comes first
+                boot.Server.Push(count);
+                Assert.True(boot.Run(() => MoneyTreeManager.Instance.leftNum == 2, 5f), "no count");
                 boot.Server.Push("stAckShakeMoneyPos_SC state=true mapid=100 index=0");
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_MoneyTreePanel(Clone)/cishu \"2\""), 5f), "no money tree panel");
                 Assert.Equal(6, BuildManager.Instance.GetBuild(10010001).BuildConf.type);
 
                 List<string> sent = CityJobsTests.Logged(boot);
                 LoginToCityTests.Do("click GUIRoot/UILayer/UI_MoneyTreePanel(Clone)/participateBtn");
-                Assert.True(boot.Run(() => CityJobsTests.Has(sent, "stReqShakeMoneyInfo_CS"), 5f), "the joined tree asks no count");
+                Func<string, int> at = part => { lock (sent) return sent.FindLastIndex(l => l.Contains(part)); };
+                Assert.True(boot.Run(() => at("<<< 5150 stReqShakeMoneyInfo_CS") >= 0 && at(">>> 5150 stAckShakeMoneyInfo_SC") > at("<<< 5150 stReqShakeMoneyInfo_CS"), 5f),
+                    "the joined tree asks no count");   // and its answer (the count before the join) goes out before the one pushed
                 boot.Server.Push("stAckShakeMoneyInfo_SC leftcd=290 attend=true leftcnt=1 num=8 totalNum=20");
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("还差 12 人可激活"), 5f), "no count");
                 boot.Server.Push("stRetSceneUserInfo_SC rtype=3 suinfo[0].charid=" + Global.ActorInfo.UserID + " suinfo[0].name=tree50 suinfo[0].online=1 suinfo[0].aura_type=Aura_Money_Tree");
@@ -422,7 +429,7 @@ namespace Game.Tests
                 LoginToCityTests.Do("type UI_LOGIN_INPUT(Clone)/accountInput notice77");
                 LoginToCityTests.Do("type UI_LOGIN_INPUT(Clone)/passwordInput pw");
                 LoginToCityTests.Do("click UI_LOGIN_INPUT(Clone)/loginBtn");
-                Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene && !SceneManager.Instance.IsStartLoading, 20f), "not in the city");
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is MapScene city && city != null && !SceneManager.Instance.IsStartLoading, 20f), "not in the city");   // not an earlier boot's
                 Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_SYS_PICTURE_NOTIFY_PANEL), 2f), "no system notice");   // ActiveNews type 4
                 LoginToCityTests.KickToLogin(boot);
             }

@@ -124,7 +124,8 @@ namespace Game.Tests
                     guild.WriteUnsignedInt(v);
                 guild.WriteBytes(new byte[17]);
                 server.Send(40636u, guild);
-                boot.Run(() => false, 0.2f);
+                Pump(() => typeof(GuildVerifyPanel).GetField("cmd_40636", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .GetValue(ModuleManager.GetModuleByType(ModuleEnum.UI_GUILD_VERIFY)) != null);   // the member count the approval checks
 
                 UICamera.Tap(grid.GetChild(0).Find("okSprite").gameObject);
                 Assert.Equal(40632u, server.Read(out sent));
