@@ -523,6 +523,7 @@ namespace Game.Tests
                     if (!won)
                     {
                         boot.Server.Push(string.Format(figures, 9000, 5000, 100));   // now they outmatch the line-up
+                        Assert.True(boot.Run(() => ConfigManager.Instance.npcMap[912003].Blood == 5000, 5f), "no stronger figures");
                         Do("click GUIRoot/UILayer/UI_FORMATION_TUTORIAL_PANEL(Clone)/nextBtn");
                     }
                     Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_FORMATION_TUTORIAL_PANEL(Clone)/titleTxt \"" + (won ? "攻守兼备" : "快攻") + "\""), 5f), "no page");
