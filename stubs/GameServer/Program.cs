@@ -116,11 +116,14 @@ namespace GameServer
                 return;
             }
             string key = ShortName(line.Substring(0, arrow).Trim());
-            if (!replies.ContainsKey(key))
+            lock (replies)   // a test adds replies while the client's thread reads them
             {
-                replies[key] = new List<string>();
+                if (!replies.ContainsKey(key))
+                {
+                    replies[key] = new List<string>();
+                }
+                replies[key].Add(line.Substring(arrow + 2).Trim());
             }
-            replies[key].Add(line.Substring(arrow + 2).Trim());
         }
 
         public void Start()
@@ -252,7 +255,11 @@ namespace GameServer
                 Log("#" + c.Id + " <<< " + cmd + " (" + body.Length + " bytes)");
             }
             List<string> listed;
-            if (replies.TryGetValue(key, out listed))
+            lock (replies)
+            {
+                listed = replies.TryGetValue(key, out listed) ? new List<string>(listed) : null;
+            }
+            if (listed != null)
             {
                 foreach (string reply in listed)
                 {
