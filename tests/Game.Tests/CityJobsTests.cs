@@ -428,7 +428,7 @@ namespace Game.Tests
         /// returns to the hero dungeon.
         /// </summary>
         [Fact]
-        public void HeroDungeonBattle_TheChallengeFightsTheLineUpAgainstTheStagesGroupAndARetreatReportsTheLoss()
+        public void HeroDungeonBattle_TheChallengeFightsTheLineUpAgainstTheStagesGroupARetreatReportsTheLossAndAWinShowsItsItems()
         {
             LoginManager.Account = string.Empty;
             GuideConfig.funcGuideIdList.Clear();
@@ -474,7 +474,7 @@ namespace Game.Tests
 
                 // a second challenge fought to its end: the hero's normal attacks (600001, on the other team) beat
                 // the bandits, the win is reported (6404, 0) and the server's stage reward (6405) shown
-                boot.Server.AddReply("6404 -> 6405 ubyte:2 ubyte:2 uint:100 uint:200 ubyte:0");   // best/now stage 2, gold, exp, no items
+                boot.Server.AddReply("6404 -> 6405 ubyte:2 ubyte:2 uint:100 uint:200 ubyte:2 uint:1001 uint:3 uint:21001 uint:2");   // best/now stage 2, gold, exp, two items
                 bool won = false;
                 Action<BaseEvent> onWin = e => won = true;
                 FightManager.AddEventListener(FightResultEvent.Win, onWin);
@@ -488,6 +488,14 @@ namespace Game.Tests
                 lock (sent)
                     Assert.Equal(2, sent.FindAll(l => l.Contains("<<< 6404 (1 bytes)")).Count);   // the retreat's and the win's
                 Assert.Equal(100u, HeroFubenProxy.Instance.heroFubenRewardModel.gold);
+                // the win screen shows both items, each in its slot with its icon and count, and no third slot
+                Transform rewards = UnityEngine.Object.FindObjectOfType<HeroFubenResultPanel>().transform.Find("WinSprite/Rewards");
+                Assert.True(boot.Run(() => rewards.gameObject.activeInHierarchy && rewards.GetChild(1).gameObject.activeSelf
+                    && rewards.GetChild(1).Find("icon").GetComponent<UITexture>().mainTexture != null, 10f), "no rewards shown");
+                Assert.Equal(new[] { "1001 x3", "21001 x2" }, new[] { 0, 1 }.Select(i => rewards.GetChild(i).GetComponent<ItemGrid>())
+                    .Select(g => g.Info.ID + " " + g.Label));
+                Assert.NotNull(rewards.GetChild(0).Find("icon").GetComponent<UITexture>().mainTexture);
+                Assert.False(rewards.GetChild(2).gameObject.activeSelf);
                 Assert.False(AIManager.IsFighting);
                 ModuleManager.Hide(ModuleEnum.UI_HERO_FUBEN);
                 KickToLogin(boot);
