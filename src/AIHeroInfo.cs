@@ -295,10 +295,9 @@ public class AIHeroInfo : IComparable
         // A BloodCurrent of zero or below here runs the death handling on the new object
         // immediately.
         clone.BloodCurrent = this.BloodCurrent;
-        // BuffList is still empty on the clone at this point, so the rating is zero and the value
-        // is stored as the raw offset. The shield read back later also adds the rating from the
-        // copied buffs.
-        clone.DBloodCurrent = this.DBloodCurrent;
+        // The stored offset is copied as is, so with the copied buffs the clone's shield reads
+        // the same as the source's.
+        clone._DBloodCurrent = this._DBloodCurrent;
         clone.UniqueSkillIsClick = this.UniqueSkillIsClick;
         // The same skill entries are shared, and their heroInfo still points to the source hero.
         clone.SkillList.AddRange(this.SkillList);
