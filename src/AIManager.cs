@@ -132,6 +132,7 @@ public class AIManager {
 
     //开始战斗    
     public static void Start(AIGroupInfo groupInfo_1, AIGroupInfo groupInfo_2, int enemyType = 1, int maxRound = 10) {
+        int compCount = (int)BattleSetInfoFromService.CompCount;
         Clear();
         _isFighting = true;
 
@@ -166,7 +167,7 @@ public class AIManager {
         _skillQueueFlag = false;
 
         //初始化连击数
-        _altogetherCombo = (int)BattleSetInfoFromService.CompCount;
+        _altogetherCombo = compCount;
     }
 
     //开始战斗之前设置自动战斗，会影响伙伴技能计算
@@ -1187,7 +1188,15 @@ public class AIManager {
                 _teamIndex_2++;
                 _groupInfo_2.TeamIndex = _teamIndex_2;
                 _teamInfo_2 = _groupInfo_2.TeamList[_groupInfo_2.TeamIndex - 1];
+                //计算双方队伍行动次序
+                _teamInfo_2.SetSpeedOrderIndex();
                 _curWave++;
+                if (_fubenConf != null) {
+                    if (_fubenConf.bloodList != null) {
+                        _bloodList.AddRange(_fubenConf.bloodList);
+                        luckyTotalRewardList.Clear();
+                    }
+                }
                 _roundStep = 1;
                 round++;
             } else {
@@ -1852,5 +1861,6 @@ public class AIManager {
         luckyTotalRewardList.Clear();
         _triggerRewardType = 0;
         _addFubenConf = null;
+        _fubenConf = null;
     }
 }
