@@ -33,8 +33,8 @@ public class AISkillQueueInfo: IComparable
 
 	}
 	/// <summary>
-	/// Higher SkillSpeed goes first, then higher TeamSpeed. On a full tie MY_TEAM goes first, so
-	/// the sort order never depends on list position.
+	/// Higher SkillSpeed goes first, then higher TeamSpeed. On a full tie MY_TEAM goes first, and
+	/// entries of the same team compare equal.
 	/// </summary>
 	public int CompareTo(object obj)
 	{
@@ -59,6 +59,10 @@ public class AISkillQueueInfo: IComparable
 			}
 			else
 			{
+				if(HeroInfo.TeamID==teamInfo.HeroInfo.TeamID)
+				{
+					return 0;
+				}
 				if(HeroInfo.TeamID==BattleTeamType.MY_TEAM)
 				{
 					return -1;
