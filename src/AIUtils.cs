@@ -538,9 +538,9 @@ public class AIUtils
             }
             else
             {
-                // Equal skill speed and team speed fall back to team id, lower first. It never
-                // returns 0, so two entries with the same team id get no stable order.
-                return queueInfo_1.HeroInfo.TeamID < queueInfo_2.HeroInfo.TeamID ? -1 : 1;
+                // Equal skill speed and team speed fall back to team id, lower first. Entries of
+                // the same team compare equal.
+                return queueInfo_1.HeroInfo.TeamID.CompareTo(queueInfo_2.HeroInfo.TeamID);
             }
         }
     }
@@ -559,11 +559,15 @@ public class AIUtils
         }
         else
         {
-            // A lower team id always sorts first, but a higher one is not sorted after. It falls
-            // through to the speed rules below, so the comparison is not symmetric between teams.
+            // A lower team id always sorts first and a higher one after. Only entries of the same
+            // team fall through to the speed rules below.
             if (queueInfo_1.TeamInfo.TeamID < queueInfo_2.TeamInfo.TeamID)
             {
                 return -1;
+            }
+            else if (queueInfo_1.TeamInfo.TeamID > queueInfo_2.TeamInfo.TeamID)
+            {
+                return 1;
             }
             //如果是挑战队伍的话：由速度区分
             else if (queueInfo_1.SkillInfo.SkillConf.TargetTeam == BattleTeamType.MY_TEAM)
