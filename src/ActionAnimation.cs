@@ -411,7 +411,7 @@ public class ActionAnimation : BaseAnimation
     }
 
     private void OutAction(float actionTime) {
-        StartCoroutine(OutComplete(0));
+        StartCoroutine(OutComplete(actionTime));
     }
 
     public bool IsLooking {
@@ -974,6 +974,9 @@ public class ActionAnimation : BaseAnimation
         // Wraps to the first model, so more events than models reuse them in order.
         if (beAttackModelIndex >= SkillProcConf.beAttackModelList.Count) {
             beAttackModelIndex = 0;
+        }
+        if (SkillProcConf.beAttackModelList.Count == 0) {
+            return null;
         }
         beAttackModel = SkillProcConf.beAttackModelList[beAttackModelIndex];
         beAttackModelIndex++;
