@@ -217,9 +217,8 @@ public class ActiveItem : MonoBehaviour
                     {
                         ParticipateBtn.gameObject.SetActive(true);
 
-                        // For these activities the button is greyed when nothing is left, but it
-                        // is never reset to normal here; a reused item may keep a stale grey
-                        // state.
+                        // For these activities the button is greyed when nothing is left, and is
+                        // reset to normal otherwise.
                         if (itemInfo.Conf.act_id == 111 ||
                             itemInfo.Conf.act_id == 109
                             || itemInfo.Conf.act_id == 110
@@ -227,10 +226,7 @@ public class ActiveItem : MonoBehaviour
                             || itemInfo.Conf.act_id == 114
                             || itemInfo.Conf.act_id == 103)
                         {
-                            if (itemInfo.Info.finish_cnt == 0)
-                            {
-                                NguiUtil.SetGreyAndBoxCollider(ParticipateBtn.gameObject, true);
-                            }
+                            NguiUtil.SetGreyAndBoxCollider(ParticipateBtn.gameObject, itemInfo.Info.finish_cnt == 0);
 
                         }
                         else
