@@ -322,7 +322,6 @@ public class ActivePanel : AppModule
 			// itemList can be indexed safely.
 			if (!isAddOrUpdateGrid)
 			{
-				isAddOrUpdateGrid = true;
 				autoMoveGuildPos();
 			}
 			else
@@ -340,7 +339,6 @@ public class ActivePanel : AppModule
 	{
 		if (!isAddOrUpdateGrid)
 		{
-			isAddOrUpdateGrid = true;
 			autoMoveGuildPos();
 			SetInterval.Clear(CheckAutoMoveGuildPos);
 		}
