@@ -84,6 +84,7 @@ public class ActiveTipsPanel : AppModule
 				else
 				{
 					this.cntNum.text = this.activeInfo.Info.finish_cnt.ToString() + "/" + this.activeInfo.Conf.num.ToString();
+					this.labelCnt.gameObject.SetActive(true);
 				}
 				TextureLoader.Load(AssetUtil.GetItemIconUrl((this.data as ActiveItemInfo).Conf.icon), delegate(Texture2D texture)
 				{
@@ -211,6 +212,10 @@ public class ActiveTipsPanel : AppModule
 		{
 			';'
 		});
+		foreach (Transform reward in this.rewardList)
+		{
+			reward.gameObject.SetActive(false);
+		}
 		// At most four rewards fit; a fifth ';' segment would index past rewardList and throw.
 		for (int i = 0; i < array.Length; i++)
 		{
