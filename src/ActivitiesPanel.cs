@@ -97,8 +97,11 @@ public class ActivitiesPanel : AppModule
             // The loaded template is only a source for Instantiate and is destroyed once every row
             // has been copied.
             GameObject.Destroy(obj);
-            buttonGroup.SelectButton(1, false);
-            OnSelect(1);
+            if (btnDic.Count > 0)
+            {
+                buttonGroup.SelectButton(1, false);
+                OnSelect(1);
+            }
 
             // Eight rows or fewer fit without scrolling, so scrolling is turned off.
             if (listGrid.GetChildList().Count <= MAX_SHOW_COUNT)
@@ -178,6 +181,11 @@ public class ActivitiesPanel : AppModule
 	/// <param name="id2">Identifier2.</param>
 	int SortList(int id1,int id2)
 	{
+		var confMap = SingletonInstance<ConfigManager>.Instance.appOpenConfMap;
+		if (!confMap.ContainsKey(id1) || !confMap.ContainsKey(id2))
+		{
+			return confMap.ContainsKey(id1) ? -1 : (confMap.ContainsKey(id2) ? 1 : 0);
+		}
 		int lev1=SingletonInstance<ConfigManager>.Instance.appOpenConfMap [id1].sortIndex;
 		int lev2=SingletonInstance<ConfigManager>.Instance.appOpenConfMap [id2].sortIndex;
 		if (lev1 > lev2)
@@ -284,7 +292,10 @@ public class ActivitiesPanel : AppModule
             {
                 basePage = new ServiceCombinePage3(transform, PageType.SERVICE_COMBINE_ACTIVITY_PAGE3);
             }
-            pageDic.Add(appId, basePage);
+            if (basePage != null)
+            {
+                pageDic.Add(appId, basePage);
+            }
         }
     }
 }
