@@ -54,10 +54,10 @@ public class ConditionCalc
         switch (_operator)
         {
             case "==": 
-                // Both sides are object, so this compares references, not values.
-                return value == _value;
+                // Both sides are object, so this compares values with object.Equals.
+                return object.Equals(value, _value);
             case "!=": 
-                return value != _value;
+                return !object.Equals(value, _value);
             default:
                 return true;
         }
