@@ -40,7 +40,7 @@ public class AppOpenPanel : AppModule {
     private void OnLoad(Texture2D texture)
     {
         // The texture may arrive after the panel is gone, so the widget is checked first.
-        if (iconTexture != null)
+        if (iconTexture != null && texture != null)
         {
             iconTexture.mainTexture = texture;
             iconTexture.width = texture.width;
