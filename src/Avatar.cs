@@ -58,7 +58,7 @@ public class Avatar : MonoBehaviour
 	
 	    Camera nodeCamera = node.AddComponent<Camera>();
 		nodeCamera.aspect = (float)width / height;
-		nodeCamera.clearFlags = CameraClearFlags.Skybox;
+		nodeCamera.clearFlags = CameraClearFlags.SolidColor;
 		nodeCamera.backgroundColor = new Color(0, 0, 0, 0);
 		// The culling mask has only the Avatar layer bit set, so this camera sees nothing but
 		// preview models.
