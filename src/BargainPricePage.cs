@@ -99,23 +99,22 @@ public class BargainPricePage : DailyOnlineGiftPage
 					// the list.
 					if ((int)stRetHolidayActAw_SC.value == SingletonInstance<HolidayXml>.Instance.dailyGiftVipLevel)
 					{
-						ItemInfo itemInfo = itemList[this.day];
-						itemInfo.Count = count;
+						ItemInfo itemInfo = new ItemInfo(itemList[this.day].ID, count);
 						List<ItemInfo> list = new List<ItemInfo>();
 						list.Add(itemInfo);
 						ItemAlert.Show(list);
 					}
 					else
 					{
+						List<ItemInfo> shownList = new List<ItemInfo>();
 						using (List<ItemInfo>.Enumerator enumerator2 = itemList.GetEnumerator())
 						{
 							while (enumerator2.MoveNext())
 							{
-								ItemInfo current2 = enumerator2.Current;
-								current2.Count = count;
+								shownList.Add(new ItemInfo(enumerator2.Current.ID, count));
 							}
 						}
-						ItemAlert.Show(itemList);
+						ItemAlert.Show(shownList);
 					}
 					// Server count becomes the new bought count, which also refreshes remaining
 					// stock.
