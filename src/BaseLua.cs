@@ -33,8 +33,8 @@ public class BaseLua : AppModule {
 		LuaState lua = uluaMgr.lua;
 
 		// These globals are set before the Lua Start runs, so that script can read them.
-		lua[trans.name + ".transform"] = transform;
-		lua[trans.name + ".gameObject"] = gameObject;
+		lua[trans.name.Replace("(Clone)", string.Empty) + ".transform"] = transform;
+		lua[trans.name.Replace("(Clone)", string.Empty) + ".gameObject"] = gameObject;
 
 		CallMethod("Start");
 	}
