@@ -116,6 +116,13 @@ public class BaseMapObject
         uiCamera = null;
         isShow = false;
         if (effectList != null) {
+            foreach (List<GameObject> effectGameObjectList in effectList.Values) {
+                foreach (GameObject effectGameObject in effectGameObjectList) {
+                    if (effectGameObject != null) {
+                        UnityEngine.Object.Destroy(effectGameObject);
+                    }
+                }
+            }
             effectList.Clear();
             effectList = null;
         }
