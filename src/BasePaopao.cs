@@ -163,8 +163,8 @@ public class BasePaopao : MonoBehaviour
         TxtContent = transform.Find("TxtContent").gameObject;
         TxtContent.gameObject.SetActive(false);
         InputLabel = TxtContent.transform.Find("InputLabel").GetComponent<UIInput>();
-        // The hint text is also put in the input value, so an untouched field is not empty, and
-        // sending it sends the hint text.
+        // The hint text is also put in the input value; HandlerTxtPaopao treats it as an empty
+        // field.
         TxtContent.transform.Find("InputLabel").GetComponent<UILabel>().text = LanguageXml.GetLanguage("点击输入文字");
         InputLabel.value = LanguageXml.GetLanguage("点击输入文字");
         EventDelegate.Add(InputLabel.onSubmit, OnTxtSubmit);
@@ -868,7 +868,7 @@ public class BasePaopao : MonoBehaviour
     /// </summary>
     protected virtual void HandlerTxtPaopao()
     {
-        if (InputLabel.value != string.Empty)
+        if (InputLabel.value != string.Empty && InputLabel.value != LanguageXml.GetLanguage("点击输入文字"))
         {
             uint recvID = 0;
             if (Info.ActiveType == 13)//庄园探险泡泡
