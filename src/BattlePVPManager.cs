@@ -381,12 +381,14 @@ public class BattlePVPManager
 		ProtoMsg.stRetUseCompSkill_SC model = protoEvent.GetData<ProtoMsg.stRetUseCompSkill_SC> ();
 
 		if (model.ret == 0) {
-			curAssistantCombo = (int)model.cur_combo;
+			if (model.camp == _selfCamp) {
+				curAssistantCombo = (int)model.cur_combo;
+			}
 			BattleAssistantComboInfo info = new BattleAssistantComboInfo ();
 			info.curAssistantCombo = curAssistantCombo;
 			info.maxAssistantCombo = maxAssistantCombo;
 			info.IsCastSuccess = true;
-			if (_clickAssitantSkillCallBackFunc != null) {
+			if (_clickAssitantSkillCallBackFunc != null && model.camp == _selfCamp) {
 				_clickAssitantSkillCallBackFunc (info);
 				_clickAssitantSkillCallBackFunc = null;
 			} else {
@@ -1033,10 +1035,12 @@ public class BattlePVPManager
 				battleRebornHeroInfo.battleHeroInfo = battleHeroInfo;
 				rebornHeroInfoList.Add(battleRebornHeroInfo);
 
-				// This assigns only a local variable, so the stored hero entry is not replaced by
-				// the reborn hero.
+				// The stored hero entry at this camp and position is replaced by the reborn hero.
 				BattleHeroInfo clearInfo = GetBattleHeroInfoByCampAndPos((int)battleHeroInfo.camp, (int)battleHeroInfo.Index);
-				clearInfo = battleHeroInfo.Clone;
+				int clearIndex = _battleHeroInfoList != null ? _battleHeroInfoList.IndexOf(clearInfo) : -1;
+				if (clearIndex >= 0) {
+					_battleHeroInfoList[clearIndex] = battleHeroInfo.Clone;
+				}
 			}
 		}
 		return rebornHeroInfoList;
