@@ -897,10 +897,10 @@ public class BattleScene : Scene
 		rebornAction.Alive(battleRebornHeroInfo.battleHeroInfo);
 		
 		// When replaceIndex is above 0, the hero in that slot is killed. The slot is looked up
-		// with replaceIndex + 1, not - 1 like the other lookups.
+		// with replaceIndex - 1, like the other lookups.
 		if(battleRebornHeroInfo.replaceIndex > 0)
 		{
-			ActionAnimation dieAction = GetAction(battleRebornHeroInfo.replaceIndex + 1, battleHeroInfo.TeamID);
+			ActionAnimation dieAction = GetAction(battleRebornHeroInfo.replaceIndex - 1, battleHeroInfo.TeamID);
 			dieAction.Die();
 		}
 	}
