@@ -40,7 +40,7 @@ public class BeAttackShakeAnimation : MonoBehaviour
     {
         this.fightBeAttackModel = fightBeAttackModel;
         beAttackModel = fightBeAttackModel.beAttackModel;
-        isStartShake = true && SingletonInstance<FightManager>.Instance.IsBattleEnd;
+        isStartShake = true && !SingletonInstance<FightManager>.Instance.IsBattleEnd;
     }
 
     private void Update()
@@ -64,6 +64,10 @@ public class BeAttackShakeAnimation : MonoBehaviour
                                 {
                                     clip = Instantiate(ab.Load(s, typeof(AnimationClip))) as AnimationClip;
                                     Play(clip);
+                                }
+                                else
+                                {
+                                    StartCoroutine(ShakeComplete(0));
                                 }
                             }, false);
             }
