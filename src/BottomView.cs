@@ -244,7 +244,8 @@ public class BottomView
             autoButtonBgGray.SetActive(false);
             int operationType = SingletonInstance<FightManager>.Instance.ChangeFightOperationType();
             UpdateAutoFightButton(operationType);
-            autoButtonGuideInfo.isClick = true;
+            if (autoButtonGuideInfo != null)
+                autoButtonGuideInfo.isClick = true;
         }
         else
         {
@@ -277,7 +278,8 @@ public class BottomView
         {
             SingletonInstance<FightManager>.Instance.ChangeSpeedBy();
             speedButtonBgGray.SetActive(false);
-            speedButtonGuideInfo.isClick = true;
+            if (speedButtonGuideInfo != null)
+                speedButtonGuideInfo.isClick = true;
         }
         else
         {
