@@ -129,10 +129,9 @@ public class BuffBehaviour : MonoBehaviour {
 		newBuffListTemp.Clear();
 		addBuffListTemp.Clear();
 
-		// An empty new list clears every buff; addBuffListTemp was just cleared, so it serves as
-		// the empty list.
+		// An empty new list clears every buff.
 		if (newBuffList.Count == 0) {
-			RemoveBuffList(addBuffListTemp);
+			RemoveBuffList(new List<int>());
 			return false;
 		}
 
