@@ -357,6 +357,10 @@ public class Build : BaseMapObject
 
     public override void Destroy()
     {
+        if (hideByContinueTimeRoutine != null)
+        {
+            Main.Instance.StopCoroutine(hideByContinueTimeRoutine);
+        }
         // A forced leave always sends the money-tree leave request for type 6, so destroying the
         // building does not leave the hero joined.
         if (null != buildConf)
@@ -612,6 +616,8 @@ public class Build : BaseMapObject
                 break;
         }
     }
+
+    private IEnumerator hideByContinueTimeRoutine = null;
 
     IEnumerator HideByContinueTime(float time)
     {
@@ -878,8 +884,12 @@ public class Build : BaseMapObject
             continueTime = value;
             if (continueTime >= 0)
             {
-                Main.Instance.StopCoroutine("HideByContinueTime");
-                Main.Instance.StartCoroutine("HideByContinueTime", buildConf.continueTime);
+                if (hideByContinueTimeRoutine != null)
+                {
+                    Main.Instance.StopCoroutine(hideByContinueTimeRoutine);
+                }
+                hideByContinueTimeRoutine = HideByContinueTime(buildConf.continueTime);
+                Main.Instance.StartCoroutine(hideByContinueTimeRoutine);
             }
         }
     }
