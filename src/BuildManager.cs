@@ -604,10 +604,14 @@ public class BuildManager : EventDispatcher
 		
 		yield return new WaitForSeconds(time);
 		
+		if(!PlayerManager.Instance.HeroPlayer.IsTracking || PlayerManager.Instance.HeroPlayer.TargetBuildId <= 0){
+			yield break;
+		}
+		
 		Build build=GetBuild(PlayerManager.Instance.HeroPlayer.TargetBuildId);
 		
 		if(build==null){
-			// Retries every 0.2 s until the target building appears in the interactive list, for
+			// While tracking continues, retries every 0.2 s until the target building appears in the interactive list, for
 			// example after the new map has added its builds.
 			Main.Instance.StartCoroutine(AutoWalkToBuild(0.2f));
 		}else{
