@@ -83,8 +83,8 @@ public class CampResultPanel : AppModule
         compReward = transform.Find("compReward");
         rank = compReward.Find("rank").GetComponent<UILabel>();
 
-        // The result is read here, once per awake, so a panel awoken before the result arrives
-        // keeps null and OnShow only logs.
+        // The result is read here and again at every show, so a result that arrives after awake
+        // is still picked up.
         stNtyCBFinalRes = CampWarManager.Instance.stNtyCBFinalRes;
         battleGrade = CampWarManager.getCanEnterMapLevel();
 
@@ -101,6 +101,7 @@ public class CampResultPanel : AppModule
 
     protected override void OnShow()
     {
+        stNtyCBFinalRes = CampWarManager.Instance.stNtyCBFinalRes;
         // Null means no result was cached or it was already consumed by an earlier show; every
         // branch below clears it after drawing.
         if (stNtyCBFinalRes != null)
