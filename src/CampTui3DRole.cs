@@ -47,6 +47,7 @@ public class CampTui3DRole : MonoBehaviour
             // If the shown avatar already has this hero, the new instance is ignored.
             if (avatar.HeroID == heroID)
             {
+                Destroy(instance.gameObject);
                 return;
             }
 			
@@ -57,6 +58,7 @@ public class CampTui3DRole : MonoBehaviour
         // current heroID.
         if(instance.ResID!=SingletonInstance<ConfigManager>.Instance.heroConfMap[heroID].actionResId)
         {
+            Destroy(instance.gameObject);
             return;
         }
         avatar = instance;
