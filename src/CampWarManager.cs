@@ -321,6 +321,7 @@ public class CampWarManager
         }
 
 
+        bool wasSmallWarOver = smallWarOver;
         smallWarOver = false;
         switch (stAckCBInfo.status)
         {
@@ -356,7 +357,7 @@ public class CampWarManager
             case (int)CAMP_BATTLE_STATUS.CAMP_BATTLE_PK:
                 {
 
-                    if (smallWarOver)
+                    if (wasSmallWarOver)
                     {
                         inCampWarBattleTime = false;
                         playerQuitWar = false;
