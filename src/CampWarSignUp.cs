@@ -91,6 +91,7 @@ public class CampWarSignUp : AppModule
         CampWarManager.RemoveEventListener("campWarUiUpdate", onUiUpdate);
         CampWarManager.RemoveEventListener("campWarSignUp", onSingUpBack);
         CampWarManager.RemoveEventListener("campWarAutoEnterACK", onAutoSignBack);
+        CancelInvoke("refreshTime");
     }
 
     private void initXML()
@@ -256,8 +257,8 @@ public class CampWarSignUp : AppModule
     {
         timeLabel.gameObject.SetActive(true);
         timeIntr.gameObject.SetActive(true);
-        // First tick after one second, then every second; repeated calls add another repeat and
-        // the countdown speeds up.
+        // First tick after one second, then every second; any earlier repeat is replaced.
+        CancelInvoke("refreshTime");
         InvokeRepeating("refreshTime", 1f, 1f);
     }
     //stop show 时间/结束战斗时间
@@ -422,6 +423,8 @@ public class CampWarSignUp : AppModule
     //判断时间
     private void SetCampTimeStep()
     {
+        isSingupTime = false;
+        isBeginWarTime = false;
         foreach (int key in CampTimeDict.Keys)
         {
             if (campTime.weekday == key)
