@@ -319,12 +319,13 @@ public class FriendGrid : UnityEngine.MonoBehaviour {
             // Falls back to actionResId 2001 when the avatar has no hero config entry.
             actionResId = SingletonInstance<ConfigManager>.Instance.heroConfMap.ContainsKey(value.AvatarID) ?
                 SingletonInstance<ConfigManager>.Instance.heroConfMap[value.AvatarID].actionResId : 2001;
+            int resId = actionResId;
 
             if (iconDic.ContainsKey(actionResId))
             {
                 if (iconDic[actionResId] == null)
                 {
-                    TextureLoader.Load(AssetUtil.GetHeroNormalIconUrl(actionResId), OnLoadComplete);
+                    TextureLoader.Load(AssetUtil.GetHeroNormalIconUrl(actionResId), (UnityEngine.Texture2D tex) => { if (resId == actionResId) OnLoadComplete(tex); });
                 }
                 else {
                     iconTexture.mainTexture = iconDic[actionResId];
@@ -332,7 +333,7 @@ public class FriendGrid : UnityEngine.MonoBehaviour {
             }
             else 
             {
-                TextureLoader.Load(AssetUtil.GetHeroNormalIconUrl(actionResId), OnLoadComplete);
+                TextureLoader.Load(AssetUtil.GetHeroNormalIconUrl(actionResId), (UnityEngine.Texture2D tex) => { if (resId == actionResId) OnLoadComplete(tex); });
             }
 
             nameLabel.text = value.UserName;
