@@ -32,6 +32,7 @@ public class ChatMessageItem : MonoBehaviour
 
 	private UISprite caiSprite;
 	private SingleVoiceItem voiceItem;
+	private int voiceRequest;
 
 
 	private UITexture FloorSprite2;
@@ -73,6 +74,7 @@ public class ChatMessageItem : MonoBehaviour
 			FloorSprite2.gameObject.SetActive(false);
 			// An item can be given a new Info, so any voice widget from the previous message is
 			// disposed and destroyed first.
+			voiceRequest++;
 			if (voiceItem)
 			{
 				voiceItem.Dispose();
@@ -172,8 +174,15 @@ public class ChatMessageItem : MonoBehaviour
 
 					// The callback may run after this setter returns, so it disposes any voice
 					// item already present before taking the new one.
+					int request = voiceRequest;
 					SingleVoiceItem.GetItem((svi) =>
 					{
+						if (request != voiceRequest)
+						{
+							svi.Dispose();
+							DestroyImmediate(svi.gameObject);
+							return;
+						}
 						if (voiceItem)
 						{
 							voiceItem.Dispose();
@@ -185,7 +194,15 @@ public class ChatMessageItem : MonoBehaviour
 						// This position applies when the widget arrives after the layout below has
 						// run. If it is already set, the side-specific positions below override
 						// it.
-						voiceItem.transform.localPosition = new Vector3(info.userID != Global.ActorInfo.UserID ? 200 : -200, -100, 0);
+						if (info.userID == Global.ActorInfo.UserID)
+						{
+							voiceItem.transform.localPosition = new Vector3(-196, -100, 0);
+							voiceItem.Reverse = true;
+						}
+						else
+						{
+							voiceItem.transform.localPosition = new Vector3(195, -100, 0);
+						}
 					}
 					);
 				}
