@@ -46,6 +46,7 @@ public class ChatPanel : AppModule
 
 	private bool isDrag;
 	private bool isLock;
+	private bool forceSwitch;
 
 	private int readCount;
 	private int totalCount;
@@ -172,10 +173,9 @@ public class ChatPanel : AppModule
 		UIEventListener.Get(base.transform.Find("lock/buttonSprite").gameObject).onClick = this.OnLockClick;
 
         messageScrollView.onDragFinished = new UIScrollView.OnDragNotification(this.OnDragFinished);
-		// This assignment replaces the one above, so onDragFinished calls OnDrag and
-		// OnDragFinished is never attached; isDrag is set by OnDrag and only cleared through
-		// OnDragFinished.
-		messageScrollView.onDragFinished = new UIScrollView.OnDragNotification(this.OnDrag);
+		// OnDrag is attached to the start of a drag and OnDragFinished to its end; isDrag is set
+		// by OnDrag and only cleared through OnDragFinished.
+		messageScrollView.onDragStarted = new UIScrollView.OnDragNotification(this.OnDrag);
 
 		UIEventListener.Get(base.transform.Find("unread/bgSprite").gameObject).onClick = this.OnUnreadClick;
 
@@ -208,6 +208,7 @@ public class ChatPanel : AppModule
 	{
         SocketManager.AddCmdListener(6102u, OnCmd_6102);
         SocketManager.AddCmdListener(6103u, OnCmd_6103);
+        this.forceSwitch = true;
         // Data may be a ChatMessageInfo (its sender becomes the private partner), a ChatChannel,
         // or null (world channel).
         ChatMessageInfo chatMessageInfo = this.data as ChatMessageInfo;
@@ -250,10 +251,11 @@ public class ChatPanel : AppModule
         {
             ch = ChatChannel.SYSTEM;
         }
-		// Switching to the current channel does nothing, so it neither resets the scroll nor
-		// rebuilds the friend list.
-		if (this.channel != ch)
+		// Switching to the current channel does nothing unless a rebuild is pending, so it
+		// neither resets the scroll nor rebuilds the friend list.
+		if (this.channel != ch || this.forceSwitch)
 		{
+            this.forceSwitch = false;
             this.channel = ch;
 
             for (int i = 1; i <= CHANNEL_NUM; i++)
@@ -617,6 +619,7 @@ public class ChatPanel : AppModule
 		if (isFriend)
 		{
 			relationInfo = RelationshipManager.Instance.GetFriendInfo(item.Info.userID);
+			this.forceSwitch = true;
 
 			SwitchChannel(ChatChannel.PRIVATE);
 		}
@@ -651,6 +654,11 @@ public class ChatPanel : AppModule
 	private void OnDrag()
 	{
 		isDrag = true;
+	}
+	
+	private void OnDragFinished()
+	{
+		isDrag = false;
 		
 		if(messageScrollView.shouldMoveVertically)
 		{
@@ -666,11 +674,6 @@ public class ChatPanel : AppModule
                 RefreshMessage(false);
 			}
 		}
-	}
-	
-	private void OnDragFinished()
-	{
-		isDrag = false;
     }
 
 	private void OnUnreadClick(GameObject obj)
