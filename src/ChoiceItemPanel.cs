@@ -33,6 +33,12 @@ public class ChoiceItemPanel : AppModule
         ItemInfo info = this.data as ItemInfo;
         // Requires data to be an ItemInfo; its ID becomes the item sent in both requests.
         baseItemId = (uint)info.ID;
+        choiceItemId = 0;
+        if (lastChoice != null)
+        {
+            lastChoice.SetActive(false);
+            lastChoice = null;
+        }
 
         stReqChooseItemList_CS req = new stReqChooseItemList_CS();
         req.item = baseItemId;
