@@ -20,13 +20,13 @@ public class Cmd_6544 {
             // Arguments are evaluated left to right, so the wire order is item id, count, then a
             // short floor.
             model = new TrialRaidsRwdModel(data.ReadUnsignedInt(), data.ReadUnsignedInt(), data.ReadUnsignedShort());
-            // The first entry or a lower floor sets minFloor; any other entry overwrites maxFloor,
-            // so maxFloor holds the last non-minimum floor, not necessarily the highest.
+            // The first entry or a lower floor sets minFloor; the first entry or a higher floor
+            // sets maxFloor, so together they hold the lowest and highest floors seen.
             if (i == 0 || model.Floor < minFloor)
             {
                 minFloor = model.Floor;
             }
-            else
+            if (i == 0 || model.Floor > maxFloor)
             {
                 maxFloor = model.Floor;
             }
