@@ -85,7 +85,7 @@ public class ComparedMinimize : AppModule
 
         if (SingletonInstance<FightCompareManager>.Instance.StPinZhanInfo_SC != null)
         {
-            SingletonInstance<FightCompareManager>.Instance.StPinZhanInfo_SC.lefttime = (uint)endTime1;
+            SingletonInstance<FightCompareManager>.Instance.StPinZhanInfo_SC.lefttime = (uint)Math.Max(endTime1, 0);
         }
 
 

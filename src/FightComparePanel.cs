@@ -174,7 +174,7 @@ public class FightComparePanel : AppModule
         // from where the countdown left off.
         if (FightCompareManager.Instance.StPinZhanInfo_SC != null)
         {
-            FightCompareManager.Instance.StPinZhanInfo_SC.lefttime = (uint)endTime1;
+            FightCompareManager.Instance.StPinZhanInfo_SC.lefttime = (uint)Mathf.Max(endTime1, 0);
         }
         // The formatted text is cached in the manager; OnShow shows it at once before the first
         // tick runs.
