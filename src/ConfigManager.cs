@@ -126,6 +126,8 @@ public class ConfigManager : SingletonInstance<ConfigManager>
 
     public List<string> robotUsedNameList = null;
 
+    private static readonly System.Random nameRandom = new System.Random();
+
     private List<string> gangFirstNameList = null;   //名字的第一段
     private List<string> gangSecondNameList = null; //名字的第二段
 
@@ -2128,9 +2130,9 @@ public class ConfigManager : SingletonInstance<ConfigManager>
     /// <returns></returns>
     public string GetRandomName(uint sex)
     {
-        // A new System.Random is made per call. Each part is picked independently from a list that
+        // One shared System.Random serves every call. Each part is picked independently from a list that
         // must not be empty, or indexing throws.
-        System.Random r = new System.Random();
+        System.Random r = nameRandom;
         string nickName = nickNameList[r.Next(nicNameCount)];
         // 2 picks the girl lists. Every other value, including 0, picks the boy lists.
         if (sex == 2)//女
