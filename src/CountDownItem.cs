@@ -124,9 +124,9 @@ public class CountDownItem : MonoBehaviour
 		}
 		set {
 			leftTime = value;
-			// Setting 0 starts no count; setting it again while counting adds another repeating
-			// refresh, so ticks run faster.
-			if (leftTime > 0) {
+			// Setting 0 starts no count; setting it again while counting only updates the
+			// remaining time.
+			if (leftTime > 0 && !IsInvoking ("refresh")) {
 				startCount ();
 			}
 		}
