@@ -89,10 +89,11 @@ public class DialoguePanel : AppModule
 
     protected override void OnHide()
     {
-        // Clears portraits, but actionResUrl1/2 are kept, so reopening with the same speaker skips
-        // the reload and leaves that portrait empty.
+        // Clears portraits and their cached URLs, so reopening reloads each speaker's portrait.
         bustImage.mainTexture = null;
         rightBustImage.mainTexture = null;
+        actionResUrl1 = null;
+        actionResUrl2 = null;
         base.OnHide();
     }
     #endregion
@@ -172,9 +173,9 @@ public class DialoguePanel : AppModule
 
                 iconUrl = AssetUtil.GetHeroBustIconUrl(actionID);
             }
-            else
+            else if (n != null)
             {
-                // Uses n even when n is null, which throws for an unknown NPC id.
+                // An unknown NPC id leaves the URL empty.
                 iconUrl = AssetUtil.GetHeroBustIconUrl(n.actionId);
             }
             
