@@ -104,7 +104,7 @@ public class EnemyMainView
 
     
     /// <summary>
-    /// Online enemies come first, then higher enemy_level, then higher level. Full ties return 1,
+    /// Online enemies come first, then higher enemy_level, then higher level. Full ties return 0,
     /// so their order after sorting is not defined.
     /// </summary>
     int SortList(ProtoMsg.stEnemyInfo info_1, ProtoMsg.stEnemyInfo info_2)
@@ -115,6 +115,6 @@ public class EnemyMainView
         if (info_1.enemy_level < info_2.enemy_level) return 1;
         if (info_1.level > info_2.level) return -1;
         if (info_1.level < info_2.level) return 1;
-        return 1;
+        return 0;
     }
 }
