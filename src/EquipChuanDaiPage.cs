@@ -315,15 +315,14 @@ public class EquipChuanDaiPage
     {
         // Jewel cells are built one after another. Each async callback adds its cell and then
         // recurses with the next index, so grid order follows jewel_slots order. A slot of zero or
-        // less, or the end of the list, stops the chain and finishes the layout.
+        // less is skipped, and the end of the list finishes the layout.
         if (index < jewel_slots.Count)
         {
             if (jewel_slots[index] > 0)
             {
                 var jii = ItemManager.getJewelInfoByServerID(jewel_slots[index]);
-                // A slot whose jewel lookup returns null builds no cell and does not continue the
-                // chain. In that case UpdateJewelGrid is never called, so later slots are not
-                // shown and the grid is not repositioned.
+                // A slot whose jewel lookup returns null builds no cell and the chain moves on to
+                // the next slot.
                 if (jii != null)
                 {
                     // Set before the async cell arrives, so the tip stays hidden once any jewel
@@ -344,10 +343,14 @@ public class EquipChuanDaiPage
                         GetJewelInfoGrid(index, jewel_slots);
                     });
                 }
+                else
+                {
+                    GetJewelInfoGrid(index + 1, jewel_slots);
+                }
             }
             else
             {
-                UpdateJewelGrid();
+                GetJewelInfoGrid(index + 1, jewel_slots);
             }
         }
         else
