@@ -179,6 +179,7 @@ public class EquipGrid : MonoBehaviour
             else
             {
                 TextureLoader.CancelLoad(key, OnLoad);
+                iconID = 0;
             }
         }
     }
