@@ -11,6 +11,7 @@ public class EquipInfoPanel : AppModule
     ItemGrid itemGrid;
     UILabel nameTxt, strengthLevelTxt, refiningLevelTxt, propTxt, gemPropTxt;
     UISprite bgSprite, bgSprite1;
+    JewelGrid[] jewelGrids = new JewelGrid[5];
     #endregion
 
     #region 建造与销毁
@@ -66,6 +67,11 @@ public class EquipInfoPanel : AppModule
         int i = 0;
         int stoneID, k;
         JewelGrid jewelGrid;
+        bgSprite1.height = 260;
+        bgSprite.height = 290;
+        gemPropTxt.gameObject.SetActive(false);
+        for (k = 0; k < 5; ++k)
+            transform.Find("gemInfo" + k).gameObject.SetActive(false);
         for ( k = 0; k < 5; ++k)
         {
             stoneID = equipInfo.jewel_slots[k];
@@ -74,12 +80,17 @@ public class EquipInfoPanel : AppModule
             if (stoneID != 0)
             {
                 stone = ConfigManager.Instance.getStoneByID(stoneID);
-                jewelGrid = JewelGrid.GetJewelGrid();
+                jewelGrid = jewelGrids[i];
+                if (jewelGrid == null)
+                {
+                    jewelGrid = JewelGrid.GetJewelGrid();
+                    jewelGrid.transform.parent = transform.Find("gemInfo" + i);
+                    // Multiplies the pooled grid's existing scale, so the result depends on the scale
+                    // it comes back with.
+                    jewelGrid.transform.localScale *= 0.4f;
+                    jewelGrids[i] = jewelGrid;
+                }
                 jewelGrid.ItemID = stoneID;
-                jewelGrid.transform.parent = transform.Find("gemInfo" + i);
-                // Multiplies the pooled grid's existing scale, so the result depends on the scale
-                // it comes back with.
-                jewelGrid.transform.localScale *= 0.4f;
                 jewelGrid.transform.localPosition = new Vector3(-271, 34);
                 transform.Find("gemInfo" + i).gameObject.SetActive(true);
                 transform.Find("gemInfo" + i + "/nameTxt").gameObject.GetComponent<UILabel>().text = stone.name;
