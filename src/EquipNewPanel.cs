@@ -407,6 +407,7 @@ public class EquipNewPanel : AppModule
     /// </summary>
     private void OnEquipUpdate(BaseEvent e)
     {
+        CancelInvoke("UpdateHelpStrengthen");
         InvokeRepeating("UpdateHelpStrengthen", 0, 1f);
         if (EquipManager.helpLeftStrengthenTime > 0)
         {
@@ -587,7 +588,7 @@ public class EquipNewPanel : AppModule
             {
                 if (guideInfo)
                 {
-                    GameObject.DestroyImmediate(guideInfo.transform.gameObject);
+                    GameObject.DestroyImmediate(guideInfo);
                 }
                 guideInfo = card.gameObject.AddComponent<GuideInfo>();
                 guideInfo.id = 20005;
@@ -744,6 +745,7 @@ public class EquipNewPanel : AppModule
         {
             if (avatar.HeroID == currentHeroInfo.HeroID)
             {
+                Destroy(instance.gameObject);
                 return;
             }
             avatar.GetComponent<AvatarAction>().DestroyEffect();
@@ -753,6 +755,7 @@ public class EquipNewPanel : AppModule
         {
             if (instance.ResID != SingletonInstance<ConfigManager>.Instance.heroConfMap[currentHeroInfo.HeroID].actionResId)
             {
+                Destroy(instance.gameObject);
                 return;
             }
             avatar = instance;
@@ -1236,7 +1239,10 @@ public class EquipNewPanel : AppModule
                         jinquedingwei = false;
                         Destroy(avatar);
                         OnXiakeClick(heroCardList[info.HeroID].gameObject);
-                        onEquipClick(equipGridDict[EquipManager.getEquipPos(info.EquipList[i].ID)].gameObject);
+                        if (info.EquipList.Count > 0)
+                        {
+                            onEquipClick(equipGridDict[EquipManager.getEquipPos(info.EquipList[0].ID)].gameObject);
+                        }
                         return;
                     }
                     break;
