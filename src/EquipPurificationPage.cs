@@ -201,6 +201,7 @@ public class EquipPurificationPage
     /// </summary>
     private void OnUpdateItem(BaseEvent be)
     {
+        if (this.purificationInfo == null) { return; }
         ItemInfo itemInfo = new ItemInfo(null);
         itemInfo.ID = (int)this.purificationInfo.cfg_id_1;
         itemInfo.Count = ItemManager.GetItemCnt(itemInfo.ID);
