@@ -210,6 +210,7 @@ public class EquipRefiningPage {
        if(err == 0){
          isEnough = true;
        }else if(err == ProtoMsg.EQUIP_ATTR_OP_ERR.EQUIP_ATTR_OP_ERR_LACK_MONEY){
+         isCding = false;
          Alert.Show(LanguageXml.GetLanguage("元宝不足，是否前往充值？"),delegate() {
             PayManager.Pay();
          },null);
@@ -217,6 +218,7 @@ public class EquipRefiningPage {
          // The server said materials are short even if the local count disagreed. Clearing
          // isEnough makes the next click show the alert unless auto-buy is on.
          isEnough = false;
+         isCding = false;
          if(costItemList != null){
             ShowAutoBuyAlert();
          }
@@ -297,8 +299,8 @@ public class EquipRefiningPage {
    private bool isCding = false;
    private void ReqSingleDuanzao(){
       SingletonInstance<SoundManager>.Instance.Play(204002);
-      // Set before sending. It blocks further clicks until OnUpdateItem clears it, or OnShow when
-      // the page reopens.
+      // Set before sending. It blocks further clicks until OnUpdateItem or a money/material error
+      // reply clears it, or OnShow when the page reopens.
       isCding = true;
       ProtoMsg.stReqJLopt_CS msg = new ProtoMsg.stReqJLopt_CS();
       msg.equ_id = (uint)currentEquipInfo.ServerID;
