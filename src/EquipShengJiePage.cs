@@ -244,7 +244,7 @@ public class EquipShengJiePage {
 			secondItem.transform.parent = place;
 			secondItem.transform.localPosition = Vector3.zero;
 			secondItem.transform.localScale *= 0.85f;
-			secondItem.Info = currentEquipInfo;
+			secondItem.ItemID = currentEquipConf.id_next_level;
 			NguiUtil.BringToTop(place.gameObject, secondItem.gameObject);
 			secondItem.Select = false;
 			secondItem.Label = string.Empty;
