@@ -56,6 +56,8 @@ public class FactionCheer
     public void Show(stRetGuildBattle_SC mgr)
     {
         cheerTrans.gameObject.SetActive(true);
+        sprite_Lunkong.enabled = false;
+        enemyFaction.gameObject.SetActive(true);
 
         // The player's guild may sit on either side of the message, so sides are swapped to keep
         // the player's guild on the "my" widgets.
@@ -72,8 +74,8 @@ public class FactionCheer
             //出现遁空
             if (mgr.lhs_name == string.Empty)
             {
-                // Show never turns the bye sprite off or the opponent block back on, so a later
-                // non-bye match keeps them as set here.
+                // Show resets the bye sprite and the opponent block on each call, so a later
+                // non-bye match shows the opponent again.
                 sprite_Lunkong.enabled = true;
                 enemyFaction.gameObject.SetActive(false);
             }
