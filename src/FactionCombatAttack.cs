@@ -234,8 +234,8 @@ public class FactionCombatAttack : AppModule
     }
 
     /// <summary>
-    /// The battle starts only after the hero list is refreshed; onUpdateHeroList stays registered
-    /// until OnHide.
+    /// The battle starts only after the hero list is refreshed; onUpdateHeroList removes itself on
+    /// the first update, or is removed at OnHide.
     /// </summary>
     void StartPVE()
     {
@@ -245,6 +245,7 @@ public class FactionCombatAttack : AppModule
 
     void onUpdateHeroList(BaseEvent obj)
     {        
+        HeroManager.RemoveEventListener("update", onUpdateHeroList);
         AIGroupInfo group1 = SingletonInstance<FCDEmbattle>.Instance.GetSelfGroup();
         AIGroupInfo group2 = SingletonInstance<FCDEmbattle>.Instance.GetEnemyGroup();
         
