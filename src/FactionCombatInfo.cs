@@ -94,11 +94,16 @@ public class FactionCombatInfo : AppModule
     }
 
     /// <summary>
-    /// With nothing open yet there is no previous header or page to close, so this skips the close
-    /// step.
+    /// A header and page left open from an earlier show are closed first when they differ from the
+    /// ones for this tab.
     /// </summary>
     private void FirstChoosePage(int PageIndex)
     {
+        if (CurrentPage != null && CurrentPage != GetPage(PageIndex))
+        {
+            CurrentTop.Close();
+            CurrentPage.Close();
+        }
         CurrentTop = GetTop(PageIndex);
         CurrentPage = GetPage(PageIndex);
         CurrentIndex = GetIndex(PageIndex);
