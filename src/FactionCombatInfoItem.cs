@@ -73,6 +73,7 @@ public class FactionCombatInfoItem : MonoBehaviour
         if (DATA != null)
         {
             Open();
+            if (CLOSE != null) Alpher.RemoveOnFinished(CLOSE);
             Alpher.PlayForward();
 
             RefreshUI();
