@@ -115,7 +115,7 @@ public class FactionCombatInfoPage1 : FactionCombatInfoPage
     private GameObject Copy(GameObject target)
     {
         GameObject g = (GameObject)GameObject.Instantiate(target);
-        g.transform.SetParent(Grid.transform);
+        g.transform.SetParent(Grid.transform, false);
         g.transform.localPosition = Vector3.zero;
         g.transform.rotation = Quaternion.identity;
         g.SetActive(true);

@@ -101,7 +101,7 @@ public class FactionCombatRankOfSeasonPage1 : FactionCombatRankOfSeasonPage {
     FactionCombatRankOfSeasonItem MakeItem(stUserRankInfo data)
     {
         GameObject go = (GameObject)GameObject.Instantiate(ItemBase);
-        go.transform.SetParent(Grid);
+        go.transform.SetParent(Grid, false);
         go.transform.localPosition = Vector3.zero;
         FactionCombatRankOfSeasonItem item = go.AddComponent<FactionCombatRankOfSeasonItem>();
         SingletonInstance<RankOfSeasonManager>.Instance.RefreshItemData(item, data);
