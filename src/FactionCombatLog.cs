@@ -30,10 +30,14 @@ public class FactionCombatLog : AppModule {
 	}
 
 	/// <summary>
-	/// Adds one log row per entry on every show without clearing ITEMS or destroying earlier rows;
+	/// Destroys earlier rows and clears ITEMS, then adds one log row per entry on every show;
 	/// an empty log_list shows the NoData object and creates no rows.
 	/// </summary>
 	void CreateItem () {
+		for (int i = 0; i < this.ITEMS.Count; i++) {
+			GameObject.Destroy (this.ITEMS[i].gameObject);
+		}
+		this.ITEMS.Clear ();
 		int Count = SingletonInstance<FCDLog>.Instance.CurrentLog.log_list.Count;
 		if (Count <= 0) {
 			this.NoData.SetActive (true);
@@ -71,7 +75,7 @@ public class FactionCombatLog : AppModule {
 	/// </summary>
 	GameObject Copy (GameObject target) {
 		GameObject Obj = GameObject.Instantiate (target) as GameObject;
-		Obj.transform.SetParent (this.Grid);
+		Obj.transform.SetParent (this.Grid, false);
 		Obj.transform.localPosition = Vector3.zero;
 		Obj.SetActive (true);
 		return Obj;
