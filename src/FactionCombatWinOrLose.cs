@@ -55,8 +55,7 @@ public class FactionCombatWinOrLose : AppModule
         BONUSNUM.Add(this.transform.Find("Bonus/Bonus3/Num").gameObject.GetComponent<UILabel>());
         BONUSNUM.Add(this.transform.Find("Bonus/Bonus4/Num").gameObject.GetComponent<UILabel>());
 
-        // Starts every reward slot blank; slots beyond the reward count are never filled later, so
-        // they stay blank.
+        // Starts every reward slot blank; each show blanks again the slots beyond the reward count.
         for (int i = 0; i < BONUSICONS.Count; i++)
         {
             BONUSICONS[i].mainTexture = null;
@@ -127,6 +126,11 @@ public class FactionCombatWinOrLose : AppModule
                 {
                     Icon.mainTexture = texture;
                 });
+            }
+            else
+            {
+                BONUSICONS[i].mainTexture = null;
+                BONUSNUM[i].text = string.Empty;
             }
         }
     }
