@@ -112,9 +112,8 @@ public class FactionEmbattleCharacter : MonoBehaviour {
 		int index = HeroQuality.GetQualityType((int)quality);
 		QUALITY type = (QUALITY)index;
 		QualityBG.spriteName = type.ToString();
-		// An index of 0 (grey) would read COLOR[-1] and throw, so only qualities from the second
-		// level up can reach this line.
-		Color target = COLOR[index-1];
+		// An index of 0 (grey) has no entry in COLOR, so it falls back to white.
+		Color target = index > 0 ? COLOR[index-1] : Color.white;
 		target.a = 1;
 		HeroName.color = target;
 	}
