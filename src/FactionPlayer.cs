@@ -190,7 +190,12 @@ public class FactionPlayer : MonoBehaviour
             // A lower GuildJob number is the higher rank here, so a kick goes through only if the
             // target's position number is smaller than the caller's; with GuildJob 3, targets at 3
             // or above are refused.
-            if ((int)Global.ActorInfo.GuildJob <= FactionBattleManager.Instance.GetStGPreBUserInfo(userId).position)
+            ProtoMsg.stGPreBUserInfo info = FactionBattleManager.Instance.GetStGPreBUserInfo(userId);
+            if (info == null)
+            {
+                return;
+            }
+            if ((int)Global.ActorInfo.GuildJob <= info.position)
             {
                 PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("不能踢比自己高或相同的职位"), 1.5f);
                 return;
@@ -338,7 +343,7 @@ public class FactionPlayer : MonoBehaviour
                     }
                     else
                     {
-                        LiKai(false);
+                        LiKai(true);
                     }
                 }
             }
