@@ -264,6 +264,7 @@ public class FactionPrimary : AppModule
 		tripsBianJi.enabled = false;
 		tripsPingBi.enabled = false;
 		label_TimeOver.enabled = false;
+		tripsBattleOver.enabled = true;
 		tripsAllOver.text = string.Empty;
 	}
 
@@ -276,10 +277,10 @@ public class FactionPrimary : AppModule
 		if (msg.xx_state == 1)
 		{
 			tripsBattleOver.text = LanguageXml.GetLanguage("当前战斗已结束，可离开本页面");
+			label_TimeOver.enabled = false;
 			tripsBattleOver.enabled = true;
 			tripsBianJi.enabled = false;
 			tripsChangeTeam.enabled = false;
-			label_TimeOver.enabled = false;
 			tripsAllOver.text = LanguageXml.GetLanguage("即将结束");
 		}
 		else if (msg.xx_state == 2)
