@@ -272,7 +272,7 @@ public class FactionSignUp : AppModule
             JoinButtonGrey(0);
             return;
         }
-        factionTag.UpdateTag(FactionType.SINGUP);
+        ShowInterface(FactionType.SINGUP);
         factionTag.SetGrey(msg);
         // reg 1 marks the guild as signed up and locks the sign-up button. Any other value unlocks
         // it again, which matters because the same objects are reused on every OnShow.
