@@ -608,6 +608,8 @@ public class FightActionModel
         fightActionModel.campType = campType;
         fightActionModel.totalSkillProcConfs = totalSkillProcConfs;
         fightActionModel.skillProcConfList = skillProcConfList;
+        fightActionModel.sex = sex;
+        fightActionModel.pursueType = pursueType;
         fightActionModel.skillProcConfs = fightActionModel.SkillProcConfs;
         fightActionModel.outHero = outHero;
         fightActionModel.outHeroAction = fightActionModel.outHero.GetComponent<ActionAnimation>();
