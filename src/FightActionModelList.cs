@@ -527,7 +527,7 @@ public class FightActionModelList
             fightActionModel.outForFightPosition = SingletonInstance<FightManager>.Instance.GetOutRight(fightActionModel.outIndex + 1);
         }
         // For these skill types the first move is skipped: the hero strikes from where it appears.
-        if (fightActionModel.SkillProcConfs != null && IsSkipOutStepOne())
+        if (fightActionModel.SkillProcConfs != null && (fightActionModel.SkillConf.Type == SkillType.PURSUE ? next.IsSkipOutStepOne() : IsSkipOutStepOne()))
         {
             fightActionModel.outForFightPosition = fightActionModel.appearPosition;
         }
