@@ -32,6 +32,8 @@ public class FightComparePanel : AppModule
     //加为好友
     private UIButton addFriend;
     private Avatar avatar;
+    private Avatar myAvatar;
+    private Avatar comparedAvatar;
     ProtoMsg.stPinZhanInfo_SC stPinZhanInfo_SC;
     #endregion
 
@@ -94,13 +96,18 @@ public class FightComparePanel : AppModule
         //获取当前层。调成顶层
         transform.GetComponent<UIPanel>().depth = ModuleManager.TopDepth - 10;
 
-        if (avatar)
+        // The earlier avatars are destroyed before the two new ones load; each load callback
+        // keeps its own avatar reference.
+        if (myAvatar)
         {
-            avatar.GetComponent<AvatarAction>().DestroyEffect();
+            myAvatar.GetComponent<AvatarAction>().DestroyEffect();
+            DestroyImmediate(myAvatar.gameObject);
         }
-        // The earlier avatar is destroyed before the two new ones load, because both load
-        // callbacks write to the same avatar field.
-        DestroyImmediate(avatar);
+        if (comparedAvatar)
+        {
+            comparedAvatar.GetComponent<AvatarAction>().DestroyEffect();
+            DestroyImmediate(comparedAvatar.gameObject);
+        }
         //自己              
         Avatar.GetAvatar(SingletonInstance<ConfigManager>.Instance.heroConfMap[Global.ActorHeroID].actionResId, transform.Find("myTopLeft"), transform.Find("myBottomRight"), GetMyAvatar, this.transform, 180.0f, true);
 
@@ -127,6 +134,7 @@ public class FightComparePanel : AppModule
         //倒计时1
         endTime1 = (int)FightCompareManager.Instance.StPinZhanInfo_SC.lefttime;
         // Starts after 0.2 s and repeats every second; each call is one countdown tick.
+        CancelInvoke("LeftTime");
         InvokeRepeating("LeftTime", 0.2f, 1);
     }
 
@@ -235,6 +243,7 @@ public class FightComparePanel : AppModule
     private void GetMyAvatar(Avatar instance)
     {
         avatar = instance;
+        myAvatar = instance;
         avatar.Depth = 100;
         avatar.HeroID = Global.ActorHeroID;
         avatar.gameObject.AddComponent<AvatarAction>();
@@ -246,6 +255,7 @@ public class FightComparePanel : AppModule
         // This overwrites the field set by GetMyAvatar, so only the avatar whose load finished
         // last is kept in it.
         avatar = instance;
+        comparedAvatar = instance;
         avatar.Depth = 100;
         avatar.HeroID = FightCompareManager.Instance.StPinZhanInfo_SC.sex == 1 ? 2000 : 2001;
         avatar.gameObject.AddComponent<AvatarAction>();
