@@ -32,9 +32,13 @@ public class FightHeroActionLoadProxy : MonoBehaviour {
 	}
 
 	void LoadCompleteAction(GameObject hero, string s) {
-		if (hero == null && Global.IsDebug) {
-			Debug.Log("FightHeroActionLoadProxy fail " +  s);
-			PopGetItem.ShowSimplePop("FightHeroActionLoadProxy fail " +  s);
+		if (hero == null) {
+			if (Global.IsDebug) {
+				Debug.Log("FightHeroActionLoadProxy fail " +  s);
+				PopGetItem.ShowSimplePop("FightHeroActionLoadProxy fail " +  s);
+			}
+			Destroy(this);
+			return;
 		}
 
 		// A null parent means the target is gone, so the loaded model is destroyed and not used.
