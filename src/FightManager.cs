@@ -110,7 +110,7 @@ public class FightManager : SingletonInstance<FightManager>
         FightManager.Instance.SpeedType = FightSpeedType.normal;
         if (fightPanel != null)
         {
-            ChangeSpeedBy();
+            fightPanel.UpdateSpeedButton();
         }
         Quit(false);
     }
