@@ -185,8 +185,8 @@ public class FightPanel : AppModule
 	
 	public void ShowBy()
 	{
-		// Chat is moved down 52 units each time the panel is shown with chat, so repeated calls
-		// stack the offset.
+		// chat.Show puts the bar back at its saved place before it is moved down 52 units, so
+		// repeated calls do not stack the offset.
 		ChatInToolBar chat = Toolbar.Instance.ChatInToolBar;
 		if (currentChatMode == FightChatMode.hasChat) {
 			chat.Show();
@@ -236,6 +236,7 @@ public class FightPanel : AppModule
 		
 		HappyForestRes = topUI.transform.Find("HappyForestRes").gameObject;
         HappyForestRes.SetActive(false);
+        HappyForestRewardList.Clear();
         // Child objects item0..item(MaxHappyForestRewardCount-1) must exist under HappyForestRes.
         for (int i = 0; i < MaxHappyForestRewardCount; i++)
         {
@@ -293,9 +294,13 @@ public class FightPanel : AppModule
 		fightSelfGrids = selfGrid.GetComponentsInChildren<FightTargetGrid>();
 		
 		surpriseReward = topUI.transform.Find("SurpriseReward").GetComponent<UIGrid>() as UIGrid;
+		surpriseRewardViewList.Clear();
 		for (int i = 0; i < surpriseReward.GetChildList().Count; i++) {
 			GameObject item = surpriseReward.GetChild(i).gameObject;
-			SurpriseRewardView view = item.AddComponent<SurpriseRewardView>();
+			SurpriseRewardView view = item.GetComponent<SurpriseRewardView>();
+			if (view == null) {
+				view = item.AddComponent<SurpriseRewardView>();
+			}
 			surpriseRewardViewList.Add(view);
 		}
 		surpriseReward.gameObject.SetActive(false);
