@@ -89,14 +89,14 @@ public class FightSkillGrid : MonoBehaviour
 		FightManager.AddEventListener("ADD_HP_GUIDE", new Action<BaseEvent>(this.OnAddHpGuide));
 	}
 
-	private void OnDestory()
+	private void OnDestroy()
 	{
 		FightManager.RemoveEventListener("ADD_HP_GUIDE", new Action<BaseEvent>(this.OnAddHpGuide));
 	}
 
 	private void OnAddHpGuide(BaseEvent be)
 	{
-		this.OnDestory();
+		this.OnDestroy();
 		this.isAddHp = true;
 	}
 
