@@ -49,8 +49,8 @@ public class FlowerPanel : AppModule {
 		/*头像*/
 		TextureLoader.Load(AssetUtil.GetHeroFightIconUrl(info.icon),OnLoad);
 		
-		// The four items are built only on the first show; later shows reuse them and only reset
-		// counts and prices.
+		// The four items are built only on the first show; later shows reuse them and reset
+		// counts, prices and the recipient.
 		if(!isInit) {
 			InitGrid();
 			isInit = true;
@@ -151,7 +151,7 @@ public class FlowerPanel : AppModule {
 		list = new List<FlowerGridItem>();
 
 		// Type 1 to 4 selects one of the four flower kinds in FlowerGridItem.Reset. The UserID is
-		// fixed when the items are first built.
+		// set here and again by ResetGrid on later shows.
 		for(int i=0;i<4;i++) {
 			GameObject obj = Main.Instance.StartLoadGrid("UI_FLOWER_PANEL_ITEM");
 			FlowerGridItem item = obj.AddComponent<FlowerGridItem>();
@@ -167,8 +167,11 @@ public class FlowerPanel : AppModule {
 	}
 	
 	private void ResetGrid() {
-		foreach(FlowerGridItem item in list) {
-			item.Reset();
+		for(int i=0;i<list.Count;i++) {
+			FlowerGridItemInfo _info = new FlowerGridItemInfo();
+			_info.type = i+1;
+			_info.UserID = info.UserID;
+			list[i].Info = _info;
 		}
 	}
 }
