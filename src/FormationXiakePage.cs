@@ -288,8 +288,9 @@ public class FormationXiakePage
 
 		index += 1;
 		// The recursion is asynchronous: UpdateXiakeList returns before most grids exist, and a
-		// second call while a chain runs starts another chain over the same lists.
-		SetTimeout.Start(() => AddGrids(addCount, index, isGuideIndex, isShangzhenNum), 0.005f);
+		// second call while a chain runs starts another chain; the older chain stops at its next step.
+		int gen = addGridsGen;
+		SetTimeout.Start(() => { if (gen == addGridsGen) AddGrids(addCount, index, isGuideIndex, isShangzhenNum); }, 0.005f);
 	}
 
 	private static List<HeroInfo> heroInfoList;
@@ -300,6 +301,7 @@ public class FormationXiakePage
 	private static Transform banshenxiang;
 	private string heroSignStr = string.Empty; 
 	private GuideInfo guideInfo;
+	private int addGridsGen = 0;
 	private void OnHeroUpdate(BaseEvent e)
 	{
 		// The listener removes itself so later HeroManager updates do not rebuild the page; only
@@ -354,6 +356,7 @@ public class FormationXiakePage
 		{
 			heroList.Add(heroInfo.hero_info);
 		}
+		pursueType = -1;
 
 		if (this == null) return;
 
@@ -574,6 +577,7 @@ public class FormationXiakePage
 		int isGuideIndex = 0;
 		int isShangzhenNum = 0;
 		int addCount = heroInfoList.Count;
+		addGridsGen++;
 		AddGrids(addCount, index, isGuideIndex, isShangzhenNum);
 
 		scrollView.ResetPosition();
