@@ -243,9 +243,9 @@ public class FubenConf
         if (ID != 0)
         {
             groupNpcList = new List<int>();
-            // Collects each distinct first field of the '|'-separated entries; this split ignores
-            // the ';' team separator used by GroupInfo.
-            string[] teamStrArray = GroupStr.Split('|');
+            // Collects each distinct first field of the entries, split on both the '|' hero and
+            // ';' team separators used by GroupInfo.
+            string[] teamStrArray = GroupStr.Split(new char[] { '|', ';' });
             string[] heroStrArray;
             int npcId;
             foreach (string str in teamStrArray)
