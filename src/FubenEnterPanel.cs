@@ -127,6 +127,12 @@ public class FubenEnterPanel : AppModule
         // One above this panel's depth, so stage grids created later draw over it.
         depth = transform.gameObject.GetComponent<UIPanel>().depth + 1;
 
+        if (fubenGrid != null)
+        {
+            UnityEngine.Object.Destroy(fubenGrid.gameObject);
+            fubenGrid = null;
+        }
+
         // Refresh runs before the grids are filled, so labels and buttons are ready even if
         // building the lists fails.
         Refresh();
@@ -153,6 +159,9 @@ public class FubenEnterPanel : AppModule
                 }
             }
         }
+
+        NguiUtil.RemoveGridAllChildren(heroGrid);
+        NguiUtil.RemoveGridAllChildren(dropGrid);
 
         int N = npcConfList.Count;
         if (N > MAX_SHOW_HERO)
@@ -583,8 +592,8 @@ public class FubenEnterPanel : AppModule
             }
             enterButton.gameObject.SetActive(true);
         }
-        // The stage grid is built once per panel and never rebuilt, so later refreshes keep the
-        // first stage's grid.
+        // The stage grid is built once per showing of the panel, so later refreshes keep that
+        // grid.
         if (fubenGrid == null)
         {
             if (conf.Type == 1)
