@@ -824,6 +824,7 @@ public class FubenPanel : AppModule
 
     private void ChangeType(FubenEnum type)
     {
+        FubenEnum previousType = currentType;
         currentType = type;
         if (currentType == FubenEnum.PU_TONG)
         {
@@ -856,6 +857,7 @@ public class FubenPanel : AppModule
             }
             else
             {
+                currentType = previousType;
                 PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("等级达到21开启精英副本！"), 1.5f);
             }
         }
