@@ -150,8 +150,7 @@ public class FunctionNpcDialogPanel : AppModule
         PlayerManager.Instance.HidePlayer();
         PlayerManager.Instance.HeroPlayer.Hide();
 
-        // targetNpc may be null here, but OnHide dereferences it and mapCameraController without a
-        // check.
+        // targetNpc may be null here, so OnHide checks it and mapCameraController before use.
         targetNpc = NpcManager.Instance.GetNpc(PlayerManager.Instance.HeroPlayer.TargetNpcId);
 
         if (targetNpc != null)
@@ -192,9 +191,15 @@ public class FunctionNpcDialogPanel : AppModule
     {
         // Every listener that OnShow or UpdateInfo may have added is removed here, whatever the
         // NPC type. Removing one that was never added must be harmless for this to work.
-        targetNpc.IsDialogTarget = false;
+        if (targetNpc != null)
+        {
+            targetNpc.IsDialogTarget = false;
+        }
         SetTimeout.Clear(ShowDialog);
-        mapCameraController.StopCCTV();
+        if (mapCameraController != null)
+        {
+            mapCameraController.StopCCTV();
+        }
         FastHelpManager.Instance.ShowHelpItem();
         NpcManager.Instance.ShowNpc();
         PlayerManager.Instance.HeroPlayer.Show(false);
@@ -646,7 +651,10 @@ public class FunctionNpcDialogPanel : AppModule
                     transform.Find("reward/reward" + addIndex + "/icon/iconbg").gameObject.GetComponent<UISprite>().spriteName = QualifyingShopGridPanel.bgColor(SingletonInstance<ConfigManager>.Instance.getItemByID(int.Parse(reward[0])).Quality);
                     transform.Find("reward/reward" + addIndex + "/icon").gameObject.GetComponent<UITexture>().mainTexture = texture;
                     addIndex++;
-                    CheckAddReward();
+                    if (addIndex <= MAX_WANTED_RWD_NUM - 1)
+                    {
+                        CheckAddReward();
+                    }
                 }
 
             });
