@@ -254,13 +254,13 @@ public class GangFinalWarPage
             else if (treeInfo.root == GangVsInfoType.VS_2_TO_1)
             {
                 // Each finalist comes from the first guild of that side's first group.
-                ProtoMsg.stGBGuildInfo guildInfo = treeInfo.left_group_list.Count == 0 ? null : treeInfo.left_group_list[0].guild_list[0];
+                ProtoMsg.stGBGuildInfo guildInfo = treeInfo.left_group_list.Count == 0 || treeInfo.left_group_list[0].guild_list.Count == 0 ? null : treeInfo.left_group_list[0].guild_list[0];
                 leftGVG.Data = guildInfo;
                 // Runs for both finalists, but only the one with win == 1 sets the name. If
                 // neither has won, the placeholder text stays.
                 SetChampionName(guildInfo);
 
-                guildInfo = treeInfo.right_group_list.Count == 0 ? null : treeInfo.right_group_list[0].guild_list[0];
+                guildInfo = treeInfo.right_group_list.Count == 0 || treeInfo.right_group_list[0].guild_list.Count == 0 ? null : treeInfo.right_group_list[0].guild_list[0];
                 rightGVG.Data = guildInfo;
                 SetChampionName(guildInfo);
             }
