@@ -191,6 +191,7 @@ public class GangLogo
                 GangFlagGrid sprite = GangFlagGrid.GetGangFlagGrid();
                 sprite.SetColor(GetColorIndex(colorChars, rowIndex * ROW_COL + colIndex));
                 sprite.transform.parent = parentTf;
+                sprite.transform.localScale = Vector3.one;
                 sprite.transform.localPosition = new Vector3(colIndex * LOGO_WH, -rowIndex * LOGO_WH);
                 NguiUtil.BringToTop(parentTf.gameObject, sprite.gameObject);
                 gangFlagGridList.Add(sprite);
@@ -219,7 +220,8 @@ public class GangLogo
         SetTimeout.Clear(AddColGrid);
         foreach (GangFlagGrid grid in gangFlagGridList)
         {
-            UnityEngine.Object.Destroy(grid);
+            UnityEngine.Object.Destroy(grid.gameObject);
         }
+        gangFlagGridList.Clear();
     }
 }
