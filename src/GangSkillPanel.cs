@@ -80,6 +80,10 @@ public class GangSkillPanel : AppModule
 
     protected override void OnHide()
     {
+        foreach (KeyValuePair<uint, GangSkillGrid> kv in this.skillGridDic)
+        {
+            UnityEngine.Object.Destroy(kv.Value.gameObject);
+        }
         this.skillGridDic.Clear();
 
         this.ClearTime();
