@@ -229,6 +229,20 @@ public class GangTrialPanel : AppModule {
             // The last NPC in TargetNpcList supplies the avatar shown as the stage monster.
             int actionId = SingletonInstance<ConfigManager>.Instance.npcMap[fubenConf.TargetNpcList[fubenConf.TargetNpcList.Count - 1]].actionId;
 
+            if (monsterAvatar != null)
+            {
+                Destroy(monsterAvatar.gameObject);
+            }
+
+            if (rewardDic != null)
+            {
+                foreach (ScoreRewardGrid oldGrid in rewardDic.Values)
+                {
+                    oldGrid.transform.parent = null;
+                    Destroy(oldGrid.gameObject);
+                }
+            }
+
             Avatar.GetAvatar(actionId, leftTF, rightTF, GetNewAvatar, base.transform, 180, true);
             int itemBonusTotal = fubenConf.ItemBonus.Count;
 
