@@ -12,6 +12,7 @@ public class GangTrialRaidsResultPanel : AppModule
     private Cmd_6544 cmd6544;
     private uint index;
     private NguiParticle finishParticle;
+    private Coroutine rewardCoroutine;
 
     protected override void OnAwake() 
 	{
@@ -31,7 +32,7 @@ public class GangTrialRaidsResultPanel : AppModule
         index = cmd6544.minFloor;
         // Each tick adds one floor row after 0.25 s and schedules the next until every floor is
         // shown.
-        Main.Instance.StartCoroutine(AddRewardItemGrid(0.25f));
+        rewardCoroutine = Main.Instance.StartCoroutine(AddRewardItemGrid(0.25f));
         base.OnShow();
 	}
 
@@ -74,7 +75,7 @@ public class GangTrialRaidsResultPanel : AppModule
         else
         {
             AddRewardItemGrid();
-            Main.Instance.StartCoroutine(AddRewardItemGrid(0.25f));
+            rewardCoroutine = Main.Instance.StartCoroutine(AddRewardItemGrid(0.25f));
         }
 
         // Once more than a few rows exist the list scrolls to the newest entry.
@@ -87,7 +88,11 @@ public class GangTrialRaidsResultPanel : AppModule
 
     private void TrialRaidsEnd()
     {
-        Main.Instance.StopCoroutine("AddRewardItemGrid");
+        if (rewardCoroutine != null)
+        {
+            Main.Instance.StopCoroutine(rewardCoroutine);
+            rewardCoroutine = null;
+        }
 
         // Floors still unlisted. Example: max 10, index 7 gives 4 rows, floors 7 to 10.
         int restFloorTotal = (int)(cmd6544.maxFloor + 1 - index);
