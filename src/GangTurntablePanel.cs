@@ -80,6 +80,7 @@ public class GangTurntablePanel : AppModule
         RemoveItemList();
 
         SetTimeout.Clear(DelayRestar);
+        startBgBC.enabled = startBC.enabled = true;
 
         GangTurntableManager.Instance.RemoveEventListener(GangTurntableManager.RET_TURNTABLE_INFO, OnRetTurntableInfo);
         GangTurntableManager.Instance.RemoveEventListener(GangTurntableManager.RET_TURNTABLE_ITEM, OnRetTurntableItem);
@@ -157,11 +158,11 @@ public class GangTurntablePanel : AppModule
     {
         foreach (ItemGrid itGrid in itemList)
         {
-            // This destroys the ItemGrid component, not its GameObject, and the list is not
-            // cleared. Because the list stays non-empty, OnRetTurntableInfo does not rebuild icons
-            // after a reopen.
-            UnityEngine.Object.Destroy(itGrid);
+            // This destroys the whole icon GameObject, and the list is then cleared so that
+            // OnRetTurntableInfo rebuilds icons after a reopen.
+            UnityEngine.Object.Destroy(itGrid.gameObject);
         }
+        itemList.Clear();
     }
 
     private void OnClickStart(GameObject go)
