@@ -196,9 +196,9 @@ public class GuideArrowView : MonoBehaviour
 
 	public void MoveTo(object target, String dir = GuideDirectionType.RIGHT, String label = "", bool isShowMask =false, float alpha = 1f,bool isFinalGuide = false, bool isShowEffect = true, string tipdir = GuideDirectionType.RIGHT, bool isShowTip = true, bool isShowFuncArrow = true)
 	{
-        // The previous target is restored before a new one is taken. Passing the same target again
-        // skips the restore, so its saved state is kept.
-        if (this._target != target && target != null) {//排除为空判读
+        // The previous target is restored before a target is taken, even when the same target is
+        // passed again, so the saved state always comes from its real parent.
+        if (target != null) {//排除为空判读
             HideTarget();
         }
 		this._target = target;
