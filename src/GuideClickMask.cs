@@ -32,6 +32,7 @@ public class GuideClickMask : MonoBehaviour
 			return guideClickMask;
 		}
 
+		destory();
 		clickMask = new GameObject();
 		clickMask.AddComponent<GuideClickMask>();
 
