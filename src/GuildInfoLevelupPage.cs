@@ -177,8 +177,8 @@ public class GuildInfoLevelupPage
     }
 
     /// <summary>
-    /// Upgrade replies only report failures. A successful upgrade does not redraw the page from
-    /// here, so the page shows fresh levels only after a later snapshot and money reply.
+    /// Upgrade replies report failures. A successful upgrade requests a new snapshot, so the page
+    /// shows fresh levels once that snapshot and the following money reply arrive.
     /// </summary>
     private void OnCmd_40625(BaseEvent e)
     {
@@ -190,6 +190,7 @@ public class GuildInfoLevelupPage
             PopGetItem.ShowSimplePop(cmd.GetError(), 1.5f);
             return;
         }
+        SocketManager.Send(40639, 0, 0, 0);
     }
 
     private void OnCmd_40623(BaseEvent e)
@@ -202,6 +203,7 @@ public class GuildInfoLevelupPage
             PopGetItem.ShowSimplePop(cmd.GetError(), 1.5f);
             return;
         }
+        SocketManager.Send(40639, 0, 0, 0);
     }
 
     private void OnCmd_40641(BaseEvent e)
@@ -214,6 +216,7 @@ public class GuildInfoLevelupPage
             PopGetItem.ShowSimplePop(cmd.GetError(), 1.5f);
             return;
         }
+        SocketManager.Send(40639, 0, 0, 0);
     }
 
     private void Refresh()
