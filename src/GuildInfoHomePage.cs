@@ -78,7 +78,11 @@ public class GuildInfoHomePage
         // Hidden until the first 40636 reply decides whether impeachment applies.
         accuseBtn.SetActive(false);
 
-        gangActivePage = new GangActivePage(transform.Find("active"), type);
+        // The page keeps its transform across shows, so its activity rows are built only once.
+        if (gangActivePage == null)
+        {
+            gangActivePage = new GangActivePage(transform.Find("active"), type);
+        }
 
         UIEventListener.Get(accuseBtn).onClick = OnAccuseClick;
         UIEventListener.Get(editPostBtn).onClick = OnEditPostClick;

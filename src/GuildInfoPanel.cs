@@ -19,6 +19,7 @@ public class GuildInfoPanel : AppModule
     GuildInfoDonatePage   donatePage;
     GuildInfoLevelupPage  levelupPage;
     ButtonGroup           buttonGroup;
+    GameObject            fuliGo;
 
     public GuildInfoPanel()
     {
@@ -46,10 +47,13 @@ public class GuildInfoPanel : AppModule
 	protected override void OnShow()
 	{
         Transform homeTran = transform.Find("home");
-        // A fresh copy of "home" is made on every show to hold the welfare page.
-        GameObject fuliGo = (GameObject)Object.Instantiate(homeTran.gameObject);
-        fuliGo.transform.parent = transform;
-        fuliGo.transform.localPosition = homeTran.localPosition;
+        // A copy of "home" is made on the first show to hold the welfare page.
+        if (fuliGo == null)
+        {
+            fuliGo = (GameObject)Object.Instantiate(homeTran.gameObject);
+            fuliGo.transform.parent = transform;
+            fuliGo.transform.localPosition = homeTran.localPosition;
+        }
 
         homePage.Setup(homeTran, GangSubType.HOME);
         fuliPage.Setup(fuliGo.transform, GangSubType.FULI);
@@ -59,6 +63,7 @@ public class GuildInfoPanel : AppModule
 
 		// Hides all pages first, so none stays shown or keeps listeners when the window reopens.
 		HidePage();
+		curIndex = 0;
 
         SingletonInstance<GangActiveProxy>.Instance.AddEventListener(GangActiveProxy.UPDATE_ACTIVE_STATE, OnUpdateActiveState);
         SingletonInstance<GangActiveProxy>.Instance.Setup();
@@ -120,16 +125,28 @@ public class GuildInfoPanel : AppModule
             }
         }
 
+        GameObject homeBtn = buttonGroup.GroupList[0].gameObject;
         if (isActiveHave)
         {
-            buttonGroup.GroupList[0].gameObject.AddComponent<RedPoint>();
+            if (homeBtn.GetComponent<RedPoint>() == null)
+                homeBtn.AddComponent<RedPoint>();
+        }
+        else if (homeBtn.GetComponent<RedPoint>() != null)
+        {
+            GameObject.Destroy(homeBtn.GetComponent<RedPoint>());
         }
 
+        GameObject fuliBtn = buttonGroup.GroupList[4].gameObject;
         if (CheckIsAddRedPoint(0) || CheckIsAddRedPoint(GangSubType.FULI))
         {
             // GroupList is zero-based, so 4 is the welfare tab while FULI is 5. StateList must
             // hold at least six entries for this check.
-            buttonGroup.GroupList[4].gameObject.AddComponent<RedPoint>();
+            if (fuliBtn.GetComponent<RedPoint>() == null)
+                fuliBtn.AddComponent<RedPoint>();
+        }
+        else if (fuliBtn.GetComponent<RedPoint>() != null)
+        {
+            GameObject.Destroy(fuliBtn.GetComponent<RedPoint>());
         }
     }
 
@@ -154,7 +171,8 @@ public class GuildInfoPanel : AppModule
         GameObject go = buttonGroup.GroupList[1].gameObject;
         if (hasApply)
         {
-			go.AddComponent<RedPoint>();
+			if (go.GetComponent<RedPoint>() == null)
+				go.AddComponent<RedPoint>();
 		}
 		else
 		{
