@@ -152,13 +152,18 @@ public class GuildListPanel : AppModule
     private void OnCmd_40609(BaseEvent e)
     {
         var evt = (SocketEvent)e;
-        cmd_40609 = new Cmd_40609(evt.Data);
+        var cmd = new Cmd_40609(evt.Data);
         // An empty list with fromType 0 leaves the previous page and its countdown on screen
         // instead of blanking the panel.
-        if (cmd_40609.guildList.Count == 0 && cmd_40609.fromType == 0)
+        if (cmd.guildList.Count == 0 && cmd.fromType == 0)
         {
+            if (cmd_40609 == null)
+            {
+                cmd_40609 = cmd;
+            }
             return;
         }
+        cmd_40609 = cmd;
         FilterGuildList();
         RefreshCD();
         RefreshList(true);
@@ -356,14 +361,12 @@ public class GuildListPanel : AppModule
         {
             if (cmd_40609.curPage > 0)
             {
-                cmd_40609.curPage--;
-                ReqGuildList(cmd_40609.curPage);
+                ReqGuildList(cmd_40609.curPage - 1);
             }
         }
         else if (yPos > 725)
         {
-            cmd_40609.curPage++;
-            ReqGuildList(cmd_40609.curPage);
+            ReqGuildList(cmd_40609.curPage + 1);
         }
     }
 
