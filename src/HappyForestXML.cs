@@ -180,14 +180,14 @@ public class HappyForestXML
       }
 
       /// <summary>
-      /// Scans from the highest index down to 2 and returns the gold of the first tier whose
-      /// totalHurt is at most blood. Index 1 is never checked, so damage below tier 2 gives 0.
+      /// Scans from the highest index down to 1 and returns the gold of the first tier whose
+      /// totalHurt is at most blood. Damage below tier 1 gives 0.
       /// Throws for an unknown fubenID.
       /// </summary>
       public static int GetFubenRewardNum(int fubenID, int blood)
       {
           Dictionary<int, HappyForestRewardConf> confList = GetHappyRewardConf(fubenType[fubenID]);
-          for (int i = confList.Count; i > 1; i--)
+          for (int i = confList.Count; i >= 1; i--)
           {
               if (blood >= confList[i].totalHurt)
               {
