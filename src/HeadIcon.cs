@@ -49,6 +49,10 @@ class HeadIcon : MonoBehaviour
         if (this.id != id)
         {
             this.id = id;
+            if (connectParticle != null)
+            {
+                GameObject.Destroy(connectParticle.gameObject);
+            }
             connectParticle = NguiParticle.GetParticle(10001220);
             connectParticle.RenderQueue = 6000;
             connectParticle.SortingOrder = 2;
@@ -58,10 +62,14 @@ class HeadIcon : MonoBehaviour
             // relative to the portrait.
             NguiUtil.BringToTop(gameObject, connectParticle.gameObject);
 
-            // The callback may run after Show is called again with another id, and the texture it
-            // brings in is applied regardless of which id is current.
+            // The callback may run after Show is called again with another id; the texture it
+            // brings in is applied only if its id is still current.
             TextureLoader.Load(AssetUtil.GetHeroNormalIconUrl((int)id), (texture) =>
             {
+                if (this.id != id)
+                {
+                    return;
+                }
                 roleHead.mainTexture = texture;
                 if (connectParticle != null)
                 {
