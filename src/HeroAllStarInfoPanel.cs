@@ -16,6 +16,7 @@ public class HeroAllStarInfoPanel : AppModule
     private HeroConf heroConf;
     private HeroHandbookInfo heroHandbookInfo;
     private List<SkillGrid> skillGridList;
+    private List<HeroGrid> heroGridList = new List<HeroGrid>();
     protected override void OnAwake()
     {
         CloseButton.AddCloseButton(transform, Hide);
@@ -47,6 +48,7 @@ public class HeroAllStarInfoPanel : AppModule
             hg.Info = info;
             hg.transform.parent = transform;
             hg.transform.localPosition = new Vector3(-500 + idx * 205, 340, 0);
+            heroGridList.Add(hg);
             // Each grid is named by its star so OnShowSkills can read the grade back from the
             // name.
             hg.name = star.ToString();
@@ -73,6 +75,16 @@ public class HeroAllStarInfoPanel : AppModule
 
     protected override void OnHide()
     {
+        if (skillGridList != null)
+        {
+            RemoveSkillGrid();
+        }
+        foreach (HeroGrid item in heroGridList)
+        {
+            UnityEngine.GameObject.Destroy(item.gameObject);
+        }
+        heroGridList.Clear();
+        lastSelectHG = null;
         base.OnHide();
     }
 
@@ -88,7 +100,7 @@ public class HeroAllStarInfoPanel : AppModule
         nameTxt.text = heroHandbookInfo.HeroInfoes.GetQualityName();
         // The star row sits 50 units past the end of the name label, so it follows the label's
         // width.
-        starGridTF.position = new Vector3(nameTxt.transform.position.x + nameTxt.width + 50, 103);
+        starGridTF.localPosition = new Vector3(nameTxt.transform.localPosition.x + nameTxt.width + 50, 103, 0);
         addProTxt.text = LanguageXml.GetLanguage("全属性提高") + HeroShengjieXML.GetHeroAddByStar(star) + "%";
         int i = 1;
         for (i = 1; i <= 5; i++)
