@@ -19,6 +19,8 @@ public class HeroAvatarAction : MonoBehaviour
 
     private bool isLoadAction = false;
 
+    private bool isSequenceStarted = false;
+
     /// <summary>
     /// Start reads these flags, so Setup must run before the first frame. Action id 101 is the idle
     /// state, and passing 101 means "play the configured sequence" instead of a single id.
@@ -135,9 +137,9 @@ public class HeroAvatarAction : MonoBehaviour
             return ;
         }
 
-        // An index of 0 means the sequence has wrapped, or was never advanced. Either way the
+        // An index of 0 after an action has started means the sequence has wrapped, and the
         // repeating playback ends here.
-        if (this.actionIndex == 0)
+        if (this.actionIndex == 0 && this.isSequenceStarted)
         {
             SetInterval.Clear(this.PlayNextAction);
         }
@@ -184,6 +186,7 @@ public class HeroAvatarAction : MonoBehaviour
         else 
         {
             
+            this.isSequenceStarted = true;
             int actionId = this.haec.actionIdList[this.actionIndex];
             int effectIdForAtion = this.haec.effectIdList[this.actionIndex];
             
