@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 //武将信息
 public class HeroConf
@@ -57,12 +58,12 @@ public class HeroConf
         // throwing on empty text.
         if (id != 0)
         {
-            growth =(float) Convert.ToDouble(tempformat);
+            growth =(float) Convert.ToDouble(tempformat, CultureInfo.InvariantCulture);
         }
         binayUtil.readUTFBytes(out tempformat, 32);
         if (id != 0)
         {
-            qualityAdd = (float)Convert.ToDouble(tempformat);
+            qualityAdd = (float)Convert.ToDouble(tempformat, CultureInfo.InvariantCulture);
         }
 
 
@@ -70,31 +71,31 @@ public class HeroConf
 		binayUtil.readUTFBytes( out tempformat, 32 );
         if (id != 0)
         {
-            bloodGrowth = (float)Convert.ToDouble(tempformat);
+            bloodGrowth = (float)Convert.ToDouble(tempformat, CultureInfo.InvariantCulture);
         }
 
         binayUtil.readUTFBytes(out tempformat, 32);
         if (id != 0)
         {
-            atkGrowth =(float) Convert.ToDouble(tempformat);
+            atkGrowth =(float) Convert.ToDouble(tempformat, CultureInfo.InvariantCulture);
         }
 
         binayUtil.readUTFBytes(out tempformat, 32);
         if (id != 0)
         {
-            defGrowth = (float)Convert.ToDouble(tempformat);
+            defGrowth = (float)Convert.ToDouble(tempformat, CultureInfo.InvariantCulture);
         }
 
         binayUtil.readUTFBytes(out tempformat, 32);
         if (id != 0)
         {
-            magicAtkGrowth = (float)Convert.ToDouble(tempformat);
+            magicAtkGrowth = (float)Convert.ToDouble(tempformat, CultureInfo.InvariantCulture);
         }
 
         binayUtil.readUTFBytes(out tempformat, 32);
         if (id != 0)
         {
-            magicDefGrowth =(float) Convert.ToDouble(tempformat);
+            magicDefGrowth =(float) Convert.ToDouble(tempformat, CultureInfo.InvariantCulture);
         }
 
 
@@ -105,6 +106,10 @@ public class HeroConf
         {
             foreach (string it in mingKeStr.Split(Split.SPLIT_3))
             {
+                if (it == string.Empty)
+                {
+                    continue;
+                }
                 // Entries are "key:value" separated by SPLIT_3, and a duplicate key throws.
                 MingkeDict.Add(Convert.ToInt32(it.Split(Split.SPLIT_1)[0]), Convert.ToInt32(it.Split(Split.SPLIT_1)[1]));
             }
@@ -185,7 +190,10 @@ public class HeroConf
 			foreach( string str in strArray )
 			{
 				// Parsed as short and widened to int, so values must fit in 16 bits.
-				searchSignList.Add( short.Parse(  str ) );
+				if( str != string.Empty )
+				{
+					searchSignList.Add( short.Parse(  str ) );
+				}
 			}
 		}
 		
