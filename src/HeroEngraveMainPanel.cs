@@ -274,6 +274,10 @@ public class HeroEngraveMainPanel : AppModule
         if (chooseItemDict.ContainsKey(grid.Info.ServerID))
         {
             ItemInfo temp = chooseItemDict[grid.Info.ServerID];
+            if (temp.Count >= grid.Info.Count)
+            {
+                return;
+            }
             temp.Count += 1;
         }
         else
@@ -355,7 +359,7 @@ public class HeroEngraveMainPanel : AppModule
     }
 
     /// <summary>
-    /// Orders materials by item type, then by id; equal items return 1 either way.
+    /// Orders materials by item type, then by id; equal items return 0.
     /// </summary>
     private int SortItem(ItemInfo info_1, ItemInfo info_2)
     {
@@ -374,7 +378,12 @@ public class HeroEngraveMainPanel : AppModule
             return -1;
         }
 
-        return 1;
+        if (info_1.ID > info_2.ID)
+        {
+            return 1;
+        }
+
+        return 0;
     }
 
     /// <summary>
