@@ -123,8 +123,12 @@ public class HeroEngravePanel : AppModule
         }
 
         HeroInfo info = heroList[heroIndex];
-        Avatar.GetAvatar(ConfigManager.Instance.heroConfMap[Global.ActorHeroID].actionResId, transform.Find("avatar/topLeft"), transform.Find("avatar/bottomRight"), (Avatar ava) =>
+        Avatar.GetAvatar(ConfigManager.Instance.heroConfMap[info.HeroID].actionResId, transform.Find("avatar/topLeft"), transform.Find("avatar/bottomRight"), (Avatar ava) =>
         {
+            if (avatar != null)
+            {
+                Destroy(avatar.gameObject);
+            }
             avatar = ava;
             avatar.Depth = 200;
         }, avatarCon.transform, 180, true, false);
