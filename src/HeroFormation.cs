@@ -292,6 +292,10 @@ public class HeroFormation
 					grid.Combo = i + 1;
 				}
 			}
+			else
+			{
+				this.CheckPursueGridNum(uniquePursueGrid, 0);
+			}
 			// 刷新scrollview
 			scrollView.ResetPosition();
 		}
