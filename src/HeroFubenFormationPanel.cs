@@ -14,6 +14,7 @@ public class HeroFubenFormationPanel : AppModule {
   private List<SkillGrid> skillGridList;
   private const int BEI_DONG_COUNT = 3;
   private Dictionary<int, GameObject> heroBgDic;
+  private Dictionary<int, HeroGrid> heroGridDic = new Dictionary<int, HeroGrid>();
   //阵型位置
   private const int FORMATION_POS = 9;
 
@@ -127,8 +128,12 @@ public class HeroFubenFormationPanel : AppModule {
       if (heroInfo != null) {
         heroBgDic[i].transform.parent.Find("bgSprite").gameObject.SetActive(false);
         heroBgDic[i].SetActive(true);
-        // A new hero grid is added on each update and older ones are not removed here.
-        HeroGrid grid = HeroGrid.GetHeroGrid();
+        // A hero grid is created once per slot and reused on later updates.
+        HeroGrid grid;
+        if (!heroGridDic.TryGetValue(i, out grid) || grid == null) {
+          grid = HeroGrid.GetHeroGrid();
+          heroGridDic[i] = grid;
+        }
         grid.transform.parent = heroBgDic[i].transform;
         grid.transform.localPosition = new Vector3(-76, 100);
         grid.transform.localScale = new Vector3(0.9f, 0.9f);
