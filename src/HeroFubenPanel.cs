@@ -213,6 +213,7 @@ public class HeroFubenPanel : AppModule {
         base.OnHide();
         // Removes the stage heads so the next OnShow's CheckImageNum builds a fresh set of three.
         NguiUtil.RemoveGridAllChildren(_fubenGrid);
+        NguiUtil.RemoveGridAllChildren(_rewardGrid);
         //英雄副本和接口相关联
         HeroFubenProxy.RemoveEventListener("HeroFubenModel", OnGetHeroFubenModel); ////////////监听事件移除
         HeroFubenProxy.RemoveEventListener("HeroFubenEnterResult", OnGetEnterFubenResult);
