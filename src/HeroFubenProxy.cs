@@ -23,8 +23,8 @@ public class HeroFubenProxy : SingletonInstance<HeroFubenProxy>
 
 	public void AddCmdListener()
 	{
-		// The flag makes repeated calls register each handler only once. It is never cleared, so
-		// after RemoveCmdListener a later AddCmdListener call will not register anything again.
+		// The flag makes repeated calls register each handler only once. RemoveCmdListener clears it,
+		// so a later AddCmdListener call registers the handlers again.
 		if(!isAddListener)
 		{
 			SocketManager.AddCmdListener(6401u, OnGetHeroFubenModel);
@@ -40,7 +40,7 @@ public class HeroFubenProxy : SingletonInstance<HeroFubenProxy>
 	}
 
 	/// <summary>
-	/// Removes every handler unconditionally and leaves isAddListener set.
+	/// Removes every handler unconditionally and clears isAddListener.
 	/// </summary>
 	public void RemoveCmdListener()
 	{
@@ -52,6 +52,7 @@ public class HeroFubenProxy : SingletonInstance<HeroFubenProxy>
 		SocketManager.RemoveCmdListener(6412u, OnGetRewardModel);
 		SocketManager.RemoveCmdListener(6415u, OnGetFirstPassModel);
 		SocketManager.RemoveCmdListener(40684u, OnGetFirstHeroModel);
+		isAddListener = false;
 	}
 
     private void OnGetFirstHeroModel(BaseEvent evt)
