@@ -86,6 +86,14 @@ public class HeroFubenRadarPanel : AppModule
         infoList = new List<FubenSaodangInfo>();
         tweenIndex = 0;
         tweening = false;
+        if (saodangItemList != null)
+        {
+            foreach (FubenSaodangItem oldItem in saodangItemList)
+            {
+                if (oldItem != null)
+                    Destroy(oldItem.gameObject);
+            }
+        }
         saodangItemList = new List<FubenSaodangItem>();
 
         finishButton.transform.localPosition = Vector3.zero;
