@@ -26,6 +26,7 @@ public class HeroFubenResultPanel : AppModule
     //奖励列表
     private UIGrid itemUIGrid;
     private ItemGrid[] itemGridList;
+    private Vector3[] itemBasePositions;
 
     private GameObject clickTips;
 
@@ -290,12 +291,20 @@ public class HeroFubenResultPanel : AppModule
 
         rewards.SetActive(true);
 
+        if (itemBasePositions == null)
+        {
+            itemBasePositions = new Vector3[itemGridList.Length];
+            for (int j = 0; j < itemGridList.Length; j++)
+            {
+                itemBasePositions[j] = itemGridList[j].transform.localPosition;
+            }
+        }
+
         for (int i = 0; i < itemGridList.Length; i++)
         {
             ItemGrid item = itemGridList[i];
-            Vector3 v = item.transform.localPosition;
-            // Each call raises every item by 150, so showing the panel again moves the items up a
-            // further 150.
+            Vector3 v = itemBasePositions[i];
+            // Each call places every item 150 above its position from the first showing.
             v.y = v.y + 150f;
             item.transform.localPosition = v;
             if (i < BonusList.Count)
