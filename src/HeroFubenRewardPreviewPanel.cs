@@ -31,7 +31,13 @@ public class HeroFubenRewardPreviewPanel : AppModule
 
     private void UpdateView()
     {
-        // Adds new grids on each show without clearing earlier ones, in dictionary value order.
+        // Clears earlier grids, then adds new grids on each show, in dictionary value order.
+        for (int i = _rewardGrid.transform.childCount - 1; i >= 0; i--)
+        {
+            Transform oldChild = _rewardGrid.transform.GetChild(i);
+            oldChild.parent = null;
+            Object.Destroy(oldChild.gameObject);
+        }
         foreach (HeroFubenConf heroFubenConf in SingletonInstance<ConfigManager>.Instance.heroFubenConfMap.Values)
         {
             if (heroFubenConf.isShowReward == 1)
