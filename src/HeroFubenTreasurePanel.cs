@@ -49,6 +49,12 @@ public class HeroFubenTreasurePanel : AppModule
             itemList.Add(_fubenConf.ItemBonus[0]);
         }
         itemList.Add(100009);
+        for (int i = _rewardGrid.transform.childCount - 1; i >= 0; i--)
+        {
+            Transform oldChild = _rewardGrid.transform.GetChild(i);
+            oldChild.parent = null;
+            UnityEngine.Object.Destroy(oldChild.gameObject);
+        }
         int num = 0;
         foreach (int itemID in itemList)
         {
