@@ -416,6 +416,7 @@ public class HeroGrid : MonoBehaviour {
                 iconID = 0;
             } else {
                 TextureLoader.CancelLoad(url, OnLoad);
+                iconID = 0;
             }
         }
     }
