@@ -157,10 +157,9 @@ public class HeroHandbookPanel:AppModule
 	GuideInfo heroAddAttributeGuideInfo;
 	protected override void OnShow()
 	{
-		// New grids are added on every show, but the list is never cleared on hide, so later shows
-		// add MAX_SHOW_NUM more each time. UpdateHeroInfo only fills the first MAX_SHOW_NUM of
-		// them.
-		for(int i=0;i<MAX_SHOW_NUM;i++)
+		// Grids are created on the first show only and kept across hides, so later shows reuse
+		// them. UpdateHeroInfo fills all MAX_SHOW_NUM of them.
+		for(int i=handbookInfoGridList.Count;i<MAX_SHOW_NUM;i++)
 		{
 			
 			HandbookInfoGrid grid=HandbookInfoGrid.GetHandbookInfoGrid();
@@ -241,8 +240,8 @@ public class HeroHandbookPanel:AppModule
 		// This rebuilds every catalogue entry from config plus owned data. Heroes the player does
 		// not own show their base quality and base star.
 		allInfoList.Clear();
-		// This value is declared outside the hero loop. A hero with no Type 2 skill keeps the
-		// value from the previous hero, or 0 for the first hero.
+		// This value is declared outside the hero loop and reset for each hero. A hero with no
+		// Type 2 skill gets 0.
 		int internalForce=0;
 		HeroInfo heroInfoes;
 		HeroInfo ownedHeroInfoes;
@@ -250,6 +249,7 @@ public class HeroHandbookPanel:AppModule
 		foreach(HeroConf hc in openHeroList)
 		{
 			heroInfoes=new HeroInfo(null);
+			internalForce=0;
 			ownedHeroInfoes=HeroManager.GetInfo(hc.id);
 			if(ownedHeroInfoes==null)
 			{
