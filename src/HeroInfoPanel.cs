@@ -38,6 +38,7 @@ public class HeroInfoPanel : AppModule
     HeroHandbookInfo heroHandbookInfo;
     UITexture itemTexture1;
     UITexture itemTexture2;
+    Vector3 itemTextureScale;
     List<int> skillList;
 
     /// <summary>
@@ -110,6 +111,7 @@ public class HeroInfoPanel : AppModule
 
         itemTexture1 = this.transform.Find("rightSprite/itemTexture1").gameObject.GetComponent<UITexture>();
         itemTexture2 = this.transform.Find("rightSprite/itemTexture2").gameObject.GetComponent<UITexture>();
+        itemTextureScale = itemTexture2.transform.localScale;
 
         heroSigns = new HeroSigns(this.transform.Find("leftSprite/signContainer"), this.transform.Find("leftSprite/signTip"));
 
@@ -578,7 +580,7 @@ public class HeroInfoPanel : AppModule
         itemTexture1.mainTexture = itemTexture2.mainTexture = texture;
         Transform t1 = itemTexture1.transform;
         Transform t2 = itemTexture2.transform;
-        // Halves the scale on every load, so repeated shows shrink the icons further.
-        t1.localScale = t2.localScale = t2.localScale * 0.5f;
+        // Sets the scale to half of the scale found at awake, so repeated shows keep the same size.
+        t1.localScale = t2.localScale = itemTextureScale * 0.5f;
     }
 }
