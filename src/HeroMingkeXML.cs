@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml;
 
 public class HeroMingkeXML
@@ -76,7 +77,7 @@ public class HeroMingkeXML
                 foreach (XmlElement item in configNode.ChildNodes)
                 {
                     attribute_type.Add(Convert.ToInt32(item.GetAttribute("attr_type")),
-                                       (float)Convert.ToDouble(item.GetAttribute("coe")));
+                                       (float)Convert.ToDouble(item.GetAttribute("coe"), CultureInfo.InvariantCulture));
                 }
             }
         }
