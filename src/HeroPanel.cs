@@ -828,6 +828,7 @@ public class HeroPanel : AppModule
 			{
 				if (avatar.HeroID == currentInfo.HeroID)
 				{
+					Object.Destroy(instance.gameObject);
 					return;
 				}
 				avatar.GetComponent<AvatarAction>().DestroyEffect();
@@ -835,6 +836,7 @@ public class HeroPanel : AppModule
 			}
 			if (instance.ResID != SingletonInstance<ConfigManager>.Instance.heroConfMap[currentInfo.HeroID].actionResId)
 			{
+				Object.Destroy(instance.gameObject);
 				return;
 			}
 			avatar = instance;
@@ -1151,6 +1153,7 @@ public class HeroPanel : AppModule
 			int num = 2;
 			subTabBtnsTf.gameObject.SetActive(true);
 			subTabBtnGroup.SelectButton(1, false);
+			curSubTabIndex = 1;
 			List<HeroInfo> list = new List<HeroInfo>();
 			if (index == 1)
 			{
