@@ -131,7 +131,7 @@ public class HeroPreviewPanel : AppModule
         // there.
         foreach (SkillGrid skillGrid in skillGridList)
         {
-            UnityEngine.Object.DestroyImmediate(skillGrid);
+            UnityEngine.Object.DestroyImmediate(skillGrid.gameObject);
         }
         skillGridList.Clear();
         avatarAction.Dispose();
