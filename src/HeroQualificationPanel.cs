@@ -57,6 +57,8 @@ public class HeroQualificationPanel : AppModule
         }
         else
         {
+            qualityTxt.gameObject.SetActive(true);
+            tipTxt.text = LanguageXml.GetLanguage("升阶至         的资质加成");
             qualityTxt.text = HeroQuality.GetQualityName(heroInfo.Quality + 1);
 
             for (int i = 0; i < 5; i++)
