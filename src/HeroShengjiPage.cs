@@ -347,7 +347,10 @@ public class HeroShengjiPage : BaseHeroPage
         if (GuideManager.Instance.isFuncGuideRuning)
         {
             GuideInfo info = obj.GetComponent<GuideInfo>();
-            info.isClick = true;
+            if (info != null)
+            {
+                info.isClick = true;
+            }
         }
     }
 
