@@ -148,6 +148,10 @@ public class HeroSkillInfoPanel : AppModule
         // must stay paired.
         heroSkills = new HeroSkills(heroId, skillNew.transform.Find("skillGrid"));
         base.OnShow();
+        if (abilityNew.activeSelf)
+        {
+            heroAbilityView.Show(heroAbilityConf);
+        }
     }
 
     protected override void OnHide()
