@@ -193,6 +193,14 @@ public class ItemBagPanel : AppModule
         base.OnHide();
         // Stops a pending incremental build so it does not touch grids after the panel is hidden.
         SetTimeout.Clear(AddGrids);
+        LoadingAlert.HideAlarm();
+        foreach (ItemGrid item in itemGridList)
+        {
+            if (item != null)
+            {
+                GameObject.Destroy(item.gameObject);
+            }
+        }
         itemGridList.Clear();
         itemInfoList.Clear();
 
