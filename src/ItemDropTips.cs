@@ -271,13 +271,14 @@ public class ItemDropTips : AppModule {
 			}
 		}
 		else if(item.Conf.type == 8) {
-			if(AppOpenManager.Contains(28)) {
+			if(Global.ActorInfo.GuildID != 0) {
 				Hide();
 				ModuleManager.Show(ModuleEnum.UI_TOTAL_STORE, TotalStoreXML.STORE_TYPE.menPai);
-			}else if(item.Conf.type == 11){
-				Hide();
-				ModuleManager.Show(ModuleEnum.UI_TOTAL_STORE, TotalStoreXML.STORE_TYPE.zhenYing);
 			}
+		}
+		else if(item.Conf.type == 11){
+			Hide();
+			ModuleManager.Show(ModuleEnum.UI_TOTAL_STORE, TotalStoreXML.STORE_TYPE.zhenYing);
 		}
 		else if(item.Conf.type == 9) {
 			Hide();
