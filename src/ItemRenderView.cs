@@ -94,13 +94,13 @@ public class ItemRenderView : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// iconID is left as is, so assigning the same item again after Clear does not reload the
-	/// emptied icon.
+	/// iconID is reset, so assigning the same item again after Clear reloads the emptied icon.
 	/// </summary>
 	public void Clear () {
 		info = null;
 		Select = false;
 		icon.mainTexture = null;
+		iconID = -1;
 		countLabel.text = string.Empty;
 	}
 
