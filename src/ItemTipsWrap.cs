@@ -62,7 +62,8 @@ public class ItemTipsWrap
 
 		}
 
-		return 1;
+		ItemTips.Show(arg0, arg1);
+		return 0;
 	}
 
 	[MonoPInvokeCallback(typeof(LuaCSFunction))]
