@@ -793,6 +793,7 @@ public class JewelPanel : AppModule {
         {
             addExp = 0;
             expNum.text = "";
+            clearComPage();
             jewelCom.gameObject.SetActive(false);
             jewelInset.gameObject.SetActive(true);
             showInsetPageInfo();
@@ -1393,6 +1394,18 @@ public class JewelPanel : AppModule {
         {
             jewelCenterGrid.Clear();
             jewelCenterGrid.gameObject.SetActive(false);
+        }
+        if (JewelComChildDict.Count > 0)
+        {
+            foreach (Int32 i in JewelComChildDict.Keys)
+            {
+                if (jewelComGridDict.ContainsKey(i) && alreadyComNum[i] && jewelComGridDict[i].Info != null)
+                {
+                    changeCurrentBagInfo(jewelComGridDict[i].Info, 1);
+                }
+            }
+            JewelComChildDict.Clear();
+            showBagItem();
         }
         foreach (Int32 i in jewelComGridDict.Keys)
         {
