@@ -107,7 +107,7 @@ public class Label3D : MonoBehaviour
         set
         {
             // 当前已经有字体对象，取消删除一下回调
-            if (this.font != null)
+            if (this.font != null && this.enabled && this.gameObject.activeInHierarchy)
             {
                 // 移除字体纹理重建时的回调
                 this.font.textureRebuildCallback -= this.PrepareTexture;
@@ -122,7 +122,7 @@ public class Label3D : MonoBehaviour
                 this.PrepareTexture();
             }
             // 当设置的字体不是非空的时候，重新添加回调
-            if (this.font != null)
+            if (this.font != null && this.enabled && this.gameObject.activeInHierarchy)
             {
                 // Registration runs even when the same font is set again, which keeps the count
                 // balanced against the ReduceLabel above.
@@ -468,6 +468,10 @@ public class Label3D : MonoBehaviour
         }
 
         // 设置MeshFilter网格
+        if (this.mesh != null)
+        {
+            UnityEngine.Object.DestroyImmediate(this.mesh);
+        }
         this.mesh = this.meshBuilder.CreateMesh();
         this.mesh.hideFlags = HideFlags.HideInHierarchy | HideFlags.DontSaveInEditor | HideFlags.NotEditable;
         // The shared material is set on each rebuild because it exists only while this label is
