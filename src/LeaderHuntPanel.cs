@@ -260,6 +260,7 @@ public class LeaderHuntPanel : AppModule
         }
         else
         {
+            isChallengeFuben = false;
             enemyInfo = new FormationCompareUserInfo();
             enemyInfo.userID = (ulong)fightEnemy.userID;
             enemyInfo.userName = fightEnemy.name;
