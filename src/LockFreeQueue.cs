@@ -7,6 +7,7 @@ public class LockFreeQueue<T>
     public int tail = 0;
     public T[] items;
     private int capacity = 0;
+    private readonly object syncRoot = new object();
 
     public LockFreeQueue()
         : this(64)
@@ -51,17 +52,20 @@ public class LockFreeQueue<T>
     /// </summary>
     public void Enqueue(T item)
     {
-        while (IsFull())
+        lock (syncRoot)
         {
-            Thread.Sleep(1);
+            while (IsFull())
+            {
+                Monitor.Wait(syncRoot, 1);
+            }
+
+            // Writing the item before advancing tail keeps a reader from seeing a slot before it is
+            // filled.
+            int fPCell = tail % capacity;
+
+            items[fPCell] = item;
+            tail++;
         }
-
-        // Writing the item before advancing tail keeps a reader from seeing a slot before it is
-        // filled.
-        int fPCell = tail % capacity;
-
-        items[fPCell] = item;
-        tail++;
     }
 
     /// <summary>
@@ -70,14 +74,17 @@ public class LockFreeQueue<T>
     /// </summary>
     public T Dequeue()
     {
-        if (IsEmpty())
+        lock (syncRoot)
         {
-            return default(T);
-        }
+            if (IsEmpty())
+            {
+                return default(T);
+            }
 
-        int rPCell = head % capacity;
-        T dataOut = items[rPCell];
-        head++;
-        return dataOut;
+            int rPCell = head % capacity;
+            T dataOut = items[rPCell];
+            head++;
+            return dataOut;
+        }
     }
 }
