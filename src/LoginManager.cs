@@ -587,20 +587,22 @@ public class LoginManager
 
     private static void OnLoginDisconnect(BaseEvent e)
     {
-        if (onConnectError != null)
-        {
-            onConnectError();
-        }
+        Action connectError = onConnectError;
         ClearConnect();
+        if (connectError != null)
+        {
+            connectError();
+        }
     }
 
     private static void OnLoginConnectFailed(BaseEvent e)
     {
-        if (onConnectError != null)
-        {
-            onConnectError();
-        }
+        Action connectError = onConnectError;
         ClearConnect();
+        if (connectError != null)
+        {
+            connectError();
+        }
     }
     #endregion 连接
 }
