@@ -243,12 +243,17 @@ public class LoginPanel_Server : AppModule
         SetLabelActive(true, false);
         UILabel_21.text = go.transform.Find("columnLabel").GetComponent<UILabel>().text;
 
+        _currentColumn = Convert.ToInt32(go.name);
+
         NguiUtil.RemoveGridAllChildren(_rightGrid);
 
-        // Lists every server regardless of which column was clicked.
+        // Lists only the servers of the clicked column.
         foreach (ServerInfo info in LoginManager.ServerList)
         {
-            CreateServerList(info);
+            if (ConfigManager.Instance.serverMap[(int)info.ID].showId / 10 == _currentColumn)
+            {
+                CreateServerList(info);
+            }
         }
     }
 
