@@ -651,7 +651,10 @@ public class Main : MonoBehaviour
             {
                 onLoadCompleteList = requestingDependLoadList[name];
             }
-            onLoadCompleteList.Add(onLoadComplete);
+            if (onLoadComplete != null)
+            {
+                onLoadCompleteList.Add(onLoadComplete);
+            }
             StartCoroutine(StartLoadBy(name, onLoadComplete));
         }
         else
@@ -868,7 +871,7 @@ public class Main : MonoBehaviour
 
     private void onTurnToHomePage()
     {
-        Application.OpenURL(Global.androidClientURL);
+        Application.OpenURL(Application.platform == RuntimePlatform.IPhonePlayer ? Global.iosClientURL : Global.androidClientURL);
     }
 
     private void DownLoadOther()
