@@ -925,14 +925,14 @@ public class MainMenu : MonoBehaviour
 
         /// <summary>
         /// Runs when each collapse tween ends and hides both lists. If OpenBottomList was called
-        /// during the collapse, isOpenBottom undoes it here and restores the expanded state. The
-        /// flag is cleared on the first finish callback.
+        /// during the collapse, zhedieFlag is set again, so the expanded state is restored here.
+        /// isOpenBottom is cleared on the first finish callback.
         /// </summary>
         private void OnTweenFinish()
         {
             rightList.gameObject.SetActive(false);
             bottomList.gameObject.SetActive(false);
-            if (isOpenBottom)
+            if (zhedieFlag)
             {
                 isOpenBottom = false;
                 zhedieFlag = true;
@@ -1189,8 +1189,8 @@ public class MainMenu : MonoBehaviour
         private bool isOpenBottom = false;
 
         /// <summary>
-        /// Forces the lists open without a tween. isOpenBottom makes sure a collapse tween still
-        /// running cannot hide them again when it finishes.
+        /// Forces the lists open without a tween. Setting zhedieFlag makes sure a collapse tween
+        /// still running cannot hide them again when it finishes.
         /// </summary>
         public void OpenBottomList()
         {
