@@ -172,8 +172,9 @@ public class MapProcess_5 : BaseMapProcess
                     mi.position = new Vector3(pos.x, pos.y, pos.z - 4.0f);
                     mi.rotation = hero.GameObject.transform.rotation;
 
-                    // The previous teammate is overwritten without being destroyed; with several
-                    // other members only the last one is kept.
+                    // The previous teammate is destroyed first; with several other members only
+                    // the last one is kept.
+                    DestroyTeamMate();
                     teamMate = new Role();
                     teamMate.SetPosition(mi.position);
                     teamMate.SetRotation(mi.rotation);
