@@ -97,12 +97,15 @@ public class MapProcess_9 : BaseMapProcess
             //已死亡的精英怪
             foreach (Npc npc in NpcManager.Instance.NpcList)
             {
-                // The elite is the NPC with funcType 21; it is only recorded here when the server
-                // reports it dead.
-                if (npc.NpcConf.funcType == 21 && DongYingManager.Instance.SceneInfo.elite_monster == ProtoMsg.enumDongYingBossState.DongYingBossState_Die)
+                // The elite is the NPC with funcType 21; it is recorded here and marked dead when the
+                // server reports it dead.
+                if (npc.NpcConf.funcType == 21)
                 {
                     eliteNpc = npc;
-                    eliteNpc.ActionType = 501;
+                    if (DongYingManager.Instance.SceneInfo.elite_monster == ProtoMsg.enumDongYingBossState.DongYingBossState_Die)
+                    {
+                        eliteNpc.ActionType = 501;
+                    }
                     break;
                 }
             }
