@@ -118,9 +118,9 @@ public class MapScene : Scene
         // playerSpawnMap is null after this, and GetPlayerSpawn checks for null, so late callers
         // get null instead of an exception.
         playerSpawnMap = null;
-        // Only "addHero" is removed here; the "heroTeamReady" listener stays registered if the
-        // hero never became ready.
+        // Both "addHero" and "heroTeamReady" are removed here, in case the hero never became ready.
         PlayerManager.Instance.RemoveEventListener("addHero", onAddHeroComplete);
+        PlayerManager.Instance.RemoveEventListener("heroTeamReady", onHeroTeamComplete);
     }
 
     /// <summary>
