@@ -184,6 +184,7 @@ public class NPCGrid : MonoBehaviour
 			else
 			{
 				TextureLoader.CancelLoad(key, OnLoad);
+				iconID = 0;
 			}
 		}
 	}
