@@ -720,10 +720,10 @@ public class NameAndHp : MonoBehaviour {
             label.text = LanguageXml.GetLanguage("糟了");
             fightChat.transform.parent = UILayer;
             // The bubble destroys itself after 5 s. Its height entry stays in hudOffsetMap, so a
-            // second ShowChat would throw on Add.
+            // second ShowChat overwrites the existing entries.
             StartCoroutine(DestroyFightChat(5));
-            hudOffsetMap.Add(HUDEnum.fightChat, 110f);
-            hudGameObjectMap.Add(HUDEnum.fightChat, fightChat);
+            hudOffsetMap[HUDEnum.fightChat] = 110f;
+            hudGameObjectMap[HUDEnum.fightChat] = fightChat;
         }
     }
 
