@@ -283,6 +283,11 @@ public class NotifyManager : EventDispatcher
 		if(!notifyList.ContainsKey(type))
 		{
 			Main.Instance.StartLoad(NotifyGrid.GetNotifyGrid(type), delegate(GameObject go, string name){
+				if(notifyList.ContainsKey(type))
+				{
+					GameObject.Destroy(go);
+					return;
+				}
 				NotifyGrid notifyGrid = go.AddComponent<NotifyGrid>();
 				notifyGrid.GridType = type;
 				notifyGrid.transform.parent = Toolbar.Instance.transform;
