@@ -62,6 +62,12 @@ public class NpcLogPanel : AppModule
 
     string rewardItems = task.rewardItem;
     string[] arry = rewardItems.Split('/');
+    for (int i = 0; i < 5; i++) {
+      var slot = this.transform.Find("reward/"+i);
+      slot.Find("num").gameObject.GetComponent<UILabel>().text = string.Empty;
+      slot.Find("icon").gameObject.GetComponent<UITexture>().mainTexture = null;
+      slot.Find("icon/iconbg").gameObject.SetActive(false);
+    }
     for (int i = 0; i < (arry.Length<=5?arry.Length:5); i++) {
       string[] info = arry[i].Split(':');
       var itemGrid = this.transform.Find("reward/"+i);
