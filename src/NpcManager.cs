@@ -1106,11 +1106,15 @@ public class NpcManager : EventDispatcher
     }
     /// <summary>
     /// If the target is unplaced on this map it is force-placed. The check repeats every 0.2 s
-    /// until GetNpc finds the target.
+    /// until GetNpc finds the target or tracking ends.
     /// </summary>
     private IEnumerator AutoWalkToNpc(float time)
     {
         yield return new WaitForSeconds(time);
+        if (!PlayerManager.Instance.HeroPlayer.IsTracking || PlayerManager.Instance.HeroPlayer.TargetNpcId <= 0)
+        {
+            yield break;
+        }
         Npc npcPlayer = GetNpc(PlayerManager.Instance.HeroPlayer.TargetNpcId);
         if (npcPlayer == null)
         {
