@@ -91,7 +91,7 @@ public class OpenServerZhandouliPanel : AppModule
         ModuleManager.Show(ModuleEnum.UI_StrongerPanel, null, true, false, true);
     }
 
-    public void OnHide()
+    protected override void OnHide()
     {
         SocketManager.RemoveCmdListener(6884u, OnCmd_6884);
         ProtoManager.RemoveMsgListener<stOpenFtRank_SC>(OnstOpenFtRank_SC);
