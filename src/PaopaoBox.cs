@@ -117,8 +117,8 @@ public class PaopaoBox : AppModule {
 		
 		UIEventListener.Get(GetBtn.gameObject).onClick = OnGetHandler;
 		
-		// currentBtn still holds the tab from the last show, so if that was the use tab this call
-		// returns early and sends no list request.
+		// currentBtn is cleared first so this call always selects the use tab and requests its list.
+		currentBtn = null;
 		onClickTab(UseSprite.gameObject);
 	}
 
@@ -309,13 +309,16 @@ public class PaopaoBox : AppModule {
 		if(IsHide){
 			return;
 		}
-		// With no cooldown the button is left in its current state; CountCDTime restores it when a
+		// With no cooldown the button is restored at once; CountCDTime restores it when a
 		// countdown ends.
 		if(CDTime > 0){
 			NguiUtil.SetGreyAndBoxCollider(GetBtn.gameObject, true);
 			GetNumLabel.text = StringUtil.WatchFormat((uint)CDTime, false) + LanguageXml.GetLanguage("后重新抽取");
 			// The repeating timer calls CountCDTime every second until it clears itself at zero.
 			SetInterval.Start(CountCDTime, 1, true);
+		}else{
+			NguiUtil.SetGreyAndBoxCollider(GetBtn.gameObject, false);
+			GetNumLabel.text = LanguageXml.GetLanguage("发起泡泡交友");
 		}
 	}
 	
