@@ -74,7 +74,7 @@ public class PaopaoTipData
 
         // A flag is stored only when text exists, so type and side pairs without a tip are never
         // marked.
-        if ( textResult != string.Empty )
+        if ( textResult != string.Empty && Global.ActorInfo != null )
         {
             int isSystemInt = isSystem ? 1 : 0;
 
