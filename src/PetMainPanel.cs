@@ -106,7 +106,6 @@ public class PetMainPanel : AppModule
 
     void UpdateSearchType()
     {
-        resultStateIndex--;
     }
 
     protected override void OnShow()
