@@ -65,6 +65,11 @@ public class PipeiInvitePanel : AppModule
 		this.type = 0;
 		this.selectUserID = 0L;
 
+		foreach (Transform child in this.userGrid.GetChildList ())
+		{
+			Destroy (child.gameObject);
+		}
+
 		this.choice.gameObject.SetActive (true);
 		this.userList.gameObject.SetActive (false);
 		this.yuezhanWaiting.gameObject.SetActive (false);
