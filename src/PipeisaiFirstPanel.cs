@@ -158,6 +158,7 @@ public class PipeisaiFirstPanel : AppModule
         SocketManager.RemoveCmdListener(6733, OnCmd_6733);
         SocketManager.RemoveCmdListener(6744, OnCmd_6744);
         CancelInvoke("RefreshCdTime");
+        CancelInvoke("RefreshTime");
     }
 
     private void OnCmd_6711(BaseEvent e)
