@@ -319,6 +319,7 @@ public class PipeisaiSelectPanel : AppModule
         SocketManager.RemoveCmdListener(6720u, OnCmd_6720);
         SocketManager.RemoveCmdListener(6721u, OnCmd_6721);
         HeroManager.RemoveEventListener("update", OnHeroUpdate);
+        CancelInvoke("RefreshTime");
     }
 
     /// <summary>
@@ -413,7 +414,7 @@ public class PipeisaiSelectPanel : AppModule
         }
         else
         {
-            return -1;
+            return ConfigManager.Instance.heroConfMap[info1.HeroID].type < ConfigManager.Instance.heroConfMap[info2.HeroID].type ? -1 : 0;
         }
     }
 
@@ -562,7 +563,8 @@ public class PipeisaiSelectPanel : AppModule
         if (selfSelect)
         {
             clickHeroList.Clear();
-            while (clickHeroList.Count < maxSelectCnt)
+            int available = libHeroList.Select(h => h.HeroID).Distinct().Count(id => !selectHeroList.Contains(id));
+            while (clickHeroList.Count < Math.Min(maxSelectCnt, available))
             {
                 int rand = RandomUtil.Random(0, libHeroList.Count);
                 HeroInfo randomInfo = libHeroList[rand];
