@@ -446,8 +446,8 @@ public class PipeisaiSelectPanel_PVE : AppModule
     }
 
     /// <summary>
-    /// Orders heroes by ascending config type. It never returns 0, so heroes of equal type are not
-    /// kept in a stable order.
+    /// Orders heroes by ascending config type. Heroes of equal type compare as 0 and are not kept
+    /// in a stable order.
     /// </summary>
     private int SortHeroList(HeroInfo info1, HeroInfo info2)
     {
@@ -456,7 +456,12 @@ public class PipeisaiSelectPanel_PVE : AppModule
         {
             return 1;
         }
-        return -1;
+        if (ConfigManager.Instance.heroConfMap[info1.HeroID].type <
+            ConfigManager.Instance.heroConfMap[info2.HeroID].type)
+        {
+            return -1;
+        }
+        return 0;
     }
 
     /// <summary>
@@ -530,9 +535,9 @@ public class PipeisaiSelectPanel_PVE : AppModule
         }
         else
         {
-            // maxSelectCnt starts at 1, gains curSelectCount - 1 in ShowNotice and loses
-            // curSelectCount here. If the player goes first: round 1 gives 1 and then 0 after
-            // confirming, and round 3 picks 2, giving 1.
+            // maxSelectCnt is set to curSelectCount in ShowNotice and loses curSelectCount here.
+            // If the player goes first: round 1 gives 1 and then 0 after confirming, and round 3
+            // picks 2, giving 2.
             maxSelectCnt -= curSelectCount;
             ShowNotice(false);
         }
@@ -557,9 +562,9 @@ public class PipeisaiSelectPanel_PVE : AppModule
             }
         }
 
-        // Draws random library heroes until curSelectCount new ids are added, skipping heroes
-        // already confirmed or already clicked in this turn.
-        int needCnt = curSelectCount;
+        // Draws random library heroes until curSelectCount new ids are added, or as many as remain,
+        // skipping heroes already confirmed or already clicked in this turn.
+        int needCnt = Mathf.Min(curSelectCount, libHeroList.Select(h => h.HeroID).Distinct().Count(id => !selectHeroList.Contains(id) && !clickHeroList.Contains(id)));
         while (needCnt > 0)
         {
             int ran = RandomUtil.Random(0, libHeroList.Count);
@@ -704,7 +709,7 @@ public class PipeisaiSelectPanel_PVE : AppModule
 
     /// <summary>
     /// Adds new cells at the end and removes cells from the front until the grid has numChildren
-    /// children. New cells get the hero click handler.
+    /// children. New cells in the hero library grid get the hero click handler.
     /// </summary>
     private void CheckGridNum(UIGrid grid, int numChildren)
     {
@@ -714,7 +719,7 @@ public class PipeisaiSelectPanel_PVE : AppModule
         {
             selectGrid = PipeisaiSelectGrid.GetGrid();
             grid.AddChild(selectGrid.transform);
-            UIEventListener.Get(selectGrid.Grid.gameObject).onClick = OnHeroClick;
+            UIEventListener.Get(selectGrid.Grid.gameObject).onClick = grid == heroGrid ? OnHeroClick : (UIEventListener.VoidDelegate)null;
             i--;
         }
         while (i < 0)
@@ -767,7 +772,8 @@ public class PipeisaiSelectPanel_PVE : AppModule
                 curSelectCount = selectRound == 2 ? 2 : 1;
             }
 
-            maxSelectCnt += curSelectCount - 1;
+            maxSelectCnt = curSelectCount;
+            RefreshClick();
             noticeLabel.text = LanguageXml.GetLanguage("你将选择") + curSelectCount +LanguageXml.GetLanguage("个英雄");
             SetBtnActive(true);
             SetTimeout.Start(HideNotice1,2f);
@@ -794,14 +800,14 @@ public class PipeisaiSelectPanel_PVE : AppModule
         int i;
         int len = enemyHeroGridList.Count;
         // The number of enemy slots revealed depends on who went first and the round. For example,
-        // when the player went first, round 2 reveals four slots and round 4 reveals three.
+        // when the player went first, round 2 reveals three slots and round 4 reveals four.
         int cnt = 2;
         if (isSelfFirst)
         {
-            cnt = selectRound == 2 ? 4 : 3;
+            cnt = selectRound == 2 ? 3 : 4;
         }else
         {
-            cnt = selectRound == 1 ? 4 : 2;
+            cnt = selectRound == 1 ? 2 : 4;
         }
         for (i = 0; i < len; i++)
         {
