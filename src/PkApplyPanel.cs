@@ -45,9 +45,11 @@ public class PkApplyPanel : AppModule
     /// <param name="be"></param>
     private void OnRetPkApplyList(BaseEvent be)
     {
-        // Rows are added on every update without clearing the old ones, so each list event appends
-        // to the grid.
+        // Old rows are removed before the new list is added, so each list event rebuilds the grid.
         List<UserInviteInfo> list = (be as NotifyEvent).data as List<UserInviteInfo>;
+
+        this.pkApplyGrid = null;
+        NguiUtil.RemoveGridAllChildren(this.listGrid);
 
         foreach (UserInviteInfo info in list)
         {
