@@ -129,6 +129,7 @@ public class PlayerInfoPanel : AppModule
         {
             return;
         }
+        currentInfo = null;
         RefreshHeroList();
         RefreshCurrentHero();
     }
@@ -151,8 +152,8 @@ public class PlayerInfoPanel : AppModule
             info.Quality = (int)heroInfo.quality;
             HeroGrid grid = CommonUtil.GetComponent<HeroGrid>(heroGrid.GetChild(i), "");
             grid.Info = info;
-            // currentInfo is only set when empty, so it keeps the last viewed hero across later
-            // refreshes and takes the top-sorted hero on first load.
+            // currentInfo is cleared before each profile reply is applied, so it takes the
+            // top-sorted hero of that reply.
             if (currentInfo == null)
             {
                 currentInfo = heroInfo;
