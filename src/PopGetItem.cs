@@ -23,6 +23,11 @@ public class PopGetItem
 			PopManager.Instance.IsPoping = false;
 			return;
 		}
+		if(SceneManager.Instance.Scene == null)
+		{
+			PopManager.Instance.IsPoping = false;
+			return;
+		}
 		// Input is "id:count" entries separated by '/'.
 		string[] detail = des.Split('/');
 
@@ -76,7 +81,7 @@ public class PopGetItem
 						SetTimeout.Start(()=>{ 
 							// k counts from 1 because the merged line took position 0; tot is the
 							// remaining count plus one.
-							initItems( ItemM, iteminfoM[1], int.Parse(iteminfoM[0]), newm+1, newDetil.Count+1, null);
+							if(iteminfoM.Length >= 2) initItems( ItemM, iteminfoM[1], int.Parse(iteminfoM[0]), newm+1, newDetil.Count+1, null);
 							if(newm == newDetil.Count-1)
 							{
 								PopManager.Instance.IsPoping = false;
@@ -94,8 +99,12 @@ public class PopGetItem
 				string[] iteminfo = detail[i].Split(':');
 				if(iteminfo.Length<2)
 				{
-					// Entries without a ':' are skipped, but if the last entry is skipped IsPoping
-					// is never cleared.
+					// Entries without a ':' are skipped; a skipped last entry still clears IsPoping
+					// at its turn.
+					if(i == detail.Length-1)
+					{
+						SetTimeout.Start(()=>{ PopManager.Instance.IsPoping = false; }, (float)(i) * 0.5f);
+					}
 					continue;
 				}
 				if(SceneManager.Instance.Scene != null)
@@ -140,6 +149,7 @@ public class PopGetItem
 		if(isShowMutiPop == false)
 		{
 			isShowMutiPop = true;
+			int lastShown = -1;
 			for(int i=0; i<itemList.Count; i++)
 			{
 
@@ -159,6 +169,7 @@ public class PopGetItem
 							item.transform.Find("txt").GetComponent<UILabel>().text = txt;
 							NguiUtil.BringToTop(SceneManager.Instance.Scene.UILayer, item);
 							int newI = i;
+							lastShown = i;
 							SetTimeout.Start(()=>{
 								if(item!=null && item.gameObject!=null && item.transform!=null)
 								{
@@ -167,10 +178,8 @@ public class PopGetItem
 									TweenPosition.Begin(item, 0.5f*(itemList.Count-newI), new Vector3(0, item.transform.localPosition.y + 84*(itemList.Count-newI), 0));
 									GameObject.Destroy(item, 1.5f);
 								}
-								// The queue only advances when the last index is reached, so a
-								// batch whose last item has no config or scene never frees the
-								// queue.
-								if(newI == itemList.Count-1)
+								// The queue advances once the last shown item is reached.
+								if(newI == lastShown)
 								{
 
 									SetTimeout.Start(()=>{
@@ -186,6 +195,15 @@ public class PopGetItem
 							}, (float)(0.5f * newI)); 
 						}
 					}
+				}
+			}
+			if(lastShown == -1)
+			{
+				mutiPopList.RemoveAt(0);
+				isShowMutiPop = false;
+				if(mutiPopList.Count > 0)
+				{
+					ShowMutiItemsPop(mutiPopList[0], false);
 				}
 			}
 		}
