@@ -73,6 +73,7 @@ public class PopManager
 	public void ClearEffect()
 	{
 		List<PopManager.PopListCont> list = new List<PopManager.PopListCont>();
+		bool effectOnScreen = this.isPoping && this.popList.Count > 0 && this.popList[0].type == PopType.EffectPop;
 		for (int i = 0; i < this.popList.Count; i++)
 		{
 			if (this.popList[i].type != PopType.EffectPop)
@@ -81,7 +82,7 @@ public class PopManager
 			}
 		}
 		this.popList = list;
-		if (this.popList.Count > 0)
+		if (this.popList.Count > 0 && effectOnScreen)
 		{
 			this.isPoping = false;
 		}
@@ -147,6 +148,10 @@ public class PopManager
 				NguiParticle component = go.GetComponent<NguiParticle>();
 				Main.Instance.StartCoroutine(this.EffectOver(component.Duration));
 			}
+			else
+			{
+				this.IsPoping = false;
+			}
 		});
 	}
 
@@ -197,6 +202,7 @@ public class PopManager
 			{
 				PopGetItem.ShowMutiItemsPop(this.itemList, true);
 			}
+			this.itemList = null;
 		}
 	}
 
@@ -205,6 +211,7 @@ public class PopManager
 		if (this.itemList != null && this.itemList.Count > 0)
 		{
 			ItemAlert.Show(this.itemList);
+			this.itemList = null;
 		}
 	}
 }
