@@ -61,9 +61,9 @@ public class ProgressBar : AppModule
         nowTime = Time.time;
 
         float delta = nowTime - lastTime;
-        // Completion depends only on the fixed two-second limit, not on totaltime, so a longer
-        // time never lets the bar reach full on its own; StopProgress sets it to 1.
-        if (delta>2)
+        // Completion depends on totaltime, the requested duration; StopProgress sets the bar
+        // to 1.
+        if (delta>totaltime)
         {
             StopProgress();
         }
