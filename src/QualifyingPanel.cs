@@ -872,12 +872,9 @@ public class QualifyingPanel : AppModule
                     // show a different lineup for the same rank.
                     int fubenId = robitConf.funbenIdList[RandomUtil.Random(0, robitConf.funbenIdList.Count)];
                     FubenConf confInfo = SingletonInstance<ConfigManager>.Instance.fubenMap[fubenId];
-                    // Only the first dungeon stored for a slot is kept. Later refreshes do not
-                    // replace it, so the compare view uses that first entry.
-                    if (!npcDict.ContainsKey(i + 1))
-                    {
-                        npcDict.Add(i + 1, confInfo);
-                    }
+                    // Each refresh stores the slot's current dungeon, so the compare view matches
+                    // the lineup shown.
+                    npcDict[i + 1] = confInfo;
                     levelInfo = SingletonInstance<ConfigManager>.Instance.getNpcConfByID(confInfo.TargetNpcList[0]).level;
                     nameInfo = confInfo.Name;
                     sexInfo = confInfo.Xingbie;
@@ -945,6 +942,7 @@ public class QualifyingPanel : AppModule
                     stSimpleUserInfov userInfo = tempShowOtherInfo[0];
                     nameInfo = userInfo.userName;
                     forceInfo = (int)userInfo.force;
+                    tempForce[i] = forceInfo;
                     levelInfo = (int)userInfo.level;
                     sexInfo = (int)userInfo.sex;
                     tempShowOtherInfo.RemoveAt(0);
