@@ -378,6 +378,11 @@ namespace Game.Tests
                 boot.Server.Push(string.Format(hit, 2, BattleActionType.HAND_IN, 1, 1, 2, 1, 350, 0, 800).Replace("600001", "920001"));   // the combined entry: 350 -> 0
                 Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_FIT_SKILL_PANEL), 10f), "no combined entry's panel");
                 Assert.True(boot.Run(() => Label(fight, "FightUI/Top/LeftBloodTxt") == "600/1500", 10f), "the combined entry not played");
+                boot.Server.Push(string.Format(hit, 2, BattleActionType.ROUND, 2, 2, 1, 1, 100, 800, 1000));   // theirs hits my hero 1 (no buffs): 900 -> 800
+                Assert.True(boot.Run(() => Label(fight, "FightUI/Top/RightBloodTxt") == "1180/1600", 10f), "the hit on my hero 1 not played");
+                boot.Server.Push(string.Format(hit, 2, BattleActionType.ROUND, 2, 2, 1, 1, 100, 700, 1000)
+                    + " rdef[0].cur_buffs.buffids=920002,920001 rdef[0].add_bufs=920002,920001");   // then stuns and burns him: his skill shows blocked
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("Skill_0/Container/Block"), 10f), "the stun does not block my hero 1's skill");
 
                 boot.Server.Push("stSendBattleReward_SC battle_type=1 rwds.rwd[0].itemid=1001 rwds.rwd[0].num=2");
                 boot.Server.Push("stBattleOver_SC reason=1 star=3 win_camp=1");
