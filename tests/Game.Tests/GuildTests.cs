@@ -172,6 +172,11 @@ namespace Game.Tests
                 Assert.Equal("第2关扫荡", Text(floor2, "titleTxt"));
                 Assert.Equal(new[] { 1001, 51001 }, floor2.GetComponentsInChildren<ItemGrid>().Select(g => g.ItemID));
                 Do("click GUIRoot/UILayer/UI_GANG_TRIAL_RAIDS_RESULT_PANEL(Clone)/mask");
+                boot.Server.Push("6544 uint:1 uint:1001 uint:4 ushort:1");   // a sweep of one floor shows that floor
+                Assert.True(boot.Run(() => (floors = Module(ModuleEnum.UI_GANG_TRIAL_RAIDS_RESULT_PANEL)) != null
+                    && floors.Find("list/listPanel/listGrid").childCount == 1, 5f), "no one-floor sweep result");
+                Assert.Equal("第1关扫荡", Text(floors.Find("list/listPanel/listGrid").GetChild(0), "titleTxt"));
+                Do("click GUIRoot/UILayer/UI_GANG_TRIAL_RAIDS_RESULT_PANEL(Clone)/mask");
                 Do("click GUIRoot/UILayer/UI_GANG_TRIAL_PANEL(Clone)/ruleBtn");
                 Transform rules = null;
                 Assert.True(boot.Run(() => (rules = Module(ModuleEnum.UI_RULE_PANEL)) != null, 5f), "no rules");
