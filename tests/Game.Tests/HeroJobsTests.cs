@@ -548,6 +548,7 @@ namespace Game.Tests
             {
                 stFunOpenList list = new stFunOpenList();
                 list.funcid.Add(14);
+                list.funcid.Add(49);
                 peer.SendProto(list);
                 Assert.True(boot.Run(() => AppOpenManager.Contains(14), 2f));
                 ModuleManager.Show(ModuleEnum.UI_NEW_EQUIP);
@@ -601,6 +602,22 @@ namespace Game.Tests
                     swap.WriteUnsignedInt(2);
                     peer.Send(6181u, Equip(Equip(swap, 503, 220000, 0), 501, 210000, 1, 2));
                     Assert.True(boot.Run(() => Label(panel, "rightCon/chuanDai/equipInfoPage/upPart/name") == "白银护甲", 2f));
+
+                    // 锻造 (49): a forge the server refuses for want of yuanbao leaves the next one free to go out
+                    Click("UI_NEW_EQUIP(Clone)/tagGroup/3");
+                    boot.ExpectProto<stReqJLInfo_CS>(peer);
+                    peer.SendProto(new stRetJLInfo_SC { lev = 1, max_exp = 10 });
+                    Assert.Equal(0u, boot.Expect(peer, 6150u).ReadUnsignedInt());
+                    peer.Send(6151u, Items(0, 9001, 1001, 1));
+                    Assert.True(boot.Run(() => Label(panel, "rightCon/refining/costItemCountTxt").EndsWith("/1"), 2f));
+                    Click("UI_NEW_EQUIP(Clone)/rightCon/refining/singleRefiningBtn");
+                    boot.ExpectProto<stReqJLopt_CS>(peer);
+                    peer.SendProto(new stEquipAttrError_SC { err = EQUIP_ATTR_OP_ERR.EQUIP_ATTR_OP_ERR_LACK_MONEY });
+                    Alert refused = null;
+                    Assert.True(boot.Run(() => (refused = UnityEngine.Object.FindObjectsOfType<Alert>().FirstOrDefault(a => Label(a.transform, "label") == "元宝不足，是否前往充值？")) != null, 2f));
+                    refused.Hide();
+                    Click("UI_NEW_EQUIP(Clone)/rightCon/refining/singleRefiningBtn");
+                    boot.ExpectProto<stReqJLopt_CS>(peer);
                 }
                 finally
                 {
