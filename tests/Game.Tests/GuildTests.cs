@@ -346,13 +346,14 @@ namespace Game.Tests
                 const string user = " user_list[{0}].charid={1} user_list[{0}].user_name={2} user_list[{0}].pos={3} user_list[{0}].hero_list[0].baseid={4} " +
                     "user_list[{0}].hero_list[0].pos=1 user_list[{0}].hero_list[0].name={2}Hero user_list[{0}].hero_list[0].attr.qua=3";
                 boot.Server.AddReply("stReqNewGBRoom_CS -> stRetNewGBRoom_SC ret=0 room=1 flag=0" + string.Format(user, 0, 10002, "Ally", 1, 2000)
-                    + string.Format(user, 1, 10003, "Bravo", 2, 3001));
+                    + string.Format(user, 1, 10003, "Bravo", 2, 3001) + " user_list[1].hero_list[1].baseid=3002 user_list[1].hero_list[1].pos=2 user_list[1].hero_list[1].attr.qua=0");   // grey
                 Do("click GUIRoot/UILayer/UI_FACTION_COMBATAREA(Clone)/Btn6");
                 Do("click GUIRoot/UILayer/UI_FACTION_COMBATAREA(Clone)/Field/FieldPrimary1");
                 const string cell = "UI_FACTION_COMBATDEFENCE(Clone)/Cell{0}/NotEmpty/";
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains(string.Format(cell, 2) + "DefenceInfo/PlayerName \"Bravo\""), 5f), "the defenders stop");
                 Assert.Contains(string.Format(cell, 1) + "Team/Character1/Icon/NameBg/CharacterName \"AllyHero\"", UIScreen.Describe());
                 Assert.Contains(string.Format(cell, 1) + "Team/Character1/Icon/Type sprite=attack", UIScreen.Describe());
+                Assert.Contains(string.Format(cell, 2) + "Team/Character2/Icon/Type sprite=defense", UIScreen.Describe());
                 Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_FACTION_COMBATDEFENCE(Clone)/CloseButtonByAuto/button [click]"), 5f), "no close button");
                 Do("click GUIRoot/UILayer/UI_FACTION_COMBATDEFENCE(Clone)/CloseButtonByAuto/button");
                 Assert.True(boot.Run(() => Module(ModuleEnum.UI_FACTION_COMBATAREA) != null, 5f), "no battle area");
