@@ -302,6 +302,9 @@ namespace Game.Tests
                 Assert.Equal("Me", Text(lineup, string.Format(slot, 1, 1)));
                 Assert.Equal("Bravo", Text(lineup, string.Format(slot, 2, 1)));
                 Assert.Equal("麒麟", Text(lineup, "BattleField/battleField5/Sprite_color/Label_Name"));
+                boot.Server.Push("stRetGBPreInfo_SC state=2");   // the day's battles are over
+                Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_FACTION_PRELIMINARIES(Clone)/bottom/UILabel_BattleOver \"今日所有门派战已结束，可离开当前页面\""), 5f),
+                    "no end-of-day notice");
 
                 Transform war = null;
                 Assert.True(boot.Run(() => (war = Module(ModuleEnum.UI_GangWars)) != null
