@@ -61,6 +61,12 @@ namespace Game.Tests
                 Pump(() => rows.childCount == 2);
                 Assert.Equal("青城", Label(rows.GetChild(0), "nameLabel"));
                 Assert.Equal("5/30", Label(rows.GetChild(1), "memberLabel"));
+                // The server's empty answer for the page after the last (a drag past the end) keeps the shown page.
+                ByteArray empty = new ByteArray();
+                foreach (uint v in new uint[] { 0, 0, 1 })
+                    empty.WriteUnsignedInt(v);
+                empty.WriteUnsignedByte(0);
+                server.Send(40609u, empty);
 
                 // The second row applies with its own guild's id.
                 UICamera.Tap(rows.GetChild(1).Find("applySprite").gameObject);
