@@ -80,6 +80,16 @@ namespace Game.Tests
                 Do("click GUIRoot/UILayer/UI_GUILD_INFO(Clone)/donate/ybContribute/diamandSprite");
                 Assert.Contains("UI_ALERT(Clone)/label \"元宝不足，是否前往充值？\"", UIScreen.Describe());
                 Assert.Equal(1, Count(sent, "<<< 6502"));
+
+                // A turntable upgrade the server grants shows the new level on the level-up page.
+                Global.ActorInfo.GuildJob = 3;
+                boot.Server.AddReply("40639 -> 40639 uint:2 uint:1 uint:1");
+                boot.Server.AddReply("40622 -> 40623 ubyte:0");
+                Do("click GUIRoot/UILayer/UI_GUILD_INFO(Clone)/btns/4");
+                Assert.True(boot.Run(() => Text(panel, "levelup/turntable/levelLabel") == "门派转盘 Lv1", 5f), "no level-up page");
+                boot.Server.AddReply("40639 -> 40639 uint:2 uint:2 uint:1");
+                Do("click GUIRoot/UILayer/UI_GUILD_INFO(Clone)/levelup/turntable/levelupSprite");
+                Assert.True(boot.Run(() => Text(panel, "levelup/turntable/levelLabel") == "门派转盘 Lv2", 5f), "the upgrade is not shown");
                 LoginToCityTests.KickToLogin(boot);
             }
         }
