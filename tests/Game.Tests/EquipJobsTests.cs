@@ -96,6 +96,16 @@ namespace Game.Tests
                     Assert.Equal(new[] { 0, 9501, 2 }, new[] { opened.ReadInt(), opened.ReadInt(), opened.ReadInt() });
                     peer.Send(6154u, HeroJobsTests.Items(0, 9501, 95001, 1));
                     Assert.True(boot.Run(() => Label(gift, "numChangedBar/numTxtInput/numTxt") == "1", 2f));
+
+                    // The gift panel closed, the bag comes back; closed while it still lists its items, it takes its
+                    // loading alarm away.
+                    ModuleManager.Hide(ModuleEnum.UI_USE_ITEM_PANEL);
+                    Assert.Equal(0u, boot.Expect(peer, 6150u).ReadUnsignedInt());
+                    peer.Send(6151u, HeroJobsTests.Items(0, 9004, 1004, 1, 9003, 1003, 2));
+                    grid = ModuleManager.GetModuleByType(ModuleEnum.UI_ITEM_BAG).transform.Find("RightPanel/listPanel/Grid");
+                    Assert.True(boot.Run(() => grid.childCount > 0, 2f));
+                    ModuleManager.Hide(ModuleEnum.UI_ITEM_BAG);
+                    Assert.True(boot.Run(() => UnityEngine.Object.FindObjectOfType<LoadingAlert>() == null, 1f), "the loading alarm stays");
                 }
                 finally
                 {
