@@ -628,7 +628,9 @@ namespace Game.Tests
         }
 
         // Job 27: the gem screen loads in a chain - heroes (5001), bag (6150 type 0), equipment
-        // (6177), then the gems (6179); the seal page asks for the bag, then the seal level (6173),
+        // (6177), then the gems (6179); merging the gem set in slot 0 (6167) sends only the gems put
+        // on the merge page since it was last opened, its back button returns the others to the bag;
+        // the seal page asks for the bag, then the seal level (6173),
         // and shows it with the materials of its Conf/seal row; a successful seal (6171 -> 6174 0)
         // raises it, and with too few materials for the next level the seal is refused on the spot.
         [Fact]
@@ -645,10 +647,39 @@ namespace Game.Tests
                     peer.Send(6151u, Items(0));
                     boot.Expect(peer, 6177u);
                     ByteArray equips = new ByteArray();
-                    foreach (uint v in new uint[] { 0, 0, 0, 0 })
+                    foreach (uint v in new uint[] { 0, 0, 0, 1 })
                         equips.WriteUnsignedInt(v);
-                    peer.Send(6178u, equips);
+                    peer.Send(6178u, Equip(equips, 501, 210000, 0));
+                    ByteArray gems = new ByteArray();   // 6180: three 1-level gems in the bag
+                    foreach (uint v in new uint[] { 1, 7001, 301001, 3, 0, 3, 0 })
+                        gems.WriteUnsignedInt(v);
                     boot.Expect(peer, 6179u);
+                    peer.Send(6180u, gems);
+                    Assert.Equal(501u, boot.Expect(peer, 6160u).ReadUnsignedInt());
+                    ByteArray inset = new ByteArray();   // 6161: one gem set in slot 0
+                    foreach (uint v in new uint[] { 1, 7002, 301001, 1, 0, 0, 0 })
+                        inset.WriteUnsignedInt(v);
+                    inset.WriteUnsignedByte(0);
+                    inset.WriteUnsignedInt(0);
+                    peer.Send(6161u, inset);
+                    boot.Expect(peer, 6179u);
+                    peer.Send(6180u, gems);
+                    Transform page = ModuleManager.GetModuleByType(ModuleEnum.UI_BaoShi).transform.Find("jewelPage");
+                    Transform bag = page.Find("jewelBag/scrollView/Grid");
+                    Assert.True(boot.Run(() => bag.childCount > 0 && Label(bag.GetChild(0), "count") == "3", 2f));
+                    Click("UI_BaoShi(Clone)/jewelPage/jewelInset/jewel0/comBtn");
+                    Click("UI_BaoShi(Clone)/jewelPage/jewelBag/scrollView/Grid/ItemGrid(Clone)");
+                    Click("UI_BaoShi(Clone)/jewelPage/jewelBag/scrollView/Grid/ItemGrid(Clone)");
+                    Click("UI_BaoShi(Clone)/jewelPage/jewelCom/buttonComBack");
+                    Assert.Equal("3", Label(bag.GetChild(0), "count"));
+                    boot.Expect(peer, 6160u);
+                    peer.Send(6161u, inset);
+                    Assert.True(boot.Run(() => page.Find("jewelInset/jewel0/JewelGrid(Clone)").gameObject.activeSelf, 2f));
+                    Click("UI_BaoShi(Clone)/jewelPage/jewelInset/jewel0/comBtn");
+                    Click("UI_BaoShi(Clone)/jewelPage/jewelBag/scrollView/Grid/ItemGrid(Clone)");
+                    Click("UI_BaoShi(Clone)/jewelPage/jewelCom/buttonCom");
+                    ByteArray merge = boot.Expect(peer, 6167u);
+                    Assert.Equal(new uint[] { 501, 0, 1, 7001, 1 }, new[] { merge.ReadUnsignedInt(), merge.ReadUnsignedInt(), merge.ReadUnsignedInt(), merge.ReadUnsignedInt(), merge.ReadUnsignedInt() });
 
                     Click("UI_BaoShi(Clone)/tagGroup/fenglingPage");
                     Assert.Equal(0u, boot.Expect(peer, 6150u).ReadUnsignedInt());
