@@ -317,6 +317,19 @@ namespace Game.Tests
                 for (int turn = 0; turn < 2; turn++)
                 {
                     Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_PIPEI_SELECT_PVE(Clone)/okSprite"), 30f), "no own pick");
+                    if (turn == 1)   // the second own pick takes as many heroes as its notice says: one fewer leaves OK shut
+                    {
+                        PipeisaiSelectPanel_PVE pick = UnityEngine.Object.FindObjectOfType<PipeisaiSelectPanel_PVE>();
+                        Transform lib = pick.transform.Find("heroPanel/heroGrid");
+                        int need = int.Parse(new string(Label(pick, "selectNotice/noticeLabel").Where(char.IsDigit).ToArray()));
+                        for (int i = 0, tapped = 0; tapped < need - 1; i++)
+                            if (!lib.GetChild(i).GetComponent<PipeisaiSelectGrid>().SelectSprite.gameObject.activeSelf)
+                            {
+                                UICamera.Tap(lib.GetChild(i).Find("HeroGrid(Clone)").gameObject);
+                                tapped++;
+                            }
+                        Assert.False(UICamera.TakesTaps(pick.transform.Find("okSprite").gameObject), "OK open with " + (need - 1) + " of " + need);
+                    }
                     Do("click GUIRoot/UILayer/UI_PIPEI_SELECT_PVE(Clone)/randomSprite");
                     Do("click GUIRoot/UILayer/UI_PIPEI_SELECT_PVE(Clone)/okSprite");
                 }
