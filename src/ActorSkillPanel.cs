@@ -47,12 +47,7 @@ public class ActorSkillPanel : AppModule
         for (int i = 1; i <= 5; i++)
         {
             UIGrid grid = CommonUtil.GetComponent<UIGrid>(transform, "list/row_" + i + "/skillGrid");
-            for (int k = grid.transform.childCount - 1; k >= 0; k--)
-            {
-                Transform old = grid.transform.GetChild(k);
-                old.parent = null;
-                UnityEngine.Object.Destroy(old.gameObject);
-            }
+            NguiUtil.RemoveGridAllChildren(grid);
             guideInfo = null;
             for (int j = 1; j <= 3; j++)
             {

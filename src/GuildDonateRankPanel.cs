@@ -38,12 +38,7 @@ public class GuildDonateRankPanel : AppModule
     {
         Cmd_40627 cmd = new Cmd_40627((be as SocketEvent).Data);
         // Earlier items are cleared, then items are added to the grid on each reply.
-        for (int c = listGrid.transform.childCount - 1; c >= 0; c--)
-        {
-            Transform old = listGrid.transform.GetChild(c);
-            old.parent = null;
-            Object.Destroy(old.gameObject);
-        }
+        NguiUtil.RemoveGridAllChildren(listGrid);
         for (int i = 0; i < cmd.count; i++)
         {
             GuildDonateInfo info = cmd.DonateList[i];

@@ -32,12 +32,7 @@ public class HeroFubenRewardPreviewPanel : AppModule
     private void UpdateView()
     {
         // Clears earlier grids, then adds new grids on each show, in dictionary value order.
-        for (int i = _rewardGrid.transform.childCount - 1; i >= 0; i--)
-        {
-            Transform oldChild = _rewardGrid.transform.GetChild(i);
-            oldChild.parent = null;
-            Object.Destroy(oldChild.gameObject);
-        }
+        NguiUtil.RemoveGridAllChildren(_rewardGrid);
         foreach (HeroFubenConf heroFubenConf in SingletonInstance<ConfigManager>.Instance.heroFubenConfMap.Values)
         {
             if (heroFubenConf.isShowReward == 1)

@@ -49,12 +49,7 @@ public class HeroFubenTreasurePanel : AppModule
             itemList.Add(_fubenConf.ItemBonus[0]);
         }
         itemList.Add(100009);
-        for (int i = _rewardGrid.transform.childCount - 1; i >= 0; i--)
-        {
-            Transform oldChild = _rewardGrid.transform.GetChild(i);
-            oldChild.parent = null;
-            UnityEngine.Object.Destroy(oldChild.gameObject);
-        }
+        NguiUtil.RemoveGridAllChildren(_rewardGrid);
         int num = 0;
         foreach (int itemID in itemList)
         {

@@ -65,10 +65,7 @@ public class PipeiInvitePanel : AppModule
 		this.type = 0;
 		this.selectUserID = 0L;
 
-		foreach (Transform child in this.userGrid.GetChildList ())
-		{
-			Destroy (child.gameObject);
-		}
+		NguiUtil.RemoveGridAllChildren (this.userGrid);
 
 		this.choice.gameObject.SetActive (true);
 		this.userList.gameObject.SetActive (false);
