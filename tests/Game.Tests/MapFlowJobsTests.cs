@@ -147,7 +147,7 @@ namespace Game.Tests
                 for (int i = 0; i < 5 && !CityJobsTests.Has(sent, challenge); i++)
                 {
                     Assert.True(boot.Run(() => !creep.IsWalking, 10f), "the creep roams on");
-                    MoveHeroTo(boot, creep.GameObject.transform.position.x, creep.GameObject.transform.position.z - 7.32f);
+                    MoveHeroTo(boot, creep.GameObject.transform.position.x, creep.GameObject.transform.position.z - 7.32f, false);
                     LoginToCityTests.Do("click MainCamera");
                     boot.Run(() => CityJobsTests.Has(sent, challenge), 3f);
                 }
@@ -327,11 +327,19 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>The server moves the hero to lane x of the map (in front of that lane's NPC), or to (x, z).</summary>
-        private static void MoveHeroTo(Boot boot, float x, float z = 0f)
+        /// <summary>The server moves the hero to lane x of the map (in front of that lane's NPC), or to (x, z). Where
+        /// (x, z) need not be walkable (in front of a roaming creep), it waits only for the walk to end.</summary>
+        private static void MoveHeroTo(Boot boot, float x, float z = 0f, bool exact = true)
         {
             boot.Server.Push("stSyncSceneUserMove_CSC charid=" + Global.ActorInfo.UserID + " destx=" + x + " desty=0 destz=" + z);
-            Assert.True(boot.Run(() => Mathf.Abs(PlayerManager.Instance.Hero.transform.position.x - x) < 0.1f && Mathf.Abs(PlayerManager.Instance.Hero.transform.position.z - z) < 0.1f && !PlayerManager.Instance.HeroPlayer.IsWalking, 5f), "the hero did not reach lane " + x);
+            if (!exact)
+            {
+                boot.Run(() => PlayerManager.Instance.HeroPlayer.IsWalking, 1f);
+                Assert.True(boot.Run(() => !PlayerManager.Instance.HeroPlayer.IsWalking, 5f), "the hero walks on");
+                return;
+            }
+            // A walk ends once the hero is within its end distance (0.2) of the target.
+            Assert.True(boot.Run(() => Mathf.Abs(PlayerManager.Instance.Hero.transform.position.x - x) <= 0.2f && Mathf.Abs(PlayerManager.Instance.Hero.transform.position.z - z) <= 0.2f && !PlayerManager.Instance.HeroPlayer.IsWalking, 5f), "the hero did not reach lane " + x + ", he stands at " + PlayerManager.Instance.Hero.transform.position);
         }
 
         // Job 16 (and 13's way in): another player of the map, moved by the server between the hero and
