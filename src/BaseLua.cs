@@ -33,8 +33,9 @@ public class BaseLua : AppModule {
 		LuaState lua = uluaMgr.lua;
 
 		// These globals are set before the Lua Start runs, so that script can read them.
-		lua[trans.name.Replace("(Clone)", string.Empty) + ".transform"] = transform;
-		lua[trans.name.Replace("(Clone)", string.Empty) + ".gameObject"] = gameObject;
+		string luaName = trans.name.Replace("(Clone)", string.Empty);
+		lua[luaName + ".transform"] = transform;
+		lua[luaName + ".gameObject"] = gameObject;
 
 		CallMethod("Start");
 	}

@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 
 public class BeAttackModel{
 	public int beAttackAction;
@@ -36,13 +35,13 @@ public class BeAttackModel{
 	public void ParseFly(string beAttackFly) {
 		string[] beAttackFlys = beAttackFly.Split(new char[] { ',' });
 		if (beAttackFlys.Length > 0) {
-			float.TryParse(beAttackFlys[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out beAttackFlyHeight);
+			GeneralUtils.TryParseFloat(beAttackFlys[0], out beAttackFlyHeight);
 		}
 		if (beAttackFlys.Length > 1) {
-			float.TryParse(beAttackFlys[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out beAttackFlyTime);
+			GeneralUtils.TryParseFloat(beAttackFlys[1], out beAttackFlyTime);
 		}
 		if (beAttackFlys.Length > 2) {
-			float.TryParse(beAttackFlys[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out beAttackFlyStayTime);
+			GeneralUtils.TryParseFloat(beAttackFlys[2], out beAttackFlyStayTime);
 		}
 		beAttackFlyStayTime = beAttackFlyStayTime != 0 ? beAttackFlyStayTime : 100;
     }
@@ -53,10 +52,10 @@ public class BeAttackModel{
 	public void ParseBack(string beAttackBack) {
 		string[] beAttackBacks = beAttackBack.Split(new char[] { ',' });
 		if (beAttackBacks.Length > 0) {
-			float.TryParse(beAttackBacks[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out beAttackBackHeight);
+			GeneralUtils.TryParseFloat(beAttackBacks[0], out beAttackBackHeight);
 		}
 		if (beAttackBacks.Length > 1) {
-			float.TryParse(beAttackBacks[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out beAttackBackTime);
+			GeneralUtils.TryParseFloat(beAttackBacks[1], out beAttackBackTime);
 		}
     }
 

@@ -320,12 +320,14 @@ public class FriendGrid : UnityEngine.MonoBehaviour {
             actionResId = SingletonInstance<ConfigManager>.Instance.heroConfMap.ContainsKey(value.AvatarID) ?
                 SingletonInstance<ConfigManager>.Instance.heroConfMap[value.AvatarID].actionResId : 2001;
             int resId = actionResId;
+            // A load that finishes after the grid was given another hero is dropped.
+            Action<UnityEngine.Texture2D> onLoad = (UnityEngine.Texture2D tex) => { if (resId == actionResId) OnLoadComplete(tex); };
 
             if (iconDic.ContainsKey(actionResId))
             {
                 if (iconDic[actionResId] == null)
                 {
-                    TextureLoader.Load(AssetUtil.GetHeroNormalIconUrl(actionResId), (UnityEngine.Texture2D tex) => { if (resId == actionResId) OnLoadComplete(tex); });
+                    TextureLoader.Load(AssetUtil.GetHeroNormalIconUrl(actionResId), onLoad);
                 }
                 else {
                     iconTexture.mainTexture = iconDic[actionResId];
@@ -333,7 +335,7 @@ public class FriendGrid : UnityEngine.MonoBehaviour {
             }
             else 
             {
-                TextureLoader.Load(AssetUtil.GetHeroNormalIconUrl(actionResId), (UnityEngine.Texture2D tex) => { if (resId == actionResId) OnLoadComplete(tex); });
+                TextureLoader.Load(AssetUtil.GetHeroNormalIconUrl(actionResId), onLoad);
             }
 
             nameLabel.text = value.UserName;

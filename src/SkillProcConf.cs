@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using System.Globalization;
 
 public class SkillProcConf
 {
@@ -249,7 +248,7 @@ public class SkillProcConf
 	    binayUtil.readUTFBytes(out pathParamValue, 8);
 
         // A failed parse leaves actionPathParam at 0.
-        float.TryParse(pathParamValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out actionPathParam);
+        GeneralUtils.TryParseFloat(pathParamValue, out actionPathParam);
 
         binayUtil.readUnsignedInt(out actionPathEaseType);
 		
@@ -261,7 +260,7 @@ public class SkillProcConf
         string speedValue;
 
         binayUtil.readUTFBytes(out speedValue, 8);
-        float.TryParse(speedValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out actionSpeed);
+        GeneralUtils.TryParseFloat(speedValue, out actionSpeed);
 
         binayUtil.readUnsignedInt(out actionEventCount);
 
@@ -272,7 +271,7 @@ public class SkillProcConf
 
         // Unlike the other float fields, a missing or bad value here falls back to 1 rather than
         // 0.
-        bool prased = float.TryParse(effectValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out attackEffectParam);
+        bool prased = GeneralUtils.TryParseFloat(effectValue, out attackEffectParam);
         if (!prased)
             attackEffectParam = 1f;
 
@@ -320,7 +319,7 @@ public class SkillProcConf
 	    string gapValue;
 	    binayUtil.readUTFBytes(out gapValue, 32);
 
-        float.TryParse(gapValue, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out beAttackGapTime);
+        GeneralUtils.TryParseFloat(gapValue, out beAttackGapTime);
 
         binayUtil.readUTFBytes(out moreTargetParam, 16);
 
@@ -512,10 +511,10 @@ public class SkillProcConf
             int.TryParse(skillEffectTypeValue[i], out skillEffectModel.skillEffectType);
 
             if (skillEffectTriggerDelayValue.Length > i && skillEffectTriggerDelayValue[i] != null)
-                float.TryParse(skillEffectTriggerDelayValue[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out skillEffectModel.skillEffectTriggerDelay);
+                GeneralUtils.TryParseFloat(skillEffectTriggerDelayValue[i], out skillEffectModel.skillEffectTriggerDelay);
 
             if (skillEffectPlayDelayValue.Length > i && skillEffectPlayDelayValue[i] != null)
-                float.TryParse(skillEffectPlayDelayValue[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out skillEffectModel.skillEffectPlayDelay);
+                GeneralUtils.TryParseFloat(skillEffectPlayDelayValue[i], out skillEffectModel.skillEffectPlayDelay);
 
             if (skillEffectPtValue.Length > i && skillEffectPtValue[i] != null)
                 int.TryParse(skillEffectPtValue[i], out skillEffectModel.skillEffectPt);
@@ -524,16 +523,16 @@ public class SkillProcConf
                 int.TryParse(skillEffectPt2Value[i], out skillEffectModel.skillEffectPt2);
 
             if (skillEffectPathParamValue.Length > i && skillEffectPathParamValue[i] != null)
-				float.TryParse(skillEffectPathParamValue[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out skillEffectModel.skillEffectPathParam);
+				GeneralUtils.TryParseFloat(skillEffectPathParamValue[i], out skillEffectModel.skillEffectPathParam);
 
             if (skillEffectPathParam2Value.Length > i && skillEffectPathParam2Value[i] != null)
-                float.TryParse(skillEffectPathParam2Value[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out skillEffectModel.skillEffectPathWorkParam);
+                GeneralUtils.TryParseFloat(skillEffectPathParam2Value[i], out skillEffectModel.skillEffectPathWorkParam);
 
             if (skillEffectPathParam3Value.Length > i && skillEffectPathParam3Value[i] != null)
                 int.TryParse(skillEffectPathParam3Value[i], out skillEffectModel.skillEffectPathEaseType);
             
             if (moreTargetValue.Length > i && moreTargetValue[i] != null)
-                float.TryParse(moreTargetValue[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out skillEffectModel.moreTargetParam);
+                GeneralUtils.TryParseFloat(moreTargetValue[i], out skillEffectModel.moreTargetParam);
 
             // If there are fewer hit entries than effects, the extra effects get a null
             // BeAttackModel.
@@ -585,7 +584,7 @@ public class SkillProcConf
                 int.TryParse(beAttackEffectValue[i], out beAttackModel.beAttackEffect);
 
             if (beAttackEffectParamValue.Length > i)
-                float.TryParse(beAttackEffectParamValue[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out beAttackModel.beAttackEffectParam);
+                GeneralUtils.TryParseFloat(beAttackEffectParamValue[i], out beAttackModel.beAttackEffectParam);
 
             if (flyValue.Length > i)
             {
