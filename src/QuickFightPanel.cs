@@ -235,7 +235,10 @@ public class QuickFightPanel : AppModule
             if (startXSize > 1500)
             {
                 startScroll = false;
-                avatar.Model.GetComponent<Animator>().enabled = true;
+                if (avatar != null)
+                {
+                    avatar.Model.GetComponent<Animator>().enabled = true;
+                }
                 // The pending hide is cleared before a new one starts, so only one 3-second hide
                 // is ever queued.
                 SetTimeout.Clear(hidePanel);
