@@ -9,6 +9,7 @@ using System.Collections.Generic;
 class QuickTalkComponent: MonoBehaviour
 {
     List<GameObject> itemList;
+    int loadVersion;
 
 	void Awake () {
 	}
@@ -38,8 +39,14 @@ class QuickTalkComponent: MonoBehaviour
     private void LoadItem(int i, List<PaopaoChatCountInfo> list)
     {
         if (i<list.Count){
+            int version = loadVersion;
             Main.Instance.StartLoad("UI_PAOPAO_QUICK_TALK_ITEM", (GameObject go, string name) =>
                 {
+                    if (version != loadVersion)
+                    {
+                        UnityEngine.Object.Destroy(go);
+                        return;
+                    }
                     var temp = go.AddComponent<QuickTalkItem>();
                     temp.Info = list[i];
                     var p = this.transform.localPosition;
@@ -58,6 +65,7 @@ class QuickTalkComponent: MonoBehaviour
     /// </summary>
     public void ClearItems()
     {
+        loadVersion++;
         if (itemList != null)
         {
             foreach (GameObject go in itemList)
