@@ -63,10 +63,12 @@ public class RankItemGrid : MonoBehaviour {
 		// the array.
 		if(rank <= 3){
 			_dengjiObj.SetActive(false);
+			_rankIconObj.SetActive(true);
 			string[] arrStr = new string[]{"j", "y", "t"};
 			_rankIconSp.spriteName = arrStr[rank - 1];
 		}else{
 			_rankIconObj.SetActive(false);
+			_dengjiObj.SetActive(true);
 			// Ranks above 100 show only the off-list label, with name, value and divider cleared.
 			if(rank>100){
 				_dengjiTxt.text = LanguageXml.GetLanguage("榜外");
