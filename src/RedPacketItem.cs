@@ -68,6 +68,7 @@ public class RedPacketItem : MonoBehaviour
                 heroFrag.gameObject.SetActive(false);
               
                 itemConf = SingletonInstance<ConfigManager>.Instance.getItemByID(info.getConf().itemID);
+                heroFrag.gameObject.SetActive(itemConf.Type == 2001);
                
 
                 // The icon is reloaded only when its id changes; iconID starts at 0.
