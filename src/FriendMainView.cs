@@ -524,7 +524,7 @@ public class FriendMainView
 
     /// <summary>
     /// Order: online first, then higher relation level, then higher player level, then lower
-    /// UserID. Equal UserIDs still return 1, never 0.
+    /// UserID. Equal UserIDs return 0.
     /// </summary>
     private int SortList(RelationInfo info_1, RelationInfo info_2)
     {
@@ -559,10 +559,11 @@ public class FriendMainView
         {
             return -1;
         }
-        else
+        else if (info_1.UserID > info_2.UserID)
         {
             return 1;
         }
+        return 0;
     }
 
     private void LoadIcon(int heroID, UITexture texture)

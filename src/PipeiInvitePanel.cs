@@ -357,10 +357,11 @@ public class PipeiInvitePanel : AppModule
 		{
 			return -1;
 		}
-		else
+		else if (info_1.UserID > info_2.UserID)
 		{
 			return 1;
 		}
+		return 0;
 	}
 
 	void RefreshTime ()

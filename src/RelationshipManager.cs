@@ -244,7 +244,11 @@ public class RelationshipManager
         {
             return -1;
         }
-        return 1;
+        if (info_1.UserID > info_2.UserID)
+        {
+            return 1;
+        }
+        return 0;
     }
 
     //========================================= Event Dispatcher ==========================================
