@@ -53,8 +53,12 @@ public class ResRecoveryGrid : MonoBehaviour
         }
         set
         {
-            // Every assignment looks up the children again and adds one more OnValueChange
-            // handler. Assigning twice means the view refresh runs twice for each change.
+            // Every assignment looks up the children again and moves the OnValueChange
+            // handler from the previous model to the new one.
+            if (resRecoveryModel != null)
+            {
+                resRecoveryModel.hasRecovery.OnValueChange -= onUpdateRecoveryView;
+            }
             resRecoveryModel = value;
 
             transform.Find("LabelName").gameObject.GetComponent<UILabel>().text = LanguageXml.GetLanguage("可找回：");
@@ -181,6 +185,14 @@ public class ResRecoveryGrid : MonoBehaviour
         }
 
         TextureLoader.Load(path, OnLoad);
+    }
+
+    private void OnDestroy()
+    {
+        if (resRecoveryModel != null)
+        {
+            resRecoveryModel.hasRecovery.OnValueChange -= onUpdateRecoveryView;
+        }
     }
 
     private void OnLoad2(Texture2D obj)
