@@ -124,9 +124,8 @@ public class ResRecoveryPage : WelfareBasePage
 
             int num = WelfareProxy.Instance.resRecoveryModelList.Count;
 
-            // Rows are created only on the first update. Later updates reuse them in order, so a
-            // longer model list than the first one would index past rrgList, and a shorter one
-            // leaves the extra rows showing old data.
+            // Rows are created on the first update. Later updates reuse them in order, add rows
+            // when the model list grows, and hide rows beyond the current model list.
             if (rrgList.Count == 0)
             {
                 for (int i = 0; i < num; i++)
@@ -147,8 +146,20 @@ public class ResRecoveryPage : WelfareBasePage
                 for (int i = 0; i < num; i++)
                 {
 
+                    if (i >= rrgList.Count)
+                    {
+                        GameObject go = Main.Instance.StartLoadGrid("ResRecoveryGrid");
+                        uiGrid.AddChild(go.transform);
+                        rrgList.Add(go.AddComponent<ResRecoveryGrid>());
+                    }
+
+                    rrgList[i].gameObject.SetActive(true);
                     rrgList[i].ResRecoveryModel = WelfareProxy.Instance.resRecoveryModelList[i];
 
+                }
+                for (int i = num; i < rrgList.Count; i++)
+                {
+                    rrgList[i].gameObject.SetActive(false);
                 }
             }
             uiGrid.Reposition();

@@ -655,6 +655,11 @@ namespace Game.Tests
                     Assert.Equal("50", Label(alert, "moneyTxt"));
                     UICamera.Tap(alert.Find("okBtn").gameObject);
                     Assert.NotNull(ModuleManager.GetModuleByType(ModuleEnum.UI_RES_RECOVERY_ALERT_PANEL));   // no ingots: it stays
+
+                    // A later info with one more entry (resrecover.xml's entry 1) adds its row.
+                    server.Send(6831u, RecoveryInfo(0, 2));
+                    Pump(() => panel.GetComponentsInChildren<ResRecoveryGrid>().Length == 2);
+                    Assert.Equal("门派试炼", Label(panel.GetComponentsInChildren<ResRecoveryGrid>()[1].transform, "resTypeTxt"));
                 }
                 finally
                 {
@@ -666,15 +671,17 @@ namespace Game.Tests
         }
 
         /// <summary>6831: four one-key blocks (index, the eight amounts, the price: coin 3000, then 50 ingots, coin, ingots) and
-        /// entry 1, 800 experience and 20 merit for 3000 coin, recovered when flag is 1.</summary>
-        private static ByteArray RecoveryInfo(uint flag)
+        /// entries 1 to count, each 800 experience and 20 merit for 3000 coin, recovered when flag is 1.</summary>
+        private static ByteArray RecoveryInfo(uint flag, uint count = 1)
         {
             ByteArray info = new ByteArray();
             for (uint i = 1; i <= 4; i++)
                 foreach (uint v in new uint[] { i, 800, 0, 0, 0, 0, 0, 0, 20, i == 1 ? 3000u : 50u })
                     info.WriteUnsignedInt(v);
-            foreach (uint v in new uint[] { 1, 1, 1, 800, 20, 0, 3000, flag })
-                info.WriteUnsignedInt(v);
+            info.WriteUnsignedInt(count);
+            for (uint e = 1; e <= count; e++)
+                foreach (uint v in new uint[] { e, 1, 800, 20, 0, 3000, flag })
+                    info.WriteUnsignedInt(v);
             return info;
         }
 
