@@ -150,10 +150,11 @@ public class Role : BaseMapObject {
         set {
             // Becoming leader forces the character visible.
             if (isTeamLeader != value) {
-                isTeamLeader = value;
-                if (! isTeamLeader) {
+                if (! value) {
                     TryCacheTeamLeaderTransform();
-                } else {
+                }
+                isTeamLeader = value;
+                if (isTeamLeader) {
                     Show(true);
                 }
                 UpdateTeamLeaderIcon();
