@@ -47,10 +47,10 @@ public class RoleEventActorManager : EventActorManager {
 	}
 
 	protected override EventActor GetNextEventActor() {
-		// After either kind of move, the next actor is always the random-area mover, since index 2
+		// After either kind of move, the next actor is always the stand actor, since index 0
 		// is that actor per the order added in InitEventActorList.
 		if(currentActor.EventActorType == EventActorType.MOVE_TO_NPC || currentActor.EventActorType == EventActorType.MOVE_TO_RANDOM) {
-			return eventActorList[2];
+			return eventActorList[0];
 		}
 		return GetNextEventActorBy ();
 	}
