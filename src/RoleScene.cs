@@ -88,15 +88,15 @@ public class RoleScene : Scene {
 			if(Physics.Raycast(ray, out hit) && loginRole != null){
 				
 				var obj = hit.collider.gameObject;
-				// Any hit collider overwrites curRole, even one that is neither avatar, so later
-				// camera choices see that name.
-				curRole = obj.name;
-				if(curRole == BOY){
+				// The hit name is kept local, so the camera methods still see the role shown
+				// before this click.
+				string hitRole = obj.name;
+				if(hitRole == BOY){
 					
 					loginRole.SetSex(1);
 					PlayBoyCameraPath();
 				}
-				else if(curRole == GIRL || curRole == STAND_AVATAR){
+				else if(hitRole == GIRL || hitRole == STAND_AVATAR){
 
 					loginRole.SetSex(2);
 					PlayGirlCameraPath();
