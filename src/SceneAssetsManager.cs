@@ -190,6 +190,10 @@ public class SceneAssetsManager
     {
         if (go != null)
         {
+            if (mapAB != null && mapAB != go)
+            {
+                UnityEngine.Object.Destroy(mapAB);
+            }
             mapAB = go;
             mapAB.name = tag;
             mapAB.SetActive(true);
