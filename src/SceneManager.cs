@@ -274,6 +274,10 @@ public class SceneManager : EventDispatcher
             LoadingBarPanel.Instance.Hide();
 
             SetTimeout.Clear(LoadLoadingScene);
+            _mapID = _lastMapId;
+            _sceneType = _lastSceneType;
+            _mapConf = SingletonInstance<ConfigManager>.Instance.mapConfMap.ContainsKey(_mapID) ? SingletonInstance<ConfigManager>.Instance.mapConfMap[_mapID] : null;
+            _mapElementConf = SingletonInstance<ConfigManager>.Instance.mapElementConfMap.ContainsKey(_mapID) ? SingletonInstance<ConfigManager>.Instance.mapElementConfMap[_mapID] : null;
         }
         else
         {
@@ -293,13 +297,12 @@ public class SceneManager : EventDispatcher
 
     private void LoadLoadingScene()
     {
-        // Clears the timer so a direct call and the timed call never both run.
-        SetTimeout.Clear(LoadLoadingScene);
-
         // Skipped while assets are still loading; the map is cleared just before the loading scene
         // replaces it.
         if (!SceneAssetsManager.isLoading)
         {
+            // Clears the timer so a direct call and the timed call never both run.
+            SetTimeout.Clear(LoadLoadingScene);
             ClearMap();
             Application.LoadLevel("LoadingScene");
         }

@@ -494,5 +494,33 @@ namespace Game.Tests
                 LoginToCityTests.KickToLogin(boot);
             }
         }
+
+        // Job 15: a travel the server refuses leaves the hero on his map, and asked again the map is asked for again
+        // (not refused as the map he is on).
+        [Fact]
+        public void WorldMap_ARefusedTravelStaysOnTheMapAndItsRetryAsksAgain()
+        {
+            LoginManager.Account = string.Empty;
+            GuideConfig.funcGuideIdList.Clear();
+            using (Boot boot = new Boot(true))
+            {
+                LoginToCityTests.ToCity(boot, "refused15", "refused15");
+                boot.Server.AddReply("stReqChangeScene_CS -> stRetChangeScene_SC ret=1 map_id=136");
+                int asked = 0;
+                boot.Server.Logged += line => { if (line.Contains("<<< 5150 stReqChangeScene_CS")) System.Threading.Interlocked.Increment(ref asked); };
+                for (int i = 1; i <= 2; i++)
+                {
+                    LoginToCityTests.Do("click UI_MainHeroHead(Clone)/topParent/worldMapBtn");
+                    Assert.True(boot.Run(() => ModuleManager.CheckModuleIsShow(ModuleEnum.UI_WORLD_MAP_PANEL), 5f), "no world map");
+                    LoginToCityTests.Do("click GUIRoot/UILayer/UI_WORLD_MAP_PANEL(Clone)/Panel/136");
+                    Assert.True(boot.Run(() => UIScreen.Describe().Contains("UI_ALERT(Clone)/okBtn"), 10f), "the portal was not reached");
+                    LoginToCityTests.Do("click GUIRoot/UILayer/UI_ALERT(Clone)/okBtn");
+                    Assert.True(boot.Run(() => asked == i, 5f), "the map was not asked for");
+                    Assert.True(boot.Run(() => !SceneManager.Instance.IsStartLoading, 5f));
+                    Assert.Equal(100, SceneManager.Instance.MapID);
+                }
+                LoginToCityTests.KickToLogin(boot);
+            }
+        }
     }
 }
