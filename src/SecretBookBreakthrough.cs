@@ -318,6 +318,7 @@ public class SecretBookBreakthrough : MonoBehaviour
         dragSecretBookTransform.gameObject.layer = LayerMask.NameToLayer("NGUI");
         dragSecretBookTransform.parent = transform.parent;
         dragSecretBookTransform.localPosition = Vector3.zero;
+        dragSecretBookTransform.localScale = Vector3.one;
 
         UIPanel dragSecretBookPanel = dragSecretBookTransform.gameObject.AddComponent<UIPanel>();
         // A separate panel 100 depths above the parent draws the dragged book over every slot and
@@ -593,17 +594,17 @@ public class SecretBookBreakthrough : MonoBehaviour
     }
 
     /// <summary>
-    /// Finds the level the materials would reach. It starts from the current level's threshold plus
+    /// Finds the level the materials would reach. It starts from the book's current experience plus
     /// the gained experience, then steps up while that total is above the threshold of the level
-    /// after nextLevel. Example: current level 3, getExp 260, threshold for level 3 is 100, so the
+    /// after nextLevel. Example: current level 3, the book holds 100 and getExp is 260, so the
     /// total is 360. If the level 5 threshold is 350, the loop advances from 4 to 5 and stops at
     /// the first threshold not passed.
     /// </summary>
     int getShowLevel(int getExp)
     {
-        int currentExp = currentExpConf.SecretBookQualityExp[(int)currentShowInfo.quality] + getExp;
+        int currentExp = (int)currentShowInfo.exp + getExp;
         int nextLevel = (int)currentShowInfo.level + 1;
-        while (nextLevel <= maxLevel)
+        while (nextLevel < maxLevel)
         {
             if (currentExp > ConfigManager.Instance.SecretBookExpConfDict[nextLevel + 1].SecretBookQualityExp[(int)currentShowInfo.quality])
             {

@@ -950,6 +950,13 @@ namespace Game.Tests
                     UICamera.Tap(page.Find("btnAutoAdd").gameObject);
                     Assert.Equal("Lv2", Label(page, "breakthroughLevel/nextLevel"));
                     Assert.Equal(new[] { "生命", "500", "内攻", "50" }, new[] { Label(page, "attri_0"), Label(page, "attri_0/nextNum"), Label(page, "attri_1"), Label(page, "attri_1/nextNum") });
+
+                    // A material worth more than the cap needs previews the cap (level 10), not a level past it.
+                    material.exp = 400;
+                    peer.SendProto(store);
+                    Assert.True(boot.Run(() => (grid.GetChild(0).GetComponent<SecretBookGrid>().Info as bookInfo)?.exp == 400, 2f));
+                    UICamera.Tap(page.Find("btnAutoAdd").gameObject);
+                    Assert.Equal(new[] { "2900", "290" }, new[] { Label(page, "attri_0/nextNum"), Label(page, "attri_1/nextNum") });
                 }
                 finally
                 {
