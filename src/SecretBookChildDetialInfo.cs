@@ -173,11 +173,18 @@ public class SecretBookChildDetialInfo : MonoBehaviour
     private void initBaseAttri()
     {
 
-        // Base slots left over from an earlier, longer book stay visible, because only the used
-        // slots are filled here.
-        for (int i = 0; i < secretBookInfo.baseAttr.Count; i++)
+        // The used slots are filled and shown; slots left over from an earlier, longer book are
+        // hidden below.
+        int i = 0;
+        for (; i < secretBookInfo.baseAttr.Count; i++)
         {
             setBaseAttriInfo(baseAttriList[i], secretBookInfo.baseAttr[i]);
+            baseAttriList[i].gameObject.SetActive(true);
+        }
+
+        for (int j = i; j < baseAttriList.Count; j++)
+        {
+            baseAttriList[j].gameObject.SetActive(false);
         }
     }
 
