@@ -294,6 +294,11 @@ public class SecretBookGrid : MonoBehaviour
                     secretBookPartInfo = info as mjLeafInfo;
                     Conf = ConfigManager.Instance.SecretBookConfDict[(int)secretBookPartInfo.itemid];
                     Type = SecretBookType.secretBookPart;
+                    if (iconID != Conf.icon)
+                    {
+                        CacheTexture2D();
+                        loadIcon();
+                    }
                     showSecretBookPart();
                 }
 
