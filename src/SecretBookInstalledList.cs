@@ -165,9 +165,9 @@ public class SecretBookInstalledList : MonoBehaviour
     {
         for (int i = 0; i < installedSecretBookList.Count; i++)
         {
-            // Assumes every slot holds a bookInfo; an empty or part slot makes the cast null and
-            // throws.
-            if (itemInfo.bookid == (installedSecretBookList[i].Info as bookInfo).bookid)
+            // Skips slots that hold no bookInfo, such as empty or part slots.
+            bookInfo slotInfo = installedSecretBookList[i].Info as bookInfo;
+            if (slotInfo != null && itemInfo.bookid == slotInfo.bookid)
             {
 
                 initInstalledTran(itemInfo, i);
