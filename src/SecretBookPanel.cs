@@ -424,6 +424,7 @@ public class SecretBookPanel : AppModule
         dragSecretBookTransform.gameObject.layer = LayerMask.NameToLayer("NGUI");
         dragSecretBookTransform.parent = this.transform;
         dragSecretBookTransform.localPosition = Vector3.zero;
+        dragSecretBookTransform.localScale = Vector3.one;
         UIPanel dragPanel = dragSecretBookTransform.gameObject.AddComponent<UIPanel>();
         // Depth +100 keeps the copy above the child pages, which are loaded at +1 and +2.
         dragPanel.depth = this.transform.GetComponent<UIPanel>().depth + 100;
@@ -609,6 +610,7 @@ public class SecretBookPanel : AppModule
     {
         // Appends to the end; refreshBag sorts the list before anything is shown.
         stAckStoreBook.bookinfo.Add(installedBookInfo);
+        maxPage = Mathf.CeilToInt(stAckStoreBook.bookinfo.Count / (float)DEFAULT_BAG_CAPACITY);
     }
 
     private void removeSecretBookFromBag(bookInfo installBookInfo)
