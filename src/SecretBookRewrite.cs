@@ -231,6 +231,7 @@ public class SecretBookRewrite : MonoBehaviour
         dragSecretBookTransform.gameObject.layer = LayerMask.NameToLayer("NGUI");
         dragSecretBookTransform.parent = transform.parent;
         dragSecretBookTransform.localPosition = Vector3.zero;
+        dragSecretBookTransform.localScale = Vector3.one;
         //添加Panel控制Grid和Icon的深度
         UIPanel panel = dragSecretBookTransform.gameObject.AddComponent<UIPanel>();
         // The drag copy sits 100 depth above the parent panel so it draws over the page.
@@ -311,7 +312,10 @@ public class SecretBookRewrite : MonoBehaviour
                 PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("不能附加两条相同属性"), 1.5f);
                 return;
             }
-            assistSelectAttri = (SecretBookAttribute)assistShowInfo.extraAttr[index].att_type;
+            if (assistSelectAttri == (SecretBookAttribute)assistShowInfo.extraAttr[index].att_type)
+                assistSelectAttri = SecretBookAttribute.ATTR_NONE;
+            else
+                assistSelectAttri = (SecretBookAttribute)assistShowInfo.extraAttr[index].att_type;
             changeAssistAttriSelect(index);
         }
         else
