@@ -270,6 +270,7 @@ public class SecretBookUnderstand : MonoBehaviour
 
         dragSecretBookTransform.parent = secretBookPanel.transform;
         dragSecretBookTransform.localPosition = Vector3.zero;
+        dragSecretBookTransform.localScale = Vector3.one;
 
         UIPanel uiPanel = dragSecretBookTransform.gameObject.AddComponent<UIPanel>();
         // The drag copy gets its own panel 100 above this panel's depth so it draws over the
