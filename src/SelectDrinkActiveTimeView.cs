@@ -157,8 +157,12 @@ class SelectDrinkActiveTimeView : MonoBehaviour
    
     private void _onConfirm(GameObject go)
     {
-        // Assumes an item is selected. With no settable item, currentSelectDrinkActiveView is null
-        // and this throws.
+        // With no settable item, currentSelectDrinkActiveView is null
+        // and confirming does nothing.
+        if (currentSelectDrinkActiveView == null)
+        {
+            return;
+        }
         int setTimeType = currentSelectDrinkActiveView.Data.index;
 
         DrinkActivityManager.Instance.RequestSetDrinkActivityTime(setTimeType);
