@@ -102,10 +102,11 @@ public class SevenDaysHeroPage
             stateTxt.text = LanguageXml.GetLanguage("已领取");
             NguiUtil.SetGreyAndBoxCollider(this.getBtn, true);
         }
-        // Loading runs only while loadIndex is 0. Once loadIndex is above 0, the chain has already
-        // started and continues on its own.
-        if (this.loadIndex==0)
+        // Loading resumes from loadIndex while slots remain unfilled; any pending load is cancelled
+        // first so the chain never runs twice.
+        if (this.loadIndex < TOTAL_HERO_COUNT)
         {
+            TextureLoader.CancelLoad(this.url, LoadHeroTextureComplete);
             LoadHeroTexture();
         }
     }
@@ -114,7 +115,7 @@ public class SevenDaysHeroPage
     {
         this.gameObject.SetActive(false);
         // Cancels the load still in flight. After a cancel, loadIndex stays where it stopped, and
-        // Show starts again only if it is still 0.
+        // Show continues from there.
         TextureLoader.CancelLoad(this.url,LoadHeroTextureComplete);
     }
 
@@ -168,7 +169,7 @@ public class SevenDaysHeroPage
         UITexture uiTexture = this.heroTextureList[this.loadIndex];
         uiTexture.mainTexture = texture;
         NguiUtil.SetGrey(uiTexture.gameObject, true);
-        // Selecting the first hero gives heroConf a value before any claim can run.
+        // Selecting the first hero gives heroConf a value.
         if (loadIndex==0)
         {
             this.ShowHeroInfo(uiTexture.gameObject);
@@ -183,6 +184,10 @@ public class SevenDaysHeroPage
     private void ReqGetHero(GameObject go)
     {
         string msg = string.Empty;
+        if (this.heroConf == null)
+        {
+            return;
+        }
         // Ownership is checked at click time, so the confirmation text and the later popup both
         // match the current state.
         this.isHavaHero = HeroManager.Contains(this.heroConf.id);
