@@ -35,7 +35,7 @@ public class SevenDaysRewardGrid : MonoBehaviour
         this.stateTxt = base.transform.Find("stateTxt").gameObject.GetComponent<UILabel>();
         this.getBtn = base.transform.Find("getBtn").gameObject;
         // goBtn is optional in the prefab, so a click handler is attached only when it exists. The
-        // SevenActiveModel setter still uses goBtn without checking for null.
+        // SevenActiveModel setter checks goBtn for null before using it.
         Transform trans = base.transform.Find("goBtn");
         if (trans!=null)
         {
@@ -314,14 +314,14 @@ public class SevenDaysRewardGrid : MonoBehaviour
         {
             this.sevenActiveModel = value;
             // Both buttons are reset on every bind because rows are reused for different tasks.
-            this.goBtn.SetActive(false);
+            if (this.goBtn != null) this.goBtn.SetActive(false);
             this.getBtn.SetActive(false);
-            NguiUtil.SetGreyAndBoxCollider(this.goBtn, false);
+            if (this.goBtn != null) NguiUtil.SetGreyAndBoxCollider(this.goBtn, false);
             string state =string.Empty;
             if (value.status == SevenDaysRewardState.NO)
             {
                 state = LanguageXml.GetLanguage("前往");
-                this.goBtn.SetActive(true);
+                if (this.goBtn != null) this.goBtn.SetActive(true);
             }
             else if (value.status == SevenDaysRewardState.GET)
             {
@@ -331,8 +331,8 @@ public class SevenDaysRewardGrid : MonoBehaviour
             else if (value.status == SevenDaysRewardState.GETTED)
             {
                 state = LanguageXml.GetLanguage("已领取");
-                this.goBtn.SetActive(true);
-                NguiUtil.SetGreyAndBoxCollider(this.goBtn, true);
+                if (this.goBtn != null) this.goBtn.SetActive(true);
+                if (this.goBtn != null) NguiUtil.SetGreyAndBoxCollider(this.goBtn, true);
             }
             this.stateTxt.text = state;
             SevenDaysActiveModel sevenDaysActiveModel = SingletonInstance<SevenDaysActiveXml>.Instance.GetSevenDaysActiveModel(value.day, value.type, value.act_index);
