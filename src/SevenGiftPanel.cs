@@ -198,6 +198,8 @@ public class SevenGiftPanel : AppModule
             star.SetActive(true);
             da.spriteName = "yq2_1";
             xiao.spriteName = "yq2_2";
+            xiao.GetComponent<BoxCollider>().enabled=false;
+            da.GetComponent<BoxCollider>().enabled=true;
         }
         // pickbg and picktext hold seven entries, so the reply must not list more than seven days.
         // Days without flag 1 keep their enabled claim button.
