@@ -6,7 +6,7 @@ using System.Xml;
 public class SevenLoginGiftsXML : SingletonInstance<SevenLoginGiftsXML>
 {    
     /// <summary>
-    /// The counter is never reset, so a second Setup starts keys after the last one used, not at 0.
+    /// The counter is reset at the start of each Setup, so keys always start at 0.
     /// </summary>
     int cnt;
     
@@ -33,8 +33,9 @@ public class SevenLoginGiftsXML : SingletonInstance<SevenLoginGiftsXML>
         XmlNode map2 = map.SelectSingleNode("award");
 
         sevenGiftsInfo = new Dictionary<int, SevenGifts>();
+        cnt = 0;
 
-        // Keys are the gift packs' positions in the award block, starting at 0 on the first load.
+        // Keys are the gift packs' positions in the award block, starting at 0 on every load.
         foreach (XmlElement ele in map2.ChildNodes)
         {
 

@@ -234,10 +234,8 @@ namespace Game.Tests
         {
             using (Peer server = new Peer())
             {
-                // The gift table numbers its days on from its last read (SevenLoginGiftsXML.cnt), and every
-                // boot in this process read it: read once more as a single start does.
+                // Every boot in this process read the gift table; a read once more numbers its days from 0 again.
                 SevenLoginGiftsXML gifts = SingletonInstance<SevenLoginGiftsXML>.Instance;
-                typeof(SevenLoginGiftsXML).GetField("cnt", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(gifts, 0);
                 gifts.Setup(System.IO.File.ReadAllText(System.IO.Path.Combine(Application.streamingAssetsPath, "Android", "Xml", "seven_login.xml")));
                 // No screen opens it (JOBS.md job 74): shown as ModuleManager shows it.
                 ModuleManager.Show(ModuleEnum.UI_SEVEN_GIFTS);
