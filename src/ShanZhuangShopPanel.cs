@@ -487,15 +487,15 @@ public class ExploreShopPanelNew : AppModule
 	}
 	
 	/// <summary>
-	/// Draws six slots, page*6 .. page*6+5. Every index in that range must exist in shopxml and
-	/// pageInfo.list, so the goods count has to fill whole pages.
+	/// Draws up to six slots, page*6 .. page*6+5, stopping at the last index of pageInfo.list.
+	/// Every drawn index must exist in shopxml.
 	/// </summary>
 	private void showPage(int page)
 	{
 		
 		ClearGrid();
 		int start = 0 + page * 6;
-		int end = 5 + page * 6;
+		int end = Math.Min(5 + page * 6, pageInfo.list.Count - 1);
 		for (int i = start; i <= end; i++)
 		{
 			shopXML info = shopxml[i];
