@@ -33,6 +33,7 @@ public class SkillEffectPlay : BaseAnimation {
         this.isTriggerNext = isTriggerNext;
 
         skillEffectOriginPathIndex = 0;
+        effectCompleteCount = 0;
         isSkillEffectComplete = false;
         ActionType = SkillProcConf.attackActionId;
         skillEffectIndex = 0;
