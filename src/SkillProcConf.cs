@@ -506,9 +506,10 @@ public class SkillProcConf
             }
             totalSkillEffectCount++;
 
-            // This reads without a bounds check, so the type string needs at least as many pieces
-            // as the effect string or an index error is thrown.
-            int.TryParse(skillEffectTypeValue[i], out skillEffectModel.skillEffectType);
+            // A type string with fewer pieces than the effect string leaves the later types at
+            // their defaults.
+            if (skillEffectTypeValue.Length > i)
+                int.TryParse(skillEffectTypeValue[i], out skillEffectModel.skillEffectType);
 
             if (skillEffectTriggerDelayValue.Length > i && skillEffectTriggerDelayValue[i] != null)
                 GeneralUtils.TryParseFloat(skillEffectTriggerDelayValue[i], out skillEffectModel.skillEffectTriggerDelay);
