@@ -197,6 +197,7 @@ public class SkillSingleEffectPlay : BaseAnimation
         SetTimeout.Clear(ShowSkillEffectByDelay);
         SetTimeout.Clear(CheckEffectPlayComplete);
         SetTimeout.Clear(BeAttackBy);
+        SetTimeout.Clear(ShowEffect);
     }
 
     void CheckEffectPlayComplete()
