@@ -412,8 +412,8 @@ public class SocialDetailInfo : MonoBehaviour
     GameObject go;
     go = UnityEngine.Object.Instantiate(MessageItemSample.gameObject) as GameObject;
     item = go.AddComponent<SocialMessageItem>();
-    item.transform.localScale = Vector3.one;
     item.transform.SetParent(messageContainer);
+    item.transform.localScale = Vector3.one;
     // Named by date so items can be told apart in the hierarchy.
     item.name = date.ToString();
     return item;

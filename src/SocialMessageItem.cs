@@ -311,6 +311,7 @@ public class SocialMessageItem : MonoBehaviour
             UILabel messageLabel = Instantiate(MessageLabelSample) as UILabel;
             messageLabel.gameObject.SetActive(true);
             messageLabel.transform.SetParent(transform);
+            messageLabel.transform.localScale = Vector3.one;
             messageLabel.transform.localPosition = new Vector3(24, posY - 40 * i);
             messageLabel.text = stMessageInfo.message_list[i].name + ":" + stMessageInfo.message_list[i].message;
             // The name holds the comment's index in message_list. OnLeaveMessageClick parses it
