@@ -72,6 +72,7 @@ public class SoundManager : SingletonInstance<SoundManager>
     {
         Main.Instance.StartLoadNoDepend(mapMusic.ToString(), "Audio", delegate (AssetBundle ab, string tag)
         {
+            if (ab == null) return;
             AudioClip audioClip = ab.Load(mapMusic.ToString(), typeof(AudioClip)) as AudioClip;
             PlaySceneSound(audioClip, fadeOut, fadeIn);
         });
