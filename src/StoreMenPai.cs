@@ -54,9 +54,9 @@ public class StoreMenPai
         ProtoEvent pe = (ProtoEvent)evt;
         stGuildShopInfo = pe.GetData<stGuildShop>();
         
-        // RemoveAt runs on the list returned by TotalStoreXML, so if that list is shared,
-        // level-locked entries are removed from it for later readers as well.
-        itemsConf = TotalStoreXML.getTotalStroeXMLInfo()[TotalStoreXML.STORE_TYPE.menPai];
+        // RemoveAt runs on a copy of the list returned by TotalStoreXML, so the shared config list
+        // keeps its level-locked entries for later readers.
+        itemsConf = new List<ChildStoreConf>(TotalStoreXML.getTotalStroeXMLInfo()[TotalStoreXML.STORE_TYPE.menPai]);
         for (int i = 0; i < itemsConf.Count; i++)
         {
             if (itemsConf[i].openLevel > Global.ActorInfo.Level)
@@ -103,9 +103,9 @@ public class StoreMenPai
             {
                 ChildStoreConf conf = itemsConf[i];
                 ItemConf itemConf = ConfigManager.Instance.getItemByID(conf.itemId);
-                // conf.index picks the server entry, so it must be in range of newList after
-                // filtering. buy_num == 0 marks an item that has not been bought.
-                bool canBuy = (newList[conf.index].buy_num == 0);
+                // i picks the server entry, as newList follows the filtered itemsConf order.
+                // buy_num == 0 marks an item that has not been bought.
+                bool canBuy = (newList[i].buy_num == 0);
 
                 GameObject go = QualifyingShopGridPanel.show(TotalStoreXML.STORE_TYPE.menPai, itemConf, itemConf.Name, conf.itemNum, conf.prize, canBuy, (int)stGuildShopInfo.guild_money, conf.itemId, i);
                 Grid.AddChild(go.transform);
