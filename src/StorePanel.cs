@@ -296,8 +296,8 @@ public class StorePanel : AppModule
     }
 
     /// <summary>
-    /// Builds one StoreItem per item info, skipping special items above the player's VIP level and
-    /// limited special items already sold out.
+    /// Builds one StoreItem per item info, and drops special items above the player's VIP level and
+    /// limited special items already sold out from the info list.
     /// </summary>
     void addItem2Grid()
     {
@@ -311,11 +311,13 @@ public class StorePanel : AppModule
                     StoreSpecialConf conf = totalItemInfoList[k].getConf() as StoreSpecialConf;
                     if (Global.ActorInfo.VipLevel < conf.vip)
                     {
+                        totalItemInfoList.RemoveAt(k--);
                         continue;
                     }
                     //折扣品，售完也不显示
                     if (conf.kind != (int)StoreSpecialKind.ALL_IS_DISCOUNT && totalItemInfoList[k].num >= conf.totalNum)
                     {
+                        totalItemInfoList.RemoveAt(k--);
                         continue;
                     }
                 }

@@ -325,7 +325,8 @@ namespace Game.Tests
                     server.Send(6151u, bag);
                     Pump(() => server.Available > 0);
                     ReadProto<stReqItemStoreList_CS>(server);
-                    stRetItemStoreList_SC list = new stRetItemStoreList_SC();   // no specials on sale; a merchant for 600 s
+                    stRetItemStoreList_SC list = new stRetItemStoreList_SC();   // the special 21002 sold out (10 of 10); a merchant for 600 s
+                    list.siinfo.Add(new stSpecialItemInfo { id = 21002, num = 10 });
                     list.mysinfo = new stMysteryItemInfo { mysid = 21001, mystime = 600 };
                     server.SendProto(list);
                     AppModule store = ModuleManager.GetModuleByType(ModuleEnum.UI_STORE);
@@ -364,6 +365,10 @@ namespace Game.Tests
                     Pump(() => !badge.activeSelf);
                     Assert.True(ModuleManager.CheckModuleIsShow(ModuleEnum.UI_STORE));
                     ModuleManager.Hide(ModuleEnum.UI_Store_Buy);
+
+                    // The sold-out special is left off the special tab.
+                    UICamera.Tap(store.transform.Find("btns/2").gameObject);
+                    Assert.Empty(store.GetComponentsInChildren<StoreItem>());
                     ModuleManager.Hide(ModuleEnum.UI_STORE);
                 }
                 finally
