@@ -64,9 +64,9 @@ public class StorePiPei
 	{
 		SocketEvent event_ = (SocketEvent)e;
 		info = new Cmd_6725 (event_.Data);
-		// The filter below removes entries from this list in place, so anything else holding the
-		// same list sees the level-filtered version.
-		itemsConf = TotalStoreXML.getTotalStroeXMLInfo () [TotalStoreXML.STORE_TYPE.piPei];
+		// The filter below removes entries from a copy of this list, so the shared config list
+		// stays whole.
+		itemsConf = new List<ChildStoreConf> (TotalStoreXML.getTotalStroeXMLInfo () [TotalStoreXML.STORE_TYPE.piPei]);
 		//过滤物品等级
 		for (int i = 0; i < itemsConf.Count; ++i) {
 			if (itemsConf [i].openLevel > Global.ActorInfo.Level) {

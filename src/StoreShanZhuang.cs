@@ -62,8 +62,9 @@ public class StoreShanZhuang
         pageInfo = new Cmd_6616(arr);
         if (pageInfo != null)
         {
-            // RemoveAt below works on the list this lookup returns, not on a copy made here.
-            itemsConf = TotalStoreXML.getTotalStroeXMLInfo()[TotalStoreXML.STORE_TYPE.shanZhuang];
+            // RemoveAt below works on a copy of the list this lookup returns, so the shared config list
+            // stays whole.
+            itemsConf = new List<ChildStoreConf>(TotalStoreXML.getTotalStroeXMLInfo()[TotalStoreXML.STORE_TYPE.shanZhuang]);
             for (int i = 0; i < itemsConf.Count; i++)
             {
                 if (itemsConf[i].openLevel > Global.ActorInfo.Level)

@@ -78,7 +78,7 @@ public class StoreZiJin
         if (null != pageInfo)
         {
             // 等_S_数据传完之后再初始化配置数据，否则读表可能读到缺失的数据
-            itemsConf = TotalStoreXML.getTotalStroeXMLInfo()[TotalStoreXML.STORE_TYPE.ziJin];
+            itemsConf = new List<ChildStoreConf>(TotalStoreXML.getTotalStroeXMLInfo()[TotalStoreXML.STORE_TYPE.ziJin]);
             for (int i = 0; i < itemsConf.Count; i++)
             {
                 if (itemsConf[i].openLevel > Global.ActorInfo.Level)
