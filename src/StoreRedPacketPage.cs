@@ -81,7 +81,7 @@ public class StoreRedPacketPage : BasePage
         deadlineNum.text =TimeUtil.ParseToDateString(stRetRedEnvMsg.endtime);
 
         storeRedPacketItemInfo info;
-        // Grid items are built only on the first reply; later replies overwrite the same entries
+        // Grid items are built only on the first reply; later replies replace the entries
         // by position, which assumes the sorted item list keeps the same length and order.
         var isFirst = itemList.Count == 0;
         // Sorting by id keeps positions stable between replies. The comparer never returns 0, so
@@ -96,13 +96,18 @@ public class StoreRedPacketPage : BasePage
             }
             else
             {
-                info = itemList[i];
+                info = new storeRedPacketItemInfo();
+                itemList[i] = info;
             }
             info.xmlIndex = (int)stRetRedEnvMsg.reitems[i].id;
             info.canbuy = (int) stRetRedEnvMsg.reitems[i].canbuy;
             info.havebuy = (int)stRetRedEnvMsg.reitems[i].havebuy;
             // The id must exist in redStoreConfDict, or the lookup throws.
             info.setConf(RedStoreXml.redStoreConfDict[info.xmlIndex]);
+            if (!isFirst)
+            {
+                redPacketItemList[i].Info = info;
+            }
         }
 
         if (isFirst)
