@@ -544,9 +544,9 @@ public class StoreZhenYing
         ProtoEvent protoEvt = evt as ProtoEvent;
         ackCampShopMainInfo = protoEvt.GetData<ProtoMsg.ackCampShopMainInfo_SC>();
         zhangong_lvl = (int)ackCampShopMainInfo.zhangong_lvl;
-        // The level filter below removes entries from this list in place. If the store config
-        // hands back a shared list, later openings keep the pruned result.
-        itemsConf = TotalStoreXML.getTotalStroeXMLInfo()[TotalStoreXML.STORE_TYPE.zhenYing];
+        // The level filter below removes entries from a copy of this list, so the shared store
+        // config keeps every entry for later openings.
+        itemsConf = new List<ChildStoreConf>(TotalStoreXML.getTotalStroeXMLInfo()[TotalStoreXML.STORE_TYPE.zhenYing]);
 
         for (int i = 0; i < itemsConf.Count; i++)
         {
@@ -583,7 +583,7 @@ public class StoreZhenYing
             for (int i = minIndex; i <= maxIndex; i++)
             {
                 // i indexes the filtered list and is also passed to the grid cell. onClickBuy
-                // reads it back and uses it both for buy_st and for itemsConf.
+                // reads it back to find the entry in itemsConf.
                 ChildStoreConf childConf = itemsConf[i];
                 ItemConf itemConf = SingletonInstance<ConfigManager >.Instance .getItemByID(childConf.itemId);
 
@@ -751,7 +751,7 @@ public class StoreZhenYing
     {
         int index = obj.GetComponent<QualifyingShopGridPanel>().index;
         // A bought entry shows a notice instead of opening the purchase panel.
-        if (!ackCampShopMainInfo.buy_st[index])
+        if (!ackCampShopMainInfo.buy_st[itemsConf[index].index])
         {
             TotalStoreBuyItemInfo data = new TotalStoreBuyItemInfo(itemsConf[index], index, TotalStoreXML.STORE_TYPE.zhenYing);
             ModuleManager.Show(ModuleEnum.UI_TotalStoreBuyPanel, data, false);
