@@ -388,10 +388,16 @@ public class SurpriseBox : MonoBehaviour
 
             // While it moves, the box sprite is made invisible and the monster model is shown in
             // its place.
-            TweenAlpha.Begin(box, 0, 0);
+            if (boxMonster != null)
+            {
+                TweenAlpha.Begin(box, 0, 0);
+            }
 
 			
-            boxMonster.SetActive(true);
+            if (boxMonster != null)
+            {
+                boxMonster.SetActive(true);
+            }
             
             isPlayingTween = true;
 
@@ -419,7 +425,10 @@ public class SurpriseBox : MonoBehaviour
         else
         {
 			int AnimaID = Animator.StringToHash("actionType");
-			monsterBoxAnimator.SetInteger(AnimaID, 401);
+			if (boxMonster != null)
+			{
+				monsterBoxAnimator.SetInteger(AnimaID, 401);
+			}
 			
 			SetTimeout.Start(MoveMonsterBox, 1.5f + (float)UnityEngine.Random.value * 1.5f);
             isPlayingTween = false;
@@ -428,7 +437,10 @@ public class SurpriseBox : MonoBehaviour
 
             SetTimeout.Start(StartShake, 0.5f);
             TweenAlpha.Begin(box, 0, 1);
-            boxMonster.SetActive(false);
+            if (boxMonster != null)
+            {
+                boxMonster.SetActive(false);
+            }
         }
     }
 
@@ -443,7 +455,10 @@ public class SurpriseBox : MonoBehaviour
         UIEventListener.Get(gameObject).onClick = null;
         SetInterval.Clear(CountDown);
 
-        boxMonster.SetActive(false);
+        if (boxMonster != null)
+        {
+            boxMonster.SetActive(false);
+        }
 
         //表示成功了，从箱子显示到领取显示
         bool clickSuccess = SingletonInstance<FightManager>.Instance.ClickSurpriseBox();
