@@ -291,7 +291,7 @@ public class TaskPanel : AppModule
         List<TaskTemplateInfo> infos = TaskManager.Instance.getTemplateListInfo();
 
         //向导，任务模板排序
-        if (PlayerPrefs.GetInt(MainMenu.isShowTipsGuideByTask) > 0)
+        if (infos != null && PlayerPrefs.GetInt(MainMenu.isShowTipsGuideByTask) > 0)
         {
             TaskTemplateInfo item = null;
             for (int i = 0; i < infos.Count; i++)
