@@ -24,6 +24,7 @@ public class TaskTemplate : MonoBehaviour
 
     private TaskTemplateInfo tempInfo;
     private int iconID;
+    private int rewardLoadSerial;
 	public TaskTemplateInfo TempInfo {
 		get {
 			return tempInfo;
@@ -195,6 +196,8 @@ public class TaskTemplate : MonoBehaviour
 
 		// Icons are cached per iconID in a static dictionary shared by every row. A null entry
 		// means the texture was released, so it is loaded again.
+		if (iconID > 0)
+			TextureLoader.CancelLoad(AssetUtil.GetTaskIconUrl(iconID), OnLoad);
 		iconID = infos.conf.iconID;
         Texture2D texture;
         //加载图标
@@ -256,6 +259,7 @@ public class TaskTemplate : MonoBehaviour
 
 		}
         int loadIndex = 0;
+        rewardLoadSerial++;
         LoadTaskpopRewardItem(loadIndex, infos.rewards);
 		// The guide appears only once: showGuide resets the PlayerPrefs flag to 0. It is started
 		// through SetTimeout so that Clear can cancel it if the row is reused first.
@@ -360,8 +364,14 @@ public class TaskTemplate : MonoBehaviour
             }
             else
             {
+                int serial = rewardLoadSerial;
                 Main.Instance.StartLoad("TaskpopRewardItem",(Items,type)=>
                 {
+                    if (serial != rewardLoadSerial)
+                    {
+                        Destroy(Items);
+                        return;
+                    }
                     Items.transform.parent = grid.transform;
                     Items.transform.localScale = new Vector3(1, 1, 1);
                     Items.transform.localPosition = Vector3.zero;
