@@ -196,8 +196,8 @@ public class TextureLoader
 
     public static void SetUISpriteByMainUIAtlas(UISprite UISprite, string spriteName)
     {
-        // Uses mainMenuAtlasCache, the MainMenuUI atlas.
-        UISprite.atlas = mainMenuAtlasCache;
+        // Uses mainUIAtlasCache, the MainUi atlas.
+        UISprite.atlas = mainUIAtlasCache;
         UISprite.spriteName = spriteName;
     }
     
@@ -404,9 +404,10 @@ public class TextureLoader
         WWW www = new WWW(url);
         yield return www;
 
-        if (www.texture != null && eventDictionary.ContainsKey(url) && www.texture != null)
+        Texture2D texture = www.texture;
+        if (texture != null && eventDictionary.ContainsKey(url))
         {
-            www.texture.wrapMode = TextureWrapMode.Clamp;
+            texture.wrapMode = TextureWrapMode.Clamp;
 
             List<Action<Texture2D>> functionList = eventDictionary[url];
             //purge the existing events
@@ -416,7 +417,7 @@ public class TextureLoader
                 Action<Texture2D> function = functionList[i];
                 if (function != null)
                 {
-                    function(www.texture);
+                    function(texture);
                 }
             }
         }
