@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using LuaInterface;
 
 /// <summary>
@@ -8,6 +9,8 @@ using LuaInterface;
 public class TextureLoaderWrap
 {
 	static Type classType = typeof(TextureLoader);
+	// The delegate Load wrapped a Lua function in, per URL and function, until it runs or is cancelled.
+	static Dictionary<string, Action<UnityEngine.Texture2D>> luaLoadCallbacks = new Dictionary<string, Action<UnityEngine.Texture2D>>();
 
 	public static void Register(IntPtr L)
 	{
@@ -199,19 +202,21 @@ public class TextureLoaderWrap
 		string arg0 = LuaScriptMgr.GetLuaString(L, 1);
 		Action<UnityEngine.Texture2D> arg1 = null;
 		LuaTypes funcType1 = LuaDLL.lua_type(L, 2);
+		string key = arg0 + "|" + LuaDLL.lua_topointer(L, 2);
 
 		// Anything other than a Lua function is read as a .NET Action<Texture2D> delegate.
 		if (funcType1 != LuaTypes.LUA_TFUNCTION)
 		{
 			arg1 = (Action<UnityEngine.Texture2D>)LuaScriptMgr.GetNetObject(L, 2, typeof(Action<UnityEngine.Texture2D>));
 		}
-		else
+		else if (!luaLoadCallbacks.TryGetValue(key, out arg1))
 		{
 			LuaFunction func = LuaScriptMgr.GetLuaFunction(L, 2);
-			// A Lua function is wrapped in a new C# delegate, and it runs the function with the
-			// loaded texture as its only argument and discards any result.
+			// A Lua function is wrapped once per URL in a C# delegate, and it runs the function with
+			// the loaded texture as its only argument and discards any result.
 			arg1 = (param0) =>
 			{
+				luaLoadCallbacks.Remove(key);
 				// BeginPCall marks the stack top so that EndPCall can restore it after the call,
 				// leaving the stack as it was before.
 				int top = func.BeginPCall();
@@ -220,6 +225,7 @@ public class TextureLoaderWrap
 				func.PCall(top, 1);
 				func.EndPCall(top);
 			};
+			luaLoadCallbacks[key] = arg1;
 		}
 
 		TextureLoader.Load(arg0, arg1);
@@ -272,23 +278,17 @@ public class TextureLoaderWrap
 		string arg0 = LuaScriptMgr.GetLuaString(L, 1);
 		Action<UnityEngine.Texture2D> arg1 = null;
 		LuaTypes funcType1 = LuaDLL.lua_type(L, 2);
+		string key = arg0 + "|" + LuaDLL.lua_topointer(L, 2);
 
 		// The callback is converted the same way as in Load: a .NET delegate is used as is, and a
-		// Lua function is wrapped in a new delegate.
+		// Lua function takes back the delegate Load wrapped it in for this URL.
 		if (funcType1 != LuaTypes.LUA_TFUNCTION)
 		{
 			arg1 = (Action<UnityEngine.Texture2D>)LuaScriptMgr.GetNetObject(L, 2, typeof(Action<UnityEngine.Texture2D>));
 		}
-		else
+		else if (luaLoadCallbacks.TryGetValue(key, out arg1))
 		{
-			LuaFunction func = LuaScriptMgr.GetLuaFunction(L, 2);
-			arg1 = (param0) =>
-			{
-				int top = func.BeginPCall();
-				LuaScriptMgr.Push(L, param0);
-				func.PCall(top, 1);
-				func.EndPCall(top);
-			};
+			luaLoadCallbacks.Remove(key);
 		}
 
 		TextureLoader.CancelLoad(arg0, arg1);

@@ -21,6 +21,11 @@ namespace LuaInterface
             return LuaState.Api(L).ToNumber(index);
         }
 
+        public static IntPtr lua_topointer(IntPtr L, int index)
+        {
+            return LuaState.Api(L).ToPointer(index);
+        }
+
         /// <summary>
         /// Raises a Lua error with the message and does not return. The C# function that calls it
         /// is left by an exception, which the binding's dispatcher turns into the Lua error, so no
