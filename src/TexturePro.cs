@@ -5,6 +5,7 @@ public class TexturePro {
     //lets write a shared texture2d container
     private static TexturePro g_this;
     private Dictionary<string, Texture2D> textureMap=new Dictionary<string, Texture2D>();
+    private Dictionary<Texture2D, int> refCount = new Dictionary<Texture2D, int>();
 	
 	public TexturePro() {
         
@@ -58,12 +59,29 @@ public class TexturePro {
         public Texture2DProxy(string name,Texture2D tex) {
             this.name = name;
             this.tex = tex;
+            if (tex != null)
+            {
+                int count;
+                TexturePro.Instance.refCount.TryGetValue(tex, out count);
+                TexturePro.Instance.refCount[tex] = count + 1;
+            }
         }
 
         public void UnLoad()
         {
-            // This destroys the same Texture2D held in the cache and by other proxies of this
-            // name.
+            // The Texture2D is destroyed, and dropped from the cache, only when the last proxy
+            // holding it is unloaded.
+            if (tex == null) { return; }
+            Dictionary<Texture2D, int> counts = TexturePro.Instance.refCount;
+            int count;
+            counts.TryGetValue(tex, out count);
+            if (count > 1) { counts[tex] = count - 1; tex = null; return; }
+            counts.Remove(tex);
+            Texture2D cached;
+            if (TexturePro.Instance.textureMap.TryGetValue(name, out cached) && cached == tex)
+            {
+                TexturePro.Instance.textureMap.Remove(name);
+            }
             GameObject.Destroy(tex);
             tex = null;
         }
