@@ -331,7 +331,7 @@ public class ThanksgivingActivityPage : BasePage
     {
         foreach (stHkContent content in ThanksgivingActivityProxy.Instance.ActivityInfo.st)
         {
-            if (content.status == 1)
+            if (content.status == 1 && content.sub_type < MAX_TOP_COUNT)
             {
                 // Red dots go on button index sub_type, the same mapping the tabs use (tab
                 // sub_type+1 in 1-based terms, GroupList being 0-based).
