@@ -34,6 +34,8 @@ public class TimeManager
 
     private static Timer tickTimer;
 
+    private static readonly object timeLock = new object();
+
     public TimeManager() { }
 
     /// <summary>
@@ -93,19 +95,22 @@ public class TimeManager
     /// <param name="time"></param>
     static public void SetTime(uint time)
     {
-        var oldDate = serverDate;
+        lock (timeLock)
+        {
+            var oldDate = serverDate;
 
-        serverTime = time;
+            serverTime = time;
 
-        serverDate = startDate.AddSeconds((double)serverTime);
+            serverDate = startDate.AddSeconds((double)serverTime);
 
-        // refreshDate is recomputed only here, so the tick can clear the cache at most once until
-        // the next SetTime.
-        refreshDate = new DateTime(serverDate.Year, serverDate.Month, serverDate.Day, 5, 5, 0, DateTimeKind.Utc);
+            // refreshDate is recomputed only here, so the tick can clear the cache at most once until
+            // the next SetTime.
+            refreshDate = new DateTime(serverDate.Year, serverDate.Month, serverDate.Day, 5, 5, 0, DateTimeKind.Utc);
 
-        // Comparing against the previous date lets a jump over 05:05, from 04:59 to 05:10 for
-        // instance, still clear the cache.
-        ClearCache(oldDate, serverDate);
+            // Comparing against the previous date lets a jump over 05:05, from 04:59 to 05:10 for
+            // instance, still clear the cache.
+            ClearCache(oldDate, serverDate);
+        }
     }
 
     /// <summary>
@@ -114,12 +119,15 @@ public class TimeManager
     /// </summary>
     static private void OnTimer(object obj, ElapsedEventArgs evt)
     {
-        var oldDate = serverDate;
+        lock (timeLock)
+        {
+            var oldDate = serverDate;
 
-        ++serverTime;
-        serverDate = serverDate.AddSeconds(1);
+            ++serverTime;
+            serverDate = serverDate.AddSeconds(1);
 
-        ClearCache(oldDate, serverDate);
+            ClearCache(oldDate, serverDate);
+        }
     }
 
     /// <summary>
