@@ -59,6 +59,7 @@ public class Toggle_Button : MonoBehaviour
 
     void OnClick()
     {
+        showPic = showPic == 1 ? 0 : 1;
         switchPic();
     }
 
