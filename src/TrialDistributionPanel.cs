@@ -42,14 +42,14 @@ public class TrialDistributionPanel : DistributionRewardPanel
     protected override void OnShow()
     {
         slItemList info = data as slItemList;
-        // SortList is ascending on gx, then num, then pt_sum, so the member with the smallest gx
+        // Members are sorted descending on gx, then num, then pt_sum, so the member with the largest gx
         // receives rank 1.
-        info.userlist.Sort(SortList);
+        info.userlist.Sort((a, b) => SortList(b, a));
         uint rank = 0;
         foreach (var item in info.userlist)
         {
             // Rank is written back onto each slUser so that TrialMemberGrid.Data can show it; with
-            // members of gx 5, 9 and 2 the ranks become 2, 3 and 1.
+            // members of gx 5, 9 and 2 the ranks become 2, 1 and 3.
             rank++;
             item.rank = rank;
             GameObject go = Main.Instance.StartLoadGrid("TrialMemberGrid");
@@ -176,8 +176,8 @@ public class TrialDistributionPanel : DistributionRewardPanel
         {
             return -1;
         }
-        // Equal members return -1 rather than 0, so their relative order is not fixed.
-        return -1;
+        // Equal members return 0.
+        return 0;
     }
 }
 

@@ -143,7 +143,8 @@ namespace Game.Tests
         /// The guild trial (job 56): closed, its row names the level it opens at (Conf/appOpen 38); open, the trial
         /// shows the server's score with the guild level's score rewards (Xml/guildTrail) and the stage's drops; a sweep
         /// below VIP 4 shows the privilege instead of sweeping, at VIP 4 the server's sweep shows each floor's items;
-        /// the rule button shows the trial's rules (Xml/rule.xml).
+        /// the rule button shows the trial's rules (Xml/rule.xml); the score button's distribution screen ranks the members
+        /// by last period's score, the highest first.
         /// </summary>
         [Fact]
         public void GuildTrial_ClosedNamesItsLevel_OpenShowsTheServersScoreAndTheLevelsRewards_ASweepNeedsVip4AndShowsItsFloors_TheRuleButtonShowsItsRules()
@@ -151,7 +152,8 @@ namespace Game.Tests
             using (Boot boot = new Boot(true))
             {
                 Transform panel = GuildHome(boot, "guild56", "6552 -> 6553 uint:150 uint:1 uint:1 ubyte:0 uint:0",
-                    "6554 -> 6544 uint:3 uint:1001 uint:4 ushort:1 uint:1001 uint:2 ushort:2 uint:51001 uint:1 ushort:2");   // (item, count, floor) x3
+                    "6554 -> 6544 uint:3 uint:1001 uint:4 ushort:1 uint:1001 uint:2 ushort:2 uint:51001 uint:1 ushort:2",   // (item, count, floor) x3
+                    "40657 -> slItemList userlist[0].name=low userlist[0].gx=5 userlist[1].name=top userlist[1].gx=9");   // last period's scores
                 boot.Server.Push("stFunOpenList funcid=67");
                 Assert.True(boot.Run(() => AppOpenManager.Contains(67) && !AppOpenManager.Contains(38), 5f), "no open list");
                 UICamera.Tap(Row(panel, "home", "门派试炼").Find("goBtn").gameObject);
@@ -192,6 +194,11 @@ namespace Game.Tests
                 Assert.True(boot.Run(() => (rules = Module(ModuleEnum.UI_RULE_PANEL)) != null, 5f), "no rules");
                 Assert.Equal("门派试炼规则", Text(rules, "UILabel_0"));
                 Assert.StartsWith("1.每天可挑战一次门派试炼", Text(rules, "UILabel_1"));
+                Do("click GUIRoot/UILayer/UI_GANG_TRIAL_PANEL(Clone)/scoreBtn");   // the distribution screen ranks the top score first
+                Transform ranked = null;
+                Assert.True(boot.Run(() => (ranked = Module(ModuleEnum.UI_TRIAL_DISTRIBUTION_PANEL)) != null, 5f), "no distribution");
+                Transform members = ranked.Find("listPanel/listGrid");
+                Assert.Equal(new[] { "1 top", "2 low" }, new[] { 0, 1 }.Select(i => Text(members.GetChild(i), "rankTxt") + " " + Text(members.GetChild(i), "nameTxt")));
                 LoginToCityTests.KickToLogin(boot);
             }
         }
