@@ -110,6 +110,7 @@ public class ConvoyTeamPanel:AppModule
 	/// </summary>
 	private void OnRetOtherTeam(BaseEvent be){
 		this.RemoveOtherTeamGrid ();
+		this.selectConvoyTeamGrid = null;
 		ConvoyTeamGrid convoyTeamGrid;
 		int i = 0;
 		foreach (stGuildTeam g in GangConvoyManager.Instance.OtherTeamList) {
@@ -124,9 +125,10 @@ public class ConvoyTeamPanel:AppModule
 
 			if (selectTeam != null && selectTeam.team_id == g.team_id) {
 				convoyTeamGrid.Select = true;
-				// Swaps in the fresh team object so a later join uses current data, but
-				// selectConvoyTeamGrid still refers to a removed row.
+				// Swaps in the fresh team object and row so a later join or reselect uses
+				// current data.
 				this.selectTeam = g;
+				this.selectConvoyTeamGrid = convoyTeamGrid;
 			}
 		}
 	}
