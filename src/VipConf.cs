@@ -133,8 +133,9 @@ public class VipConf
             foreach (string BonusItem in Bonusdatas)
             {
                 ItemInfo ii = new ItemInfo();
-                ii.ID = Convert.ToInt32(BonusItem[0]);
-                ii.Count = Convert.ToInt32(BonusItem[1]);
+                string[] bonusValues = BonusItem.Split(':');
+                ii.ID = int.Parse(bonusValues[0]);
+                ii.Count = int.Parse(bonusValues[1]);
                 dayBonus.Add(ii);
             }
         }
