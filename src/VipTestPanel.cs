@@ -249,12 +249,12 @@ public class VipTestPanel : AppModule
     }
 
     /// <summary>
-    /// Polls every 0.1 s until exactly 7 rows exist, which is one card plus the packs; any other
-    /// pack count keeps this polling while the panel is open.
+    /// Polls every 0.1 s until the rows exist, which is one card plus the packs, all added together
+    /// in OnShow.
     /// </summary>
     void Invoke()
     {
-        if (rechargeGrid.GetChildList().Count != 7)
+        if (rechargeGrid.GetChildList().Count == 0)
         {
             Invoke("Invoke", 0.1f);
         }
