@@ -99,13 +99,12 @@ public class VoiceExternal : MonoBehaviour {
     /// <param name="str">语音id|文字内容</param>
     public void ShowVoiceText(string str)
     {
-        // Three parts are read even though the documented format lists two; a missing third part
-        // throws.
+        // The documented format lists two parts; a third part is read only when present.
         string[] tempArr = str.Split('|');
         
         string voiceId = tempArr[0];
         string text = tempArr[1];
-        string filePath = tempArr[2];
+        string filePath = tempArr.Length > 2 ? tempArr[2] : string.Empty;
         
         Debug.Log(LanguageXml.GetLanguage("得到语音转文字内容：") + voiceId + "|" + text);
 
