@@ -118,7 +118,7 @@ public class WelfareDengjiPage : WelfareBasePage
         {
             return -1;
         }
-        // Equal items return 1 rather than 0, so the comparer never reports two gifts as equal.
-        return 1;
+        // Gifts with the same flag and level compare as equal.
+        return 0;
     }
 }
