@@ -124,43 +124,23 @@ public class ResRecoveryPage : WelfareBasePage
 
             int num = WelfareProxy.Instance.resRecoveryModelList.Count;
 
-            // Rows are created on the first update. Later updates reuse them in order, add rows
-            // when the model list grows, and hide rows beyond the current model list.
-            if (rrgList.Count == 0)
+            // Rows are reused in order: a row is added when the model list grows past them, and
+            // rows beyond the current model list are hidden.
+            for (int i = 0; i < num; i++)
             {
-                for (int i = 0; i < num; i++)
+                if (i >= rrgList.Count)
                 {
-
-                    GameObject go = Main.Instance.StartLoadGrid("ResRecoveryGrid"); ;
+                    GameObject go = Main.Instance.StartLoadGrid("ResRecoveryGrid");
                     uiGrid.AddChild(go.transform);
-                    ResRecoveryGrid grid = go.AddComponent<ResRecoveryGrid>();
-
-                    grid.ResRecoveryModel = WelfareProxy.Instance.resRecoveryModelList[i];
-
-                    rrgList.Add(grid);
-
+                    rrgList.Add(go.AddComponent<ResRecoveryGrid>());
                 }
+
+                rrgList[i].gameObject.SetActive(true);
+                rrgList[i].ResRecoveryModel = WelfareProxy.Instance.resRecoveryModelList[i];
             }
-            else
+            for (int i = num; i < rrgList.Count; i++)
             {
-                for (int i = 0; i < num; i++)
-                {
-
-                    if (i >= rrgList.Count)
-                    {
-                        GameObject go = Main.Instance.StartLoadGrid("ResRecoveryGrid");
-                        uiGrid.AddChild(go.transform);
-                        rrgList.Add(go.AddComponent<ResRecoveryGrid>());
-                    }
-
-                    rrgList[i].gameObject.SetActive(true);
-                    rrgList[i].ResRecoveryModel = WelfareProxy.Instance.resRecoveryModelList[i];
-
-                }
-                for (int i = num; i < rrgList.Count; i++)
-                {
-                    rrgList[i].gameObject.SetActive(false);
-                }
+                rrgList[i].gameObject.SetActive(false);
             }
             uiGrid.Reposition();
             // Reposition must run before ResetPosition, so the scroll bounds are taken from the

@@ -331,8 +331,11 @@ public class SevenDaysRewardGrid : MonoBehaviour
             else if (value.status == SevenDaysRewardState.GETTED)
             {
                 state = LanguageXml.GetLanguage("已领取");
-                if (this.goBtn != null) this.goBtn.SetActive(true);
-                if (this.goBtn != null) NguiUtil.SetGreyAndBoxCollider(this.goBtn, true);
+                if (this.goBtn != null)
+                {
+                    this.goBtn.SetActive(true);
+                    NguiUtil.SetGreyAndBoxCollider(this.goBtn, true);
+                }
             }
             this.stateTxt.text = state;
             SevenDaysActiveModel sevenDaysActiveModel = SingletonInstance<SevenDaysActiveXml>.Instance.GetSevenDaysActiveModel(value.day, value.type, value.act_index);

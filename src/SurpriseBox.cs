@@ -391,11 +391,6 @@ public class SurpriseBox : MonoBehaviour
             if (boxMonster != null)
             {
                 TweenAlpha.Begin(box, 0, 0);
-            }
-
-			
-            if (boxMonster != null)
-            {
                 boxMonster.SetActive(true);
             }
             
