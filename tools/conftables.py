@@ -88,14 +88,14 @@ FIRST_FIGHT = dict(atk=100, magicAtk=100, def_=50, magicDef=50, blood=1000, spee
                    bloodCurrent=1000)
 
 ROWS = {
-    # The new guild battle's rules (job 59): one line a piece, "/" (Split.SPLIT_7) between them.
+    # The new guild battle's rules: one line a piece, "/" (Split.SPLIT_7) between them.
     "FactionCombatRule": [dict(ID=1, TitleWords="规则", BtnWords="确定",
                                RuleWords="1.准备日：掌门和长老布置正殿防守，门人在己方偏殿备战/2.战斗日：进攻对方的正殿和偏殿，击败全部防守者即占领该殿"
                                          "/3.占领一殿获得该殿积分，战斗日结束时积分高的门派获胜/4.赛季结束时按赛季积分排名发放奖励")],
     "name": [dict(BoyName_1="云", BoyName_2="飞", GrilName_1="雪", GrilName_2="儿", nickName="小"),
              dict(BoyName_1="天", BoyName_2="行", GrilName_1="月", GrilName_2="灵", nickName="阿")],
     "loadingTips": [dict(id=1, tips="加载中，请稍候")],
-    # Titles (job 12): text titles, two of the ranking tab (creatType 1), one of the activity tab.
+    # Titles: text titles, two of the ranking tab (creatType 1), one of the activity tab.
     "title": [dict(id=1, name="天下第一", quality=3, showType=1, creatType=1, conditionStr="排行榜第一", limitStr="无"),
               dict(id=2, name="武林新秀", quality=1, showType=1, creatType=1, conditionStr="等级达到10", limitStr="无"),
               dict(id=3, name="侠义之士", quality=2, showType=1, creatType=2, conditionStr="完成活动", limitStr="无")],
@@ -110,12 +110,12 @@ ROWS = {
             dict(id=20000, processType=0, resId=2020000, lightMapResId=2020000, mapName="活动", mapMusic=101002, backToCity=100),
             dict(id=30000, processType=0, resId=2030000, lightMapResId=2030000, mapName="创建角色", backToCity=100),
             dict(id=40000, processType=0, resId=2040000, lightMapResId=2040000, mapName="招募", backToCity=100),
-            # a boss dungeon (job 32, flow 6, MapProcess_6) on the city's bundle
+            # a boss dungeon (flow 6, MapProcess_6) on the city's bundle
             dict(id=106, processType=6, resId=2000100, lightMapResId=2000100, mapName="副本", mapMusic=101002, backToCity=100)],
     # Ids the code looks up with conditionList[0] (TaskManager, CampPanel, ActorInfoPanel, GangActiveGrid,
     # CampTuiController: AppType.ZHEN_YING = 35); condition "type-value" (1 = level).
     "appOpen": [dict(id=i, condition="1-1", name="功能%d" % i) for i in (16, 24, 25, 30, 35, 37, 39, 40, 89)]
-    # The event hub's tabs (job 75): children of ACTIVITIES (88), ordered by sortIndex.
+    # The event hub's tabs: children of ACTIVITIES (88), ordered by sortIndex.
              + [dict(id=65, condition="1-1", parentID=88, name="消费排行", sortIndex=2),
                 dict(id=80, condition="1-1", parentID=88, name="消费返利", sortIndex=1)],
     "hero": [dict(HERO, id=2000, name="少侠", actionResId=2001, sex=1, type=1),
@@ -129,8 +129,8 @@ ROWS = {
               dict(SKILL, ID=610013, Name="合体技", Type=5, SkillProcId=610013, CostCombo=3, AttackArgs="10000|0",
                    skillTargetType=2007, TargetTeam=2, TargetNum=4)],
     # Each skill's presentation: one stage (id = SkillProcId, level digit 0, stage digit 1) for the NPCs' sex 0.
-    # The normal attack's stage again for the heroes' sex 1 (hero 2000 in a line-up, job 38) and sex 2 (the heroines
-    # 2001, 3003, 3004, and a server fight's hero of sex 2, job 39).
+    # The normal attack's stage again for the heroes' sex 1 (hero 2000 in a line-up) and sex 2 (the heroines
+    # 2001, 3003, 3004, and a server fight's hero of sex 2).
     "skillProc": [dict(PROC, id=60000101), dict(PROC, id=61001301, cameraPath="6100131"), dict(PROC, id=60000101, sex=1),
                   dict(PROC, id=60000101, sex=2)],
     "npcOfFirstFight": [dict(FIRST_FIGHT, ID=i) for i in (341001, 341002, 341003, 340001, 340002, 340003, 340004)],
@@ -145,11 +145,11 @@ ROWS = {
                    ChapterID=301, targetStr="340004", BattleMapID=10000, LevelLimit=1)],
     # The hero dungeon's ladder (HeroFubenPanel): ten stages, a reward shown every fifth.
     "heroFuben": [dict(id=i, fubenId=30001, isShowReward=int(i % 5 == 0)) for i in range(1, 11)],
-    # The guild create screen's random name (job 53): first word + second word.
+    # The guild create screen's random name: first word + second word.
     "gangName": [dict(firstName="青城", secondName="派")],
     # A sender's place shown on an open bubble (GetLocationConf falls back to the first row).
     "location": [dict(id=9999, area1="网络", area2="郑州", area3="郑州电信", longitude="113.75", latitude="34.56", isDefault=1)],
-    # Bubbles (job 62) by ActiveType: 1 challenge, 3 gold; the quick replies split on "|".
+    # Bubbles by ActiveType: 1 challenge, 3 gold; the quick replies split on "|".
     "paopao": [dict(type=1, text="挑战泡泡", tips="有人向你挑战", sysCallTxt="来吧", otherCallTxt="来吧|改天",
                     myCallTxt="来吧"),
                dict(type=3, text="财神泡泡", tips="财神到", sysCallTxt="恭喜发财", otherCallTxt="恭喜发财|谢谢",
@@ -160,21 +160,21 @@ ROWS = {
     "SecretBookOpen": [dict(secretBookType=i, secretBookTypeName="秘籍%d" % i, openLevel=1) for i in range(100, 110)],
     # The camp home's merit levels (CampPanel.showBattleScore): level 1 from 0, level 2 from 1000.
     "battleScoreLevel": [dict(level=1, score_range=0, levelDesc="士兵"), dict(level=2, score_range=1000, levelDesc="校尉")],
-    # A combo skill of the two guide heroes (job 22): attributes 7 and 8, skill 610013 up to quality 25.
+    # A combo skill of the two guide heroes: attributes 7 and 8, skill 610013 up to quality 25.
     "reinforcement": [dict(ID=1, attrs="7;8", heros="2000;2001", skills="25-610013")],
-    # Get-stronger rows (job 30): two of the equipment tab (type 1), one of the hero tab (type 2), one of the training tab
+    # Get-stronger rows: two of the equipment tab (type 1), one of the hero tab (type 2), one of the training tab
     # (type 3); the index picks the screen its jump opens (changeStrongItem.onClickGoBtn: 101 strengthen, 103 gems,
     # 202 hero level-up, 301 guild skills).
     "Stronger": [dict(index=101, type=1, name="强化装备", tips="装备越强越好", intr="可强化$次"),
                  dict(index=103, type=1, name="镶嵌宝石", tips="宝石越多越好", intr="可镶嵌$颗"),
                  dict(index=202, type=2, name="侠客升级", tips="侠客越强越好", intr="可升级$次"),
                  dict(index=301, type=3, name="门派技能", tips="门派技能越高越强", intr="可学习$次")],
-    # Tasks (job 66): the first main task, and an achievement (sub task) to reach level 10; taskGrade "0" = no graded rewards.
+    # Tasks: the first main task, and an achievement (sub task) to reach level 10; taskGrade "0" = no graded rewards.
     "task": [dict(taskID=1001, taskName="初入江湖", taskType=1, nextTaskID=1002, limitLevel=1, stepType=7, stepParameter="1",
                   rewardItem="1001:1", iconID=1, taskDesition="主线", taskGrade="0"),
              dict(taskID=2001, taskName="小有所成", taskType=2, limitLevel=1, stepType=7, stepParameter="10",
                   rewardItem="1001:5", iconID=1, taskDesition="等级达到10级", taskGrade="0")],
-    # The activity calendar (job 68): one all-day activity of the first tab (act_type 1), open from level 0.
+    # The activity calendar: one all-day activity of the first tab (act_type 1), open from level 0.
     "ActiveTotal": [dict(act_id=101, name="江湖历练", funOpen=0, icon=1, act_type=1, constraint="1-0", open_way="2",
                          open_time="0", timedesc="全天", num=5, rewardIntr="经验", activeness=10)],
     # Activeness rewards of liveness_index 1: four milestones, "itemId-count".
@@ -185,7 +185,7 @@ ROWS = {
 # Rows and layouts of each part, added to the tables above (ROWS.setdefault(table, []).extend([...]),
 # LAYOUTS[table] = "...").
 
-# ---- battles and dungeon stages (issue 23) ----
+# ---- battles and dungeon stages ----
 # Story chapter 1 (Type 1) and elite chapter 101 (Type 2), each stage against the bandits on battle map 10000;
 # bonus "itemId:count|…" lists the drops shown, PassTime the daily tries, LevelLimit the level to enter; an elite stage's
 # first pass gives a hero's shards, fristBonus "itemId-count" (the first-pass screen shows the first).
@@ -208,7 +208,7 @@ ROWS.setdefault("fubenReward", []).extend([dict(id=1, rewardInfo="3:1001-2|6:100
 ROWS.setdefault("appOpen", []).extend([dict(id=54, condition="1-5", name="自动战斗"), dict(id=55, condition="1-8", name="战斗加速")])
 
 
-# ---- the world: maps, NPCs, buildings, camp content (issue 20) ----
+# ---- the world: maps, NPCs, buildings, camp content ----
 LAYOUTS["build"] = "id:i name:s32 resId:i type:i interactiveDis:i des:s128 interactiveTime:i continueTime:i index:i"
 LAYOUTS["battleField"] = ("name:s32 grade:i belowLevel:i upLevel:i reward:s64 draw_reward:s64 winReward:s64 mapID:i "
                           "rewardFirst:s64 rewardSecond:s64 rewardThird:s64")
@@ -259,7 +259,7 @@ ROWS.setdefault("fuben", []).extend([dict(STAGE, ID=91002, Name="江洋大盗", 
 # NPC's own row, the third digit of the id taking the level bracket).
 ROWS.setdefault("fuben", []).extend([dict(ID=i, Name="阵营挑战", GroupStr="340001,1", ChapterID=360, targetStr="340001",
                                           BattleMapID=10000, LevelLimit=1) for i in (36001, 36002)])
-# Job 45's camp creep: an NPC of camp 3 (Npc.BattleStart challenges it as a creep, stReqChallengeCreep_CS, whatever the
+# The camp creep: an NPC of camp 3 (Npc.BattleStart challenges it as a creep, stReqChallengeCreep_CS, whatever the
 # player's camp), a monster (funcType 6) on both camp homes (Xml/MapConfig.xml 136 and 137, away from the other NPCs, as
 # Npc.InitAI lets camp 3 roam); the server's answer starts its stage as it stands (battle_level 0): one bandit.
 ROWS.setdefault("npc", []).append(dict(WORLD_NPC, ID=930001, name="山林猛虎", camp=3, funcType=6, actionId=2002,
@@ -300,7 +300,7 @@ ROWS.setdefault("ActiveTotal", []).extend([
 # (TeamFubenCreatePanel's TEATE_TYPE_Specail), 2 the wanted posters (TeamManager's ReqCreateTeam(2)).
 ROWS.setdefault("appOpen", []).extend([dict(id=57, condition="1-1", name="组队副本", teamType=1),
                                        dict(id=42, condition="1-10", name="通缉令", teamType=2)])
-# Job 66: a main task of talking to the city's old village head (taken from him, handed in to him), and its lines
+# A main task of talking to the city's old village head (taken from him, handed in to him), and its lines
 # (NpcLogPanel: "speaker npc|show|text", "#" between lines, "$" the role's name).
 ROWS.setdefault("task", []).extend([
     dict(taskID=1901, taskName="拜见村长", taskType=1, limitLevel=1, stepType=1, stepParameter="0", rewardItem="1001:2",
@@ -308,7 +308,7 @@ ROWS.setdefault("task", []).extend([
 ROWS.setdefault("taskDialog", []).extend([
     dict(taskID=1901, taskName="拜见村长", launchDialog="300001|1|$，你来了。#300001|1|江湖险恶，先去城里走走吧。",
          submitDialog="300001|1|不错，$，这是给你的。")])
-# The boss dungeon (job 32, map 106, flow 6): its monster stands for story stage 10104 (FubenEnterPanel walks to the
+# The boss dungeon (map 106, flow 6): its monster stands for story stage 10104 (FubenEnterPanel walks to the
 # monster of an NPC row naming the stage as fubenId, on the map Xml/MapConfig.xml puts it on), and the revive pill
 # the death panel counts (BattleDieRebornPanel). The stage is fought and finished (6202, 6204) at its boss, a world-boss
 # monster (NpcFuncType.worldBossMonster, 20); the monster before him is fought as a wild one (PKType.PVEN), a fight of
@@ -318,15 +318,15 @@ ROWS.setdefault("npc", []).extend([dict(WORLD_NPC, ID=342001, name="山寨头目
 ROWS.setdefault("fuben", []).extend([dict(STAGE, ID=91001, Name="山寨头目", ChapterID=9101)])
 ROWS.setdefault("item", []).extend([dict(ID=102001, Name="复活药", Type=1, MaxNum=999, Quality=2, UseLevel=1, Icon=102001,
                                          Desc="副本中死亡后原地复活")])
-# Its trap box (job 31): a building of type 4 (BuildType.baoXiang) placed on map 106 (Xml/MapConfig.xml), opened with
+# Its trap box: a building of type 4 (BuildType.baoXiang) placed on map 106 (Xml/MapConfig.xml), opened with
 # stReqOpenTrapBox_CS; the stage is a boss stage (BossType 1 above), whose finish asks for the boxes' reward
 # (stReqTrapBoxReward_CS) before 6204. The code fixes no build id; the model is bundle 920001.
 ROWS.setdefault("build", []).extend([dict(id=920001, name="宝箱", resId=920001, type=4, interactiveDis=3)])
 
 
 
-# ---- heroes (issue 19) ----
-# Four heroes beside the two actors (jobs 17, 18, 20, 21): each with its chip (Conf/item Type 2001, the
+# ---- heroes ----
+# Four heroes beside the two actors: each with its chip (Conf/item Type 2001, the
 # hero piece) and a silver and a gold recruit price, so that each draw's hero preview has its four
 # (RecruitScene.SHOW_MAX); they use the actors' action bundles (2001 boy, 2002 girl).
 # Growth strings: a stat's aptitude at a quality (HeroShengjiePage.GetQualityValue) rises with the quality.
@@ -355,16 +355,16 @@ ROWS.setdefault("heroActionEffect", []).extend(
 # so that the line-up's pursuit filter (FormationXiakePage.UpdateXiakeList) has a hero to show.
 ROWS.setdefault("skill", []).append(dict(SKILL, ID=630001, Name="天罡掌", Type=1, SkillProcId=600001, ComboCount=1,
                                          PursueType=1))
-# The leader's own skills (job 23, Xml/userskill: row 1 normal attacks, row 2 uniques, rows 3-5 passives), one per
+# The leader's own skills (Xml/userskill: row 1 normal attacks, row 2 uniques, rows 3-5 passives), one per
 # slot beside the normal attack 600001; they play the normal attack's presentation.
 ROWS.setdefault("skill", []).extend(
     [dict(SKILL, ID=i, Name=n, Type=t, SkillProcId=600001, ComboCount=1) for i, n, t in (
         (600002, "连环掌", 1), (600003, "旋风腿", 1), (620001, "破军刀", 2), (620002, "天雷斩", 2), (620003, "万剑归宗", 2),
         (640001, "铁布衫", 4), (640002, "金钟罩", 4), (640003, "凌波微步", 4), (640004, "易筋锻骨", 4), (640005, "龟息功", 4),
         (640006, "狮吼功", 4), (640007, "混元功", 4), (640008, "九阳神功", 4), (640009, "太极心法", 4))])
-# A second combo skill (job 22), of heroes 3001 and 3002: attributes 9 and 10 (暴伤, 控制; the screen shows 7-10).
+# A second combo skill, of heroes 3001 and 3002: attributes 9 and 10 (暴伤, 控制; the screen shows 7-10).
 ROWS.setdefault("reinforcement", []).append(dict(ID=2, attrs="9;10", heros="3001;3002", skills="25-610013"))
-# The line-up tutorial's pages (job 21): type 0 the basic tab, 1 the advanced one; "heroId:slot;…" and
+# The line-up tutorial's pages: type 0 the basic tab, 1 the advanced one; "heroId:slot;…" and
 # at least two skills "id:id".
 LAYOUTS["formationTutorial"] = "type:i name:s30 formationStr:s30 skillStr:s40 des:s900"
 ROWS.setdefault("formationTutorial", []).extend([
@@ -386,7 +386,7 @@ ROWS.setdefault("MatchingLineUp", []).extend([dict(id=i, name=n, star=1, hp=hp, 
 ROWS.setdefault("npc", []).extend([dict(WORLD_NPC, ID=912000 + k, name="陪练侠客", actionId=2002) for k in (1, 2, 3)])
 ROWS.setdefault("fuben", []).extend([dict(ID=71201, Name="阵容试用", GroupStr="912001,1|912002,2|912003,3", ChapterID=712,
                                           targetStr="912003", BattleMapID=10000, LevelLimit=1)])
-# Secret books (job 24): two books of the first two meridians (SecretBookOpen serials 100, 101); per quality
+# Secret books: two books of the first two meridians (SecretBookOpen serials 100, 101); per quality
 # (1-9) the base stats and the breakthrough cap; the exp a level needs per quality; per attribute
 # (SecretBookAttribute 1-12) the value ranges "low|high" that colour it by quality.
 LAYOUTS["SecretBook"] = ("baseid:i name:s32 quality:i serialID:i serialName:s32 useLevel:i b_hp:i b_magicdmg:i "
@@ -410,11 +410,11 @@ ROWS.setdefault("SecretBookExp", []).extend(
 ROWS.setdefault("SecretBookColor", []).extend(
     [dict(attriID=a, **{"quality%d" % q: "%d|%d" % (10 * (q - 1), 10 * q - 1 if q < 9 else 99999) for q in range(1, 10)})
      for a in range(1, 13)])
-# Engraving (job 19): per engraving level, the bonus to attributes 7-10 (HeroMingkeConf).
+# Engraving: per engraving level, the bonus to attributes 7-10 (HeroMingkeConf).
 LAYOUTS["heroMingke"] = "Level:i v7:i v8:i v9:i v10:i"
 ROWS.setdefault("heroMingke", []).extend(
     [dict(Level=lv, v7=5 * lv, v8=5 * lv, v9=10 * lv, v10=5 * lv) for lv in range(1, 6)])
-# Star energy (job 25): the dungeon stars each star level needs, one page of seven (XingNengPanel).
+# Star energy: the dungeon stars each star level needs, one page of seven (XingNengPanel).
 LAYOUTS["xingneng"] = "level:i needStar:i"
 ROWS.setdefault("xingneng", []).extend([dict(level=lv, needStar=3 * lv) for lv in range(1, 8)])
 # The gates the hero, leader-skill and secret-book screens name ("N级开启"): leader skills 13, advance 19,
@@ -424,7 +424,7 @@ ROWS.setdefault("appOpen", []).extend(
                                                        (85, "秘籍参悟"), (86, "秘籍突破"), (87, "秘籍重写"))])
 
 
-# ---- equipment and items (issue 19) ----
+# ---- equipment and items ----
 LAYOUTS["equip"] = "id:i name:s32 upgrade_level:i attribute:s64 id_next_level:i upgrade_material:s64 upgrade_change:s64"
 LAYOUTS["equipUpgrade"] = "id:i name:s48 upgrade_level:i id_next_level:i upgrade_material:s64 autoStrengthenOrder:i"
 LAYOUTS["equipStrengthen"] = "strengthen_level:i gold:i"
@@ -517,7 +517,7 @@ ROWS.setdefault("appOpen", []).extend([dict(id=i, condition="1-%d" % lv, name=n)
                                         (23, 15, "宝石"))])
 
 
-# ---- activities, shops and notices (issue 21) ----
+# ---- activities, shops and notices ----
 # The calendar's activities (ActiveItem.onClickParticipate: 102-118; 104, 119 and 120 are above, with the world), all day
 # from level 0; act_type 1 the first tab, 2 the second (PvP).
 ROWS.setdefault("ActiveTotal", []).extend([
@@ -543,7 +543,7 @@ ROWS.setdefault("vip", []).extend([
          privilegeDes="V%d特权：每日可购买体力%d次" % (v, 2 + v))
     for v, m in ((0, 0), (1, 60), (2, 300), (3, 1000), (4, 2000), (5, 5000), (6, 10000), (7, 20000), (8, 30000), (9, 50000),
                  (10, 80000), (11, 120000), (12, 200000), (13, 300000), (14, 500000), (15, 1000000))])
-# The event hub (ActivitiesPanel, job 75): ACTIVITIES itself (88, kept in the open list while a child is open) and
+# The event hub (ActivitiesPanel): ACTIVITIES itself (88, kept in the open list while a child is open) and
 # its pages by feature id (ActivitiesPanel.OnSelect), children of 88 in sortIndex order (65 and 80 are above).
 ROWS.setdefault("appOpen", []).extend(
     [dict(id=88, condition="1-1", name="活动")]
@@ -552,13 +552,13 @@ ROWS.setdefault("appOpen", []).extend(
         (75, "福利回馈"), (76, "锻造返利"), (77, "充值返利"), (78, "招募返利"), (79, "宝石返利"), (83, "元宝返利"),
         (81, "红包商城"), (82, "紫禁排名"), (104, "每日在线"), (105, "每日首充"), (106, "限时特价"), (107, "累计充值"),
         (108, "合服特惠")), 3)])
-# Goods of the mall and the points shops (job 70, Xml/itemstore.xml, massiveShop.xml, redstore.xml) besides 1001.
+# Goods of the mall and the points shops (Xml/itemstore.xml, massiveShop.xml, redstore.xml) besides 1001.
 ROWS.setdefault("item", []).extend([
     dict(ID=21001, Name="大还丹", Type=1, MaxNum=999, IsForSell=1, Price=30, Quality=2, UseLevel=1, Icon=1001,
          Desc="恢复内力", UseType=0, HeroId=0),
     dict(ID=21002, Name="体力丹", Type=1, MaxNum=999, IsForSell=1, Price=50, Quality=3, UseLevel=1, Icon=1001,
          Desc="恢复体力", UseType=0, HeroId=0)])
-# Notices (jobs 3, 77; ActiveSysMsgConf): 1 the text notice of a closed server (SysTextNotifyPanel: little titles "|",
+# Notices (ActiveSysMsgConf): 1 the text notice of a closed server (SysTextNotifyPanel: little titles "|",
 # content sections "|" and lines "#"), 2 the pictures of the login notice (resIdStr "id;id"), 4 picks the picture notice.
 LAYOUTS["ActiveNews"] = "id:i name:s20 title:s100 littleTitle:s100 content:s2400 type:i resIdStr:s15"
 ROWS.setdefault("ActiveNews", []).extend([
@@ -575,7 +575,7 @@ ROWS.setdefault("hero", []).append(dict(HERO, id=97001, name="花无缺", action
                                         skillIds=";".join("%d:600002-620001-630001-640001-640002" % s for s in range(1, 6))))
 ROWS.setdefault("item", []).append(dict(ID=970002, Name="花无缺碎片", Type=2001, MaxNum=999, Quality=4, UseLevel=1, Icon=2001,
                                         Desc="侠客碎片", HeroId=97001))
-# Endless joy's stages (job 35, Xml/happy_forest.xml): their fights (fuben type 6, a chapter of their own), and the
+# Endless joy's stages (Xml/happy_forest.xml): their fights (fuben type 6, a chapter of their own), and the
 # damage tiers, the reward of each "tier:count" and its icon; type 3 (the coin envoy) shows coins only.
 LAYOUTS["HappyForestReward"] = "fubenID:i type:i hurt:s128 rewardNum:s128 icon:s128"
 ROWS.setdefault("fuben", []).extend([
@@ -583,12 +583,12 @@ ROWS.setdefault("fuben", []).extend([
          BattleMapID=10000, LevelLimit=1) for t in (1, 2, 3, 4)])
 ROWS.setdefault("HappyForestReward", []).extend([
     dict(fubenID=21300 + t, type=t, hurt="1000/5000", rewardNum="1:1/2:2", icon="1001/1001") for t in (1, 2, 3, 4)])
-# The team dungeon's two stages (job 36, Xml/miss_team.xml), a chapter of their own against the guide battle's bandits;
+# The team dungeon's two stages (Xml/miss_team.xml), a chapter of their own against the guide battle's bandits;
 # bonus the items its reward preview draws from.
 ROWS.setdefault("fuben", []).extend([
     dict(ID=70000 + k, Type=3, Name=n, ChapterID=701, GroupStr="340001,1|340002,2|340003,3|340004,4", targetStr="340004",
          BattleMapID=10000, LevelLimit=1, bonus="1001:1|21001:1|21002:1") for k, n in ((1, "藏书阁上层"), (2, "藏书阁下层"))])
-# The ranked duel's robots (job 40, QualifyingPanel.flushOther): a robot's rank falls in the bracket from its start up to
+# The ranked duel's robots (QualifyingPanel.flushOther): a robot's rank falls in the bracket from its start up to
 # the next start ("fubenId,…", one picked at random); each is a fight of a type and chapter of its own against the guide
 # battle's bandits, whose name, target's level and sex (Xingbie) the opponent list shows.
 LAYOUTS["robitRank"] = "start:i funbenIdList:s64"
@@ -596,12 +596,12 @@ ROWS.setdefault("robitRank", []).extend([dict(start=1, funbenIdList="80001"), di
 ROWS.setdefault("fuben", []).extend([
     dict(ID=80000 + k, Type=5, Name=n, ChapterID=801, GroupStr="340001,1|340002,2|340003,3", targetStr="340003",
          BattleMapID=10000, LevelLimit=1, Xingbie=1) for k, n in ((1, "擂台高手"), (2, "擂台新秀"))])
-# What resource recovery gives (job 73, WelfareProxy.GetResItemId): experience 100003 and battle merit 100014.
+# What resource recovery gives (WelfareProxy.GetResItemId): experience 100003 and battle merit 100014.
 ROWS.setdefault("item", []).extend([
     dict(ID=100003, Name="经验", Type=1, MaxNum=999999, Quality=2, Icon=100003),
     dict(ID=100014, Name="战功", Type=1, MaxNum=999999, Quality=2, Icon=100014)])
 
-# ---- guild, guide and tasks (issue 21) ----
+# ---- guild, guide and tasks ----
 # The guild's gated activities (GangActiveGrid): 38 the trial (its tip names the level), 67 the turntable.
 ROWS.setdefault("appOpen", []).extend([dict(id=38, condition="1-30", name="门派试炼"),
                                        dict(id=67, condition="1-20", name="门派转盘")])
@@ -611,7 +611,7 @@ ROWS.setdefault("fuben", []).extend([
     dict(ID=60001, Type=4, Name="门派试炼", ChapterID=601, GroupStr="340001,1|340002,2|340003,3|340004,4",
          targetStr="340004", BattleMapID=10000, LevelLimit=1, bonus="1001:1|1001:2|1001:3")])
 # Daily tasks (taskType 3) whose "go" opens their screen (TaskPanel.executeDialory by stepType): 41 the bubble
-# box (job 62), 42 the guild turntable, 43 the guild trial, 34 the activity calendar's PvP tab (job 68).
+# box, 42 the guild turntable, 43 the guild trial, 34 the activity calendar's PvP tab.
 ROWS.setdefault("task", []).extend([
     dict(taskID=3001, taskName="泡泡传情", taskType=3, limitLevel=1, stepType=41, stepParameter="1", rewardItem="1001:1",
          iconID=1, taskDesition="日常", taskDescripe="打开泡泡盒子，回应一个泡泡", taskGrade="0"),
@@ -621,7 +621,7 @@ ROWS.setdefault("task", []).extend([
          iconID=1, taskDesition="日常", taskDescripe="挑战一次门派试炼", taskGrade="0"),
     dict(taskID=97006, taskName="竞技切磋", taskType=3, limitLevel=1, stepType=34, stepParameter="1", rewardItem="1001:2",
          iconID=1, taskDesition="日常", taskDescripe="参加一次竞技玩法", taskGrade="0")])
-# Bounty (taskType 4), camp (7) and team-wanted (8) tasks (job 66). A graded task's rewardItem holds one "#" group per
+# Bounty (taskType 4), camp (7) and team-wanted (8) tasks. A graded task's rewardItem holds one "#" group per
 # taskGrade letter (the server's task_grade 1-5 picks S-D); stepType 30 fights the NPC that stepParameter "npc#count" names (the
 # team-wanted tracker names it: MainTaskAndTeam reads monsterID), 9 opens the hero dungeon, 47 the camp screen.
 GRADED = dict(limitLevel=1, iconID=1, taskGrade="S/A/B/C/D", rewardItem="1001:10#1001:8#1001:6#1001:4#1001:2")
@@ -652,7 +652,7 @@ ROWS.setdefault("item", []).extend([dict(ID=970001, Name="潜龙图", Type=6010,
 ROWS.setdefault("build", []).extend([dict(id=1400001, name="藏宝机关", resId=970001, type=1, interactiveDis=5)])
 
 
-# ---- HUD, social and login screens (issue 18) ----
+# ---- HUD, social and login screens ----
 def add_absent(table, key, rows):
     """Adds the rows whose id no part above has given the table (the readers Add by id, a second row throws)."""
     have = set(r[key] for r in ROWS.setdefault(table, []))
@@ -673,21 +673,21 @@ add_absent("appOpen", "id", [dict(id=i, condition="1-1", pointType=1, name=n) fo
 LAYOUTS["appOpenTips"] = "id:i openLevel:i name:s24 resId:i"
 ROWS.setdefault("appOpenTips", []).extend([dict(id=1, openLevel=10, name="排行榜", resId=101),
                                            dict(id=2, openLevel=30, name="炼化", resId=111)])
-# The revenge fight (job 44: EnemyGridItem starts BattleAIManager.StartContinueBattle on dungeon 999998).
+# The revenge fight (EnemyGridItem starts BattleAIManager.StartContinueBattle on dungeon 999998).
 add_absent("fuben", "ID", [dict(ID=999998, Name="仇人刺杀", GroupStr="340001,1", ChapterID=9999, targetStr="340001",
                                 BattleMapID=10000, LevelLimit=1)])
 # The icon a mail without attachments shows in the mail list (MailItemGrid: item 100010).
 add_absent("item", "ID", [dict(ID=100010, Name="系统邮件", Type=1, MaxNum=1, Quality=1, Icon=100010)])
 
 
-# ---- social: flowers and bubbles (issues 33, 35) ----
+# ---- social: flowers and bubbles ----
 # The four flowers the flower screen gives (FlowerGridItem.Reset: types 1-4 are items 103201-103204) and their prices
 # in ingots (keyValue keys 41-44, the price of each flower the bag lacks).
 add_absent("item", "ID", [dict(ID=103200 + i, Name=n, Type=1, MaxNum=999, Quality=i, UseLevel=1, Icon=103200 + i,
                                 Desc="赠送好友，增加亲密度") for i, n in ((1, "鲜花"), (2, "玫瑰"), (3, "百合"), (4, "牡丹"))])
 LAYOUTS["keyValue"] = "key:i value:i"
 ROWS.setdefault("keyValue", []).extend([dict(key=40 + i, value=v) for i, v in ((1, 5), (2, 10), (3, 20), (4, 50))])
-# The other bubbles (job 62; each reads its row's quick replies, a system bubble its tips): 2 revenge; 4-8 the help
+# The other bubbles (each reads its row's quick replies, a system bubble its tips): 2 revenge; 4-8 the help
 # bubbles (PbActiveType: bounty refresh, strengthen, gems, materials, training); 10 the camp war's and 11 the
 # battlefield's system bubbles (SystemPaopaoTypeEnum), 13 the manor exploration (BasePaopao.HandlerTxtPaopao).
 add_absent("paopao", "type", [dict(type=t, text=n + "泡泡", tips=tip, sysCallTxt=r.split("|")[0], otherCallTxt=r,
@@ -702,7 +702,7 @@ add_absent("paopao", "type", [dict(type=t, text=n + "泡泡", tips=tip, sysCallT
     (11, "战场", "战场开启了，快去参战吧", "冲啊|稍后就到"),
     (13, "庄园探险", "庄园探险开始了", "出发|稍后就到"))])
 
-# ---- a server-run fight's buffs (issue 36) ----
+# ---- a server-run fight's buffs ----
 # Buffs a server's fight names (stBattleBuffEffectPKG_SC, stSyncBattleBuffList_SC; the code fixes no id): 920001 a burn
 # (its damage floats as HpDianran, character 1001), 920002 a stun (xuanyun: the hero's unique skill is blocked).
 LAYOUTS["buff"] = "ID:i name:s32 effectId:i effectPosType:i effectCharacterIds:s64 " + " ".join(f + ":i" for f in """
@@ -722,19 +722,19 @@ ROWS.setdefault("buff", []).extend([
     dict(ID=920001, name="燃烧", buffBeAttackCharacterId=1001, probability=1000, round=2, isDebuff=1, buffType=1),
     dict(ID=920002, name="眩晕", probability=1000, round=1, isDebuff=1, xuanyun=1, buffType=2)])
 
-# The combined entry (job 22): a skill of Type 7 (SkillType.HETI_OUT) whose stage names the heroes it joins (hetiId), shown
+# The combined entry: a skill of Type 7 (SkillType.HETI_OUT) whose stage names the heroes it joins (hetiId), shown
 # with UI_FIT_SKILL_PANEL when a fight casts it (the code fixes no id); its stage for the caster 2000's sex 1.
 ROWS.setdefault("skill", []).append(dict(SKILL, ID=920001, Name="双侠合璧", Type=7, SkillProcId=920001, ComboCount=1))
 ROWS.setdefault("skillProc", []).append(dict(PROC, id=92000101, sex=1, hetiId="2000,2001"))
 
-# The ghost villa's stages (job 34, YouLingMainPanel's 15 nodes): each stage's chest, ghost coins and items "itemId:count,…"
+# The ghost villa's stages (YouLingMainPanel's 15 nodes): each stage's chest, ghost coins and items "itemId:count,…"
 # (ExploreRewardOncePanel previews a stage not yet won with its coins and items 100006 and 100010); 100006 the
 # cultivation points (修炼点, WelfareProxy.GetResItemId's xiuliandian).
 LAYOUTS["toysRewards"] = "guanka_no:i ghost_coin:i item1:s256"
 ROWS.setdefault("toysRewards", []).extend([dict(guanka_no=n, ghost_coin=10 * n, item1="100006:%d" % (5 * n)) for n in range(1, 16)])
 add_absent("item", "ID", [dict(ID=100006, Name="修炼点", Type=1, MaxNum=999999, Quality=2, Icon=100006)])
 
-# The trial NPC's fights (job 37, TestNpcDialogPanel: ConfigManager.testSingleMap / testTeamMap by the role's level): one
+# The trial NPC's fights (TestNpcDialogPanel: ConfigManager.testSingleMap / testTeamMap by the role's level): one
 # stage of Type 19 (one opponent) and one of Type 20 (a team) for each level up to 100 (TeamManager.MAX_LEVEL), each
 # a chapter of its own against the guide battle's bandits (the code fixes no id: 921000 + level, 922000 + level).
 ROWS.setdefault("fuben", []).extend(
