@@ -7,7 +7,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The battle and dungeon jobs (JOBS.md section 2, rows 31-48): each screen opened with
+    /// The battle and dungeon jobs: each screen opened with
     /// ModuleManager.Show as its entry does, on the game booted to the login screen, talking to a
     /// Peer over the client's SocketManager; then what the screen or manager shows.
     /// </summary>

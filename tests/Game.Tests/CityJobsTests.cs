@@ -7,7 +7,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Jobs that start in the main city (JOBS.md section 2): the program booted (Boot) and logged in
+    /// Jobs that start in the main city: the program booted (Boot) and logged in
     /// to the city through its own screens (LoginToCityTests.ToCity), the server stand-in pushing
     /// what the job's listeners take; each test ends with a kick back to the login screen.
     /// </summary>
@@ -206,7 +206,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The ranked duel (job 40) from the calendar's 技巧竞技: the own rank from the server (6221) and the robots the
+        /// The ranked duel from the calendar's 技巧竞技: the own rank from the server (6221) and the robots the
         /// server names (6225, type 0: each shows its rank bracket's fight, Conf/robitRank, its power by sysMassive's
         /// fight_point_coe); a robot challenged (6226 -> 6227) is fought on its fight (enemy type 4), and the win shows
         /// the duel's result, asks the server for it (6236) and shows the rank change it answers (6237).
@@ -264,7 +264,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The match battle (job 41) queued alone: the server's bot match (40671) picks by turns (the own by 随机选择), the
+        /// The match battle queued alone: the server's bot match (40671) picks by turns (the own by 随机选择), the
         /// server's line-ups (6737) and the formation lead to the versus screen, which names the bot by its actor hero
         /// (the hero table's 女侠; only the player's own actor, 5010, takes the role name); the fight that follows is the
         /// match's (enemy type 14): its win is reported (6738) and the server's result (6741) shown.
@@ -521,7 +521,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Job 21: the line-up tutorial's 阵容试用 fights its page's heroes (Conf/MatchingLineUp) against stage 71201's
+        /// The line-up tutorial's 阵容试用 fights its page's heroes (Conf/MatchingLineUp) against stage 71201's
         /// sparring NPCs, whose figures the server gives (stReqNpcConf_CS); a win, and after stronger figures a loss, each
         /// end back in the city on the tutorial.
         /// </summary>

@@ -8,8 +8,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Jobs of the equipment and the bag (JOBS.md section 2, rows 26-30; the screens' own tests of
-    /// 26, 27, 29 and 30 are in HeroJobsTests): the program booted once to the login screen, each
+    /// Jobs of the equipment and the bag (the equipment, gem, refining and get-stronger
+    /// screens' own tests are in HeroJobsTests): the program booted once to the login screen, each
     /// screen opened as its HUD button opens it and fed by the server over SocketManager.
     /// </summary>
     public class EquipJobsTests : IClassFixture<HeroJobsTests.LoginScreen>
@@ -22,7 +22,7 @@ namespace Game.Tests
             Engine.GivenActor("hero", 77);
         }
 
-        // Job 28: the bag asks for its items (6150 type 0) and lists them by type, the first one
+        // The bag asks for its items (6150 type 0) and lists them by type, the first one
         // selected; a use the item's feature gate refuses says so; the "use" tab lists the
         // consumables, whose use (6153) and sale of the chosen count (6152) come back as new counts (6154);
         // a choose-one gift's use lists its rewards (stReqChooseItemList_CS) and sends the one picked; a gift box's
@@ -115,7 +115,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 30's level goals: the head bar's goal icon shows the goal the server names; it opens the
+        // The level goals: the head bar's goal icon shows the goal the server names; it opens the
         // goal list (stReqGogalGuidanceInfo_CS), whose goals above the player's level are locked with
         // their Conf/TargetLvel level, the current one showing its hero and reward; a claim is marked done;
         // another goal shows its own reward alone; the line-up goal equips its heroes.

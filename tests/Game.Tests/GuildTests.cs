@@ -8,7 +8,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The guild's jobs from the city (JOBS.md section 2, rows 54-59; the bubble box's task, 62; the guide, 67): a
+    /// The guild's jobs from the city, with the bubble box's task and the guide: a
     /// new role logged in to the city (LoginToCityTests.ToCity) and in a guild, the guild home opened from the main
     /// menu with the server stand-in's answers; and guild managers fed by the server's protobuf messages.
     /// </summary>
@@ -20,7 +20,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The new-player guide (job 67): the first city load starts Xml/guide's guide; the arrow points at each step's
+        /// The new-player guide: the first city load starts Xml/guide's guide; the arrow points at each step's
         /// button, which stays on screen and takes taps under the guide's mask, and its tap goes on to the next step (a
         /// tap elsewhere does not); after the last step the button is back in its place and the guide is over.
         /// </summary>
@@ -51,7 +51,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The guild home (job 54) lists the guild's activities with the server's counts (Xml/guild's rows, home and
+        /// The guild home lists the guild's activities with the server's counts (Xml/guild's rows, home and
         /// welfare pages), and the donation page donates the configured coins for the configured gain; an ingot
         /// donation without ingots asks to recharge and sends nothing.
         /// </summary>
@@ -95,7 +95,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The welfare page's turntable and skills (job 55): the wheel shows the server's turns, contribution and
+        /// The welfare page's turntable and skills: the wheel shows the server's turns, contribution and
         /// prizes and a spin shows the prize the server picked; the skills show each configured skill at the server's
         /// level with the next level's cost and cap; clearing the learning cooldown without ingots asks to recharge.
         /// </summary>
@@ -140,7 +140,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The guild trial (job 56): closed, its row names the level it opens at (Conf/appOpen 38); open, the trial
+        /// The guild trial: closed, its row names the level it opens at (Conf/appOpen 38); open, the trial
         /// shows the server's score with the guild level's score rewards (Xml/guildTrail) and the stage's drops; a sweep
         /// below VIP 4 shows the privilege instead of sweeping, at VIP 4 the server's sweep shows each floor's items;
         /// the rule button shows the trial's rules (Xml/rule.xml); the score button's distribution screen ranks the members
@@ -204,7 +204,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The guild convoy (job 57): while the server says it is closed, its row says so and opens nothing; once
+        /// The guild convoy: while the server says it is closed, its row says so and opens nothing; once
         /// open, the convoy screen shows today's escorts and robberies left from the server's counts.
         /// </summary>
         [Fact]
@@ -230,7 +230,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The guild battle (job 58): the server's sign-up stage opens its screen with the time left; a sign-up the
+        /// The guild battle: the server's sign-up stage opens its screen with the time left; a sign-up the
         /// server refuses shows its reason and leaves the button, an accepted one marks the guild signed up. A phase not
         /// reached has its tab grey, which says when it opens and asks nothing; once the week is over, each phase's tab
         /// shows its page from the server's answer: the prelims' rank, the rematch's and the final's brackets, the rules.
@@ -287,7 +287,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The guild battle's prelims (job 58): joining shows the line-up's five groups with the server's members; the
+        /// The guild battle's prelims: joining shows the line-up's five groups with the server's members; the
         /// server's call into the war takes the role to the guild battle's map (501, flow 7), whose screen shows both
         /// guilds' scores, the role's own figures and the other guild's players there.
         /// </summary>
@@ -336,7 +336,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// The new guild battle (job 59): the guild home's war row asks for the battle and its area shows both guilds,
+        /// The new guild battle: the guild home's war row asks for the battle and its area shows both guilds,
         /// the phase and time left, and each side's rooms by the server's room ids (Xml/newguildbattle); in the
         /// preparation phase the battle info says there is none yet; an own room shows each defender's cell, one with a
         /// role's own hero too; the rule button shows the rules (Conf/FactionCombatRule).
@@ -385,7 +385,7 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// A daily task's "go" (job 62, TaskPanel stepType 41) opens the bubble box, which asks for the box's bubbles
+        /// A daily task's "go" (TaskPanel stepType 41) opens the bubble box, which asks for the box's bubbles
         /// and shows them.
         /// </summary>
         [Fact]

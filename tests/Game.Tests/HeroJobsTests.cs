@@ -9,7 +9,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Jobs of the hero's own screens (JOBS.md section 2, rows 10-30): the program is booted once to
+    /// Jobs of the hero's own screens: the program is booted once to
     /// the login screen (Main, config, resident UI, global listeners), then each job's screen is
     /// opened as its entry point opens it and fed by the server over the client's SocketManager.
     /// </summary>
@@ -38,7 +38,7 @@ namespace Game.Tests
             Engine.GivenActor("hero", 77);
         }
 
-        // Job 10: unlocks arrive one by one and wait to be announced in the city; the full list
+        // Unlocks arrive one by one and wait to be announced in the city; the full list
         // replaces what is open and drops the activity entry (88) that has no opened child.
         [Fact]
         public void FeatureUnlocksQueueOnceUntilAnnouncedAndTheOpenListReplacesTheOld()
@@ -67,7 +67,7 @@ namespace Game.Tests
             AppOpenManager.Clear();
         }
 
-        // Job 12: the title screen asks for the owned titles (6420); owned ones come first and the
+        // The title screen asks for the owned titles (6420); owned ones come first and the
         // first row of the tab is selected; wearing it sends its id (6422). The second row (its
         // path's index) selects a title not owned, whose wear button takes no tap.
         [Fact]
@@ -111,7 +111,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 20: the recruit screen (as RecruitScene opens it) asks for the draw info (5060); a
+        // The recruit screen (as RecruitScene opens it) asks for the draw info (5060); a
         // coin draw on cooldown shows its count-down, a diamond draw past it shows the free button;
         // ten diamond draws cost what Xml/choujiang says, which the player must have.
         [Fact]
@@ -169,7 +169,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 11: the profile shows the role and the feature-gated sect line; the settings tab
+        // The profile shows the role and the feature-gated sect line; the settings tab
         // switches pages, and the music switch flips the saved setting and its two buttons.
         [Fact]
         public void ProfileShowsTheRoleAndTheSettingsTabTogglesMusic()
@@ -205,7 +205,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 13: tapping a player asks for his profile once the intro has played; the popup
+        // Tapping a player asks for his profile once the intro has played; the popup
         // shows the sum of his heroes' power, and "add friend" sends his id (40004).
         [Fact]
         public void PlayerPopupAsksForTheProfileShowsTotalPowerAndAddsTheFriend()
@@ -238,7 +238,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 15: the world map names the configured maps (the rest "未开放"); in a city, the
+        // The world map names the configured maps (the rest "未开放"); in a city, the
         // unopened entry only says so and leaves the map open.
         [Fact]
         public void WorldMapNamesConfiguredMapsAndKeepsOpenOnTheUnopenedEntry()
@@ -262,7 +262,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 18: the handbook loads the heroes (5001) then the shards (6150 type 1), lists every
+        // The handbook loads the heroes (5001) then the shards (6150 type 1), lists every
         // open hero of the config (the other sex's actor left out), counts the owned ones and shows
         // each hero's shards, which the server sends under ids of its own; the star panel shows the
         // bonus of the star tapped; 易容 of the disguise's hero shows it again.
@@ -316,7 +316,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 17: the hero screen, opened after the line-up was closed, lists the heroes once their shards arrive (6150 type 1); the
+        // The hero screen, opened after the line-up was closed, lists the heroes once their shards arrive (6150 type 1); the
         // advance page shows what the next quality asks for, a locked tab names its level, and the
         // level-up page offers a missing experience pill for sale.
         [Fact]
@@ -390,7 +390,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 19 (no opener in the code): the engraving screen asks for the heroes, then their
+        // The engraving screen (no opener in the code) asks for the heroes, then their
         // engravings (5051); a slot shows its level and the bonus that level gives the slot's
         // attribute, a slot above the hero's level its unlock level (Xml/sysMassive). Its engraving
         // page loads the bag and turns down a start with no material; a chosen material adds its
@@ -454,7 +454,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 25 (no opener in the code): the star-energy screen asks for its state (6370) and shows
+        // The star-energy screen (no opener in the code) asks for its state (6370) and shows
         // it, outer and inner defence each its own; the next star asks to go up (6372) only when
         // the dungeon stars cover what that star level needs (level 1: 3).
         [Fact]
@@ -497,7 +497,7 @@ namespace Game.Tests
             return info;
         }
 
-        // Job 23: the leader skills come from Xml/userskill; the worn one's slot alone is marked, and clicking an
+        // The leader skills come from Xml/userskill; the worn one's slot alone is marked, and clicking an
         // unlocked one that is not worn shows it and asks to wear it (5021: row, skill id).
         [Fact]
         public void LeaderSkillsMarkTheWornOneAndAskToWearAnUnlockedOne()
@@ -534,7 +534,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 26: the equipment screen greys the tabs of features not open (strengthen 14 open,
+        // The equipment screen greys the tabs of features not open (strengthen 14 open,
         // advance 15 not), loads heroes (5001), bag (6150 type 0) then the worn equipment (6177);
         // strengthening costs the table's gold (short of it nothing is sent), asks the server (6156)
         // and shows the level and attribute of the piece it answers (6181). 换装 lists the other hero;
@@ -627,7 +627,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 27: the gem screen loads in a chain - heroes (5001), bag (6150 type 0), equipment
+        // The gem screen loads in a chain - heroes (5001), bag (6150 type 0), equipment
         // (6177), then the gems (6179); merging the gem set in slot 0 (6167) sends only the gems put
         // on the merge page since it was last opened, its back button returns the others to the bag;
         // the seal page asks for the bag, then the seal level (6173),
@@ -709,7 +709,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 29: the refining screen shows its empty refine page once the shards arrive (6150 type
+        // The refining screen shows its empty refine page once the shards arrive (6150 type
         // 1); the add button lists the pieces that have a Conf/pieceSplit row, one a slot; a piece
         // and its count, once confirmed at the table's rate, are sent to be split (stReqPieceSplit_CS).
         // The rebirth tab lists the trained heroes (5001) in its slots; the picked one is reborn
@@ -778,7 +778,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 21: the line-up screen asks for the formation of its type (5016), then the heroes
+        // The line-up screen asks for the formation of its type (5016), then the heroes
         // (5001); the slot the server names shows its hero, the others their empty background. Its
         // tutorial shows the table's first basic line-up.
         [Fact]
@@ -805,7 +805,7 @@ namespace Game.Tests
                     Assert.True(zhenxing.Find("grid_1/bgSprite").gameObject.activeSelf);
                     Assert.False(zhenxing.Find("grid_1/heroSprite").gameObject.activeSelf);
 
-                    // Leader skills not open yet, their button names the level they open at (job 23).
+                    // Leader skills not open yet, their button names the level they open at.
                     AppOpenManager.Clear();
                     Click("UI_FORMATION(Clone)/xiake/skillBtn");
                     Assert.Contains("ShowSimplePop 等级达到15级后开启", log);
@@ -823,7 +823,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 22: the combo-skill screen loads skills, heroes, bag, then the line-up of its type
+        // The combo-skill screen loads skills, heroes, bag, then the line-up of its type
         // (5016); a skill not owned whose heroes are all owned offers "activate", which asks for it.
         [Fact]
         public void ComboSkillScreenLoadsItsLineUpAndActivatesASkillWhoseHeroesAreOwned()
@@ -873,7 +873,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 24: the secret-book screen asks for the stored books (type 2), then the installed
+        // The secret-book screen asks for the stored books (type 2), then the installed
         // ones (type 1); its tabs follow the features open (understand 85 open, breakthrough 86 not).
         // A stored book opens its detail, which offers it for its item row's price and installs it; the
         // installed book's breakthrough previews its attributes with a stored book as material.
@@ -967,7 +967,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 30: "get stronger" draws the leader once the heroes arrive, then asks for the counts;
+        // "Get stronger" draws the leader once the heroes arrive, then asks for the counts;
         // each tab's red dot sums its rows' counts and the first tab lists its own rows only; a row's
         // jump opens its screen (103: the gem screen, which loads the heroes).
         [Fact]

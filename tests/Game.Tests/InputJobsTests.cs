@@ -7,7 +7,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Jobs that rest on input beyond a tap (issue 22): the program booted once to the city through
+    /// Jobs that rest on input beyond a tap: the program booted once to the city through
     /// its own screens, then driven with the host's commands (press, release, drag), the server
     /// played by a Peer that the client's socket is moved to.
     /// </summary>
@@ -54,7 +54,7 @@ namespace Game.Tests
             LoginToCityTests.Do(command);
         }
 
-        // Job 16: the stick dragged up and held walks the hero away from the camera, and the hero's
+        // The stick dragged up and held walks the hero away from the camera, and the hero's
         // move goes to the server; a drag within MoveJoystick.distance leaves the hero standing.
         [Fact]
         public void Joystick_HeldPastItsDeadZoneWalksTheHeroThatWayAndTheMoveGoesOut()
@@ -80,7 +80,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 78: a held voice button records (the record icon shows) and its release sends the
+        // A held voice button records (the record icon shows) and its release sends the
         // voice to the button's channel (6101, 7 world); a tap is too short and a drag away cancels.
         [Fact]
         public void Voice_AHeldButtonRecordsAndItsReleaseSendsIt_ATapIsTooShortAndADragAwayCancels()
@@ -123,7 +123,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 21: a tap on the actor in the line-up is a click (the actor stays: no move goes out,
+        // A tap on the actor in the line-up is a click (the actor stays: no move goes out,
         // neither to the roster nor to the other hero's slot), while a press on it released over
         // another slot moves it there (5013 from 5 to 1).
         [Fact]

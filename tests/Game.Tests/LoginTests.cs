@@ -143,7 +143,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 3: the login screen's server button lists Main.xml's servers with the state the server gives (1640); an
+        // The login screen's server button lists Main.xml's servers with the state the server gives (1640); an
         // open one is chosen and the list closes, a closed one opens the maintenance notice instead.
         [Fact]
         public void TheServerListShowsEachServersStateAndAClosedOneOpensTheMaintenanceNotice()
@@ -169,7 +169,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 10 in the city: the server's open list shows its features' buttons; a newly opened feature with a notice is
+        // In the city, the server's open list shows its features' buttons; a newly opened feature with a notice is
         // announced and, once tapped, its button shows; a level-up shows its panel, which reveals the new values and
         // closes on a tap (its particle loaded).
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Map-flow and world jobs (JOBS.md section 2): the program booted and logged in to the city
+    /// Map-flow and world jobs: the program booted and logged in to the city
     /// (LoginToCityTests.ToCity), then a map of the job's flow entered through SceneManager.Load, or
     /// the city's players, NPCs and buildings tapped (a tap at the screen's centre meets the ground
     /// 7.32 ahead of the hero: the city's NPCs stand that far ahead of the spawn, in lanes 10 apart
@@ -14,7 +14,7 @@ namespace Game.Tests
     /// </summary>
     public class MapFlowJobsTests
     {
-        // Job 32: map 106 is a flow-6 map, entered from its story stage 10104 (the stage of its boss, Conf/npc 910001). Its
+        // Map 106 is a flow-6 map, entered from its story stage 10104 (the stage of its boss, Conf/npc 910001). Its
         // monster (342001) is fought as a wild one: a loss marks the hero not alive (the server answers the mark), so he
         // comes back dead and is offered revival; revived, the monster fights him again, and a win takes it off the map.
         // The boss's fight is the stage's own: its win is reported (6204) and the server's result shown.
@@ -88,7 +88,7 @@ namespace Game.Tests
             boot.Server.Push("5002 uint:0 uint:2 ulong:1" + hero + " ulong:2" + hero.Replace("uint:2000 uint:10 uint:1 uint:7 uint:1 ", "uint:2001 uint:8 uint:1 uint:7 uint:2 "));
         }
 
-        // Job 32's escort run (flow 5): the server moves the hero to the escort map, where he walks on along a road
+        // The escort run (flow 5): the server moves the hero to the escort map, where he walks on along a road
         // whose pieces (its collider's mesh wide) are laid ahead of him; the time the server gives ends in the result
         // with the reward of the guild's level.
         [Fact]
@@ -113,7 +113,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 45: "回到阵营" on the camp screen loads the camp's home map (137 for camp 1), where a tap on the camp creep
+        // "回到阵营" on the camp screen loads the camp's home map (137 for camp 1), where a tap on the camp creep
         // challenges it: the server's answer starts its fight, whose win is reported and shown; then a tap on a guard of
         // the other camp challenges him, and the server's answer starts the fight.
         [Fact]
@@ -165,7 +165,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 46: a bounty's 缉凶 on the camp's bounty board sends the hunt, and the server's answer seeks the player on
+        // A bounty's 缉凶 on the camp's bounty board sends the hunt, and the server's answer seeks the player on
         // the map it names.
         [Fact]
         public void BountyBoard_AHuntTheServerAnswersSeeksThePlayerOnHisMap()
@@ -188,7 +188,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 47: the server calls the camp-1 player into the camp war; its battlefield (map 500) shows the scores, the
+        // The server calls the camp-1 player into the camp war; its battlefield (map 500) shows the scores, the
         // morale and the other camp's players; at the start the gates go and the banner stays; a death then shows the revive
         // countdown.
         [Fact]
@@ -230,7 +230,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 47: the leader hunt's sign-up (the server's seats open it in the city): a seat's challenge fights its holder on
+        // The leader hunt's sign-up (the server's seats open it in the city): a seat's challenge fights its holder on
         // the battle map and returns to the city; the sign-up shown again gives the seat its new holder, the player, who is
         // then refused a second seat.
         [Fact]
@@ -265,7 +265,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 48: the battleground (open) joined from the camp screen: a camp-1 player's score is his camp's (erg) after
+        // The battleground (open) joined from the camp screen: a camp-1 player's score is his camp's (erg) after
         // the screen's own update; a death shows the revive countdown, whose button asks to revive.
         [Fact]
         public void Battleground_JoiningShowsTheOwnCampsScoreAndADeathsCountdownOffersTheRevive()
@@ -298,7 +298,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 51: the calendar's eastern invasion (activity 120) enters its map, where a tap on the boss opens his
+        // The calendar's eastern invasion (activity 120) enters its map, where a tap on the boss opens his
         // dialogue in the state the server gives him, and his fight button queues for him.
         [Fact]
         public void EasternInvasion_TheCalendarEntersTheMapWhereTheBossDialogueOffersTheFight()
@@ -342,7 +342,7 @@ namespace Game.Tests
             Assert.True(boot.Run(() => Mathf.Abs(PlayerManager.Instance.Hero.transform.position.x - x) <= 0.2f && Mathf.Abs(PlayerManager.Instance.Hero.transform.position.z - z) <= 0.2f && !PlayerManager.Instance.HeroPlayer.IsWalking, 5f), "the hero did not reach lane " + x + ", he stands at " + PlayerManager.Instance.Hero.transform.position);
         }
 
-        // Job 16 (and 13's way in): another player of the map, moved by the server between the hero and
+        // Another player of the map, moved by the server between the hero and
         // the task NPC, is what a tap meets: his actions open and ask for his profile.
         [Fact]
         public void MapPresence_ATapOnAnotherPlayerOpensHisActionsAndAsksForHisProfile()
@@ -369,7 +369,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 37: with the wanted posters open (feature 42), the poster NPC's dialogue takes a hunt; the
+        // With the wanted posters open (feature 42), the poster NPC's dialogue takes a hunt; the
         // server names the criminal, whom "立即前往" walks to and fights (an enemy type 10 battle, on the criminal's
         // own stage); its win ends the hunt (stReqCriminalActEnd_CS).
         [Fact]
@@ -402,7 +402,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 50: the server opens the city's money tree (index 0 of map 100): the tree is placed beside the
+        // The server opens the city's money tree (index 0 of map 100): the tree is placed beside the
         // spawn and, the hero being in its range, its panel opens with the server's count; joined, the tree's pop
         // counts the players still needed, and with the tree's aura the gold it gave.
         [Fact]
@@ -438,7 +438,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 77: a role of level 10 or more that logs in straight to the city gets the system notice once
+        // A role of level 10 or more that logs in straight to the city gets the system notice once
         // the city has loaded.
         [Fact]
         public void LoginNotice_ARoleOfLevel12GetsTheSystemNoticeOnceTheCityHasLoaded()
@@ -461,7 +461,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 15: the world map's entry of the camp map 136 walks the hero to the city's portal to it, which
+        // The world map's entry of the camp map 136 walks the hero to the city's portal to it, which
         // (after the PK warning) loads the map; from there the entry 130 goes by the city to the map with a jump point.
         [Fact]
         public void WorldMap_TravelWalksToTheCitysPortalWhichLoadsTheMap()
@@ -495,7 +495,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 15: a travel the server refuses leaves the hero on his map, and asked again the map is asked for again
+        // A travel the server refuses leaves the hero on his map, and asked again the map is asked for again
         // (not refused as the map he is on).
         [Fact]
         public void WorldMap_ARefusedTravelStaysOnTheMapAndItsRetryAsksAgain()

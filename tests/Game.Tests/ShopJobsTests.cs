@@ -7,7 +7,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// The city's shop, reward and notice jobs (JOBS.md section 2, rows 65-80): each screen opened as
+    /// The city's shop, reward and notice jobs: each screen opened as
     /// its menu button opens it, fed by the server's replies over the client's socket.
     /// </summary>
     public class ShopJobsTests : IClassFixture<ShopJobsTests.Started>
@@ -237,7 +237,7 @@ namespace Game.Tests
                 // Every boot in this process read the gift table; a read once more numbers its days from 0 again.
                 SevenLoginGiftsXML gifts = SingletonInstance<SevenLoginGiftsXML>.Instance;
                 gifts.Setup(System.IO.File.ReadAllText(System.IO.Path.Combine(Application.streamingAssetsPath, "Android", "Xml", "seven_login.xml")));
-                // No screen opens it (JOBS.md job 74): shown as ModuleManager shows it.
+                // No screen opens it: shown as ModuleManager shows it.
                 ModuleManager.Show(ModuleEnum.UI_SEVEN_GIFTS);
                 AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_SEVEN_GIFTS);
                 Transform day2 = panel.transform.Find("Layer/Parent/scrollview/content1");
@@ -618,7 +618,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 73, resource recovery: an entry's recover button shows what it gives (half, for coin) and
+        // Resource recovery: an entry's recover button shows what it gives (half, for coin) and
         // costs; OK sends the entry (6832) and the server's new info (6831) shows it recovered. A one-key
         // recovery the ingots do not cover is refused in the alert.
         [Fact]
@@ -739,7 +739,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 75, the pages that read their shipped rows by the server's states: the fund's rows by position from 0,
+        // The pages that read their shipped rows by the server's states: the fund's rows by position from 0,
         // thanksgiving's tab k as sub_type k-1 (huikui.xml's act_type k-1), the holiday's seven online days, and the merge
         // sale's buy screen (a bundle) that buys the sale's item.
         [Fact]
@@ -810,7 +810,7 @@ namespace Game.Tests
         {
             using (Peer server = new Peer())
             {
-                // No screen opens it (JOBS.md job 76): shown as ModuleManager shows it.
+                // No screen opens it: shown as ModuleManager shows it.
                 ModuleManager.Show(ModuleEnum.UI_CDKEY_EXCHANGE_PANEL);
                 AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_CDKEY_EXCHANGE_PANEL);
                 UIInput input = panel.transform.Find("inputSprite").GetComponent<UIInput>();
@@ -961,7 +961,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 68: the task screen's daily task of stepType 34 (Conf/task 97006) goes to the calendar's PvP tab.
+        // The task screen's daily task of stepType 34 (Conf/task 97006) goes to the calendar's PvP tab.
         [Fact]
         public void ActivityCalendar_TheTaskScreensDailyTaskOfStepType34OpensThePvpTab()
         {
@@ -979,7 +979,7 @@ namespace Game.Tests
             ModuleManager.HideAll();
         }
 
-        // Job 66: the tracker's treasure-map row (the server names the map item, Type 6010) walks the hero to the building
+        // The tracker's treasure-map row (the server names the map item, Type 6010) walks the hero to the building
         // the item's last digit names (1400001, on the city), which asks the server for the map's reward.
         [Fact]
         public void Tasks_TheTreasureMapRowWalksToItsBuildingWhichAsksForTheReward()
@@ -994,7 +994,7 @@ namespace Game.Tests
             Assert.True(city.Boot.Run(() => Has("<<< 6697 (4 bytes)"), 20f) || SpinUntil(() => Has("<<< 6697 (4 bytes)")), "no reward asked");
         }
 
-        // Job 66: a team leader's team-wanted row (Conf/task 97005) walks to the task's monster on the city (NPC 390001,
+        // A team leader's team-wanted row (Conf/task 97005) walks to the task's monster on the city (NPC 390001,
         // NpcFuncType.teamWantedMonster), whose tap asks for the fight (6329) on the stage of the team's level bracket: for
         // a level-30 team the stage of NPC 392001 (Cmd_6327), 91103.
         [Fact]

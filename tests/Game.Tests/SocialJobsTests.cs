@@ -7,7 +7,7 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Camp, guild and social jobs (JOBS.md section 2, rows 49-64) through their managers as the
+    /// Camp, guild and social jobs through their managers as the
     /// screens join them: the request the manager sends, the server's reply on the client's real
     /// socket, then the state and event the screen reads.
     /// </summary>
@@ -510,7 +510,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 60 (and 44's tab): MainMenu's jianghuBtn shows the friends screen, which asks for the lists (40002) and shows
+        // MainMenu's jianghuBtn shows the friends screen, which asks for the lists (40002) and shows
         // the friends online first, then by level; accepting the applicant (40009) adds it once the server confirms (40003
         // type 1); the third tab asks for the enemies; the blacklist tab's rows follow the answers to a removal and to an
         // addition of a searched player.
@@ -666,7 +666,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 64: MainMenu's youjianBtn shows the mail screen: it asks for the mail (40121), whose pages arrive as one list
+        // MainMenu's youjianBtn shows the mail screen: it asks for the mail (40121), whose pages arrive as one list
         // (the unread tab shows the unread mails); opening one asks the server (40123) and shows it, its claim (40125)
         // marks it claimed and moves it to the read tab, where opening it again asks nothing.
         [Fact]
@@ -715,7 +715,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 14: the profile's message board (ActorInfoPanel's MesePanel asks for the own card, pink by default): it lists
+        // The profile's message board (ActorInfoPanel's MesePanel asks for the own card, pink by default): it lists
         // the moods; a message left under one (an empty one is refused) goes out with the mood's date and shows once the
         // server's refreshed card arrives; its menu deletes it, and an own mood is deleted after the alert, each when the
         // server confirms.
@@ -777,7 +777,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 13: another player's profile (the chat's look button) asks for it and shows the first hero with its skills'
+        // Another player's profile (the chat's look button) asks for it and shows the first hero with its skills'
         // kinds, one label under each skill, the unused labels hidden.
         [Fact]
         public void PlayerProfile_ShowsTheFirstHerosSkillsUnderTheirSlots()
@@ -813,7 +813,7 @@ namespace Game.Tests
             }
         }
 
-        // Jobs 43 and 63: a duel invitation and a team invitation each put their notice icon on the toolbar; the icons
+        // A duel invitation and a team invitation each put their notice icon on the toolbar; the icons
         // open the duel invitations (asked for, stReqChallengeInvitation_CS) and the team invitations.
         [Fact]
         public void NoticeIcons_ADuelAndATeamInvitationPutTheirIconsUp_WhichOpenTheirScreens()

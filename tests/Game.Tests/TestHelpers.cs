@@ -191,7 +191,7 @@ namespace Game.Tests
         private readonly bool cityGuide;
 
         /// <summary>guidePlayed: marks the first guide battle played (SettingManager), so Main.Setup goes straight to the login screen.
-        /// cityGuide: keeps the new-player guide of Xml/guide for the role (job 67); without it the guide list is emptied once the
+        /// cityGuide: keeps the new-player guide of Xml/guide for the role; without it the guide list is emptied once the
         /// config is read, as for a player past the guide (a running guide holds map taps and battles, MapSelector, FightManager).</summary>
         public Boot(bool guidePlayed = true, string replyFile = null, bool cityGuide = false)
         {
