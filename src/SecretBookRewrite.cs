@@ -455,7 +455,7 @@ public class SecretBookRewrite : MonoBehaviour
         mainSelectAttri = SecretBookAttribute.ATTR_NONE;
         mainSecretBook.Info = currentShowInfo;
         mainSecretBook.Level = 0;
-        mainName.text = QualityColor.GetColorText(currentShowSecretBook.Conf.name, (int)currentShowSecretBook.Conf.quality);
+        mainName.text = QualityColor.GetColorText(currentShowSecretBook.Conf.name, currentShowSecretBook.Conf.quality);
         initMainAttris();
     }
 
@@ -490,7 +490,7 @@ public class SecretBookRewrite : MonoBehaviour
         assistSecretBook.Level = 0;
         if (assistShowInfo != null)
         {
-            assistName.text = QualityColor.GetColorText(assistSecretBook.Conf.name, (int)assistSecretBook.Conf.quality);
+            assistName.text = QualityColor.GetColorText(assistSecretBook.Conf.name, assistSecretBook.Conf.quality);
         }
         else
             assistName.text = string.Empty;

@@ -94,8 +94,8 @@ public class SevenDaysActivePage : BasePage
 
         buttonGroup.IsOpenList = openList;
         // The day_index value is passed directly as the button index to select.
-        buttonGroup.SelectButton((int)SevenDaysActiveProxy.Instance.SevenDaysInfo.day_index,false);
-        OnSelect((int)SevenDaysActiveProxy.Instance.SevenDaysInfo.day_index);
+        buttonGroup.SelectButton(SevenDaysActiveProxy.Instance.SevenDaysInfo.day_index,false);
+        OnSelect(SevenDaysActiveProxy.Instance.SevenDaysInfo.day_index);
 
         CheckAddRedPoint();
 

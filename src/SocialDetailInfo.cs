@@ -347,7 +347,7 @@ public class SocialDetailInfo : MonoBehaviour
     else
     {
       // Throws if the title id is not in the config table.
-      TitleConf conf = ConfigManager.Instance.titleConfDictionary[(int)msg.title];
+      TitleConf conf = ConfigManager.Instance.titleConfDictionary[msg.title];
       chenghao.text = conf.name;
     }
 

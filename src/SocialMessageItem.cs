@@ -267,7 +267,7 @@ public class SocialMessageItem : MonoBehaviour
         }
         else
         {
-            time = (float)(TimeManager.Time - stMessageInfo.date);
+            time = TimeManager.Time - stMessageInfo.date;
             if (time < 60)
             {
                 dateTxt.text = ((int)time).ToString() + LanguageXml.GetLanguage("秒") + LanguageXml.GetLanguage("之前");

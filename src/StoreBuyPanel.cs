@@ -182,14 +182,14 @@ public class StoreBuyPanel : AppModule
                 {
                     // Account- and user-limited items may buy only what is left of totalNum after
                     // the num already bought, e.g. 10 - 3 = 7.
-                    maxBuyNum = (int)spconf.totalNum - (int)currentInfo.num;
+                    maxBuyNum = spconf.totalNum - currentInfo.num;
                     Debug.Log(LanguageXml.GetLanguage("现在的数量是") + maxBuyNum);
                 }
                 else
                 {
                     // Other special kinds subtract the bought count from the current maxBuyNum,
                     // which keeps its value from any earlier show of this panel.
-                    maxBuyNum -= (int)currentInfo.num;
+                    maxBuyNum -= currentInfo.num;
                 }
                 break;
             //神秘商店
@@ -325,7 +325,7 @@ public class StoreBuyPanel : AppModule
                 else
                 {
                     currentBuyNum += 1;
-                    currentGoldNum = currentBuyNum * (int)singlePrice;
+                    currentGoldNum = currentBuyNum * singlePrice;
                 }
             }
             else

@@ -252,7 +252,7 @@ public class StorePiPei
 
 	private void onClickBuy (GameObject obj)
 	{
-		int pos = (int)obj.GetComponent<QualifyingShopGridPanel>().index;
+		int pos = obj.GetComponent<QualifyingShopGridPanel>().index;
 		if (info.itemDictionary.ContainsKey (itemsConf [pos].itemId)) {
 			if (info.itemDictionary [itemsConf [pos].itemId] > 0) {
 				TotalStoreBuyItemInfo totalStore = new TotalStoreBuyItemInfo (itemsConf [pos], pos, TotalStoreXML.STORE_TYPE.piPei);

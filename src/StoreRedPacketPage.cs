@@ -99,7 +99,7 @@ public class StoreRedPacketPage : BasePage
                 info = new storeRedPacketItemInfo();
                 itemList[i] = info;
             }
-            info.xmlIndex = (int)stRetRedEnvMsg.reitems[i].id;
+            info.xmlIndex = stRetRedEnvMsg.reitems[i].id;
             info.canbuy = (int) stRetRedEnvMsg.reitems[i].canbuy;
             info.havebuy = (int)stRetRedEnvMsg.reitems[i].havebuy;
             // The id must exist in redStoreConfDict, or the lookup throws.
@@ -195,7 +195,7 @@ public class StoreRedPacketPage : BasePage
                 // A new info object is assigned so the Info setter sees a new value for the grid
                 // item.
                 var info = new storeRedPacketItemInfo();
-                info.xmlIndex = (int)item.id;
+                info.xmlIndex = item.id;
                 info.canbuy = (int)item.canbuy;
                 info.havebuy = (int)item.havebuy;
                 info.setConf(RedStoreXml.redStoreConfDict[info.xmlIndex]);

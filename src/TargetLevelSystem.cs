@@ -81,7 +81,7 @@ public class TargetLevelSystem : AppModule
         // The controller keeps the entries and their count; the scroll position calculation relies
         // on targetCount.
         TargetLevelController.list = msg.entries;
-        int id = (int)TargetLevelController.iconId;
+        int id = TargetLevelController.iconId;
         TargetLevelController.targetCount = msg.entries.Count;
         // Shows the page for the controller's iconId before the rows are created.
         SetPage(id);
@@ -98,7 +98,7 @@ public class TargetLevelSystem : AppModule
             }
             // The row matching iconId is initialized as selected, which sets the chosen ids and
             // calls SetPage again.
-            if (id == (int)msg.entries[i].id)
+            if (id == msg.entries[i].id)
             {
                 childGameObject.GetComponentInChildren<TargetLevelTaskScript>().Init(msg.entries[i], i, true);
             }

@@ -27,9 +27,9 @@ public class TargetLevelTaskScript : MonoBehaviour
     /// </summary>
     public void Init(ProtoMsg.stGogalEntry msg, int index, bool isTrue = false)
     {
-        id = (int)msg.id;
+        id = msg.id;
         this.index = index;
-        TargetLevelConf conf = SingletonInstance<ConfigManager>.Instance.TargetLevelConfDictionary[(int)msg.id];
+        TargetLevelConf conf = SingletonInstance<ConfigManager>.Instance.TargetLevelConfDictionary[msg.id];
         if (conf != null)
         {
             // Goals below their unlock level show the locked panel with the required level instead

@@ -822,7 +822,7 @@ class TaskManager
                             {
                                 tempList.Add(temp[j]);
                             }
-                            tlist.Add(new TaskTemplateInfo(3, i, conf.iconID, conf.taskName, conf.taskDesition, tempList, a[1], a[0], str, (int)(dialyInfos.list[i].status), 0, conf));
+                            tlist.Add(new TaskTemplateInfo(3, i, conf.iconID, conf.taskName, conf.taskDesition, tempList, a[1], a[0], str, dialyInfos.list[i].status, 0, conf));
                         }
                         catch
                         {
@@ -883,7 +883,7 @@ class TaskManager
                             {
                                 tempList.Add(tempb[j]);
                             }
-                            tlist.Add(new TaskTemplateInfo(4, i, conf.iconID, conf.taskName, conf.taskDesition, tempList, a[1], a[0], str, (int)(info.accept_status), info.task_grade, conf));
+                            tlist.Add(new TaskTemplateInfo(4, i, conf.iconID, conf.taskName, conf.taskDesition, tempList, a[1], a[0], str, info.accept_status, info.task_grade, conf));
                         }
                         catch
                         {
@@ -937,7 +937,7 @@ class TaskManager
                         {
                             tempList.Add(tempb[j]);
                         }
-                        tlist.Add(new TaskTemplateInfo(7, i, conf.iconID, conf.taskName, conf.taskDesition, tempList, a[1], a[0], str, (int)(info.accept_status), info.task_grade, conf));
+                        tlist.Add(new TaskTemplateInfo(7, i, conf.iconID, conf.taskName, conf.taskDesition, tempList, a[1], a[0], str, info.accept_status, info.task_grade, conf));
                     }
                     saveCampTaskInfos = campTaskInfos;
                     break;
@@ -1077,7 +1077,7 @@ class TaskManager
                     {
                         needProgress = int.Parse(conf.stepParameter);
                     }
-                    a[0] = (int)progress;
+                    a[0] = progress;
                     a[1] = needProgress; break;
                 }
             case (int)TASK_STEPTYPE.P_player_LV:
@@ -1088,72 +1088,72 @@ class TaskManager
                 }
             case (int)TASK_STEPTYPE.P_phantomRefining:
                 {
-                    a[0] = (int)progress;
+                    a[0] = progress;
                     a[1] = int.Parse(conf.stepParameter); break;
                 }
             case (int)TASK_STEPTYPE.P_playerMonsterKill:
                 {
-                    a[0] = (int)progress;
+                    a[0] = progress;
                     a[1] = int.Parse(conf.stepParameter); break;
                 }
             case (int)TASK_STEPTYPE.P_playerCollect:
                 {
-                    a[0] = (int)progress;
+                    a[0] = progress;
                     a[1] = int.Parse(conf.stepParameter); break;
                 }
             case (int)TASK_STEPTYPE.P_CopyExit:
                 {
-                    a[0] = (int)progress;
+                    a[0] = progress;
                     a[1] = int.Parse(conf.stepParameter); break;
                 }
             case (int)TASK_STEPTYPE.P_yellowpackComplete:
                 {
-                    a[0] = (int)progress;
+                    a[0] = progress;
                     // Yellow-pack steps require the "x#n" form. A parameter without '#' throws
                     // IndexOutOfRange.
                     a[1] = int.Parse(conf.stepParameter.Split(TaskManager.SplitA)[1]); break;
                 }
             case (int)TASK_STEPTYPE.P_PKhave:
                 {
-                    a[0] = (int)progress;
+                    a[0] = progress;
                     a[1] = int.Parse(conf.stepParameter); break;
                 }
             case (int)TASK_STEPTYPE.P_phantomComposite:
                 {
-                    a[0] = (int)progress;
+                    a[0] = progress;
                     a[1] = int.Parse(conf.stepParameter); break;
                 }
             case 29:
                 {
-                    a[0] = (int)progress;
+                    a[0] = progress;
                     a[1] = int.Parse(conf.stepParameter); break;
                 }
             case (int)TASK_STEPTYPE.P_Guide_Reverse:
                 {
-                    a[0] = (int)progress;
+                    a[0] = progress;
                     a[1] = 1; break;
                 }
             case (int)TASK_STEPTYPE.Client_Enterscene:
                 {
-                    a[0] = (int)progress;
+                    a[0] = progress;
                     a[1] = 1; break;
                 }
             case (int)TASK_STEPTYPE.Client_Collect:
                 {
-                    a[0] = (int)progress;
+                    a[0] = progress;
                     a[1] = 1; break;
                 }
             case (int)TASK_STEPTYPE.CAMP_BUILD_TASK:
                 {
-                    a[0] = (int)progress;
+                    a[0] = progress;
                     a[1] = int.Parse(conf.stepParameter); break;
                 }
             case (int)TASK_STEPTYPE.VOCATION_GRADE:
                 {
-                    a[0] = (int)progress;
+                    a[0] = progress;
                     a[1] = int.Parse(conf.stepParameter); break;
                 }
-            default: { a[0] = (int)progress; a[1] = 1; break; }
+            default: { a[0] = progress; a[1] = 1; break; }
         }
 
         if (a[0] >= a[1])
@@ -1870,7 +1870,7 @@ class TaskManager
         }
 
         //修改在非战斗状态退出剧情面板会游戏停滞的问题
-        if (SingletonInstance<FightManager>.Instance.battleActionInfo.EnemyType != (int)BattleType.TASK_FUBEN)
+        if (SingletonInstance<FightManager>.Instance.battleActionInfo.EnemyType != BattleType.TASK_FUBEN)
         {
             back();
             return false;

@@ -193,7 +193,7 @@ public class TeamFubenPanel : AppModule
         }
         else
         {
-            BattleAIManager.BattleStart(fubenId, (int)FightType.TEAM_FUBEN);
+            BattleAIManager.BattleStart(fubenId, FightType.TEAM_FUBEN);
         }
     }
 }

@@ -92,12 +92,12 @@ public class TeamFubenWinPanel : AppModule
 
         if (infoList.Count == 0)
         {
-            if (BattlePVPManager.PvpType == (uint)BattleType.BATTLE_PVP_TEAM_FUBEN)
+            if (BattlePVPManager.PvpType == BattleType.BATTLE_PVP_TEAM_FUBEN)
             {
                 teamFubenNoReward.SetActive(true);
             }
-            else if (BattlePVPManager.PvpType == (uint)BattleType.BATTLE_DONGYING_PVP
-                || BattlePVPManager.PvpType == (uint)BattleType.BATTLE_ALONE_DONGYING_PVP)
+            else if (BattlePVPManager.PvpType == BattleType.BATTLE_DONGYING_PVP
+                || BattlePVPManager.PvpType == BattleType.BATTLE_ALONE_DONGYING_PVP)
             {
                 dongYingNoReward.SetActive(true);
             } 
@@ -120,8 +120,8 @@ public class TeamFubenWinPanel : AppModule
 
         BattlePVPManager.rewardItemList.Clear();
 
-        if(BattlePVPManager.PvpType == (uint)BattleType.BATTLE_PVP_TEAM_FUBEN
-            || BattleAIManager.enemyType == (int)FightType.TEAM_FUBEN)
+        if(BattlePVPManager.PvpType == BattleType.BATTLE_PVP_TEAM_FUBEN
+            || BattleAIManager.enemyType == FightType.TEAM_FUBEN)
         {
             // After a team dungeon fight, the dungeon panel is queued to reopen.
             ModuleManager.AddDelayPanel(ModuleEnum.UI_TEAM_FUBEN_PANEL, null, false, true);

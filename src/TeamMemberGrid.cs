@@ -65,8 +65,8 @@ public class TeamMemberGrid : MonoBehaviour
             // An empty guild name shows the "no guild" text instead.
             gangNameTxt.text = teamMember.guildname == string.Empty ? LanguageXml.GetLanguage("暂无门派") : teamMember.guildname;
             // Camp 2 shows one logo and camp 1 the other; any other camp shows neither.
-            ergLogo.SetActive(teamMember.camp == (uint)2);
-            wlmLogo.SetActive(teamMember.camp == (uint)1);
+            ergLogo.SetActive(teamMember.camp == 2);
+            wlmLogo.SetActive(teamMember.camp == 1);
 
             HeroInfo info = new HeroInfo(null);
             // The portrait is picked from the member's sex.

@@ -35,7 +35,7 @@ public class ThanksgivingActivityGrid : SevenDaysRewardGrid
             NguiUtil.SetGreyAndBoxCollider(goBtn, false);
             
 			string strState = string.Empty;
-            if (value.status == (uint)ThanksActivityState.NO)
+            if (value.status == ThanksActivityState.NO)
             {
                 // Login tasks cannot be done by going somewhere, so the go button is shown greyed
                 // with a "not reached" label.
@@ -50,12 +50,12 @@ public class ThanksgivingActivityGrid : SevenDaysRewardGrid
                 }
                 goBtn.SetActive(true);
             }
-            else if (value.status == (uint)ThanksActivityState.GET)
+            else if (value.status == ThanksActivityState.GET)
             {
 				strState = LanguageXml.GetLanguage("领取");
                 getBtn.SetActive(true);
             }
-            else if (value.status == (uint)ThanksActivityState.GETTED)
+            else if (value.status == ThanksActivityState.GETTED)
             {
 				strState = LanguageXml.GetLanguage("已领取");
                 goBtn.SetActive(true);

@@ -70,7 +70,7 @@ public class ThanksgivingActivityXml2: SingletonInstance<ThanksgivingActivityXml
 
                     foreach (XmlElement element3 in awardlist)
                     {
-                        ItemInfo item = new ItemInfo((ByteArray)null);
+                        ItemInfo item = new ItemInfo(null);
                         item.ID = int.Parse(element3.GetAttribute("id"));
                         item.Count = int.Parse(element3.GetAttribute("num"));
 		                model.itemList.Add(item);

@@ -79,7 +79,7 @@ public class TimeManager
         // read as UTC+8 wall-clock time while its Kind stays Utc, so 0 seconds reads as 08:00.
         DateTime _start = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
         startDate = _start.AddHours(TIME_ZONE);
-        serverDate = startDate.AddSeconds((double)serverTime);
+        serverDate = startDate.AddSeconds(serverTime);
 
         if (null == tickTimer)
         {
@@ -101,7 +101,7 @@ public class TimeManager
 
             serverTime = time;
 
-            serverDate = startDate.AddSeconds((double)serverTime);
+            serverDate = startDate.AddSeconds(serverTime);
 
             // refreshDate is recomputed only here, so the tick can clear the cache at most once until
             // the next SetTime.
