@@ -84,7 +84,7 @@ public class VipBuyPanel : StoreBuyPanel
         {
             // An increase is allowed only if the total cost, including one more item, stays within
             // the premium currency the player holds.
-            if ((long)Global.ActorInfo.Diamand >= currentGoldNum + singlePrice)
+            if (Global.ActorInfo.Diamand >= currentGoldNum + singlePrice)
             {
                 currentBuyNum++;
                 currentGoldNum = singlePrice * currentBuyNum;

@@ -245,12 +245,12 @@ public class VipPanel : AppModule {
 	{
 		ProtoEvent em = e as ProtoEvent;
 		vipBounsLingQu = em.GetData<ProtoMsg.stGetVipRew_SC>();
-		VipConf vip = SingletonInstance<ConfigManager>.Instance.vipConfDictionary[(int)vipBounsLingQu.vip_lev];
+		VipConf vip = SingletonInstance<ConfigManager>.Instance.vipConfDictionary[vipBounsLingQu.vip_lev];
 		if (vipBounsLingQu.vtype == 1)
 		{
 			// The per-level state list is indexed by level minus one, so entry 0 holds V1. The
 			// reply's vip_lev must be 1 or more and within the list, or this indexing throws.
-			vipBounsState.list[(int)(vipBounsLingQu.vip_lev - 1)].free_state = vipBounsLingQu.state;
+			vipBounsState.list[vipBounsLingQu.vip_lev - 1].free_state = vipBounsLingQu.state;
 			for (int i = 0; i < vip.freeItems.Count; i++)
 			{
 				ItemConf itemConf = SingletonInstance<ConfigManager>.Instance.itemConfMap[vip.freeItems[i].ID];
@@ -259,7 +259,7 @@ public class VipPanel : AppModule {
 		}
 		else if (vipBounsLingQu.vtype == 2)
 		{
-			vipBounsState.list[(int)(vipBounsLingQu.vip_lev - 1)].sale_state = vipBounsLingQu.state;
+			vipBounsState.list[vipBounsLingQu.vip_lev - 1].sale_state = vipBounsLingQu.state;
 			for (int i = 0; i < vip.saleItems.Count; i++)
 			{
 				ItemConf itemConf = SingletonInstance<ConfigManager>.Instance.itemConfMap[vip.saleItems[i].ID];
@@ -428,7 +428,7 @@ public class VipPanel : AppModule {
 				{
 					// The price comes back from the label text that RefreshPrivilege filled in
 					// from peckNewPrice. The label must hold a plain integer, or int.Parse throws.
-					if ((long)Global.ActorInfo.Diamand >= int.Parse(label_NewPrice.text))
+					if (Global.ActorInfo.Diamand >= int.Parse(label_NewPrice.text))
 					{
 						OnVipBounsLingQu_CS(2);
 					}

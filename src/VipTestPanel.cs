@@ -198,11 +198,11 @@ public class VipTestPanel : AppModule
         vipBounsLingQu = _ProtoEvent.GetData<ProtoMsg.stGetVipRew_SC>();
         // The level from the server is both a config key and, minus one, an index into the state
         // list; for example level 3 is list[2].
-        VipConf vipConf = SingletonInstance<ConfigManager>.Instance.vipConfDictionary[(int)vipBounsLingQu.vip_lev];
+        VipConf vipConf = SingletonInstance<ConfigManager>.Instance.vipConfDictionary[vipBounsLingQu.vip_lev];
 
         if (vipBounsLingQu.vtype == 1)
         {
-            vipBounsState.list[(int)vipBounsLingQu.vip_lev - 1].free_state = vipBounsLingQu.state;
+            vipBounsState.list[vipBounsLingQu.vip_lev - 1].free_state = vipBounsLingQu.state;
             for (int i = 0; i < vipConf.freeItems.Count; i++)
             {
                 ItemConf itemconf = SingletonInstance<ConfigManager>.Instance.itemConfMap[vipConf.freeItems[i].ID];
@@ -211,7 +211,7 @@ public class VipTestPanel : AppModule
         }
         else if (vipBounsLingQu.vtype == 2)
         {
-            vipBounsState.list[(int)vipBounsLingQu.vip_lev - 1].sale_state = vipBounsLingQu.state;
+            vipBounsState.list[vipBounsLingQu.vip_lev - 1].sale_state = vipBounsLingQu.state;
             for (int i = 0; i < vipConf.saleItems.Count; i++)
             {
                 ItemConf itemconf = SingletonInstance<ConfigManager>.Instance.itemConfMap[vipConf.saleItems[i].ID];

@@ -9,7 +9,7 @@ public class VipTripsPrivilege
     /// </summary>
     public static void SelectPrivilege(int level)
 	{
-        Alert.Show(LanguageXml.GetLanguage("此功能需达到V") + level + LanguageXml.GetLanguage("后开启！"), PayManager.Pay, ClickPrivilege, string.Empty, LanguageXml.GetLanguage("充 值"), LanguageXml.GetLanguage("查看更多特权"), true, true, null, false, (Action<Alert>)delegate(Alert alert)
+        Alert.Show(LanguageXml.GetLanguage("此功能需达到V") + level + LanguageXml.GetLanguage("后开启！"), PayManager.Pay, ClickPrivilege, string.Empty, LanguageXml.GetLanguage("充 值"), LanguageXml.GetLanguage("查看更多特权"), true, true, null, false, delegate(Alert alert)
         {
             CloseButton.AddCloseButton(alert.transform, new Action(alert.Hide), null);
         });

@@ -91,7 +91,7 @@ public class VoicePlayList
 
 		
 		//获取数据列表中的第一项并移除
-		SingleVoiceModel voice = (SingleVoiceModel)list[0];
+		SingleVoiceModel voice = list[0];
         
 
 		list.RemoveAt(0);

@@ -80,7 +80,7 @@ public class WelfareDengjiPage : WelfareBasePage
             grid.transform.localPosition = Vector3.zero;
             // Conf must be set before Flag, since the Flag setter compares the player's level with
             // conf.level.
-            grid.Flag = (int)gift.flag;
+            grid.Flag = gift.flag;
             itemGrid.AddChild(grid.transform);
         }
 

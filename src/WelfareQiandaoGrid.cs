@@ -102,7 +102,7 @@ public class WelfareQiandaoGrid : MonoBehaviour
                 {
                     isGrey = false;
                     // 显示补签按钮
-                    if ((long)dsData.day <= TimeManager.Date.Day && dsData.day == data.total_signs + 1)
+                    if (dsData.day <= TimeManager.Date.Day && dsData.day == data.total_signs + 1)
                     {
                         if (data.is_signed == 0)
                         {

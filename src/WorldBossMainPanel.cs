@@ -543,7 +543,7 @@ public class WorldBossMainPanel : AppModule
                 // Cancelling first stops repeated main-info replies from stacking several
                 // countdowns that would each subtract a second.
                 CancelInvoke("RefreshWaitTime");
-                waitTime = (int)worldBossMainInfo.left_time;
+                waitTime = worldBossMainInfo.left_time;
                 timeLabel.text = CommonUtil.GetCoolingTime((uint)waitTime);
                 // A first call after zero delay means the label drops by one second immediately,
                 // then again every second.

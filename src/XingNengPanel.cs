@@ -59,7 +59,7 @@ public class XingNengPanel : AppModule
 
     void OnGetXingNengInfo(BaseEvent e)
     {
-        ByteArray bytes = (e as SocketEvent).Data as ByteArray;
+        ByteArray bytes = (e as SocketEvent).Data;
         info = new Cmd_6371(bytes);
         // Labels are filled on the next frame and read the info field at that time, so a newer
         // 6371 reply arriving first is the one shown.
@@ -105,7 +105,7 @@ public class XingNengPanel : AppModule
     
     void OnGetShengXingResult(BaseEvent e)
     {
-        ByteArray bytes = (e as SocketEvent).Data as ByteArray;
+        ByteArray bytes = (e as SocketEvent).Data;
         uint result = bytes.ReadUnsignedByte();//升星结果 2成功，3上限，4材料不足，5　星能不足　6　升级　格子不足
         Debug.Log(result);
     }

@@ -722,7 +722,7 @@ public class YouLingMainPanel : AppModule
         ByteArray data = (e as SocketEvent).Data;
         fightEnemy = new Cmd_6603(data);
         enemyInfo = new FormationCompareUserInfo();
-        enemyInfo.userID = (ulong)fightEnemy.userID;
+        enemyInfo.userID = fightEnemy.userID;
         enemyInfo.userName = fightEnemy.name;
         enemyInfo.level = fightEnemy.level;
         enemyInfo.force = fightEnemy.fightPoint;
