@@ -55,9 +55,9 @@ public class SearchPanel : MonoBehaviour
 
 	private void Start()
 	{
-		UIPanel uIPanel = CommonUtil.GetComponent<UIPanel>(base.transform, "friendPanel");
+		UIPanel friendPanel = CommonUtil.GetComponent<UIPanel>(base.transform, "friendPanel");
 		// The result list draws one layer above the panel.
-		uIPanel.depth = base.GetComponent<UIPanel>().depth + 1;
+		friendPanel.depth = base.GetComponent<UIPanel>().depth + 1;
 	}
 
 	private void OnDestroy()
@@ -109,14 +109,14 @@ public class SearchPanel : MonoBehaviour
 		{
 			Transform child = friendGrid.GetChild(i);
 			child.name = i.ToString();
-			UITexture component = CommonUtil.GetComponent<UITexture>(child, "iconTexture");
-			UILabel component2 = CommonUtil.GetComponent<UILabel>(child, "nameLabel");
-			UILabel component3 = CommonUtil.GetComponent<UILabel>(child, "levelLabel");
+			UITexture iconTexture = CommonUtil.GetComponent<UITexture>(child, "iconTexture");
+			UILabel nameLabel = CommonUtil.GetComponent<UILabel>(child, "nameLabel");
+			UILabel levelLabel = CommonUtil.GetComponent<UILabel>(child, "levelLabel");
 			RelationInfo relationInfo = userList[i];
-			LoadIcon(relationInfo.AvatarID, component);
-			component.Grey = !relationInfo.Online;
-			component2.text = relationInfo.UserName;
-			component3.text = "Lv." + relationInfo.Level;
+			LoadIcon(relationInfo.AvatarID, iconTexture);
+			iconTexture.Grey = !relationInfo.Online;
+			nameLabel.text = relationInfo.UserName;
+			levelLabel.text = "Lv." + relationInfo.Level;
 			// The player's own row keeps the "send" label but is greyed.
 			if (relationInfo.UserID == Global.ActorInfo.UserID)
 			{
@@ -173,10 +173,10 @@ public class SearchPanel : MonoBehaviour
 	{
 		// Row names hold indices into userList, set in RefreshSearchList; indices out of range are
 		// ignored.
-		int num = Convert.ToInt32(obj.transform.parent.gameObject.name);
-		if (num >= 0 && num < userList.Count)
+		int rowIndex = Convert.ToInt32(obj.transform.parent.gameObject.name);
+		if (rowIndex >= 0 && rowIndex < userList.Count)
 		{
-			RelationInfo relationInfo = userList[num];
+			RelationInfo relationInfo = userList[rowIndex];
 			if (relationInfo.UserID != Global.ActorInfo.UserID)
 			{
 				if (relationInfo.Online)
@@ -197,21 +197,21 @@ public class SearchPanel : MonoBehaviour
 	/// </summary>
 	private void CheckSearchCount(UIGrid grid, int count)
 	{
-		int num = count - grid.GetChildList().Count;
-		while (num > 0)
+		int missingRows = count - grid.GetChildList().Count;
+		while (missingRows > 0)
 		{
-			GameObject gameObject = UnityEngine.Object.Instantiate(UI_PAOPAO_SEARCH_GRID) as GameObject;
-			gameObject.SetActive(value: true);
-			UIEventListener.Get(gameObject.transform.Find("sendBtn").gameObject).onClick = new UIEventListener.VoidDelegate(OnSendClick);
-			grid.AddChild(gameObject.transform);
-			gameObject.transform.localScale = Vector3.one;
-			num--;
+			GameObject row = UnityEngine.Object.Instantiate(UI_PAOPAO_SEARCH_GRID) as GameObject;
+			row.SetActive(value: true);
+			UIEventListener.Get(row.transform.Find("sendBtn").gameObject).onClick = new UIEventListener.VoidDelegate(OnSendClick);
+			grid.AddChild(row.transform);
+			row.transform.localScale = Vector3.one;
+			missingRows--;
 		}
-		while (num < 0)
+		while (missingRows < 0)
 		{
 			Transform child = grid.GetChild(0);
 			NguiUtil.RemoveGridChild(grid, child);
-			num++;
+			missingRows++;
 		}
 	}
 }

@@ -347,10 +347,10 @@ public class SettingManager : SingletonInstance<SettingManager>
             {
                 return 1;
             }
-            string flag = FIGHT_OPERATION_TYPE + Global.ActorInfo.UserID;
-            if (PlayerPrefs.HasKey(flag))
+            string key = FIGHT_OPERATION_TYPE + Global.ActorInfo.UserID;
+            if (PlayerPrefs.HasKey(key))
             {
-                return PlayerPrefs.GetInt(flag);
+                return PlayerPrefs.GetInt(key);
             }
             return 1;
         }

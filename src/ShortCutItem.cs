@@ -83,15 +83,15 @@ public class ShortCutItem : MonoBehaviour {
         if (info != null)
         {
             List<ItemInfo> list = (be as ItemEvent).data as List<ItemInfo>;
-            int num = 0;
+            int total = 0;
             foreach (ItemInfo item in list)
             {
                 if (item.ID == info.ID)
                 {
-                    num += item.Count;
+                    total += item.Count;
                 }
             }
-            Count = num;
+            Count = total;
         }
     }
     void OnDestroy()

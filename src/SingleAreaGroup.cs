@@ -67,15 +67,15 @@ public class SingleAreaGroup : MonoBehaviour
 					// loop below looks up. Each clone is placed 80 units below the previous one;
 					// btn14 sits at y = 130 - 80*14 = -990.
 					var streetObject = dowmSelectView.transform.FindChild("list/listPanel/");
-                    GameObject obj1 = streetObject.FindChild("btn0").gameObject;
+                    GameObject btnTemplate = streetObject.FindChild("btn0").gameObject;
 					for(int i = 0; i < 36; i ++)
 					{
-						int num = 14 + i;
-						GameObject streetClone = UnityEngine.Object.Instantiate(obj1) as GameObject;
-						streetClone.name = "btn" + num;
+						int btnIndex = 14 + i;
+						GameObject streetClone = UnityEngine.Object.Instantiate(btnTemplate) as GameObject;
+						streetClone.name = "btn" + btnIndex;
 						streetClone.transform.SetParent(streetObject,false);
 						Vector3 pos = streetClone.transform.localPosition;
-						pos.y = 130 - 80 * num;
+						pos.y = 130 - 80 * btnIndex;
 						streetClone.transform.localPosition = pos;
 					}					
                     break;

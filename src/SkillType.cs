@@ -131,34 +131,34 @@ public class SkillType
 	public static string GetColorText(int skillId)
 	{
 		// An unknown skill still produces the localized brackets, around an empty label.
-		string text = LanguageXml.GetLanguage("（") + SkillType.GetSkillTypeDes(skillId) + LanguageXml.GetLanguage("）");
+		string label = LanguageXml.GetLanguage("（") + SkillType.GetSkillTypeDes(skillId) + LanguageXml.GetLanguage("）");
 		int skillType = SkillType.GetSkillType(skillId);
 		// This guard keeps the row index inside the table. Negative or too-large types take the
 		// plain white tag below.
 		if (skillType >= 0 && skillType < SkillType.textColorList.GetLength(0))
 		{
-			string text2 = string.Empty;
+			string hexColor = string.Empty;
 			for (int i = 0; i < 3; i++)
 			{
 				// Base 16 gives one digit below 16, so pad to two: 0 becomes "00", 15 becomes "0f"
 				// and 229 becomes "e5", which yields "[e5000f]".
-				string text3 = Convert.ToString(SkillType.textColorList[skillType, i], 16);
-				while (text3.Length < 2)
+				string hexPair = Convert.ToString(SkillType.textColorList[skillType, i], 16);
+				while (hexPair.Length < 2)
 				{
-					text3 = "0" + text3;
+					hexPair = "0" + hexPair;
 				}
-				text2 += text3;
+				hexColor += hexPair;
 			}
 			// Output has the form [rrggbb]label[-], a colour tag followed by a closing tag.
 			return string.Concat(new string[]
 			{
 				"[",
-				text2,
+				hexColor,
 				"]",
-				text,
+				label,
 				"[-]"
 			});
 		}
-		return "[ffffff]" + text + "[-]";
+		return "[ffffff]" + label + "[-]";
 	}
 }

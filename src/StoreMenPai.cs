@@ -243,8 +243,8 @@ public class StoreMenPai
     private void onClickFresh(GameObject obj)
     {
         // The refresh cost doubles with each refresh already made: 10, 20, 40, 80 and so on.
-        int num = 10 * (int)Math.Pow(2, stGuildShopInfo.fresh_num);
-        Alert.Show(LanguageXml.GetLanguage("是否花费") + num + LanguageXml.GetLanguage("门派币刷新？"),
+        int refreshCost = 10 * (int)Math.Pow(2, stGuildShopInfo.fresh_num);
+        Alert.Show(LanguageXml.GetLanguage("是否花费") + refreshCost + LanguageXml.GetLanguage("门派币刷新？"),
                 () =>
                 {
                     buyFlush();

@@ -114,26 +114,26 @@ public class StorePanel : AppModule
     void OnSelect(int index)
     {
         List<object> items = totalItemDic[index];
-        List<storeItemInfo> items2 = new List<storeItemInfo>();
+        List<storeItemInfo> itemInfos = new List<storeItemInfo>();
         foreach (var item in items)
         {
-            foreach (var item2 in totalItemInfoList)
+            foreach (var itemInfo in totalItemInfoList)
             {
-                if ((item as StoreConf).id == item2.ID)
+                if ((item as StoreConf).id == itemInfo.ID)
                 {
-                    items2.Add(item2);
+                    itemInfos.Add(itemInfo);
                     break;
                 }
             }
         }
         int itemLength = storeItemList.Count;
-        int itemLength2 = items2.Count;
+        int itemInfoCount = itemInfos.Count;
         for (int i = 0; i < itemLength; ++i)
         {
             StoreItem item = storeItemList[i];
-            if (i < itemLength2)
+            if (i < itemInfoCount)
             {
-                item.Info = items2[i];
+                item.Info = itemInfos[i];
                 item.gameObject.SetActive(true);
             }
             else
@@ -144,7 +144,7 @@ public class StorePanel : AppModule
 
         // Dragging stays on only when the tab holds 9 or more items, so a list that fits on screen
         // stays still.
-        uiScrollView.disableDragIfFits = itemLength2 < 9;
+        uiScrollView.disableDragIfFits = itemInfoCount < 9;
         uiScrollView.ResetPosition();
         ItemGrid.repositionNow = true;
 

@@ -330,13 +330,13 @@ public class StoreZiJin
 
         ByteArray data = new ByteArray();
         data.WriteBytes(tEvent.Data);
-        int array = (int)data.ReadUnsignedByte();
+        int errorCode = (int)data.ReadUnsignedByte();
         haveUnions = (int)data.ReadUnsignedInt();
         needUnions = (int)data.ReadUnsignedInt();
         updateHour = (int)data.ReadUnsignedInt();
 
         pageInfo = new C_6240(data);
-        if (array == 0)
+        if (errorCode == 0)
         {
             SocketManager.Send(6239u);
             // 发送请求改变紫禁排名对应的字段
