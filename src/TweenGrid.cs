@@ -53,11 +53,11 @@ class TweenGrid
 		Vector3 localPosition = this.targetGrid.transform.localPosition;
 		// Slide distance of 160 units, signed by direction: opening a self panel moves it to x -
 		// 160, and closing moves it back by + 160.
-		int num = 160 * this.direction;
+		int slideDistance = 160 * this.direction;
 		if (this.isOpen)
 		{
 			this.isOpen = false;
-			localPosition.x += (float)num;
+			localPosition.x += (float)slideDistance;
 			TweenPosition.Begin(this.targetGrid, 0.1f, localPosition);
 			Quaternion rotation = Quaternion.Euler(0f, 0f, 0f);
 			TweenRotation.Begin(this.arrow, 0.1f, rotation);
@@ -65,10 +65,10 @@ class TweenGrid
 		else
 		{
 			this.isOpen = true;
-			localPosition.x -= (float)num;
+			localPosition.x -= (float)slideDistance;
 			TweenPosition.Begin(this.targetGrid, 0.1f, localPosition);
-			Quaternion rotation2 = Quaternion.Euler(0f, 0f, 180f);
-			TweenRotation.Begin(this.arrow, 0.1f, rotation2);
+			Quaternion openRotation = Quaternion.Euler(0f, 0f, 180f);
+			TweenRotation.Begin(this.arrow, 0.1f, openRotation);
 		}
 		// Waits 0.2s, longer than the 0.1s tweens, so the hint state is updated only after the
 		// slide has finished.

@@ -27,11 +27,11 @@ public class VirtualPaopaoReply
 			return;
 		}
 		// Integer Random.Range leaves out the upper bound, so the delay is 15 to 29.
-		int num = UnityEngine.Random.Range(15, 30);
+		int delay = UnityEngine.Random.Range(15, 30);
 		SetTimeout.Start(delegate
 		{
 			Next();
-		}, num);
+		}, delay);
 	}
 
 	private void Next()

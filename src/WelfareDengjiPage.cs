@@ -58,9 +58,9 @@ public class WelfareDengjiPage : WelfareBasePage
         // flag 0 at level 10 comes before flag 0 at level 20, which comes before flag 1 at level
         // 5.
         giftList.Sort(SortList);
-        int num = giftList.Count;
-        int num1 = list.Count;
-        for (int i = 0; i < num; i++)
+        int giftCount = giftList.Count;
+        int confCount = list.Count;
+        for (int i = 0; i < giftCount; i++)
         {
             ProtoMsg.stLevelGift gift = giftList[i];
             WelfareDengjiGrid grid = WelfareDengjiGrid.GetGrid();

@@ -309,12 +309,12 @@ public class WelfareProxy : EventDispatcher
             resRecovery.Index = bytes.ReadUnsignedInt();
             for (int i = 0; i < types.Length; i++)
             {
-                uint num = bytes.ReadUnsignedInt();
-                if (num > 0)
+                uint amount = bytes.ReadUnsignedInt();
+                if (amount > 0)
                 {
                     RecoveryResType recoveryResType = (RecoveryResType)types.GetValue(i);
                     uint itemId = GetResItemId(recoveryResType);
-                    var item = new ItemInfo((int)itemId, (int)num);
+                    var item = new ItemInfo((int)itemId, (int)amount);
                     resRecovery.itemInfoList.Add(item);
                 }
             }

@@ -100,11 +100,11 @@ public partial class WelfareQiandaoPage : WelfareBasePage
         if (index == addCount)
         {
             LoadingAlert.HideAlarm();
-            int num = dailySignList.Count;
+            int signCount = dailySignList.Count;
             int max = welfareQiandaoGridList.Count;
             for (int i = 0; i < max; i++)
             {
-                if (i >= num)
+                if (i >= signCount)
                 {
                     WelfareQiandaoGrid grid = welfareQiandaoGridList[i];
                     grid.gameObject.SetActive(false);
@@ -114,7 +114,7 @@ public partial class WelfareQiandaoPage : WelfareBasePage
 
             // Dragging is disabled when every entry fits; with 18 or fewer days there is nothing
             // to scroll.
-            uiScrollView.disableDragIfFits = num <= MAX_SHOW_NUM;
+            uiScrollView.disableDragIfFits = signCount <= MAX_SHOW_NUM;
 
             
             return;

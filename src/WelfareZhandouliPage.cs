@@ -69,7 +69,7 @@ public class WelfareZhandouliPage : WelfareBasePage
         giftList.Sort(SortList);
         
 		int len = giftList.Count;
-        int num = confTemp.Count;
+        int confCount = confTemp.Count;
 		for (int i = 0; i < len; i++)
 		{
 			stFtGift gift = giftList[i];

@@ -49,13 +49,13 @@ public class ZjzdPreThreePanel {
 	private void OnRetPreThreeInfo(BaseEvent be)
 	{
 		ByteArray data = (be as SocketEvent).Data;
-		uint num = data.ReadUnsignedByte();
+		uint entryCount = data.ReadUnsignedByte();
 		// Resets the slot counter and maps so each reply rebuilds all three slots from scratch.
 		index = 0;
 		ptrmList = new List<PreThreeRandModel>();
 		userIdMap = new Dictionary<string, ulong>();
 		// The count is a single byte; the server may send fewer than three entries.
-		for(int i = 0; i < num; i++)
+		for(int i = 0; i < entryCount; i++)
 		{
 			ptrmList.Add(new PreThreeRandModel(data));
 		}
