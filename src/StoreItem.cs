@@ -69,7 +69,7 @@ public class StoreItem : MonoBehaviour {
 		// the caller.
 		if(_info.type == ProtoMsg.STORE_ITEM_TYPE.S_ITEM_SPECIAL){
 			StoreSpecialConf conf = _info.getConf() as StoreSpecialConf;
-			if(conf.kind != 1)
+			if(conf.kind != (int)ProtoMsg.STORE_ITEM_KIND.S_ITEM_NORMAL_HALF)
 				item.Label = num+"/"+conf.totalNum;
 		}
 	}
@@ -139,14 +139,14 @@ public class StoreItem : MonoBehaviour {
 		textXl.gameObject.SetActive(false);
 		textQG.gameObject.SetActive(false);
 		
-		if(conf.kind == 1){ //每日推荐
+		if(conf.kind == (int)ProtoMsg.STORE_ITEM_KIND.S_ITEM_NORMAL_HALF){ //每日推荐
 			textHot.gameObject.SetActive(true);
 		}
-		if(conf.kind == 2){ //限量
+		if(conf.kind == (int)ProtoMsg.STORE_ITEM_KIND.S_ITEM_LIMIT_ACCOUNT){ //限量
 			// Shows remaining stock as total minus sold, e.g. total 10 with num 3 shows "7/10".
 			item.Label = (conf.totalNum - _info.num)+"/"+conf.totalNum;
 			textXl.gameObject.SetActive(true);
-		}else if(conf.kind == 3){ //抢购
+		}else if(conf.kind == (int)ProtoMsg.STORE_ITEM_KIND.S_ITEM_LIMIT_USER){ //抢购
 			item.Label = (conf.totalNum-_info.num)+"/"+conf.totalNum;
 			
 			textQG.gameObject.SetActive(true);
