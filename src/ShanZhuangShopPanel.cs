@@ -251,7 +251,7 @@ public class ExploreShopPanelNew : AppModule
         {
             // Items of type 2001 show their hero's icon, taken from heroConfMap via HeroId. Other
             // items use their own icon.
-            if (SingletonInstance<ConfigManager>.Instance.getItemByID(itemID).Type == 2001)
+            if (SingletonInstance<ConfigManager>.Instance.getItemByID(itemID).Type == ItemType.HERO_PART)
             {
                 ItemConf iconInfo = SingletonInstance<ConfigManager>.Instance.getItemByID(itemID);
                 TextureLoader.Load(AssetUtil.GetHeroNormalIconUrl(SingletonInstance<ConfigManager>.Instance.heroConfMap[iconInfo.HeroId].actionResId), OnLoad);

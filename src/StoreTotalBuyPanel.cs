@@ -92,14 +92,14 @@ public class StoreTotalBuyPanel : AppModule
 
         // Only type 2001 switches on the preview buttons and the magnifier and hides the single
         // buy button. Other types leave those objects in whatever state they were already in.
-        if (itemConf.Type == 2001L)            //加载武将碎片
+        if (itemConf.Type == ItemType.HERO_PART)            //加载武将碎片
         {
             Button.gameObject.SetActive(false);
             magnifyingGlass.gameObject.SetActive(true);
             ViewButtons.gameObject.SetActive(true);
             url = AssetUtil.GetHeroNormalIconUrl(itemConf.Icon);
         }
-        else if (itemConf.Type == 2003L)
+        else if (itemConf.Type == ItemType.HERO_ITEM)
         {
             url = AssetUtil.GetHeroNormalIconUrl(itemConf.Icon);
         }
@@ -129,7 +129,7 @@ public class StoreTotalBuyPanel : AppModule
     {
         // Only type 2001 opens the hero info panel from the icon. Clicks on other types do
         // nothing.
-        if (itemConf.Type == 2001L)            //加载武将碎片
+        if (itemConf.Type == ItemType.HERO_PART)            //加载武将碎片
         {
             ModuleManager.Show(ModuleEnum.UI_HERO_SKILL_INFO_PANEL, itemConf.HeroId);
         }
