@@ -117,7 +117,7 @@ public class SevenDaysActivePage : BasePage
     {
         foreach (var info in SevenDaysActiveProxy.Instance.SevenDaysInfo.st)
         {
-            if (info.status == 1)
+            if (info.status == SevenDaysRewardState.GET)
             {
                 // info.day is 1-based and GroupList is 0-based, hence the -1.
                 var btnGo = buttonGroup.GroupList[(int)info.day - 1].gameObject;
@@ -148,7 +148,7 @@ public class SevenDaysActivePage : BasePage
         foreach (var info in SevenDaysActiveProxy.Instance.SevenDaysInfo.st)
         {
             // The red point stays while the just-claimed day still has any entry with status 1.
-            if(info.day == SevenDaysActiveProxy.Instance.SevenDaysRwdModel.day && info.status == 1)
+            if(info.day == SevenDaysActiveProxy.Instance.SevenDaysRwdModel.day && info.status == SevenDaysRewardState.GET)
             {
                 return;
             }
