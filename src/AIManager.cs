@@ -132,7 +132,7 @@ public class AIManager {
 
     //开始战斗    
     public static void Start(AIGroupInfo groupInfo_1, AIGroupInfo groupInfo_2, int enemyType = 1, int maxRound = 10) {
-        int compCount = (int)BattleSetInfoFromService.CompCount;
+        int compCount = BattleSetInfoFromService.CompCount;
         Clear();
         _isFighting = true;
 
@@ -1266,7 +1266,7 @@ public class AIManager {
                 _totalCombo = _totalCombo + queueInfo.SkillInfo.SkillConf.ComboCount;
                 _altogetherCombo = _altogetherCombo + queueInfo.SkillInfo.SkillConf.ComboCount;
             }
-            _altogetherCombo = (int)System.Math.Min(_altogetherCombo, MAX_COMBO);
+            _altogetherCombo = System.Math.Min(_altogetherCombo, MAX_COMBO);
         } else {
             _addCombo = 0;
             _totalCombo = 0;

@@ -192,7 +192,7 @@ public class ActiveItem : MonoBehaviour
 
                 // Below the opening level the item is masked and only the level hint stays
                 // visible.
-                if ((long)Global.ActorInfo.Level < int.Parse(itemInfo.Conf.constraint.Split('-')[1]))   //玩家等级小于配置等级
+                if (Global.ActorInfo.Level < int.Parse(itemInfo.Conf.constraint.Split('-')[1]))   //玩家等级小于配置等级
                 {
                     mask.gameObject.SetActive(true);
                     openLevel.gameObject.SetActive(true);

@@ -563,7 +563,7 @@ public class ActorInfoPanel : AppModule
         }
         else
         {
-            conf = SingletonInstance<ConfigManager>.Instance.GetLocationConf((int)data.id);
+            conf = SingletonInstance<ConfigManager>.Instance.GetLocationConf(data.id);
         }
         locationAreaName1.Value = conf.area1;
         locationAreaName2.Value = conf.area2;

@@ -36,7 +36,7 @@ public class AppOpenTips : MonoBehaviour
 
         if (currentAppOpenTipsConf != null)
         {
-			TextureLoader.Load(AssetUtil.GetItemIconUrl((int)currentAppOpenTipsConf.resId), OnLoad);
+			TextureLoader.Load(AssetUtil.GetItemIconUrl(currentAppOpenTipsConf.resId), OnLoad);
             appName.text = currentAppOpenTipsConf.name;
             // The "$num" placeholder becomes the unlock level; for example, 30 fills in as "30".
             string tips = LanguageXml.GetLanguage("$num级开放");

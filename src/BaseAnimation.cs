@@ -261,7 +261,7 @@ public class BaseAnimation : MonoBehaviour {
 	private void HideEffectList (Dictionary<int, GameObject> effectList) {
 		Dictionary<int, GameObject>.ValueCollection values = effectList.Values;
 		foreach (GameObject e in values) {
-			GameObject effect = e as GameObject;
+			GameObject effect = e;
 			
 			if (effect != null) {
 				AutoDispose autoDispose = effect.GetComponent<AutoDispose>();
@@ -282,7 +282,7 @@ public class BaseAnimation : MonoBehaviour {
 	public void ShowAllEffect() {
 		Dictionary<int, GameObject>.ValueCollection values = effectList.Values;
 		foreach (GameObject e in values) {
-			GameObject effect = e as GameObject;
+			GameObject effect = e;
 			
 			if (effect) {
 				effect.SetActive (true);

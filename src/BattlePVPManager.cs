@@ -794,9 +794,9 @@ public class BattlePVPManager
 	{
 		// Any camp other than ours, including 0, counts as the enemy team.
 		if (camp == _selfCamp) {
-			return (int)BattleTeamType.MY_TEAM;
+			return BattleTeamType.MY_TEAM;
 		} else {
-			return (int)BattleTeamType.ENEMY_TEAM;
+			return BattleTeamType.ENEMY_TEAM;
 		}
 	}
 
@@ -1036,7 +1036,7 @@ public class BattlePVPManager
 				rebornHeroInfoList.Add(battleRebornHeroInfo);
 
 				// The stored hero entry at this camp and position is replaced by the reborn hero.
-				BattleHeroInfo clearInfo = GetBattleHeroInfoByCampAndPos((int)battleHeroInfo.camp, (int)battleHeroInfo.Index);
+				BattleHeroInfo clearInfo = GetBattleHeroInfoByCampAndPos(battleHeroInfo.camp, battleHeroInfo.Index);
 				int clearIndex = _battleHeroInfoList != null ? _battleHeroInfoList.IndexOf(clearInfo) : -1;
 				if (clearIndex >= 0) {
 					_battleHeroInfoList[clearIndex] = battleHeroInfo.Clone;

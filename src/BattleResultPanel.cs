@@ -791,7 +791,7 @@ class UIGridRoleItem : MonoBehaviour
             {
                 // The fill is the fraction of the current level already earned. For example,
                 // ExpCurrent 30 of Exp 120 gives 0.25.
-                expBar.value = (float)heroInfo.ExpCurrent * 1.0f / (float)heroInfo.Exp * 1.0f;
+                expBar.value = heroInfo.ExpCurrent * 1.0f / heroInfo.Exp * 1.0f;
                 // Shows the level-up mark only when this hero's config id is in the flag map with
                 // the value true.
                 foreach (uint i in heroFlag.Keys)

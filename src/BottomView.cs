@@ -167,7 +167,7 @@ public class BottomView
     /// </summary>
     private void OnClose(GameObject go)
     {
-        if (BattleAIManager.fubenID != Global.defaultGuideMap && (long)Global.ActorInfo.Level < Global.finishGuideLevel)
+        if (BattleAIManager.fubenID != Global.defaultGuideMap && Global.ActorInfo.Level < Global.finishGuideLevel)
         {
             PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("达到10级后再行操作！"), 1.5f);
             return;
@@ -310,7 +310,7 @@ public class BottomView
         if (!float.IsNaN(rate))
         {
             chakelaProgressBar.value = rate;
-            chakelaTxt.text = currentChakela + " / " + (int)100;
+            chakelaTxt.text = currentChakela + " / " + 100;
             rate = Mathf.Max(rate, 0.0001f);
             foreach (FightSkillGrid item in fightSkillGrids)
             {

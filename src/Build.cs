@@ -832,7 +832,7 @@ public class Build : BaseMapObject
             }
             else
             {
-                int fubenId = (int)data.result;
+                int fubenId = data.result;
                 FubenConf fuben = SingletonInstance<ConfigManager>.Instance.fubenMap[fubenId];
                 SetTimeout.Start(() =>
                 {
