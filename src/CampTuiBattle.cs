@@ -458,14 +458,14 @@ public class CampTuiBattle : AppModule
         {
             label_ScoreLeft.text = wlm_score.ToString();
             label_ScoreRight.text = erg_score.ToString();
-            sprite_ScrollLeft.fillAmount = (ratio = (float)wlm_score / total);
+            sprite_ScrollLeft.fillAmount = (ratio = wlm_score / total);
             sprite_ScrollRight.fillAmount = 1f - sprite_ScrollLeft.fillAmount;
         }
         else
         {
             label_ScoreLeft.text = erg_score.ToString();
             label_ScoreRight.text = wlm_score.ToString();
-            sprite_ScrollLeft.fillAmount = (ratio = (float)erg_score / total);
+            sprite_ScrollLeft.fillAmount = (ratio = erg_score / total);
             sprite_ScrollRight.fillAmount = 1f - sprite_ScrollLeft.fillAmount;
         }
         // When both scores are 0, the ratio is 0/0 = NaN and fails both comparisons, so the scroll

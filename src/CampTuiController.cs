@@ -930,7 +930,7 @@ public class CampTuiController
         if (!AppOpenManager.Contains(AppOpenCheck.CAMPTUI))
         {
             PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("需要玩家") +
-                SingletonInstance<ConfigManager>.Instance.appOpenConfMap[((int)AppOpenCheck.CAMPTUI)].conditionList[0].value +
+                SingletonInstance<ConfigManager>.Instance.appOpenConfMap[AppOpenCheck.CAMPTUI].conditionList[0].value +
                 LanguageXml.GetLanguage("级才可以进入"), 1.5f);
 
             return;

@@ -163,7 +163,7 @@ public class CampTuiSingUp : AppModule
         // State and remaining time are stored on the controller and here so the countdown can
         // later advance the state without a new reply.
         CampTuiController.state = (int)data.status;
-        battleTime = (float)data.left_time;
+        battleTime = data.left_time;
 
         // status picks the phase: 1 is before the battle, 2 and 3 are running, 0, 4 and 5 are
         // closed; any other value leaves the labels and timer untouched.

@@ -66,7 +66,7 @@ public class CangBaotuManager
     {
         SocketManager.RemoveCmdListener(6698u, onCmd6698);
         SocketEvent se = obj as SocketEvent;
-        ByteArray ba = se.Data as ByteArray;
+        ByteArray ba = se.Data;
 
         // Four uints are read in this fixed order and cast to int. The order must match the server
         // reply.

@@ -53,7 +53,7 @@ public class ChaseItem : MonoBehaviour
 		// A map id of 0 means the target cannot be located; the chase target is then reset to 0.
 		if (sc.mapid > 0) {
 			ActiveManager.Instance.ChaseUserID = info.charid;
-			PlayerManager.Instance.SeekPlayer ((int)sc.mapid, new Vector3 (sc.posx, sc.posy, sc.posz), info.charid);
+			PlayerManager.Instance.SeekPlayer (sc.mapid, new Vector3 (sc.posx, sc.posy, sc.posz), info.charid);
 		} else {
 			ActiveManager.Instance.ChaseUserID = 0;
 			PopGetItem.ShowSimplePop (LanguageXml.GetLanguage ("此人已逃跑"), 1.5f);

@@ -188,8 +188,8 @@ public class ChatInToolBar : MonoBehaviour
     {
         // In battle, arena, guild war, camp or faction battle, the chat is shown with extra flags
         // instead of the default call.
-        if (SceneManager.Instance.SceneType == SceneEnum.BATTLE || SceneManager.Instance.ProcessType == (int)SCENE_PLAY_TYPE.ARENA
-		    || SceneManager.Instance.ProcessType == (int)SCENE_PLAY_TYPE.GVG || CampTuiController.isCamp || FactionBattleManager.primary != null)
+        if (SceneManager.Instance.SceneType == SceneEnum.BATTLE || SceneManager.Instance.ProcessType == SCENE_PLAY_TYPE.ARENA
+		    || SceneManager.Instance.ProcessType == SCENE_PLAY_TYPE.GVG || CampTuiController.isCamp || FactionBattleManager.primary != null)
         {
             ModuleManager.Show(ModuleEnum.UI_CHAT, null, false, false, true); 
         }
@@ -203,8 +203,8 @@ public class ChatInToolBar : MonoBehaviour
     private void OnChatSettingClick(GameObject obj)
     {
         GuideUtils.UpdateGuideInfo(obj);
-        if (SceneManager.Instance.SceneType == SceneEnum.BATTLE || SceneManager.Instance.ProcessType == (int)SCENE_PLAY_TYPE.ARENA
-            || SceneManager.Instance.ProcessType == (int)SCENE_PLAY_TYPE.GVG || CampTuiController.isCamp || FactionBattleManager.primary != null)
+        if (SceneManager.Instance.SceneType == SceneEnum.BATTLE || SceneManager.Instance.ProcessType == SCENE_PLAY_TYPE.ARENA
+            || SceneManager.Instance.ProcessType == SCENE_PLAY_TYPE.GVG || CampTuiController.isCamp || FactionBattleManager.primary != null)
         {
             ModuleManager.Show(ModuleEnum.UI_CHAT_SETTING_PANEL, null, false, false, true);
         }
@@ -216,8 +216,8 @@ public class ChatInToolBar : MonoBehaviour
 
     private void onPaopaoClick(GameObject obj)
     {
-        if (SceneManager.Instance.SceneType == SceneEnum.BATTLE || SceneManager.Instance.ProcessType == (int)SCENE_PLAY_TYPE.ARENA
-            || SceneManager.Instance.ProcessType == (int)SCENE_PLAY_TYPE.GVG || CampTuiController.isCamp || FactionBattleManager.primary != null)
+        if (SceneManager.Instance.SceneType == SceneEnum.BATTLE || SceneManager.Instance.ProcessType == SCENE_PLAY_TYPE.ARENA
+            || SceneManager.Instance.ProcessType == SCENE_PLAY_TYPE.GVG || CampTuiController.isCamp || FactionBattleManager.primary != null)
         {
             ModuleManager.Show(ModuleEnum.UI_PAOPAO_BOX, null, false, false, true);
         }

@@ -127,7 +127,7 @@ public class ChatInToolbarLabel
     private void ClickHandler(GameObject obj)
     {
         Debug.Log(Info.channel + "  " + Info.userID);
-        if (SceneManager.Instance.SceneType == SceneEnum.BATTLE || SceneManager.Instance.ProcessType == (int)SCENE_PLAY_TYPE.ARENA
+        if (SceneManager.Instance.SceneType == SceneEnum.BATTLE || SceneManager.Instance.ProcessType == SCENE_PLAY_TYPE.ARENA
             || CampTuiController.isCamp || FactionBattleManager.primary != null)
         {
             ModuleManager.Show(ModuleEnum.UI_CHAT, _info, false, false, true);

@@ -211,7 +211,7 @@ public class ChatMessageItem : MonoBehaviour
 				// floor, the plain one otherwise. With no floor, both badge labels are cleared.
 				if (info.floor > 0)
 				{
-					if (ConfigManager.Instance.GetIsReardFloor((int)info.floor))
+					if (ConfigManager.Instance.GetIsReardFloor(info.floor))
 					{
 						FloorSprite.gameObject.SetActive(false);
 						FloorSprite2.gameObject.SetActive(true);

@@ -444,7 +444,7 @@ public class ChatPanel : AppModule
         Cmd_6102 cmd = new Cmd_6102(Ev.Data);
         // Only messages for the shown channel refresh it; a message from this player also unlocks
         // the view so it scrolls to the newest.
-        if ((long)cmd.Channel == (long)this.channel)
+        if (cmd.Channel == (long)this.channel)
         {
             if (cmd.UserID == Global.ActorInfo.UserID)
             {

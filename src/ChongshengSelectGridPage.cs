@@ -148,7 +148,7 @@ public class ChongshengSelectGridPage:MonoBehaviour{
             p=pointGroup.transform.Find("0").gameObject;
             pointList.Add(p);
         }
-        p=(GameObject)pointList[0];
+        p=pointList[0];
         GameObject o=null;
         while (pointList.Count < totalPage) {
             o=(GameObject)Instantiate(p);
@@ -160,9 +160,9 @@ public class ChongshengSelectGridPage:MonoBehaviour{
         pointGroup.Reposition();
         for(int i=0;i< pointList.Count;i++){
             if(currentPage!=i){
-                ((GameObject)pointList[i]).GetComponent<UISprite>().enabled=false;
+                pointList[i].GetComponent<UISprite>().enabled=false;
             }else{
-                ((GameObject)pointList[i]).GetComponent<UISprite>().enabled = true;
+                pointList[i].GetComponent<UISprite>().enabled = true;
             }
         }
     }

@@ -420,7 +420,7 @@ public class QualifyEnomyInfo
         if (data != null)
         {
             // The type is a single byte, followed by a 32-bit position and a 64-bit player id.
-            type = (uint)data.ReadUnsignedByte();
+            type = data.ReadUnsignedByte();
             pos = data.ReadUnsignedInt();
             playerid = data.ReadUnsignedLong();
         }
