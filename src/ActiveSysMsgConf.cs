@@ -18,25 +18,25 @@ public class ActiveSysMsgConf
 		binayUtil.readUnsignedInt (out id);
 		binayUtil.readUTFBytes (out name, 20);
 		binayUtil.readUTFBytes (out title, 100);
-		string str1;
-		binayUtil.readUTFBytes (out str1, 100);
+		string littleTitleStr;
+		binayUtil.readUTFBytes (out littleTitleStr, 100);
 		// Subtitles are split on '|'. Empty text still yields one empty entry.
-		string[] array1 = str1.Split ('|');
+		string[] littleTitleParts = littleTitleStr.Split ('|');
 		littleTitle = new List<string>();
-		foreach(var item in array1)
+		foreach(var item in littleTitleParts)
 		{
 			littleTitle.Add(item);
 		}
-		string str2;
-		binayUtil.readUTFBytes (out str2, 2400);
+		string contentStr;
+		binayUtil.readUTFBytes (out contentStr, 2400);
 		// Content is split into sections on '|' and into lines on '#', keyed by section index. For
 		// example "a#b|c" gives {0:[a,b], 1:[c]}.
-		string[] array2 = str2.Split ('|');
+		string[] sections = contentStr.Split ('|');
 		content = new Dictionary<int, List<string>>();
 		int index = 0;
 		
 		
-		foreach(var item in array2)
+		foreach(var item in sections)
 		{
 			string[] contentArry = item.Split('#');
 			

@@ -122,14 +122,14 @@ public class ActiveTipsPanel : AppModule
 	{
 		if (t.Length > 1)
 		{
-			List<List<int>> list = new List<List<int>>();
+			List<List<int>> ranges = new List<List<int>>();
 			for (int i = 0; i < t.Split(new char[]
 			{
 				';'
 			}).Length; i++)
 			{
-				List<int> list2 = new List<int>();
-				string text = t.Split(new char[]
+				List<int> range = new List<int>();
+				string startText = t.Split(new char[]
 				{
 					';'
 				})[i].Split(new char[]
@@ -137,24 +137,24 @@ public class ActiveTipsPanel : AppModule
 					'-'
 				})[0];
 				// Every segment must contain '-', otherwise indexing [1] throws.
-				string time = t.Split(new char[]
+				string endText = t.Split(new char[]
 				{
 					';'
 				})[i].Split(new char[]
 				{
 					'-'
 				})[1];
-				int item = this.string2Num(text);
-				int item2 = this.string2Num(time);
-				list2.Add(item);
-				list2.Add(item2);
-				list.Add(list2);
+				int startSeconds = this.string2Num(startText);
+				int endSeconds = this.string2Num(endText);
+				range.Add(startSeconds);
+				range.Add(endSeconds);
+				ranges.Add(range);
 			}
 			// Seconds since midnight, comparable with string2Num, e.g. 10:30 gives 37800.
-			int num = (int)TimeManager.Date.TimeOfDay.TotalSeconds;
-			for (int j = 0; j < list.Count; j++)
+			int nowSeconds = (int)TimeManager.Date.TimeOfDay.TotalSeconds;
+			for (int j = 0; j < ranges.Count; j++)
 			{
-				if (num >= list[j][0] && num <= list[j][1])
+				if (nowSeconds >= ranges[j][0] && nowSeconds <= ranges[j][1])
 				{
 					return t.Split(new char[]
 					{
@@ -162,9 +162,9 @@ public class ActiveTipsPanel : AppModule
 					})[j];
 				}
 			}
-			for (int k = 0; k < list.Count; k++)
+			for (int k = 0; k < ranges.Count; k++)
 			{
-				if (num < list[k][1])
+				if (nowSeconds < ranges[k][1])
 				{
 					return t.Split(new char[]
 					{
@@ -188,15 +188,15 @@ public class ActiveTipsPanel : AppModule
 	{
 		if (time.IndexOf(':') != -1)
 		{
-			int num = int.Parse(time.Split(new char[]
+			int hours = int.Parse(time.Split(new char[]
 			{
 				':'
 			})[0]);
-			int num2 = int.Parse(time.Split(new char[]
+			int minutes = int.Parse(time.Split(new char[]
 			{
 				':'
 			})[1]);
-			return num * 3600 + num2 * 60;
+			return hours * 3600 + minutes * 60;
 		}
 		return 0;
 	}
@@ -208,7 +208,7 @@ public class ActiveTipsPanel : AppModule
 	private void showReward()
 	{
 		string rewards = this.conf.rewards;
-		string[] array = rewards.Split(new char[]
+		string[] rewardEntries = rewards.Split(new char[]
 		{
 			';'
 		});
@@ -217,17 +217,17 @@ public class ActiveTipsPanel : AppModule
 			reward.gameObject.SetActive(false);
 		}
 		// At most four rewards fit; a fifth ';' segment would index past rewardList and throw.
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < rewardEntries.Length; i++)
 		{
 			// Copied per iteration so each async texture callback fills its own slot.
 			int newI = i;
 			this.rewardList[newI].gameObject.SetActive(true);
 			// Each reward entry is "itemId-..." and only the id before '-' is used for the icon.
-			int num = int.Parse(array[newI].Split(new char[]
+			int itemId = int.Parse(rewardEntries[newI].Split(new char[]
 			{
 				'-'
 			})[0]);
-			TextureLoader.Load(AssetUtil.GetItemIconUrl(num), delegate(Texture2D texture)
+			TextureLoader.Load(AssetUtil.GetItemIconUrl(itemId), delegate(Texture2D texture)
 			{
 				if (texture != null && this.rewardList[newI].Find("Texture") != null)
 				{

@@ -136,23 +136,23 @@ public class ActorInfoPanel : AppModule
         closeQuickFightBtn = transform.Find("shezhi/kuaisuzhandou/quickFightClose").gameObject;
 
 
-        GameObject go = transform.Find("shezhi/xitong/homeBtn").gameObject;
-        GameObject go1 = transform.Find("shezhi/xitong/fbBtn").gameObject;
-        GameObject go2 = transform.Find("shezhi/xitong/bahaBtn").gameObject;
-        GameObject go3 = transform.Find("shezhi/xitong/kefuBtn").gameObject;
+        GameObject homeBtn = transform.Find("shezhi/xitong/homeBtn").gameObject;
+        GameObject fbBtn = transform.Find("shezhi/xitong/fbBtn").gameObject;
+        GameObject bahaBtn = transform.Find("shezhi/xitong/bahaBtn").gameObject;
+        GameObject kefuBtn = transform.Find("shezhi/xitong/kefuBtn").gameObject;
 
         if (Global.isOpenVip == false)
         {
-            go.SetActive(false);
-            go1.SetActive(false);
-            go2.SetActive(false);
-            go3.SetActive(false);
+            homeBtn.SetActive(false);
+            fbBtn.SetActive(false);
+            bahaBtn.SetActive(false);
+            kefuBtn.SetActive(false);
         }
 
-        UIEventListener.Get(go).onClick = OnHomeURL;
-        UIEventListener.Get(go1).onClick = OnFbURL;
-        UIEventListener.Get(go2).onClick = OnBahaURL;
-        UIEventListener.Get(go3).onClick = OnKefuURL;
+        UIEventListener.Get(homeBtn).onClick = OnHomeURL;
+        UIEventListener.Get(fbBtn).onClick = OnFbURL;
+        UIEventListener.Get(bahaBtn).onClick = OnBahaURL;
+        UIEventListener.Get(kefuBtn).onClick = OnKefuURL;
         UIEventListener.Get(transform.Find("shezhi/shengyin/musiceSprite").gameObject).onClick = OnMusiceIsOpen;
         UIEventListener.Get(transform.Find("shezhi/shengyin/soundSprite").gameObject).onClick = OnSoundIsOpen;
         UIEventListener.Get(transform.Find("shezhi/pingbiqipao/paopaokaiguan").gameObject).onClick = OnPaoIsShow;

@@ -941,26 +941,26 @@ public class BattleScene : Scene
 	{
 		if (buffAttackList != null)
 		{
-			foreach(BattleBuffAttackInfo item in buffAttackList)
+			foreach(BattleBuffAttackInfo buffAttack in buffAttackList)
 			{
-				BattleHeroSimpleInfo heroInfo = item.HeroInfo;
+				BattleHeroSimpleInfo heroInfo = buffAttack.HeroInfo;
 				ActionAnimation action = GetAction(heroInfo.Index - 1, heroInfo.TeamID);
 
 				if(action != null)
 				{
-					foreach(BattleSingleBuffAttackInfo item2 in item.AttackList)
+					foreach(BattleSingleBuffAttackInfo buffHit in buffAttack.AttackList)
 					{
                         // For each buff hit, max hp is set, the change is shown (AttackType 1 as
                         // given, otherwise negated), and only then is hp set to the server's
                         // current value.
                         action.MaxHp = heroInfo.BloodTotal;
-                        if (item2.AttackType == 1)
+                        if (buffHit.AttackType == 1)
                         {
-							action.ShowBuffHpChange(item2.BloodChange, true, item2.BuffID);
+							action.ShowBuffHpChange(buffHit.BloodChange, true, buffHit.BuffID);
                         }
                         else
                         { 
-							action.ShowBuffHpChange(-item2.BloodChange, true, item2.BuffID);
+							action.ShowBuffHpChange(-buffHit.BloodChange, true, buffHit.BuffID);
                         }
 
                         if (action.IsDead)
@@ -970,7 +970,7 @@ public class BattleScene : Scene
 
 						action.CheckBuffBeAttackEffect();
 
-						action.Hp = item2.BloodCurrent;
+						action.Hp = buffHit.BloodCurrent;
 					}
 				}
 			}

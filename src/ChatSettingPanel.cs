@@ -201,24 +201,24 @@ public class ChatSettingPanel : AppModule{
 		SocketManager.RemoveCmdListener(6111, onChannelState);
         // The "0|1" prefix fills slots 0 and 1, so the written string lines up with the indices
         // that CheckLocalCache reads.
-        String str = "0|1";
-        String str2 = "0|1";
+        String channelStates = "0|1";
+        String voiceStates = "0|1";
         for (int i = 2; i <= 6; i++)
         {
             GameObject gameObjectControl = transform.Find("Panel/ChannelGrid/box_" + i).gameObject;
             ChatCheckBox checkBoxControl = gameObjectControl.GetComponent<ChatCheckBox>();
-            String str1 = checkBoxControl.Selected ? "1" : "0";
-            str = str + "|" + str1;
+            String boxState = checkBoxControl.Selected ? "1" : "0";
+            channelStates = channelStates + "|" + boxState;
 			ChatSettingManager.Instance.SetChannelState(i, checkBoxControl.Selected);
 
             gameObjectControl = transform.Find("Panel/VoiceGrid/box_" + i).gameObject;
             checkBoxControl = gameObjectControl.GetComponent<ChatCheckBox>();
-            str1 = checkBoxControl.Selected ? "1" : "0";
-            str2 = str2 + "|" + str1;
+            boxState = checkBoxControl.Selected ? "1" : "0";
+            voiceStates = voiceStates + "|" + boxState;
 			ChatSettingManager.Instance.SetVoiceState(i, checkBoxControl.Selected);
         }
-        PlayerPrefs.SetString(LOCAL_CHAT_CHANNEL, str);
-        PlayerPrefs.SetString(LOCAL_VOICE_CHANNEL, str2);
+        PlayerPrefs.SetString(LOCAL_CHAT_CHANNEL, channelStates);
+        PlayerPrefs.SetString(LOCAL_VOICE_CHANNEL, voiceStates);
 
         GameObject gameObjectControl2 = transform.Find("Panel/OtherGrid/box_0").gameObject;
         ChatCheckBox checkBoxControl2 = gameObjectControl2.GetComponent<ChatCheckBox>();

@@ -48,8 +48,8 @@ public class ChongshengPage : MonoBehaviour
 		ProtoManager.RemoveMsgListener<stRetHeroRelifeRew_SC>(new Action<BaseEvent>(this.onGetHeroRelifeRew));
 		// ret 0 is success; 1, 2 and 3 each map to a refusal message, and any other value shows
 		// nothing but still clears the selection.
-		bool flag = data.ret == 0u;
-		if (flag)
+		bool succeeded = data.ret == 0u;
+		if (succeeded)
 		{
 			LianhuaChongshengModel lianhuaChongshengModel = new LianhuaChongshengModel();
 			lianhuaChongshengModel.glod = (int)data.diamond;
@@ -71,22 +71,22 @@ public class ChongshengPage : MonoBehaviour
 		}
 		else
 		{
-			bool flag2 = data.ret == 1u;
-			if (flag2)
+			bool isLeadHero = data.ret == 1u;
+			if (isLeadHero)
 			{
 				PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("主角不能重生"), 1.5f);
 			}
 			else
 			{
-				bool flag3 = data.ret == 2u;
-				if (flag3)
+				bool isInLineup = data.ret == 2u;
+				if (isInLineup)
 				{
 					PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("上阵侠客不能重生"), 1.5f);
 				}
 				else
 				{
-					bool flag4 = data.ret == 3u;
-					if (flag4)
+					bool isUntrained = data.ret == 3u;
+					if (isUntrained)
 					{
 						PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("未培养侠客不能重生"), 1.5f);
 					}
@@ -107,8 +107,8 @@ public class ChongshengPage : MonoBehaviour
 	{
 		this.heroGrid.Info = heroInfo;
 		this.heroGrid.IsShowName = true;
-		bool flag = heroInfo == null;
-		if (flag)
+		bool noHero = heroInfo == null;
+		if (noHero)
 		{
 			this.chongshengBtn.gameObject.SetActive(false);
 			this.addBtn.gameObject.SetActive(true);
