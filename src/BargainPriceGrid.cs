@@ -104,12 +104,12 @@ public class BargainPriceGrid : DailyOnlineGiftGrid
 		this.itemCount = 1;
 		this.isShowCount = false;
 		base.CreateItemGrid();
-		using (System.Collections.Generic.List<ItemGrid>.Enumerator enumerator = this.itemGridList.GetEnumerator())
+		using (System.Collections.Generic.List<ItemGrid>.Enumerator gridEnumerator = this.itemGridList.GetEnumerator())
 		{
-			while (enumerator.MoveNext())
+			while (gridEnumerator.MoveNext())
 			{
-				ItemGrid current = enumerator.Current;
-				current.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
+				ItemGrid itemGrid = gridEnumerator.Current;
+				itemGrid.transform.localScale = new Vector3(0.9f, 0.9f, 0.9f);
 			}
 		}
 	}

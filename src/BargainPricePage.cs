@@ -46,18 +46,18 @@ public class BargainPricePage : DailyOnlineGiftPage
 			Main.Instance.StartLoad("BargainPriceGrid", delegate(GameObject obj, string type)
 			{
 				obj.transform.parent = this.transform;
-				UIGrid component = this.transform.Find("listGrid").GetComponent<UIGrid>();
+				UIGrid listGrid = this.transform.Find("listGrid").GetComponent<UIGrid>();
 				// Grids are built in dictionary order, so state_list must arrive in that same
 				// order.
-				using (Dictionary<int, BargainPriceModel>.Enumerator enumerator = SingletonInstance<HolidayXml>.Instance.bargainPriceDic.GetEnumerator())
+				using (Dictionary<int, BargainPriceModel>.Enumerator modelEnumerator = SingletonInstance<HolidayXml>.Instance.bargainPriceDic.GetEnumerator())
 				{
-					while (enumerator.MoveNext())
+					while (modelEnumerator.MoveNext())
 					{
-						KeyValuePair<int, BargainPriceModel> current = enumerator.Current;
-						GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(obj);
-						component.AddChild(gameObject.transform);
-						BargainPriceGrid bargainPriceGrid = gameObject.AddComponent<BargainPriceGrid>();
-						bargainPriceGrid.Data = new DayRechargeState((uint)current.Key, 0);
+						KeyValuePair<int, BargainPriceModel> modelEntry = modelEnumerator.Current;
+						GameObject gridObject = (GameObject)UnityEngine.Object.Instantiate(obj);
+						listGrid.AddChild(gridObject.transform);
+						BargainPriceGrid bargainPriceGrid = gridObject.AddComponent<BargainPriceGrid>();
+						bargainPriceGrid.Data = new DayRechargeState((uint)modelEntry.Key, 0);
 						bargainPriceGrid.ButtonState = (int)stRetHolidayAct_SC.state_list[i];
 						this.gridList.Add(bargainPriceGrid);
 						i++;
@@ -84,16 +84,16 @@ public class BargainPricePage : DailyOnlineGiftPage
 	{
 		VipBuyPanel.Dispose();
 		stRetHolidayActAw_SC stRetHolidayActAw_SC = ((ProtoEvent)be).GetData<stRetHolidayActAw_SC>();
-		using (List<BargainPriceGrid>.Enumerator enumerator = this.gridList.GetEnumerator())
+		using (List<BargainPriceGrid>.Enumerator gridEnumerator = this.gridList.GetEnumerator())
 		{
-			while (enumerator.MoveNext())
+			while (gridEnumerator.MoveNext())
 			{
-				BargainPriceGrid current = enumerator.Current;
-				if (current.Data.rechargeYb == stRetHolidayActAw_SC.value)
+				BargainPriceGrid grid = gridEnumerator.Current;
+				if (grid.Data.rechargeYb == stRetHolidayActAw_SC.value)
 				{
 					// The difference between the old and new purchase counts is the number just
 					// bought, used as the shown quantity.
-					int count = Math.Abs(current.ButtonState - (int)stRetHolidayActAw_SC.count);
+					int count = Math.Abs(grid.ButtonState - (int)stRetHolidayActAw_SC.count);
 					List<ItemInfo> itemList = SingletonInstance<HolidayXml>.Instance.bargainPriceDic[(int)stRetHolidayActAw_SC.value].itemList;
 					// The daily model awards only today's item; other models award every item in
 					// the list.
@@ -107,18 +107,18 @@ public class BargainPricePage : DailyOnlineGiftPage
 					else
 					{
 						List<ItemInfo> shownList = new List<ItemInfo>();
-						using (List<ItemInfo>.Enumerator enumerator2 = itemList.GetEnumerator())
+						using (List<ItemInfo>.Enumerator itemEnumerator = itemList.GetEnumerator())
 						{
-							while (enumerator2.MoveNext())
+							while (itemEnumerator.MoveNext())
 							{
-								shownList.Add(new ItemInfo(enumerator2.Current.ID, count));
+								shownList.Add(new ItemInfo(itemEnumerator.Current.ID, count));
 							}
 						}
 						ItemAlert.Show(shownList);
 					}
 					// Server count becomes the new bought count, which also refreshes remaining
 					// stock.
-					current.ButtonState = (int)stRetHolidayActAw_SC.count;
+					grid.ButtonState = (int)stRetHolidayActAw_SC.count;
 					break;
 				}
 			}

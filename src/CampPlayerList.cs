@@ -466,29 +466,29 @@ public class CampPlayerList : MonoBehaviour
 			int index2 = 1;
 			// Rows follow dictionary enumeration order, not rank or join order. Each faction is
 			// numbered from 1 on its own.
-			using (Dictionary<ulong, stSceneUserInfo>.KeyCollection.Enumerator enumerator = this.playerDict.Keys.GetEnumerator())
+			using (Dictionary<ulong, stSceneUserInfo>.KeyCollection.Enumerator charIdEnumerator = this.playerDict.Keys.GetEnumerator())
 			{
-				while (enumerator.MoveNext())
+				while (charIdEnumerator.MoveNext())
 				{
-					ulong current = enumerator.Current;
+					ulong charId = charIdEnumerator.Current;
 					if (this.currentPage)
 					{
-						if (this.playerDict[current].camp_id == 1u)
+						if (this.playerDict[charId].camp_id == 1u)
 						{
 							CampPlayerName campPlayerNameItem = CampPlayerName.GetCampPlayerNameItem();
 							campPlayerNameItem.Index = index;
-							campPlayerNameItem.UserInfo = this.playerDict[current];
+							campPlayerNameItem.UserInfo = this.playerDict[charId];
 							this.PlayerGrid.AddChild(campPlayerNameItem.transform);
 							UIEventListener.Get(campPlayerNameItem.gameObject).onClick = new UIEventListener.VoidDelegate(this.onClickPlayer);
 							NguiUtil.BringToTop(this.ScrollView.gameObject, campPlayerNameItem.gameObject);
 							index++;
 						}
 					}
-					else if (this.playerDict[current].camp_id == 2u)
+					else if (this.playerDict[charId].camp_id == 2u)
 					{
 						CampPlayerName campPlayerNameItem2 = CampPlayerName.GetCampPlayerNameItem();
 						campPlayerNameItem2.Index = index2;
-						campPlayerNameItem2.UserInfo = this.playerDict[current];
+						campPlayerNameItem2.UserInfo = this.playerDict[charId];
 						this.PlayerGrid.AddChild(campPlayerNameItem2.transform);
 						UIEventListener.Get(campPlayerNameItem2.gameObject).onClick = new UIEventListener.VoidDelegate(this.onClickPlayer);
 						NguiUtil.BringToTop(this.ScrollView.gameObject, campPlayerNameItem2.gameObject);

@@ -554,12 +554,12 @@ public class CampTuiBattle : AppModule
     {
         // Destroy only removes objects at the end of the frame. The grid's child list is cleared
         // by hand so new rows are not laid out next to the old ones.
-        List<Transform>.Enumerator enumerator = uigrid.GetChildList().GetEnumerator();
+        List<Transform>.Enumerator childEnumerator = uigrid.GetChildList().GetEnumerator();
         {
-            while (enumerator.MoveNext())
+            while (childEnumerator.MoveNext())
             {
-                Transform current = enumerator.Current;
-                UnityEngine.Object.Destroy(current.gameObject);
+                Transform child = childEnumerator.Current;
+                UnityEngine.Object.Destroy(child.gameObject);
             }
         }
         uigrid.GetChildList().Clear();
@@ -676,10 +676,10 @@ public class CampTuiBattle : AppModule
         killObject.transform.parent = base.gameObject.transform;
         killObject.transform.localPosition = new Vector3(0f, 0f, 0f);
         killObject.GetComponent<CampTuiKillScript>().Init(count);
-        TweenRotation component = killObject.GetComponent<TweenRotation>();
+        TweenRotation rotationTween = killObject.GetComponent<TweenRotation>();
         NguiUtil.BringToTop(base.gameObject, killObject);
         // The screen shakes only after the popup's rotation tween finishes.
-        EventDelegate.Add(component.onFinished, delegate
+        EventDelegate.Add(rotationTween.onFinished, delegate
         {
             KillShake();
         });

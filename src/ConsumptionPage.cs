@@ -24,9 +24,9 @@ public class ConsumptionPage : BasePage
 	protected override void Init()
 	{
 		this.gridContents = new List<GameObject>();
-		UIPanel component = this.transform.Find("list/listPanel").gameObject.GetComponent<UIPanel>();
+		UIPanel listPanel = this.transform.Find("list/listPanel").gameObject.GetComponent<UIPanel>();
 		// Depth of two above the parent keeps the clipped list drawn over the page.
-		component.depth = this.parent.gameObject.GetComponent<UIPanel>().depth + 2;
+		listPanel.depth = this.parent.gameObject.GetComponent<UIPanel>().depth + 2;
 		this.titleTxt = this.transform.Find("titleTxt").gameObject.GetComponent<UILabel>();
 		this.consumYbTxt = this.transform.Find("consumYbTxt").gameObject.GetComponent<UILabel>();
 		this.scrollView = this.transform.Find("list/listPanel").gameObject.GetComponent<UIScrollView>();
@@ -50,12 +50,12 @@ public class ConsumptionPage : BasePage
 	public override void Hide()
 	{
 		this.cggList.Clear();
-		using (List<GameObject>.Enumerator enumerator = this.gridContents.GetEnumerator())
+		using (List<GameObject>.Enumerator gridEnumerator = this.gridContents.GetEnumerator())
 		{
-			while (enumerator.MoveNext())
+			while (gridEnumerator.MoveNext())
 			{
-				GameObject current = enumerator.Current;
-				UnityEngine.Object.Destroy(current);
+				GameObject gridContent = gridEnumerator.Current;
+				UnityEngine.Object.Destroy(gridContent);
 			}
 		}
 		this.gridContents.Clear();
@@ -125,19 +125,19 @@ public class ConsumptionPage : BasePage
 			Main.Instance.StartLoad("ConsumptionGiftGrid", delegate(GameObject obj, string str)
 			{
 				obj.transform.parent = this.transform;
-				using (Dictionary<uint, OpenserverModel>.Enumerator enumerator = OpenServerXML.GetConsumeGiftDic().GetEnumerator())
+				using (Dictionary<uint, OpenserverModel>.Enumerator giftEnumerator = OpenServerXML.GetConsumeGiftDic().GetEnumerator())
 				{
-					while (enumerator.MoveNext())
+					while (giftEnumerator.MoveNext())
 					{
-						KeyValuePair<uint, OpenserverModel> current = enumerator.Current;
-						GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(obj);
-						gameObject.AddComponent<UIDragScrollView>().scrollView = this.scrollView;
-						ConsumptionGiftGrid consumptionGiftGrid = gameObject.AddComponent<ConsumptionGiftGrid>();
-						current.Value.state = -1;
-						consumptionGiftGrid.Data = current.Value;
+						KeyValuePair<uint, OpenserverModel> giftEntry = giftEnumerator.Current;
+						GameObject gridObject = (GameObject)UnityEngine.Object.Instantiate(obj);
+						gridObject.AddComponent<UIDragScrollView>().scrollView = this.scrollView;
+						ConsumptionGiftGrid consumptionGiftGrid = gridObject.AddComponent<ConsumptionGiftGrid>();
+						giftEntry.Value.state = -1;
+						consumptionGiftGrid.Data = giftEntry.Value;
 						this.cggList.Add(consumptionGiftGrid);
-						this.gridContents.Add(gameObject);
-						this.listGrid.AddChild(gameObject.transform);
+						this.gridContents.Add(gridObject);
+						this.listGrid.AddChild(gridObject.transform);
 					}
 				}
 				UpdateInfo(retInfo);

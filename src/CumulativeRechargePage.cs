@@ -43,16 +43,16 @@ public class CumulativeRechargePage : DailyRechargePage
 				if (this.isShow)
 				{
 					obj.transform.parent = this.transform;
-					UIGrid component = this.transform.Find("listGrid").GetComponent<UIGrid>();
-					using (Dictionary<int, HoliyDayRechargeModel>.Enumerator enumerator = SingletonInstance<HolidayXml>.Instance.cumulativeRechargeDic.GetEnumerator())
+					UIGrid listGrid = this.transform.Find("listGrid").GetComponent<UIGrid>();
+					using (Dictionary<int, HoliyDayRechargeModel>.Enumerator modelEnumerator = SingletonInstance<HolidayXml>.Instance.cumulativeRechargeDic.GetEnumerator())
 					{
-						while (enumerator.MoveNext())
+						while (modelEnumerator.MoveNext())
 						{
-							KeyValuePair<int, HoliyDayRechargeModel> current = enumerator.Current;
-							GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(obj);
-							component.AddChild(gameObject.transform);
-							CumulativeRechargeGrid cumulativeRechargeGrid = gameObject.AddComponent<CumulativeRechargeGrid>();
-							cumulativeRechargeGrid.Data = new DayRechargeState((uint)current.Key, 0);
+							KeyValuePair<int, HoliyDayRechargeModel> modelEntry = modelEnumerator.Current;
+							GameObject gridObject = (GameObject)UnityEngine.Object.Instantiate(obj);
+							listGrid.AddChild(gridObject.transform);
+							CumulativeRechargeGrid cumulativeRechargeGrid = gridObject.AddComponent<CumulativeRechargeGrid>();
+							cumulativeRechargeGrid.Data = new DayRechargeState((uint)modelEntry.Key, 0);
 							// state_list must follow cumulativeRechargeDic order, one entry per
 							// tier.
 							cumulativeRechargeGrid.ButtonState = (int)stRetHolidayAct_SC.state_list[i];
@@ -78,15 +78,15 @@ public class CumulativeRechargePage : DailyRechargePage
 	{
 		stRetHolidayActAw_SC stRetHolidayActAw_SC = ((ProtoEvent)be).GetData<stRetHolidayActAw_SC>();
 		ItemAlert.Show(SingletonInstance<HolidayXml>.Instance.cumulativeRechargeDic[(int)stRetHolidayActAw_SC.value].itemList);
-		using (List<CumulativeRechargeGrid>.Enumerator enumerator = this.gridList.GetEnumerator())
+		using (List<CumulativeRechargeGrid>.Enumerator gridEnumerator = this.gridList.GetEnumerator())
 		{
-			while (enumerator.MoveNext())
+			while (gridEnumerator.MoveNext())
 			{
-				CumulativeRechargeGrid current = enumerator.Current;
-				if (current.Data.rechargeYb == stRetHolidayActAw_SC.value)
+				CumulativeRechargeGrid grid = gridEnumerator.Current;
+				if (grid.Data.rechargeYb == stRetHolidayActAw_SC.value)
 				{
 					// State 2 marks the tier as claimed after a successful reward reply.
-					current.ButtonState = 2;
+					grid.ButtonState = 2;
 					break;
 				}
 			}
