@@ -509,13 +509,13 @@ public class ActiveItem : MonoBehaviour
                 }
                 break;
             case 116:
-                if (AppOpenManager.Contains(57))
+                if (AppOpenManager.Contains((int)AppType.TEAM_FUBEN))
                 {
                     ModuleManager.Show(ModuleEnum.UI_TEAM_FUBEN_PANEL, null, true, false, true);
                 }
                 else
                 {
-                    PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips(57), 1.5f);
+                    PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips((int)AppType.TEAM_FUBEN), 1.5f);
                 }
                 
                 break;
@@ -527,13 +527,13 @@ public class ActiveItem : MonoBehaviour
                 }
                 else
                 {
-                    if (AppOpenManager.Contains(71))
+                    if (AppOpenManager.Contains((int)AppType.GANG_WAR))
                     {
                         FCDArea.Instance.RequestOpen(FCDArea.CMD.None);
                     }
                     else
                     {
-                        PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips(71), 1.5f);
+                        PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips((int)AppType.GANG_WAR), 1.5f);
                     }
                 }
                 break;

@@ -153,7 +153,7 @@ public class ActiveManager
 
                 stReqCriminalActEnd_CS stReqCriminalActEndCS = new stReqCriminalActEnd_CS();
                 // 104 is ActiveEnum.WantedActive.
-                stReqCriminalActEndCS.act_id = 104;
+                stReqCriminalActEndCS.act_id = (uint)ActiveEnum.WantedActive;
                 ProtoManager.Send(stReqCriminalActEndCS);
 
                 break;
@@ -201,12 +201,12 @@ public class ActiveManager
     public void ApplyWantedActiveInfo(bool isShowUI=false)
     {
         // While feature 42 is not open, nothing is sent and the flag is left unchanged.
-        if (!AppOpenManager.Contains(42))
+        if (!AppOpenManager.Contains((int)AppType.TJ_TASK))
             return;
 
         isShowWantedUI = isShowUI;
         stReqSingleActInfo_CS stReqSingleActInfoCS = new stReqSingleActInfo_CS();
-        stReqSingleActInfoCS.act_id = (uint)104; //通缉令的ID
+        stReqSingleActInfoCS.act_id = (uint)ActiveEnum.WantedActive; //通缉令的ID
         ProtoManager.Send(stReqSingleActInfoCS);
     }
     /// <summary>
