@@ -658,7 +658,7 @@ public class BattleAIManager
         {
             FubenManager.FinishFuben(_fubenID, star, addFubenId, list, BattleRewardCallBack);
         }
-        else if (_enemyType == 17)
+        else if (_enemyType == FightType.TEAM_FUBEN)
         {
             // Type 17 sends its count request before the dungeon finish; both messages go out
             // without waiting for each other.
@@ -696,32 +696,32 @@ public class BattleAIManager
         else if (_enemyType == 7)
         {
             //PVP战斗胜利
-            if (BattlePVPManager.PvpType == 201u)
+            if (BattlePVPManager.PvpType == (uint)PvpTypeEnum.MATCH_RACE)
             {
 
                 PipeisaiController.ShowBattleResult();
             }
-            else if (BattlePVPManager.PvpType == 203u)
+            else if (BattlePVPManager.PvpType == (uint)PvpTypeEnum.CONVOY)
             {
                 GangConvoyManager.Instance.ShowWinResult();
             }
-            else if (BattlePVPManager.PvpType == 204u || BattlePVPManager.PvpType == 202u)
+            else if (BattlePVPManager.PvpType == (uint)PvpTypeEnum.CAMP_WAR || BattlePVPManager.PvpType == (uint)PvpTypeEnum.CAMP)
             {
                 FightManager.Instance.Quit(true);
             }
-            else if (BattlePVPManager.PvpType == 208u)
+            else if (BattlePVPManager.PvpType == (uint)PvpTypeEnum.GANG_WAR)
             {
                 ModuleManager.Show(ModuleEnum.UI_MonsterBattleResult, MonsterBattleResult.BattleResultMode.WIN);
             }
-            else if (BattlePVPManager.PvpType == 102u)
+            else if (BattlePVPManager.PvpType == (uint)PvpTypeEnum.ONLINE_PVE_TEAM_TASK)
             {
                 ModuleManager.Show(ModuleEnum.UI_MonsterBattleResult, MonsterBattleResult.BattleResultMode.WIN);
             }
-            else if (BattlePVPManager.PvpType == 200u)
+            else if (BattlePVPManager.PvpType == (uint)PvpTypeEnum.DEFAULT)
             {
                 ModuleManager.Show(ModuleEnum.UI_MonsterBattleResult, MonsterBattleResult.BattleResultMode.WIN);
             }
-            else if (BattlePVPManager.PvpType == 103u)
+            else if (BattlePVPManager.PvpType == (uint)PvpTypeEnum.ONLINE_PVE_WORLD_BOSS)
             {
                 ModuleManager.Show(ModuleEnum.UI_MonsterBattleResult, MonsterBattleResult.BattleResultMode.WIN);
             }

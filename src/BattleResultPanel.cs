@@ -155,7 +155,7 @@ public class BattleResultPanel : AppModule
         {
             ModuleManager.AddDelayPanel(ModuleEnum.UI_Qualifying);
         }
-        else if (BattlePVPManager.PvpType == 101u)
+        else if (BattlePVPManager.PvpType == (uint)PvpTypeEnum.ONLINE_PVE_TEAM)
         {
             ModuleManager.AddDelayPanel(ModuleEnum.UI_TEAM_FUBEN_PANEL);
         }
@@ -163,7 +163,7 @@ public class BattleResultPanel : AppModule
         {
             ModuleManager.AddDelayPanel(ModuleEnum.UI_PIPEI_FIRST);
         }
-        else if (BattleAIManager.enemyType == 17)
+        else if (BattleAIManager.enemyType == FightType.TEAM_FUBEN)
         {
             ModuleManager.AddDelayPanel(ModuleEnum.UI_TEAM_FUBEN_PANEL);
         }
