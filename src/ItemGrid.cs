@@ -161,7 +161,7 @@ public class ItemGrid : MonoBehaviour{
 		set {
 			// Builds a bare info holding only the ID; its Count is then shown as an empty count
 			// label when it is not above zero.
-			info = new ItemInfo((ByteArray) null);
+			info = new ItemInfo(null);
 			info.ID = value;
 			SetInfo();
 		}

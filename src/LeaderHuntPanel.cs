@@ -160,7 +160,7 @@ public class LeaderHuntPanel : AppModule
             {
                 stAckCampChiefUI.baseid += 1;
             }
-            Avatar.GetAvatar((int)stAckCampChiefUI.baseid, transform.Find("topLeft"), transform.Find("bottomRight"), GetNewAvatar, transform, 180f, true, false, 0f, 0, true);
+            Avatar.GetAvatar(stAckCampChiefUI.baseid, transform.Find("topLeft"), transform.Find("bottomRight"), GetNewAvatar, transform, 180f, true, false, 0f, 0, true);
             labelName.text = stAckCampChiefUI.name + LanguageXml.GetLanguage("（首领）");
         }
 
@@ -193,7 +193,7 @@ public class LeaderHuntPanel : AppModule
         {
             stUpdateCampChief.baseid += 1;
         }
-        Avatar.GetAvatar((int)stUpdateCampChief.baseid, transform.Find("topLeft"), transform.Find("bottomRight"), GetNewAvatar, transform, 180f, true, false, 0f, 0, true);
+        Avatar.GetAvatar(stUpdateCampChief.baseid, transform.Find("topLeft"), transform.Find("bottomRight"), GetNewAvatar, transform, 180f, true, false, 0f, 0, true);
     }
     private void refreshTime()
     {

@@ -88,7 +88,7 @@ public class LevelUpPanel : AppModule
         if (null != Global.ActorInfo)
         {
             // Setting these keys per user turns on the guide prompts in MainMenu.
-            if ((long)Global.ActorInfo.Level == LevelUpPanel.showCampGuidePanelBylv)
+            if (Global.ActorInfo.Level == LevelUpPanel.showCampGuidePanelBylv)
             {
                 MainMenu.isShowTipsGuideByCampPanel = "isShowTipsGuideByCampPanel" + Global.ActorInfo.UserID;
                 MainMenu.isShowTipsGuideByClickCampBtn = "isShowTipsGuideByClickCampBtn" + Global.ActorInfo.UserID;

@@ -82,7 +82,7 @@ public class LianhuaSelectGridPage : MonoBehaviour
 			}
 			// Rounds up, e.g. 13 fragments / 6 = 2.17 -> 3 pages. With no fragments this is 0,
 			// which none of the arrow branches in showPage checks for.
-			this.totalPage = Mathf.CeilToInt((float)this.itemsList.Count / (float)this.maxGridCount);
+			this.totalPage = Mathf.CeilToInt((float)this.itemsList.Count / this.maxGridCount);
 			UIEventListener.Get(this.leftBtn.gameObject).onClick = new UIEventListener.VoidDelegate(this.onClickLeft);
 			UIEventListener.Get(this.rightBtn.gameObject).onClick = new UIEventListener.VoidDelegate(this.onClickRight);
 			this.currentPage = 0;

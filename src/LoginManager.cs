@@ -191,7 +191,7 @@ public class LoginManager
             InitConnect(() =>
             {
                 reonnectCount = 0;
-                SocketManager.Send(30824u, (int)0, (int)1);
+                SocketManager.Send(30824u, 0, 1);
                 SocketManager.AddCmdListener(1640u, OnCmd_1640);
                 SocketManager.Send(1384u, GameID);
             },
@@ -256,7 +256,7 @@ public class LoginManager
         {
             InitConnect(() =>
             {
-                SocketManager.Send(30824u, (int)0, (int)1);
+                SocketManager.Send(30824u, 0, 1);
                 VerifyExe();
             }, () =>
             {

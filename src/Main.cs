@@ -826,7 +826,7 @@ public class Main : MonoBehaviour
         else
         {
             //初始化版本完成.
-            downLoadList = ResmgrNative.Instance.GetNeedDownloadRes(groupsWant) as IList<LocalVersion.ResInfo>;
+            downLoadList = ResmgrNative.Instance.GetNeedDownloadRes(groupsWant);
             totalNeedDownLoadCount = downLoadList.Count;
             currentDownLoadCount = 1;
             loadingBarPanel.UpdateTitle(1, 0);

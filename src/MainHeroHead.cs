@@ -275,7 +275,7 @@ public class MainHeroHead : MonoBehaviour
         tiliLabel.text = Global.ActorInfo.Power.ToString() + "/" + Global.ActorInfo.MaxPower.ToString();
         // The stamina bar is 271 px at full and scales by Power/MaxPower, capped at 271 when Power
         // exceeds MaxPower. For example, 60/120 gives 135.
-        tiliSprite.width = Math.Min(271, (int)((float)Global.ActorInfo.Power / (float)Global.ActorInfo.MaxPower * 271));
+        tiliSprite.width = Math.Min(271, (int)((float)Global.ActorInfo.Power / Global.ActorInfo.MaxPower * 271));
 
         // campId 1 or 2 shows the matching sprite. Any other value shows neither.
         base.transform.Find("topParent/campSprite_1").gameObject.SetActive(Global.ActorInfo.campId == 1);

@@ -282,7 +282,7 @@ public class MainMenu : MonoBehaviour
             {
                 guideInfo = lianhuaBtn.gameObject.AddComponent<GuideInfo>();
             }
-            guideInfo.id = (int)GuideEnum.BtnGuide111;
+            guideInfo.id = GuideEnum.BtnGuide111;
             guideInfo.transform = lianhuaBtn.transform;
         }
 

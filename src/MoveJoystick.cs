@@ -21,7 +21,7 @@ public class MoveJoystick
                 instance = Joystick.GetJoystick();
                 GameObject.DontDestroyOnLoad(instance.gameObject);
             }
-            return (Joystick)instance;
+            return instance;
         }
     }
 

@@ -293,7 +293,7 @@ public class NameAndHp : MonoBehaviour {
         // HP is clamped to [0, MAXHP] before this, so the ratio is in [0, 1] while MAXHP is
         // positive; 0/0 gives NaN and the bar is left unchanged. Example: HP 30, MAXHP 120 gives
         // 0.25.
-        var target = (float)_HP / _MAXHP;
+        var target = _HP / _MAXHP;
         if (!float.IsNaN(target)) {
             var absValue = 3 * (slider.value - target);
             absValue = Mathf.Max(absValue, 0.1f);
@@ -333,7 +333,7 @@ public class NameAndHp : MonoBehaviour {
             hudOffsetMap.Add(HUDEnum.extraBlood, 24f);
             hudGameObjectMap.Add(HUDEnum.extraBlood, extraBlood);
         }
-        var target = (float)_extraHP / _extraMAXHP;
+        var target = _extraHP / _extraMAXHP;
         if (!float.IsNaN(target)) {
             var absValue = 3 * (extraSlider.value - target);
             absValue = Mathf.Max(absValue, 0.1f);

@@ -779,16 +779,16 @@ public class Npc : Role
             if (Global.IsDebug) Debug.Log(LanguageXml.GetLanguage("进入战斗副本") + FubenId);
             if (npcConf.funcType == (int)NpcFuncType.worldBossMonster)
             {
-                BattleAIManager.BattleStart(FubenId, (int)PKType.PVE);
+                BattleAIManager.BattleStart(FubenId, PKType.PVE);
             }
             else
             {
-                BattleAIManager.BattleStart(FubenId, (int)PKType.PVEN);
+                BattleAIManager.BattleStart(FubenId, PKType.PVEN);
             }
         }
         else
         {
-            BattleAIManager.BattleStart(FubenId, (int)PKType.PVE);
+            BattleAIManager.BattleStart(FubenId, PKType.PVE);
         }
     }
 

@@ -163,7 +163,7 @@ public class NpcConf
             string[] arrDilogIdS = dialogIdStr.Split(Split.SPLIT_5);
             foreach (string id in arrDilogIdS)
             {
-                dialogIdList.Add((int)short.Parse(id));
+                dialogIdList.Add(short.Parse(id));
             }
         }
         binayUtil.readUnsignedInt(out warningRange);
@@ -174,7 +174,7 @@ public class NpcConf
             if (signStr != string.Empty) {
                 string[] arrSignIdS = signStr.Split(Split.SPLIT_5);
                 foreach (string id in arrSignIdS) {                       
-                    signList.Add((int)short.Parse(id));
+                    signList.Add(short.Parse(id));
                 }
             }
         }

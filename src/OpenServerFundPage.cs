@@ -549,15 +549,15 @@ public class OpenServerFundPage : BasePage {
 			{
 				// Updates the cached server state first, so showRedPoint below recounts badges
 				// from the new value even when the reward belongs to the tab that is not shown.
-				stAckInvestInfo.invest_reward_state[(int)backInfo.index] = backInfo.state;
+				stAckInvestInfo.invest_reward_state[backInfo.index] = backInfo.state;
 			}
 			else
 			{
-				stAckInvestInfo.buyed_reward_state[(int)backInfo.index] = backInfo.state;
+				stAckInvestInfo.buyed_reward_state[backInfo.index] = backInfo.state;
 			}
 
 			// 再刷新已显示的UI
-			if((int)backInfo.ftype == (int)CurrentPage + 1)
+			if(backInfo.ftype == (int)CurrentPage + 1)
 			{
 				// Only the visible list is patched. The other tab's list is rebuilt from the cache
 				// the next time initInfo runs.

@@ -403,9 +403,9 @@ public class OpenServerFundPanel : AppModule
             if (backInfo.ftype == 1) {
                 // ftype 1 means fund tiers and anything else means welfare. index is used directly
                 // as a list position, so an out-of-range index throws.
-                this.stAckInvestInfo.invest_reward_state [(int)backInfo.index] = backInfo.state;
+                this.stAckInvestInfo.invest_reward_state [backInfo.index] = backInfo.state;
             } else {
-                this.stAckInvestInfo.buyed_reward_state [(int)backInfo.index] = backInfo.state;
+                this.stAckInvestInfo.buyed_reward_state [backInfo.index] = backInfo.state;
             }
             // ftype is 1-based while OpenServerFundType is 0-based. The visible rows, and the
             // reward popup, are updated only when the reply is for the tab on screen.

@@ -167,7 +167,7 @@ public class PipeisaiController
         PipeisaiController.selfSelect = true;
         // The countdown value from the server is cast to int; selfSelect marks that the timer is
         // running.
-        PipeisaiController.selfSelectCnt = (int)cmd_6717.cnt;
+        PipeisaiController.selfSelectCnt = cmd_6717.cnt;
     }
 
     /// <summary>

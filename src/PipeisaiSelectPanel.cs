@@ -257,7 +257,7 @@ public class PipeisaiSelectPanel : AppModule
                     {
                         resultStateList = resultStateList.Concat(skillHeroConf.resultStateList).ToList();
                     }
-                    if (skillConf.Type == (int)SkillType.UNIQUE)
+                    if (skillConf.Type == SkillType.UNIQUE)
                     {
                         maxChakra = skillConf.CostChakra;
                     }

@@ -86,7 +86,7 @@ public class PopGetItem
 							{
 								PopManager.Instance.IsPoping = false;
 							}	
-						}, (float)(newm+1) * 0.5f); 
+						}, (newm+1) * 0.5f); 
 					}
 				}
 			}
@@ -103,7 +103,7 @@ public class PopGetItem
 					// at its turn.
 					if(i == detail.Length-1)
 					{
-						SetTimeout.Start(()=>{ PopManager.Instance.IsPoping = false; }, (float)(i) * 0.5f);
+						SetTimeout.Start(()=>{ PopManager.Instance.IsPoping = false; }, i * 0.5f);
 					}
 					continue;
 				}
@@ -126,7 +126,7 @@ public class PopGetItem
 							{
 								PopManager.Instance.IsPoping = false;
 							}	
-						}, (float)(newK) * 0.5f); 
+						}, newK * 0.5f); 
 					}
 				}
 			}

@@ -1236,8 +1236,8 @@ public class QualifyingPanel : AppModule
             FubenConf confInfo = npcDict[currentLevel];
             compareUser1.userID = 0;
             compareUser1.userName = confInfo.Name;
-            compareUser1.level = (int)SingletonInstance<ConfigManager>.Instance.getNpcConfByID(confInfo.TargetNpcList[0]).level;
-            compareUser1.force = (int)enomylist[currentLevel - 1];
+            compareUser1.level = SingletonInstance<ConfigManager>.Instance.getNpcConfByID(confInfo.TargetNpcList[0]).level;
+            compareUser1.force = enomylist[currentLevel - 1];
             compareUser1.guideID = 0;
             compareUser1.guideName = string.Empty;
             compareUser1.reinforcementInfo = null;

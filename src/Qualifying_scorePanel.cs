@@ -184,7 +184,7 @@ public class Qualifying_scorePanel : AppModule
     void AddScoreGrid(ScoreXML scoreXML, int state)
     {
         GameObject temp;
-        temp = getUI_Qualifying_score_T(scoreXML, (int)state);
+        temp = getUI_Qualifying_score_T(scoreXML, state);
         temp.transform.parent = grid;
         temp.transform.localPosition = Vector3.zero;
         temp.transform.localScale = Vector3.one;

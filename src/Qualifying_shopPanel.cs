@@ -426,7 +426,7 @@ public class Qualifying_shopPanel : AppModule {
 		this.transform.Find("Node/top/jinbi/UILabel_65").gameObject.GetComponent<UILabel>().text = Global.ActorInfo.Gold.ToString();
 		this.transform.Find("Node/top/yuanbao/UILabel_66").gameObject.GetComponent<UILabel>().text = Global.ActorInfo.Diamand.ToString();
 
-		if((int)haveUnions>=(int)needUnions){
+		if(haveUnions>=needUnions){
 			this.transform.Find("Node/Button").gameObject.GetComponent<UISprite>().color = new Color (1, 1, 1, 1);
 			
 		}else{

@@ -62,7 +62,7 @@ public class QuickFightPanel : AppModule
         {
             // The result screen is chosen by comparing the winning camp with this player's own
             // camp from the intro message.
-            if (SingletonInstance<CampManager>.Instance.StBattleOver.win_camp == (uint)stIntoQuickBattle.selfcamp)
+            if (SingletonInstance<CampManager>.Instance.StBattleOver.win_camp == stIntoQuickBattle.selfcamp)
             {
                 ModuleManager.Show(ModuleEnum.UI_MonsterBattleResult, MonsterBattleResult.BattleResultMode.WIN, true, false, true);
             }
@@ -81,7 +81,7 @@ public class QuickFightPanel : AppModule
         if (data != null)
         {
             stIntoQuickBattle = data as stIntoQuickBattle_SC;
-            selfCamp = (uint)stIntoQuickBattle.selfcamp;
+            selfCamp = stIntoQuickBattle.selfcamp;
             avatarGameObject = Avatar.GetAvatar(animationID, leftTop.transform, rightDown.transform, GetNewAvatar, panel.transform, 180f, false, false, 137f, 0, true);
         }
         else

@@ -270,7 +270,7 @@ public class RechargeRankPage
             ProtoManager.Send<stOpenChargeGetRew_CS>(new stOpenChargeGetRew_CS ());
             // The reward popup opens right after the claim is sent, without waiting for a server
             // reply. The rank must be a key in rewardDic.
-            ItemAlert.Show(rewardDic[(int)info.rank]);
+            ItemAlert.Show(rewardDic[info.rank]);
         }
         else if (info.state == RechargeRewardState.GETTED)
         {

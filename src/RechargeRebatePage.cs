@@ -105,7 +105,7 @@ public class RechargeRebatePage : BasePage
         }
 
         //显示升级所需元宝
-        var info = GetNextRebateCount((int)_model.revalue);
+        var info = GetNextRebateCount(_model.revalue);
         if (info != null)
         {
             _infoLabel2.text = LanguageXml.GetLanguage("再充值") + (info.recharge - _model.revalue) + LanguageXml.GetLanguage("元宝即可领取") + info.rebate + LanguageXml.GetLanguage("元宝");
@@ -119,7 +119,7 @@ public class RechargeRebatePage : BasePage
         var value = 0f;
         // This lookup uses >=, so an exact tier hit still returns that tier and the bar stops just
         // short of its marker.
-        info = GetNextRebateInfo((int)_model.revalue);
+        info = GetNextRebateInfo(_model.revalue);
         if (info != null)
         {
             // Each tier owns an equal share v of the bar, and progress is interpolated inside the
@@ -129,7 +129,7 @@ public class RechargeRebatePage : BasePage
             {
                 // Below the first tier the share is filled from zero; e.g. 3 tiers, first at 100,
                 // revalue 50 gives 50/100 * 1/3 ≈ 0.167.
-                value = (float) _model.revalue*1f / SingletonInstance<RechargeRebateXml>.Instance.rebateList[0].recharge * v;
+                value = _model.revalue*1f / SingletonInstance<RechargeRebateXml>.Instance.rebateList[0].recharge * v;
             }
             else
             {

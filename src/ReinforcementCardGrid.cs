@@ -70,7 +70,7 @@ public class ReinforcementCardGrid : MonoBehaviour {
 			conf = null;
 			info = value;
 			nameLabel.text = ReinforcementQuality.GetQualityName(info);
-			nameLabel.effectColor  = QualityColor.GetOutlineColor((int)ReinforcementQuality.GetQualityType((int)info.qualv));
+			nameLabel.effectColor  = QualityColor.GetOutlineColor(ReinforcementQuality.GetQualityType((int)info.qualv));
 			iconGrid.Info = info;
 		}
 	}

@@ -49,7 +49,7 @@ class RewardItemGrid : MonoBehaviour
         {
             this.id = rewardInfo.ID;
             // The explicit cast picks the ByteArray constructor overload.
-            ItemInfo itemInfo = new ItemInfo((ByteArray)null);
+            ItemInfo itemInfo = new ItemInfo(null);
             itemInfo.ID = this.id;
             itemInfo.Count = rewardInfo.Count;
             ItemGrid itemGrid = ItemGrid.GetItemGrid();

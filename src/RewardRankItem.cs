@@ -66,7 +66,7 @@ public class RewardRankItem : MonoBehaviour
 		stAckHuntPlayer_SC sc = pe.GetData<stAckHuntPlayer_SC> ();
 		
 		if (sc.ret == 0) {
-			PlayerManager.Instance.SeekPlayer ((int)sc.mapid, new Vector3 (sc.posx, sc.posy, sc.posz), info.charid);
+			PlayerManager.Instance.SeekPlayer (sc.mapid, new Vector3 (sc.posx, sc.posy, sc.posz), info.charid);
 		} else {
 			PopGetItem.ShowSimplePop (LanguageXml.GetLanguage ("不可追杀"), 1.5f);
 		}

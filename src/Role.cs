@@ -26,7 +26,7 @@ public class Role : BaseMapObject {
     /// <summary>
     /// 1/10000, or 0.0001.
     /// </summary>
-    private float standardRadius = (float)1 / (float)10000;
+    private float standardRadius = (float)1 / 10000;
     protected UnityEngine.GameObject clickTarget;
     protected int actionResId;
     private UnityEngine.LayerMask layerMask;
@@ -653,7 +653,7 @@ public class Role : BaseMapObject {
     }
     private void onUpdateGangWarsComboInfo(BaseEvent e) {
         if (gangWarsCombo != null) {
-            gangWarsCombo.Combo = (int) Info.Gb_combo;
+            gangWarsCombo.Combo = Info.Gb_combo;
             // The combo sits at the title's position, or 120 higher when a title is set. A title
             // at (0,60,0) with TitleId nonzero gives (0,180,0).
             gangWarsCombo.transform.localPosition = Info.TitleId == 0 ? titleInfoComponent.transform.localPosition : new UnityEngine.Vector3(0f, 120f, 0f) + titleInfoComponent.transform.localPosition;
