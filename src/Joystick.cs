@@ -93,32 +93,32 @@ public class Joystick : MonoBehaviour {
             // Touches may have ended since the press, so the index is clamped to the current touch
             // count.
             this.touchIndex = ((this.touchIndex > Input.touchCount) ? Input.touchCount : this.touchIndex);
-            Vector2 vector = Vector2.zero;
+            Vector2 touchPoint = Vector2.zero;
             Vector2 position;
             // Maps screen pixels into a UI space 1920 units wide, centred on the screen. Both axes
             // use the width so units stay square. With Screen.width 960, x=960 gives (960-480)*2 =
             // 960.
-            vector.x = (this.InputPosition.x - Screen.width / 2) * (1920f / Screen.width);
-            vector.y = (this.InputPosition.y - Screen.height / 2) * (1920f / Screen.width);
-            this.distance = Vector2.Distance(this.pos, vector);
-            this.direction = GeomUtil.AngleSpeed(pos, vector);
+            touchPoint.x = (this.InputPosition.x - Screen.width / 2) * (1920f / Screen.width);
+            touchPoint.y = (this.InputPosition.y - Screen.height / 2) * (1920f / Screen.width);
+            this.distance = Vector2.Distance(this.pos, touchPoint);
+            this.direction = GeomUtil.AngleSpeed(pos, touchPoint);
             // Distance is reported unclamped. Only the knob is held within 128 units of the press
             // point.
             if (this.distance <= 128f)
             {
-                this.dragItem.transform.localPosition = new Vector3(vector.x - this.transform.localPosition.x, vector.y - this.transform.localPosition.y, 0f);
+                this.dragItem.transform.localPosition = new Vector3(touchPoint.x - this.transform.localPosition.x, touchPoint.y - this.transform.localPosition.y, 0f);
             }
             else
             {
-                position = GeomUtil.DegreesCirclePoint(this.pos, GeomUtil.PointDegrees(this.pos, vector), 128.0);
+                position = GeomUtil.DegreesCirclePoint(this.pos, GeomUtil.PointDegrees(this.pos, touchPoint), 128.0);
                 this.dragItem.transform.localPosition = new Vector3(position.x - this.transform.localPosition.x, position.y - this.transform.localPosition.y, 0f);
             }
         }
     }
 
-    private void OnButtonPress(GameObject obj, bool flag)
+    private void OnButtonPress(GameObject obj, bool pressed)
     {
-        this.isPress = flag;
+        this.isPress = pressed;
         if (this.isPress)
         {
             // The newest touch is taken as the one pressing the pad. The index is 1-based, and 0

@@ -84,37 +84,37 @@ public class LeaderHuntElimination : AppModule
 		Main.RunInNextFrame(delegate
 		{
 			this.result.Clear();
-			List<int> list = new List<int>();
-			List<int> list2 = new List<int>();
-			List<int> list3 = new List<int>();
+			List<int> firstRoundResults = new List<int>();
+			List<int> semiFinalResults = new List<int>();
+			List<int> finalResults = new List<int>();
 			for (int i = 0; i < this.playerInfoList.Count; i++)
 			{
 				if (i < 4)
 				{
-					list.Add(0);
-					list.Add(0);
+					firstRoundResults.Add(0);
+					firstRoundResults.Add(0);
 					if (this.playerInfoList[i].st == 2u)
 					{
 						this.btnList[i * 2 + 1].Find("fail").gameObject.SetActive(true);
-						list[i * 2] = 1;
-						list[i * 2 + 1] = 0;
+						firstRoundResults[i * 2] = 1;
+						firstRoundResults[i * 2 + 1] = 0;
 					}
 					else if (this.playerInfoList[i].st == 3u)
 					{
 						this.btnList[i * 2].Find("fail").gameObject.SetActive(true);
-						list[i * 2] = 0;
-						list[i * 2 + 1] = 1;
+						firstRoundResults[i * 2] = 0;
+						firstRoundResults[i * 2 + 1] = 1;
 					}
 					else
 					{
-						list[i * 2] = 0;
-						list[i * 2 + 1] = 0;
+						firstRoundResults[i * 2] = 0;
+						firstRoundResults[i * 2 + 1] = 0;
 					}
 					if (this.playerInfoList[i].name_a == string.Empty || this.playerInfoList[i].name_a == null)
 					{
 						this.btnList[i * 2].Find("name").GetComponent<UILabel>().text = this.playerInfoList[i].name_a;
 						this.btnList[i * 2].Find("fail").gameObject.SetActive(true);
-						list[i * 2] = 0;
+						firstRoundResults[i * 2] = 0;
 					}
 					else
 					{
@@ -133,55 +133,55 @@ public class LeaderHuntElimination : AppModule
 					{
 						if (this.playerInfoList[i].name_b != string.Empty && this.playerInfoList[i].name_b != null)
 						{
-							list[i * 2] = 0;
-							list[i * 2 + 1] = 1;
+							firstRoundResults[i * 2] = 0;
+							firstRoundResults[i * 2 + 1] = 1;
 						}
 					}
 					if (this.playerInfoList[i].name_b == string.Empty || this.playerInfoList[i].name_b == null)
 					{
 						if (this.playerInfoList[i].name_a != string.Empty && this.playerInfoList[i].name_a != null)
 						{
-							list[i * 2] = 1;
-							list[i * 2 + 1] = 0;
+							firstRoundResults[i * 2] = 1;
+							firstRoundResults[i * 2 + 1] = 0;
 						}
 					}
 				}
 				else if (i >= 4 && i < 6)
 				{
-					list2.Add(0);
-					list2.Add(0);
+					semiFinalResults.Add(0);
+					semiFinalResults.Add(0);
 					if (this.playerInfoList[i].st == 2u)
 					{
-						list2[(i - 4) * 2] = 1;
-						list2[(i - 4) * 2 + 1] = 0;
+						semiFinalResults[(i - 4) * 2] = 1;
+						semiFinalResults[(i - 4) * 2 + 1] = 0;
 						this.btnList[(i - 4) * 4 + 2].Find("fail").gameObject.SetActive(true);
 						this.btnList[(i - 4) * 4 + 3].Find("fail").gameObject.SetActive(true);
 					}
 					else if (this.playerInfoList[i].st == 3u)
 					{
-						list2[(i - 4) * 2] = 0;
-						list2[(i - 4) * 2 + 1] = 1;
+						semiFinalResults[(i - 4) * 2] = 0;
+						semiFinalResults[(i - 4) * 2 + 1] = 1;
 						this.btnList[(i - 4) * 4].Find("fail").gameObject.SetActive(true);
 						this.btnList[(i - 4) * 4 + 1].Find("fail").gameObject.SetActive(true);
 					}
 					else
 					{
-						list2[(i - 4) * 2] = 0;
-						list2[(i - 4) * 2 + 1] = 0;
+						semiFinalResults[(i - 4) * 2] = 0;
+						semiFinalResults[(i - 4) * 2 + 1] = 0;
 					}
 				}
 				else if (i == 6)
 				{
-					list3.Add(0);
-					list3.Add(0);
+					finalResults.Add(0);
+					finalResults.Add(0);
 					if (this.playerInfoList[i].st == 2u)
 					{
 						for (int j = 4; j < 8; j++)
 						{
 							this.btnList[j].Find("fail").gameObject.SetActive(true);
 						}
-						list3[(i - 6) * 2] = 1;
-						list3[(i - 6) * 2 + 1] = 0;
+						finalResults[(i - 6) * 2] = 1;
+						finalResults[(i - 6) * 2 + 1] = 0;
 					}
 					else if (this.playerInfoList[i].st == 3u)
 					{
@@ -189,27 +189,27 @@ public class LeaderHuntElimination : AppModule
 						{
 							this.btnList[k].Find("fail").gameObject.SetActive(true);
 						}
-						list3[(i - 6) * 2] = 0;
-						list3[(i - 6) * 2 + 1] = 1;
+						finalResults[(i - 6) * 2] = 0;
+						finalResults[(i - 6) * 2 + 1] = 1;
 					}
 					else
 					{
-						list3[(i - 6) * 2] = 0;
-						list3[(i - 6) * 2 + 1] = 0;
+						finalResults[(i - 6) * 2] = 0;
+						finalResults[(i - 6) * 2 + 1] = 0;
 					}
 				}
 			}
-			if (list.Count > 0)
+			if (firstRoundResults.Count > 0)
 			{
-				this.result.Add(list);
+				this.result.Add(firstRoundResults);
 			}
-			if (list2.Count > 0)
+			if (semiFinalResults.Count > 0)
 			{
-				this.result.Add(list2);
+				this.result.Add(semiFinalResults);
 			}
-			if (list3.Count > 0)
+			if (finalResults.Count > 0)
 			{
-				this.result.Add(list3);
+				this.result.Add(finalResults);
 			}
 			this.showWinLine(this.result);
 		});
@@ -235,13 +235,13 @@ public class LeaderHuntElimination : AppModule
 
 	private void onClickBtn(GameObject obj)
 	{
-		int num = int.Parse(obj.name.Split(new char[]
+		int btnIndex = int.Parse(obj.name.Split(new char[]
 		{
 			'_'
 		})[1]);
-		if (num == this.currentSelectBtn)
+		if (btnIndex == this.currentSelectBtn)
 		{
-			if (num > 3)
+			if (btnIndex > 3)
 			{
 				this.btnList[this.currentSelectBtn].GetComponent<UISprite>().spriteName = "8q_btn1";
 				this.btnList[this.currentSelectBtn].GetComponent<UISprite>().spriteName = "8q_btn1";
@@ -264,7 +264,7 @@ public class LeaderHuntElimination : AppModule
 			{
 				this.btnList[this.currentSelectBtn].GetComponent<UISprite>().spriteName = "8q_btn2";
 			}
-			this.currentSelectBtn = num;
+			this.currentSelectBtn = btnIndex;
 			if (this.currentSelectBtn > 3)
 			{
 				this.btnList[this.currentSelectBtn].GetComponent<UISprite>().spriteName = "8q_btn11";
@@ -276,7 +276,7 @@ public class LeaderHuntElimination : AppModule
 		}
 		else
 		{
-			this.currentSelectBtn = num;
+			this.currentSelectBtn = btnIndex;
 			if (this.currentSelectBtn > 3)
 			{
 				this.btnList[this.currentSelectBtn].GetComponent<UISprite>().spriteName = "8q_btn11";
@@ -314,8 +314,8 @@ public class LeaderHuntElimination : AppModule
 		CampWarManager.RemoveEventListener("leaderWarEncourageSucc", new Action<BaseEvent>(this.onEncourageSucc));
 		Main.RunInNextFrame(delegate
 		{
-			int num = int.Parse(this.btnList[this.currentSelectBtn].Find("encourage/encourageNum").GetComponent<UILabel>().text);
-			this.btnList[this.currentSelectBtn].Find("encourage/encourageNum").GetComponent<UILabel>().text = (num + 1).ToString();
+			int encourageCount = int.Parse(this.btnList[this.currentSelectBtn].Find("encourage/encourageNum").GetComponent<UILabel>().text);
+			this.btnList[this.currentSelectBtn].Find("encourage/encourageNum").GetComponent<UILabel>().text = (encourageCount + 1).ToString();
 			PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("助威成功！"), 1.5f);
 		});
 	}

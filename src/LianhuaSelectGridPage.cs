@@ -38,18 +38,18 @@ public class LianhuaSelectGridPage : MonoBehaviour
 		this.lianhuaGridList = new List<LianhuaGrid>();
 		// One LianhuaGrid is attached to each child carrying a BoxCollider, in hierarchy order,
 		// which sets the slot order on a page.
-		BoxCollider[] componentsInChildren = base.transform.Find("lianhuaGrid").GetComponentsInChildren<BoxCollider>();
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		BoxCollider[] colliders = base.transform.Find("lianhuaGrid").GetComponentsInChildren<BoxCollider>();
+		for (int i = 0; i < colliders.Length; i++)
 		{
-			BoxCollider boxCollider = componentsInChildren[i];
+			BoxCollider boxCollider = colliders[i];
 			LianhuaGrid item = boxCollider.gameObject.AddComponent<LianhuaGrid>();
 			this.lianhuaGridList.Add(item);
 		}
 		this.gridGroup = base.transform.Find("lianhuaGrid").GetComponent<UIGrid>();
 		this.leftBtn = base.transform.Find("leftBtn");
 		this.rightBtn = base.transform.Find("rightBtn");
-		UILabel component = base.transform.Find("lianhuaTips").GetComponent<UILabel>();
-		component.text = LanguageXml.GetLanguage("请选择放入侠客碎片");
+		UILabel tipsLabel = base.transform.Find("lianhuaTips").GetComponent<UILabel>();
+		tipsLabel.text = LanguageXml.GetLanguage("请选择放入侠客碎片");
 	}
 
 	public void Show()
@@ -64,20 +64,20 @@ public class LianhuaSelectGridPage : MonoBehaviour
 	private void OnItemUpdate(BaseEvent obj)
 	{
 		ItemEvent itemEvent = (ItemEvent)obj;
-		bool flag = itemEvent.ItemType != ItemEnum.HERO_PART;
-		if (!flag)
+		bool notHeroPart = itemEvent.ItemType != ItemEnum.HERO_PART;
+		if (!notHeroPart)
 		{
 			// Handled once per Show: the listener is removed on the first HERO_PART update, so
 			// later updates do not rebuild the pages.
 			ItemManager.RemoveEventListener("ItemUpdate", new Action<BaseEvent>(this.OnItemUpdate));
 			this.itemsList.Clear();
 			Dictionary<int, ItemInfo> itemDict = ItemManager.GetItemDict(ItemEnum.HERO_PART);
-			foreach (ItemInfo current in itemDict.Values)
+			foreach (ItemInfo itemInfo in itemDict.Values)
 			{
-				bool flag2 = SingletonInstance<ConfigManager>.Instance.pieceSplitMap.ContainsKey(current.ID);
-				if (flag2)
+				bool canSplit = SingletonInstance<ConfigManager>.Instance.pieceSplitMap.ContainsKey(itemInfo.ID);
+				if (canSplit)
 				{
-					this.itemsList.Add(current);
+					this.itemsList.Add(itemInfo);
 				}
 			}
 			// Rounds up, e.g. 13 fragments / 6 = 2.17 -> 3 pages. With no fragments this is 0,
@@ -100,22 +100,22 @@ public class LianhuaSelectGridPage : MonoBehaviour
 
 	private void showPage(int currentPage)
 	{
-		bool flag = this.itemsList != null;
-		if (flag)
+		bool hasItems = this.itemsList != null;
+		if (hasItems)
 		{
-			int num = 0 + currentPage * this.maxGridCount;
+			int itemIndex = 0 + currentPage * this.maxGridCount;
 			// Last index on the page, capped by the list end, e.g. page 2 of 13 items: min(17, 12)
 			// = 12, so slots 0 holds item 12 and the other five are hidden.
-			int num2 = Mathf.Min(this.maxGridCount - 1 + currentPage * this.maxGridCount, this.itemsList.Count - 1);
+			int lastIndex = Mathf.Min(this.maxGridCount - 1 + currentPage * this.maxGridCount, this.itemsList.Count - 1);
 			for (int i = 0; i < this.lianhuaGridList.Count; i++)
 			{
 				LianhuaGrid lianhuaGrid = this.lianhuaGridList[i];
-				bool flag2 = num <= num2;
-				if (flag2)
+				bool hasItem = itemIndex <= lastIndex;
+				if (hasItem)
 				{
-					ItemInfo info = this.itemsList[num];
+					ItemInfo info = this.itemsList[itemIndex];
 					lianhuaGrid.Show(info);
-					num++;
+					itemIndex++;
 				}
 				else
 				{
@@ -124,8 +124,8 @@ public class LianhuaSelectGridPage : MonoBehaviour
 			}
 			// A single page greys and disables both arrows; disabling the collider is what blocks
 			// clicks, greying is only visual.
-			bool flag3 = this.totalPage == 1;
-			if (flag3)
+			bool singlePage = this.totalPage == 1;
+			if (singlePage)
 			{
 				NguiUtil.SetGrey(this.leftBtn.gameObject, true);
 				this.leftBtn.GetComponent<BoxCollider>().enabled = false;
@@ -134,15 +134,15 @@ public class LianhuaSelectGridPage : MonoBehaviour
 			}
 			else
 			{
-				bool flag4 = currentPage == 0;
-				if (flag4)
+				bool firstPage = currentPage == 0;
+				if (firstPage)
 				{
 					this.showRight();
 				}
 				else
 				{
-					bool flag5 = currentPage == this.totalPage - 1;
-					if (flag5)
+					bool lastPage = currentPage == this.totalPage - 1;
+					if (lastPage)
 					{
 						this.showLeft();
 					}
@@ -182,31 +182,31 @@ public class LianhuaSelectGridPage : MonoBehaviour
 	private void showPoint()
 	{
 		Debug.Log("currentPage " + this.currentPage);
-		UIGrid component = base.transform.Find("Point").GetComponent<UIGrid>();
-		GameObject gameObject = null;
-		bool flag = this.pointList == null;
-		if (flag)
+		UIGrid pointGrid = base.transform.Find("Point").GetComponent<UIGrid>();
+		GameObject pointTemplate = null;
+		bool noPoints = this.pointList == null;
+		if (noPoints)
 		{
 			this.pointList = new List<GameObject>();
-			gameObject = component.transform.Find("0").gameObject;
-			this.pointList.Add(gameObject);
+			pointTemplate = pointGrid.transform.Find("0").gameObject;
+			this.pointList.Add(pointTemplate);
 		}
-		gameObject = this.pointList[0];
+		pointTemplate = this.pointList[0];
 		while (this.pointList.Count < this.totalPage)
 		{
-			GameObject gameObject2 = UnityEngine.Object.Instantiate(gameObject) as GameObject;
-			component.AddChild(gameObject2.transform);
-			gameObject2.transform.localScale = Vector3.one;
-			this.pointList.Add(gameObject2);
+			GameObject point = UnityEngine.Object.Instantiate(pointTemplate) as GameObject;
+			pointGrid.AddChild(point.transform);
+			point.transform.localScale = Vector3.one;
+			this.pointList.Add(point);
 			// Named by index so the name matches the page the dot stands for.
-			gameObject2.name = (this.pointList.Count - 1).ToString();
+			point.name = (this.pointList.Count - 1).ToString();
 		}
 		// Reposition lays out the newly added dots in the UIGrid.
-		component.Reposition();
+		pointGrid.Reposition();
 		for (int i = 0; i < this.pointList.Count; i++)
 		{
-			bool flag2 = this.currentPage != i;
-			if (flag2)
+			bool notCurrentPage = this.currentPage != i;
+			if (notCurrentPage)
 			{
 				this.pointList[i].GetComponent<UISprite>().enabled = false;
 			}
@@ -220,8 +220,8 @@ public class LianhuaSelectGridPage : MonoBehaviour
 	private void onClickLeft(GameObject obj)
 	{
 		// Bounds are checked here too, since the arrow state is set only in showPage.
-		bool flag = this.currentPage > 0;
-		if (flag)
+		bool canGoLeft = this.currentPage > 0;
+		if (canGoLeft)
 		{
 			this.currentPage--;
 			this.showPage(this.currentPage);
@@ -230,8 +230,8 @@ public class LianhuaSelectGridPage : MonoBehaviour
 
 	private void onClickRight(GameObject obj)
 	{
-		bool flag = this.currentPage < this.totalPage - 1;
-		if (flag)
+		bool canGoRight = this.currentPage < this.totalPage - 1;
+		if (canGoRight)
 		{
 			this.currentPage++;
 			this.showPage(this.currentPage);

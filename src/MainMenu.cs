@@ -1112,17 +1112,17 @@ public class MainMenu : MonoBehaviour
                     {
                         hitList.Add(hits[i].collider);
                     }
-                    bool flag = hitList.Contains(shoujiBoxCollider);
-                    bool flag2 = hitList.Contains(peiyangBoxCollider);
-                    bool flag3 = hitList.Contains(peiyangBtnBoxCollider);
-                    bool flag4 = hitList.Contains(shoujiBtnBoxCollider);
+                    bool shoujiBoxFlag = hitList.Contains(shoujiBoxCollider);
+                    bool peiyangBoxFlag = hitList.Contains(peiyangBoxCollider);
+                    bool peiyangBtnFlag = hitList.Contains(peiyangBtnBoxCollider);
+                    bool shoujiBtnFlag = hitList.Contains(shoujiBtnBoxCollider);
                     bool shangchengBoxFlag = hitList.Contains(shangchengBoxCollider);
                     bool shangchengBtnFlag = hitList.Contains(shangchengBtnCollider);
 
                     // The collapse runs only when none of the listed colliders is under the
                     // pointer. A missing collider is null, and Contains(null) is false for hits
                     // with colliders, so that check never blocks the collapse.
-                    if (!flag && !flag2 && !flag3 && !flag4 && !shangchengBoxFlag && !shangchengBtnFlag)
+                    if (!shoujiBoxFlag && !peiyangBoxFlag && !peiyangBtnFlag && !shoujiBtnFlag && !shangchengBoxFlag && !shangchengBtnFlag)
                     {
                         hideChildBtns();
                     }

@@ -28,33 +28,33 @@ public class MeshBuilder
         {
             bounds.min = this.m_Vertices[0];
             bounds.max = this.m_Vertices[0];
-            foreach (Vector3 current in this.m_Vertices)
+            foreach (Vector3 vertex in this.m_Vertices)
             {
                 Vector3 min = bounds.min;
                 Vector3 max = bounds.max;
-                if (current.x < min.x)
+                if (vertex.x < min.x)
                 {
-                    min.x = current.x;
+                    min.x = vertex.x;
                 }
-                if (current.y < min.y)
+                if (vertex.y < min.y)
                 {
-                    min.y = current.y;
+                    min.y = vertex.y;
                 }
-                if (current.z < min.z)
+                if (vertex.z < min.z)
                 {
-                    min.z = current.z;
+                    min.z = vertex.z;
                 }
-                if (current.x > max.x)
+                if (vertex.x > max.x)
                 {
-                    max.x = current.x;
+                    max.x = vertex.x;
                 }
-                if (current.y > max.y)
+                if (vertex.y > max.y)
                 {
-                    max.y = current.y;
+                    max.y = vertex.y;
                 }
-                if (current.z > max.z)
+                if (vertex.z > max.z)
                 {
-                    max.z = current.z;
+                    max.z = vertex.z;
                 }
                 bounds.min = min;
                 bounds.max = max;

@@ -20,8 +20,8 @@ public class PaopaoFriendListPanel : MonoBehaviour
 
 	private void Awake()
 	{
-		UISprite component = CommonUtil.GetComponent<UISprite>(base.transform, "mask");
-		UIEventListener.Get(component.gameObject).onClick = new UIEventListener.VoidDelegate(ClosePanel);
+		UISprite maskSprite = CommonUtil.GetComponent<UISprite>(base.transform, "mask");
+		UIEventListener.Get(maskSprite.gameObject).onClick = new UIEventListener.VoidDelegate(ClosePanel);
 		friendGrid = CommonUtil.GetComponent<UIGrid>(base.transform, "friend/friendPanel/friendGrid");
 		sendBtn = CommonUtil.GetComponent<UIButton>(base.transform, "btn");
 		selectAllBtn = CommonUtil.GetComponent<UIButton>(base.transform, "selectAllBtn");
@@ -150,29 +150,29 @@ public class PaopaoFriendListPanel : MonoBehaviour
 	/// </summary>
 	protected void CheckUserCount(UIGrid grid, int count)
 	{
-		int num = count - grid.GetChildList().Count;
-		UIScrollView uIScrollView = base.transform.Find("friend/friendPanel").gameObject.GetComponent<UIScrollView>();
-		while (num > 0)
+		int rowDiff = count - grid.GetChildList().Count;
+		UIScrollView scrollView = base.transform.Find("friend/friendPanel").gameObject.GetComponent<UIScrollView>();
+		while (rowDiff > 0)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("FixedModule/Prefabs/Paopao/UI_PAOPAO_USER_ITEM"));
-			TextureLoader.SetUISpriteAndLabel(gameObject.transform, "UI_PAOPAO_USER_ITEM");
-			UIDragScrollView uIDragScrollView = gameObject.AddComponent<UIDragScrollView>();
-			uIDragScrollView.scrollView = uIScrollView;
-			gameObject.transform.localScale = Vector3.one;
-			UIEventListener.Get(gameObject).onClick = new UIEventListener.VoidDelegate(OnUserBgClick);
-			grid.AddChild(gameObject.transform);
+			GameObject row = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("FixedModule/Prefabs/Paopao/UI_PAOPAO_USER_ITEM"));
+			TextureLoader.SetUISpriteAndLabel(row.transform, "UI_PAOPAO_USER_ITEM");
+			UIDragScrollView dragScrollView = row.AddComponent<UIDragScrollView>();
+			dragScrollView.scrollView = scrollView;
+			row.transform.localScale = Vector3.one;
+			UIEventListener.Get(row).onClick = new UIEventListener.VoidDelegate(OnUserBgClick);
+			grid.AddChild(row.transform);
 			// The item component is added after AddChild, so its Awake runs then and its labels
 			// are found before IsLight and IsSelected are set.
-			PaopaoUserListItem paopaoUserListItem = gameObject.AddComponent<PaopaoUserListItem>();
+			PaopaoUserListItem paopaoUserListItem = row.AddComponent<PaopaoUserListItem>();
 			paopaoUserListItem.IsLight = false;
 			paopaoUserListItem.IsSelected = false;
-			num--;
+			rowDiff--;
 		}
-		while (num < 0)
+		while (rowDiff < 0)
 		{
 			Transform child = grid.GetChild(0);
 			NguiUtil.RemoveGridChild(grid, child);
-			num++;
+			rowDiff++;
 		}
 	}
 
@@ -223,20 +223,20 @@ public class PaopaoFriendListPanel : MonoBehaviour
 	/// </summary>
 	protected void DoMultiSelect(GameObject obj)
 	{
-		PaopaoUserListItem component = obj.GetComponent<PaopaoUserListItem>();
-		component.IsSelected = !component.IsSelected;
-		ulong userID = component.Info.UserID;
-		int num = SelectedUserList.IndexOf(userID);
-		if (component.IsSelected)
+		PaopaoUserListItem userItem = obj.GetComponent<PaopaoUserListItem>();
+		userItem.IsSelected = !userItem.IsSelected;
+		ulong userID = userItem.Info.UserID;
+		int selectedIndex = SelectedUserList.IndexOf(userID);
+		if (userItem.IsSelected)
 		{
-			if (num == -1)
+			if (selectedIndex == -1)
 			{
 				SelectedUserList.Add(userID);
 			}
 		}
-		else if (num != -1)
+		else if (selectedIndex != -1)
 		{
-			SelectedUserList.RemoveAt(num);
+			SelectedUserList.RemoveAt(selectedIndex);
 		}
 	}
 }

@@ -409,7 +409,7 @@ public class PipeisaiFormationPanel : AppModule
 		}
 	}
 	
-	private void OnZhenxingXiakePress(GameObject obj, bool flag)
+	private void OnZhenxingXiakePress(GameObject obj, bool pressed)
 	{
 		if (this.isComplete || obj == null || this == null)
 		{
@@ -417,7 +417,7 @@ public class PipeisaiFormationPanel : AppModule
 		}
 		// The drag flag is set before the hero check, so pressing an empty cell turns the flag on
 		// while no drag copy exists; Update then moves nothing.
-		this.isPress = flag;
+		this.isPress = pressed;
 		HeroGrid grid = obj.GetComponent<HeroGrid>();
 		if (grid == null || grid.Info == null)
 		{
@@ -589,21 +589,21 @@ public class PipeisaiFormationPanel : AppModule
 	/// </summary>
 	private void CheckHeroNum(UIGrid grid, int numChildren)
 	{
-		int num = numChildren - grid.GetChildList().Count;
-		while (num > 0)
+		int childDiff = numChildren - grid.GetChildList().Count;
+		while (childDiff > 0)
 		{
 			HeroGrid newGrid = HeroGrid.GetHeroGrid();
 			newGrid.Clear();
 			grid.AddChild(newGrid.transform);
 			newGrid.transform.localScale = Vector3.one * 0.75f;
 			NguiUtil.BringToTop(gameObject, newGrid.gameObject);
-			num--;
+			childDiff--;
 		}
-		while (num < 0)
+		while (childDiff < 0)
 		{
 			Transform trans = grid.GetChild(0);
 			NguiUtil.RemoveGridChild(grid, trans);
-			num++;
+			childDiff++;
 		}
 	}
 	
@@ -686,21 +686,21 @@ public class PipeisaiFormationPanel : AppModule
 	/// </summary>
 	private void CheckHetiNum(UIGrid grid, int numChildren)
 	{
-		int num = numChildren - grid.GetChildList().Count;
-		while (num > 0)
+		int childDiff = numChildren - grid.GetChildList().Count;
+		while (childDiff > 0)
 		{
 			ReinforcementGrid newGrid = ReinforcementGrid.GetReinforcementGrid();
 			newGrid.gameObject.GetComponent<UIDragScrollView>().scrollView = this.scrollView;
 			grid.AddChild(newGrid.transform);
 			NguiUtil.BringToTop(grid.gameObject, newGrid.gameObject);
 			newGrid.transform.localScale = Vector3.one * 0.7f;
-			num--;
+			childDiff--;
 		}
-		while (num < 0)
+		while (childDiff < 0)
 		{
 			Transform trans = grid.GetChild(0);
 			NguiUtil.RemoveGridChild(grid, trans);
-			num++;
+			childDiff++;
 		}
 	}
 	

@@ -22,8 +22,8 @@ public class RecruitResultPanel : AppModule
 	protected override void OnAwake()
 	{
 		this.itemGOList = new List<GameObject>();
-		UISprite uISprite = this.transform.Find("bg").GetComponent<UISprite>();
-		uISprite.alpha = 0.01f;
+		UISprite bgSprite = this.transform.Find("bg").GetComponent<UISprite>();
+		bgSprite.alpha = 0.01f;
 		base.OnAwake();
 	}
 	protected override void OnShow()
@@ -61,17 +61,17 @@ public class RecruitResultPanel : AppModule
 			GameObject.Find("Avatar").transform.localPosition = new Vector3(1000f, 0f);
 			Vector3 position = avatar.Model.transform.position;
 			avatar.Model.transform.localPosition = new Vector3(0f, 0f, position.z);
-			Transform transform = avatar.Model.transform.Find("pai/beijing");
-			transform.transform.localPosition = Vector3.zero;
-			transform.renderer.material.shader = Shader.Find("Effects/AlphaBlended");
+			Transform paiBeijing = avatar.Model.transform.Find("pai/beijing");
+			paiBeijing.transform.localPosition = Vector3.zero;
+			paiBeijing.renderer.material.shader = Shader.Find("Effects/AlphaBlended");
 			avatar.Depth = 100;
-			UILabel component = this.curLoadItemGo.transform.Find("nameTxt").gameObject.GetComponent<UILabel>();
+			UILabel nameLabel = this.curLoadItemGo.transform.Find("nameTxt").gameObject.GetComponent<UILabel>();
 			string nodeName = string.Empty;
 			if (cri.isHero)
 			{
 				nodeName = AssetUtil.GetHeroNormalIconUrl(SingletonInstance<ConfigManager>.Instance.heroConfMap[cri.ID].actionResId);
 				HeroConf heroConf = SingletonInstance<ConfigManager>.Instance.heroConfMap[cri.ID];
-				component.text = QualityColor.GetColorText(heroConf.name, heroConf.showQuality);
+				nameLabel.text = QualityColor.GetColorText(heroConf.name, heroConf.showQuality);
 			}
 			else
 			{
@@ -87,20 +87,20 @@ public class RecruitResultPanel : AppModule
 					nodeName = AssetUtil.GetItemIconUrl(itemConf.Icon);
 				}
 				ItemConf itemByID = SingletonInstance<ConfigManager>.Instance.getItemByID(cri.ID);
-				component.text = QualityColor.GetColorText(itemByID.Name, itemByID.Quality);
+				nameLabel.text = QualityColor.GetColorText(itemByID.Name, itemByID.Quality);
 			}
-			component.text = component.text + "x" + cri.Count;
+			nameLabel.text = nameLabel.text + "x" + cri.Count;
 			TextureLoader.Load(nodeName, delegate(Texture2D texture)
 			{
 				// The texture can arrive after the panel is hidden; nothing is placed then and the
 				// chain stops.
 				if (!this.IsHide)
 				{
-					Transform transform2 = avatar.Model.transform.Find("pai/icon");
-					transform2.transform.localPosition = Vector3.zero;
-					transform2.transform.localRotation = new Quaternion(0f, 0f, 0f, 0f);
-					transform2.renderer.material.shader = Shader.Find("Effects/AlphaBlended");
-					transform2.renderer.material.mainTexture = texture;
+					Transform paiIcon = avatar.Model.transform.Find("pai/icon");
+					paiIcon.transform.localPosition = Vector3.zero;
+					paiIcon.transform.localRotation = new Quaternion(0f, 0f, 0f, 0f);
+					paiIcon.renderer.material.shader = Shader.Find("Effects/AlphaBlended");
+					paiIcon.renderer.material.mainTexture = texture;
 					TweenPosition.Begin(this.curLoadItemGo, 0.1f, RecruitAsset.itemPostionList[this.posIndex]);
 					// Incremented after the tween target is read, so the first card goes to slot
 					// 0.
