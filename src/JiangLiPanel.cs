@@ -57,10 +57,10 @@ public class JiangLiPanel : AppModule
             itemInfo.Add(item);
         }
 
-        ItemInfo item1 = new ItemInfo(null);
-        item1.ID = PinZhanXML.Instance.PinZhanInfo[FightCompareManager.Instance.StPinZhanInfo_SC.cnt].failRewardID;
-        item1.Count = PinZhanXML.Instance.PinZhanInfo[FightCompareManager.Instance.StPinZhanInfo_SC.cnt].failRewardNum;
-        itemInfo.Add(item1);
+        ItemInfo failReward = new ItemInfo(null);
+        failReward.ID = PinZhanXML.Instance.PinZhanInfo[FightCompareManager.Instance.StPinZhanInfo_SC.cnt].failRewardID;
+        failReward.Count = PinZhanXML.Instance.PinZhanInfo[FightCompareManager.Instance.StPinZhanInfo_SC.cnt].failRewardNum;
+        itemInfo.Add(failReward);
 
         // Four grids match the four entries built above: indices 0 to 2 are win rewards, 3 is the
         // fail reward.

@@ -87,21 +87,21 @@ public class LeaderHuntApply : AppModule
 	{
 		Main.RunInNextFrame(delegate
 		{
-			foreach (uint num in this.PosInfoDict.Keys)
+			foreach (uint pos in this.PosInfoDict.Keys)
 			{
-				if (this.PosInfoDict[num].name == string.Empty || this.PosInfoDict[num].name == null)
+				if (this.PosInfoDict[pos].name == string.Empty || this.PosInfoDict[pos].name == null)
 				{
-					this.headList[(int)num - 1].Find("icon").gameObject.SetActive(false);
+					this.headList[(int)pos - 1].Find("icon").gameObject.SetActive(false);
 				}
 				else
 				{
-					Debug.Log(LanguageXml.GetLanguage("当前的位置是") + num);
-					int newPos = (int)num - 1;
-					TextureLoader.Load(AssetUtil.GetHeroNormalIconUrl((this.PosInfoDict[num].sex <= 1u) ? 2001 : 2002), delegate(Texture2D texture)
+					Debug.Log(LanguageXml.GetLanguage("当前的位置是") + pos);
+					int newPos = (int)pos - 1;
+					TextureLoader.Load(AssetUtil.GetHeroNormalIconUrl((this.PosInfoDict[pos].sex <= 1u) ? 2001 : 2002), delegate(Texture2D texture)
 					{
 						this.headList[newPos].Find("icon/Texture").GetComponent<UITexture>().mainTexture = texture;
 					});
-					this.headList[newPos].Find("icon/name").GetComponent<UILabel>().text = this.PosInfoDict[num].name;
+					this.headList[newPos].Find("icon/name").GetComponent<UILabel>().text = this.PosInfoDict[pos].name;
 					this.headList[newPos].Find("icon").gameObject.SetActive(true);
 					this.headList[newPos].GetComponent<UISprite>().spriteName = "kpbm1";
 				}
@@ -141,9 +141,9 @@ public class LeaderHuntApply : AppModule
 			return;
 		}
 		this.currentIndex = uint.Parse(obj.name.Substring(4, 1)) + 1u;
-		foreach (uint num in this.PosInfoDict.Keys)
+		foreach (uint pos in this.PosInfoDict.Keys)
 		{
-			if (this.PosInfoDict[num].name == Global.ActorInfo.UserName)
+			if (this.PosInfoDict[pos].name == Global.ActorInfo.UserName)
 			{
 				PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("已经占领8强位置"), 1.5f);
 				return;
@@ -172,8 +172,8 @@ public class LeaderHuntApply : AppModule
 		{
 			go.transform.parent = this.headList[index].parent;
 			go.transform.localPosition = this.headList[index].localPosition;
-			Animation component = go.GetComponent<Animation>();
-			float length = component.animation.clip.length;
+			Animation anim = go.GetComponent<Animation>();
+			float length = anim.animation.clip.length;
 			SingletonInstance<SoundManager>.Instance.Play(204007, false, 0f, 0f, null, false, false, 2);
 			base.StartCoroutine(this.clearEffect(go, length, index));
 		});

@@ -35,15 +35,15 @@ public class LianhuaGrid : MonoBehaviour
 		this.qualitySprite = base.transform.Find("icon/Sprite").gameObject.GetComponent<UISprite>();
 		this.icon = base.transform.Find("icon").gameObject.GetComponent<UITexture>();
 		this.heroPart = base.transform.Find("icon/heroPart").gameObject.GetComponent<UISprite>();
-		UILabel component = base.transform.Find("btnsele/text").GetComponent<UILabel>();
-		component.text = LanguageXml.GetLanguage("选择");
+		UILabel selectLabel = base.transform.Find("btnsele/text").GetComponent<UILabel>();
+		selectLabel.text = LanguageXml.GetLanguage("选择");
 	}
 
 	public void Show(ItemInfo info)
 	{
 		// A null item hides the slot; the click handler and fields of the last item stay in place.
-		bool flag = info == null;
-		if (flag)
+		bool noInfo = info == null;
+		if (noInfo)
 		{
 			base.gameObject.SetActive(false);
 		}
@@ -59,16 +59,16 @@ public class LianhuaGrid : MonoBehaviour
 			// Type 2001 shows the fragment badge and uses a hero icon; 2003 uses a hero icon
 			// without the badge; all others use an item icon. The badge is never switched off
 			// here, so a slot reused for another type keeps it.
-			bool flag2 = this.itemConf.Type == 2001L;
-			if (flag2)
+			bool isFragment = this.itemConf.Type == 2001L;
+			if (isFragment)
 			{
 				this.heroPart.gameObject.SetActive(true);
 				this.url = AssetUtil.GetHeroNormalIconUrl(this.itemConf.Icon);
 			}
 			else
 			{
-				bool flag3 = this.itemConf.Type == 2003L;
-				if (flag3)
+				bool usesHeroIcon = this.itemConf.Type == 2003L;
+				if (usesHeroIcon)
 				{
 					this.url = AssetUtil.GetHeroNormalIconUrl(this.itemConf.Icon);
 				}
@@ -87,8 +87,8 @@ public class LianhuaGrid : MonoBehaviour
 	private void OnLoad(Texture2D texture)
 	{
 		// Guards against the icon being gone when the load completes.
-		bool flag = this.icon != null;
-		if (flag)
+		bool hasIcon = this.icon != null;
+		if (hasIcon)
 		{
 			this.icon.mainTexture = texture;
 		}

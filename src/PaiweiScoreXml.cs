@@ -40,22 +40,22 @@ public class PaiweiScoreXml : SingletonInstance<PaiweiScoreXml> {
             PaiweiRankRewardItem rewardItem = new PaiweiRankRewardItem();
             string strRewardRank = item.GetAttribute("rank");
             string[] rankNums = strRewardRank.Split('-');
-            string str1 = string.Empty;
+            string startRankStr = string.Empty;
             // A rank with no "-" covers from that rank up to 10001; for example "50" gives
             // 50..10001.
-            string str2 = "10001";
+            string endRankStr = "10001";
             if (rankNums.Length <= 1)
             {
-                str1 = rankNums[0];
+                startRankStr = rankNums[0];
             }
             else
             {
-                str1 = rankNums[0];
-                str2 = rankNums[1];
+                startRankStr = rankNums[0];
+                endRankStr = rankNums[1];
             }
             // The TryParseInt results are ignored; bad text presumably leaves the default.
-            GeneralUtils.TryParseInt(str1, out rewardItem.startRankIndex);
-            GeneralUtils.TryParseInt(str2, out rewardItem.endRankIndex);
+            GeneralUtils.TryParseInt(startRankStr, out rewardItem.startRankIndex);
+            GeneralUtils.TryParseInt(endRankStr, out rewardItem.endRankIndex);
 
             string newStrRewardItem = item.GetAttribute("item");
             // item must contain exactly two rewards, "id:count,id:count"; if there are fewer parts

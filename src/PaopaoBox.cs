@@ -365,11 +365,11 @@ public class PaopaoBox : AppModule {
 		}
 		// Next is enabled only before the last page, and Back only after the first. Both are
 		// disabled when there are no pages.
-		bool current = (index < pageNum - 1);
-		NguiUtil.SetGreyAndBoxCollider(NextBtn.gameObject, !current);
+		bool canTurn = (index < pageNum - 1);
+		NguiUtil.SetGreyAndBoxCollider(NextBtn.gameObject, !canTurn);
 		
-		current = index > 0;
-		NguiUtil.SetGreyAndBoxCollider(BackBtn.gameObject, !current);
+		canTurn = index > 0;
+		NguiUtil.SetGreyAndBoxCollider(BackBtn.gameObject, !canTurn);
 	}
 	
 	

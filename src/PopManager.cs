@@ -145,8 +145,8 @@ public class PopManager
 				go.transform.parent = SceneManager.Instance.Scene.UILayer.transform;
 				go.transform.localScale = Vector3.one;
 				go.transform.localPosition = Vector3.zero;
-				NguiParticle component = go.GetComponent<NguiParticle>();
-				Main.Instance.StartCoroutine(this.EffectOver(component.Duration));
+				NguiParticle particle = go.GetComponent<NguiParticle>();
+				Main.Instance.StartCoroutine(this.EffectOver(particle.Duration));
 			}
 			else
 			{
@@ -184,11 +184,11 @@ public class PopManager
 		stNotifyItemAddInfo_SC data = protoEvent.GetData<stNotifyItemAddInfo_SC>();
 		// Replaced on every message, so only the latest batch is kept.
 		this.itemList = new List<ItemInfo>();
-		foreach (stNotifyItem current in data.items)
+		foreach (stNotifyItem notifyItem in data.items)
 		{
 			ItemInfo itemInfo = new ItemInfo(null);
-			itemInfo.ID = (int)current.type_id;
-			itemInfo.Count = (int)current.add_num;
+			itemInfo.ID = (int)notifyItem.type_id;
+			itemInfo.Count = (int)notifyItem.add_num;
 			this.itemList.Add(itemInfo);
 		}
 		// During a scene load nothing is shown here; the batch waits for OnLoadComplete.

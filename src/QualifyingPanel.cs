@@ -38,10 +38,10 @@ public class QualifyingPanel : AppModule
 
     private ZjzdPreThreePanel preThreePanel;
 
-    private Avatar v1;
-    private Avatar v2;
-    private Avatar v3;
-    private Avatar v4;
+    private Avatar selfAvatar;
+    private Avatar rivalAvatar1;
+    private Avatar rivalAvatar2;
+    private Avatar rivalAvatar3;
     private GameObject tempObj;
     private Dictionary<int, List<HeroInfo>> rankList;
     private QualifyingInfo myInfo;
@@ -168,21 +168,21 @@ public class QualifyingPanel : AppModule
     /// </summary>
     protected override void OnHide()
     {
-        if (v1 != null)
+        if (selfAvatar != null)
         {
-            v1.isAutoDestroy = true;
+            selfAvatar.isAutoDestroy = true;
         }
-        if (v2 != null)
+        if (rivalAvatar1 != null)
         {
-            v2.isAutoDestroy = true;
+            rivalAvatar1.isAutoDestroy = true;
         }
-        if (v3 != null)
+        if (rivalAvatar2 != null)
         {
-            v3.isAutoDestroy = true;
+            rivalAvatar2.isAutoDestroy = true;
         }
-        if (v4 != null)
+        if (rivalAvatar3 != null)
         {
-            v4.isAutoDestroy = true;
+            rivalAvatar3.isAutoDestroy = true;
         }
         if (preThreePanel != null)
         {
@@ -242,10 +242,10 @@ public class QualifyingPanel : AppModule
         switch (pos)
         {
             case 1:
-                if (v1 != null)
+                if (selfAvatar != null)
                 {
-                    v1.isAutoDestroy = true;
-                    v1.OnDisable();
+                    selfAvatar.isAutoDestroy = true;
+                    selfAvatar.OnDisable();
                 }
                 Avatar.GetAvatar(
                     sex == 1
@@ -257,19 +257,19 @@ public class QualifyingPanel : AppModule
                         {
                             if (!IsHide)
                             {
-                                v1 = instance;
-                                v1.Depth = 0;
-                                v1.isAutoDestroy = false;
-                                v1.Model.transform.localPosition += new Vector3(0, 0.3f, 0);
+                                selfAvatar = instance;
+                                selfAvatar.Depth = 0;
+                                selfAvatar.isAutoDestroy = false;
+                                selfAvatar.Model.transform.localPosition += new Vector3(0, 0.3f, 0);
                             }
                         }, transform.Find("Layer/model"), 130f, true, true, 0f, 0, true
                     );
                 break;
             case 2:
-                if (v2 != null)
+                if (rivalAvatar1 != null)
                 {
-                    v2.isAutoDestroy = true;
-                    v2.OnDisable();
+                    rivalAvatar1.isAutoDestroy = true;
+                    rivalAvatar1.OnDisable();
                 }
                 if (actionid != 0)
                 {
@@ -280,12 +280,12 @@ public class QualifyingPanel : AppModule
                                            {
                                                if (!IsHide)
                                                {
-                                                   v2 = instance;
-                                                   v2.Depth = 0;
-                                                   v2.name = 1.ToString();
-                                                   v2.isAutoDestroy = false;
-                                                   v2.Model.transform.localPosition += new Vector3(0, 0.15f, 0);
-                                                   UIEventListener.Get(v2.gameObject).onClick = ClickAvater;
+                                                   rivalAvatar1 = instance;
+                                                   rivalAvatar1.Depth = 0;
+                                                   rivalAvatar1.name = 1.ToString();
+                                                   rivalAvatar1.isAutoDestroy = false;
+                                                   rivalAvatar1.Model.transform.localPosition += new Vector3(0, 0.15f, 0);
+                                                   UIEventListener.Get(rivalAvatar1.gameObject).onClick = ClickAvater;
                                                }
                                            },
                                      transform.Find("Layer/model"),
@@ -309,12 +309,12 @@ public class QualifyingPanel : AppModule
                             {
                                 if (!IsHide)
                                 {
-                                    v2 = instance;
-                                    v2.Depth = 0;
-                                    v2.name = 1.ToString();
-                                    v2.isAutoDestroy = false;
-                                    v2.Model.transform.localPosition += new Vector3(0, 0.15f, 0);
-                                    UIEventListener.Get(v2.gameObject).onClick = ClickAvater;
+                                    rivalAvatar1 = instance;
+                                    rivalAvatar1.Depth = 0;
+                                    rivalAvatar1.name = 1.ToString();
+                                    rivalAvatar1.isAutoDestroy = false;
+                                    rivalAvatar1.Model.transform.localPosition += new Vector3(0, 0.15f, 0);
+                                    UIEventListener.Get(rivalAvatar1.gameObject).onClick = ClickAvater;
                                 }
                             }, transform.Find("Layer/model"), -150f, true, true, 0f, 0, true
                         );
@@ -322,10 +322,10 @@ public class QualifyingPanel : AppModule
                 AddFlushParticle(transform.Find("Layer/model/texiao1"));
                 break;
             case 3:
-                if (v3 != null)
+                if (rivalAvatar2 != null)
                 {
-                    v3.isAutoDestroy = true;
-                    v3.OnDisable();
+                    rivalAvatar2.isAutoDestroy = true;
+                    rivalAvatar2.OnDisable();
                 }
                 if (actionid != 0)
                 {
@@ -336,12 +336,12 @@ public class QualifyingPanel : AppModule
                                            {
                                                if (!IsHide)
                                                {
-                                                   v3 = instance;
-                                                   v3.Depth = 0;
-                                                   v3.name = 2.ToString();
-                                                   v3.isAutoDestroy = false;
-                                                   v3.Model.transform.localPosition += new Vector3(0, 0.12f, 0);
-                                                   UIEventListener.Get(v3.gameObject).onClick = ClickAvater;
+                                                   rivalAvatar2 = instance;
+                                                   rivalAvatar2.Depth = 0;
+                                                   rivalAvatar2.name = 2.ToString();
+                                                   rivalAvatar2.isAutoDestroy = false;
+                                                   rivalAvatar2.Model.transform.localPosition += new Vector3(0, 0.12f, 0);
+                                                   UIEventListener.Get(rivalAvatar2.gameObject).onClick = ClickAvater;
                                                }
                                            },
                                      transform.Find("Layer/model"),
@@ -365,12 +365,12 @@ public class QualifyingPanel : AppModule
                             {
                                 if (!IsHide)
                                 {
-                                    v3 = instance;
-                                    v3.Depth = 0;
-                                    v3.name = 2.ToString();
-                                    v3.isAutoDestroy = false;
-                                    v3.Model.transform.localPosition += new Vector3(0, 0.12f, 0);
-                                    UIEventListener.Get(v3.gameObject).onClick = ClickAvater;
+                                    rivalAvatar2 = instance;
+                                    rivalAvatar2.Depth = 0;
+                                    rivalAvatar2.name = 2.ToString();
+                                    rivalAvatar2.isAutoDestroy = false;
+                                    rivalAvatar2.Model.transform.localPosition += new Vector3(0, 0.12f, 0);
+                                    UIEventListener.Get(rivalAvatar2.gameObject).onClick = ClickAvater;
                                 }
                             }, transform.Find("Layer/model"), -150f, true, true, 0f, 0, true
                         );
@@ -378,10 +378,10 @@ public class QualifyingPanel : AppModule
                 AddFlushParticle(transform.Find("Layer/model/texiao2"));
                 break;
             case 4:
-                if (v4 != null)
+                if (rivalAvatar3 != null)
                 {
-                    v4.isAutoDestroy = true;
-                    v4.OnDisable();
+                    rivalAvatar3.isAutoDestroy = true;
+                    rivalAvatar3.OnDisable();
                 }
                 if (actionid != 0)
                 {
@@ -392,12 +392,12 @@ public class QualifyingPanel : AppModule
                                            {
                                                if (!IsHide)
                                                {
-                                                   v4 = instance;
-                                                   v4.Depth = 0;
-                                                   v4.name = 3.ToString();
-                                                   v4.isAutoDestroy = false;
-                                                   v4.Model.transform.localPosition += new Vector3(0, 0.12f, 0);
-                                                   UIEventListener.Get(v4.gameObject).onClick = ClickAvater;
+                                                   rivalAvatar3 = instance;
+                                                   rivalAvatar3.Depth = 0;
+                                                   rivalAvatar3.name = 3.ToString();
+                                                   rivalAvatar3.isAutoDestroy = false;
+                                                   rivalAvatar3.Model.transform.localPosition += new Vector3(0, 0.12f, 0);
+                                                   UIEventListener.Get(rivalAvatar3.gameObject).onClick = ClickAvater;
                                                }
                                            },
                                      transform.Find("Layer/model"),
@@ -421,12 +421,12 @@ public class QualifyingPanel : AppModule
                             {
                                 if (!IsHide)
                                 {
-                                    v4 = instance;
-                                    v4.Depth = 0;
-                                    v4.name = 3.ToString();
-                                    v4.isAutoDestroy = false;
-                                    v4.Model.transform.localPosition += new Vector3(0, 0.12f, 0);
-                                    UIEventListener.Get(v4.gameObject).onClick = ClickAvater;
+                                    rivalAvatar3 = instance;
+                                    rivalAvatar3.Depth = 0;
+                                    rivalAvatar3.name = 3.ToString();
+                                    rivalAvatar3.isAutoDestroy = false;
+                                    rivalAvatar3.Model.transform.localPosition += new Vector3(0, 0.12f, 0);
+                                    UIEventListener.Get(rivalAvatar3.gameObject).onClick = ClickAvater;
                                 }
                             }, transform.Find("Layer/model"), -150f, true, true, 0f, 0, true
                         );

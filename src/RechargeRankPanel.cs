@@ -40,8 +40,8 @@ public class RechargeRankPanel : AppModule
 	private void OnRetRechargeRankInfo(BaseEvent be)
 	{
 		List<stOpenChargeRank> info = ((ProtoEvent)be).GetData<stOpenChargeRank_SC>().info;
-		UIGrid component = this.transform.Find("itemPanel/itemGrid").gameObject.GetComponent<UIGrid>();
-		UIScrollView component2 = this.transform.Find("itemPanel").gameObject.GetComponent<UIScrollView>();
+		UIGrid itemGrid = this.transform.Find("itemPanel/itemGrid").gameObject.GetComponent<UIGrid>();
+		UIScrollView scrollView = this.transform.Find("itemPanel").gameObject.GetComponent<UIScrollView>();
 		// Zero means the current player was not found in the list, and the label then shows the
 		// unranked text.
 		uint myRank = 0u;
@@ -49,12 +49,12 @@ public class RechargeRankPanel : AppModule
 		// reply adds its entries after any rows already there.
 		for (int i = 0, info_Count = info.Count; i < info_Count; i++)
 		{
-			GameObject gameObject = Main.Instance.StartLoadGrid("RechargeRankGrid");
+			GameObject row = Main.Instance.StartLoadGrid("RechargeRankGrid");
 			// Each row forwards drags to the scroll view so the list still scrolls when a drag
 			// starts on a row.
-			gameObject.AddComponent<UIDragScrollView>().scrollView = component2;
-			RechargeRankGrid rechargeRankGrid = gameObject.AddComponent<RechargeRankGrid>();
-			component.AddChild(rechargeRankGrid.transform);
+			row.AddComponent<UIDragScrollView>().scrollView = scrollView;
+			RechargeRankGrid rechargeRankGrid = row.AddComponent<RechargeRankGrid>();
+			itemGrid.AddChild(rechargeRankGrid.transform);
 			stOpenChargeRank rank = info[i];
 			if (rank.charid == Global.ActorInfo.UserID)
 			{

@@ -95,10 +95,10 @@ public class RecruitPanel : CommonRecruitPanel
 		this.selverTime = 0u;
 		// Seconds left until the free coin draw; zero or negative means it is free now. For
 		// example a timeout of 1000 at time 940 gives 60.
-		int num = (int)(SingletonInstance<LotteryManager>.Instance.PanelModel.gold_time_out - TimeManager.Time);
-		if (num > 0)
+		int leftSeconds = (int)(SingletonInstance<LotteryManager>.Instance.PanelModel.gold_time_out - TimeManager.Time);
+		if (leftSeconds > 0)
 		{
-			this.selverTime = (uint)num;
+			this.selverTime = (uint)leftSeconds;
 			this.freeTipTxt1.SetActive(true);
 			this.coinFreeBtnGO.SetActive(false);
 			// Called once at once so the label is filled before the first interval tick.
@@ -112,10 +112,10 @@ public class RecruitPanel : CommonRecruitPanel
 			// second time.
 			this.UpdateSelverTime();
 		}
-		num = (int)(SingletonInstance<LotteryManager>.Instance.PanelModel.yb_time_out - TimeManager.Time);
-		if (num > 0)
+		leftSeconds = (int)(SingletonInstance<LotteryManager>.Instance.PanelModel.yb_time_out - TimeManager.Time);
+		if (leftSeconds > 0)
 		{
-			this.diamondTime = (uint)num;
+			this.diamondTime = (uint)leftSeconds;
 			this.freeTipTxt2.SetActive(true);
 			this.diamondFreeBtnGO.SetActive(false);
 			this.UpdateDiamondTime();
