@@ -293,7 +293,7 @@ public class ItemBagPanel : AppModule
                 break;
             case ItemUseTypeDefine.ITEM_XING_EXP_STONE:  //升星石
                 
-                    if (AppOpenManager.Contains(20))
+                    if (AppOpenManager.Contains((int)AppType.HERO_UP_STAR))
                     {
                         ModuleManager.Show(ModuleEnum.UI_HERO, new HeroPanelData(0, HeroPanelTag.SHENG_XING));
                     }
@@ -304,7 +304,7 @@ public class ItemBagPanel : AppModule
                     
                 break;
             case ItemUseTypeDefine.ITEM_TUPO_STONE:  //升阶石
-                if (AppOpenManager.Contains(19))
+                if (AppOpenManager.Contains((int)AppType.HERO_UP_QUALITY))
                 {
                     ModuleManager.Show(ModuleEnum.UI_HERO, new HeroPanelData(0, HeroPanelTag.SHENG_JIE));
                 }
@@ -314,7 +314,7 @@ public class ItemBagPanel : AppModule
                 }
                 break;
             case ItemUseTypeDefine.ITEM_HECHENG_STONE:  //宝石合成石
-                if (AppOpenManager.Contains(23))
+                if (AppOpenManager.Contains((int)AppType.JEWEL))
                 {
                     ModuleManager.Show(ModuleEnum.UI_BaoShi);
                 }
@@ -324,7 +324,7 @@ public class ItemBagPanel : AppModule
                 }
                 break;
             case ItemUseTypeDefine.ITEM_EQUIP_UPGRADE_STONE:  //装备升阶石
-                if (AppOpenManager.Contains(15))
+                if (AppOpenManager.Contains((int)AppType.EQUIP_SHENG_JIE))
                 {
                     ModuleManager.Show(ModuleEnum.UI_NEW_EQUIP, new EquipPanelData(0, EquipNewPanel.EquipPanelFlag.SHENG_JIE));
                 }
@@ -334,7 +334,7 @@ public class ItemBagPanel : AppModule
                 }
                 break;
             case ItemUseTypeDefine.ITEM_RECRUIT_TICKET: //永久招募票
-                if (AppOpenManager.Contains(17))
+                if (AppOpenManager.Contains((int)AppType.CHOU_JIANG))
                 {
                     SceneManager.Instance.Load(40000, SceneEnum.RECRUIT);
                 }
@@ -344,7 +344,7 @@ public class ItemBagPanel : AppModule
                 }
                 break;
             case ItemUseTypeDefine.ITEM_EQUIP_REFINING_STONE:  //精炼石
-                if (AppOpenManager.Contains(49))
+                if (AppOpenManager.Contains((int)AppType.EQUIP_DUAN_ZAO))
                 {
                     ModuleManager.Show(ModuleEnum.UI_NEW_EQUIP, new EquipPanelData(0, EquipNewPanel.EquipPanelFlag.REFINING));
                 }
@@ -355,7 +355,7 @@ public class ItemBagPanel : AppModule
                 break;
 
             case ItemUseTypeDefine.ITEM_PURIFICATION_STONE:  //洗炼石
-                if (AppOpenManager.Contains(50))
+                if (AppOpenManager.Contains((int)AppType.EQUIP_RONG_LIAN))
                 {
                     ModuleManager.Show(ModuleEnum.UI_NEW_EQUIP, new EquipPanelData(0, EquipNewPanel.EquipPanelFlag.PURIFICATION));
                 }

@@ -94,7 +94,7 @@ public class ItemDropTips : AppModule {
 				FubenConf fubenConf = SingletonInstance<ConfigManager>.Instance.fubenMap[fubenID];
 				if(FubenManager.Contains(fubenID)) {
 					if(fubenConf.Type == 2) {
-						if(AppOpenManager.Contains(27)) {
+						if(AppOpenManager.Contains((int)AppType.JING_YING_FUBEN)) {
 							item.Label = NguiUtil.GetColorString(LanguageXml.GetLanguage("副本：") + fubenConf.Name, "00ff00");
 						}
 						else {
@@ -123,7 +123,7 @@ public class ItemDropTips : AppModule {
 				}
 			}
 			else if(itemDropConf.type == 3) {
-				if(AppOpenManager.Contains(17)) {
+				if(AppOpenManager.Contains((int)AppType.CHOU_JIANG)) {
 					item.Label = NguiUtil.GetColorString(LanguageXml.GetLanguage("招募"), "00ff00");
 				}
 				else {
@@ -131,7 +131,7 @@ public class ItemDropTips : AppModule {
 				}
 			}
 			else if (itemDropConf.type == 4) {
-				if(AppOpenManager.Contains(5)) {
+				if(AppOpenManager.Contains((int)AppType.MALL)) {
 					item.Label = NguiUtil.GetColorString(LanguageXml.GetLanguage("商城"), "00ff00");
 				}
 				else {
@@ -139,7 +139,7 @@ public class ItemDropTips : AppModule {
 				}
 			}
 			else if(itemDropConf.type == 5) {
-				if(AppOpenManager.Contains(32)) {
+				if(AppOpenManager.Contains((int)AppType.YOU_LING_SHAN_ZHUANG)) {
 					item.Label = NguiUtil.GetColorString(LanguageXml.GetLanguage("山庄宝库"), "00ff00");
 				}
 				else {
@@ -147,7 +147,7 @@ public class ItemDropTips : AppModule {
 				}
 			}
 			else if(itemDropConf.type == 6) {
-				if(AppOpenManager.Contains(31)) {
+				if(AppOpenManager.Contains((int)AppType.ZI_JIN)) {
 					item.Label = NguiUtil.GetColorString(LanguageXml.GetLanguage("大内宝库"), "00ff00");
 				}
 				else {
@@ -155,7 +155,7 @@ public class ItemDropTips : AppModule {
 				}
 			}
 			else if(itemDropConf.type == 7) {
-				if(AppOpenManager.Contains(28)) {
+				if(AppOpenManager.Contains((int)AppType.PI_PEI)) {
 					item.Label = NguiUtil.GetColorString(LanguageXml.GetLanguage("匹配商店"), "00ff00");
 				}
 				else {
@@ -218,7 +218,7 @@ public class ItemDropTips : AppModule {
 			FubenConf fubenConf = SingletonInstance<ConfigManager>.Instance.fubenMap[fubenID];
 			if (FubenManager.Contains(fubenID)) {
 				if(fubenConf.Type == 2) {
-					if(AppOpenManager.Contains(27)) {
+					if(AppOpenManager.Contains((int)AppType.JING_YING_FUBEN)) {
 						Hide();
 						ModuleManager.Show(ModuleEnum.UI_FUBEN_ENTER, new EnterFubenData(fubenID, 0, itemID));
 					}
@@ -237,7 +237,7 @@ public class ItemDropTips : AppModule {
 			}
 		}
 		else if (item.Conf.type == 3) {
-			if(AppOpenManager.Contains(17)) {
+			if(AppOpenManager.Contains((int)AppType.CHOU_JIANG)) {
 				if (Global.ActorInfo.Level < MIN_ZHAOMU_LVL) {
 					PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("达到10级后再行操作！"),1.5f);
 					return;
@@ -247,25 +247,25 @@ public class ItemDropTips : AppModule {
 			}
 		}
 		else if(item.Conf.type == 4) {
-			if(AppOpenManager.Contains(5)) {
+			if(AppOpenManager.Contains((int)AppType.MALL)) {
 				Hide();
 				ModuleManager.Show(ModuleEnum.UI_STORE);
 			}
 		}
 		else if(item.Conf.type == 5) {
-			if(AppOpenManager.Contains(32)) {
+			if(AppOpenManager.Contains((int)AppType.YOU_LING_SHAN_ZHUANG)) {
 				Hide();
 				ModuleManager.Show(ModuleEnum.UI_TOTAL_STORE, TotalStoreXML.STORE_TYPE.shanZhuang);
 			}
 		}
 		else if(item.Conf.type == 6) {
-			if(AppOpenManager.Contains(31)) {
+			if(AppOpenManager.Contains((int)AppType.ZI_JIN)) {
 				Hide();
 				ModuleManager.Show(ModuleEnum.UI_TOTAL_STORE, TotalStoreXML.STORE_TYPE.ziJin);
 			}
 		}
 		else if(item.Conf.type == 7) {
-			if(AppOpenManager.Contains(28)) {
+			if(AppOpenManager.Contains((int)AppType.PI_PEI)) {
 				Hide();
 				ModuleManager.Show(ModuleEnum.UI_TOTAL_STORE, TotalStoreXML.STORE_TYPE.piPei);
 			}

@@ -490,7 +490,7 @@ public class MainTaskAndTeam : MonoBehaviour {
   }
 
   public void updateRewardTask() {
-    if (AppOpenManager.Contains(30)) {
+    if (AppOpenManager.Contains((int)AppType.XS_TASK)) {
       bool isActive = true;
       Cmd_6313 rewardTaskInfo = TaskManager.Instance.rewardInfos;
       TaskUIItemInfo rewardTaskUIInfo = new TaskUIItemInfo();
@@ -549,7 +549,7 @@ public class MainTaskAndTeam : MonoBehaviour {
   }
 
   public void updateCampTask() {
-    if (AppOpenManager.Contains(37)) {
+    if (AppOpenManager.Contains((int)AppType.ZY_TASK)) {
       bool isActive = true;
       Cmd_6323 rewardTaskInfo = TaskManager.Instance.campTaskInfos;
       TaskUIItemInfo rewardTaskUIInfo = new TaskUIItemInfo();
@@ -604,7 +604,7 @@ public class MainTaskAndTeam : MonoBehaviour {
   }
 
   private void updateWantedTask() {
-    if (AppOpenManager.Contains(42)) {
+    if (AppOpenManager.Contains((int)AppType.TJ_TASK)) {
       bool isActive = true;
       stAckCriminalActInfo_SC stAck = ActiveManager.Instance.stAckCriminalActInfo;
       TaskUIItemInfo rewardTaskUIInfo = new TaskUIItemInfo();
@@ -713,8 +713,8 @@ public class MainTaskAndTeam : MonoBehaviour {
     renwuRpSprite.gameObject.SetActive(cmd.canRecive());
     int num = 0;
     num += !AppOpenManager.Contains(25)?0:cmd.riNum;
-    num += AppOpenManager.Contains(30) ? cmd.xuanNum : 0;
-    num += AppOpenManager.Contains(37) ? cmd.campNum : 0;
+    num += AppOpenManager.Contains((int)AppType.XS_TASK) ? cmd.xuanNum : 0;
+    num += AppOpenManager.Contains((int)AppType.ZY_TASK) ? cmd.campNum : 0;
     if (num > 0) {
       // The badge sits at y 5 when the red dot is visible, and at y 35 in the dot's place
       // otherwise.

@@ -570,9 +570,9 @@ public class Npc : Role
                     break;
                 case (int)NpcFuncType.wanted:
                     {
-                        if (!AppOpenManager.Contains(42))
+                        if (!AppOpenManager.Contains((int)AppType.TJ_TASK))
                         {
-                            PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips(42), 1.5f);
+                            PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips((int)AppType.TJ_TASK), 1.5f);
                             return;
                         }
                         ActiveManager.Instance.ApplyWantedActiveInfo(true);

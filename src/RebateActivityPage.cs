@@ -251,7 +251,7 @@ public class RebateActivityPage : BasePage
 		{
 			// 17 is passed as the app-open key for recruiting. When it is not open, the player
 			// gets the not-open tip instead of the scene load.
-			if(AppOpenManager.Contains(17))
+			if(AppOpenManager.Contains((int)AppType.CHOU_JIANG))
 			{
 				SceneManager.Instance.Load (40000, SceneEnum.RECRUIT);
 			}

@@ -199,7 +199,7 @@ public class RecruitRewardPanel : AppModule
                         {
                             // Feature 21 gates the offer to open the coin-shake screen; otherwise
                             // a plain "not enough" pop is shown.
-                            if (AppOpenManager.Contains(21))
+                            if (AppOpenManager.Contains((int)AppType.YAO_YI_YAO))
                             {
                                 Alert.Show(LanguageXml.GetLanguage("铜币不足，是否前往摇一摇快速获得铜币？"), () =>
                                 {
