@@ -262,7 +262,7 @@ public class NameAndHp : MonoBehaviour {
         hudGameObjectMap.Add(HUDEnum.blood, blood);
         // For PvpType 103 enemies, the shadow is tripled and hit numbers come from muzzle 601
         // instead of the head. CheckTweenHudTarget relies on bossHurtMuzzle being set here.
-        if (BattlePVPManager.PvpType == 103 && actionAnimation.CampType == HeroCampType.enemy) {
+        if (BattlePVPManager.PvpType == (uint)PvpTypeEnum.ONLINE_PVE_WORLD_BOSS && actionAnimation.CampType == HeroCampType.enemy) {
             shadow.transform.localScale = Vector3.one * 3;
             bossHurtMuzzle = actionAnimation.getMuzzle(gameObject, 601);
         } else {
@@ -480,7 +480,7 @@ public class NameAndHp : MonoBehaviour {
                 var attributeFlyAnimation = hudTarget.AddComponent<AttributeFlyAnimation>();
                 GameObject baseFlag = PrefabPoolManager.Instance.GetGameObject("HpFlag");
                 baseFlag.transform.parent = gameObject.transform.parent;
-                if (BattlePVPManager.PvpType == 103 && actionAnimation.CampType == HeroCampType.enemy) {
+                if (BattlePVPManager.PvpType == (uint)PvpTypeEnum.ONLINE_PVE_WORLD_BOSS && actionAnimation.CampType == HeroCampType.enemy) {
                     attributeFlyAnimation.Tween(bossHurtMuzzle.gameObject, hudTarget, baseFlag);
                 } else {
                     attributeFlyAnimation.Tween(headMuzzle.gameObject, hudTarget, baseFlag);
