@@ -54,7 +54,7 @@ public class DpPrefabBouns
         {
             // Items are built only for display, so no byte data is passed and just id and count
             // are filled.
-            ItemInfo info = new ItemInfo((ByteArray)null);
+            ItemInfo info = new ItemInfo(null);
             info.ID = bounsInfo[i].id;
             info.Count = bounsInfo[i].num;
             items.Add(info);

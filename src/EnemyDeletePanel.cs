@@ -127,7 +127,7 @@ public class EnemyDeletePanel : AppModule
             {
                 TextureLoader.Load(
                     AssetUtil.GetItemIconUrl(
-                        SingletonInstance<ConfigManager>.Instance.vipConfDictionary[(int)info.vip].vipIcon),
+                        SingletonInstance<ConfigManager>.Instance.vipConfDictionary[info.vip].vipIcon),
                         delegate(Texture2D texture) {
                             if (texture != null && vipTexture != null)
                             {

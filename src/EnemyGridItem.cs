@@ -189,7 +189,7 @@ public class EnemyGridItem : MonoBehaviour
         {
             TextureLoader.Load(
                 AssetUtil.GetItemIconUrl(
-                    SingletonInstance<ConfigManager>.Instance.vipConfDictionary[(int)_stEnemyInfo.vip].vipIcon),
+                    SingletonInstance<ConfigManager>.Instance.vipConfDictionary[_stEnemyInfo.vip].vipIcon),
                     delegate(Texture2D texture) {
                         if (texture != null && vipTexture != null)
                         {

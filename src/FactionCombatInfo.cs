@@ -133,7 +133,7 @@ public class FactionCombatInfo : AppModule
     private UIButton GetIndex(int PageIndex)
     {
         // An index outside 0..2 throws here, before the page or header lookup is used.
-        UIButton _button = INDEX[PageIndex] as UIButton;
+        UIButton _button = INDEX[PageIndex];
         if (CurrentIndex != null && CurrentIndex != _button)
         {
             // The old tab drops to depth 0 and gets its normal sprite back, so only one tab is
@@ -155,13 +155,13 @@ public class FactionCombatInfo : AppModule
         switch ((Flag)PageIndex)
         {
             case Flag.Page1:
-                _page = PAGES[0] as FactionCombatInfoPage;
+                _page = PAGES[0];
                 break;
             case Flag.Page2:
-                _page = PAGES[0] as FactionCombatInfoPage;
+                _page = PAGES[0];
                 break;
             case Flag.Page3:
-                _page = PAGES[1] as FactionCombatInfoPage;
+                _page = PAGES[1];
                 break;
         }
         return _page;
@@ -173,13 +173,13 @@ public class FactionCombatInfo : AppModule
         switch ((Flag)PageIndex)
         {
             case Flag.Page1:
-                _top = TOPS[0] as FactionCombatInfoTop;
+                _top = TOPS[0];
                 break;
             case Flag.Page2:
-                _top = TOPS[0] as FactionCombatInfoTop;
+                _top = TOPS[0];
                 break;
             case Flag.Page3:
-                _top = TOPS[1] as FactionCombatInfoTop;
+                _top = TOPS[1];
                 break;
         }
         return _top;

@@ -113,7 +113,7 @@ public class FactionCombatInfoItem : MonoBehaviour
             else
             {
                 Info1.gameObject.SetActive(false);
-                Info2.text = SingletonInstance<FactionCombatXml>.Instance.ROOM[(int)DATA.room].RoomName;
+                Info2.text = SingletonInstance<FactionCombatXml>.Instance.ROOM[DATA.room].RoomName;
                 Info2.gameObject.SetActive(true);
             }
         }

@@ -307,7 +307,7 @@ public class FactionCombatLeaderDefence : AppModule
             }
             else
             {
-                var Index = (int) Player.PLAYERDATA.room - 1;
+                var Index = Player.PLAYERDATA.room - 1;
 
                 ROOMS[Index].FirstTake(Player);
             }

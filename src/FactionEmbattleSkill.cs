@@ -34,7 +34,7 @@ public class FactionEmbattleSkill : MonoBehaviour {
 			return;
 		}
 		SkillIcon.gameObject.SetActive(true);
-		ReinforcementConf _config = SingletonInstance<ConfigManager>.Instance.reinforcementConfMap[SkillID] as ReinforcementConf;
+		ReinforcementConf _config = SingletonInstance<ConfigManager>.Instance.reinforcementConfMap[SkillID];
 		// Only the first skill of the reinforcement entry supplies the icon.
 		int skill = _config.GetSkillID(1);
 		int t_iconID = SingletonInstance<ConfigManager>.Instance.skillMap[skill].IconId;

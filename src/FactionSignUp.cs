@@ -278,8 +278,8 @@ public class FactionSignUp : AppModule
         // it again, which matters because the same objects are reused on every OnShow.
         bool isTrue = msg.reg == 1 ? true : false;
         SingOnLabel(isTrue);
-        ShowBouns((int)msg.state);
-        switch ((int)msg.state)
+        ShowBouns(msg.state);
+        switch (msg.state)
         {
             case 0:             //报名
                 if (msg.left_time > 72000)
@@ -396,12 +396,12 @@ public class FactionSignUp : AppModule
         // it.
         if (msg.battle_state == 3)
         {
-            JoinButtonGrey((int)msg.state);
+            JoinButtonGrey(msg.state);
             FactionBattleManager.TaoTaiJoinState = 3;
         }
         else if (msg.join_state == 1)
         {
-            JoinButtonGrey((int)msg.state);
+            JoinButtonGrey(msg.state);
             FactionBattleManager.TaoTaiJoinState = 1;
         }
         else FactionBattleManager.TaoTaiJoinState = 0;

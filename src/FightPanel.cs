@@ -833,7 +833,7 @@ public class FightPanel : AppModule
                     if (m > 0 && HappyForestRewardList.Count > count &&
                         HappyForestRewardList[count] != null && HappyForestRewardList[count].ItemID == happyForestFubenRewardConf.iconList[m])
                     {
-                        HappyForestRewardList[count].CurrentNum += (int)happyForestFubenRewardConf.rewardNumList[m];
+                        HappyForestRewardList[count].CurrentNum += happyForestFubenRewardConf.rewardNumList[m];
                     }
                     else
                     {
@@ -846,7 +846,7 @@ public class FightPanel : AppModule
                             if (happyForestFubenRewardConf.iconList.Count > m && happyForestFubenRewardConf.rewardNumList.Count > m)
                             {
                                 HappyForestRewardList[count].ItemID = happyForestFubenRewardConf.iconList[m];
-                                HappyForestRewardList[count].CurrentNum = (int)happyForestFubenRewardConf.rewardNumList[m];
+                                HappyForestRewardList[count].CurrentNum = happyForestFubenRewardConf.rewardNumList[m];
                             }
                         }
                     }

@@ -127,9 +127,9 @@ public class FirstRechargePanel :AppModule
                 {
                     this.heroStar = model.star;
 
-                    var heroConf = SingletonInstance<ConfigManager>.Instance.heroConfMap[(int)heroid];
+                    var heroConf = SingletonInstance<ConfigManager>.Instance.heroConfMap[heroid];
                     //显示技能
-                    var skillList = heroConf.GetSkillList((int)heroid, (int)model.star);
+                    var skillList = heroConf.GetSkillList(heroid, (int)model.star);
                     var skillCount = skillList.Count;
                     // Writes as many skill slots as the hero has skills; the list is assumed to
                     // hold at most MAX_NUM entries.

@@ -180,7 +180,7 @@ public class FormationTutorialPanel : AppModule
             return;
         }
         //达到10级后再行操作提示
-        if ((long)Global.ActorInfo.Level < Global.finishGuideLevel)
+        if (Global.ActorInfo.Level < Global.finishGuideLevel)
         {
             PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("达到10级后再行操作！"), 1.5f);
             return;

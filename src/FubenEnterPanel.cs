@@ -515,7 +515,7 @@ public class FubenEnterPanel : AppModule
         int maxEnter;
 
         // Runs affordable at a fixed 10 stamina each, e.g. 47 stamina gives 4.
-        int canEnter = (int)System.Math.Floor((float)Global.ActorInfo.Power / (float)10);
+        int canEnter = (int)System.Math.Floor((float)Global.ActorInfo.Power / 10);
         // A PassTime of 0 means unlimited daily attempts, so only the sweep cap applies.
         if (conf.PassTime == 0)
         {

@@ -544,7 +544,7 @@ public class FubenManager
         bytes.WriteUnsignedInt((uint)addFubenId);
         if (list == null)
         {
-            bytes.WriteUnsignedInt((uint)0);
+            bytes.WriteUnsignedInt(0);
         }
         else
         {
@@ -582,9 +582,9 @@ public class FubenManager
                     cmd.BonusList.Add(item);
                 }
 
-                cmd.boxNum = (int)stAckTrapBoxReward.boxnum;
+                cmd.boxNum = stAckTrapBoxReward.boxnum;
                 // Example: 30 box coins with GoldBonus 50 gives fubenCoins 80.
-                cmd.fubenCoins = (int)stAckTrapBoxReward.coins + ConfigManager.Instance.fubenMap[finishFuBenID].GoldBonus;
+                cmd.fubenCoins = stAckTrapBoxReward.coins + ConfigManager.Instance.fubenMap[finishFuBenID].GoldBonus;
                 stAckTrapBoxReward = null;
             }
 

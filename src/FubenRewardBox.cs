@@ -132,7 +132,7 @@ public class FubenRewardBox
 			string labelStr = string.Empty;
 			// States are 0 not yet earned, 1 claimable and 2 claimed. With no chapter info every
 			// chest reads as not yet earned.
-			uint state = (uint)(fubenChapterInfo != null ? fubenChapterInfo.rewardStateList [rewardLevel] : 0);
+			uint state = fubenChapterInfo != null ? fubenChapterInfo.rewardStateList [rewardLevel] : 0;
 			if (state == 0) {
 				labelStr = LanguageXml.GetLanguage("未开启");
 				if(rewardParticleDic.ContainsKey(rewardLevel)){
@@ -210,7 +210,7 @@ public class FubenRewardBox
 	void ShowReward(GameObject go)
 	{
         int level = this.rewardLit[go];
-		uint state = (uint)(fubenChapterInfo != null ? fubenChapterInfo.rewardStateList [level] : 0);
+		uint state = fubenChapterInfo != null ? fubenChapterInfo.rewardStateList [level] : 0;
 		// A claimable chest sends the claim for this chapter and level to the server, and the
 		// local state is not changed here. Any other state only lists the rewards.
 		if (state == 1) {

@@ -43,7 +43,7 @@ public class FubenSaodangPanel : AppModule {
         
         foreach (FubenSaodangItemInfo item in info.BonusList) {
             // Each drop goes to the run at its Index. The Index must be below Time or this throws.
-            FubenSaodangInfo tempInfo = infoList[(int)item.Index];
+            FubenSaodangInfo tempInfo = infoList[item.Index];
             tempInfo.dropList.Add(item);
         }
         

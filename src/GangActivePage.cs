@@ -96,7 +96,7 @@ public class GangActivePage
 			}
 			// The counts are changed on the shared condition object, and then the row is redrawn
 			// from it.
-			item.Value.OnShow((item.Value as GangActiveGrid).ActiveCondition);
+			item.Value.OnShow(item.Value.ActiveCondition);
 		}
 	}
 	

@@ -94,7 +94,7 @@ public class GangSkillGrid : MonoBehaviour {
             costContributeTxt.text = "0";
         }else
         {
-            sk = SingletonInstance<GuildXml>.Instance.GetSKillPropCondition((uint)info.prop_level + 1, info.prop_index);
+            sk = SingletonInstance<GuildXml>.Instance.GetSKillPropCondition(info.prop_level + 1, info.prop_index);
             costContributeTxt.text = sk.consume.ToString();
         }
         propMaxTxt.text += sk.prop + ")";

@@ -239,7 +239,7 @@ public class GuildInfoMemberPage
         OnOperateBgClick(null);
 
         stGuildMember info = guildMemberList[currentIndex];
-        SocketManager.Send(40004, info.id, (int)0);
+        SocketManager.Send(40004, info.id, 0);
     }
 
     // 提升职位 

@@ -268,11 +268,11 @@ public class HappyForestPanel : AppModule {
             {
                 // The server index is 1-based, and extraReward is 0-based. The state is patched
                 // locally, so the panel and red points refresh without asking for full info again.
-                stAckHappyForestInfo.info[i].extraReward[(int)(stAckHapExtraReward.index-1)] = stAckHapExtraReward.state;
+                stAckHappyForestInfo.info[i].extraReward[stAckHapExtraReward.index-1] = stAckHapExtraReward.state;
                 break;
             }
         }
-        initRewardPanel((int)currentRewardType);
+        initRewardPanel(currentRewardType);
         showRedPoint();
 
     }

@@ -460,7 +460,7 @@ public class Hero : Role
 		base.InitAI();
 		PlayerManager.Instance.Hero = this.GameObject;
 		this.joystick = this.mapObject.AddComponent<JoystickController>();
-		this.joystick.RolePlayer = this as Role;
+		this.joystick.RolePlayer = this;
 		this.footSteps = this.GameObject.AddComponent<FootSteps>();
 		this.footSteps.Hero = this;
 		this.footSteps.IsPlayFootSound = true;
@@ -732,7 +732,7 @@ public class Hero : Role
 			this.ClearTeamMember();
 
 			//取到team member
-			Role player = PlayerManager.Instance.GetPlayerBy((ulong)this.Info.teamMemberID, true);
+			Role player = PlayerManager.Instance.GetPlayerBy(this.Info.teamMemberID, true);
 			if (player != null)
 			{
 				//查看member模型是否加载好
@@ -773,7 +773,7 @@ public class Hero : Role
 			this.TeamMember = this;
 
 			//assassinator答应invite会走这里
-			this.TeamLeader = PlayerManager.Instance.GetPlayerBy((ulong)this.Info.teamLeaderID, true);
+			this.TeamLeader = PlayerManager.Instance.GetPlayerBy(this.Info.teamLeaderID, true);
 			if (this.TeamLeader != null)
 			{
 				//队长是否有模型

@@ -327,7 +327,7 @@ public class HeroShengxingPage : BaseHeroPage
     private static bool IsCoinEnough(HeroInfo info)
     {
         // Gold is cast to long before comparing it with the coin cost of the current star.
-        return (long)Global.ActorInfo.Gold >= HeroShengxingXML.GetShengxingConf(info.Star).needGold;
+        return Global.ActorInfo.Gold >= HeroShengxingXML.GetShengxingConf(info.Star).needGold;
     }
 
     //侠客碎片是否足够
