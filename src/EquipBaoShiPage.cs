@@ -242,29 +242,29 @@ public class EquipBaoShiPage
 		List<Transform> childList = this.jewelBagGrid.GetChildList();
 		// DestroyImmediate is used so GetChildList below counts only the new grids in the same
 		// frame.
-		foreach (Transform current in childList)
+		foreach (Transform child in childList)
 		{
-			UnityEngine.Object.DestroyImmediate(current.gameObject);
+			UnityEngine.Object.DestroyImmediate(child.gameObject);
 		}
 		this.jewelBagGridDict.Clear();
-		List<JewelItemInfo> list = new List<JewelItemInfo>();
-		foreach (int current2 in this.jewelDict.Keys)
+		List<JewelItemInfo> sortedJewels = new List<JewelItemInfo>();
+		foreach (int jewelServerID in this.jewelDict.Keys)
 		{
-			list.Add(this.jewelDict[current2]);
+			sortedJewels.Add(this.jewelDict[jewelServerID]);
 		}
-		list.Sort(new Comparison<JewelItemInfo>(this.sortJewelInfo));
-		foreach (JewelItemInfo current3 in list)
+		sortedJewels.Sort(new Comparison<JewelItemInfo>(this.sortJewelInfo));
+		foreach (JewelItemInfo jewelInfo in sortedJewels)
 		{
-			if (current3.jewel_inBag > 0)
+			if (jewelInfo.jewel_inBag > 0)
 			{
-				int stoneType = ConfigManager.Instance.getStoneByID(current3.ID).stoneType;
-				string text = EquipBaoShiPage.getJewelAttributeName(stoneType).Split(Split.SPLIT_4)[0];
+				int stoneType = ConfigManager.Instance.getStoneByID(jewelInfo.ID).stoneType;
+				string attributeName = EquipBaoShiPage.getJewelAttributeName(stoneType).Split(Split.SPLIT_4)[0];
 				JewelGrid jewelGrid = JewelGrid.GetJewelGrid();
-				jewelGrid.Info = current3;
+				jewelGrid.Info = jewelInfo;
 				jewelGrid.isShowExp(false);
 				// Gems whose attribute does not match the equipment are shown greyed and only
 				// explain why on click; they cannot be dragged.
-				if (text != this.arrName)
+				if (attributeName != this.arrName)
 				{
 					jewelGrid.SetGrey(true);
 					UIEventListener.Get(jewelGrid.gameObject).onClick = new UIEventListener.VoidDelegate(this.OnClickGrey);
@@ -275,7 +275,7 @@ public class EquipBaoShiPage
 					UIEventListener.Get(jewelGrid.gameObject).onPress = new UIEventListener.BoolDelegate(this.onJewelBagPress);
 				}
 				this.jewelBagGrid.AddChild(jewelGrid.transform);
-				this.jewelBagGridDict.Add(current3.ServerID, jewelGrid);
+				this.jewelBagGridDict.Add(jewelInfo.ServerID, jewelGrid);
 				NguiUtil.BringToTop(this.scrollView.gameObject, jewelGrid.gameObject);
 				if (this._guideObj == null)
 				{
@@ -289,10 +289,10 @@ public class EquipBaoShiPage
 		{
 			for (int i = count; i < 6; i++)
 			{
-				JewelGrid jewelGrid2 = JewelGrid.GetJewelGrid();
-				jewelGrid2.Clear();
-				jewelGrid2.isShowExp(false);
-				this.jewelBagGrid.AddChild(jewelGrid2.transform);
+				JewelGrid emptyGrid = JewelGrid.GetJewelGrid();
+				emptyGrid.Clear();
+				emptyGrid.isShowExp(false);
+				this.jewelBagGrid.AddChild(emptyGrid.transform);
 			}
 		}
 		this.scrollView.depth = ModuleManager.TopDepth;
@@ -300,9 +300,9 @@ public class EquipBaoShiPage
 		{
 			this.jewelInsetLeft.gameObject.SetActive(false);
 		}
-		foreach (EquipBaoShiPage.EquipJewelStatus current4 in this.equipJewelStatus)
+		foreach (EquipBaoShiPage.EquipJewelStatus jewelStatus in this.equipJewelStatus)
 		{
-			this.setCurrJewelOfIcon(this.jewelInsetTranList[current4.index], current4);
+			this.setCurrJewelOfIcon(this.jewelInsetTranList[jewelStatus.index], jewelStatus);
 		}
 		// Repeats each second until the first bag gem exists and gets the stone guide, then
 		// cancels itself.
@@ -379,10 +379,10 @@ public class EquipBaoShiPage
 	{
 		if (GuideManager.Instance.isFuncGuideRuning)
 		{
-			GuideInfo component = obj.GetComponent<GuideInfo>();
-			if (component != null)
+			GuideInfo guide = obj.GetComponent<GuideInfo>();
+			if (guide != null)
 			{
-				component.isClick = true;
+				guide.isClick = true;
 				this.buttonJewelBag.gameObject.SetActive(false);
 			}
 		}
@@ -415,21 +415,21 @@ public class EquipBaoShiPage
 
 	private void comJewelOK()
 	{
-		Dictionary<int, int> dictionary = new Dictionary<int, int>();
+		Dictionary<int, int> jewelCounts = new Dictionary<int, int>();
 		using (Dictionary<int, int>.Enumerator enumerator = this.JewelComChildDict.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
-				KeyValuePair<int, int> current = enumerator.Current;
+				KeyValuePair<int, int> comChild = enumerator.Current;
 				// Counts how many of each gem ServerID are fed in, so the message lists each
 				// distinct gem once with a quantity.
-				if (dictionary.ContainsKey(current.Value))
+				if (jewelCounts.ContainsKey(comChild.Value))
 				{
-					dictionary[current.Value] += 1;
+					jewelCounts[comChild.Value] += 1;
 				}
 				else
 				{
-					dictionary.Add(current.Value, 1);
+					jewelCounts.Add(comChild.Value, 1);
 				}
 			}
 		}
@@ -438,11 +438,11 @@ public class EquipBaoShiPage
 		// count) pairs, all as unsigned 32-bit values.
 		byteArray.WriteUnsignedInt((uint)this.currentEquipInfo.ServerID);
 		byteArray.WriteUnsignedInt((uint)this.targetComJewelPos);
-		byteArray.WriteUnsignedInt((uint)dictionary.Count);
-		foreach (int current2 in dictionary.Keys)
+		byteArray.WriteUnsignedInt((uint)jewelCounts.Count);
+		foreach (int jewelServerID in jewelCounts.Keys)
 		{
-			byteArray.WriteUnsignedInt((uint)current2);
-			byteArray.WriteUnsignedInt((uint)dictionary[current2]);
+			byteArray.WriteUnsignedInt((uint)jewelServerID);
+			byteArray.WriteUnsignedInt((uint)jewelCounts[jewelServerID]);
 		}
 		SocketManager.Send(6167u, new object[]
 		{
@@ -458,48 +458,48 @@ public class EquipBaoShiPage
 		}
 		else
 		{
-			int num = 0;
+			int filledCount = 0;
 			for (int i = 0; i < this.alreadyComNum.Length; i++)
 			{
 				if (this.alreadyComNum[i])
 				{
-					num++;
+					filledCount++;
 				}
 			}
 			// Auto-fill runs only if fewer than five merge slots are occupied.
-			if (num >= 5)
+			if (filledCount >= 5)
 			{
 				Debug.Log(LanguageXml.GetLanguage("已有宝石！"));
 			}
 			else
 			{
-				int num2 = -1;
+				int lastSlot = -1;
 				if (this.jewelDict.Count > 0)
 				{
-					List<KeyValuePair<int, JewelItemInfo>> list = new List<KeyValuePair<int, JewelItemInfo>>(this.jewelDict);
+					List<KeyValuePair<int, JewelItemInfo>> jewelsByLevel = new List<KeyValuePair<int, JewelItemInfo>>(this.jewelDict);
 					// Highest level first (ID % 100 is the level), so auto-fill uses the strongest
 					// eligible gems first.
-					list.Sort((KeyValuePair<int, JewelItemInfo> first, KeyValuePair<int, JewelItemInfo> second) => (second.Value.ID % 100).CompareTo(first.Value.ID % 100));
-					foreach (KeyValuePair<int, JewelItemInfo> current in list)
+					jewelsByLevel.Sort((KeyValuePair<int, JewelItemInfo> first, KeyValuePair<int, JewelItemInfo> second) => (second.Value.ID % 100).CompareTo(first.Value.ID % 100));
+					foreach (KeyValuePair<int, JewelItemInfo> jewelEntry in jewelsByLevel)
 					{
-						if (current.Value.jewel_inBag > 0 && ConfigManager.Instance.getStoneByID(current.Value.ID).stoneType == ConfigManager.Instance.getStoneByID(this.targetComJewelInfo.ID).stoneType && current.Value.ID % 100 <= this.targetComJewelInfo.ID % 100)
+						if (jewelEntry.Value.jewel_inBag > 0 && ConfigManager.Instance.getStoneByID(jewelEntry.Value.ID).stoneType == ConfigManager.Instance.getStoneByID(this.targetComJewelInfo.ID).stoneType && jewelEntry.Value.ID % 100 <= this.targetComJewelInfo.ID % 100)
 						{
-							int jewel_inBag = current.Value.jewel_inBag;
+							int jewel_inBag = jewelEntry.Value.jewel_inBag;
 							for (int j = 0; j < jewel_inBag; j++)
 							{
-								// num2 is the last filled slot; it stops after slot 4, which fills
+								// lastSlot is the last filled slot; it stops after slot 4, which fills
 								// 5 slots in total. Slots are taken in order from 0, ignoring any
 								// already filled by hand.
-								if (num2 >= 4)
+								if (lastSlot >= 4)
 								{
 									break;
 								}
-								num2++;
-								this.addJewelToComPos(num2, current.Value);
+								lastSlot++;
+								this.addJewelToComPos(lastSlot, jewelEntry.Value);
 							}
 						}
 					}
-					if (num2 == -1)
+					if (lastSlot == -1)
 					{
 						PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("你的背包内没有符合条件的宝石！"), 1.5f);
 						return;
@@ -570,9 +570,9 @@ public class EquipBaoShiPage
 		{
 			// Gives back the bag counts that addJewelToComPos took, but only when the bag is open.
 			// JewelComChildDict is not cleared here; the next clearComJewelGridList clears it.
-			foreach (int current in this.JewelComChildDict.Keys)
+			foreach (int slot in this.JewelComChildDict.Keys)
 			{
-				this.jewelBagGridDict[this.JewelComChildDict[current]].setCurrentNum(this.jewelBagGridDict[this.JewelComChildDict[current]].getShowNum + 1);
+				this.jewelBagGridDict[this.JewelComChildDict[slot]].setCurrentNum(this.jewelBagGridDict[this.JewelComChildDict[slot]].getShowNum + 1);
 			}
 			this.buttonJewelBag.gameObject.SetActive(false);
 			this.buttonBack.gameObject.SetActive(true);
@@ -589,11 +589,11 @@ public class EquipBaoShiPage
 		this.clearInsetGridList();
 		if (this.currentEquipInfo != null)
 		{
-			string text = EquipManager.getEquipAttributeName(this.currentEquipInfo.ID).Split(Split.SPLIT_4)[0];
+			string attributeName = EquipManager.getEquipAttributeName(this.currentEquipInfo.ID).Split(Split.SPLIT_4)[0];
 			for (int i = 0; i < 5; i++)
 			{
-				this.jewelInsetTranList[i].Find("typeLabel").GetComponent<UILabel>().text = text;
-				this.jewelComTranList[i].Find("typeLabel").GetComponent<UILabel>().text = text;
+				this.jewelInsetTranList[i].Find("typeLabel").GetComponent<UILabel>().text = attributeName;
+				this.jewelComTranList[i].Find("typeLabel").GetComponent<UILabel>().text = attributeName;
 			}
 			if (this.equipGrid != null)
 			{
@@ -647,16 +647,16 @@ public class EquipBaoShiPage
 		{
 			return false;
 		}
-		int num;
+		int jewelServerID;
 		using (Dictionary<int, JewelItemInfo>.KeyCollection.Enumerator enumerator = this.jewelDict.Keys.GetEnumerator())
 		{
 			while (enumerator.MoveNext())
 			{
-				num = enumerator.Current;
+				jewelServerID = enumerator.Current;
 				// True when the bag holds a gem of the same stone type at the same or a lower
 				// level, which is what the merge checks accept. Drives the upgrade marker on an
 				// inset gem.
-				if (ConfigManager.Instance.getStoneByID(this.jewelDict[num].ID).stoneType == stoneType && this.jewelDict[num].Conf.ID % 100 <= jii.Conf.ID % 100 && this.jewelDict[num].jewel_inBag > 0)
+				if (ConfigManager.Instance.getStoneByID(this.jewelDict[jewelServerID].ID).stoneType == stoneType && this.jewelDict[jewelServerID].Conf.ID % 100 <= jii.Conf.ID % 100 && this.jewelDict[jewelServerID].jewel_inBag > 0)
 				{
 					return true;
 				}
@@ -670,8 +670,8 @@ public class EquipBaoShiPage
 		if (this.openJewelBag)
 		{
 			this.isJewelPress = state;
-			JewelGrid component = go.GetComponent<JewelGrid>();
-			JewelItemInfo info = component.Info;
+			JewelGrid jewelGrid = go.GetComponent<JewelGrid>();
+			JewelItemInfo info = jewelGrid.Info;
 			if (this.isJewelPress)
 			{
 				this.isClick = true;
@@ -680,11 +680,11 @@ public class EquipBaoShiPage
 				this.dragJewelTransform.gameObject.layer = LayerMask.NameToLayer("NGUI");
 				this.dragJewelTransform.transform.parent = this.transform;
 				this.dragJewelTransform.transform.localPosition = Vector3.zero;
-				UIPanel uIPanel = this.dragJewelTransform.gameObject.AddComponent<UIPanel>();
-				uIPanel.depth = ModuleManager.TopDepth;
+				UIPanel dragPanel = this.dragJewelTransform.gameObject.AddComponent<UIPanel>();
+				dragPanel.depth = ModuleManager.TopDepth;
 				this.tempJewelGrid = JewelGrid.GetJewelGrid();
 				this.tempJewelGrid.Clear();
-				this.tempJewelGrid.Info = component.Info;
+				this.tempJewelGrid.Info = jewelGrid.Info;
 				this.tempJewelGrid.Label = string.Empty;
 				this.tempJewelGrid.Name = string.Empty;
 				this.tempJewelGrid.isShowExp(false);
@@ -750,11 +750,11 @@ public class EquipBaoShiPage
 		NguiUtil.BringToTop(this.jewelCenter.gameObject, this.targetJewelGrid.gameObject);
 	}
 
-	private void onJewelBagPress(GameObject obj, bool flag)
+	private void onJewelBagPress(GameObject obj, bool pressed)
 	{
-		this.isJewelPress = flag;
-		JewelGrid component = obj.GetComponent<JewelGrid>();
-		JewelItemInfo info = component.Info;
+		this.isJewelPress = pressed;
+		JewelGrid jewelGrid = obj.GetComponent<JewelGrid>();
+		JewelItemInfo info = jewelGrid.Info;
 		if (this.isJewelPress)
 		{
 			this.isClick = true;
@@ -763,11 +763,11 @@ public class EquipBaoShiPage
 			this.dragJewelTransform.gameObject.layer = LayerMask.NameToLayer("NGUI");
 			this.dragJewelTransform.transform.parent = this.transform;
 			this.dragJewelTransform.transform.localPosition = Vector3.zero;
-			UIPanel uIPanel = this.dragJewelTransform.gameObject.AddComponent<UIPanel>();
-			uIPanel.depth = ModuleManager.TopDepth;
+			UIPanel dragPanel = this.dragJewelTransform.gameObject.AddComponent<UIPanel>();
+			dragPanel.depth = ModuleManager.TopDepth;
 			this.tempJewelGrid = JewelGrid.GetJewelGrid();
 			this.tempJewelGrid.Clear();
-			this.tempJewelGrid.Info = component.Info;
+			this.tempJewelGrid.Info = jewelGrid.Info;
 			this.tempJewelGrid.Label = string.Empty;
 			this.tempJewelGrid.Name = string.Empty;
 			this.tempJewelGrid.isShowExp(false);
@@ -787,11 +787,11 @@ public class EquipBaoShiPage
 				{
 					while (enumerator.MoveNext())
 					{
-						Transform current = enumerator.Current;
-						if (CommonUtil.HitTestScreenPoint(current.gameObject, Input.mousePosition))
+						Transform insetSlot = enumerator.Current;
+						if (CommonUtil.HitTestScreenPoint(insetSlot.gameObject, Input.mousePosition))
 						{
 							// Same naming rule: "jewelN" yields N.
-							this.toIndex = Convert.ToInt32(current.name.Substring(5, 1));
+							this.toIndex = Convert.ToInt32(insetSlot.name.Substring(5, 1));
 							int stoneType = ConfigManager.Instance.getStoneByID(info.ID).stoneType;
 							string jewelAttributeName = EquipBaoShiPage.getJewelAttributeName(stoneType);
 							// Compares the full attribute names, including the trailing separator
@@ -812,13 +812,13 @@ public class EquipBaoShiPage
 									}
 								}
 								this.insetJewelPressFlag = true;
-								int serverID = this.currentEquipInfo.ServerID;
-								int serverID2 = info.ServerID;
+								int equipServerID = this.currentEquipInfo.ServerID;
+								int jewelServerID = info.ServerID;
 								SocketManager.Send(6164u, new object[]
 								{
-									serverID,
+									equipServerID,
 									this.toIndex,
-									serverID2
+									jewelServerID
 								});
 							}
 							return;
@@ -834,11 +834,11 @@ public class EquipBaoShiPage
 				{
 					while (enumerator2.MoveNext())
 					{
-						Transform current2 = enumerator2.Current;
-						if (CommonUtil.HitTestScreenPoint(current2.gameObject, Input.mousePosition))
+						Transform comSlot = enumerator2.Current;
+						if (CommonUtil.HitTestScreenPoint(comSlot.gameObject, Input.mousePosition))
 						{
-							int num = Convert.ToInt32(current2.name.Substring(5, 1));
-							if (this.alreadyComNum[num])
+							int slotIndex = Convert.ToInt32(comSlot.name.Substring(5, 1));
+							if (this.alreadyComNum[slotIndex])
 							{
 								PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("该位置已有宝石！"), 1.5f);
 								return;
@@ -857,7 +857,7 @@ public class EquipBaoShiPage
 							{
 								this.buttonCom.gameObject.SetActive(true);
 								this.buttonFull.gameObject.SetActive(false);
-								this.addJewelToComPos(num, info);
+								this.addJewelToComPos(slotIndex, info);
 							}
 						}
 					}
@@ -872,9 +872,9 @@ public class EquipBaoShiPage
 		// and in the merge branch. A successful inset does not reattach it here; the bag is
 		// rebuilt from 6180 afterwards.
 		UIEventListener.Get(obj).onPress = null;
-		JewelGrid component = obj.transform.GetComponent<JewelGrid>();
-		JewelItemInfo info = component.Info;
-		if (component.getShowNum == 0)
+		JewelGrid jewelGrid = obj.transform.GetComponent<JewelGrid>();
+		JewelItemInfo info = jewelGrid.Info;
+		if (jewelGrid.getShowNum == 0)
 		{
 			PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("宝石数量不足！"), 1.5f);
 			UIEventListener.Get(obj).onPress = new UIEventListener.BoolDelegate(this.onJewelBagPress);
@@ -890,17 +890,17 @@ public class EquipBaoShiPage
 					PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("宝石与装备属性不符！"), 1.5f);
 					return;
 				}
-				int serverID = this.currentEquipInfo.ServerID;
+				int equipServerID = this.currentEquipInfo.ServerID;
 				int firstEmptySlot = this.getFirstEmptySlot();
-				int serverID2 = info.ServerID;
+				int jewelServerID = info.ServerID;
 				// getFirstEmptySlot returns 5 when all five slots are used.
 				if (firstEmptySlot < 5)
 				{
 					SocketManager.Send(6164u, new object[]
 					{
-						serverID,
+						equipServerID,
 						firstEmptySlot,
-						serverID2
+						jewelServerID
 					});
 				}
 				else
@@ -942,26 +942,26 @@ public class EquipBaoShiPage
 
 	private void onClickPutOffComJewel(GameObject obj)
 	{
-		int num = int.Parse(obj.transform.parent.name.Substring(5, 1));
+		int slotIndex = int.Parse(obj.transform.parent.name.Substring(5, 1));
 		JewelItemInfo info = obj.transform.GetComponent<JewelGrid>().Info;
 		this.AddExp = this.AddExp - info.exp - ConfigManager.Instance.getStoneByID(info.ID).Exp;
-		this.comJewelDict[num].Clear();
-		this.JewelComChildDict.Remove(num);
-		this.alreadyComNum[num] = false;
+		this.comJewelDict[slotIndex].Clear();
+		this.JewelComChildDict.Remove(slotIndex);
+		this.alreadyComNum[slotIndex] = false;
 		if (!this.isJewelInCom())
 		{
 			this.buttonFull.gameObject.SetActive(true);
 			this.buttonCom.gameObject.SetActive(false);
 		}
-		this.comJewelDict[num].gameObject.SetActive(false);
+		this.comJewelDict[slotIndex].gameObject.SetActive(false);
 		this.jewelBagGridDict[info.ServerID].setCurrentNum(this.jewelBagGridDict[info.ServerID].getShowNum + 1);
 	}
 
 	private void onClickPutOffComJewelPress(GameObject go, bool state)
 	{
 		this.isJewelPress = state;
-		JewelGrid component = go.GetComponent<JewelGrid>();
-		JewelItemInfo info = component.Info;
+		JewelGrid jewelGrid = go.GetComponent<JewelGrid>();
+		JewelItemInfo info = jewelGrid.Info;
 		if (this.isJewelPress)
 		{
 			this.isClick = true;
@@ -970,11 +970,11 @@ public class EquipBaoShiPage
 			this.dragJewelTransform.gameObject.layer = LayerMask.NameToLayer("NGUI");
 			this.dragJewelTransform.transform.parent = this.transform;
 			this.dragJewelTransform.transform.localPosition = Vector3.zero;
-			UIPanel uIPanel = this.dragJewelTransform.gameObject.AddComponent<UIPanel>();
-			uIPanel.depth = ModuleManager.TopDepth;
+			UIPanel dragPanel = this.dragJewelTransform.gameObject.AddComponent<UIPanel>();
+			dragPanel.depth = ModuleManager.TopDepth;
 			this.tempJewelGrid = JewelGrid.GetJewelGrid();
 			this.tempJewelGrid.Clear();
-			this.tempJewelGrid.Info = component.Info;
+			this.tempJewelGrid.Info = jewelGrid.Info;
 			this.tempJewelGrid.Name = string.Empty;
 			this.tempJewelGrid.Label = string.Empty;
 			this.tempJewelGrid.transform.parent = this.dragJewelTransform.transform;
@@ -989,17 +989,17 @@ public class EquipBaoShiPage
 			UnityEngine.Object.Destroy(this.tempJewelGrid);
 			if (CommonUtil.HitTestScreenPoint(this.jewelInsetLeft.Find("bg1").gameObject, Input.mousePosition))
 			{
-				int num = int.Parse(go.transform.parent.name.Substring(5, 1));
+				int slotIndex = int.Parse(go.transform.parent.name.Substring(5, 1));
 				this.AddExp = this.AddExp - info.exp - ConfigManager.Instance.getStoneByID(info.ID).Exp;
-				this.comJewelDict[num].Clear();
-				this.JewelComChildDict.Remove(num);
-				this.alreadyComNum[num] = false;
+				this.comJewelDict[slotIndex].Clear();
+				this.JewelComChildDict.Remove(slotIndex);
+				this.alreadyComNum[slotIndex] = false;
 				if (!this.isJewelInCom())
 				{
 					this.buttonFull.gameObject.SetActive(true);
 					this.buttonCom.gameObject.SetActive(false);
 				}
-				this.comJewelDict[num].gameObject.SetActive(false);
+				this.comJewelDict[slotIndex].gameObject.SetActive(false);
 				this.jewelBagGridDict[info.ServerID].setCurrentNum(this.jewelBagGridDict[info.ServerID].getShowNum + 1);
 			}
 		}
@@ -1020,8 +1020,8 @@ public class EquipBaoShiPage
 	private void OnCmd_6180(BaseEvent e)
 	{
 		ByteArray data = (e as SocketEvent).Data;
-		int num = (int)data.ReadUnsignedInt();
-		for (int num2 = 0; num2 < num; num2++)
+		int jewelCount = (int)data.ReadUnsignedInt();
+		for (int i = 0; i < jewelCount; i++)
 		{
 			JewelItemInfo jewelItemInfo = new JewelItemInfo(data);
 			// Existing entries are replaced by ServerID, but gems that vanished from the server
@@ -1046,14 +1046,14 @@ public class EquipBaoShiPage
 	{
 		SocketEvent socketEvent = e as SocketEvent;
 		ByteArray data = socketEvent.Data;
-		int num = (int)data.ReadUnsignedInt();
+		int statusCount = (int)data.ReadUnsignedInt();
 		// An empty list (count 0) leaves the previous equipJewelStatus untouched; showInfo clears
 		// it before requesting 6160, so stale slots do not survive an equipment change.
-		if (num > 0)
+		if (statusCount > 0)
 		{
 			this.equipJewelStatus = null;
 			this.equipJewelStatus = new List<EquipBaoShiPage.EquipJewelStatus>();
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < statusCount; i++)
 			{
 				EquipBaoShiPage.EquipJewelStatus item = default(EquipBaoShiPage.EquipJewelStatus);
 				JewelItemInfo jewelInfo = new JewelItemInfo(data);
@@ -1077,9 +1077,9 @@ public class EquipBaoShiPage
 			}
 			Main.RunInNextFrame(delegate
 			{
-				foreach (EquipBaoShiPage.EquipJewelStatus current in this.equipJewelStatus)
+				foreach (EquipBaoShiPage.EquipJewelStatus jewelStatus in this.equipJewelStatus)
 				{
-					this.setCurrJewelOfIcon(this.jewelInsetTranList[current.index], current);
+					this.setCurrJewelOfIcon(this.jewelInsetTranList[jewelStatus.index], jewelStatus);
 				}
 			});
 		}
@@ -1090,9 +1090,9 @@ public class EquipBaoShiPage
 		SocketEvent socketEvent = (SocketEvent)e;
 		ByteArray data = socketEvent.Data;
 		EquipItemInfo eInfo = new EquipItemInfo(data);
-		int num = (int)data.ReadUnsignedInt();
+		int jewelCount = (int)data.ReadUnsignedInt();
 		List<JewelItemInfo> tJewellist = new List<JewelItemInfo>();
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < jewelCount; i++)
 		{
 			JewelItemInfo item = new JewelItemInfo(data);
 			tJewellist.Add(item);
@@ -1148,7 +1148,7 @@ public class EquipBaoShiPage
 			if (type == 0)
 			{
 				SingletonInstance<SoundManager>.Instance.Play(204004, false, 0f, 0f, null, false, false, 2);
-				int num;
+				int slot;
 				// insetJewelPressFlag is set only by a drag-drop inset (onJewelBagPress), which
 				// picked the slot in toIndex; a click inset asked the server for
 				// getFirstEmptySlot, so the same slot is recomputed here. This must run before the
@@ -1156,37 +1156,37 @@ public class EquipBaoShiPage
 				if (this.insetJewelPressFlag)
 				{
 					this.insetJewelPressFlag = false;
-					num = this.toIndex;
+					slot = this.toIndex;
 				}
 				else
 				{
-					num = this.getFirstEmptySlot();
+					slot = this.getFirstEmptySlot();
 				}
-				if (this.jewelInsetGridDict.ContainsKey(num))
+				if (this.jewelInsetGridDict.ContainsKey(slot))
 				{
-					this.jewelInsetGridDict[num].gameObject.SetActive(true);
-					this.jewelInsetGridDict[num].Info = jii;
-					this.jewelInsetGridDict[num].Solt = num;
-					this.jewelInsetGridDict[num].ChangeUp = true;
-					this.jewelInsetGridDict[num].Label = string.Empty;
+					this.jewelInsetGridDict[slot].gameObject.SetActive(true);
+					this.jewelInsetGridDict[slot].Info = jii;
+					this.jewelInsetGridDict[slot].Solt = slot;
+					this.jewelInsetGridDict[slot].ChangeUp = true;
+					this.jewelInsetGridDict[slot].Label = string.Empty;
 				}
 				else
 				{
 					JewelGrid jewelGrid = JewelGrid.GetJewelGrid();
-					jewelGrid.transform.parent = this.jewelInsetTranList[num];
+					jewelGrid.transform.parent = this.jewelInsetTranList[slot];
 					jewelGrid.transform.localScale *= 0.92f;
 					jewelGrid.transform.localPosition = Vector3.zero;
 					jewelGrid.Info = jii;
 					jewelGrid.ChangeUp = true;
 					jewelGrid.Label = string.Empty;
-					NguiUtil.BringToTop(this.jewelInsetTranList[num].gameObject, jewelGrid.gameObject);
-					this.jewelInsetGridDict.Add(num, jewelGrid);
+					NguiUtil.BringToTop(this.jewelInsetTranList[slot].gameObject, jewelGrid.gameObject);
+					this.jewelInsetGridDict.Add(slot, jewelGrid);
 					this.addMouse2Me(jewelGrid);
 				}
 				EquipBaoShiPage.EquipJewelStatus equipJewelStatus = default(EquipBaoShiPage.EquipJewelStatus);
 				EquipManager.changeEquip(eii);
 				equipJewelStatus.jewelInfo = jii;
-				equipJewelStatus.index = num;
+				equipJewelStatus.index = slot;
 				equipJewelStatus.upFlag = false;
 				this.equipJewelStatus.Add(equipJewelStatus);
 				this.ShowBaoshiEffect(type, equipJewelStatus);
@@ -1230,80 +1230,80 @@ public class EquipBaoShiPage
 	{
 		SocketEvent socketEvent = (SocketEvent)e;
 		ByteArray data = socketEvent.Data;
-		int num = (int)data.ReadUnsignedInt();
-		int num2 = (int)data.ReadUnsignedInt();
-		string text = string.Empty;
+		int operation = (int)data.ReadUnsignedInt();
+		int errorCode = (int)data.ReadUnsignedInt();
+		string message = string.Empty;
 		// Error codes are grouped by operation: 1 is inset, 2 is remove, 3 is merge. Unknown codes
 		// show an empty popup.
-		if (num == 1)
+		if (operation == 1)
 		{
-			int num3 = num2;
-			if (num3 != 1)
+			int code = errorCode;
+			if (code != 1)
 			{
-				if (num3 != 2)
+				if (code != 2)
 				{
-					if (num3 == 3)
+					if (code == 3)
 					{
-						text = LanguageXml.GetLanguage("嵌入的宝石ID出错");
+						message = LanguageXml.GetLanguage("嵌入的宝石ID出错");
 					}
 				}
 				else
 				{
-					text = LanguageXml.GetLanguage("嵌入槽位已经满了");
+					message = LanguageXml.GetLanguage("嵌入槽位已经满了");
 				}
 			}
 			else
 			{
-				text = LanguageXml.GetLanguage("嵌入装备ID错误");
+				message = LanguageXml.GetLanguage("嵌入装备ID错误");
 			}
 		}
-		if (num == 2)
+		if (operation == 2)
 		{
-			int num3 = num2;
-			switch (num3)
+			int code = errorCode;
+			switch (code)
 			{
 			case 1:
-				text = LanguageXml.GetLanguage("卸下槽位指定错误");
+				message = LanguageXml.GetLanguage("卸下槽位指定错误");
 				break;
 			case 2:
-				text = LanguageXml.GetLanguage("卸下装备ID错误");
+				message = LanguageXml.GetLanguage("卸下装备ID错误");
 				break;
 			case 3:
-				text = LanguageXml.GetLanguage("卸下槽位是空的");
+				message = LanguageXml.GetLanguage("卸下槽位是空的");
 				break;
 			case 4:
-				text = LanguageXml.GetLanguage("卸下宝石道具ID错误");
+				message = LanguageXml.GetLanguage("卸下宝石道具ID错误");
 				break;
 			}
 		}
-		if (num == 3)
+		if (operation == 3)
 		{
-			int num3 = num2;
-			switch (num3)
+			int code = errorCode;
+			switch (code)
 			{
 			case 1:
-				text = LanguageXml.GetLanguage("合成宝石道具ID错误");
+				message = LanguageXml.GetLanguage("合成宝石道具ID错误");
 				break;
 			case 2:
-				text = LanguageXml.GetLanguage("宝石等级已经达到最高");
+				message = LanguageXml.GetLanguage("宝石等级已经达到最高");
 				break;
 			case 3:
-				text = LanguageXml.GetLanguage("宝石数目不对");
+				message = LanguageXml.GetLanguage("宝石数目不对");
 				break;
 			case 4:
-				text = LanguageXml.GetLanguage("新生成的ID有错误");
+				message = LanguageXml.GetLanguage("新生成的ID有错误");
 				break;
 			case 5:
-				text = LanguageXml.GetLanguage("合并的装备的ID错误");
+				message = LanguageXml.GetLanguage("合并的装备的ID错误");
 				break;
 			case 6:
-				text = LanguageXml.GetLanguage("指定的错位是空的");
+				message = LanguageXml.GetLanguage("指定的错位是空的");
 				break;
 			}
 		}
 		Main.RunInNextFrame(delegate
 		{
-			PopGetItem.ShowSimplePop(text, 1.5f);
+			PopGetItem.ShowSimplePop(message, 1.5f);
 		});
 	}
 
@@ -1319,16 +1319,16 @@ public class EquipBaoShiPage
 			}
 			if (!this.isClick)
 			{
-				Vector2 vector = Vector2.zero;
+				Vector2 ghostPosition = Vector2.zero;
 				// Maps the mouse to panel-local coordinates assuming a UI root scaled to 1080
 				// pixels of screen height, then offsets by 76 units so the ghost icon sits up-left
 				// of the cursor. Example: on a 1920x1080 screen at mouse (960,540) it gives
 				// (-76,76).
-				vector.x = (UnityEngine.Input.mousePosition.x - (float)(Screen.width / 2)) * (1080f / (float)Screen.height) - 76f;
-				vector.y = (UnityEngine.Input.mousePosition.y - (float)(Screen.height / 2)) * (1080f / (float)Screen.height) + 76f;
+				ghostPosition.x = (UnityEngine.Input.mousePosition.x - (float)(Screen.width / 2)) * (1080f / (float)Screen.height) - 76f;
+				ghostPosition.y = (UnityEngine.Input.mousePosition.y - (float)(Screen.height / 2)) * (1080f / (float)Screen.height) + 76f;
 				if (this.tempJewelGrid != null)
 				{
-					this.tempJewelGrid.transform.localPosition = vector;
+					this.tempJewelGrid.transform.localPosition = ghostPosition;
 				}
 			}
 			// A fallback cleanup that destroys the drag ghost on button release even if the
@@ -1349,19 +1349,19 @@ public class EquipBaoShiPage
 		// This sorts equipJewelStatus in place, so the list order changes as a side effect of
 		// every call.
 		this.equipJewelStatus.Sort(new Comparison<EquipBaoShiPage.EquipJewelStatus>(this.indexSort));
-		int num = 0;
+		int firstEmpty = 0;
 		for (int i = 0; i < this.equipJewelStatus.Count; i++)
 		{
 			EquipBaoShiPage.EquipJewelStatus equipJewelStatus = this.equipJewelStatus[i];
 			// Works only on the list sorted by index: it walks the occupied indexes and advances
-			// num past each one that is not above it, so the first gap wins. Example: occupied
+			// firstEmpty past each one that is not above it, so the first gap wins. Example: occupied
 			// {0,1,3} gives 2; {0..4} gives 5, which callers treat as "all full".
-			if (equipJewelStatus.index <= num)
+			if (equipJewelStatus.index <= firstEmpty)
 			{
-				num = this.equipJewelStatus[i].index + 1;
+				firstEmpty = this.equipJewelStatus[i].index + 1;
 			}
 		}
-		return num;
+		return firstEmpty;
 	}
 
 	private int indexSort(EquipBaoShiPage.EquipJewelStatus first, EquipBaoShiPage.EquipJewelStatus second)
@@ -1416,14 +1416,14 @@ public class EquipBaoShiPage
 				}, 0.5f, true);
 				JewelItemInfo info = obj.Info;
 				int serverID = this.currentEquipInfo.ServerID;
-				int num = int.Parse(obj.transform.parent.name.Substring(5, 1));
-				this.putOffPos = num;
+				int slotIndex = int.Parse(obj.transform.parent.name.Substring(5, 1));
+				this.putOffPos = slotIndex;
 				if (this.insetJewePage)
 				{
 					SocketManager.Send(6165u, new object[]
 					{
 						serverID,
-						num
+						slotIndex
 					});
 				}
 			}
@@ -1511,10 +1511,10 @@ public class EquipBaoShiPage
 	{
 		this.isExpFullOver = false;
 		this.JewelComChildDict.Clear();
-		foreach (int current in this.comJewelDict.Keys)
+		foreach (int slot in this.comJewelDict.Keys)
 		{
-			this.comJewelDict[current].Clear();
-			this.comJewelDict[current].gameObject.SetActive(false);
+			this.comJewelDict[slot].Clear();
+			this.comJewelDict[slot].gameObject.SetActive(false);
 		}
 		for (int i = 0; i < this.alreadyComNum.Length; i++)
 		{
@@ -1524,24 +1524,24 @@ public class EquipBaoShiPage
 
 	private void clearInsetGridList()
 	{
-		foreach (int current in this.jewelInsetGridDict.Keys)
+		foreach (int slot in this.jewelInsetGridDict.Keys)
 		{
-			this.jewelInsetGridDict[current].gameObject.SetActive(false);
-			this.jewelInsetGridDict[current].Clear();
+			this.jewelInsetGridDict[slot].gameObject.SetActive(false);
+			this.jewelInsetGridDict[slot].Clear();
 		}
 	}
 
 	private void ShowBaoshiEffect(int type, EquipBaoShiPage.EquipJewelStatus ejs)
 	{
-		string text = string.Empty;
+		string message = string.Empty;
 		int stoneType = ConfigManager.Instance.getStoneByID(ejs.jewelInfo.ID).stoneType;
 		int addProperty = ConfigManager.Instance.getStoneByID(ejs.jewelInfo.ID).addProperty;
 		string jewelAttributeName = EquipBaoShiPage.getJewelAttributeName(stoneType);
 		if (type == 0)
 		{
-			text += LanguageXml.GetLanguage("镶嵌成功！");
-			text = text + jewelAttributeName + "+" + addProperty.ToString();
-			PopGetItem.ShowSimplePop(text, 1.5f);
+			message += LanguageXml.GetLanguage("镶嵌成功！");
+			message = message + jewelAttributeName + "+" + addProperty.ToString();
+			PopGetItem.ShowSimplePop(message, 1.5f);
 		}
 		NguiParticle particle = NguiParticle.GetParticle("10001103", null, null);
 		particle.transform.parent = this.jewelInsetTranList[ejs.index];
@@ -1551,19 +1551,19 @@ public class EquipBaoShiPage
 	private int sortJewelInfo(JewelItemInfo info_1, JewelItemInfo info_2)
 	{
 		int stoneType = ConfigManager.Instance.getStoneByID(info_1.ID).stoneType;
-		string text = EquipBaoShiPage.getJewelAttributeName(stoneType).Split(Split.SPLIT_4)[0];
+		string attributeName1 = EquipBaoShiPage.getJewelAttributeName(stoneType).Split(Split.SPLIT_4)[0];
 		int stoneType2 = ConfigManager.Instance.getStoneByID(info_2.ID).stoneType;
-		string text2 = EquipBaoShiPage.getJewelAttributeName(stoneType2).Split(Split.SPLIT_4)[0];
-		if (text == this.arrName && text2 != this.arrName)
+		string attributeName2 = EquipBaoShiPage.getJewelAttributeName(stoneType2).Split(Split.SPLIT_4)[0];
+		if (attributeName1 == this.arrName && attributeName2 != this.arrName)
 		{
 			return -1;
 		}
-		if (text2 == this.arrName && text != this.arrName)
+		if (attributeName2 == this.arrName && attributeName1 != this.arrName)
 		{
 			return 1;
 		}
 		// Matching and non-matching pairs both fall back to ascending ID; it never returns 0.
-		if (text == this.arrName && text2 == this.arrName)
+		if (attributeName1 == this.arrName && attributeName2 == this.arrName)
 		{
 			if (info_1.ID < info_2.ID)
 			{
