@@ -115,21 +115,21 @@ public class HeroPanel : AppModule
 		list.Add(180);
 		list.Add(360);
 		topTabBtnPosX = list;
-		List<string> list2 = new List<string>();
-		list2.Add(LanguageXml.GetLanguage("全部"));
-		list2.Add(LanguageXml.GetLanguage("定位"));
-		list2.Add(LanguageXml.GetLanguage("追击"));
-		btnNameList = list2;
-		list2 = new List<string>();
-		list2.Add(LanguageXml.GetLanguage("攻"));
-		list2.Add(LanguageXml.GetLanguage("防"));
-		list2.Add(LanguageXml.GetLanguage("辅"));
-		dingWeiNameList = list2;
-		list2 = new List<string>();
-		list2.Add(LanguageXml.GetLanguage("天"));
-		list2.Add(LanguageXml.GetLanguage("地"));
-		list2.Add(LanguageXml.GetLanguage("人"));
-		zhuiJiNameList = list2;
+		List<string> nameList = new List<string>();
+		nameList.Add(LanguageXml.GetLanguage("全部"));
+		nameList.Add(LanguageXml.GetLanguage("定位"));
+		nameList.Add(LanguageXml.GetLanguage("追击"));
+		btnNameList = nameList;
+		nameList = new List<string>();
+		nameList.Add(LanguageXml.GetLanguage("攻"));
+		nameList.Add(LanguageXml.GetLanguage("防"));
+		nameList.Add(LanguageXml.GetLanguage("辅"));
+		dingWeiNameList = nameList;
+		nameList = new List<string>();
+		nameList.Add(LanguageXml.GetLanguage("天"));
+		nameList.Add(LanguageXml.GetLanguage("地"));
+		nameList.Add(LanguageXml.GetLanguage("人"));
+		zhuiJiNameList = nameList;
 	}
 
 	protected override void OnAwake()
@@ -277,10 +277,10 @@ public class HeroPanel : AppModule
 			HeroPanelData heroPanelData = (HeroPanelData)data;
 			// heroPanelData.tag counts from 1. For example tag 3 selects index 2 (shengjie), and
 			// tag 0 or below falls back to index 0.
-			int num = (int)(heroPanelData.tag - 1);
-			num = ((num < 0) ? 0 : num);
-			tagGroup.SelectIndex = num;
-			SwitchTag(num);
+			int tagIndex = (int)(heroPanelData.tag - 1);
+			tagIndex = ((tagIndex < 0) ? 0 : tagIndex);
+			tagGroup.SelectIndex = tagIndex;
+			SwitchTag(tagIndex);
 		}
 		// OnSelectTopTabBtn acts only when the index changes. OnHide resets curTopTabIndex to 0,
 		// so this call rebuilds the list on every show.
@@ -325,8 +325,8 @@ public class HeroPanel : AppModule
 		{
 			while (enumerator.MoveNext())
 			{
-				BaseHeroPage current = enumerator.Current;
-				current.OnHide();
+				BaseHeroPage page = enumerator.Current;
+				page.OnHide();
 			}
 		}
 	}
@@ -488,11 +488,11 @@ public class HeroPanel : AppModule
 		{
 			return;
 		}
-		GuideInfo component = obj.GetComponent<GuideInfo>();
+		GuideInfo clickedGuide = obj.GetComponent<GuideInfo>();
 		// Marks these guide steps as done only while a function guide is running.
-		if ((bool)component && (component.id == 50062 || component.id == 60030))
+		if ((bool)clickedGuide && (clickedGuide.id == 50062 || clickedGuide.id == 60030))
 		{
-			component.isClick = true;
+			clickedGuide.isClick = true;
 		}
 	}
 
@@ -509,8 +509,8 @@ public class HeroPanel : AppModule
 	private void SwitchTag(int indexOfInt)
 	{
 		HeroPageIndex heroPageIndex = (HeroPageIndex)indexOfInt;
-		bool flag = true;
-		int num = 0;
+		bool isOpen = true;
+		int appOpenId = 0;
 		if (heroPageIndex == HeroPageIndex.jineng)
 		{
 			if ((bool)tabGuideInfo)
@@ -520,7 +520,7 @@ public class HeroPanel : AppModule
 		}
 		else if (heroPageIndex == HeroPageIndex.shengxing)
 		{
-			num = 20;
+			appOpenId = 20;
 			if ((bool)tabGuideInfo2)
 			{
 				tabGuideInfo2.isClick = true;
@@ -528,7 +528,7 @@ public class HeroPanel : AppModule
 		}
 		else if (heroPageIndex == HeroPageIndex.shengjie)
 		{
-			num = 19;
+			appOpenId = 19;
 			if ((bool)tabGuideInfo3)
 			{
 				tabGuideInfo3.isClick = true;
@@ -536,18 +536,18 @@ public class HeroPanel : AppModule
 		}
 		else if (heroPageIndex == HeroPageIndex.xiulian)
 		{
-			num = 33;
+			appOpenId = 33;
 			if ((bool)tabGuideInfo4)
 			{
 				tabGuideInfo4.isClick = true;
 			}
 		}
-		if (num != 0)
+		if (appOpenId != 0)
 		{
-			flag = AppOpenManager.Contains(num);
-			if (!flag)
+			isOpen = AppOpenManager.Contains(appOpenId);
+			if (!isOpen)
 			{
-				PopGetItem.ShowSimplePop(SingletonInstance<ConfigManager>.Instance.appOpenConfMap[num].conditionList[0].value + LanguageXml.GetLanguage("级开启！"), 1.5f);
+				PopGetItem.ShowSimplePop(SingletonInstance<ConfigManager>.Instance.appOpenConfMap[appOpenId].conditionList[0].value + LanguageXml.GetLanguage("级开启！"), 1.5f);
 				return;
 			}
 		}
@@ -579,8 +579,8 @@ public class HeroPanel : AppModule
 		{
 			while (enumerator.MoveNext())
 			{
-				BaseHeroPage current = enumerator.Current;
-				current.SetInfo(currentInfo);
+				BaseHeroPage page = enumerator.Current;
+				page.SetInfo(currentInfo);
 			}
 		}
 	}
@@ -601,16 +601,16 @@ public class HeroPanel : AppModule
 		{
 			foreach (HeroConf value in SingletonInstance<ConfigManager>.Instance.heroConfMap.Values)
 			{
-				bool flag = false;
+				bool owned = false;
 				foreach (HeroInfo hero in HeroManager.GetList())
 				{
 					if (value.id == hero.HeroID)
 					{
-						flag = true;
+						owned = true;
 						break;
 					}
 				}
-				if (!flag && ItemManager.Contains(value.chipId, HeroShengxingXML.GetShengxingConf(value.baseStar).itemCnt))
+				if (!owned && ItemManager.Contains(value.chipId, HeroShengxingXML.GetShengxingConf(value.baseStar).itemCnt))
 				{
 					heroInfoList.Add(value);
 				}
@@ -633,16 +633,16 @@ public class HeroPanel : AppModule
 		}
 		scrollView.disableDragIfFits = count <= 10;
 		UpdateHeroInfo();
-		int num = 0;
-		foreach (HeroConf value2 in SingletonInstance<ConfigManager>.Instance.heroConfMap.Values)
+		int openCount = 0;
+		foreach (HeroConf heroConf in SingletonInstance<ConfigManager>.Instance.heroConfMap.Values)
 		{
-			if (value2.isOpen)
+			if (heroConf.isOpen)
 			{
-				num++;
+				openCount++;
 			}
 		}
 		// Shows the owned count over the number of open configs minus one.
-		CommonUtil.GetComponent<UILabel>(base.transform, "bg/tujianSprite/cntLabel").text = HeroManager.GetList().Count + "/" + (num - 1);
+		CommonUtil.GetComponent<UILabel>(base.transform, "bg/tujianSprite/cntLabel").text = HeroManager.GetList().Count + "/" + (openCount - 1);
 	}
 
 	/// <summary>
@@ -651,15 +651,15 @@ public class HeroPanel : AppModule
 	/// </summary>
 	private void AddGuideInfoLxf()
 	{
-		GuideInfo component = _guideHeroGridLxf.gameObject.GetComponent<GuideInfo>();
-		if (component == null)
+		GuideInfo existingGuide = _guideHeroGridLxf.gameObject.GetComponent<GuideInfo>();
+		if (existingGuide == null)
 		{
 			guideInfoLxf = GuideUtils.AddGuideInfo(_guideHeroGridLxf.gameObject, 60030);
 		}
 		else if (GuideManager.Instance.curAutoGuideId > 80)
 		{
-			component.id = 60030;
-			component.isClick = false;
+			existingGuide.id = 60030;
+			existingGuide.isClick = false;
 		}
 		SetTimeout.Clear(AddGuideInfoLxf);
 	}
@@ -760,7 +760,7 @@ public class HeroPanel : AppModule
 		}
 		foreach (HeroGrid heroGrid in heroGridList)
 		{
-			bool flag = false;
+			bool hasRedPoint = false;
 			if (heroGrid.Info != null)
 			{
 				if (HeroJinengPage.NeedRedPoint(heroGrid.Info) || HeroShengxingPage.NeedRedPoint(heroGrid.Info) || HeroShengjiePage.NeedRedPoint(heroGrid.Info))
@@ -769,9 +769,9 @@ public class HeroPanel : AppModule
 					{
 						heroGrid.gameObject.AddComponent<RedPoint>();
 					}
-					flag = true;
+					hasRedPoint = true;
 				}
-				if (!flag)
+				if (!hasRedPoint)
 				{
 					Object.Destroy(heroGrid.gameObject.GetComponent<RedPoint>());
 				}
@@ -963,9 +963,9 @@ public class HeroPanel : AppModule
 	/// </summary>
 	private int SortInfoListByID(object obj_1, object obj_2)
 	{
-		int num = ((!(obj_1 is HeroInfo)) ? (obj_1 as HeroConf).id : (obj_1 as HeroInfo).HeroID);
-		int num2 = ((!(obj_2 is HeroInfo)) ? (obj_2 as HeroConf).id : (obj_2 as HeroInfo).HeroID);
-		if (idList.IndexOf(num) < idList.IndexOf(num2))
+		int heroId1 = ((!(obj_1 is HeroInfo)) ? (obj_1 as HeroConf).id : (obj_1 as HeroInfo).HeroID);
+		int heroId2 = ((!(obj_2 is HeroInfo)) ? (obj_2 as HeroConf).id : (obj_2 as HeroInfo).HeroID);
+		if (idList.IndexOf(heroId1) < idList.IndexOf(heroId2))
 		{
 			return -1;
 		}
@@ -1150,7 +1150,7 @@ public class HeroPanel : AppModule
 		if (curTopTabIndex != index)
 		{
 			curTopTabIndex = index;
-			int num = 2;
+			int thirdBtnIndex = 2;
 			subTabBtnsTf.gameObject.SetActive(true);
 			subTabBtnGroup.SelectButton(1, false);
 			curSubTabIndex = 1;
@@ -1165,7 +1165,7 @@ public class HeroPanel : AppModule
 			{
 				// The third top button moves to x 790 and the sub tabs sit at 180 + 160 = 340. In
 				// mode 3 they sit at 360 + 160 = 520.
-				topTabBtnGroup.GroupList[num].localPosition = new Vector3(790f, 0f, 0f);
+				topTabBtnGroup.GroupList[thirdBtnIndex].localPosition = new Vector3(790f, 0f, 0f);
 				subTabBtnsTf.localPosition = new Vector3(topTabBtnPosX[1] + 160, 0f, 0f);
 				subTabBtnGroup.UpdateTitle(dingWeiNameList);
 				list = GetHeroListByType(1);
@@ -1173,8 +1173,8 @@ public class HeroPanel : AppModule
 			}
 			else if (index == 3)
 			{
-				topTabBtnGroup.GroupList[num].localPosition = new Vector3(topTabBtnPosX[num], 0f, 0f);
-				subTabBtnsTf.localPosition = new Vector3(topTabBtnPosX[num] + 160, 0f, 0f);
+				topTabBtnGroup.GroupList[thirdBtnIndex].localPosition = new Vector3(topTabBtnPosX[thirdBtnIndex], 0f, 0f);
+				subTabBtnsTf.localPosition = new Vector3(topTabBtnPosX[thirdBtnIndex] + 160, 0f, 0f);
 				subTabBtnGroup.UpdateTitle(zhuiJiNameList);
 				InitChaseStateList();
 				list = GetHeroListByState(1);
