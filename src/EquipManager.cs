@@ -301,18 +301,18 @@ public class EquipManager
         {
             EquipList[i].canInset = false;
             string att = getEquipAttributeName(EquipList[i].ID);
-            bool flag = false;
+            bool hasEmptySlot = false;
             // A slot value of 0 counts as empty. Only equips with an empty slot are matched
             // against jewels.
             for (int j = 0; j < EquipList[i].jewel_slots.Count; j++)
             {
                 if (EquipList[i].jewel_slots[j] == 0)
                 {
-                    flag = true;
+                    hasEmptySlot = true;
                     break;
                 }
             }
-            if (flag)
+            if (hasEmptySlot)
             {
                 foreach (int id in jewelDict.Keys)
                 {
@@ -342,25 +342,25 @@ public class EquipManager
     public void checkRedPointShow()
     {
         List<HeroInfo> hiList = HeroManager.GetList();
-        int num = 0;
+        int indexedHeroCount = 0;
         for (int i = 0; i < hiList.Count; i++)
         {
             if (hiList[i].Index > 0)
             {
-                num++;
+                indexedHeroCount++;
             }
         }
-        int num2 = 0;
+        int equippedCount = 0;
         for (int i = 0; i < EquipList.Count; i++)
         {
             if (EquipList[i].heroID > 0)
             {
-                num2++;
+                equippedCount++;
             }
         }
         // Skips red-point checks while fewer than six equips per indexed hero are loaded and some
         // equips still have no hero.
-        if (num * 6 > EquipList.Count && num2 < EquipList.Count)//没侦查到
+        if (indexedHeroCount * 6 > EquipList.Count && equippedCount < EquipList.Count)//没侦查到
         {
             return;
         }
@@ -383,19 +383,19 @@ public class EquipManager
         {
             SealLevelConf slc = ConfigManager.Instance.getSealByLevel((int)Global.ActorInfo.SealLevel);
             string[] item = slc.fengling_item.Split(',');
-            bool flag = true;
+            bool hasAllItems = true;
             // Unlike checkUpGrade, this loop does not break on the first shortfall. The result is
-            // the same, because flag only ever goes from true to false.
+            // the same, because hasAllItems only ever goes from true to false.
             for (int j = 0; j < item.Length; j++)
             {
                 string[] items = item[j].Split(':');
                 int currentGoodNum = ItemManager.GetItemCnt(int.Parse(items[0]));
                 if (currentGoodNum < int.Parse(items[1]))
                 {
-                    flag = false;
+                    hasAllItems = false;
                 }
             }
-            if (flag)
+            if (hasAllItems)
             {
                 return;
             }

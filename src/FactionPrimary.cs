@@ -210,8 +210,8 @@ public class FactionPrimary : AppModule
 	{
 		// GuildJob 2 and above is treated as officer rank and gets the edit button; any non-zero
 		// xx_state hides edit and hide for everyone.
-		bool flag = Global.ActorInfo.GuildJob >= 2;
-		bianji.gameObject.SetActive(flag);
+		bool isOfficer = Global.ActorInfo.GuildJob >= 2;
+		bianji.gameObject.SetActive(isOfficer);
 		if (msg.xx_state != 0)
 		{
 			bianji.gameObject.SetActive(false);
@@ -408,23 +408,23 @@ public class FactionPrimary : AppModule
 		{
 			for (int j = 0; j < 10; j++)
 			{
-				int num = (int)FactionBattleManager.mgr.group_list[i].group * 10 + j;
-				if (num < player.Count)
+				int playerIndex = (int)FactionBattleManager.mgr.group_list[i].group * 10 + j;
+				if (playerIndex < player.Count)
 				{
 					if (j < FactionBattleManager.mgr.group_list[i].user_list.Count)
 					{
-						player[num].Init((int)FactionBattleManager.mgr.group_list[i].group, FactionBattleManager.mgr.group_list[i].user_list[j].charid);
+						player[playerIndex].Init((int)FactionBattleManager.mgr.group_list[i].group, FactionBattleManager.mgr.group_list[i].user_list[j].charid);
 					}
 					else
 					{
-						player[num].Init((int)FactionBattleManager.mgr.group_list[i].group, 0L);
+						player[playerIndex].Init((int)FactionBattleManager.mgr.group_list[i].group, 0L);
 					}
-					player[num].UpdatePlayerInro();
+					player[playerIndex].UpdatePlayerInro();
 				}
 				else
 				{
 					Debug.Log("group:" + FactionBattleManager.mgr.group_list[i].group);
-					Debug.Log("index:" + num);
+					Debug.Log("index:" + playerIndex);
 				}
 			}
 		}

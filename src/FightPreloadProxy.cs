@@ -38,20 +38,20 @@ public class FightPreloadProxy : MonoBehaviour
 
 	private void Clear()
 	{
-		foreach (List<GameObject> current in this.preloadResMap.Values)
+		foreach (List<GameObject> pool in this.preloadResMap.Values)
 		{
-			for (int i = 0; i < current.Count; i++)
+			for (int i = 0; i < pool.Count; i++)
 			{
 				// Pooled objects not handed out are destroyed, so each StartPush begins with empty
 				// pools.
-				UnityEngine.Object.Destroy(current[i]);
+				UnityEngine.Object.Destroy(pool[i]);
 			}
 		}
-		foreach (List<AnimationClip> current2 in this.preloadAnimationClipResMap.Values)
+		foreach (List<AnimationClip> clips in this.preloadAnimationClipResMap.Values)
 		{
-			for (int j = 0; j < current2.Count; j++)
+			for (int j = 0; j < clips.Count; j++)
 			{
-				UnityEngine.Object.Destroy(current2[j]);
+				UnityEngine.Object.Destroy(clips[j]);
 			}
 		}
 		this.preloadResMap.Clear();
@@ -159,11 +159,11 @@ public class FightPreloadProxy : MonoBehaviour
 		}
 		if (skillProcConf.beAttackModelList != null)
 		{
-			foreach (BeAttackModel current in skillProcConf.beAttackModelList)
+			foreach (BeAttackModel beAttackModel in skillProcConf.beAttackModelList)
 			{
-				if (current != null)
+				if (beAttackModel != null)
 				{
-					this.Push(current.shakeAnimationId, "CameraShake");
+					this.Push(beAttackModel.shakeAnimationId, "CameraShake");
 				}
 			}
 		}
@@ -285,10 +285,10 @@ public class FightPreloadProxy : MonoBehaviour
 
 	public void Push(string name, string folderName)
 	{
-		int num;
+		int resId;
 		// A name that does not parse leaves zero, which skips the load.
-		GeneralUtils.TryParseInt(name, out num);
-		this.Push(num, folderName);
+		GeneralUtils.TryParseInt(name, out resId);
+		this.Push(resId, folderName);
 	}
 
 	private void AddRes(GameObject go, string s)
@@ -318,18 +318,18 @@ public class FightPreloadProxy : MonoBehaviour
 	{
 		if (go != null)
 		{
-			int num;
+			int clipId;
 			// Clips are keyed by the parsed numeric name to match GetAnimationClip(int).
-			GeneralUtils.TryParseInt(s, out num);
+			GeneralUtils.TryParseInt(s, out clipId);
 			List<AnimationClip> list = null;
-			if (this.preloadAnimationClipResMap.ContainsKey(num))
+			if (this.preloadAnimationClipResMap.ContainsKey(clipId))
 			{
-				list = this.preloadAnimationClipResMap[num];
+				list = this.preloadAnimationClipResMap[clipId];
 			}
 			else
 			{
 				list = new List<AnimationClip>();
-				this.preloadAnimationClipResMap.Add(num, list);
+				this.preloadAnimationClipResMap.Add(clipId, list);
 			}
 			list.Add(go);
 		}

@@ -148,7 +148,7 @@ public class FightSkillGrid : MonoBehaviour
 	public void CheckAddOrRemoveGuide(bool isPlayAnimation)
 	{
 		this.isPlayAnimation = isPlayAnimation;
-		int num = 0;
+		int guideId = 0;
 		// The hint id depends on the stage and the hero; a combination with no match gives 0,
 		// which only removes any hint.
 		if (isPlayAnimation)
@@ -157,39 +157,39 @@ public class FightSkillGrid : MonoBehaviour
 			{
 				if (this._battleUniqueSkillInfo.HeroInfo.HeroID == 1002)
 				{
-					num = 30001;
+					guideId = 30001;
 				}
 			}
 			else if (BattleAIManager.fubenID == 11003)
 			{
 				if (this._battleUniqueSkillInfo.HeroInfo.HeroID == 1024)
 				{
-					num = 30010;
+					guideId = 30010;
 				}
 			}
 			else if (this._battleUniqueSkillInfo.HeroInfo.HeroID == 1001 && BattleAIManager.fubenID == 10003)
 			{
-				num = 30002;
+				guideId = 30002;
 			}
 			else if (BattleAIManager.fubenID == 11001 || BattleAIManager.fubenID == 10005 || BattleAIManager.fubenID == 11005)
 			{
 				if (this._battleUniqueSkillInfo.HeroInfo.HeroID == Global.ActorHeroID)
 				{
-					num = 30003;
+					guideId = 30003;
 				}
 				else if (this._battleUniqueSkillInfo.HeroInfo.HeroID == 1002)
 				{
-					num = 30001;
+					guideId = 30001;
 				}
 			}
 		}
 		else
 		{
-			num = 0;
+			guideId = 0;
 		}
 		GuideInfo guideInfo = null;
-		int num2 = num;
-		switch (num2)
+		int id = guideId;
+		switch (id)
 		{
 		case 30001:
 		case 30002:
@@ -197,7 +197,7 @@ public class FightSkillGrid : MonoBehaviour
 		case 30010:
 			this.RemoveGuide();
 			guideInfo = this.guideGo.AddComponent<GuideInfo>();
-			guideInfo.id = num;
+			guideInfo.id = guideId;
 			guideInfo.transform = base.transform;
 			guideInfo.isClick = false;
 			// The hint records whether the button is enabled now; UpdateSelectable keeps this
@@ -212,8 +212,8 @@ public class FightSkillGrid : MonoBehaviour
 
 	private void RemoveGuide()
 	{
-		GuideInfo component = this.guideGo.GetComponent<GuideInfo>();
-		UnityEngine.Object.Destroy(component);
+		GuideInfo existingGuide = this.guideGo.GetComponent<GuideInfo>();
+		UnityEngine.Object.Destroy(existingGuide);
 	}
 
 	public void SkipGuide(int id)
@@ -332,12 +332,12 @@ public class FightSkillGrid : MonoBehaviour
 				{
 					if (this._battleUniqueSkillInfo.HeroInfo.HeroID == 1024)
 					{
-						GuideInfo component = this.guideGo.GetComponent<GuideInfo>();
-						if (component == null)
+						GuideInfo existingGuide = this.guideGo.GetComponent<GuideInfo>();
+						if (existingGuide == null)
 						{
 							return true;
 						}
-						if (!(bool)component.data)
+						if (!(bool)existingGuide.data)
 						{
 							return true;
 						}
@@ -462,10 +462,10 @@ public class FightSkillGrid : MonoBehaviour
 			this.chakelaTxt.color = Color.white;
 			this.IsEnable = true;
 		}
-		GuideInfo component = this.guideGo.GetComponent<GuideInfo>();
-		if (component != null)
+		GuideInfo existingGuide = this.guideGo.GetComponent<GuideInfo>();
+		if (existingGuide != null)
 		{
-			component.data = this.IsEnable;
+			existingGuide.data = this.IsEnable;
 		}
 	}
 
@@ -490,10 +490,10 @@ public class FightSkillGrid : MonoBehaviour
 		}
 		if (this.IsSelectable())
 		{
-			GuideInfo component = this.guideGo.GetComponent<GuideInfo>();
-			if (component != null)
+			GuideInfo existingGuide = this.guideGo.GetComponent<GuideInfo>();
+			if (existingGuide != null)
 			{
-				component.isClick = true;
+				existingGuide.isClick = true;
 			}
 			SingletonInstance<FightManager>.Instance.ClickUniqueSkill(this._battleUniqueSkillInfo.HeroInfo.Index);
 			// The cast round is recorded to block a second cast in the same round.

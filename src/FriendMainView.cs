@@ -336,8 +336,8 @@ public class FriendMainView
     /// </summary>
     private void CheckFriendCount(UIGrid grid, int count)
     {
-		int num = count - grid.GetChildList().Count;
-		while(num > 0)
+		int rowDiff = count - grid.GetChildList().Count;
+		while(rowDiff > 0)
 		{
 			GameObject go = Main.Instance.StartLoadGrid("UI_FRIEND_GRID");
 			grid.AddChild(go.transform);
@@ -348,20 +348,20 @@ public class FriendMainView
 			UIEventListener.Get(go.transform.Find("qiecuo").gameObject).onClick = OnPKClick;
             UIEventListener.Get(go.transform.Find("paopaoBtn").gameObject).onClick = OnPaopaoClick;
             go.transform.Find("friendlyLabel").gameObject.GetComponent<UILabel>().text = LanguageXml.GetLanguage("好感度：");
-			num--;
+			rowDiff--;
 		}
-		while(num < 0)
+		while(rowDiff < 0)
 		{
 			Transform trans = grid.GetChild(0);
             NguiUtil.RemoveGridChild(grid, trans);
-			num++;
+			rowDiff++;
 		}
     }
 
     private void CheckApplyCount(UIGrid grid, int count)
     {
-        int num = count - grid.GetChildList().Count;
-		while(num > 0)
+        int rowDiff = count - grid.GetChildList().Count;
+		while(rowDiff > 0)
 		{
 			GameObject go = Main.Instance.StartLoadGrid("UI_FRIEND_APPLY_GRID");
 			grid.AddChild(go.transform);
@@ -372,13 +372,13 @@ public class FriendMainView
 			UIEventListener.Get(go.transform.Find("cancelSprite").gameObject).onClick = OnCancelClick;
 			go.transform.Find("okSprite/Label").gameObject.GetComponent<UILabel>().text = LanguageXml.GetLanguage("同意");
 			go.transform.Find("cancelSprite/Label").gameObject.GetComponent<UILabel>().text = LanguageXml.GetLanguage("拒绝");
-			num--;
+			rowDiff--;
 		}
-		while(num < 0)
+		while(rowDiff < 0)
 		{
 			Transform trans = grid.GetChild(0);
 			NguiUtil.RemoveGridChild(grid, trans);
-			num++;
+			rowDiff++;
 		}
     }
 
