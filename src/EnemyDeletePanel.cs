@@ -168,22 +168,22 @@ public class EnemyDeletePanel : AppModule
     /// </summary>
     private void CheckDeleteCount(UIGrid grid, int count)
     {
-        int num1 = count - grid.GetChildList().Count;
+        int rowDiff = count - grid.GetChildList().Count;
 
-        while (num1 > 0)
+        while (rowDiff > 0)
         {
             GameObject grid1 = Main.Instance.StartLoadGrid("UI_ENEMY_DELETE_GRID");
             grid.AddChild(grid1.transform);
             grid1.transform.localScale = Vector3.one;
             UIEventListener.Get(grid1.gameObject).onClick = OnFriendClick;
-            --num1;
+            --rowDiff;
         }
 
-        while (num1 < 0)
+        while (rowDiff < 0)
         {
             Transform grid1 = grid.GetChild(0);
             NguiUtil.RemoveGridChild(grid, grid1);
-            ++num1;
+            ++rowDiff;
         }
     }
 

@@ -84,21 +84,21 @@ public class EnemyMainView
 
     private void CheckEnemyCount(UIGrid grid, int count)
     {
-        int num1 = count - grid.GetChildList().Count;
+        int rowDiff = count - grid.GetChildList().Count;
 
-        while (num1 > 0)
+        while (rowDiff > 0)
         {
             var gridItem = EnemyGridItem.GetEnemyGridItem();
             grid.AddChild(gridItem.transform);
             gridItem.transform.localScale = Vector3.one;
-            --num1;
+            --rowDiff;
         }
 
-        while (num1 < 0)
+        while (rowDiff < 0)
         {
             Transform grid1 = grid.GetChild(0);
             NguiUtil.RemoveGridChild(grid, grid1);
-            ++num1;
+            ++rowDiff;
         }
     }
 

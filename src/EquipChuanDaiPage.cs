@@ -173,7 +173,7 @@ public class EquipChuanDaiPage
         }
 
 
-        bool flag = true;
+        bool isFirstUnworn = true;
 
         foreach (EquipItemInfo equipInfo in itemList)
         {
@@ -198,7 +198,7 @@ public class EquipChuanDaiPage
 
                     // Only the first unworn item gets the guide marker (id 20001). Any earlier
                     // marker object is destroyed first so only one exists.
-                    if (flag)
+                    if (isFirstUnworn)
                     {
                         if (guideInfo)
                         {
@@ -209,7 +209,7 @@ public class EquipChuanDaiPage
                         guideInfo = itemGrid.gameObject.AddComponent<GuideInfo>();
                         guideInfo.id = 20001;
                         guideInfo.transform = itemGrid.gameObject.transform;
-                        flag = false;
+                        isFirstUnworn = false;
                     }
                 }
             }
@@ -290,17 +290,17 @@ public class EquipChuanDaiPage
 
         // The chain is started only if at least one slot resolves to a known jewel. Otherwise the
         // tip is shown straight away.
-        bool flag = false;
+        bool hasKnownJewel = false;
         foreach (int JewelID in currentEquipInfo.jewel_slots)
         {
             if (ItemManager.getJewelInfoByServerID(JewelID) != null)
             {
-                flag = true;
+                hasKnownJewel = true;
                 break;
             }
         }
 
-        if (flag)
+        if (hasKnownJewel)
         {
             int index = 0;
             GetJewelInfoGrid(index, currentEquipInfo.jewel_slots);

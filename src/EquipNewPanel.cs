@@ -1877,11 +1877,11 @@ public class EquipNewPanel : AppModule
     /// </summary>
     private void clearEquipDict()
     {
-        foreach (var num in equipGridDict.Keys)
+        foreach (var pos in equipGridDict.Keys)
         {
-            if (equipGridDict[num].gameObject != null)
+            if (equipGridDict[pos].gameObject != null)
             {
-                equipGridDict[num].gameObject.SetActive(false);
+                equipGridDict[pos].gameObject.SetActive(false);
             }
         }
     }

@@ -712,8 +712,8 @@ public class EquipQiangHuaPage
         // Gain is the attribute at the new level minus the level before, e.g. 120 and 100 give
         // +20, or +100 after five auto steps.
         int oldNum = EquipManager.getEquipGrowAttribute(EquipManager.getEquipPos(eInfo.ID), eInfo.upgrade_level, eInfo.strengthen_level - 1);
-        int num = EquipManager.getEquipGrowAttribute(EquipManager.getEquipPos(eInfo.ID), eInfo.upgrade_level, eInfo.strengthen_level);
-        attString = LanguageXml.GetLanguage("强化成功！") + typeName + "+" + (num - oldNum) * (isAutoQiangHua ? totalCount : 1);
+        int newNum = EquipManager.getEquipGrowAttribute(EquipManager.getEquipPos(eInfo.ID), eInfo.upgrade_level, eInfo.strengthen_level);
+        attString = LanguageXml.GetLanguage("强化成功！") + typeName + "+" + (newNum - oldNum) * (isAutoQiangHua ? totalCount : 1);
         PopGetItem.ShowSimplePop(attString);
         // The particle is created once and reused on later tips.
         if (particle == null)

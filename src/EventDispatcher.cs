@@ -70,10 +70,10 @@ public class EventDispatcher
         {
             return;
         }
-        Action<BaseEvent>[] current = list.ToArray();
-        for (int i = 0; i < current.Length; i++)
+        Action<BaseEvent>[] handlers = list.ToArray();
+        for (int i = 0; i < handlers.Length; i++)
         {
-            current[i](evt);
+            handlers[i](evt);
         }
     }
 }

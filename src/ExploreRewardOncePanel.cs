@@ -75,8 +75,8 @@ public class ExploreRewardOncePanel : AppModule
 		// 1) * 2000 + 15000 + 3000 = 20000.
 		int tongbi = (15000 + (int)((float)Global.ActorInfo.Level / 45) * (int)((float)Global.ActorInfo.Level / 10 - 4) * 2000 + o_Data.index * 1000);
 		// Adds the VIP percentage bonus; with vip_ylgold 10, 20000 becomes 22000.
-		float num = tongbi + tongbi * ((float)(ConfigManager.Instance.vipConfDictionary [(int)Global.ActorInfo.VipLevel].vip_ylgold / 100.0f));
-		transform.Find ("Node/tongbi/num").gameObject.GetComponent<UILabel> ().text = num.ToString ();
+		float tongbiWithVip = tongbi + tongbi * ((float)(ConfigManager.Instance.vipConfDictionary [(int)Global.ActorInfo.VipLevel].vip_ylgold / 100.0f));
+		transform.Find ("Node/tongbi/num").gameObject.GetComponent<UILabel> ().text = tongbiWithVip.ToString ();
 
 		ItemGrid itemConf;
 		// items is never read; only the first entry's fields would be taken.

@@ -68,12 +68,12 @@ public class FactionCombatLeaderDefenceCell2 : FactionCombatLeaderDefenceCell
 
     private void ArrageCard()
     {
-        Vector3 vector = (Vector3.right * 243f) * 0.5f;
+        Vector3 firstCardPos = (Vector3.right * 243f) * 0.5f;
         for (int i = 0; i < this.PLAYERS.Count; i++)
         {
             if (i == 0)
             {
-                this.PLAYERS[i].LocatTo(vector);
+                this.PLAYERS[i].LocatTo(firstCardPos);
             }
             else
             {

@@ -207,14 +207,14 @@ public class FormationXiakePage
 	/// </summary>
 	private void AddGrids(int addCount, int index, int isGuideIndex, int isShangzhenNum)
 	{
-		int num = heroGridList.Count;
+		int poolCount = heroGridList.Count;
 		// Last step of the chain: hides the loading alert shown by UpdateXiakeList and hides
 		// pooled grids past the filtered count instead of destroying them, so a later wider filter
 		// reuses them. With 12 pooled grids and 7 heroes, grids 7 to 11 are emptied and hidden.
 		if(index == addCount)
 		{
 			LoadingAlert.HideAlarm();
-			while (index < num)
+			while (index < poolCount)
 			{
 				HeroGrid heroGrid = heroGridList[index];
 				heroGrid.Info = null;
@@ -231,7 +231,7 @@ public class FormationXiakePage
 		HeroGrid heroGrid_1;
 		// Grids below the pool size are reused; only the overflow is created and wired to the tap
 		// and press handlers, so handlers are attached once per grid.
-		if (index < num)
+		if (index < poolCount)
 		{
 			heroGrid_1 = heroGridList[index];
 			heroGrid_1.gameObject.SetActive(true);

@@ -67,10 +67,10 @@ public class Cmd_6205
         for (int i = 0; i < 4; i++)
         {
             uint heroID = data.ReadUnsignedInt();
-            bool flag = data.ReadUnsignedByte() != 0;
+            bool lvFlag = data.ReadUnsignedByte() != 0;
             // If a hero ID repeats among the 4, the first flag is kept and the repeat is ignored.
             if (!heroLvFlag.ContainsKey(heroID))
-                heroLvFlag.Add(heroID, flag);
+                heroLvFlag.Add(heroID, lvFlag);
         }
 
         for (uint i = 0; i < size; ++i)

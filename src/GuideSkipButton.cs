@@ -25,9 +25,9 @@ public class GuideSkipButton : MonoBehaviour
 		}
 		else
 		{
-			Main.Instance.StartLoad("GuideSkipButton", delegate(GameObject obj1, String name)
+			Main.Instance.StartLoad("GuideSkipButton", delegate(GameObject buttonGo, String name)
 			{
-				go = obj1;
+				go = buttonGo;
 				skipButton = go.AddComponent<GuideSkipButton>();
 				go.transform.parent = parent;
 				go.transform.localScale = new Vector3(1,1);

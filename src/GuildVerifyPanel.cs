@@ -305,8 +305,8 @@ public class GuildVerifyPanel : AppModule
     /// </summary>
     private void CheckListNum(UIGrid grid,int numChildren)
     {
-        var num = numChildren - grid.GetChildList().Count;
-        for (var i = num; i > 0; i--)
+        var rowDiff = numChildren - grid.GetChildList().Count;
+        for (var i = rowDiff; i > 0; i--)
         {
             var gameObject = Main.Instance.StartLoadGrid("UI_GUILD_VERIFY_ITEM");
             gameObject.transform.Find("okSprite/UILabel_13").gameObject.GetComponent<UILabel>().text = LanguageXml.GetLanguage("批准");
@@ -314,7 +314,7 @@ public class GuildVerifyPanel : AppModule
             grid.AddChild(gameObject.transform);
             gameObject.transform.localScale = Vector3.one;
         }
-        for (var i = num; i < 0; i++)
+        for (var i = rowDiff; i < 0; i++)
         {
             var obj = grid.GetChild(0);
             NguiUtil.RemoveGridChild(grid, obj);

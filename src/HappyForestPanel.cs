@@ -705,8 +705,8 @@ public class HappyForestPanel : AppModule {
     private void onClickRewardTag(GameObject obj)
     {
         // Reward tab names must be "btn_N". N is the type number 1 to 4.
-        int num = int.Parse(obj.name.Split('_')[1]);
-        currentRewardType = num;
+        int rewardType = int.Parse(obj.name.Split('_')[1]);
+        currentRewardType = rewardType;
         initRewardPanel(currentRewardType);
     }
 

@@ -226,10 +226,10 @@ public class Cmd_5026
 	{
         Point = data.ReadUnsignedLong();
 
-        uint num = data.ReadUnsignedInt();
+        uint heroCount = data.ReadUnsignedInt();
         HeroDict = new Dictionary<ulong, List<int>>();
         // Each hero is an ID followed by exactly 5 16-bit attributes.
-        for (uint i = 0; i < num; ++i)
+        for (uint i = 0; i < heroCount; ++i)
         {
             UInt64 heroID = data.ReadUnsignedLong();
             List<int> attrList = new List<int>();

@@ -201,11 +201,11 @@ public class HeroFormation
 		}
 
 		// 头像选择
-		int num = heroInfoList.Count;
+		int heroCount = heroInfoList.Count;
 		// All four buttons are refreshed, and slots past the hero count are hidden and cleared.
 		for (int i = 0; i < MAX_BATTLE_COUNT; i++)
 		{
-			if (i < num)
+			if (i < heroCount)
 			{
 				HeroInfo info = heroInfoList[i];
 				btnList[i].SetActive(true);

@@ -50,7 +50,7 @@ public class HeroFubenTreasurePanel : AppModule
         }
         itemList.Add(100009);
         NguiUtil.RemoveGridAllChildren(_rewardGrid);
-        int num = 0;
+        int rewardCount = 0;
         foreach (int itemID in itemList)
         {
             ItemSimpleInfo info = new ItemSimpleInfo(null);
@@ -66,11 +66,11 @@ public class HeroFubenTreasurePanel : AppModule
 
             itemGrid.Select = false;
 
-            ++num;
+            ++rewardCount;
         }
         // Centres the grid horizontally, assuming 200 units per cell; e.g. two items shift it left
         // by 200.
-        _rewardGrid.transform.localPosition = new Vector3(- 200 * num / 2f, 135, 0);
+        _rewardGrid.transform.localPosition = new Vector3(- 200 * rewardCount / 2f, 135, 0);
     }
 
     private void OnClickMaterial(GameObject obj)

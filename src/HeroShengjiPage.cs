@@ -309,7 +309,7 @@ public class HeroShengjiPage : BaseHeroPage
         RefreshHero();
     }
 
-    private void OnFoodPress(GameObject obj, bool flag)
+    private void OnFoodPress(GameObject obj, bool pressed)
     {
         currentFoodGrid = obj.GetComponent<ItemGrid>();
         if (ItemManager.GetItemCnt(currentFoodGrid.Info.ID) == 0)
@@ -325,7 +325,7 @@ public class HeroShengjiPage : BaseHeroPage
         {
             // A release after a press uses one item and ends the hold. A release after auto-repeat
             // started also uses one more item.
-            if (!flag && foodPress)
+            if (!pressed && foodPress)
             {
                 this.UseFood();
                 this.ResetFood();
@@ -334,7 +334,7 @@ public class HeroShengjiPage : BaseHeroPage
             {
                 UpdateGuideInfo(obj);
                 // A press starts the timer that Update turns into auto-repeat.
-                foodPress = flag;
+                foodPress = pressed;
                 foodStart = false;
                 foodTimer = 0;
             }

@@ -68,8 +68,8 @@ public class HpChangeAnimation : BaseAnimation {
         // AttackType 1 turns the value negative so the subtraction below heals.
         changeHp = fightBeAttackModel.GetSplitHp(level);
 
-        int flag = fightBeAttackModel.battleSkillAttackInfo.AttackType == 1 ? 1 : -1;
-        changeHp *= flag;
+        int sign = fightBeAttackModel.battleSkillAttackInfo.AttackType == 1 ? 1 : -1;
+        changeHp *= sign;
         if (!fightBeAttackModel.battleSkillAttackInfo.IsDodge)
         {
             // Dodged hits change health silently without showing a number.
