@@ -280,17 +280,17 @@ public class EquipNewPanel : AppModule
         List<NavigateItem> items = tagGroup.ItemList;
         // Tabs 1 to 4 are greyed and made unclickable unless their feature is open. SwitchTag
         // checks the same feature ids again, because the tab can also be chosen from code.
-        CommonUtil.GetComponent<UIButton>(items[1].transform, string.Empty).enabled = AppOpenManager.Contains(14);
-        NguiUtil.SetGrey(items[1].gameObject, !AppOpenManager.Contains(14));
+        CommonUtil.GetComponent<UIButton>(items[1].transform, string.Empty).enabled = AppOpenManager.Contains((int)AppType.EQUIP_QIANG_HUA);
+        NguiUtil.SetGrey(items[1].gameObject, !AppOpenManager.Contains((int)AppType.EQUIP_QIANG_HUA));
 
-        CommonUtil.GetComponent<UIButton>(items[2].transform, string.Empty).enabled = AppOpenManager.Contains(15);
-        NguiUtil.SetGrey(items[2].gameObject, !AppOpenManager.Contains(15));
+        CommonUtil.GetComponent<UIButton>(items[2].transform, string.Empty).enabled = AppOpenManager.Contains((int)AppType.EQUIP_SHENG_JIE);
+        NguiUtil.SetGrey(items[2].gameObject, !AppOpenManager.Contains((int)AppType.EQUIP_SHENG_JIE));
 
-        CommonUtil.GetComponent<UIButton>(items[3].transform, string.Empty).enabled = AppOpenManager.Contains(49);
-        NguiUtil.SetGrey(items[3].gameObject, !AppOpenManager.Contains(49));
+        CommonUtil.GetComponent<UIButton>(items[3].transform, string.Empty).enabled = AppOpenManager.Contains((int)AppType.EQUIP_DUAN_ZAO);
+        NguiUtil.SetGrey(items[3].gameObject, !AppOpenManager.Contains((int)AppType.EQUIP_DUAN_ZAO));
 
-        CommonUtil.GetComponent<UIButton>(items[4].transform, string.Empty).enabled = AppOpenManager.Contains(50);
-        NguiUtil.SetGrey(items[4].gameObject, !AppOpenManager.Contains(50));
+        CommonUtil.GetComponent<UIButton>(items[4].transform, string.Empty).enabled = AppOpenManager.Contains((int)AppType.EQUIP_RONG_LIAN);
+        NguiUtil.SetGrey(items[4].gameObject, !AppOpenManager.Contains((int)AppType.EQUIP_RONG_LIAN));
 
         // Every listener added here must be removed in OnHide. A cached panel shows again, and a
         // leftover listener would fire twice.
@@ -879,36 +879,36 @@ public class EquipNewPanel : AppModule
         {
             case 1:
                 {
-                    if (!AppOpenManager.Contains(14))
+                    if (!AppOpenManager.Contains((int)AppType.EQUIP_QIANG_HUA))
                     {
-                        PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips(14), 1.5f);
+                        PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips((int)AppType.EQUIP_QIANG_HUA), 1.5f);
                         return;
                     }
                 }
                 break;
             case 2:
                 {
-                    if (!AppOpenManager.Contains(15))
+                    if (!AppOpenManager.Contains((int)AppType.EQUIP_SHENG_JIE))
                     {
-                        PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips(15), 1.5f);
+                        PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips((int)AppType.EQUIP_SHENG_JIE), 1.5f);
                         return;
                     }
                 }
                 break;
             case 3:
                 {
-                    if (!AppOpenManager.Contains(49))
+                    if (!AppOpenManager.Contains((int)AppType.EQUIP_DUAN_ZAO))
                     {
-                        PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips(49), 1.5f);
+                        PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips((int)AppType.EQUIP_DUAN_ZAO), 1.5f);
                         return;
                     }
                 }
                 break;
             case 4:
                 {
-                    if (!AppOpenManager.Contains(50))
+                    if (!AppOpenManager.Contains((int)AppType.EQUIP_RONG_LIAN))
                     {
-                        PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips(50), 1.5f);
+                        PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips((int)AppType.EQUIP_RONG_LIAN), 1.5f);
                         return;
                     }
                 }
@@ -1077,7 +1077,7 @@ public class EquipNewPanel : AppModule
 
         if (currentHeroInfo != null && currentHeroInfo.EquipList != null)
         {
-            if (currentPage == EquipPanelFlag.SHENG_JIE && AppOpenManager.Contains(15))
+            if (currentPage == EquipPanelFlag.SHENG_JIE && AppOpenManager.Contains((int)AppType.EQUIP_SHENG_JIE))
             {
                 //升阶
                 if (currentHeroInfo.EquipList.Count > 0)
@@ -1164,7 +1164,7 @@ public class EquipNewPanel : AppModule
         {
             if (info.EquipList[i].canUpGrade)
             {
-                if (AppOpenManager.Contains(15))
+                if (AppOpenManager.Contains((int)AppType.EQUIP_SHENG_JIE))
                 {
                     isred = true;
                     if (currentHeroInfo != null && info.HeroID == currentHeroInfo.HeroID)
@@ -1274,7 +1274,7 @@ public class EquipNewPanel : AppModule
                 if (info.EquipList[i].canStrengthen)
                 {
                     jinquedingwei = false;
-                    if (AppOpenManager.Contains(14))
+                    if (AppOpenManager.Contains((int)AppType.EQUIP_QIANG_HUA))
                     {
                         Destroy(avatar);
                         OnXiakeClick(heroCardList[info.HeroID].gameObject);

@@ -515,7 +515,7 @@ public class EquipQiangHuaPage
         {
             if (Global.ActorInfo.Gold < EquipManager.StrengthenCost(currentEquipInfo.strengthen_level))
             {
-                if (AppOpenManager.Contains(21))
+                if (AppOpenManager.Contains((int)AppType.YAO_YI_YAO))
                 {
                     Alert.Show(LanguageXml.GetLanguage("铜币不足，是否前往摇一摇快速获得铜币？"), () => {
                         ModuleManager.Show(ModuleEnum.UI_YAOYIYAO);
@@ -618,7 +618,7 @@ public class EquipQiangHuaPage
                 PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("强化等级不能超过主角等级！"));
                 return;
             }
-            if (AppOpenManager.Contains(21))
+            if (AppOpenManager.Contains((int)AppType.YAO_YI_YAO))
             {
                 Alert.Show(LanguageXml.GetLanguage("铜币不足，是否前往摇一摇快速获得铜币？"), () => {
                     ModuleManager.Show(ModuleEnum.UI_YAOYIYAO);
@@ -666,7 +666,7 @@ public class EquipQiangHuaPage
                 PopGetItem.ShowSimplePop(LanguageXml.GetLanguage("强化等级不能超过主角等级！"));
                 return;
             }
-            if (AppOpenManager.Contains(21))
+            if (AppOpenManager.Contains((int)AppType.YAO_YI_YAO))
             {
                 Alert.Show(LanguageXml.GetLanguage("铜币不足，是否前往摇一摇快速获得铜币？"), () => {
                     ModuleManager.Show(ModuleEnum.UI_YAOYIYAO);

@@ -35,13 +35,13 @@ public class ForgingRebatePage  : BasePage
 		TimeUtil.ParseToDateString(20);
 		// Feature 49 gates the upgrade screen; when it is closed the player gets the not-open tip
 		// instead.
-		if (AppOpenManager.Contains(49))
+		if (AppOpenManager.Contains((int)AppType.EQUIP_DUAN_ZAO))
 		{
 			ModuleManager.Show(ModuleEnum.UI_NEW_EQUIP,new EquipPanelData(0, EquipNewPanel.EquipPanelFlag.REFINING), true, false, true);
 		}
 		else
 		{
-			PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips(49), 1.5f);
+			PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips((int)AppType.EQUIP_DUAN_ZAO), 1.5f);
 		}
 	}
 

@@ -1104,13 +1104,13 @@ public class FormationXiakePage
 
 	private void onClickSkill(GameObject obj)
 	{
-		if (AppOpenManager.Contains(13))
+		if (AppOpenManager.Contains((int)AppType.HERO_SKILL))
 		{
 			ModuleManager.Show(ModuleEnum.UI_ACTOR_SKILL, openData.type);
 		}
 		else
 		{
-			PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips(13));
+			PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips((int)AppType.HERO_SKILL));
 		}
 
 	}

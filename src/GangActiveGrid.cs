@@ -78,13 +78,13 @@ public class GangActiveGrid : MonoBehaviour
 		else if(gangActiveCondition.type == GangActiveType.TURN_TABLE)
 		{
 			// 67 is a feature-open id used by the turntable row both here and in OnShow.
-			if(AppOpenManager.Contains(67))
+			if(AppOpenManager.Contains((int)AppType.GANG_TURN_TABALE))
 			{
 				ModuleManager.Show(ModuleEnum.UI_GANG_TURNTABLE_PANEL, null, true, false, true);
 			}
 			else
 			{
-				PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips(67), 1.5f);
+				PopGetItem.ShowSimplePop(AppOpenManager.GetAppNotOpenTips((int)AppType.GANG_TURN_TABALE), 1.5f);
 			}	
 		}
 		else if(gangActiveCondition.type == GangActiveType.SKILL)
@@ -180,7 +180,7 @@ public class GangActiveGrid : MonoBehaviour
 			int allCount = (int)(gac.maxCount - gac.count);
 			titleTxt1.text += gac.desc + "[-][FFFFFF]" + (allCount == 0 ? "[FF0000]0[-]" : allCount.ToString()) + "/" + gac.maxCount + "[-]";
 			titleTxt2.text += FLUSH_TIME + "[-][FFFFFF]" + gac.time + "[-]";
-			if(AppOpenManager.Contains(67))
+			if(AppOpenManager.Contains((int)AppType.GANG_TURN_TABALE))
 			{
 				NguiUtil.SetGrey(goBtn, false);
 				CheckIsAddRedPoint(0);

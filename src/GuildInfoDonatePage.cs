@@ -125,7 +125,7 @@ public class GuildInfoDonatePage
         {
             // The shortcut offer only appears when feature 21 is open. Otherwise a plain notice is
             // shown.
-            if (AppOpenManager.Contains(21))
+            if (AppOpenManager.Contains((int)AppType.YAO_YI_YAO))
             {
                 Alert.Show(LanguageXml.GetLanguage("铜币不足，是否前往摇一摇快速获得铜币？"), delegate { ModuleManager.Show(ModuleEnum.UI_YAOYIYAO); });
             }

@@ -109,7 +109,7 @@ public class GuildInfoPanel : AppModule
             // entry equal to 1 counts on its own.
             if (i == 0)
             {
-                if (SingletonInstance<GangActiveProxy>.Instance.StateList[i] == 1 && AppOpenManager.Contains(67))
+                if (SingletonInstance<GangActiveProxy>.Instance.StateList[i] == 1 && AppOpenManager.Contains((int)AppType.GANG_TURN_TABALE))
                 {
                     isActiveHave = true;
                     break;

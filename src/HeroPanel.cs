@@ -235,9 +235,9 @@ public class HeroPanel : AppModule
 		SocketManager.AddCmdListener(5027u, OnChange);
 		// Items 3, 2 and 4 are greyed by the same app ids SwitchTag checks for shengxing, shengjie
 		// and xiulian.
-		NguiUtil.SetGrey(tagGroup.ItemList[3].gameObject, !AppOpenManager.Contains(20));
-		NguiUtil.SetGrey(tagGroup.ItemList[2].gameObject, !AppOpenManager.Contains(19));
-		NguiUtil.SetGrey(tagGroup.ItemList[4].gameObject, !AppOpenManager.Contains(33));
+		NguiUtil.SetGrey(tagGroup.ItemList[3].gameObject, !AppOpenManager.Contains((int)AppType.HERO_UP_STAR));
+		NguiUtil.SetGrey(tagGroup.ItemList[2].gameObject, !AppOpenManager.Contains((int)AppType.HERO_UP_QUALITY));
+		NguiUtil.SetGrey(tagGroup.ItemList[4].gameObject, !AppOpenManager.Contains((int)AppType.HERO_XIU_LIAN));
 		// The guide components are added once and reused; only isClick is reset on each show.
 		if (tabGuideInfo == null)
 		{
@@ -520,7 +520,7 @@ public class HeroPanel : AppModule
 		}
 		else if (heroPageIndex == HeroPageIndex.shengxing)
 		{
-			appOpenId = 20;
+			appOpenId = (int)AppType.HERO_UP_STAR;
 			if ((bool)tabGuideInfo2)
 			{
 				tabGuideInfo2.isClick = true;
@@ -528,7 +528,7 @@ public class HeroPanel : AppModule
 		}
 		else if (heroPageIndex == HeroPageIndex.shengjie)
 		{
-			appOpenId = 19;
+			appOpenId = (int)AppType.HERO_UP_QUALITY;
 			if ((bool)tabGuideInfo3)
 			{
 				tabGuideInfo3.isClick = true;
@@ -536,7 +536,7 @@ public class HeroPanel : AppModule
 		}
 		else if (heroPageIndex == HeroPageIndex.xiulian)
 		{
-			appOpenId = 33;
+			appOpenId = (int)AppType.HERO_XIU_LIAN;
 			if ((bool)tabGuideInfo4)
 			{
 				tabGuideInfo4.isClick = true;
@@ -1076,7 +1076,7 @@ public class HeroPanel : AppModule
 		// Only the first grid that can star up gets this guide; nothing in this class resets
 		// isAddStarUpGuide. It writes the shared guideInfo field, which AddGuideInfo also tests
 		// for null.
-		if (!isAddStarUpGuide && heroGrid.Info != null && heroGrid.IsCanStarUp && AppOpenManager.Contains(20))
+		if (!isAddStarUpGuide && heroGrid.Info != null && heroGrid.IsCanStarUp && AppOpenManager.Contains((int)AppType.HERO_UP_STAR))
 		{
 			if (heroGrid.gameObject.GetComponent<GuideInfo>() == null)
 			{

@@ -325,7 +325,7 @@ public class HeroShengjiePage : BaseHeroPage
     public static bool NeedRedPoint(HeroInfo info)
     {
         bool flag = true;
-        if(!AppOpenManager.Contains(19))
+        if(!AppOpenManager.Contains((int)AppType.HERO_UP_QUALITY))
         {
             return false;
         }

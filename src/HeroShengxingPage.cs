@@ -288,7 +288,7 @@ public class HeroShengxingPage : BaseHeroPage
         {
             // When feature 21 is open, a coin shortfall offers the coin-gathering module instead
             // of a plain message.
-            if (AppOpenManager.Contains(21))
+            if (AppOpenManager.Contains((int)AppType.YAO_YI_YAO))
             {
                 Alert.Show(LanguageXml.GetLanguage("铜币不足，是否前往摇一摇快速获得铜币？"), ()=>ModuleManager.Show(ModuleEnum.UI_YAOYIYAO));
             }
@@ -347,7 +347,7 @@ public class HeroShengxingPage : BaseHeroPage
     public static bool NeedRedPoint(HeroInfo info)
     {
         bool flag = true;
-        if(!AppOpenManager.Contains(20))
+        if(!AppOpenManager.Contains((int)AppType.HERO_UP_STAR))
         {
             return false;
         }

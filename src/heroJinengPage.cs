@@ -69,7 +69,7 @@ public class HeroJinengPage : BaseHeroPage
     {
         base.OnShow();
         newAddSkillId = 0;
-        NguiUtil.SetGrey(transform.Find("actorSprite").gameObject, !AppOpenManager.Contains(13));
+        NguiUtil.SetGrey(transform.Find("actorSprite").gameObject, !AppOpenManager.Contains((int)AppType.HERO_SKILL));
         // Listener added on every show and removed in OnHide; without the pairing a hidden page
         // would keep refreshing or receive duplicate callbacks.
         SocketManager.AddCmdListener(5010, OnCmd_5010);
@@ -119,7 +119,7 @@ public class HeroJinengPage : BaseHeroPage
         {
             return false;
         }
-        if (!AppOpenManager.Contains(13))
+        if (!AppOpenManager.Contains((int)AppType.HERO_SKILL))
         {
             return false;
         }
@@ -429,10 +429,10 @@ public class HeroJinengPage : BaseHeroPage
 
     void OnActorSkillClick(GameObject obj)
     {
-        if (!AppOpenManager.Contains(13))
+        if (!AppOpenManager.Contains((int)AppType.HERO_SKILL))
         {
             // Locked message reads the first unlock condition value of feature 13.
-            PopGetItem.ShowSimplePop(SingletonInstance<ConfigManager>.Instance.appOpenConfMap[13].conditionList[0].value + LanguageXml.GetLanguage("级开启！"), 1.5f);
+            PopGetItem.ShowSimplePop(SingletonInstance<ConfigManager>.Instance.appOpenConfMap[(int)AppType.HERO_SKILL].conditionList[0].value + LanguageXml.GetLanguage("级开启！"), 1.5f);
             return;
         }
 
