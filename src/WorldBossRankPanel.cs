@@ -118,13 +118,13 @@ public class WorldBossRankPanel : AppModule
             {
                 titleLabel.text = LanguageXml.GetLanguage("获得奖励");
                 resultLabel.text = LanguageXml.GetLanguage("倭寇已被击退");
-                failSp.gameObject.SetActive(true);
+                failSp.gameObject.SetActive(false);
             }
             else
             {
                 titleLabel.text = LanguageXml.GetLanguage("挑战失败");
                 resultLabel.text = LanguageXml.GetLanguage("很遗憾，无法击败世界boss，无法获得奖励");
-                failSp.gameObject.SetActive(false);
+                failSp.gameObject.SetActive(true);
             }
             if (worldBossResultModel.rank_list != null)
             {

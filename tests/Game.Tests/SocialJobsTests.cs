@@ -350,6 +350,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WorldBossRank_TheFailureMarkShowsOnlyWhenTheBossWasNotBeaten()
+        {
+            Engine.GivenActor("hunter", 8);
+            stWBIsDie_SC result = new stWBIsDie_SC();
+            result.win = 1;
+            // The reward screen's rankBtn once the boss is beaten.
+            ModuleManager.Show(ModuleEnum.UI_WORLD_BOSS_RANK, result, true, false, true);
+            AppModule panel = ModuleManager.GetModuleByType(ModuleEnum.UI_WORLD_BOSS_RANK);
+            Assert.Equal(LanguageXml.GetLanguage("倭寇已被击退"), Label(panel.transform, "resultLabel"));
+            Assert.False(panel.transform.Find("failSp").gameObject.activeSelf);
+
+            result.win = 0;
+            ModuleManager.Show(ModuleEnum.UI_WORLD_BOSS_RANK, result, true, false, true);
+            panel = ModuleManager.GetModuleByType(ModuleEnum.UI_WORLD_BOSS_RANK);
+            Assert.True(panel.transform.Find("failSp").gameObject.activeSelf);
+            ModuleManager.Hide(ModuleEnum.UI_WORLD_BOSS_RANK);
+        }
+
+        [Fact]
         public void GuildMembers_TheMemberPageAsksForTheListAndKeepsTheReply()
         {
             GangMemberProxy proxy = SingletonInstance<GangMemberProxy>.Instance;
