@@ -118,7 +118,8 @@ class ModeSelectorAlert : MonoBehaviour
 
         uint mode = ev.Data.ReadUnsignedInt();
 
-        // mode is unsigned, so this runs only for 0. Any other value falls back to normal mode.
+        // mode is unsigned, so this runs only for 0. Any other value is the mode the server set,
+        // 1 for normal and 2 for hard as in the request.
         if (mode <= 0u)
         {
             var pak = new ProtoMsg.stReqXiuLianUI_CS();
@@ -126,7 +127,7 @@ class ModeSelectorAlert : MonoBehaviour
         }
         else
         {
-            YouLingMainPanel.modeType.Value = YoulingModeType.normal;
+            YouLingMainPanel.modeType.Value = (YoulingModeType)mode;
         }
 
         this.Hide();

@@ -131,6 +131,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void GhostVilla_TheServersHardModeAnswerShowsHard()
+        {
+            using (Peer peer = new Peer())
+            {
+                YouLingMainPanel panel = booted.Show<YouLingMainPanel>(ModuleEnum.UI_YOULINGSHANZHUANG);
+                Expect(peer, "ProtoMsg.stReqXiuLianUI_CS");
+                ByteArray answer = new ByteArray();
+                answer.WriteUnsignedInt(2u);   // hard, as picked
+                peer.Send(6628u, answer);
+                UILabel mode = panel.transform.Find("ScrollView/mode").GetComponent<UILabel>();
+                try
+                {
+                    booted.Run(() => mode.text == "困难");
+                }
+                finally
+                {
+                    YouLingMainPanel.modeType.Value = YoulingModeType.normal;
+                    ModuleManager.Hide(ModuleEnum.UI_YOULINGSHANZHUANG);
+                    booted.Run(() => panel == null);
+                }
+            }
+        }
+
+        [Fact]
         public void CriminalHunt_TargetFromServerIsKeptAndTheEndOfTheFightClearsIt()
         {
             using (Peer peer = new Peer())
