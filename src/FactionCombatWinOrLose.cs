@@ -147,10 +147,10 @@ public class FactionCombatWinOrLose : AppModule
         {
             RightName.text = LanguageXml.GetLanguage("(空)");
         }        
-        // Each icon draws the opposite side's logo: the left icon gets rhs_logo and the right icon
-        // gets lhs_logo.
-        GangLogo.DrawLogoWithTexture(LeftIcon, SingletonInstance<FCDWinOrLose>.Instance.CurrentWinOrLose.rhs_logo, 1.2f);
-        GangLogo.DrawLogoWithTexture(RightIcon, SingletonInstance<FCDWinOrLose>.Instance.CurrentWinOrLose.lhs_logo, 1.2f);
+        // Each icon draws its own side's logo: the left icon gets lhs_logo and the right icon gets
+        // rhs_logo.
+        GangLogo.DrawLogoWithTexture(LeftIcon, SingletonInstance<FCDWinOrLose>.Instance.CurrentWinOrLose.lhs_logo, 1.2f);
+        GangLogo.DrawLogoWithTexture(RightIcon, SingletonInstance<FCDWinOrLose>.Instance.CurrentWinOrLose.rhs_logo, 1.2f);
         // Flips the right icon horizontally by negating its x scale. Each call flips it again, so
         // after a second showing it faces the other way.
         RightIcon.transform.localScale = new Vector3(RightIcon.transform.localScale.x * -1, RightIcon.transform.localScale.y, RightIcon.transform.localScale.z);

@@ -384,6 +384,31 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>The guild battle's end notice opens the result screen, each guild's flag by its own name.</summary>
+        [Fact]
+        public void NewGuildBattle_TheResultShowsEachGuildsFlagByItsName()
+        {
+            using (Boot boot = new Boot(true))
+            {
+                boot.ToLogin();
+                using (Peer peer = new Peer())
+                {
+                    stNewGBEndMsgNotify_SC end = new stNewGBEndMsgNotify_SC();
+                    end.is_win = 1;
+                    end.lhs_name = "Mine";
+                    end.lhs_logo = new string('1', GangLogo.MAX_GRIDS);   // a full flag of colour 1
+                    end.rhs_name = "Rival";
+                    end.rhs_logo = new string('9', GangLogo.MAX_GRIDS);
+                    peer.SendProto(end);
+                    Transform result = null;
+                    Assert.True(boot.Run(() => (result = Module(ModuleEnum.UI_FACTION_COMBATWINORLOSE)) != null, 5f), "no result screen");
+                    Assert.Equal("Mine", Text(result, "Top/Left/Name"));
+                    Texture2D flag = (Texture2D)result.Find("Top/Left/Icon").GetComponent<UITexture>().mainTexture;
+                    Assert.Equal(GangLogo.colorList[0], flag.GetPixel(0, 0));
+                }
+            }
+        }
+
         /// <summary>
         /// A daily task's "go" (TaskPanel stepType 41) opens the bubble box, which asks for the box's bubbles
         /// and shows them.
