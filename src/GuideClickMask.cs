@@ -45,15 +45,20 @@ public class GuideClickMask : MonoBehaviour
         BoxCollider leftCollider = clickMask.AddComponent<BoxCollider>();
         BoxCollider rightCollider = clickMask.AddComponent<BoxCollider>();
 
-        // Colliders are centred size plus 1000 out from the anchor point, so the inner edge sits
-        // size away from it. For example, a height of 100 gives a top centre y of 1100.
-        topCollider.center = new Vector3(0, size.y + length/2, 0);
+        // The target's size in the mask's own units, in which the colliders are laid out.
+        size.x /= clickMask.transform.lossyScale.x;
+        size.y /= clickMask.transform.lossyScale.y;
+
+        // The anchor point is the target's top-left corner: the top and left colliders' inner edges
+        // sit on it, the bottom and right ones' the target's height below and width to the right.
+        // For example, a height of 100 gives a bottom centre y of -1100.
+        topCollider.center = new Vector3(0, length/2, 0);
         topCollider.size = new Vector3(length,length, 0f);
 
         bottomCollider.center = new Vector3(0, -size.y-length/2, 0);
         bottomCollider.size = new Vector3(length, length, 0f);
 
-        leftCollider.center = new Vector3(-size.x-length/2, 0, 0);
+        leftCollider.center = new Vector3(-length/2, 0, 0);
         leftCollider.size = new Vector3(length, length, 0f);
 
         rightCollider.center = new Vector3(size.x + length / 2, 0, 0 );
