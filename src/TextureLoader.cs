@@ -405,7 +405,11 @@ public class TextureLoader
         yield return www;
 
         Texture2D texture = www.texture;
-        if (texture != null && eventDictionary.ContainsKey(url))
+        if (texture == null)
+        {
+            eventDictionary.Remove(url);
+        }
+        else if (eventDictionary.ContainsKey(url))
         {
             texture.wrapMode = TextureWrapMode.Clamp;
 
