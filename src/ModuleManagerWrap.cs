@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using LuaInterface;
 using UnityEngine;
 /// <summary>
@@ -8,6 +9,9 @@ using UnityEngine;
 public class ModuleManagerWrap
 {
 	static Type classType = typeof(ModuleManager);
+	// The delegate AddEventListener wrapped a Lua function in, per event type and function, so that
+	// RemoveEventListener can take back the same one.
+	static Dictionary<string, System.Action<BaseEvent>> luaListeners = new Dictionary<string, System.Action<BaseEvent>>();
 	/// <summary>
 	/// Registers the methods and read-only fields in the Lua table "ModuleManager".
 	/// </summary>
@@ -381,16 +385,17 @@ public class ModuleManagerWrap
 		string arg0 = LuaScriptMgr.GetLuaString(L, 1);
 		System.Action<BaseEvent> arg1 = null;
 		LuaTypes funcType2 = LuaDLL.lua_type(L, 2);
+		string key = arg0 + "|" + LuaDLL.lua_topointer(L, 2);
 
 		// Anything other than a Lua function is read as an existing .NET Action<BaseEvent>.
 		if (funcType2 != LuaTypes.LUA_TFUNCTION)
 		{
 			arg1 = (System.Action<BaseEvent>)LuaScriptMgr.GetNetObject(L, 2, typeof(System.Action<BaseEvent>));
 		}
-		else
+		else if (!luaListeners.TryGetValue(key, out arg1))
 		{
-			// A Lua function is wrapped in a new Action<BaseEvent> that captures this function and
-			// the state L it was registered on.
+			// A Lua function is wrapped once per event type in an Action<BaseEvent> that captures
+			// this function and the state L it was registered on.
 			LuaFunction func = LuaScriptMgr.GetLuaFunction(L, 2);
 			arg1 = (param0) =>
 			{
@@ -402,6 +407,7 @@ public class ModuleManagerWrap
 				func.PCall(top, 1);
 				func.EndPCall(top);
 			};
+			luaListeners[key] = arg1;
 		}
 
 		ModuleManager.AddEventListener(arg0, arg1);
@@ -415,23 +421,17 @@ public class ModuleManagerWrap
 		string arg0 = LuaScriptMgr.GetLuaString(L, 1);
 		System.Action<BaseEvent> arg1 = null;
 		LuaTypes funcType2 = LuaDLL.lua_type(L, 2);
+		string key = arg0 + "|" + LuaDLL.lua_topointer(L, 2);
 
 		if (funcType2 != LuaTypes.LUA_TFUNCTION)
 		{
 			arg1 = (System.Action<BaseEvent>)LuaScriptMgr.GetNetObject(L, 2, typeof(System.Action<BaseEvent>));
 		}
-		else
+		else if (luaListeners.TryGetValue(key, out arg1))
 		{
-			// Same wrapping as AddEventListener: the event is passed to the Lua function as its
-			// single argument.
-			LuaFunction func = LuaScriptMgr.GetLuaFunction(L, 2);
-			arg1 = (param0) =>
-			{
-				int top = func.BeginPCall();
-				LuaScriptMgr.PushObject(L, param0);
-				func.PCall(top, 1);
-				func.EndPCall(top);
-			};
+			// A Lua function takes back the delegate AddEventListener wrapped it in for this event
+			// type.
+			luaListeners.Remove(key);
 		}
 
 		ModuleManager.RemoveEventListener(arg0, arg1);

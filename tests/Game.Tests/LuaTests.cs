@@ -62,6 +62,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ScriptRemovesTheModuleListenerItAddedWithALuaFunction()
+        {
+            LuaScriptMgr mgr = NewScriptMgr();
+            object[] results = mgr.lua.DoString(@"
+                heard = 0
+                local function onNotice(e) heard = heard + 1 end
+                ModuleManager.AddEventListener('noticeRead', onNotice)
+                ModuleManager.RemoveEventListener('noticeRead', onNotice)
+                return ModuleManager.HasEventListener('noticeRead')");
+            ModuleManager.DispathcEvent(new BaseEvent("noticeRead"));
+
+            Assert.Equal(false, results[0]);
+            Assert.Equal(0.0, (double)mgr.lua["heard"]);
+        }
+
+        [Fact]
         public void WithScriptHotUpdateOnTheStartBootsTheScriptsAndTheHotUpdateFeaturesButtonShowsItsLuaScreen()
         {
             using (Boot boot = new Boot())
