@@ -387,6 +387,8 @@ public class EquipFengLingPage
         {
             currentFengLingLevel = level;
         }
+        // A level already at the cap shows the full-level view as a seal reaching it does.
+        isSocket = currentFengLingLevel >= 50;
         refreshInfo();
     }
 

@@ -487,14 +487,14 @@ ROWS.setdefault("refining", []).extend([
     dict(level=i, costItemStr="1001:1" if i < 3 else "", firstAttactk=i, crit=i, critDamage=i, batter=i, control=i)
     for i in (1, 2, 3)])
 ROWS.setdefault("purification", []).extend([dict(colorType=i, rate=10 * i) for i in range(1, 6)])
-# Gems (stoneType 3 adds outer defence, as equipment of slot 0) and the seal levels' materials and bonuses.
+# Gems (stoneType 3 adds outer defence, as equipment of slot 0) and the seal levels' materials and bonuses (50 is the cap).
 ROWS.setdefault("stone", []).extend([
     dict(id=301001, name="红宝石1级", stoneLevel=1, nextID=301002, stoneType=3, addProperty=20, composeNums=3, Exp=10,
          totalExp=10),
     dict(id=301002, name="红宝石2级", stoneLevel=2, stoneType=3, addProperty=50, composeNums=3, Exp=30, totalExp=40)])
 ROWS.setdefault("seal", []).extend([
     dict(fengling_level=i, fengling_item="1001:%d" % (i + 1), attr_add_6=100 * i, attr_add_7=100 * i, attr_add_8=100 * i,
-         attr_add_9=100 * i, attr_add_10=100 * i) for i in range(1, 5)])
+         attr_add_9=100 * i, attr_add_10=100 * i) for i in (1, 2, 3, 4, 50)])
 ROWS.setdefault("pieceSplit", []).extend([dict(id=409001, pieceName="少侠碎片", splitCount=5),
                                           dict(id=409002, pieceName="女侠碎片", splitCount=8)])
 # The level goals (TargetLevelSystem: OpenType 1 shows the goal's hero, RoleShow; "0" for no line-up, skills or art;

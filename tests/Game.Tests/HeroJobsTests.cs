@@ -709,6 +709,37 @@ namespace Game.Tests
             }
         }
 
+        // A seal level already at the cap (50) when the seal page opens shows the full-level view
+        // in place of the seal button and its materials.
+        [Fact]
+        public void SealPageOpenedAtTheCapShowsTheFullLevelView()
+        {
+            using (Peer peer = new Peer())
+            {
+                boot.Run(() => UnityEngine.Object.FindObjectOfType<JewelPanel>() == null, 1f);   // a gem screen closed just before is gone
+                ModuleManager.Show(ModuleEnum.UI_BaoShi);
+                try
+                {
+                    boot.Expect(peer, 5001u);
+                    Click("UI_BaoShi(Clone)/tagGroup/fenglingPage");
+                    Assert.Equal(0u, boot.Expect(peer, 6150u).ReadUnsignedInt());
+                    peer.Send(6151u, Items(0));
+                    boot.Expect(peer, 6173u);
+                    ByteArray level = new ByteArray();
+                    level.WriteUnsignedInt(50);
+                    peer.Send(6172u, level);
+                    Transform seal = ModuleManager.GetModuleByType(ModuleEnum.UI_BaoShi).transform.Find("fenglingPage/sealSpiritRight");
+                    Assert.True(boot.Run(() => Label(seal, "title/sealSpiritLv") == "50", 2f));
+                    Assert.True(seal.Find("fullSeal").gameObject.activeSelf);
+                    Assert.False(seal.Find("canSeal").gameObject.activeSelf);
+                }
+                finally
+                {
+                    ModuleManager.Hide(ModuleEnum.UI_BaoShi);
+                }
+            }
+        }
+
         // The refining screen shows its empty refine page once the shards arrive (6150 type
         // 1); the add button lists the pieces that have a Conf/pieceSplit row, one a slot; a piece
         // and its count, once confirmed at the table's rate, are sent to be split (stReqPieceSplit_CS).
