@@ -78,16 +78,17 @@ public class PlayerInfoTip : AppModule
             // With no hero info, the labels keep their previous text.
             if (Global.ActorHeroInfo != null)
             {
-                // Each text is a caption looked up through LanguageXml, followed by the value.
+                // Each text is a caption looked up through LanguageXml, followed by the value. The
+                // hero record has no crit resist, vampire, dodge or hit, so those show the caption alone.
                 this._BloodCurrentTxt.text = LanguageXml.GetLanguage("生命：") + Global.ActorHeroInfo.BloodCurrentOf;
                 this._AtkTxt.text = LanguageXml.GetLanguage("物攻：") + Global.ActorHeroInfo.AtkOf;
                 this._MagicAtkTxt.text = LanguageXml.GetLanguage("特攻：") + Global.ActorHeroInfo.MagicAtkOf;
                 this._DefTxt.text = LanguageXml.GetLanguage("物防：") + Global.ActorHeroInfo.DefOf;
                 this._MagicDefTxt.text = LanguageXml.GetLanguage("特防：") + Global.ActorHeroInfo.MagicDefOf;
-                this._CriticalTxt.text = LanguageXml.GetLanguage("暴击：");
+                this._CriticalTxt.text = LanguageXml.GetLanguage("暴击：") + Global.ActorHeroInfo.CriticalOf;
                 this._CriticalReduceTxt.text = LanguageXml.GetLanguage("防爆：");
                 this._VampireTxt.text = LanguageXml.GetLanguage("吸血：");
-                this._CriticalAddTxt.text = LanguageXml.GetLanguage("暴击加成：");
+                this._CriticalAddTxt.text = LanguageXml.GetLanguage("暴击加成：") + Global.ActorHeroInfo.CriticalAddOf;
                 this._DodgeTxt.text = LanguageXml.GetLanguage("闪避：");
                 this._HitTxt.text = LanguageXml.GetLanguage("命中：");
                 return;
