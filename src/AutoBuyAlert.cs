@@ -45,9 +45,9 @@ public class AutoBuyAlert : Alert
     protected override void OnShow()
     {
 
-        // data must be a boxed int; 0 uses IsAutoDZBuySelect, 1 uses IsAutoRLBuySelect, and any
-        // other value leaves the toggle as it is.
-        type = (int)data;
+        // data is a boxed int or null (Show's default); 0 uses IsAutoDZBuySelect, 1 uses
+        // IsAutoRLBuySelect, and null or any other value leaves the toggle as it is.
+        type = data == null ? -1 : (int)data;
         if(type ==0)
         {
             selectAutoBuy.SetActive(SingletonInstance<SettingManager>.Instance.IsAutoDZBuySelect == 1);
