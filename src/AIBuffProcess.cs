@@ -445,14 +445,20 @@ public class AIBuffProcess
 	}
 	
 	/// <summary>
-	/// Copies share the parent's AIBuffInfo instances rather than clones, so any change to one
-	/// shows on both.
+	/// Copies get their own AIBuffInfo for each of the parent's buffs, starting from the parent's
+	/// state, so each holder counts its buffs down on its own.
 	/// </summary>
 	public static List<AIBuffInfo> GetCopyHeroBornBuffList (List<AIBuffInfo> parentBuffList, List<AIBuffInfo> copyBuffList)
 	{
 		foreach (AIBuffInfo buffInfo in parentBuffList) {
 			if (buffInfo.buffConf.shineBuff != (int)BuffConfShineBuff.NotCopy) {
-				copyBuffList.Add (buffInfo);
+				AIBuffInfo copyBuffInfo = new AIBuffInfo ();
+				copyBuffInfo.BuffID = buffInfo.BuffID;
+				copyBuffInfo.RemainTime = buffInfo.RemainTime;
+				copyBuffInfo.AttackHeroInfo = buffInfo.AttackHeroInfo;
+				copyBuffInfo.cloneAttackHeroInfo = buffInfo.cloneAttackHeroInfo;
+				copyBuffInfo.RoundCount = buffInfo.RoundCount;
+				copyBuffList.Add (copyBuffInfo);
 			}
 		}
 		return copyBuffList;
