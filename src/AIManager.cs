@@ -207,7 +207,9 @@ public class AIManager {
         _resultInfo.WinnerID = GetAnotherGroupInfo(teamID).TeamID; //非本方获胜
         _resultInfo.EndReason = 1; //逃跑
         _resultInfo.Star = 1;
+        AIResultInfo escapeResultInfo = _resultInfo.Clone();
         Clear();
+        _resultInfo = escapeResultInfo;
     }
 
     //选择英雄
