@@ -215,9 +215,7 @@ public class MapCameraController : MonoBehaviour
     {
         if (isCCTVPlaying && isTweenMove)
         {
-            // This recomputes the goal from the raw offset, without the rotation used in
-            // StartCCTV.
-            abovePos = cctvOffsetPos + cctvTarget;
+            // The goal is abovePos as StartCCTV set it, the offset turned to the target's facing.
             // Lerp by smooth*deltaTime moves a fixed share of the remaining gap each step. At 8
             // and 0.02 s that is 16%, so the camera slows as it nears and counts as arrived within
             // 0.1 units.
