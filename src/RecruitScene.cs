@@ -562,6 +562,6 @@ public class RecruitScene : Scene {
 
 		SetTimeout.Clear(ShowRecruitHero);
 		ModuleManager.Show(ModuleEnum.UI_RECRUIT_HERO_PANEL, true);
-		ModuleManager.Show(ModuleEnum.UI_SINGLE_RECRUIT_PANEL);
+		ModuleManager.Show(ModuleEnum.UI_SINGLE_RECRUIT_PANEL, null, false);
 	}
 }

@@ -571,6 +571,37 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>
+        /// The recruit hall from the city (MainMenu zhaomuBtn, feature 17, level 40000): its free diamond draw
+        /// (5060 -> 5061, both draws free) opens the heroes' screen beside the draw screen.
+        /// </summary>
+        [Fact]
+        public void Recruit_TheFreeDrawOpensTheHeroesScreenBesideTheDrawScreen()
+        {
+            LoginManager.Account = string.Empty;
+            GuideConfig.funcGuideIdList.Clear();
+            using (Boot boot = new Boot(true))
+            {
+                boot.Server.AddReply("stReqSceneUserInfo_CS -> stFunOpenList funcid=17");   // the recruit button shows
+                boot.Server.AddReply("5060 -> 5061 ubyte:0 ubyte:0 uint:0 uint:0");
+                LoginToCityTests.ToCity(boot, "recruit20", "recruit20");
+                Assert.True(boot.Run(() => MainMenu.Instance.transform.Find("topParent/topList/zhaomuBtn").gameObject.activeSelf, 5f), "no recruit button");
+                Do("click UI_MainMenu(Clone)/topParent/topList/zhaomuBtn");
+                Transform free = null;
+                Assert.True(boot.Run(() => SceneManager.Instance.Scene is RecruitScene && ModuleManager.GetModuleByType(ModuleEnum.UI_RECRUIT_PANEL) != null
+                    && (free = ModuleManager.GetModuleByType(ModuleEnum.UI_RECRUIT_PANEL).transform.Find("bottomContainer/diamondFreeBtn")).gameObject.activeInHierarchy, 20f), "no recruit hall");
+                Do("wait 1");
+                UICamera.Tap(free.gameObject);
+                AppModule heroes = null;
+                Assert.True(boot.Run(() => (heroes = ModuleManager.GetModuleByType(ModuleEnum.UI_RECRUIT_HERO_PANEL)) != null && heroes.gameObject.activeInHierarchy
+                    && ModuleManager.GetModuleByType(ModuleEnum.UI_SINGLE_RECRUIT_PANEL) != null, 5f), "no heroes' screen beside the draw screen");
+                KickToLogin(boot);
+                // the draw info stays with the process's LotteryManager: dropped, so a later recruit screen waits for its own
+                typeof(LotteryManager).GetField("_lotteryPanelModel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .SetValue(SingletonInstance<LotteryManager>.Instance, null);
+            }
+        }
+
         /// <summary>The packets the server stand-in gets from now on, one log line each.</summary>
         internal static List<string> Logged(Boot boot)
         {
