@@ -213,8 +213,8 @@ public class RecruitScene : Scene {
 		if(showHeroEffectGo != null){
 
 			showHeroEffectGo.SetActive(active);
-			showHeroEffectGo.transform.localPosition = Vector3.zero;
 			showHeroEffectGo.transform.parent = parent;
+			showHeroEffectGo.transform.localPosition = Vector3.zero;
 		}
 	}
 

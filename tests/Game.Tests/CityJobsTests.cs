@@ -573,10 +573,10 @@ namespace Game.Tests
 
         /// <summary>
         /// The recruit hall from the city (MainMenu zhaomuBtn, feature 17, level 40000): its free diamond draw
-        /// (5060 -> 5061, both draws free) opens the heroes' screen beside the draw screen.
+        /// (5060 -> 5061, both draws free) opens the heroes' screen beside the draw screen, its entrance effect on the screen itself.
         /// </summary>
         [Fact]
-        public void Recruit_TheFreeDrawOpensTheHeroesScreenBesideTheDrawScreen()
+        public void Recruit_TheFreeDrawOpensTheHeroesScreenBesideTheDrawScreenWithItsEntranceEffectOnIt()
         {
             LoginManager.Account = string.Empty;
             GuideConfig.funcGuideIdList.Clear();
@@ -595,6 +595,9 @@ namespace Game.Tests
                 AppModule heroes = null;
                 Assert.True(boot.Run(() => (heroes = ModuleManager.GetModuleByType(ModuleEnum.UI_RECRUIT_HERO_PANEL)) != null && heroes.gameObject.activeInHierarchy
                     && ModuleManager.GetModuleByType(ModuleEnum.UI_SINGLE_RECRUIT_PANEL) != null, 5f), "no heroes' screen beside the draw screen");
+                Transform effect = heroes.transform.Cast<Transform>().FirstOrDefault(t => t.name.StartsWith("10001131"));   // the scene's show-hero effect
+                Assert.True(effect != null && effect.gameObject.activeSelf, "no entrance effect on the heroes' screen");
+                Assert.Equal(Vector3.zero, effect.localPosition);
                 KickToLogin(boot);
                 // the draw info stays with the process's LotteryManager: dropped, so a later recruit screen waits for its own
                 typeof(LotteryManager).GetField("_lotteryPanelModel", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
