@@ -228,6 +228,9 @@ namespace Game.Tests
                 ((System.Collections.IDictionary)typeof(GuideConfig).GetField(map, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
             GuideConfig.funcGuideIdList.Clear();
             GuideManager.Instance.Clear();
+            // A texture load that the last boot's Main was running ends with it, and its pending entry
+            // would keep later requests for that texture waiting (a process has only one Main).
+            ((System.Collections.IDictionary)typeof(TextureLoader).GetField("eventDictionary", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
             SettingManager.Instance.IsPlayedFirstGuideFight = guidePlayed;
             SettingManager.Instance.IsShowNotify = false;   // a process shows the system notice once
             Engine.listenersSet = true;   // Main.Setup runs CmdListener.Setup
