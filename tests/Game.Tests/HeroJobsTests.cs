@@ -681,14 +681,7 @@ namespace Game.Tests
                     ByteArray merge = boot.Expect(peer, 6167u);
                     Assert.Equal(new uint[] { 501, 0, 1, 7001, 1 }, new[] { merge.ReadUnsignedInt(), merge.ReadUnsignedInt(), merge.ReadUnsignedInt(), merge.ReadUnsignedInt(), merge.ReadUnsignedInt() });
 
-                    Click("UI_BaoShi(Clone)/tagGroup/fenglingPage");
-                    Assert.Equal(0u, boot.Expect(peer, 6150u).ReadUnsignedInt());
-                    peer.Send(6151u, Items(0, 9001, 1001, 3));
-                    boot.Expect(peer, 6173u);
-                    ByteArray level = new ByteArray();
-                    level.WriteUnsignedInt(2);
-                    peer.Send(6172u, level);
-                    Transform seal = ModuleManager.GetModuleByType(ModuleEnum.UI_BaoShi).transform.Find("fenglingPage/sealSpiritRight");
+                    Transform seal = OpenSealTab(peer, Items(0, 9001, 1001, 3), 2);
                     Assert.True(boot.Run(() => Label(seal, "title/sealSpiritLv") == "2", 2f));
                     Assert.Equal("3", Label(seal, "canSeal/icon0/Label"));
 
@@ -721,14 +714,7 @@ namespace Game.Tests
                 try
                 {
                     boot.Expect(peer, 5001u);
-                    Click("UI_BaoShi(Clone)/tagGroup/fenglingPage");
-                    Assert.Equal(0u, boot.Expect(peer, 6150u).ReadUnsignedInt());
-                    peer.Send(6151u, Items(0));
-                    boot.Expect(peer, 6173u);
-                    ByteArray level = new ByteArray();
-                    level.WriteUnsignedInt(50);
-                    peer.Send(6172u, level);
-                    Transform seal = ModuleManager.GetModuleByType(ModuleEnum.UI_BaoShi).transform.Find("fenglingPage/sealSpiritRight");
+                    Transform seal = OpenSealTab(peer, Items(0), 50);
                     Assert.True(boot.Run(() => Label(seal, "title/sealSpiritLv") == "50", 2f));
                     Assert.True(seal.Find("fullSeal").gameObject.activeSelf);
                     Assert.False(seal.Find("canSeal").gameObject.activeSelf);
@@ -1071,6 +1057,22 @@ namespace Game.Tests
                 f.WriteUnsignedLong(i == slot ? 1UL : 0UL);
             f.WriteUnsignedInt(0);
             return f;
+        }
+
+        /// <summary>
+        /// Opens the gem screen's seal tab, which asks for the bag (6150 type 0), answered with items, and
+        /// then for the seal level (6173), answered with level; returns the seal page's right side.
+        /// </summary>
+        private Transform OpenSealTab(Peer peer, ByteArray items, uint level)
+        {
+            Click("UI_BaoShi(Clone)/tagGroup/fenglingPage");
+            Assert.Equal(0u, boot.Expect(peer, 6150u).ReadUnsignedInt());
+            peer.Send(6151u, items);
+            boot.Expect(peer, 6173u);
+            ByteArray reply = new ByteArray();
+            reply.WriteUnsignedInt(level);
+            peer.Send(6172u, reply);
+            return ModuleManager.GetModuleByType(ModuleEnum.UI_BaoShi).transform.Find("fenglingPage/sealSpiritRight");
         }
 
         /// <summary>6151: the item list of the type, stacks given as server id, item id, count.</summary>
